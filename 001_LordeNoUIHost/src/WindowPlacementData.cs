@@ -1,0 +1,23 @@
+using System;
+using System.Runtime.InteropServices;
+using System.Windows;
+using System.Windows.Interop;
+
+namespace LordeNo.UI.Host
+{
+    /// <summary>
+    /// Sequential layout keeps the field order as declared, matching the native placement structure
+    /// this struct mirrors.
+    /// </summary>
+    [StructLayout( LayoutKind.Sequential )]
+    [Serializable]
+    public struct WindowPlacementData
+    {
+        public int length;
+        public int flags;
+        public int showCmd;
+        public POINT minPosition;
+        public POINT maxPosition;
+        public RECT normalPosition;
+    }
+}

@@ -1,0 +1,12 @@
+namespace LordeNo.Configuration.Contracts
+{
+	/// <summary>
+	/// Traffic-light rating given to a value range.
+	/// </summary>
+	public enum EQualityRangeType
+	{
+		Green,
+		Yellow,
+		Red
+	}
+}

@@ -1,0 +1,9 @@
+namespace LordeNo.Contracts.Common
+{
+    public enum ESeriesNameExtension
+    {
+        None,
+        TempPressureSupply,
+        TempPressureReturn
+    }
+}

@@ -1,0 +1,9 @@
+namespace LordeNo.Contracts.Common
+{
+    public interface IDescriptorAndHash
+    {
+        ushort Descriptor { get; set; }
+
+        ushort Hash { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+using System.ComponentModel;
+
+namespace LordeNo.Contracts.Common
+{
+    [TypeConverter(typeof(ExpandableObjectConverter))]
+    public interface IFluxusPropertyWithString : IFluxusProperty<string>, IFluxusProperty
+    {
+        uint MaxChars { get; }
+    }
+}

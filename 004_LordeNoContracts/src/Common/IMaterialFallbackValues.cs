@@ -1,0 +1,9 @@
+namespace LordeNo.Contracts.Common
+{
+    public interface IMaterialFallbackValues
+    {
+        double Damping { get; set; }
+
+        double SoundSpeed { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace LordeNo.Contracts.DataProvider
+{
+    public enum BusyState
+    {
+        Idle,
+        Busy
+    }
+}

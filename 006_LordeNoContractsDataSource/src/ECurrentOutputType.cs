@@ -1,0 +1,12 @@
+namespace LordeNo.Contracts.DataSource
+{
+  /// <summary>
+  /// Electrical mode of a current output.
+  /// </summary>
+  public enum ECurrentOutputType
+  {
+    Active = 0,
+    Passive = 1,
+    Switchable = 2
+  }
+}

@@ -1,0 +1,12 @@
+namespace LordeNo.Contracts.DataSource
+{
+  /// <summary>
+  /// Byte-sized sub-mode for NoiseTrek measurement.
+  /// </summary>
+  public enum ENoiseTrekMode : byte
+  {
+    Manual = 0x00,
+    Hybrid = 0x01,
+    ParallelBeam = 0x02
+  }
+}

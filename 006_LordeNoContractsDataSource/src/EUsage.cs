@@ -1,0 +1,12 @@
+namespace LordeNo.Contracts.DataSource
+{
+  /// <summary>
+  /// Byte-sized three-state switch; the implicit zero keeps the factory default.
+  /// </summary>
+  public enum EUsage : byte
+  {
+    FactoryDefault,
+    Off,
+    On
+  }
+}

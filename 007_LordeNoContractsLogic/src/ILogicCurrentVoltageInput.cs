@@ -1,0 +1,11 @@
+namespace LordeNo.Contracts.Logic
+{
+    /// <summary>
+    /// Input measuring current or voltage, with user value and scaling.
+    /// </summary>
+    public interface ILogicCurrentVoltageInput : ILogicProcessInputWithTrigger
+    {
+        IMeasureUserValue MeasureUserValue { get; }
+        IProcessInputScaling Scaling { get; }
+    }
+}

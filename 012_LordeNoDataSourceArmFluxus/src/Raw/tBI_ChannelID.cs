@@ -1,0 +1,15 @@
+namespace LordeNo.DataSource.ArmFluxus.Raw {
+	using System.Runtime.InteropServices;
+	using System.Security;
+
+	/// <summary>
+	/// Four bytes in total: two single-byte fields and two reserved bytes.
+	/// </summary>
+	[StructLayout(LayoutKind.Sequential, Pack = 1)]
+	internal struct tBI_ChannelID {
+		internal byte ChanCode;
+		internal byte ChanStatus;
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst = (int)(2))]
+		internal byte[] Reserved;
+	}
+}

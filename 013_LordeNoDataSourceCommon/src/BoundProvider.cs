@@ -1,0 +1,134 @@
+using System;
+using LordeNo.Contracts.Common;
+using LordeNo.Contracts.DataSource;
+using LordeNo.DataSource.ArmFluxus;
+namespace LordeNo.DataSource.Common
+{
+    public class BoundProvider : IBoundProvider
+    {
+        /// <summary>
+        /// Maps each quantity to its allowed range; quantities without a specific range share the
+        /// unbounded or positive-only container, and any GPP not listed throws
+        /// ArgumentOutOfRangeException.
+        /// </summary>
+        public IMinMaxContainer<double> GetBounds(GPP gpp)
+        {
+            switch (gpp)
+            {
+                case GPP.CalcResult:
+                case GPP.MeaResult:
+                case GPP.AdjustRefl:
+                case GPP.AdjustTrans:
+                case GPP.ScreeningClass:
+                case GPP.FrictionFactor:
+                case GPP.DiffFreqM1:
+                case GPP.DiffFreqM2:
+                case GPP.IGPP:
+                case GPP.HarmonizedOutput1:
+                case GPP.uON:
+                case GPP.AbrasiveParticleSize:
+                case GPP.DynSpectrumComp:
+                case GPP.DynSpectrumProfile:
+                case GPP.SymmetryQuotient:
+                    return ArmFluxusDefaults.MinMax.WithoutBounds.AsDouble;
+
+                case GPP.SignalStrength:
+                case GPP.SignalQualityQ:
+                case GPP.SignalQualitySCNR:
+                case GPP.SignalQualityInnerThreshold:
+                case GPP.UserGain:
+                case GPP.Delta0:
+                case GPP.SimCha7And8:
+                case GPP.SharpnessY:
+                case GPP.Sharpness:
+                    return ArmFluxusDefaults.MinMax.WithoutBoundsPositive.AsDouble;
+
+                // aBURST uses the single-bit range, so only 0 and 1 are expected.
+                case GPP.aBURST:
+                    return ArmFluxusDefaults.MinMax.User.Bit.AsDouble;
+
+                case GPP.SignalGain:
+                    return ArmFluxusDefaults.MinMax.SignalGain.AsDouble;
+
+                case GPP.SignalAmplitude:
+                    return ArmFluxusDefaults.MinMax.SignalAmplitude.AsDouble;
+
+                case GPP.SignalQuality:
+                    return ArmFluxusDefaults.MinMax.SignalQuality.AsDouble;
+
+                case GPP.SignalSCNR:
+                    return ArmFluxusDefaults.MinMax.SignalSCNR.AsDouble;
+
+                case GPP.UserPercentage:
+                    return ArmFluxusDefaults.MinMax.User.IntPercentage.AsDouble;
+
+                case GPP.FluidTemperature:
+                    return ArmFluxusDefaults.MinMax.Temperature.AsDouble;
+
+                case GPP.FluidPressure:
+                    return ArmFluxusDefaults.MinMax.FluidPressure.AsDouble;
+
+                case GPP.FluidDensity:
+                    return ArmFluxusDefaults.MinMax.FluidDensity.AsDouble;
+
+                case GPP.FluidViscosityKIN:
+                    return ArmFluxusDefaults.MinMax.FluidViscosityKIN.AsDouble;
+
+                case GPP.FluidViscosityDYN:
+                    return ArmFluxusDefaults.MinMax.FluidViscosityDYN.AsDouble;
+
+                case GPP.FluidVolumeComprFact:
+                    return ArmFluxusDefaults.MinMax.FluidGasCompFactor.AsDouble;
+
+                case GPP.FluidPhWert:
+                    return ArmFluxusDefaults.MinMax.FluidPhWert.AsDouble;
+
+                case GPP.FluidSoundspeed:
+                    return ArmFluxusDefaults.MinMax.Soundspeed.AsDouble;
+
+                case GPP.FlowVelocity:
+                    return ArmFluxusDefaults.MinMax.FlowVelocity.AsDouble;
+
+                case GPP.HPIApi:
+                    return ArmFluxusDefaults.MinMax.HPIApi.AsDouble;
+
+                case GPP.HPIVcf1:
+                case GPP.HPIVcf2:
+                    return ArmFluxusDefaults.MinMax.HPIVcf.AsDouble;
+
+                case GPP.FluidFractionMol:
+                    return ArmFluxusDefaults.MinMax.AnaFractionMol.AsDouble;
+
+                case GPP.FluidFractionMass:
+                    return ArmFluxusDefaults.MinMax.AnaFractionMass.AsDouble;
+
+                case GPP.FluidFractionVolume:
+                    return ArmFluxusDefaults.MinMax.AnaFractionVolume.AsDouble;
+
+                case GPP.HpiCpl:
+                    return ArmFluxusDefaults.MinMax.HPICpl.AsDouble;
+
+                case GPP.ViscosityGradeAUTO:
+                    return ArmFluxusDefaults.MinMax.ViscGrade.AsDouble;
+
+                // The percent form of the symmetry quotient reuses the dry-matter range; the plain
+                // quotient above has no bounds.
+                case GPP.SymmetryQuotientPercent:
+                    return ArmFluxusDefaults.MinMax.DryMatter.AsDouble;
+
+                case GPP.Salinity:
+                    return ArmFluxusDefaults.MinMax.Salinity.AsDouble;
+                // UserPercentage5 takes the humidity range rather than the integer-percentage
+                // range used for UserPercentage.
+                case GPP.UserPercentage5:
+                    return ArmFluxusDefaults.MinMax.Humidity.AsDouble;
+                case GPP.FluidRefractionIndexDiff:
+                    return ArmFluxusDefaults.MinMax.FluidRefractionIndexDiff.AsDouble;
+                case GPP.Symmetry:
+                    return ArmFluxusDefaults.MinMax.Symmetry.AsDouble;
+                default:
+                    throw new ArgumentOutOfRangeException(nameof(gpp), gpp, null);
+            }
+        }
+    }
+}

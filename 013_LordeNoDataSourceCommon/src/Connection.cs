@@ -1,0 +1,225 @@
+namespace LordeNo.DataSource.Common
+{
+	using System;
+	using System.Collections.Generic;
+	using System.ComponentModel;
+	using System.Diagnostics.CodeAnalysis;
+	using System.Linq;
+
+	using LordeNo.Contracts.Common;
+	using LordeNo.Contracts.DataSource;
+	using LordeNo.DataSource.ArmFluxus;
+	using LordeNo.DataSource.Common.Generated;
+	using LordeNo.DataSource.Common.Models;
+
+	internal class Connection : ModelBase, ISerialInterface
+	{
+		private readonly SerialPortType m_PortType;
+		private readonly Generated.Connection m_Connection;
+
+		public Connection(Generated.Connection connection, DataChangedHandler dataChangedHandler, SerialPortType portType)
+			: base(dataChangedHandler)
+		{
+			m_PortType = portType;
+			// A null record is replaced by an empty one, so the getters below always read a
+			// record; changes then go to that new record only, not to anything the caller holds.
+			m_Connection = connection ?? new Generated.Connection();
+			// Runs after m_PortType is set because the supported-value lists branch on it.
+			InitializeFluxusProperties();
+		}
+
+		private void InitializeFluxusProperties()
+		{
+			// Each setter stores the enum as uint in the record field through SetValue, and each
+			// getter casts that uint back, so a record value outside the enum comes back unchecked
+			// as a raw enum value.
+			Baudrate = new FluxusPropertySupportedValues<EBaudrate>(
+				"Baudrate",
+				v => SetValue(ref m_Connection.Baudrate_ENUM, (uint)v),
+				() => (EBaudrate)m_Connection.Baudrate_ENUM,
+				GetSupportedBaudrates(),
+				new CustomDefaultContainer<EBaudrate>(EBaudrate.b50Baud));
+
+			DataBits = new FluxusPropertySupportedValues<EDataBits>(
+				"DataBits",
+				v => SetValue(ref m_Connection.Databits_ENUM, (uint)v),
+				() => (EDataBits)m_Connection.Databits_ENUM,
+				GetSupportedDataBits(),
+				new CustomDefaultContainer<EDataBits>(EDataBits.e8Bits));
+
+			StopBits = new FluxusPropertySupportedValues<EStopBits>(
+				"StopBits",
+				v => SetValue(ref m_Connection.Stopbits_ENUM, (uint)v),
+				() => (EStopBits)m_Connection.Stopbits_ENUM,
+				GetSupportedStopBits(),
+				new CustomDefaultContainer<EStopBits>(EStopBits.e1StopBit));
+
+			Parity = new FluxusPropertySupportedValues<EParity>(
+				"Parity",
+				v => SetValue(ref m_Connection.Parity_ENUM, (uint)v),
+				() => (EParity)m_Connection.Parity_ENUM,
+				GetSupportedParities(),
+				new CustomDefaultContainer<EParity>(EParity.e_None));
+		}
+
+		/// <summary>
+		/// b50Baud, the default, is offered for every port type, so the default always stays
+		/// selectable. M-Bus stops at 4800 and has no 9600 or faster.
+		/// </summary>
+		private IEnumerable<EBaudrate> GetSupportedBaudrates()
+		{
+			yield return EBaudrate.b50Baud;
+			// The first value is yielded before the switch, so an unknown port type still produces
+			// b50Baud before the exception; the throw happens on enumeration, not when the
+			// iterator is created.
+			switch (m_PortType)
+			{
+				case SerialPortType.FieldbusMBus:
+					yield return EBaudrate.b300Baud;
+					yield return EBaudrate.b600Baud;
+					yield return EBaudrate.b1200Baud;
+					yield return EBaudrate.b2400Baud;
+					yield return EBaudrate.b4800Baud;
+					break;
+				case SerialPortType.AnyOtherFieldbus:
+					yield return EBaudrate.b600Baud;
+					yield return EBaudrate.b1200Baud;
+					yield return EBaudrate.b2400Baud;
+					yield return EBaudrate.b4800Baud;
+					yield return EBaudrate.b9600Baud;
+					yield return EBaudrate.b19200Baud;
+					yield return EBaudrate.b115200Baud;
+					break;
+				case SerialPortType.Debug:
+				case SerialPortType.Output:
+				case SerialPortType.FieldbusRS485:
+					yield return EBaudrate.b600Baud;
+					yield return EBaudrate.b1200Baud;
+					yield return EBaudrate.b2400Baud;
+					yield return EBaudrate.b4800Baud;
+					yield return EBaudrate.b9600Baud;
+					yield return EBaudrate.b19200Baud;
+					yield return EBaudrate.b38400Baud;
+					yield return EBaudrate.b115200Baud;
+					yield return EBaudrate.b230400Baud;
+					yield return EBaudrate.b460800Baud;
+					yield return EBaudrate.b921600Baud;
+					break;
+				default:
+					throw new ArgumentOutOfRangeException();
+			}
+		}
+
+		/// <summary>
+		/// e8Bits, the default, is always offered. Only Output and RS485 ports also allow 6 bits.
+		/// </summary>
+		private IEnumerable<EDataBits> GetSupportedDataBits()
+		{
+			yield return EDataBits.e8Bits;
+			switch (m_PortType)
+			{
+				case SerialPortType.Debug:
+				case SerialPortType.FieldbusMBus:
+				case SerialPortType.AnyOtherFieldbus:
+					yield return EDataBits.e7Bits;
+					break;
+				case SerialPortType.Output:
+				case SerialPortType.FieldbusRS485:
+					yield return EDataBits.e6Bits;
+					yield return EDataBits.e7Bits;
+					break;
+				default:
+					throw new ArgumentOutOfRangeException();
+			}
+		}
+
+		/// <summary>
+		/// Debug allows 1 or 2 stop bits; every other type also allows 1.5.
+		/// </summary>
+		private IEnumerable<EStopBits> GetSupportedStopBits()
+		{
+			yield return EStopBits.e1StopBit;
+			switch (m_PortType)
+			{
+				case SerialPortType.Output:
+				case SerialPortType.FieldbusMBus:
+				case SerialPortType.FieldbusRS485:
+				case SerialPortType.AnyOtherFieldbus:
+					yield return EStopBits.e2StopBits;
+					yield return EStopBits.e1_5StopBits;
+					break;
+				case SerialPortType.Debug:
+					yield return EStopBits.e2StopBits;
+					break;
+				default:
+					throw new ArgumentOutOfRangeException();
+			}
+		}
+
+		/// <summary>
+		/// Debug allows only none or odd parity; the other types also allow even and mark.
+		/// </summary>
+		private IEnumerable<EParity> GetSupportedParities()
+		{
+			yield return EParity.e_None;
+			switch (m_PortType)
+			{
+				case SerialPortType.Output:
+				case SerialPortType.FieldbusMBus:
+				case SerialPortType.FieldbusRS485:
+				case SerialPortType.AnyOtherFieldbus:
+					yield return EParity.eOdd;
+					yield return EParity.eEven;
+					yield return EParity.eMark;
+					break;
+				case SerialPortType.Debug:
+					yield return EParity.eOdd;
+					break;
+				default:
+					throw new ArgumentOutOfRangeException();
+			}
+		}
+
+		public enum SerialPortType
+		{
+			Debug,
+			Output,
+			FieldbusMBus,
+			FieldbusRS485,
+			AnyOtherFieldbus
+		}
+
+		[SuppressMessage("Gendarme.Rules.BadPractice", "OverrideLessDerivedMembersRule", Justification = "Override all properties from base")]
+		[TypeConverter(typeof(ExpandableObjectConverter))]
+		public IFluxusPropertyWithSupportedValues<EBaudrate> Baudrate { get; private set; }
+
+		[SuppressMessage("Gendarme.Rules.BadPractice", "OverrideLessDerivedMembersRule", Justification = "Override all properties from base")]
+		[TypeConverter(typeof(ExpandableObjectConverter))]
+		public IFluxusPropertyWithSupportedValues<EDataBits> DataBits { get; private set; }
+
+		[SuppressMessage("Gendarme.Rules.BadPractice", "OverrideLessDerivedMembersRule", Justification = "Override all properties from base")]
+		[TypeConverter(typeof(ExpandableObjectConverter))]
+		public IFluxusPropertyWithSupportedValues<EStopBits> StopBits { get; private set; }
+
+		[SuppressMessage("Gendarme.Rules.BadPractice", "OverrideLessDerivedMembersRule", Justification = "Override all properties from base")]
+		[TypeConverter(typeof(ExpandableObjectConverter))]
+		public IFluxusPropertyWithSupportedValues<EParity> Parity { get; private set; }
+
+		/// <summary>
+		/// Only M-Bus and RS485 have their own port type; every other fieldbus value, including
+		/// unknown ones, maps to AnyOtherFieldbus, so this never throws.
+		/// </summary>
+		internal static SerialPortType GetFieldbusPortType(EFieldbusType deviceType)
+		{
+			switch (deviceType)
+			{
+				case EFieldbusType.TYPE_MBUS:
+					return SerialPortType.FieldbusMBus;
+				case EFieldbusType.TYPE_RS485:
+					return SerialPortType.FieldbusRS485;
+				default:
+					return SerialPortType.AnyOtherFieldbus;
+			}
+		}
+	}
+}

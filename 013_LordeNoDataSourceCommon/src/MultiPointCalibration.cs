@@ -1,0 +1,143 @@
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Collections.Specialized;
+using LordeNo.Contracts.Common;
+using LordeNo.Contracts.DataSource;
+using LordeNo.DataSource.ArmFluxus;
+using LordeNo.DataSource.ArmFluxus.CustomClasses;
+using LordeNo.DataSource.Common.Generated;
+using LordeNo.DataSource.Common.Models;
+using LordeNo.Definitions.Units;
+
+namespace LordeNo.DataSource.Common
+{
+    /// <summary>
+    /// Keeps an observable list of points in step with the record's Point array.
+    /// </summary>
+    internal class MultiPointCalibration : ModelBase, IMultiPointCalibration
+    {
+        private readonly IMeasuring m_GlobalMeasuring;
+        private readonly PhysicalChannelCorrectionsMultiPointCalibration m_MultiPointCalibration;
+        private readonly ObservableCollection<IMultiPointCalibrationPoint> m_Points;
+
+        public MultiPointCalibration(PhysicalChannelCorrectionsMultiPointCalibration multiPointCalibration,
+            IMeasuring globalMeasuring, DataChangedHandler dataChangedHandler) : base(dataChangedHandler)
+        {
+            m_GlobalMeasuring = globalMeasuring;
+            // A missing record is replaced by an empty one, so the rest of the class never sees
+            // null.
+            m_MultiPointCalibration = multiPointCalibration ?? new PhysicalChannelCorrectionsMultiPointCalibration();
+            m_Points = new ObservableCollection<IMultiPointCalibrationPoint>();
+
+            if (m_MultiPointCalibration.Point == null)
+            {
+                // A null array is sized from ItemCount, so its slots stay null until filled.
+                m_MultiPointCalibration.Point = new PhysicalChannelCorrectionsMultiPointCalibrationPoint[m_MultiPointCalibration.ItemCount];
+            }
+            foreach (var point in m_MultiPointCalibration.Point)
+            {
+                var p = new MultiPointCalibrationPoint(point, dataChangedHandler);
+                m_Points.Add(p);
+            }
+            // The handler is attached only after loading, so the initial fill does not rewrite the
+            // record.
+            m_Points.CollectionChanged += PointsOnCollectionChanged;
+
+            IsEnabled = new FluxusProperty<bool>(
+                name: "IsEnabled",
+                setter: SetIsEnabled,
+                getter: () => m_MultiPointCalibration.isEnabled,
+                defaultProperty: ArmFluxusDefaults.Usages.MultiPointCalibration.AsBool
+            );
+
+            IsMirrorMode = new FluxusProperty<bool>(
+                name: "IsMirrorMode",
+                setter: v => SetValue(ref m_MultiPointCalibration.isMirrorMode, v),
+                getter: () => m_MultiPointCalibration.isMirrorMode,
+                defaultProperty: ArmFluxusDefaults.Values.User.BoolFalse
+            );
+        }
+
+        private void SetIsEnabled(bool value)
+        {
+            SetValue(ref m_MultiPointCalibration.isEnabled, value);
+            if (value)
+            {
+                // Enabling also sets the global measuring usage to FromGroup; disabling leaves it
+                // unchanged.
+                m_GlobalMeasuring.MultiPointCalibration.Value = EUsage.FromGroup;
+            }
+        }
+
+        private void PointsOnCollectionChanged(
+            object sender,
+            NotifyCollectionChangedEventArgs notifyCollectionChangedEventArgs)
+        {
+            // The byte cast wraps counts above 255, so ItemCount would then disagree with the
+            // array length.
+            m_MultiPointCalibration.ItemCount = (byte) m_Points.Count;
+            // On every change the whole array is rebuilt from the list, and only DUT and Reference
+            // are copied.
+            m_MultiPointCalibration.Point = new PhysicalChannelCorrectionsMultiPointCalibrationPoint[m_Points.Count];
+            for (int i = 0; i < m_Points.Count; i++)
+            {
+                m_MultiPointCalibration.Point[i] = new PhysicalChannelCorrectionsMultiPointCalibrationPoint
+                {
+                    DUT = m_Points[i].Duty.Value,
+                    Reference = m_Points[i].Reference.Value
+                };
+            }
+            // Raised once per collection change, after the record is in step again.
+            FireChanged();
+        }
+
+        public IFluxusProperty<bool> IsEnabled { get; private set; }
+        public IFluxusProperty<bool> IsMirrorMode { get; private set; }
+
+        public IList<IMultiPointCalibrationPoint> Points { get { return m_Points; } }
+
+
+        /// <summary>
+        /// The new point is detached; it reaches the record only after it is added to Points.
+        /// </summary>
+        public IMultiPointCalibrationPoint CreateNewPoint()
+        {
+            var data = new PhysicalChannelCorrectionsMultiPointCalibrationPoint
+            {
+                DUT = 0,
+                Idx = 0,
+                Reference = 0,
+            };
+            return new MultiPointCalibrationPoint(data, m_DataChangedHandler);
+        }
+    }
+
+    internal class MultiPointCalibrationPoint : ModelBase, IMultiPointCalibrationPoint
+    {
+        private readonly PhysicalChannelCorrectionsMultiPointCalibrationPoint m_Point;
+
+        public MultiPointCalibrationPoint(PhysicalChannelCorrectionsMultiPointCalibrationPoint point, DataChangedHandler dataChangedHandler) : base(dataChangedHandler) {
+            m_Point = point;
+            // Duty and Reference are unbounded velocities in m/s shown with 2 decimals.
+            Duty = new QualifiedFluxusProperty<double>(
+                name: "Duty",
+                setter: v => SetValue(ref m_Point.DUT, v),
+                getter: () => m_Point.DUT,
+                boundedness: ArmFluxusDefaults.MinMax.WithoutBounds.AsDouble,
+                qualification: FlowVelocity.MetersPerSecond2Prec,
+                defaultProperty: ArmFluxusDefaults.Values.User.DoubleZero
+            );
+            Reference = new QualifiedFluxusProperty<double>(
+                name: "Reference",
+                setter: v => SetValue(ref m_Point.Reference, v),
+                getter: () => m_Point.Reference,
+                boundedness: ArmFluxusDefaults.MinMax.WithoutBounds.AsDouble,
+                qualification: FlowVelocity.MetersPerSecond2Prec,
+                defaultProperty: ArmFluxusDefaults.Values.User.DoubleZero
+            );
+        }
+
+        public IQualifiedFluxusProperty<double> Duty { get; private set; }
+        public IQualifiedFluxusProperty<double> Reference { get; private set; }
+    }
+}

@@ -1,0 +1,14 @@
+namespace LordeNo.Localization.UI
+{
+    using LordeNo.Core;
+
+    /// <summary>
+    /// Adds nothing to UI; it only provides a parameterless constructor.
+    /// </summary>
+    public class UIBase : UI
+    {
+        public UIBase()
+        {
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace LordeNo.UI.Common
+{
+	/// <summary>
+	/// Exposes a ConnectionViewModel through GenericBindingProxy.
+	/// </summary>
+	public class ConnectionViewModelBindingProxy : GenericBindingProxy<ConnectionViewModel>
+	{
+	}
+}
