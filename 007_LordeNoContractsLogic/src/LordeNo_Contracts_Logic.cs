@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using LordeNo.Configuration.Contracts;
 using LordeNo.Contracts.Common;
 using LordeNo.Contracts.DataSource;
-using LordeNo.Contracts.Core;
 using System;
 using System.Collections;
 
@@ -262,13 +261,13 @@ namespace LordeNo.Contracts.Logic
         public static bool IsActive(this ITransmitterValue<EUsage> transmitterValue)
         {
             return !transmitterValue.IsIrrelevant
-                && (transmitterValue.Value == EUsage.Active
-                 || (transmitterValue.Value == EUsage.Default && transmitterValue.DefaultValue == EUsage.Active));
+                && (transmitterValue.Value == EUsage.On
+                 || (transmitterValue.Value == EUsage.FactoryDefault && transmitterValue.DefaultValue == EUsage.On));
         }
 
         public static bool IsDefault(this ITransmitterValue<EUsage> transmitterValue)
         {
-            return transmitterValue.Value == EUsage.Default;
+            return transmitterValue.Value == EUsage.FactoryDefault;
         }
 
         public static bool IsInsideLimits(this ITransmitterValue transmitterValue, double min, double max)
@@ -362,7 +361,7 @@ namespace LordeNo.Contracts.Logic
         /// <param name="name"> chart name </param>
         /// <param name="chart"> chart as byte[] </param>
         /// <param name="col"> the quantity</param>
-        public ReportDiagram(string name, byte[] chart, ELoggerCol col = ELoggerCol.Status)
+        public ReportDiagram(string name, byte[] chart, ELoggerCol col = ELoggerCol.NoCol)
         {
             Name = name;
             Chart = chart;
@@ -376,7 +375,7 @@ namespace LordeNo.Contracts.Logic
         /// <param name="chart"> chart as byte[] </param>
         /// <param name="rows"> #Samples in plot</param>
         /// <param name="col"> which data does the diagram have</param>
-        public ReportDiagram(string name, byte[] chart, uint rows, ELoggerCol col = ELoggerCol.Status)
+        public ReportDiagram(string name, byte[] chart, uint rows, ELoggerCol col = ELoggerCol.NoCol)
         {
             Name = name;
             Chart = chart;

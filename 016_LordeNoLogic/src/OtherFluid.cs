@@ -260,7 +260,7 @@ namespace LordeNo.Logic
 		{
 			if (m_IsGasMeasureActive)
 			{
-				return m_UnitSelector.GetUnit(EUnitSelectionMode.GasDensity);
+				return m_UnitSelector.GetUnit(EUnitSelectionMode.DensityForGasMeasure);
 			}
 			else
 			{

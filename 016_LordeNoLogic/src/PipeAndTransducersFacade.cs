@@ -5,7 +5,6 @@ using LordeNo.Contracts.Logic;
 using LordeNo.Contracts.MediaLibraries;
 using LordeNo.Localization.Setup;
 using LordeNo.Localization.UI;
-using IChannelProxyContainer = LordeNo.Contracts.Logic.IChannelProxyContainer;
 using ILogicDeviceDescription = LordeNo.Contracts.Logic.ILogicDeviceDescription;
 using ILogicPipeAndTransducers = LordeNo.Contracts.Logic.ILogicPipeAndTransducers;
 

@@ -187,11 +187,11 @@ namespace LordeNo.Logic
         }
         
         /// <summary>
-        /// Cable length uses the unit chosen for mode Both, not the distance unit.
+        /// Cable length uses the unit of mode CableLength, not the distance unit.
         /// </summary>
         IUnit GetCableLengthUnit()
         {
-            return this.m_UnitSelector.GetUnit(EUnitSelectionMode.Both);
+            return this.m_UnitSelector.GetUnit(EUnitSelectionMode.CableLength);
         }
 
         IUnit GetDistanceUnit()

@@ -259,7 +259,7 @@ namespace LordeNo.Logic
     {
       switch (mode)
       {
-        case EUnitSelectionMode.PipeLength:
+        case EUnitSelectionMode.CableLength:
           {
             IList<IUnit> gppUnits = Units.GetGPPUnits(GPP.LengthAndDiameter);
             uint lengthUnitId = GetGlobalUnitId(GPP.LengthAndDiameter);
@@ -282,7 +282,7 @@ namespace LordeNo.Logic
             }
             return lengthUnit;
           }
-        case EUnitSelectionMode.FluidDensity:
+        case EUnitSelectionMode.DensityForGasMeasure:
           {
             IList<IUnit> gppUnits = Units.GetGPPUnits(GPP.FluidDensity);
             uint densityUnitId = GetGlobalUnitId(GPP.FluidDensity);

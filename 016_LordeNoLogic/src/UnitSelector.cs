@@ -98,13 +98,13 @@ namespace LordeNo.Logic
         }
 
         /// <summary>
-        /// Returns null for any mode other than LengthUnit and DensityUnit.
+        /// Returns null for any mode other than CableLength and DensityForGasMeasure.
         /// </summary>
         public IUnit GetLordeNoUnit(ITransmitterUnitSelector transmitterUnitSelector, EUnitSelectionMode mode)
         {
             switch (mode)
             {
-                case EUnitSelectionMode.LengthUnit:
+                case EUnitSelectionMode.CableLength:
                 {
 
                     IUnit gcu = GetLordeNoUnit(transmitterUnitSelector, GPP.WOBBEFuelGas, string.Empty);
@@ -121,7 +121,7 @@ namespace LordeNo.Logic
                     }
                     return gcu;
                 }
-                case EUnitSelectionMode.DensityUnit:
+                case EUnitSelectionMode.DensityForGasMeasure:
                 {
                     IUnit gcu = GetLordeNoUnit(transmitterUnitSelector, GPP.Density, string.Empty);
                     if (gcu == Definitions.Units.Density.GramsPerCentiMeterCubed3Prec)

@@ -429,7 +429,7 @@ namespace LordeNo.UI.Diagnostics
         {
             ICompareTrendDiagramConfig newConfig;
             // Notifications stay suspended while the list is cleared and rebuilt.
-            using (IChangeNotificationSuspender suspender = ConfigManager.SuspendChangeNotifications())
+            using (IChangeNotificationSuspender suspender = ConfigManager.SuspendChangeNotifications(false))
             {
                 Config.ClearDiagrams();
 

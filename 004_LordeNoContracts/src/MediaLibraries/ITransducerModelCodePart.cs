@@ -18,4 +18,8 @@ namespace LordeNo.Contracts.MediaLibraries
     {
         double MainFrequencyHz { get; }
     }
+
+    public interface ITransducerModelCodePart3 : ITransducerModelCodePart
+    {
+    }
 }

@@ -1,0 +1,11 @@
+using System;
+
+namespace LordeNo.Configuration.Contracts
+{
+    /// <summary>
+    /// Returned by IConfigurationManager.SuspendChangeNotifications; disposing it resumes the change events.
+    /// </summary>
+    public interface IChangeNotificationSuspender : IDisposable
+    {
+    }
+}
