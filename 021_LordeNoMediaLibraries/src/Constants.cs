@@ -148,13 +148,13 @@ namespace LordeNo.MediaLibraries
             #region Create
 
             /// <summary>
-            /// Only Liquid and Material have a default descriptor; any other medium type throws.
+            /// Only Fluid and Material have a default descriptor; any other medium type throws.
             /// </summary>
             public static uint CreateDefaultOtherDescriptor(EMediumType mediumType)
             {
                 switch (mediumType)
                 {
-                    case EMediumType.Liquid:           return LiquidDefault;
+                    case EMediumType.Fluid:           return LiquidDefault;
                     case EMediumType.Material:         return MaterialDefault;
 
                     default: throw new ArgumentOutOfRangeException("mediumType", mediumType, null);
@@ -170,8 +170,8 @@ namespace LordeNo.MediaLibraries
 
             /// <summary>
             /// This only checks the coarse block, so gap values such as 2000 or 12000 still count
-            /// as Material or Liquid here, while GetMediumCategory calls them Invalid. Anything
-            /// above 39999 is Undefined.
+            /// as Material or Fluid here, while GetMediumCategory calls them Unknown. Anything
+            /// above 39999 is Unknown.
             /// </summary>
             public static EMediumType GetMediumType(uint descriptor)
             {
@@ -183,7 +183,7 @@ namespace LordeNo.MediaLibraries
                 if (descriptor >= LiquidDefault && 
                     descriptor <= LiquidEnd)
                 {
-                    return EMediumType.Liquid;
+                    return EMediumType.Fluid;
                 }
 
                 if (descriptor >= CustomMaterialStart && 
@@ -195,10 +195,10 @@ namespace LordeNo.MediaLibraries
                 if (descriptor >= CustomLiquidStart && 
                     descriptor <= CustomLiquidEnd)
                 {
-                    return EMediumType.Liquid;
+                    return EMediumType.Fluid;
                 }
 
-                return EMediumType.Undefined;
+                return EMediumType.Unknown;
             }
 
             #region Is...
@@ -228,21 +228,21 @@ namespace LordeNo.MediaLibraries
 
             /// <summary>
             /// Custom blocks are tested first; within the material and liquid blocks, default is
-            /// Unspecified, factory is Factory, and both user and hash blocks are UserDefined.
-            /// Example: 10500 is Factory, 19500 is UserDefined, and 12000 is Invalid.
+            /// Other, factory is Known, and both user and hash blocks are User.
+            /// Example: 10500 is Known, 19500 is User, and 12000 is Unknown.
             /// </summary>
             public static EMediumCategory GetMediumCategory(uint descriptor)
             {
                 if (descriptor >= CustomMaterialStart &&
                     descriptor <= CustomMaterialEnd)
                 {
-                    return EMediumCategory.UserDefined;
+                    return EMediumCategory.User;
                 }
 
                 if (descriptor >= CustomLiquidStart &&
                     descriptor <= CustomLiquidEnd)
                 {
-                    return EMediumCategory.UserDefined;
+                    return EMediumCategory.User;
                 }
 
                 if (descriptor <= MaterialEnd)
@@ -250,57 +250,57 @@ namespace LordeNo.MediaLibraries
                     // A descriptor of zero is the material default, not a factory entry, so the
                     // factory range starts above it.
                     if (descriptor == MaterialDefault)
-                        return EMediumCategory.Unspecified;
+                        return EMediumCategory.Other;
 
                     if (descriptor > MaterialDefault && 
                         descriptor <= MaterialFactoryEnd)
                     {
-                        return EMediumCategory.Factory;
+                        return EMediumCategory.Known;
                     }
 
                     if (descriptor >= MaterialUserStart && 
                         descriptor <= MaterialUserEnd)
                     {
-                        return EMediumCategory.UserDefined;
+                        return EMediumCategory.User;
                     }
 
                     if (descriptor >= MaterialHashStart && 
                         descriptor <= MaterialEnd)
                     {
-                        return EMediumCategory.UserDefined;
+                        return EMediumCategory.User;
                     }
 
-                    return EMediumCategory.Invalid;
+                    return EMediumCategory.Unknown;
                 }
 
                 if (descriptor >= LiquidDefault &&
                     descriptor <= LiquidEnd)
                 {
                     if (descriptor == LiquidDefault)
-                        return EMediumCategory.Unspecified;
+                        return EMediumCategory.Other;
 
                     if (descriptor > LiquidDefault &&
                         descriptor <= LiquidFactoryEnd)
                     {
-                        return EMediumCategory.Factory;
+                        return EMediumCategory.Known;
                     }
 
                     if (descriptor >= LiquidUserStart && 
                         descriptor <= LiquidUserEnd)
                     {
-                        return EMediumCategory.UserDefined;
+                        return EMediumCategory.User;
                     }
 
                     if (descriptor >= LiquidHashStart && 
                         descriptor <= LiquidEnd)
                     {
-                        return EMediumCategory.UserDefined;
+                        return EMediumCategory.User;
                     }
 
-                    return EMediumCategory.Invalid;
+                    return EMediumCategory.Unknown;
                 }
 
-                return EMediumCategory.Invalid;
+                return EMediumCategory.Unknown;
             }
 
             #endregion

@@ -255,7 +255,7 @@ namespace LordeNo.MediaLibraries
                 return -1.0;
             }
 
-            if (coeffContDensity.EquId == EEquation.SIM_444_TDiv_SDT_Div_Z_Pow_P_Pow_E) // C20: Equation19
+            if (coeffContDensity.EquId == EEquation.cTK_GAS_MolmasseUndZn) // C20: Equation19
             {
                 double z;
 
@@ -403,17 +403,17 @@ namespace LordeNo.MediaLibraries
             }
 
             // For a gas-law density fit the norm factor kn is taken from a copy of the density
-            // container evaluated as SIM_444_VC_Exponential at norm conditions, with Coeffs[4]
+            // container evaluated as cTK_DoubleArgSinus at norm conditions, with Coeffs[4]
             // zeroed so the term 1 + T*Coeffs[4] reduces to 1. The copy keeps the shared container
             // unmodified.
-            if (coeffContDensity.EquId == EEquation.SIM_444_TDiv_SDT_Div_Z_Pow_P_Pow_E)
+            if (coeffContDensity.EquId == EEquation.cTK_GAS_MolmasseUndZn)
             {
                 double z;  // Hilfsgröße
                 CoefficientsContainer coeffContTemp;
 
                 coeffContTemp = new CoefficientsContainer()
                 {
-                    EquId = EEquation.SIM_444_VC_Exponential,
+                    EquId = EEquation.cTK_DoubleArgSinus,
                     SpecBits = coeffContDensity.SpecBits,
                     Xmax = coeffContDensity.Xmax,
                     Ymax = coeffContDensity.Ymax,
@@ -497,7 +497,7 @@ namespace LordeNo.MediaLibraries
 
             switch (cont.EquId)
             {
-                case EEquation.SIM_14_Pow_4:
+                case EEquation.cTK_Polynom:
                     T2 = x * x;
                     Temp = T2 * T2;
                     retVal = cont.Coeffs[0]
@@ -510,7 +510,7 @@ namespace LordeNo.MediaLibraries
                        + Temp * T2 * x * cont.Coeffs[7]
                        + Temp * Temp * cont.Coeffs[8];
                     break;
-                case EEquation.SIM_2_Exp:
+                case EEquation.cTK_HilpertArennius:
                     // Coeffs[3] is the lower temperature bound; colder inputs are evaluated at
                     // that bound.
                     if (x <= cont.Coeffs[3])
@@ -519,7 +519,7 @@ namespace LordeNo.MediaLibraries
                     }
                     retVal = cont.Coeffs[0] * Math.Exp(cont.Coeffs[1] / (x + cont.Coeffs[2]));
                     break;
-                case EEquation.SIM_5_Special: // result bar
+                case EEquation.cTK_Clausius: // result bar
                     // Defined only above Coeffs[3]; at or below it the result is 0.0, which also
                     // keeps Log away from non-positive input.
                     if (x > cont.Coeffs[3])
@@ -531,20 +531,20 @@ namespace LordeNo.MediaLibraries
                         retVal = 0.0;
                     }
                     break;
-                case EEquation.SIM_7_PressDepSoundSpeed:
+                case EEquation.cTK_DoubleArgVeloc:
                     retVal = cont.Coeffs[0] * (1.0 + cont.Coeffs[1] * y) * (1.0 + cont.Coeffs[2] * x / (1.0 + cont.Coeffs[4] * y) + cont.Coeffs[3] * x * x);
                     break;
-                case EEquation.ExpAsympDekay:
+                case EEquation.cTK_DoubleArgVisk:
                     if (x < cont.Coeffs[4])
                     {
                         x = cont.Coeffs[4];
                     }
                     retVal = cont.Coeffs[0] * Math.Exp(cont.Coeffs[1] * x) * (1.0 + (y * y) * (cont.Coeffs[2] / (1.0 + cont.Coeffs[3] * x)));
                     break;
-                case EEquation.PolyAndPressDepSoundSpeed:
+                case EEquation.cTK_DoubleArgDicht:
                     retVal = cont.Coeffs[0] * (1.0 + cont.Coeffs[1] * x) * (1.0 + cont.Coeffs[2] * y + cont.Coeffs[3] * (y * y));
                     break;
-                case EEquation.SIM_9_Reziprok_Ueber_3_Pow_4T:
+                case EEquation.cTK_ReziPoly:
                     if (x <= cont.Coeffs[4])
                     {
                         x = cont.Coeffs[4];
@@ -564,14 +564,14 @@ namespace LordeNo.MediaLibraries
                         retVal = 1.0 / Temp;
                     }
                     break;
-                case EEquation.SIM_10_PolyPowerPressure:
+                case EEquation.cTK_IvosDoppel:
                     retVal = cont.Coeffs[0]
                        + x * cont.Coeffs[1]
                        + y * cont.Coeffs[2]
                        + x * y * cont.Coeffs[3]
                        + x * x * y * cont.Coeffs[4];
                     break;
-                case EEquation.KinViskosity:     // Equation13
+                case EEquation.cTK_AntonieVapor:     // Equation13
                     {
                         double kintemp;
 
@@ -590,7 +590,7 @@ namespace LordeNo.MediaLibraries
                         }
                     }
                     break;
-                case EEquation.SIM_67_AgarwalSoundSpeed: // T, H
+                case EEquation.cTK_IvosZweiterStreich: // T, H
                     {
                         x = 273.15 + x;
                         // Zero kelvin or a zero second input would divide by zero in the
@@ -605,7 +605,7 @@ namespace LordeNo.MediaLibraries
                         }
                     }
                     break;
-                case EEquation.SIM_6_RedlichKwongPower5: // Zustandsfkt. Redlich-Kwo.	// X=T
+                case EEquation.cTK_AstmDoppelLog: // Zustandsfkt. Redlich-Kwo.	// X=T
                     {
                         // Coeffs[4] is the lower temperature bound in °C, applied before the
                         // kelvin conversion.
@@ -631,10 +631,10 @@ namespace LordeNo.MediaLibraries
                         }
                     }
                     break;
-                case EEquation.LinearInXY_1:     // Equation16:
+                case EEquation.cTK_cMitTundP_3Koeffs:     // Equation16:
                     retVal = cont.Coeffs[0] + x * cont.Coeffs[1] + y * cont.Coeffs[2];
                     break;
-                case EEquation.SIM_444_VC_Exponential: // C20: Equation18
+                case EEquation.cTK_DoubleArgSinus: // C20: Equation18
                     {
                         // Berechnung der aktuellen VC-Berechnung, die ja abhängig von T=Temperatur
                         // und u=Mach-Zahl ist
@@ -647,7 +647,7 @@ namespace LordeNo.MediaLibraries
                                  + (1.0 + temp_K * cont.Coeffs[4]));
                     }
                     break;
-                case EEquation.SIM_444_VC_Poly1:    // C20: Equation20
+                case EEquation.cTK_TripleS:    // C20: Equation20
                     {
                         double temp_K;
 
@@ -659,7 +659,7 @@ namespace LordeNo.MediaLibraries
                                    + cont.Coeffs[3] * temp_K + cont.Coeffs[4];
                     }
                     break;
-                case EEquation.KinViscExpo_EtoPow_XM_PowZ: // C20: Equation21
+                case EEquation.cTK_ViskForGas: // C20: Equation21
                     {
                         double Z;
                         double Zaehler, Nenner;
@@ -689,18 +689,18 @@ namespace LordeNo.MediaLibraries
                         retVal = Z;
                     }
                     break;
-                case EEquation.SIM_444_PressDepSoundSpeedGas: // C20: Equation24
+                case EEquation.cTK_HpIonlyCaliFactor: // C20: Equation24
                     {
                         retVal = cont.Coeffs[0];
                     }
                     break;
-                case EEquation.Poly3LTS:
+                case EEquation.cTK_Keil2SurfaceTemp:
                     T2 = x - cont.Coeffs[0];
                     retVal = cont.Coeffs[1]
                        + cont.Coeffs[2] * T2
                        + cont.Coeffs[3] * T2 * T2 * T2;
                     break;
-                case EEquation.VDI3734:
+                case EEquation.cTK_Surface2KeilTemp:
 
                     T2 = x - cont.Coeffs[0];
                     retVal = (x - cont.Coeffs[1]) / cont.Coeffs[2]
@@ -710,17 +710,17 @@ namespace LordeNo.MediaLibraries
                 // These ids have no formula here and evaluate to 0.0 without logging. The gas-law
                 // density id is handled directly in CalculateFluidDensity and in the Z factor
                 // code, not here.
-                case EEquation.SoundSpeed5:
-                case EEquation.NotUsedEquation:
-                case EEquation.SIM_444_UNDEF:
-                case EEquation.SIM_444_TDiv_SDT_Div_Z_Pow_P_Pow_E:
-                case EEquation.Equation3:
-                case EEquation.Equation11:
-                case EEquation.Equation12:
+                case EEquation.cTK_HpiSoundSpeed3pT:
+                case EEquation.cTK_DoubleArgs:
+                case EEquation.cTK_Invalid:
+                case EEquation.cTK_GAS_MolmasseUndZn:
+                case EEquation.cTK_MitzMenHilRich:
+                case EEquation.cTK_HpiSoundSpeed:
+                case EEquation.cTK_HpiDichte:
                     retVal = 0.0;
                     break;
 
-                case EEquation.SIM_444_PressDepDensityOil:
+                case EEquation.cTK_DoubleArgPoly:
                     {
                         double temp_K;
 
@@ -739,7 +739,7 @@ namespace LordeNo.MediaLibraries
                     }
                     break;
 
-                case EEquation.SIM_444_PressDepSoundSpeedOil:
+                case EEquation.cTK_eASTMDLog:
                     // Viskositätsberechnung
                     {
                         double vogel;
@@ -796,7 +796,7 @@ namespace LordeNo.MediaLibraries
             // at the fluid temperature
             cont = new CoefficientsContainer()
             {
-                EquId = EEquation.SIM_14_Pow_4
+                EquId = EEquation.cTK_Polynom
             };
 
             for (i = 0; i < 5; i++)
@@ -811,7 +811,7 @@ namespace LordeNo.MediaLibraries
             result = CoefficientsContainerCalc(pressure, 0.0, cont);
 
             // Equation 9
-            if ((coeffContSpecial15.EquId == EEquation.SIM_9_Reziprok_Ueber_3_Pow_4T) &&
+            if ((coeffContSpecial15.EquId == EEquation.cTK_ReziPoly) &&
                 (Math.Abs(result) > double.Epsilon))
             {
                 result = 1.0 / result;
@@ -950,7 +950,7 @@ namespace LordeNo.MediaLibraries
             out bool needsConcentration)
         {
             // The gas-law density always uses pressure directly, regardless of MAGIC_BIT.
-            if (densityContainer.EquId == EEquation.SIM_444_TDiv_SDT_Div_Z_Pow_P_Pow_E)
+            if (densityContainer.EquId == EEquation.cTK_GAS_MolmasseUndZn)
             {
                 needsPressure = true;
                 needsConcentration = false;
@@ -1008,23 +1008,23 @@ namespace LordeNo.MediaLibraries
 
             // Certain container needs always 2 parameters
             // Thus no checking of any values
-            if (container.EquId == EEquation.SIM_7_PressDepSoundSpeed
-                || container.EquId == EEquation.PolyAndPressDepSoundSpeed
-                || container.EquId == EEquation.SIM_10_PolyPowerPressure
-                || container.EquId == EEquation.SIM_67_AgarwalSoundSpeed
-                || container.EquId == EEquation.SIM_444_VC_Exponential
-                || container.EquId == EEquation.SIM_444_VC_Poly1
-                || container.EquId == EEquation.KinViscExpo_EtoPow_XM_PowZ)
+            if (container.EquId == EEquation.cTK_DoubleArgVeloc
+                || container.EquId == EEquation.cTK_DoubleArgDicht
+                || container.EquId == EEquation.cTK_IvosDoppel
+                || container.EquId == EEquation.cTK_IvosZweiterStreich
+                || container.EquId == EEquation.cTK_DoubleArgSinus
+                || container.EquId == EEquation.cTK_TripleS
+                || container.EquId == EEquation.cTK_ViskForGas)
             {
                 return true;
             }
 
             // Certain container only need 2 parameters, if the coefficients for the second parameter are not 0.0
-            if ((container.EquId == EEquation.ExpAsympDekay) && (!coeff2IsZero && !coeff3IsZero))
+            if ((container.EquId == EEquation.cTK_DoubleArgVisk) && (!coeff2IsZero && !coeff3IsZero))
             {
                 return true;
             }
-            if (container.EquId == EEquation.LinearInXY_1 && !coeff2IsZero)
+            if (container.EquId == EEquation.cTK_cMitTundP_3Koeffs && !coeff2IsZero)
             {
                 return true;
             }

@@ -2,7 +2,7 @@ using LordeNo.Contracts.Common;
 
 namespace LordeNo.MediaLibraries
 {
-    internal class FluidProperties : IFluidProperties
+    internal class FluidProperties : IFluidProperties, ILibraryFluid
     {
         public IDescriptorAndHash DescriptorAndHash { get; set; }
         /// <summary>
@@ -26,9 +26,9 @@ namespace LordeNo.MediaLibraries
         public ISteamCoefficient SteamCoeffs        { get; set; }
         public ICoefficientsContainer EquilibriumPressure { get; set; }
         /// <summary>
-        /// Type is always Liquid, whatever the descriptor, even for gases.
+        /// Type is always Fluid, whatever the descriptor, even for gases.
         /// </summary>
-        public EMediumType Type                     { get { return EMediumType.Liquid; } }
+        public EMediumType Type                     { get { return EMediumType.Fluid; } }
         /// <summary>
         /// Category is worked out from the current descriptor on every read and throws if
         /// DescriptorAndHash is null.

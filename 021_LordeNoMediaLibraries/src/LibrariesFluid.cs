@@ -31,12 +31,12 @@ namespace LordeNo.MediaLibraries
         {
             bool isInLib = false;
 
-            // Only Eusr goes to the user library and only Esys or Euni to the built-in one; every
+            // Only User goes to the user library and only Known or Other to the built-in one; every
             // other category is never found.
             EMediumCategory category = Constants.Descriptor.GetMediumCategory(descriptorAndHash);
             switch (category)
             {
-                case EMediumCategory.Eusr:
+                case EMediumCategory.User:
                     // The user lookup takes the full descriptor and hash, while GetProps passes
                     // only the descriptor.
                     if (m_UserLibrariesFluid.UserIsInLib(descriptorAndHash))
@@ -44,14 +44,14 @@ namespace LordeNo.MediaLibraries
                         isInLib = true;
                     }
                     break;
-                case EMediumCategory.Esys:
-                case EMediumCategory.Euni:
+                case EMediumCategory.Known:
+                case EMediumCategory.Other:
                     if (m_ROMLibrariesFluid.ROMIsInLib(descriptorAndHash))
                     {
                         isInLib = true;
                     }
                     break;
-                case EMediumCategory.Emedium:
+                case EMediumCategory.Unknown:
                 case EMediumCategory.Etdc:
                 default:
                     break;
@@ -62,7 +62,7 @@ namespace LordeNo.MediaLibraries
 
 
         /// <summary>
-        /// Returns null for Emedium, Etdc or unknown categories, and whatever the library leaves in
+        /// Returns null for Unknown, Etdc or other categories, and whatever the library leaves in
         /// props when the descriptor is absent.
         /// </summary>
         internal IFluidProperties GetProps(IDescriptorAndHash descriptorAndHash)
@@ -72,14 +72,14 @@ namespace LordeNo.MediaLibraries
             EMediumCategory category = Constants.Descriptor.GetMediumCategory(descriptorAndHash);
             switch (category)
             {
-                case EMediumCategory.Eusr:
+                case EMediumCategory.User:
                     m_UserLibrariesFluid.UserGetProps(descriptorAndHash.Descriptor, out props);
                     break;
-                case EMediumCategory.Esys:
-                case EMediumCategory.Euni:
+                case EMediumCategory.Known:
+                case EMediumCategory.Other:
                     m_ROMLibrariesFluid.ROMGetProps(descriptorAndHash.Descriptor, out props);
                     break;
-                case EMediumCategory.Emedium:
+                case EMediumCategory.Unknown:
                 case EMediumCategory.Etdc:
                 default:
                     break;

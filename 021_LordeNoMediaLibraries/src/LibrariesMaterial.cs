@@ -31,25 +31,25 @@ namespace LordeNo.MediaLibraries
         {
             bool isInLib = false;
 
-            // Eusr checks the user library, Esys and Euni the built-in one; Emedium, Etdc and
+            // User checks the user library, Known and Other the built-in one; Unknown, Etdc and
             // anything else report false.
             EMediumCategory category = Constants.Descriptor.GetMediumCategory(descriptor);
             switch (category)
             {
-                case EMediumCategory.Eusr:
+                case EMediumCategory.User:
                     if (m_UserLibrariesMaterial.UserIsInLib(descriptor.Descriptor))
                     {
                         isInLib = true;
                     }
                     break;
-                case EMediumCategory.Esys:
-                case EMediumCategory.Euni:
+                case EMediumCategory.Known:
+                case EMediumCategory.Other:
                     if (m_ROMLibrariesMaterial.ROMIsInLib(descriptor.Descriptor))
                     {
                         isInLib = true;
                     }
                     break;
-                case EMediumCategory.Emedium:
+                case EMediumCategory.Unknown:
                 case EMediumCategory.Etdc:
                 default:
                     break;
@@ -68,14 +68,14 @@ namespace LordeNo.MediaLibraries
             EMediumCategory category = Constants.Descriptor.GetMediumCategory(descriptor);
             switch (category)
             {
-                case EMediumCategory.Eusr:
+                case EMediumCategory.User:
                     m_UserLibrariesMaterial.UserGetProps(descriptor.Descriptor, out props);
                     break;
-                case EMediumCategory.Esys:
-                case EMediumCategory.Euni:
+                case EMediumCategory.Known:
+                case EMediumCategory.Other:
                     m_ROMLibrariesMaterial.ROMGetProps(descriptor.Descriptor, out props);
                     break;
-                case EMediumCategory.Emedium:
+                case EMediumCategory.Unknown:
                 case EMediumCategory.Etdc:
                 default:
                     break;

@@ -6,7 +6,7 @@ namespace LordeNo.MediaLibraries
     /// Data carrier for a material entry; the derived flags are recomputed from PropertyBits on
     /// every read.
     /// </summary>
-    internal class MaterialProperties : IMaterialProperties
+    internal class MaterialProperties : IMaterialProperties, ILibraryMaterial
     {
         public uint PropertyBits { get; set; }
 

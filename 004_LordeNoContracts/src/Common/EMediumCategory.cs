@@ -21,6 +21,11 @@ namespace LordeNo.Contracts.Common
         /// <summary>
         /// Anything that is wrong or not supported - either by MedienBib.dll or by external sources
         /// </summary>
-        Unknown = 3
+        Unknown = 3,
+        /// <summary>
+        /// Named beside the others by the media library lookups (021), which keep no substances
+        /// of it; nothing in the tree yields it.
+        /// </summary>
+        Etdc = 4
     }
 }

@@ -29,7 +29,7 @@ namespace LordeNo.MediaLibraries.ROMLibraries
     /// <summary>
     /// Give back an enumeration of the fluid properties
     /// </summary>
-    internal IEnumerable<FluidProperties> Fluids => m_ROMLibrariesFluidList;
+    internal IEnumerable<ILibraryFluid> Fluids => m_ROMLibrariesFluidList;
 
     /// <summary>
     /// Gets the fluid properties from master propertie lib.

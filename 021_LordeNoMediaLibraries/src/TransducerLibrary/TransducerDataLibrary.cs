@@ -1,4 +1,3 @@
-using TorroFen.Domain.TransducerDatenbank;
 
 namespace LordeNo.MediaLibraries.TransducerLibrary
 {

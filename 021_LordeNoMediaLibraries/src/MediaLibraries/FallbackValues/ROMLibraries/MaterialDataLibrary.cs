@@ -1,0 +1,9 @@
+using LordeNo.MediaLibraries;
+
+namespace MediaLibraries.FallbackValues.ROMLibraries
+{
+    internal class MaterialDataLibrary
+    {
+        internal static MaterialProperties[] materialPropertiesList = { };
+    }
+}
