@@ -7,14 +7,12 @@ namespace MediaLibraries.FallbackValues.ROMLibraries
         internal const ushort cTK_MagicBit = 1;
 
         /// <summary>
-        /// Starts null; every reader must cope with the table being empty until something assigns
-        /// it, since nothing in this class fills it.
+        /// Filled with the built-in fluids by the static constructor in FluidDataLibrary.Data.cs.
         /// </summary>
         internal static FluidProperties[] fluidPropertiesList = null;
         internal static BibWaterWMMProps[] RBibWaterWProps = null;
         /// <summary>
-        /// Struct or reference fields left at default until assigned elsewhere; readers should not
-        /// assume coefficients exist.
+        /// The natural gas and methane tables, also filled in FluidDataLibrary.Data.cs.
         /// </summary>
         internal static CoefficientsContainerSpecial15 FluidSpecial_StandardErdGas_GasCompFactor_Z;
         internal static CoefficientsContainerSpecial15 FluidSpecial_StandardErdGas_SoundSpeed;
