@@ -9,7 +9,8 @@ namespace LordeNo.Contracts.Common
         cTK_Invalid = 0,
 
         /// <summary>
-        /// a to d are read from ICoefficientsContainer.Coeffs in order.
+        /// The media library evaluates it from the constant term up: Coeffs[0] + Coeffs[1]*x + ...
+        /// + Coeffs[8]*x^8.
         /// </summary>
         cTK_Polynom = 1,                        // y            = ax³ + bx² + cx + d
 
