@@ -17,6 +17,18 @@ namespace LordeNo.Contracts.DataSource
     MBus = 9,
     BacnetVirt = 10,
     BacnetIPVirt = 11,
-    SdCard = 12
+    SdCard = 12,
+    Unknown,
+    DigitalOutputs,
+    End,
+    Resistor,
+    SensorPlug,
+    SensorPlugNonReadable,
+    Profibus,
+    DeviceNet,
+    AnalogOutput,
+    Profinet,
+    ProfinetAndProfibus,
+    EtherNetIp
   }
 }

@@ -101,6 +101,16 @@ namespace LordeNo.Contracts.DataSource
     HIFS,
     HIFR,
     HIFE,
-    HBST
+    HBST,
+    DiagnosticChannelSoundSpeed1,
+    DiagnosticChannelSoundSpeed2,
+    DiagnosticChannelSoundSpeed3,
+    DiagnosticChannelFlowVelocity1,
+    DiagnosticChannelFlowVelocity2,
+    DiagnosticChannelFlowVelocity3,
+    DiagnosticChannelOwidIntersection1,
+    DiagnosticChannelOwidIntersection2,
+    DiagnosticChannelOwidIntersection3,
+    DiagnosticChannelSignalQuality
   }
 }

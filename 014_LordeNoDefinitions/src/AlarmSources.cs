@@ -127,19 +127,19 @@ namespace LordeNo.Definitions
 
         private static readonly EChannelAlarmSourceRid[] s_HpiRids = new[]
         {
-            EChannelAlarmSourceRid.AlarmProcessorDataSet, 
-            EChannelAlarmSourceRid.AlarmProcessorGeneralState, 
-            EChannelAlarmSourceRid.AlarmProcessorProcessingState,
-            EChannelAlarmSourceRid.AlarmProcessorLifeCheck, 
-            EChannelAlarmSourceRid.BasicCalculationStatus, 
-            EChannelAlarmSourceRid.DataSetsStatus,
-            EChannelAlarmSourceRid.FlowCalculationStatus, 
-            EChannelAlarmSourceRid.FrequencyGenerationStatus, 
-            EChannelAlarmSourceRid.HardwareChecking, 
-            EChannelAlarmSourceRid.HighMeasurementLoadStatus,
-            EChannelAlarmSourceRid.ProcessorInformationFaultStatus, 
-            EChannelAlarmSourceRid.ProcessorInformationWarningStatus, 
-            EChannelAlarmSourceRid.ProcessorInformationErrorStatus 
+            EChannelAlarmSourceRid.HCBC, 
+            EChannelAlarmSourceRid.HDBS, 
+            EChannelAlarmSourceRid.HSGS,
+            EChannelAlarmSourceRid.HAPS, 
+            EChannelAlarmSourceRid.HSG_, 
+            EChannelAlarmSourceRid.HAPI,
+            EChannelAlarmSourceRid.HVCF, 
+            EChannelAlarmSourceRid.HSBD, 
+            EChannelAlarmSourceRid.HSAP, 
+            EChannelAlarmSourceRid.HDES,
+            EChannelAlarmSourceRid.HIFS, 
+            EChannelAlarmSourceRid.HIFR, 
+            EChannelAlarmSourceRid.HIFE 
         };
 
         private static readonly IList<string> s_HpiInterface = new[]

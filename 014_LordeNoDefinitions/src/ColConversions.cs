@@ -14,7 +14,7 @@ namespace LordeNo.Definitions
 
         /// <summary>
         /// Resolves the group in two steps: column to register code, then register code to group.
-        /// Either step can log a warning, and an unknown column ends in MD_eNone.
+        /// Either step can log a warning, and an unknown column ends in Undef.
         /// </summary>
         public static GPP GetGPPIdFromLoggerCol(ELoggerCol colId)
         {
@@ -26,7 +26,7 @@ namespace LordeNo.Definitions
         /// <summary>
         /// Columns in the measurement state, velocity error and density groups are kept out of
         /// diagnostics. This covers every column whose code maps to those groups, for example R1__
-        /// to R4__, SDEB, LCIB, HDES and HDEA. Unknown columns resolve to MD_eNone and so count as
+        /// to R4__, SDEB, LCIB, HDES and HDEA. Unknown columns resolve to Undef and so count as
         /// valid.
         /// </summary>
         public static bool ValidForDiagnostics(ELoggerCol loggerCol)
@@ -34,9 +34,9 @@ namespace LordeNo.Definitions
             GPP group = GetGPPIdFromLoggerCol(loggerCol);
             switch (group)
             {
-                case GPP.MD_eMeasState:
-                case GPP.MD_eVelocityError:
-                case GPP.MD_eHCbDensity:
+                case GPP.Bit:
+                case GPP.Bits:
+                case GPP.FluidIndex:
                     return false;
             }
             return true;
@@ -50,104 +50,104 @@ namespace LordeNo.Definitions
         /// </summary>
         private static readonly Dictionary<ELoggerCol, string> m_RidDictionary = new Dictionary<ELoggerCol, string>()
         {
-            {ELoggerCol.eLoggerColNone, "?RID"},
-            {ELoggerCol.eLoggerColSecVErr_DSN, "?RID"},
-            {ELoggerCol.eLoggerColSecFlowCnt, "?RID"},
-            {ELoggerCol.eLoggerColSecFlowCnt1Bits, "?RID"},
-            {ELoggerCol.eLoggerColCorrFlow, "CFLU"},
-            {ELoggerCol.eLoggerColDIFTemp, "CDIF"},
-            {ELoggerCol.eLoggerColFRZInt, "FSTR"},
-            {ELoggerCol.eLoggerColFrVol, "FVOL"},
-            {ELoggerCol.eLoggerColFrCntNeg, "FNVO"},
-            {ELoggerCol.eLoggerColFrMass, "FMAS"},
-            {ELoggerCol.eLoggerColFrHeat, "FHEA"},
-            {ELoggerCol.eLoggerColSecKFactInteg, "FKNZ"},
-            {ELoggerCol.eLoggerColFrVolPlus, "QVP_"},
-            {ELoggerCol.eLoggerColFrVolMinus, "QVN_"},
-            {ELoggerCol.eLoggerColFrCntPlus, "QNP_"},
-            {ELoggerCol.eLoggerColFrCntMinus, "QNN_"},
-            {ELoggerCol.eLoggerColFrMassPlus, "QMP_"},
-            {ELoggerCol.eLoggerColFrMassMinus, "QMN_"},
-            {ELoggerCol.eLoggerColFrHeatPlus, "QHP_"},
-            {ELoggerCol.eLoggerColFrHeatMinus, "QHN_"},
-            {ELoggerCol.eLoggerColPrTempFinal, "PTF_"},
-            {ELoggerCol.eLoggerColPrTempExtendedUncorrected, "PTX_"},
-            {ELoggerCol.eLoggerColPrTempDiff, "PTD_"},
-            {ELoggerCol.eLoggerColFrProgAvValid, "PPF_"},
-            {ELoggerCol.eLoggerColPrProgMax3secValid, "PPX_"},
-            {ELoggerCol.eLoggerColPrOhmTemp, "PROH"},
-            {ELoggerCol.eLoggerColPrVKorr, "PVK_"},
-            {ELoggerCol.eLoggerColPrVDampErrS, "PVD_"},
-            {ELoggerCol.eLoggerColPrDampingMeasPoints, "PDMP"},
-            {ELoggerCol.eLoggerColPrGasCorrFactor, "PGCF"},
-            {ELoggerCol.eLoggerColModuleCommonInput1, "MCI1"},
-            {ELoggerCol.eLoggerColModuleCommonInput2, "MCI2"},
-            {ELoggerCol.eLoggerColModuleCommonInput3, "MCI3"},
-            {ELoggerCol.eLoggerColModuleCommonInput4, "MCI4"},
-            {ELoggerCol.eLoggerColSecGasInt, "SGAI"},
-            {ELoggerCol.eLoggerColSecAmp, "SAMP"},
-            {ELoggerCol.eLoggerColECSQuality, "SQUA"},
-            {ELoggerCol.eLoggerColSecSNRrateFS, "SSC_"},
-            {ELoggerCol.eLoggerColSecSNRate, "SSN_"},
-            {ELoggerCol.eLoggerColSecVel, "SVA_"},
-            {ELoggerCol.eLoggerColSecVelTheoretic, "SVT_"},
-            {ELoggerCol.eLoggerColSecDrift, "SDDR"},
-            {ELoggerCol.eLoggerColSecVErr, "SDEB"},
-            {ELoggerCol.eLoggerColDynTknvalue, "DTKV"},
-            {ELoggerCol.eLoggerColDynTknrel, "DTKR"},
-            {ELoggerCol.eLoggerColLCIBcompressed, "LCIB"},
-            {ELoggerCol.eLoggerColPhysSendStageDownReasonChnA, "R1__"},
-            {ELoggerCol.eLoggerColPhysSendStageDownReasonChnB, "R2__"},
-            {ELoggerCol.eLoggerColPhysSendStageDownReasonChnC, "R3__"},
-            {ELoggerCol.eLoggerColPhysSendStageDownReasonChnD, "R4__"},
-            {ELoggerCol.eLoggerColModuleCalcWarnings, "MWTH"},
-            {ELoggerCol.eLoggerColModuleCalcStates, "MMSS"},
-            {ELoggerCol.eLoggerColMeasState, "GLMS"},
-            {ELoggerCol.eLoggerColSecVelPathAlarm, "VPTA"},
-            {ELoggerCol.eLoggerColSecVelPathFault, "VPTF"},
-            {ELoggerCol.eLoggerColSecVelPathDegrade, "VPTD"},
-            {ELoggerCol.eLoggerColDynTknAlarm, "STTA"},
-            {ELoggerCol.eLoggerColDynTv, "STTV"},
-            {ELoggerCol.eLoggerColSADNoisetrack, "NoiseTrek"},
-            {ELoggerCol.eLoggerColSADGntFail, "GainToFail"},
-            {ELoggerCol.eLoggerColSADSegOver, "VPathOverflow"},
-            {ELoggerCol.eLoggerColSADLowCutted, "LowCutted"},
-            {ELoggerCol.eLoggerColSADPicDetected, "PicDetected"},
-            {ELoggerCol.eLoggerColSADFastFood, "FastFood"},
-            {ELoggerCol.eLoggerColPhysDiagRcvCrossTrafField, "PDRVC"},
-            {ELoggerCol.eLoggerColPhysDiagRcvSigStreng, "PDRSS"},
-            {ELoggerCol.eLoggerColPhysDiagMeanAmpMeas, "PDMAM"},
-            {ELoggerCol.eLoggerColPhysDiagAbsAmpMeas, "PDAAM"},
-            {ELoggerCol.eLoggerColPhysDiagMeanGntAdj, "PDMGA"},
-            {ELoggerCol.eLoggerColPhysDiagAbsGntAdj, "PDAGA"},
-            {ELoggerCol.eLoggerColPhysDiagMeanSignToNr, "PDMSN"},
-            {ELoggerCol.eLoggerColPhysDiagAbsSignToNr, "PDASN"},
-            {ELoggerCol.eLoggerColPhysDiagMeanSnrChng, "PDMSC"},
-            {ELoggerCol.eLoggerColPhysDiagAbsSnrChng, "PDASC"},
-            {ELoggerCol.eLoggerColPhysDiagMeanAbsVel, "PDMVC"},
-            {ELoggerCol.eLoggerColPhysDiagAbsAbsVel, "PDAVC"},
-            {ELoggerCol.eLoggerColPhysDiagMeanSoundSpeed, "PDMSS"},
-            {ELoggerCol.eLoggerColPhysDiagAbsSoundSpeed, "PDASS"},
-            {ELoggerCol.eLoggerColPhysDiagMeanVelTheor, "PDMVT"},
-            {ELoggerCol.eLoggerColPhysDiagAbsVelTheor, "PDAVT"},
-            {ELoggerCol.eLoggerColPhysDiagMeanVelAver, "PDMVA"},
-            {ELoggerCol.eLoggerColPhysDiagAbsVelAver, "PDAVA"},
-            {ELoggerCol.eLoggerColPhCorrWorkSum, "HCBC"},
-            {ELoggerCol.eLoggerColAuxHystereseState, "HDBS" },
-            {ELoggerCol.eLoggerColCoreHystereseSgas, "HSGS"},
-            {ELoggerCol.eLoggerColCoreHystereseSair, "HAPS"},
-            {ELoggerCol.eLoggerColCorrHystereseSgasInterp, "HSG_"},
-            {ELoggerCol.eLoggerColCorrHystereseSairInterp, "HAPI"},
-            {ELoggerCol.eLoggerColCoreHystereseVC, "HVCF"},
-            {ELoggerCol.eLoggerColHystLastCorrectedBinUsed, "HSBD"},
-            {ELoggerCol.eLoggerColCorrHystereseSpeedOfSound, "HSAP"},
-            {ELoggerCol.eLoggerColCoreHystereseDensity, "HDES"},
-            {ELoggerCol.eLoggerColCorrHystereseDensity, "HDEA"},
-            {ELoggerCol.eLoggerColHystHeatCapacity, "HCPL"},
-            {ELoggerCol.eLoggerColFastCorrectionCounter, "HIFS"},
-            {ELoggerCol.eLoggerColFastCorrectionPressCoeff, "HIFR"},
-            {ELoggerCol.eLoggerColFastCorrectionTempCoeff, "HIFE"},
-            {ELoggerCol.eLoggerColBsToStInrange, "HBST"}
+            {ELoggerCol.NoCol, "?RID"},
+            {ELoggerCol.PMRMom, "?RID"},
+            {ELoggerCol.PMRqpos, "?RID"},
+            {ELoggerCol.PMRqneg, "?RID"},
+            {ELoggerCol.SoundSpeed, "CFLU"},
+            {ELoggerCol.SoundspeedDiff, "CDIF"},
+            {ELoggerCol.FlowVelocity, "FSTR"},
+            {ELoggerCol.VolumeFlow, "FVOL"},
+            {ELoggerCol.NormVolumeFlow, "FNVO"},
+            {ELoggerCol.MassFlow, "FMAS"},
+            {ELoggerCol.ThermalFlow, "FHEA"},
+            {ELoggerCol.Analytics, "FKNZ"},
+            {ELoggerCol.VolumePos, "QVP_"},
+            {ELoggerCol.VolumeNeg, "QVN_"},
+            {ELoggerCol.NormVolumePos, "QNP_"},
+            {ELoggerCol.NormVolumeNeg, "QNN_"},
+            {ELoggerCol.MassPos, "QMP_"},
+            {ELoggerCol.MassNeg, "QMN_"},
+            {ELoggerCol.HeatPos, "QHP_"},
+            {ELoggerCol.HeatNeg, "QHN_"},
+            {ELoggerCol.TemperatureFluid, "PTF_"},
+            {ELoggerCol.TemperatureAux, "PTX_"},
+            {ELoggerCol.TemperatureDiff, "PTD_"},
+            {ELoggerCol.PressureFluid, "PPF_"},
+            {ELoggerCol.PressureAux, "PPX_"},
+            {ELoggerCol.Density, "PROH"},
+            {ELoggerCol.KinematicViscosity, "PVK_"},
+            {ELoggerCol.DynamicViscosity, "PVD_"},
+            {ELoggerCol.Damping, "PDMP"},
+            {ELoggerCol.GasCompFactor, "PGCF"},
+            {ELoggerCol.CommonInput1, "MCI1"},
+            {ELoggerCol.CommonInput2, "MCI2"},
+            {ELoggerCol.CommonInput3, "MCI3"},
+            {ELoggerCol.CommonInput4, "MCI4"},
+            {ELoggerCol.Gain, "SGAI"},
+            {ELoggerCol.Amplitude, "SAMP"},
+            {ELoggerCol.Quality, "SQUA"},
+            {ELoggerCol.SCNR, "SSC_"},
+            {ELoggerCol.SNR, "SSN_"},
+            {ELoggerCol.VariAmp, "SVA_"},
+            {ELoggerCol.VariTime, "SVT_"},
+            {ELoggerCol.DetectionRate, "SDDR"},
+            {ELoggerCol.DiagErrorBits, "SDEB"},
+            {ELoggerCol.KeilTempV, "DTKV"},
+            {ELoggerCol.KeilTempR, "DTKR"},
+            {ELoggerCol.ChannelInfoBits, "LCIB"},
+            {ELoggerCol.isR1, "R1__"},
+            {ELoggerCol.isR2, "R2__"},
+            {ELoggerCol.isR3, "R3__"},
+            {ELoggerCol.isR4, "R4__"},
+            {ELoggerCol.WallThickness, "MWTH"},
+            {ELoggerCol.MaterialSoundSpeed, "MMSS"},
+            {ELoggerCol.Milliseconds, "GLMS"},
+            {ELoggerCol.TimeMeasured, "VPTA"},
+            {ELoggerCol.TimeFluid, "VPTF"},
+            {ELoggerCol.TimeDifference, "VPTD"},
+            {ELoggerCol.TransTempAvg, "STTA"},
+            {ELoggerCol.isTransTempVialoted, "STTV"},
+            {ELoggerCol.isNoiseTrek, "NoiseTrek"},
+            {ELoggerCol.isGainToFail, "GainToFail"},
+            {ELoggerCol.isVPfadOverflow, "VPathOverflow"},
+            {ELoggerCol.isLowCutted, "LowCutted"},
+            {ELoggerCol.isPicDetected, "PicDetected"},
+            {ELoggerCol.isFastFood, "FastFood"},
+            {ELoggerCol.PDRVelocity, "PDRVC"},
+            {ELoggerCol.PDRSoundspeed, "PDRSS"},
+            {ELoggerCol.PMAmplitude, "PDMAM"},
+            {ELoggerCol.PDAAmplitude, "PDAAM"},
+            {ELoggerCol.PMGain, "PDMGA"},
+            {ELoggerCol.PDAGain, "PDAGA"},
+            {ELoggerCol.PMSNR, "PDMSN"},
+            {ELoggerCol.PDASNR, "PDASN"},
+            {ELoggerCol.PMSCNR, "PDMSC"},
+            {ELoggerCol.PDASCNR, "PDASC"},
+            {ELoggerCol.PMVelocity, "PDMVC"},
+            {ELoggerCol.PDAVelocity, "PDAVC"},
+            {ELoggerCol.PMSoundspeed, "PDMSS"},
+            {ELoggerCol.PDASoundspeed, "PDASS"},
+            {ELoggerCol.PMVariTime, "PDMVT"},
+            {ELoggerCol.PDAVariTime, "PDAVT"},
+            {ELoggerCol.PMVariAmp, "PDMVA"},
+            {ELoggerCol.PDAVariAmp, "PDAVA"},
+            {ELoggerCol.HpiSoundSpeedBC, "HCBC"},
+            {ELoggerCol.HpiDensityBCSS, "HDBS" },
+            {ELoggerCol.HpiSpecificGravitySS, "HSGS"},
+            {ELoggerCol.HpiAPINumberSS, "HAPS"},
+            {ELoggerCol.HpiSpecificGravity, "HSG_"},
+            {ELoggerCol.HpiAPINumber, "HAPI"},
+            {ELoggerCol.HpiVolumeComp, "HVCF"},
+            {ELoggerCol.HpiSlopeBatchDetector, "HSBD"},
+            {ELoggerCol.HpiSlopeAPI, "HSAP"},
+            {ELoggerCol.HpiDetectedFluid, "HDES"},
+            {ELoggerCol.HpiActualFluid, "HDEA"},
+            {ELoggerCol.HpiPressureComp, "HCPL"},
+            {ELoggerCol.HpiInterfaceStarts, "HIFS"},
+            {ELoggerCol.HpiInterfaceRun, "HIFR"},
+            {ELoggerCol.HpiInterfaceEnds, "HIFE"},
+            {ELoggerCol.HpiBatchState, "HBST"}
         };
 
         /// <summary>
@@ -160,31 +160,31 @@ namespace LordeNo.Definitions
         {
             switch (colId)
             {
-                case ELoggerCol.eLoggerColNone:
-                case ELoggerCol.eLoggerColFrVolPlus:
-                case ELoggerCol.eLoggerColFrVolMinus:
-                case ELoggerCol.eLoggerColSecVErr:
+                case ELoggerCol.NoCol:
+                case ELoggerCol.VolumePos:
+                case ELoggerCol.VolumeNeg:
+                case ELoggerCol.DiagErrorBits:
                     return false;
 
-                case ELoggerCol.eLoggerColLCIBcompressed:
-                case ELoggerCol.eLoggerColPhysSendStageDownReasonChnA:
-                case ELoggerCol.eLoggerColPhysSendStageDownReasonChnB:
-                case ELoggerCol.eLoggerColPhysSendStageDownReasonChnC:
-                case ELoggerCol.eLoggerColPhysSendStageDownReasonChnD:
-                case ELoggerCol.eLoggerColCorrHystereseDensity:
-                case ELoggerCol.eLoggerColCoreHystereseDensity:
-                case ELoggerCol.eLoggerColSADNoisetrack:
-                case ELoggerCol.eLoggerColSADGntFail:
-                case ELoggerCol.eLoggerColSADSegOver:
-                case ELoggerCol.eLoggerColSADLowCutted:
-                case ELoggerCol.eLoggerColSADPicDetected:
-                case ELoggerCol.eLoggerColSADFastFood:
-                case ELoggerCol.eLoggerColFrCntPlus:
-                case ELoggerCol.eLoggerColFrCntMinus:
-                case ELoggerCol.eLoggerColFrMassPlus:
-                case ELoggerCol.eLoggerColFrMassMinus:
-                case ELoggerCol.eLoggerColFrHeatPlus:
-                case ELoggerCol.eLoggerColFrHeatMinus:
+                case ELoggerCol.ChannelInfoBits:
+                case ELoggerCol.isR1:
+                case ELoggerCol.isR2:
+                case ELoggerCol.isR3:
+                case ELoggerCol.isR4:
+                case ELoggerCol.HpiActualFluid:
+                case ELoggerCol.HpiDetectedFluid:
+                case ELoggerCol.isNoiseTrek:
+                case ELoggerCol.isGainToFail:
+                case ELoggerCol.isVPfadOverflow:
+                case ELoggerCol.isLowCutted:
+                case ELoggerCol.isPicDetected:
+                case ELoggerCol.isFastFood:
+                case ELoggerCol.NormVolumePos:
+                case ELoggerCol.NormVolumeNeg:
+                case ELoggerCol.MassPos:
+                case ELoggerCol.MassNeg:
+                case ELoggerCol.HeatPos:
+                case ELoggerCol.HeatNeg:
                     return false;
             }
             return true;
@@ -194,7 +194,7 @@ namespace LordeNo.Definitions
         {
             // The lookup works only for columns listed in m_RidDictionary. Any other column logs a
             // warning and yields an empty string, which GetGPPIdFromRID then does not recognise,
-            // so it logs a second warning and returns MD_eNone.
+            // so it logs a second warning and returns Undef.
             if (m_RidDictionary.ContainsKey(colId)) return m_RidDictionary[colId];
             s_Log.LogWarning("GetRIDFromLoggerCol - Unknown ColId " + colId);
             return "";
@@ -202,24 +202,24 @@ namespace LordeNo.Definitions
 
         /// <summary>
         /// Only the four module common input columns count as common inputs. Their codes MCI1 to
-        /// MCI4 all resolve to the MD_eNone group.
+        /// MCI4 all resolve to the Undef group.
         /// </summary>
         public static bool IsCommonInput(ELoggerCol col)
         {
-            return col == ELoggerCol.eLoggerColModuleCommonInput1
-                || col == ELoggerCol.eLoggerColModuleCommonInput2
-                || col == ELoggerCol.eLoggerColModuleCommonInput3
-                || col == ELoggerCol.eLoggerColModuleCommonInput4;
+            return col == ELoggerCol.CommonInput1
+                || col == ELoggerCol.CommonInput2
+                || col == ELoggerCol.CommonInput3
+                || col == ELoggerCol.CommonInput4;
         }
 
         public static ELoggerCol GetLoggerColFromRID(string rid)
         {
             // The reverse lookup works only for a code held by exactly one column. "?RID" is
             // shared by four columns, so it, and any code used twice or not at all, logs a warning
-            // and yields eLoggerColNone.
+            // and yields NoCol.
             if (m_RidDictionary.Count(kvp => kvp.Value == rid) == 1) return m_RidDictionary.Single(kvp => kvp.Value == rid).Key;
             s_Log.LogWarning("GetLoggerColFromRID - Unknown RID " + rid);
-            return ELoggerCol.eLoggerColNone;
+            return ELoggerCol.NoCol;
         }
                         
         /// <summary>
@@ -244,7 +244,7 @@ namespace LordeNo.Definitions
 
         /// <summary>
         /// Many register codes share one group, for example QVP_, QVN_ and QVD_ all map to
-        /// MD_eFlowCounter. This switch also accepts codes that no logger column uses, so it can be
+        /// VolumeTotal. This switch also accepts codes that no logger column uses, so it can be
         /// called with codes from other sources.
         /// </summary>
         public static GPP GetGPPIdFromRID(string RID)
@@ -252,311 +252,311 @@ namespace LordeNo.Definitions
             switch (RID)
             {
                 case "CFLU":
-                    return GPP.MD_eFlow;
+                    return GPP.SoundSpeed;
                 case "CDIF":
-                    return GPP.MD_eFlow;
+                    return GPP.SoundSpeed;
                 case "FSTR":
-                    return GPP.MD_eFlowMinute;
+                    return GPP.FlowVelocity;
                 case "FVOL":
-                    return GPP.MD_eFlowVolume;
+                    return GPP.VolumeFlow;
                 case "FNVO":
-                    return GPP.MD_eFlowVolume;
+                    return GPP.VolumeFlow;
                 case "FMAS":
-                    return GPP.MD_eFlowMass;
+                    return GPP.MassFlow;
                 case "FHEA":
-                    return GPP.MD_eFlowHeat;
+                    return GPP.HeatFlow;
                 case "FKNZ":
-                    return GPP.MD_eKFactor;
+                    return GPP.AnalyticsUndef;
                 case "QVP_":
-                    return GPP.MD_eFlowCounter;
+                    return GPP.VolumeTotal;
                 case "QVN_":
-                    return GPP.MD_eFlowCounter;
+                    return GPP.VolumeTotal;
                 case "QVD_":
-                    return GPP.MD_eFlowCounter;
+                    return GPP.VolumeTotal;
                 case "QNP_":
-                    return GPP.MD_eFlowCounter;
+                    return GPP.VolumeTotal;
                 case "QNN_":
-                    return GPP.MD_eFlowCounter;
+                    return GPP.VolumeTotal;
                 case "QND_":
-                    return GPP.MD_eFlowCounter;
+                    return GPP.VolumeTotal;
                 case "QMP_":
-                    return GPP.MD_eFlowMassCounter;
+                    return GPP.MassTotal;
                 case "QMN_":
-                    return GPP.MD_eFlowMassCounter;
+                    return GPP.MassTotal;
                 case "QMD_":
-                    return GPP.MD_eFlowMassCounter;
+                    return GPP.MassTotal;
                 case "QHP_":
-                    return GPP.MD_eFlowHeatCounter;
+                    return GPP.HeatTotal;
                 case "QHN_":
-                    return GPP.MD_eFlowHeatCounter;
+                    return GPP.HeatTotal;
                 case "QHD_":
-                    return GPP.MD_eFlowHeatCounter;
+                    return GPP.HeatTotal;
                 case "IVA_":
-                    return GPP.MD_eFlowCounter;
+                    return GPP.VolumeTotal;
                 case "IVP_":
-                    return GPP.MD_eFlowCounter;
+                    return GPP.VolumeTotal;
                 case "IVN_":
-                    return GPP.MD_eFlowCounter;
+                    return GPP.VolumeTotal;
                 case "INA_":
-                    return GPP.MD_eFlowCounter;
+                    return GPP.VolumeTotal;
                 case "INP_":
-                    return GPP.MD_eFlowCounter;
+                    return GPP.VolumeTotal;
                 case "INN_":
-                    return GPP.MD_eFlowCounter;
+                    return GPP.VolumeTotal;
                 case "IMA_":
-                    return GPP.MD_eFlowMassCounter;
+                    return GPP.MassTotal;
                 case "IMP_":
-                    return GPP.MD_eFlowMassCounter;
+                    return GPP.MassTotal;
                 case "IMN_":
-                    return GPP.MD_eFlowMassCounter;
+                    return GPP.MassTotal;
                 case "IHA_":
-                    return GPP.MD_eFlowHeatCounter;
+                    return GPP.HeatTotal;
                 case "IHP_":
-                    return GPP.MD_eFlowHeatCounter;
+                    return GPP.HeatTotal;
                 case "IHN_":
-                    return GPP.MD_eFlowHeatCounter;
+                    return GPP.HeatTotal;
                 case "PTF_":
-                    return GPP.MD_eTemperature;
+                    return GPP.Temperature;
                 case "PTX_":
-                    return GPP.MD_eTemperature;
+                    return GPP.Temperature;
                 case "PTS_":
-                    return GPP.MD_eTemperature;
+                    return GPP.Temperature;
                 case "PTR_":
-                    return GPP.MD_eTemperature;
+                    return GPP.Temperature;
                 case "PTD_":
-                    return GPP.MD_eTemperature;
+                    return GPP.Temperature;
                 case "PPF_":
-                    return GPP.MD_eProgVar;
+                    return GPP.Pressure;
                 case "PPX_":
-                    return GPP.MD_eProgVar;
+                    return GPP.Pressure;
                 case "PPS_":
-                    return GPP.MD_eProgVar;
+                    return GPP.Pressure;
                 case "PPR_":
-                    return GPP.MD_eProgVar;
+                    return GPP.Pressure;
                 case "PPD_":
-                    return GPP.MD_eProgVar;
+                    return GPP.Pressure;
                 case "PROH":
-                    return GPP.MD_eOhmTemperature;
+                    return GPP.Density;
                 case "PVK_":
-                    return GPP.MD_eVelocityCorr;
+                    return GPP.ViscosityKIN;
                 case "PVD_":
-                    return GPP.MD_eDamping;
+                    return GPP.ViscosityDYN;
                 case "PDMP":
-                    return GPP.MD_eDampMeasPoints;
+                    return GPP.Damping;
                 case "PGCF":
-                    return GPP.MD_eGasCorrFactor;
+                    return GPP.GasCompFactor;
                 case "R1__":
-                    return GPP.MD_eMeasState;
+                    return GPP.Bit;
                 case "R2__":
-                    return GPP.MD_eMeasState;
+                    return GPP.Bit;
                 case "R3__":
-                    return GPP.MD_eMeasState;
+                    return GPP.Bit;
                 case "R4__":
-                    return GPP.MD_eMeasState;
+                    return GPP.Bit;
                 // GLMS, the MCI codes and HSBD have no measurement group on purpose, so they
-                // resolve to MD_eNone without a warning.
+                // resolve to Undef without a warning.
                 case "GLMS":
-                    return GPP.MD_eNone;
+                    return GPP.Undef;
                 case "SGAI":
-                    return GPP.MD_eGasInt;
+                    return GPP.Gain;
                 case "SAMP":
-                    return GPP.MD_eAmplitude;
+                    return GPP.Amplitude;
                 case "SQUA":
-                    return GPP.MD_eEcsQuality;
+                    return GPP.Quality;
                 case "SSC_":
-                    return GPP.MD_eSignalNoise;
+                    return GPP.NoiseRate;
                 case "SSN_":
-                    return GPP.MD_eSignalNoise;
+                    return GPP.NoiseRate;
                 case "SVA_":
-                    return GPP.MD_eVelocity;
+                    return GPP.Variation;
                 case "SVT_":
-                    return GPP.MD_eVelocity;
+                    return GPP.Variation;
                 case "SDDR":
-                    return GPP.MD_eDrift;
+                    return GPP.DetectionRate;
                 case "SPIG":
-                    return GPP.MD_eMeasState;
+                    return GPP.Bit;
                 case "SDEB":
-                    return GPP.MD_eVelocityError;
+                    return GPP.Bits;
                 case "SDEG":
-                    return GPP.MD_eVelocityError;
+                    return GPP.Bits;
                 case "SDEF":
-                    return GPP.MD_eVelocityError;
+                    return GPP.Bits;
                 case "SDEM":
-                    return GPP.MD_eVelocityError;
+                    return GPP.Bits;
                 case "SDCC":
-                    return GPP.MD_eDirectionCorrection;
+                    return GPP.CorellKoeff;
                 case "DTKA":
-                    return GPP.MD_eTemperature;
+                    return GPP.Temperature;
                 case "DTKV":
-                    return GPP.MD_eTemperature;
+                    return GPP.Temperature;
                 case "DTKR":
-                    return GPP.MD_eTemperature;
+                    return GPP.Temperature;
                 case "MCI1":
-                    return GPP.MD_eNone;
+                    return GPP.Undef;
                 case "MCI2":
-                    return GPP.MD_eNone;
+                    return GPP.Undef;
                 case "MCI3":
-                    return GPP.MD_eNone;
+                    return GPP.Undef;
                 case "MCI4":
-                    return GPP.MD_eNone;
+                    return GPP.Undef;
                 case "MWTH":
-                    return GPP.MD_eCalcWarnings;
+                    return GPP.Length;
                 case "MMSS":
-                    return GPP.MD_eFlow;
+                    return GPP.SoundSpeed;
                 case "LCIB":
-                    return GPP.MD_eVelocityError;
+                    return GPP.Bits;
                 case "VPTA":
-                    return GPP.MD_eDiagnostic;
+                    return GPP.Time;
                 case "VPTF":
-                    return GPP.MD_eDiagnostic;
+                    return GPP.Time;
                 case "VPTD":
-                    return GPP.MD_eDiagnostic;
+                    return GPP.Time;
                 case "STTA":
-                    return GPP.MD_eTemperature;
+                    return GPP.Temperature;
                 case "STTV":
-                    return GPP.MD_eMeasState;
+                    return GPP.Bit;
                 case "YVCH":
-                    return GPP.MD_eVelocityCheck;
+                    return GPP.Percent;
                 case "YCFL":
-                    return GPP.MD_eFlow;
+                    return GPP.SoundSpeed;
                 case "YFST":
-                    return GPP.MD_eFlowMinute;
+                    return GPP.FlowVelocity;
                 case "YGAI":
-                    return GPP.MD_eGasInt;
+                    return GPP.Gain;
                 case "YAMP":
-                    return GPP.MD_eAmplitude;
+                    return GPP.Amplitude;
                 case "YQUA":
-                    return GPP.MD_eEcsQuality;
+                    return GPP.Quality;
                 case "YSNR":
-                    return GPP.MD_eSignalNoise;
+                    return GPP.NoiseRate;
                 case "YSCN":
-                    return GPP.MD_eSignalNoise;
+                    return GPP.NoiseRate;
                 case "YVA_":
-                    return GPP.MD_eVelocity;
+                    return GPP.Variation;
                 case "YVT_":
-                    return GPP.MD_eVelocity;
+                    return GPP.Variation;
                 case "HCBC":
-                    return GPP.MD_eFlow;
+                    return GPP.SoundSpeed;
                 case "HDBS":
-                    return GPP.MD_eOhmTemperature;
+                    return GPP.Density;
                 case "HSG_":
-                    return GPP.MD_eHCbSgas;
+                    return GPP.SpecificGravity;
                 case "HAPI":
-                    return GPP.MD_eHCbSair;
+                    return GPP.API;
                 case "HDBC":
-                    return GPP.MD_eOhmTemperature;
+                    return GPP.Density;
                 case "HVCF":
-                    return GPP.MD_eHCbCoreVelocity;
+                    return GPP.VCF;
                 case "HSCF":
-                    return GPP.MD_eHCbSoundSpeed;
+                    return GPP.SlopePerTime;
                 case "HSAP":
-                    return GPP.MD_eHCbSoundSpeed;
+                    return GPP.SlopePerTime;
                 case "HDES":
-                    return GPP.MD_eHCbDensity;
+                    return GPP.FluidIndex;
                 case "HDEA":
-                    return GPP.MD_eHCbDensity;
+                    return GPP.FluidIndex;
                 case "HVCP":
-                    return GPP.MD_eHCbCorrVelocity;
+                    return GPP.VCP;
                 case "HSGS":
-                    return GPP.MD_eHCbSgas;
+                    return GPP.SpecificGravity;
                 case "HAPS":
-                    return GPP.MD_eHCbSair;
+                    return GPP.API;
                 case "HSBD":
-                    return GPP.MD_eNone;
+                    return GPP.Undef;
                 case "HCPL":
-                    return GPP.MD_eHCbCorrCp;
+                    return GPP.CPL;
                 case "HIFS":
-                    return GPP.MD_eMeasState;
+                    return GPP.Bit;
                 case "HIFR":
-                    return GPP.MD_eMeasState;
+                    return GPP.Bit;
                 case "HIFE":
-                    return GPP.MD_eMeasState;
+                    return GPP.Bit;
                 case "HBST":
-                    return GPP.MD_eMeasState;
+                    return GPP.Bit;
                 case "NoiseTrek":
-                    return GPP.MD_eMeasState;
+                    return GPP.Bit;
                 case "GainToFail":
-                    return GPP.MD_eMeasState;
+                    return GPP.Bit;
                 case "VPathOverflow":
-                    return GPP.MD_eMeasState;
+                    return GPP.Bit;
                 case "LowCutted":
-                    return GPP.MD_eMeasState;
+                    return GPP.Bit;
                 case "PicDetected":
-                    return GPP.MD_eMeasState;
+                    return GPP.Bit;
                 case "FastFood":
-                    return GPP.MD_eMeasState;
+                    return GPP.Bit;
                 case "PDRVC":
-                    return GPP.MD_eVelocityCheck;
+                    return GPP.Percent;
                 case "PDRSS":
-                    return GPP.MD_eVelocityCheck;
+                    return GPP.Percent;
                 case "PDMAM":
-                    return GPP.MD_eAmplitude;
+                    return GPP.Amplitude;
                 case "PDAAM":
-                    return GPP.MD_eAmplitude;
+                    return GPP.Amplitude;
                 case "PDMGA":
-                    return GPP.MD_eGasInt;
+                    return GPP.Gain;
                 case "PDAGA":
-                    return GPP.MD_eGasInt;
+                    return GPP.Gain;
                 case "PDMSN":
-                    return GPP.MD_eSignalNoise;
+                    return GPP.NoiseRate;
                 case "PDASN":
-                    return GPP.MD_eSignalNoise;
+                    return GPP.NoiseRate;
                 case "PDMSC":
-                    return GPP.MD_eSignalNoise;
+                    return GPP.NoiseRate;
                 case "PDASC":
-                    return GPP.MD_eSignalNoise;
+                    return GPP.NoiseRate;
                 case "PDMVC":
-                    return GPP.MD_eFlowMinute;
+                    return GPP.FlowVelocity;
                 case "PDAVC":
-                    return GPP.MD_eFlowMinute;
+                    return GPP.FlowVelocity;
                 case "PDMSS":
-                    return GPP.MD_eFlow;
+                    return GPP.SoundSpeed;
                 case "PDASS":
-                    return GPP.MD_eFlow;
+                    return GPP.SoundSpeed;
                 case "PDMVT":
-                    return GPP.MD_eVelocityCheck;
+                    return GPP.Percent;
                 case "PDAVT":
-                    return GPP.MD_eVelocityCheck;
+                    return GPP.Percent;
                 case "PDMVA":
-                    return GPP.MD_eVelocityCheck;
+                    return GPP.Percent;
                 case "PDAVA":
-                    return GPP.MD_eVelocityCheck;
-                // "Unknown" maps to MD_eNone without a warning. Every other unlisted code,
+                    return GPP.Percent;
+                // "Unknown" maps to Undef without a warning. Every other unlisted code,
                 // including an empty string or "?RID", takes the default branch and logs a
                 // warning.
                 case "Unknown":
-                    return GPP.MD_eNone;
+                    return GPP.Undef;
                 default:
                     s_Log.LogWarning("GetGPPIdFromRID - Unknown RID " + RID);
-                    return GPP.MD_eNone;
+                    return GPP.Undef;
             }
         }
 
         /// <summary>
         /// Only nine primary results have a logger column. Any other id logs a warning and yields
-        /// eLoggerColNone.
+        /// NoCol.
         /// </summary>
         public static ELoggerCol GetLoggerColFromPrimaryMeasureResult(EPrimaryResultId id)
         {
             switch (id)
             {
-                case EPrimaryResultId.eFlowLoggInd : return ELoggerCol.eLoggerColFRZInt;
-                case EPrimaryResultId.eFlowVolumeLoggInd: return ELoggerCol.eLoggerColFrVol;
-                case EPrimaryResultId.eFlowVolumeAbsValue: return ELoggerCol.eLoggerColFrCntNeg;
-                case EPrimaryResultId.eFlowMassLoggInd: return ELoggerCol.eLoggerColFrMass;
-                case EPrimaryResultId.eFlowHeatLoggInd: return ELoggerCol.eLoggerColFrHeat;
-                case EPrimaryResultId.eCorrFlowLoggInd: return ELoggerCol.eLoggerColCorrFlow;
-                case EPrimaryResultId.eKFactorLoggInd: return ELoggerCol.eLoggerColSecKFactInteg;
-                case EPrimaryResultId.eCalcWarningsInd: return ELoggerCol.eLoggerColModuleCalcWarnings;
-                case EPrimaryResultId.eCalcStatesInd: return ELoggerCol.eLoggerColModuleCalcStates;
+                case EPrimaryResultId.FlowVelocity : return ELoggerCol.FlowVelocity;
+                case EPrimaryResultId.VolumeFlow: return ELoggerCol.VolumeFlow;
+                case EPrimaryResultId.NormVolumeFlow: return ELoggerCol.NormVolumeFlow;
+                case EPrimaryResultId.MassFlow: return ELoggerCol.MassFlow;
+                case EPrimaryResultId.ThermalFlow: return ELoggerCol.ThermalFlow;
+                case EPrimaryResultId.SoundSpeed: return ELoggerCol.SoundSpeed;
+                case EPrimaryResultId.Analytics: return ELoggerCol.Analytics;
+                case EPrimaryResultId.WallThickness: return ELoggerCol.WallThickness;
+                case EPrimaryResultId.MaterialSoundSpeed: return ELoggerCol.MaterialSoundSpeed;
                 default:
                     s_Log.LogWarning("GetLoggerColFromPrimaryMeasResult - Unknown primary measure result " + id);
-                    return ELoggerCol.eLoggerColNone;
+                    return ELoggerCol.NoCol;
             }
         }
 
         /// <summary>
-        /// An unmapped id becomes eLoggerColNone, whose code is "?RID". An unmapped id therefore
+        /// An unmapped id becomes NoCol, whose code is "?RID". An unmapped id therefore
         /// yields "?RID", not an empty string, and logs only the first warning.
         /// </summary>
         public static string GetRIDFromPrimaryMeasureResult(EPrimaryResultId id)
@@ -566,7 +566,7 @@ namespace LordeNo.Definitions
         }
 
         /// <summary>
-        /// Chunk ids are matched case-sensitively. Unknown ids fall through to eLoggerColNone
+        /// Chunk ids are matched case-sensitively. Unknown ids fall through to NoCol
         /// without a warning, the same result as the explicitly listed ids that have no logger
         /// column.
         /// </summary>
@@ -574,35 +574,35 @@ namespace LordeNo.Definitions
         {
             switch (identifier)
             {
-                case "TFV": return ELoggerCol.eLoggerColPrTempFinal;    // Temperatur Final Value
-                case "TIV": return ELoggerCol.eLoggerColPrTempExtendedUncorrected;  // Temperatur Intelligent Value
-                case "PFV": return ELoggerCol.eLoggerColFrProgAvValid;  // Pressure Final Value
-                case "PIV": return ELoggerCol.eLoggerColPrProgMax3secValid; // Pressure Intelligent Value
-                case "SAV": return ELoggerCol.eLoggerColSecAmp;         // Signal Amplitude Value
-                case "CFV": return ELoggerCol.eLoggerColCorrFlow;       // Corrected Flow Value
-                case "FMV": return ELoggerCol.eLoggerColFRZInt;         // Flow Minute Value
-                case "VMV": return ELoggerCol.eLoggerColFrVol;          // Volume Monitor Value
-                case "VQP": return ELoggerCol.eLoggerColFrVolPlus;      // Volume Quantity Positive value
-                case "VQN": return ELoggerCol.eLoggerColFrVolMinus;     // Volume Quantity Negative value
-                case "NMV": return ELoggerCol.eLoggerColFrCntNeg;       // Impulse Monitor Value
-                case "NQP": return ELoggerCol.eLoggerColFrCntPlus;      // Impulse Quantity Positive value
-                case "NQN": return ELoggerCol.eLoggerColFrCntMinus;     // Impulse Quantity Negative value
-                case "MMV": return ELoggerCol.eLoggerColFrMass;         // Mass Monitor Value
-                case "MQP": return ELoggerCol.eLoggerColFrMassPlus;     // Mass Quantity Positive value
-                case "MQN": return ELoggerCol.eLoggerColFrMassMinus;    // Mass Quantity Negative value
-                case "HMV": return ELoggerCol.eLoggerColFrHeat;         // Heat Monitor Value
-                case "HQP": return ELoggerCol.eLoggerColFrHeatPlus;     // Heat Quantity Positive value
-                case "HQN": return ELoggerCol.eLoggerColFrHeatMinus;    // Heat Quantity Negative value
-                case "KMV": return ELoggerCol.eLoggerColSecKFactInteg;  // K-Factor Monitor Value
-                case "GCF": return ELoggerCol.eLoggerColPrGasCorrFactor; // Gas Correction Factor
-                case "ROV": return ELoggerCol.eLoggerColPrOhmTemp;      // Resistance-Temperature Value
-                case "DSN": return ELoggerCol.eLoggerColSecSNRrateFS;   // Diagnostics info for Signal To Noise Ratio for measuring sector (actual position)
-                case "DSC": return ELoggerCol.eLoggerColSecSNRate;      // Diagnostics info for Signal To Noise Ratio between current and last measuring sector (moved)
-                case "DVA": return ELoggerCol.eLoggerColSecVel;         // Diagnostics info for measured / calculated Velocity
-                case "DVT": return ELoggerCol.eLoggerColSecVelTheoretic; // Diagnostics info theoretical / expected Velocity
-                case "DDR": return ELoggerCol.eLoggerColSecDrift;       // Diagnostics info Drift
-                case "DEB": return ELoggerCol.eLoggerColSecVErr;        // Diagnostics info Error-Calculation-Base message
-                case "PC1": return ELoggerCol.eLoggerColPrVKorr;        // Pressure Common Input 1
+                case "TFV": return ELoggerCol.TemperatureFluid;    // Temperatur Final Value
+                case "TIV": return ELoggerCol.TemperatureAux;  // Temperatur Intelligent Value
+                case "PFV": return ELoggerCol.PressureFluid;  // Pressure Final Value
+                case "PIV": return ELoggerCol.PressureAux; // Pressure Intelligent Value
+                case "SAV": return ELoggerCol.Amplitude;         // Signal Amplitude Value
+                case "CFV": return ELoggerCol.SoundSpeed;       // Corrected Flow Value
+                case "FMV": return ELoggerCol.FlowVelocity;         // Flow Minute Value
+                case "VMV": return ELoggerCol.VolumeFlow;          // Volume Monitor Value
+                case "VQP": return ELoggerCol.VolumePos;      // Volume Quantity Positive value
+                case "VQN": return ELoggerCol.VolumeNeg;     // Volume Quantity Negative value
+                case "NMV": return ELoggerCol.NormVolumeFlow;       // Impulse Monitor Value
+                case "NQP": return ELoggerCol.NormVolumePos;      // Impulse Quantity Positive value
+                case "NQN": return ELoggerCol.NormVolumeNeg;     // Impulse Quantity Negative value
+                case "MMV": return ELoggerCol.MassFlow;         // Mass Monitor Value
+                case "MQP": return ELoggerCol.MassPos;     // Mass Quantity Positive value
+                case "MQN": return ELoggerCol.MassNeg;    // Mass Quantity Negative value
+                case "HMV": return ELoggerCol.ThermalFlow;         // Heat Monitor Value
+                case "HQP": return ELoggerCol.HeatPos;     // Heat Quantity Positive value
+                case "HQN": return ELoggerCol.HeatNeg;    // Heat Quantity Negative value
+                case "KMV": return ELoggerCol.Analytics;  // K-Factor Monitor Value
+                case "GCF": return ELoggerCol.GasCompFactor; // Gas Correction Factor
+                case "ROV": return ELoggerCol.Density;      // Resistance-Temperature Value
+                case "DSN": return ELoggerCol.SCNR;   // Diagnostics info for Signal To Noise Ratio for measuring sector (actual position)
+                case "DSC": return ELoggerCol.SNR;      // Diagnostics info for Signal To Noise Ratio between current and last measuring sector (moved)
+                case "DVA": return ELoggerCol.VariAmp;         // Diagnostics info for measured / calculated Velocity
+                case "DVT": return ELoggerCol.VariTime; // Diagnostics info theoretical / expected Velocity
+                case "DDR": return ELoggerCol.DetectionRate;       // Diagnostics info Drift
+                case "DEB": return ELoggerCol.DiagErrorBits;        // Diagnostics info Error-Calculation-Base message
+                case "PC1": return ELoggerCol.KinematicViscosity;        // Pressure Common Input 1
                 // These chunks are known but carry no logger column. They are listed so that it is
                 // clear they are deliberately unmapped.
                 case "PRA": // Reference Pressure kPa
@@ -613,10 +613,10 @@ namespace LordeNo.Definitions
                 case "DCD1": // Diagnostics Commmon Diagnosis State Chn1 (A)
                 case "DCD2": // Diagnostics Commmon Diagnosis State Chn2 (B)
                 case "DCDE": // Diagnostics External Devices Common Diagnosis State
-                    return ELoggerCol.eLoggerColNone;    // no logger info
+                    return ELoggerCol.NoCol;    // no logger info
             }
 
-            return ELoggerCol.eLoggerColNone;
+            return ELoggerCol.NoCol;
         }
 
         #endregion

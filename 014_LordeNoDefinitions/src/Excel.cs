@@ -74,15 +74,15 @@ namespace LordeNo.Definitions
         public static readonly System.Collections.Generic.List<ELoggerCol> DiagnosticsValues =
             new System.Collections.Generic.List<ELoggerCol>(new[]
             {
-                ELoggerCol.DiagnoseUstrom,
-                ELoggerCol.DiagnoseUref,
-                ELoggerCol.DiagnoseUrohr,
-                ELoggerCol.DiagnoseEcu,
-                ELoggerCol.DiagnosTemperaturIntern,
-                ELoggerCol.DiagnoseSp1,
-                ELoggerCol.DiagnoseTele,
-                ELoggerCol.BetaFactor,
-                ELoggerCol.DiagnosFifo
+                ELoggerCol.VariAmp,
+                ELoggerCol.SCNR,
+                ELoggerCol.Amplitude,
+                ELoggerCol.Quality,
+                ELoggerCol.SNR,
+                ELoggerCol.DetectionRate,
+                ELoggerCol.VariTime,
+                ELoggerCol.SoundspeedDiff,
+                ELoggerCol.FlowVelocity
             });
 
         #region DATA VALUE RANGES

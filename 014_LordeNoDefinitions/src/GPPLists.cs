@@ -14,9 +14,9 @@ namespace LordeNo.Definitions
         /// </summary>
         public static readonly IList<GPP> InputGpps = new List<GPP>()
         {
-            GPP.GPP_42,
-            GPP.GPP_44,
-            GPP.GPP_45, 
+            GPP.FractionMol,
+            GPP.FractionVolume,
+            GPP.AnalyticsUndef, 
             GPP.GPP_58, 
             GPP.GPP_59, 
             GPP.GPP_60, 

@@ -39,7 +39,7 @@ namespace LordeNo.Definitions
         {
             switch (type)
             {
-                case EFieldbusType.None:
+                case EFieldbusType.NotAvailable:
                 case EFieldbusType.Unknown:
                 case EFieldbusType.DigitalOutputs:
                 case EFieldbusType.End:

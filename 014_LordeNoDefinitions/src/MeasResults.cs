@@ -46,12 +46,12 @@ namespace LordeNo.Definitions
         {
             EPrimaryResultId.MassFlow,
             EPrimaryResultId.Temperature,
-            EPrimaryResultId.Volume,
+            EPrimaryResultId.VolumeFlow,
             EPrimaryResultId.Density,
             EPrimaryResultId.Energy,
             EPrimaryResultId.Pressure,
             EPrimaryResultId.Power,
-            EPrimaryResultId.VelocityOfFlow,
+            EPrimaryResultId.FlowVelocity,
             EPrimaryResultId.CompTotalErrorDueToBondilek,
         });
 

@@ -98,84 +98,84 @@ namespace LordeNo.Definitions
         /// </summary> 
         public static int GetQuantityOffsetFromLoggerCol(ELoggerCol col)
         {
-            // The address is the channel start plus this offset. For example, BetaFactor on
+            // The address is the channel start plus this offset. For example, SoundspeedDiff on
             // channel B is 2000 + 0x50 = 2080. The offsets are not in enum order, and columns
             // missing from this switch give -1.
             switch (col)
             {
-                case ELoggerCol.BetaFactor:
+                case ELoggerCol.SoundspeedDiff:
                     return 0x50;
-                case ELoggerCol.DiagnosFifo:
+                case ELoggerCol.FlowVelocity:
                     return 0x60;
-                case ELoggerCol.MeasuringRangeLrvCalc:
+                case ELoggerCol.VolumeFlow:
                     return 0x70;
-                case ELoggerCol.MeasuringRangeLrvCalcSw:
+                case ELoggerCol.NormVolumeFlow:
                     return 0xa0;
-                case ELoggerCol.MeasuringRangeLrvCalcHw:
+                case ELoggerCol.MassFlow:
                     return 0xd0;
-                case ELoggerCol.ConductivityAlarmValue:
+                case ELoggerCol.ThermalFlow:
                     return 0x100;
-                case ELoggerCol.ConductivityAlarmMode:
+                case ELoggerCol.Analytics:
                     return 0x130;
-                case ELoggerCol.ConductivityAlarmDir:
+                case ELoggerCol.VolumePos:
                     return 0x80;
-                case ELoggerCol.OnlineMeasuringRangeOrigin:
+                case ELoggerCol.VolumeNeg:
                     return 0x90;
-                case ELoggerCol.OnlineMeasuringRangeOriginSw:
+                case ELoggerCol.NormVolumePos:
                     return 0xb0;
-                case ELoggerCol.OnlineMeasuringRangeOriginHw:
+                case ELoggerCol.NormVolumeNeg:
                     return 0xc0;
-                case ELoggerCol.OnlineMeasuringRangeEnd:
+                case ELoggerCol.MassPos:
                     return 0xe0;
-                case ELoggerCol.OnlineMeasuringRangeEndSw:
+                case ELoggerCol.MassNeg:
                     return 0xf0;
-                case ELoggerCol.OnlineMeasuringRangeEndHw:
+                case ELoggerCol.HeatPos:
                     return 0x110;
-                case ELoggerCol.ConductivityAlarmState:
+                case ELoggerCol.HeatNeg:
                     return 0x120;
-                case ELoggerCol.ConductivityAlarmType:
+                case ELoggerCol.TemperatureFluid:
                     return 0x0;
-                case ELoggerCol.ConductivityAlarmEnable:
+                case ELoggerCol.TemperatureAux:
                     return 0x10;
-                case ELoggerCol.ConductivityAlarmHysteresisValue:
+                case ELoggerCol.PressureFluid:
                     return 0x20;
-                case ELoggerCol.ConductivityAlarmClipMinimumValue:
+                case ELoggerCol.PressureAux:
                     return 0x30;
-                case ELoggerCol.ConductivityAlarmClipMaximumValue:
+                case ELoggerCol.Density:
                     return 0x190;
-                case ELoggerCol.MeasuringRangeLrvExpectedSw:
+                case ELoggerCol.CommonInput1:
                     return 0x180;
-                case ELoggerCol.DiagnoseEcu:
+                case ELoggerCol.Quality:
                     return 0x40;
-                case ELoggerCol.DiagnoseUref:
+                case ELoggerCol.SCNR:
                     return 0x2bc;
-                case ELoggerCol.DiagnoseUstrom:
+                case ELoggerCol.VariAmp:
                     return 0x2cc;
-                case ELoggerCol.DiagnoseTele:
+                case ELoggerCol.VariTime:
                     return 0x2dc;
-                case ELoggerCol.DiagnoseSp1:
+                case ELoggerCol.DetectionRate:
                     return 0x2ec;
-                case ELoggerCol.DiagnoseSp1SwUstromDiff:
+                case ELoggerCol.DiagErrorBits:
                     return 0x2fc;
-                case ELoggerCol.DiagnoseSp1SwUref:
+                case ELoggerCol.KeilTempV:
                     return 0x30c;
-                case ELoggerCol.ConstantC1:
+                case ELoggerCol.isR3:
                     return 0x275;
-                case ELoggerCol.DiagnoseUVer:
+                case ELoggerCol.TimeMeasured:
                     return 0x278;
-                case ELoggerCol.DiagnosSettleTimeLrv:
+                case ELoggerCol.TimeFluid:
                     return 0x27b;
-                case ELoggerCol.DiagnosFlowUOffset:
+                case ELoggerCol.Milliseconds:
                     return 0x281;
-                case ELoggerCol.ConstantC3:
+                case ELoggerCol.isNoiseTrek:
                     return 0x284;
-                case ELoggerCol.DiagnosFlowPulsationCounter:
+                case ELoggerCol.WallThickness:
                     return 0x28a;
-                case ELoggerCol.FlowStdHw:
+                case ELoggerCol.isVPfadOverflow:
                     return 0x29f;
-                case ELoggerCol.DiagnosSettleTimeEd1Percentage:
+                case ELoggerCol.TimeDifference:
                     return 0x2a2;
-                case ELoggerCol.ConstantC2:
+                case ELoggerCol.isR4:
                     return 0x2a5;
                 default:
                     // Callers must treat -1 as unmapped before adding it to a channel start

@@ -25,31 +25,31 @@ namespace LordeNo.Definitions
         /// </summary>
         private static readonly IList<SPathDifferenceDefinition> m_PathDiffs = new ReadOnlyCollection<SPathDifferenceDefinition>(new []
             {
-                new SPathDifferenceDefinition(EPathDifferenceType.Relative, ELoggerCol.COL_4, ELoggerCol.COL_37),  
-                new SPathDifferenceDefinition(EPathDifferenceType.Mean,     ELoggerCol.COL_4, ELoggerCol.COL_43), 
-                new SPathDifferenceDefinition(EPathDifferenceType.Absolute, ELoggerCol.COL_4, ELoggerCol.COL_44), 
+                new SPathDifferenceDefinition(EPathDifferenceType.Relative, ELoggerCol.FlowVelocity, ELoggerCol.PDRVelocity),  
+                new SPathDifferenceDefinition(EPathDifferenceType.Mean,     ELoggerCol.FlowVelocity, ELoggerCol.PMVelocity), 
+                new SPathDifferenceDefinition(EPathDifferenceType.Absolute, ELoggerCol.FlowVelocity, ELoggerCol.PDAVelocity), 
 
-                new SPathDifferenceDefinition(EPathDifferenceType.Relative, ELoggerCol.COL_22, ELoggerCol.COL_38), 
-                new SPathDifferenceDefinition(EPathDifferenceType.Mean,     ELoggerCol.COL_22, ELoggerCol.COL_45), 
-                new SPathDifferenceDefinition(EPathDifferenceType.Absolute, ELoggerCol.COL_22, ELoggerCol.COL_46), 
+                new SPathDifferenceDefinition(EPathDifferenceType.Relative, ELoggerCol.SoundSpeed, ELoggerCol.PDRSoundspeed), 
+                new SPathDifferenceDefinition(EPathDifferenceType.Mean,     ELoggerCol.SoundSpeed, ELoggerCol.PMSoundspeed), 
+                new SPathDifferenceDefinition(EPathDifferenceType.Absolute, ELoggerCol.SoundSpeed, ELoggerCol.PDASoundspeed), 
                 
-                new SPathDifferenceDefinition(EPathDifferenceType.Mean,     ELoggerCol.COL_26, ELoggerCol.COL_49), 
-                new SPathDifferenceDefinition(EPathDifferenceType.Absolute, ELoggerCol.COL_26, ELoggerCol.COL_39), 
+                new SPathDifferenceDefinition(EPathDifferenceType.Mean,     ELoggerCol.Amplitude, ELoggerCol.PMAmplitude), 
+                new SPathDifferenceDefinition(EPathDifferenceType.Absolute, ELoggerCol.Amplitude, ELoggerCol.PDAAmplitude), 
 
-                new SPathDifferenceDefinition(EPathDifferenceType.Mean,     ELoggerCol.COL_27, ELoggerCol.COL_50),
-                new SPathDifferenceDefinition(EPathDifferenceType.Absolute, ELoggerCol.COL_27, ELoggerCol.COL_40), 
+                new SPathDifferenceDefinition(EPathDifferenceType.Mean,     ELoggerCol.Gain, ELoggerCol.PMGain),
+                new SPathDifferenceDefinition(EPathDifferenceType.Absolute, ELoggerCol.Gain, ELoggerCol.PDAGain), 
 
-                new SPathDifferenceDefinition(EPathDifferenceType.Mean,     ELoggerCol.COL_32, ELoggerCol.COL_51), 
-                new SPathDifferenceDefinition(EPathDifferenceType.Absolute, ELoggerCol.COL_32, ELoggerCol.COL_41), 
+                new SPathDifferenceDefinition(EPathDifferenceType.Mean,     ELoggerCol.SNR, ELoggerCol.PMSNR), 
+                new SPathDifferenceDefinition(EPathDifferenceType.Absolute, ELoggerCol.SNR, ELoggerCol.PDASNR), 
 
-                new SPathDifferenceDefinition(EPathDifferenceType.Mean,     ELoggerCol.COL_31, ELoggerCol.COL_52), 
-                new SPathDifferenceDefinition(EPathDifferenceType.Absolute, ELoggerCol.COL_31, ELoggerCol.COL_42), 
+                new SPathDifferenceDefinition(EPathDifferenceType.Mean,     ELoggerCol.SCNR, ELoggerCol.PMSCNR), 
+                new SPathDifferenceDefinition(EPathDifferenceType.Absolute, ELoggerCol.SCNR, ELoggerCol.PDASCNR), 
                 
-                new SPathDifferenceDefinition(EPathDifferenceType.Mean,     ELoggerCol.COL_35, ELoggerCol.COL_53), 
-                new SPathDifferenceDefinition(EPathDifferenceType.Absolute, ELoggerCol.COL_35, ELoggerCol.COL_47), 
+                new SPathDifferenceDefinition(EPathDifferenceType.Mean,     ELoggerCol.VariTime, ELoggerCol.PMVariTime), 
+                new SPathDifferenceDefinition(EPathDifferenceType.Absolute, ELoggerCol.VariTime, ELoggerCol.PDAVariTime), 
 
-                new SPathDifferenceDefinition(EPathDifferenceType.Mean,     ELoggerCol.COL_34, ELoggerCol.COL_54),
-                new SPathDifferenceDefinition(EPathDifferenceType.Absolute, ELoggerCol.COL_34, ELoggerCol.COL_48) 
+                new SPathDifferenceDefinition(EPathDifferenceType.Mean,     ELoggerCol.VariAmp, ELoggerCol.PMVariAmp),
+                new SPathDifferenceDefinition(EPathDifferenceType.Absolute, ELoggerCol.VariAmp, ELoggerCol.PDAVariAmp) 
             });
 
         #endregion

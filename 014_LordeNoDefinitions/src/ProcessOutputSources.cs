@@ -16,22 +16,21 @@ namespace LordeNo.Definitions
         /// </summary>
         public static bool IsImpulseSource(EProcessOutputSourceRid sourceRid)
         {
-            // The energy counters are grouped with the impulse counters here, but only their
-            // absolute variants are listed.
+            // The energy counters (IH..) are grouped with the impulse counters here.
             switch (sourceRid)
             {
-                case EProcessOutputSourceRid.ImpulseCountAbsoluteTotal:
-                case EProcessOutputSourceRid.ImpulseCountAbsoluteReverseFlow:
-                case EProcessOutputSourceRid.ImpulseCountAbsoluteAllFlow:
-                case EProcessOutputSourceRid.ImpulseCountPositiveTotal:
-                case EProcessOutputSourceRid.ImpulseCountPositiveReverseFlow:
-                case EProcessOutputSourceRid.ImpulseCountPositiveAllFlow:
-                case EProcessOutputSourceRid.ImpulseCountNegativeTotal:
-                case EProcessOutputSourceRid.ImpulseCountNegativeReverseFlow:
-                case EProcessOutputSourceRid.ImpulseCountNegativeAllFlow:
-                case EProcessOutputSourceRid.EnergyCountAbsoluteTotal:
-                case EProcessOutputSourceRid.EnergyCountAbsoluteReverseFlow:
-                case EProcessOutputSourceRid.EnergyCountAbsoluteAllFlow:
+                case EProcessOutputSourceRid.IVA_:
+                case EProcessOutputSourceRid.IVP_:
+                case EProcessOutputSourceRid.IVN_:
+                case EProcessOutputSourceRid.INA_:
+                case EProcessOutputSourceRid.INP_:
+                case EProcessOutputSourceRid.INN_:
+                case EProcessOutputSourceRid.IMA_:
+                case EProcessOutputSourceRid.IMP_:
+                case EProcessOutputSourceRid.IMN_:
+                case EProcessOutputSourceRid.IHA_:
+                case EProcessOutputSourceRid.IHP_:
+                case EProcessOutputSourceRid.IHN_:
                     return true;
             }
 
@@ -39,17 +38,17 @@ namespace LordeNo.Definitions
         }
 
         /// <summary>
-        /// Only the four alarm status entities count; any other source, including an unknown value,
+        /// Only the four alarm status entities (R1__ to R4__) count; any other source, including an unknown value,
         /// returns false.
         /// </summary>
         public static bool IsAlarmSource(EProcessOutputSourceRid sourceRid)
         {
             switch (sourceRid)
             {
-                case EProcessOutputSourceRid.AlarmStatusEntity1:
-                case EProcessOutputSourceRid.AlarmStatusEntity2:
-                case EProcessOutputSourceRid.AlarmStatusEntity3:
-                case EProcessOutputSourceRid.AlarmStatusEntity4:
+                case EProcessOutputSourceRid.R1__:
+                case EProcessOutputSourceRid.R2__:
+                case EProcessOutputSourceRid.R3__:
+                case EProcessOutputSourceRid.R4__:
                     return true;
             }
 
@@ -150,8 +149,7 @@ namespace LordeNo.Definitions
             {"IVA_", "IVP_", "IVN_", "INA_", "INP_", "INN_", "IMA_", "IMP_", "IMN_", "IHA_", "IHP_", "IHN_"};
 
         /// <summary>
-        /// Four alarm status prefixes, which line up with the four AlarmStatusEntity sources
-        /// accepted by IsAlarmSource.
+        /// Four alarm status prefixes, the same four sources accepted by IsAlarmSource.
         /// </summary>
         private static readonly IList<string> s_AlarmStatus = new[] {"R1__", "R2__", "R3__", "R4__"};
 

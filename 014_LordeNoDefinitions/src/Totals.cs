@@ -22,10 +22,10 @@ namespace LordeNo.Definitions
         /// </summary>
         private static readonly IList<TotalDefinition> m_Totals = new ReadOnlyCollection<TotalDefinition>(new[]
             {
-                new TotalDefinition(ETotalType.Generic, ELoggerCol.COL_30, ELoggerCol.COL_10, ELoggerCol.COL_11),
-                new TotalDefinition(ETotalType.Positive, ELoggerCol.COL_69, ELoggerCol.COL_75, ELoggerCol.COL_76),
-                new TotalDefinition(ETotalType.Negative, ELoggerCol.COL_70, ELoggerCol.COL_77, ELoggerCol.COL_78),
-                new TotalDefinition(ETotalType.Algebraic, ELoggerCol.COL_71, ELoggerCol.COL_79, ELoggerCol.COL_80)
+                new TotalDefinition(ETotalType.TotalVolume, ELoggerCol.VolumeFlow, ELoggerCol.VolumePos, ELoggerCol.VolumeNeg),
+                new TotalDefinition(ETotalType.TotalNormVolume, ELoggerCol.NormVolumeFlow, ELoggerCol.NormVolumePos, ELoggerCol.NormVolumeNeg),
+                new TotalDefinition(ETotalType.TotalMass, ELoggerCol.MassFlow, ELoggerCol.MassPos, ELoggerCol.MassNeg),
+                new TotalDefinition(ETotalType.TotalThermal, ELoggerCol.ThermalFlow, ELoggerCol.HeatPos, ELoggerCol.HeatNeg)
             });
 
         #endregion

@@ -206,7 +206,7 @@ namespace LordeNo.Definitions
             /// that template must already be constructed, or every property read here is null.
             /// </summary>
             public VolumeFlow(VolumeTotal volume)
-                : base(GPP.Flow.VOLUME)
+                : base(GPP.VolumeFlow)
             {
                 // m3/h is the Modbus default on its first register (id 0) even though m3/s is the
                 // display default; its second register id 2 is a different numbering from the
@@ -339,7 +339,7 @@ namespace LordeNo.Definitions
             #region CTor
 
             public VolumeTotal()
-                : base(GPP.Total.VOLUME)
+                : base(GPP.VolumeTotal)
             {
                 // Id 0 is a placeholder with factor 1 and no property or Modbus mapping; it is
                 // reachable only through All.
@@ -388,7 +388,7 @@ namespace LordeNo.Definitions
             #region CTor
 
             public MassTotal()
-                : base(GPP.Total.MASS)
+                : base(GPP.MassTotal)
             {
                 CreateAndAdd(0, "(Auto)", 1, 0, 3, false);
                 Gram2Prec = CreateAndAdd(1, "g", 1000, 0, 3, false, 1, false);
@@ -430,7 +430,7 @@ namespace LordeNo.Definitions
             /// Needs the MassTotal built first so the totalizer references are not null.
             /// </summary>
             public MassFlow(MassTotal mass)
-                : base(GPP.Flow.MASS)
+                : base(GPP.MassFlow)
             {
                 // The d suffix keeps the division in double; 3600 / 1000 in int would give 3.
                 TonPerHour = CreateAndAdd(0, "t/h", 3600 / 1000d, 0, 2, false, 3, false, mass.Ton2Prec);
@@ -478,7 +478,7 @@ namespace LordeNo.Definitions
             #region CTor
 
             public HeatTotal()
-                : base(GPP.Total.HEAT)
+                : base(GPP.HeatTotal)
             {
                 CreateAndAdd(0, "(Auto)", 1, 0, 3, false);
                 WattHours = CreateAndAdd(1, "Wh", 0.000277778, 0, 3, false, 1, false);
@@ -539,7 +539,7 @@ namespace LordeNo.Definitions
             /// Needs the HeatTotal built first so the totalizer references are not null.
             /// </summary>
             public HeatFlow(HeatTotal heat)
-                : base(GPP.Flow.HEAT)
+                : base(GPP.HeatFlow)
             {
                 Watt = CreateAndAdd(0, "W", 1, 0, 2, true, 0, true, heat.WattHours);
                 KiloWatt = CreateAndAdd(1, "kW", 0.001, 0, 2, false, 1, false, heat.KiloWattHours);
@@ -609,7 +609,7 @@ namespace LordeNo.Definitions
             #region CTor
 
             public SlopesPerTime()
-                : base(GPP.Core.GPRATEOFCHANGE)
+                : base(GPP.SlopePerTime)
             {
                 OnePerSecond3Prec = CreateAndAdd(0, "1/s", 1, 0, 3, true, 0, true);
             }
@@ -624,7 +624,7 @@ namespace LordeNo.Definitions
             #region CTor
 
             public Concentration()
-                : base(GPP.Core.CONCENTRATION)
+                : base(GPP.Concentration)
             {
                 GramPerLiter2Prec = CreateAndAdd(0, "g/l", 1, 0, 2, true, 0, true);
             }
@@ -643,7 +643,7 @@ namespace LordeNo.Definitions
             #region CTor
 
             public FractionMol()
-                : base(GPP.Core.MOLFRACTION)
+                : base(GPP.FractionMol)
             {
                 MolPercent3Prec = CreateAndAdd(0, "mol%", 100, 0, 3, false);
                 Frac3Prec = CreateAndAdd(1, "frac", 1, 0, 3, true);
@@ -661,7 +661,7 @@ namespace LordeNo.Definitions
             #region CTor
 
             public FractionMass()
-                : base(GPP.Core.MASSFRACTION)
+                : base(GPP.FractionMass)
             {
                 MPercent3Prec = CreateAndAdd(0, "wt%", 100, 0, 3, false);
                 Frac3Prec = CreateAndAdd(1, "frac", 1, 0, 3, true);
@@ -681,7 +681,7 @@ namespace LordeNo.Definitions
             #region CTor
 
             public FractionVolume()
-                : base(GPP.Core.VOLUMEFRACTION)
+                : base(GPP.FractionVolume)
             {
                 VolPercent3Prec = CreateAndAdd(0, "vol%", 100, 0, 3, false);
                 Frac3Prec = CreateAndAdd(1, "frac", 1, 0, 3, true);
@@ -698,7 +698,7 @@ namespace LordeNo.Definitions
             #region CTor
 
             internal NoiseRate()
-                : base(GPP.Core.ACOUSTICINTENSITY)
+                : base(GPP.NoiseRate)
             {
                 Decibel2Prec = CreateAndAdd(0, "dB", 1, 0, 2, true, 0, true);
             }
@@ -713,7 +713,7 @@ namespace LordeNo.Definitions
             #region CTor
 
             internal Gains()
-                : base(GPP.Core.GAINFLOW)
+                : base(GPP.Gain)
             {
                 Decibel2Prec = CreateAndAdd(0, "dB", 1, 0, 2, true);
             }
@@ -733,7 +733,7 @@ namespace LordeNo.Definitions
             #region CTor
 
             internal SoundSpeeds()
-                : base(GPP.Core.SOUNDSPEED)
+                : base(GPP.SoundSpeed)
             {
                 MeterPerSecond2Prec = CreateAndAdd(0, "m/s", 1, 0, 2, true, 0, true);
                 FPS2Prec = CreateAndAdd(1, "fps", 3.280839895, 0, 2, false, 3, false);
@@ -759,7 +759,7 @@ namespace LordeNo.Definitions
             #region CTor
 
             internal Temperatures()
-                : base(GPP.Core.TEMPERATURE)
+                : base(GPP.Temperature)
             {
                 Celsius2Prec = CreateAndAdd(0, "°C", 1, 0, 2, true, 0, true);
                 // The d suffix keeps 9 / 5 in double; integer division would give 1.
@@ -793,7 +793,7 @@ namespace LordeNo.Definitions
             #region CTor
 
             internal Pressures()
-                : base(GPP.Core.PRESSURE)
+                : base(GPP.Pressure)
             {
                 BarA3Prec = CreateAndAdd(0, "bar(a)", 1, 0, 2, true, 0, true);
                 PsiA3Prec = CreateAndAdd(1, "psi(a)", 14.50377, 0, 2, false, 3, false);
@@ -822,7 +822,7 @@ namespace LordeNo.Definitions
             #region CTor
 
             public Percentages()
-                : base(GPP.Core.PERCENTAGE)
+                : base(GPP.Percent)
             {
                 // The two percent units differ only in decimal places; both share the "%" symbol.
                 Percent2Prec = CreateAndAdd(0, "%", 1, 0, 2, true, 0, true);
@@ -845,7 +845,7 @@ namespace LordeNo.Definitions
             /// Creation order differs from id order, so All lists inch, m, mm, foot and not by id.
             /// </summary>
             internal Lengths()
-                : base(GPP.Core.LENGTH)
+                : base(GPP.Length)
             {
                 Inches3Prec = CreateAndAdd(1, "inch", 39.37007874, 0, 3, false);
                 // Meter is the base and default but is shown with no decimals.
@@ -866,7 +866,7 @@ namespace LordeNo.Definitions
             #region CTor
 
             internal Times()
-                : base(GPP.Core.TIME)
+                : base(GPP.Time)
             {
                 // Both second units have factor 1 and differ only in shown decimals.
                 Seconds0Prec = CreateAndAdd(0, "s", 1, 0, 0, true);
@@ -894,7 +894,7 @@ namespace LordeNo.Definitions
             #region CTor
 
             internal Densities()
-                : base(GPP.Core.DENSITY)
+                : base(GPP.Density)
             {
                 GramsPerCentiMeterCubed3Prec = CreateAndAdd(0, "g/cm3", 0.001, 0, 3, false, 0, true);
                 KiloGramsPerMeterCubed2Prec = CreateAndAdd(1, "kg/m3", 1, 0, 2, true, 1, false);
@@ -918,7 +918,7 @@ namespace LordeNo.Definitions
             #region CTor
 
             public FlowVelocities()
-                : base(GPP.Flow.VELOCITY)
+                : base(GPP.FlowVelocity)
             {
                 MetersPerSecond2Prec = CreateAndAdd(0, "m/s", 1, 0, 2, true, 0, true);
                 CentiMetersPerSecond2Prec = CreateAndAdd(1, "cm/s", 100, 0, 2, false, 1, false);
@@ -941,7 +941,7 @@ namespace LordeNo.Definitions
             #region CTor
 
             public Frequencies()
-                : base(GPP.Core.FREQUENCY)
+                : base(GPP.Frequency)
             {
                 Hertz2Prec = CreateAndAdd(0, "Hz", 1000, 0, 2, false);
                 KiloHertz2Prec = CreateAndAdd(1, "kHz", 1, 0, 2, true);
@@ -957,7 +957,7 @@ namespace LordeNo.Definitions
             #region CTor
 
             public Angles()
-                : base(GPP.Core.ANGLE)
+                : base(GPP.Angle)
             {
                 Degrees2Prec = CreateAndAdd(0, "°", 1, 0, 2, true);
             }

@@ -5,7 +5,7 @@ using System.Linq;
 using LordeNo.Contracts.Common;
 using LordeNo.Contracts.DataSource;
 using GardeVik.Tools.TraceLog;
-using LordeNo.Definitions.UnitTemplates;
+using static LordeNo.Definitions.UnitTemplates;
 
 namespace LordeNo.Definitions
 {
@@ -43,21 +43,21 @@ namespace LordeNo.Definitions
 		    switch (gpp)
 			{
                 case GPP.Undef:
-                case GPP.Unitless:
-                case GPP.Status:
-                case GPP.Color:
-                case GPP.Ratio:
-                case GPP.Slope:
-                case GPP.Counter:                       return Undef;
-                case GPP.Ident:                         return FluidIndex;
-                case GPP.VGC:                           return ViscGrade;
-                case GPP.Salinity:                      return Sanility;
+                case GPP.UserValue:
+                case GPP.CorellKoeff:
+                case GPP.SpecificGravity:
+                case GPP.VCF:
+                case GPP.VCP:
+                case GPP.Descriptor:                       return Undef;
+                case GPP.FluidIndex:                         return FluidIndex;
+                case GPP.ViscGrade:                           return ViscGrade;
+                case GPP.Sanility:                      return Sanility;
                 case GPP.DryMatter:                     return DryMatter;
                 case GPP.Humidity:                      return Humidity;
                 case GPP.Symmetry:                      return Symmetry;
-                case GPP.RefrInd:                       return RefractionIndex;
-                case GPP.EnableAnalyticResultUndefined: return AnalyticsUndef;
-                case GPP.ApiGravity:                    return Api;
+                case GPP.RefractionIndex:                       return RefractionIndex;
+                case GPP.AnalyticsUndef: return AnalyticsUndef;
+                case GPP.API:                    return Api;
                 case GPP.Bit:                           return Bit;
                 case GPP.Current:                       return Current;
                 case GPP.Voltage:                       return Voltage;
@@ -78,10 +78,10 @@ namespace LordeNo.Definitions
 				case GPP.Density:                       return Density.All.ToList();
 				case GPP.ViscosityKIN:                  return ViscosityKIN;
 				case GPP.ViscosityDYN:                  return ViscosityDYN;
-				case GPP.GasCompfactor:                 return GasCompfactor;
+				case GPP.GasCompFactor:                 return GasCompfactor;
 				case GPP.Conductance:                   return Conductance;
 				case GPP.CPL:                           return cpl;
-				case GPP.PHValue:                       return pHValue;
+				case GPP.pHValue:                       return pHValue;
 				case GPP.SoundSpeed:                    return SoundSpeed.All.ToList();
 				case GPP.FlowVelocity:                  return FlowVelocity.All.ToList();
 				// The flow and total templates go through OfType to yield a list typed as IUnit.
@@ -119,59 +119,59 @@ namespace LordeNo.Definitions
 		/// </summary>
 		public static GPP GetHpiSlopeSourceGPP(EHpiSourceType hpiSourceType)
 		{
-			// Several source types share one GPP; for example Sos, MeasurementTube, Sdt and
-			// LowerHeatValue all check against SoundSpeed. Unknown values are logged and give
+			// Several source types share one GPP; for example SoundSpeedMeasured, SoundSpeedBC,
+			// SG_BC_SS and KnzRes_NormSoundSpeed all check against SoundSpeed. Unknown values are logged and give
 			// Undef.
 			switch (hpiSourceType)
 			{
-				case EHpiSourceType.Sos:
+				case EHpiSourceType.SoundSpeedMeasured:
 					return GPP.SoundSpeed;
-				case EHpiSourceType.Flow:
+				case EHpiSourceType.VolumeFlow:
 					return GPP.VolumeFlow;
-				case EHpiSourceType.MeasurementTube:
+				case EHpiSourceType.SoundSpeedBC:
 					return GPP.SoundSpeed;
-				case EHpiSourceType.Sdt:
+				case EHpiSourceType.SG_BC_SS:
 					return GPP.SoundSpeed;
-				case EHpiSourceType.Api:
-					return GPP.ApiGravity;
-				case EHpiSourceType.Density:
+				case EHpiSourceType.ApiBC_SS:
+					return GPP.API;
+				case EHpiSourceType.DichteNorm_SS:
 					return GPP.Density;
-				case EHpiSourceType.StandardDensity:
+				case EHpiSourceType.DichteBetrieb_SS:
 					return GPP.Density;
-				case EHpiSourceType.Mass:
-					return GPP.Unitless;
-				case EHpiSourceType.MolFraction:
+				case EHpiSourceType.KnzRes_UserValue:
+					return GPP.UserValue;
+				case EHpiSourceType.KnzRes_FractionMol:
 					return GPP.FractionMol;
-				case EHpiSourceType.MassFraction:
+				case EHpiSourceType.KnzRes_FractionMass:
 					return GPP.FractionMass;
-				case EHpiSourceType.VolFraction:
+				case EHpiSourceType.KnzRes_FractionVolume:
 					return GPP.FractionVolume;
-				case EHpiSourceType.Concentration:
+				case EHpiSourceType.KnzRes_KnzLoesung:
 					return GPP.Concentration;
-				case EHpiSourceType.Water:
+				case EHpiSourceType.KnzRes_KnzLoesungsmittel:
 					return GPP.Concentration;
-				case EHpiSourceType.RelativeHumidity:
+				case EHpiSourceType.KnzRes_Dichte:
 					return GPP.Density;
-				case EHpiSourceType.VaporPressure:
+				case EHpiSourceType.KnzRes_NormDichte:
 					return GPP.Density;
-				case EHpiSourceType.DewPoint:
+				case EHpiSourceType.KnzRes_Gefrierpunkt:
 					return GPP.Temperature;
-				case EHpiSourceType.ColorCieLab1Undef:
+				case EHpiSourceType.KnzRes_nDT:
 					return GPP.Undef;
-				case EHpiSourceType.LowerHeatValue:
+				case EHpiSourceType.KnzRes_NormSoundSpeed:
 					return GPP.SoundSpeed;
-				case EHpiSourceType.ExplosionEnvelopeIec:
+				case EHpiSourceType.KnzRes_UserScale:
 					return GPP.Undef;
-				case EHpiSourceType.Reference:
+				case EHpiSourceType.KnzRes_BrixScale:
 					return GPP.Undef;
-				case EHpiSourceType.HydrateSignal:
+				case EHpiSourceType.KnzRes_OechsleScale:
 					return GPP.Undef;
-				case EHpiSourceType.HydrateSignalWarning:
-					return GPP.Unitless;
-				case EHpiSourceType.HydrateSignalAlarm:
-					return GPP.Unitless;
-				case EHpiSourceType.HydrateSignalApiDeviation:
-					return GPP.ApiGravity;
+				case EHpiSourceType.KnzRes_MainDirect:
+					return GPP.UserValue;
+				case EHpiSourceType.KnzRes_AuxDirect:
+					return GPP.UserValue;
+				case EHpiSourceType.KnzRes_APInumber:
+					return GPP.API;
                 default:
 					s_Log.LogError($"Unknown HPISourceType {hpiSourceType}");
 					return GPP.Undef;
@@ -185,40 +185,40 @@ namespace LordeNo.Definitions
 		{
 			switch (analyticResult)
 			{
-				case EAnalyticResult.Mass:
-					return GPP.Unitless;
-				case EAnalyticResult.MolFraction:
+				case EAnalyticResult.UserValue:
+					return GPP.UserValue;
+				case EAnalyticResult.FractionMol:
 					return GPP.FractionMol;
-				case EAnalyticResult.MassFraction:
+				case EAnalyticResult.FractionMass:
 					return GPP.FractionMass;
-				case EAnalyticResult.VolFraction:
+				case EAnalyticResult.FractionVolume:
 					return GPP.FractionVolume;
-				case EAnalyticResult.Concentration:
+				case EAnalyticResult.ConcentrationSolution:
 					return GPP.Concentration;
-				case EAnalyticResult.Water:
+				case EAnalyticResult.ConcentrationSolvent:
 					return GPP.Concentration;
-				case EAnalyticResult.RelativeHumidity:
+				case EAnalyticResult.Density:
 					return GPP.Density;
-				case EAnalyticResult.VaporPressure:
+				case EAnalyticResult.NormDensity:
 					return GPP.Density;
-				case EAnalyticResult.DewPoint:
+				case EAnalyticResult.FreezingPoint:
 					return GPP.Temperature;
-				case EAnalyticResult.LowerHeatValue:
+				case EAnalyticResult.NormSoundSpeed:
 					return GPP.SoundSpeed;
-				case EAnalyticResult.ExplosionEnvelopeIec:
+				case EAnalyticResult.UserScale:
 					return GPP.Undef;
-				case EAnalyticResult.Reference:
+				case EAnalyticResult.BrixScale:
 					return GPP.Undef;
-				case EAnalyticResult.ColorCieLab1Undef:
+				case EAnalyticResult.NDT:
 					return GPP.Undef;
-				case EAnalyticResult.HydrateSignal:
+				case EAnalyticResult.OechsleScale:
 					return GPP.Undef;
-				case EAnalyticResult.HydrateSignalWarning:
-					return GPP.Unitless;
-				case EAnalyticResult.HydrateSignalAlarm:
-					return GPP.Unitless;
-				case EAnalyticResult.HydrateSignalApiDeviation:
-					return GPP.ApiGravity;
+				case EAnalyticResult.MainDirect:
+					return GPP.UserValue;
+				case EAnalyticResult.AuxDirect:
+					return GPP.UserValue;
+				case EAnalyticResult.ApiNumber:
+					return GPP.API;
 				default:
 					s_Log.LogError($"Unexpected EAnalyticResult {analyticResult}");
 					return GPP.Undef;
@@ -259,13 +259,13 @@ namespace LordeNo.Definitions
 		/// </summary>
 		public static readonly IList<IUnit> ViscosityKIN = new ReadOnlyCollection<IUnit> (new GPPUnit[]
 		{
-			new GPPUnit (GPP.ViscosityKIN, 0, "mm2/s", 1.0, 0.0, 2, true, digits_default:0, digits_editable: true),
+			new GPPUnit (GPP.ViscosityKIN, 0, "mm2/s", 1.0, 0.0, 2, true, 0, true),
 			new GPPUnit (GPP.ViscosityKIN, 1, "cSt", 1.0, 0.0, 2, false)
 		});
 
 		public static readonly IList<IUnit> ViscosityDYN = new ReadOnlyCollection<IUnit> (new GPPUnit[]
 		{
-			new GPPUnit (GPP.ViscosityDYN, 0, "mPa*s", 1.0, 0)
+			new GPPUnit (GPP.ViscosityDYN, 0, "mPa*s", 1.0, 0, 2, true)
 		});
 		
 		/// <summary>
@@ -274,35 +274,35 @@ namespace LordeNo.Definitions
 		/// </summary>
 		public static readonly IList<IUnit> Damping = new ReadOnlyCollection<IUnit> (new GPPUnit[]
 		{
-			new GPPUnit (GPP.Damping, 0, "dB/m", 1.0, 0),
+			new GPPUnit (GPP.Damping, 0, "dB/m", 1.0, 0, 2, true),
 			new GPPUnit (GPP.Damping, 1, "dB/ft", 0.3048, 0, 2, false)
 		});
 		public static readonly IList<IUnit> Conductance = new ReadOnlyCollection<IUnit>(new GPPUnit[]
 		{
-			new GPPUnit(GPP.Conductance, 0, "S", 1.0, 0)
+			new GPPUnit(GPP.Conductance, 0, "S", 1.0, 0, 2, true)
 		});
 		public static readonly IList<IUnit> Bit = new ReadOnlyCollection<IUnit> (new GPPUnit[]
 		{
-			new GPPUnit (GPP.Bit, 0, "", 1.0, 0, 0)
+			new GPPUnit (GPP.Bit, 0, "", 1.0, 0, 0, true)
 		});
 		public static readonly IList<IUnit> Current = new ReadOnlyCollection<IUnit> (new GPPUnit[]
 		{
-			new GPPUnit (GPP.Current, 0, "mA", 1.0, 0)
+			new GPPUnit (GPP.Current, 0, "mA", 1.0, 0, 2, true)
 		});
 		public static readonly IList<IUnit> Voltage = new ReadOnlyCollection<IUnit> (new GPPUnit[]
 		{
-			new GPPUnit (GPP.Voltage, 0, "V", 1.0, 0)
+			new GPPUnit (GPP.Voltage, 0, "V", 1.0, 0, 2, true)
 		});
 
 		public static readonly Gains Gain = new Gains ();
 
 		public static readonly IList<IUnit> Amplitude = new ReadOnlyCollection<IUnit> (new GPPUnit[]
 		{
-			new GPPUnit (GPP.Amplitude, 0, "%", 1.0, 0, digits_default:0, digits_editable: true)
+			new GPPUnit (GPP.Amplitude, 0, "%", 1.0, 0, 2, true, 0, true)
 		});
 		public static readonly IList<IUnit> Quality = new ReadOnlyCollection<IUnit> (new GPPUnit[]
 		{
-			new GPPUnit (GPP.Quality, 0, "%", 1.0, 0)
+			new GPPUnit (GPP.Quality, 0, "%", 1.0, 0, 2, true)
 		});
 
 		public static readonly Angles Angle = new Angles ();
@@ -310,22 +310,22 @@ namespace LordeNo.Definitions
 
 		public static readonly IList<IUnit> Variation = new ReadOnlyCollection<IUnit> (new GPPUnit[]
 		{
-			new GPPUnit (GPP.Variation, 0, "%", 1.0, 0, digits_default: 0, digits_editable: true)
+			new GPPUnit (GPP.Variation, 0, "%", 1.0, 0, 2, true, 0, true)
 		});
 		public static readonly IList<IUnit> DetectionRate = new ReadOnlyCollection<IUnit> (new GPPUnit[]
 		{
-			new GPPUnit (GPP.DetectionRate, 0, "%", 1.0, 0, digits_default:0, digits_editable: true)
+			new GPPUnit (GPP.DetectionRate, 0, "%", 1.0, 0, 2, true, 0, true)
 		});
 
 		public static readonly Percentages Percent = new Percentages ();
 
 		public static readonly IList<IUnit> pHValue = new ReadOnlyCollection<IUnit>(new GPPUnit[]
 		{
-			new GPPUnit(GPP.PHValue, 0, "pH", 1.0, 0)
+			new GPPUnit(GPP.pHValue, 0, "pH", 1.0, 0, 2, true)
 		});
 		public static readonly IList<IUnit> cpl = new ReadOnlyCollection<IUnit>(new GPPUnit[]
 		{
-			new GPPUnit(GPP.CPL, 0, "CPL", 1.0, displayDiscretizationExponent: 5)
+			new GPPUnit(GPP.CPL, 0, "CPL", 1.0, 0, 5, true)
 		});
 
 		public static readonly Times Time = new Times ();
@@ -333,59 +333,59 @@ namespace LordeNo.Definitions
 
 		public static readonly IList<IUnit> GasCompfactor = new ReadOnlyCollection<IUnit> (new GPPUnit[]
 		{
-			new GPPUnit (GPP.GasCompfactor, 0, "", 1.0, 0, digits_default: 0, digits_editable: true)
+			new GPPUnit (GPP.GasCompFactor, 0, "", 1.0, 0, 2, true, 0, true)
 		});
 
 		public static readonly IList<IUnit> Bits = new ReadOnlyCollection<IUnit> (new GPPUnit[]
 		{
-			new GPPUnit (GPP.Bits, 0, "", 1.0, 0, 0, true, digits_default: 0, digits_editable: true)
+			new GPPUnit (GPP.Bits, 0, "", 1.0, 0, 0, true, 0, true)
 		});
 		public static readonly IList<IUnit> FluidIndex = new ReadOnlyCollection<IUnit> (new GPPUnit[]
 		{
-			new GPPUnit (GPP.Ident, 0, "", 1.0, 0, 0, true, digits_default: 0, digits_editable: true)
+			new GPPUnit (GPP.FluidIndex, 0, "", 1.0, 0, 0, true, 0, true)
 		});
 		public static readonly IList<IUnit> ViscGrade = new ReadOnlyCollection<IUnit> (new GPPUnit[]
 		{
-			new GPPUnit (GPP.VGC, 0, "VG", 1.0, 0, 0)
+			new GPPUnit (GPP.ViscGrade, 0, "VG", 1.0, 0, 0, true)
 		});
 		public static readonly IList<IUnit> Sanility = new ReadOnlyCollection<IUnit> (new GPPUnit[]
 		{
-			new GPPUnit (GPP.Salinity, 0, "g/kg", 1.0, 0, 1)
+			new GPPUnit (GPP.Sanility, 0, "g/kg", 1.0, 0, 1, true)
 		});
 		public static readonly IList<IUnit> DryMatter = new ReadOnlyCollection<IUnit> (new GPPUnit[]
 		{
-			new GPPUnit (GPP.DryMatter, 0, "%", 1.0, 0, 0)
+			new GPPUnit (GPP.DryMatter, 0, "%", 1.0, 0, 0, true)
 		});
 		public static readonly IList<IUnit> Humidity = new ReadOnlyCollection<IUnit> (new GPPUnit[]
 		{
-			new GPPUnit (GPP.Humidity, 0, "%", 1.0, 0, 0)
+			new GPPUnit (GPP.Humidity, 0, "%", 1.0, 0, 0, true)
 		});
 		public static readonly IList<IUnit> Symmetry = new ReadOnlyCollection<IUnit> (new GPPUnit[]
 		{
-			new GPPUnit (GPP.Symmetry, 0, "", 1.0, 0, 0)
+			new GPPUnit (GPP.Symmetry, 0, "", 1.0, 0, 0, true)
 		});
 		public static readonly IList<IUnit> RefractionIndex = new ReadOnlyCollection<IUnit> (new GPPUnit[]
 		{
-			new GPPUnit (GPP.RefrInd, 0, "", 1.0, displayDiscretizationExponent: 6)
+			new GPPUnit (GPP.RefractionIndex, 0, "", 1.0, 0, 6, true)
 		});
 
 		public static readonly IList<IUnit> Undef = new ReadOnlyCollection<IUnit> (new GPPUnit[]
 		{
-			new GPPUnit (GPP.Undef, 0, "", 1.0, 0, digits_default: 0, digits_editable: true)
+			new GPPUnit (GPP.Undef, 0, "", 1.0, 0, 2, true, 0, true)
 		});
 
 		/// <summary>
-		/// Same content as Undef but a separate instance, so EnableAnalyticResultUndefined gets its
+		/// Same content as Undef but a separate instance, so AnalyticsUndef gets its
 		/// own list object.
 		/// </summary>
 		public static readonly IList<IUnit> AnalyticsUndef = new ReadOnlyCollection<IUnit> (new GPPUnit[]
 		{
-			new GPPUnit (GPP.Undef, 0, "", 1.0, 0, digits_default: 0, digits_editable: true)
+			new GPPUnit (GPP.Undef, 0, "", 1.0, 0, 2, true, 0, true)
 		});
 
 		public static readonly IList<IUnit> Api = new ReadOnlyCollection<IUnit> (new GPPUnit[]
 		{
-			new GPPUnit (GPP.ApiGravity, 0, "°API", 1.0, 0, digits_default: 0, digits_editable: true)
+			new GPPUnit (GPP.API, 0, "°API", 1.0, 0, 2, true, 0, true)
 		});
 
 		/// <summary>
@@ -476,7 +476,7 @@ namespace LordeNo.Definitions
 		}
 
 		/// <summary>
-		/// MassFlowGross counts as a flow result too, although no separate GPP is shown for it.
+		/// NormVolumeFlow counts as a flow result too, although no separate GPP is shown for it.
 		/// </summary>
 		public static bool IsFlowResult(EPrimaryResultId result)
 		{
@@ -484,8 +484,8 @@ namespace LordeNo.Definitions
 			{
 				case EPrimaryResultId.VolumeFlow:
 				case EPrimaryResultId.MassFlow:
-				case EPrimaryResultId.MassFlowGross:
-				case EPrimaryResultId.HeatFlow:
+				case EPrimaryResultId.NormVolumeFlow:
+				case EPrimaryResultId.ThermalFlow:
 					return true;
 				default:
 					return false;

@@ -15,6 +15,12 @@ namespace LordeNo.Contracts.Common
         Analytics = 6,
         WallThickness = 7,
         MaterialSoundSpeed = 8,
+        Temperature,
+        Density,
+        Energy,
+        Pressure,
+        Power,
+        CompTotalErrorDueToBondilek,
     }
 
 }

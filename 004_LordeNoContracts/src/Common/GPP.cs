@@ -68,6 +68,13 @@ namespace LordeNo.Contracts.Common
         Humidity,
         Symmetry,
         RefractionIndex,
+        GPP_58 = 58,
+        GPP_59 = 59,
+        GPP_60 = 60,
+        GPP_61 = 61,
+        GPP_62 = 62,
+        GPP_63 = 63,
+        GPP_87 = 87,
 
     }
 }
