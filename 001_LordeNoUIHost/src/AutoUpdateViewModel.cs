@@ -59,7 +59,7 @@ namespace LordeNo.UI.Host
             // exists.
             if (!(string.IsNullOrWhiteSpace(m_PathToSetup))
                 && File.Exists(m_PathToSetup)
-                && m_State == EUpdateState.RestartRequired)
+                && m_State == EUpdateState.InstallOnClose)
             {
                 // The using only releases the process handle. The setup keeps running after the
                 // app exits.
@@ -73,7 +73,7 @@ namespace LordeNo.UI.Host
         {
             var updateData = CurrentConfig.GlobalConfig.UpdateConfig;
 
-            m_State = EUpdateState.UndefinedState;
+            m_State = EUpdateState.Configured;
             // A blank or whitespace value in any one of the four contact fields marks the user
             // data as not filled.
             if (string.IsNullOrWhiteSpace(updateData.FirstName)
@@ -81,7 +81,7 @@ namespace LordeNo.UI.Host
                 || string.IsNullOrWhiteSpace(updateData.EMail)
                 || string.IsNullOrWhiteSpace(updateData.Company))
             {
-                m_State = EUpdateState.UserDataNotFilled;
+                m_State = EUpdateState.NotConfigured;
             }
 
             // The updater gets the same state the view model holds.
@@ -147,10 +147,10 @@ namespace LordeNo.UI.Host
                         // The owner stays null when no Application exists, so the message box
                         // shows without an owner.
                         var window = Application.Current != null ? Application.Current.MainWindow : null;
-                        if (m_State != EUpdateState.UpdateFileSavedLocally)
+                        if (m_State != EUpdateState.Canceled)
                         {
                             // This informational box appears first in every state except
-                            // UpdateFileSavedLocally. The install question follows it.
+                            // Canceled. The install question follows it.
                             MessageBox.Show(window, defaultMsg, Caption, MessageBoxButton.OK, MessageBoxImage.Hand, MessageBoxResult.OK, style);
                         }
                         if (!(args.PathToExtractedSetup.Length != 0 || File.Exists(args.PathToExtractedSetup)))
@@ -165,21 +165,21 @@ namespace LordeNo.UI.Host
                         switch (result)
                         {
                             // The state is set before closing so that MainWindowClosed sees
-                            // RestartRequired and starts the setup.
+                            // InstallOnClose and starts the setup.
                             case MessageBoxResult.Yes:
-                                m_State = EUpdateState.RestartRequired;
+                                m_State = EUpdateState.InstallOnClose;
                                 Application.Current.MainWindow.Close();
                                 break;
                             // The install waits for a normal app close. The updater is told the
                             // new state so both sides agree.
                             case MessageBoxResult.No:
-                                m_State = EUpdateState.RestartRequired;
+                                m_State = EUpdateState.InstallOnClose;
                                 Logic.AutoUpdater.ChangeState(m_State);
                                 break;
                             // This covers Cancel and dismissing the dialog. The setup stays on
                             // disk and is not started on close.
                             default:
-                                m_State = EUpdateState.UpdateFileSavedLocally;
+                                m_State = EUpdateState.Canceled;
                                 Logic.AutoUpdater.ChangeState(m_State);
                                 break;
                         }

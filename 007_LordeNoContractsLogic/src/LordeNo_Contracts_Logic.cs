@@ -706,7 +706,8 @@ namespace LordeNo.Contracts.Logic
         Canceled,
         Failure,
         WrongFile,
-        InvalidConfiguration
+        InvalidConfiguration,
+        DowngradeAvailable
     }
 
     public enum EUserFluidType
