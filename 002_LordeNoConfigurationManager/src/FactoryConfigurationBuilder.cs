@@ -535,9 +535,9 @@ namespace LordeNo.Configuration.Manager
             // Every default Modbus column is bound to channel A. The three columns are added in a
             // fixed order.
             uint[] loggerCols = new uint[] {
-                (uint)ELoggerCol.ModbusLow,
-                (uint)ELoggerCol.ModbusHigh,
-                (uint)ELoggerCol.ModbusSystemStatus};
+                (uint)ELoggerCol.SoundSpeed,
+                (uint)ELoggerCol.FlowVelocity,
+                (uint)ELoggerCol.VolumeFlow};
             foreach (uint loggerCol in loggerCols)
             {
                 IModbusColumnConfig modbusColumnConfig = modbusColumns.AddNewModbusColumn();

@@ -85,7 +85,7 @@ namespace LordeNo.Configuration.Manager
         // XML Subnodes, contained within parentNode
         //
 
-        public static XmlNode GetRequiredSubnode(XmlNode parentNode, string requiredSubNodeName)
+        public static XmlNode GetRequiredSubnode(this XmlNode parentNode, string requiredSubNodeName)
         {
             // SelectNodes treats the name as an XPath expression relative to parentNode, so a
             // plain name matches direct children only.
@@ -114,7 +114,7 @@ namespace LordeNo.Configuration.Manager
             return xmlNodeList;
         }
 
-        public static XmlNodeList GetSubnodes(XmlNode parentNode, string requiredName)
+        public static XmlNodeList GetSubnodes(this XmlNode parentNode, string requiredName)
         {
             XmlNodeList xmlNodeList = parentNode.SelectNodes(requiredName);
             return xmlNodeList;
@@ -138,57 +138,64 @@ namespace LordeNo.Configuration.Manager
         //
 
         // String -> string
-        public static void ReadSubnode(XmlNode parentNode, string subNode, out string nodeValue)
+        public static bool ReadSubnode(this XmlNode parentNode, string subNode, out string nodeValue)
         {
             XmlNode xmlNode = XmlUtilities.GetRequiredSubnode(parentNode, subNode);
             nodeValue = xmlNode.InnerText;
+            return true;
         }
 
         // String -> int
-        public static void ReadSubnode(XmlNode parentNode, string subNode, out int nodeValue)
+        public static bool ReadSubnode(this XmlNode parentNode, string subNode, out int nodeValue)
         {
             XmlNode xmlNode = XmlUtilities.GetRequiredSubnode(parentNode, subNode);
             // These integer and bool conversions use the current culture; bool accepts only "True"
             // or "False" in any case and throws on other text.
             nodeValue = Convert.ToInt32(xmlNode.InnerText);
+            return true;
         }
         // String -> uint
-        public static void ReadSubnode(XmlNode parentNode, string subNode, out uint nodeValue)
+        public static bool ReadSubnode(this XmlNode parentNode, string subNode, out uint nodeValue)
         {
             XmlNode xmlNode = XmlUtilities.GetRequiredSubnode(parentNode, subNode);
 			nodeValue = Convert.ToUInt32(xmlNode.InnerText);
+            return true;
         }
         // String -> long
-        public static void ReadSubnode(XmlNode parentNode, string subNode, out long nodeValue)
+        public static bool ReadSubnode(this XmlNode parentNode, string subNode, out long nodeValue)
         {
             XmlNode xmlNode = XmlUtilities.GetRequiredSubnode(parentNode, subNode);
             nodeValue = Convert.ToInt64(xmlNode.InnerText);
+            return true;
         }
 
         // String -> float
-        public static void ReadSubnode(XmlNode parentNode, string subNode, out float nodeValue)
+        public static bool ReadSubnode(this XmlNode parentNode, string subNode, out float nodeValue)
         {
             XmlNode xmlNode = XmlUtilities.GetRequiredSubnode(parentNode, subNode);
             nodeValue = Convert.ToSingle(xmlNode.InnerText, CultureInfo.InvariantCulture);
+            return true;
         }
 
         // String -> double
-        public static void ReadSubnode(XmlNode parentNode, string subNode, out double nodeValue)
+        public static bool ReadSubnode(this XmlNode parentNode, string subNode, out double nodeValue)
         {
             XmlNode xmlNode = XmlUtilities.GetRequiredSubnode(parentNode, subNode);
             // The invariant culture matches the double writer, so "0.5" stays 0.5 on machines that
             // use a decimal comma.
             nodeValue = Convert.ToDouble(xmlNode.InnerText, CultureInfo.InvariantCulture);
+            return true;
         }
 
         // String -> bool
-        public static void ReadSubnode(XmlNode parentNode, string subNode, out bool nodeValue)
+        public static bool ReadSubnode(this XmlNode parentNode, string subNode, out bool nodeValue)
         {
             XmlNode xmlNode = XmlUtilities.GetRequiredSubnode(parentNode, subNode);
             nodeValue = Convert.ToBoolean(xmlNode.InnerText);
+            return true;
         }
 
-        public static void ReadSubnode(XmlNode parentNode, string subNode, out Color color)
+        public static bool ReadSubnode(this XmlNode parentNode, string subNode, out Color color)
         {
             // A color is stored as four byte attributes; a missing attribute reads as an empty
             // string and Convert.ToByte then throws.
@@ -207,6 +214,7 @@ namespace LordeNo.Configuration.Manager
             XmlUtilities.ReadAttribute(xmlNode, "B", out B);
 
             color = Color.FromArgb(A, R, G, B);
+            return true;
         }
 
 
@@ -214,7 +222,7 @@ namespace LordeNo.Configuration.Manager
         // Write Nodes to XML node (Value of Node)
         //
 
-        public static XmlElement AppendNode(XmlNode parentNode, string nodeName)
+        public static XmlElement AppendNode(this XmlNode parentNode, string nodeName)
         {
             // Works for a document as parent too, which the element overloads below cannot take.
             XmlDocument xmlDocument = GetXMLDocument(parentNode);
@@ -227,7 +235,7 @@ namespace LordeNo.Configuration.Manager
         }
 
         // String -> string
-        public static XmlElement AppendNode(XmlElement parentNode, string nodeName, string nodeValue)
+        public static XmlElement AppendNode(this XmlElement parentNode, string nodeName, string nodeValue)
         {
             XmlDocument xmlDocument = parentNode.OwnerDocument;
 
@@ -248,7 +256,7 @@ namespace LordeNo.Configuration.Manager
         }
 
         // double -> string
-        public static XmlElement AppendNode(XmlElement parentNode, string nodeName, double nodeValue)
+        public static XmlElement AppendNode(this XmlElement parentNode, string nodeName, double nodeValue)
         {
             CultureInfo ci = CultureInfo.InvariantCulture;
             // A double written here reads back through the double reader, for example 0.25 as
@@ -258,33 +266,33 @@ namespace LordeNo.Configuration.Manager
         }
 
         // int -> string
-        public static XmlElement AppendNode(XmlElement parentNode, string nodeName, int nodeValue)
+        public static XmlElement AppendNode(this XmlElement parentNode, string nodeName, int nodeValue)
         {
             string value = nodeValue.ToString();
             return AppendNode(parentNode, nodeName, value);
         }
         // uint -> string
-        public static XmlElement AppendNode(XmlElement parentNode, string nodeName, uint nodeValue)
+        public static XmlElement AppendNode(this XmlElement parentNode, string nodeName, uint nodeValue)
         {
             string value = nodeValue.ToString();
             return AppendNode(parentNode, nodeName, value);
         }
         // long -> string
-        public static XmlElement AppendNode(XmlElement parentNode, string nodeName, long nodeValue)
+        public static XmlElement AppendNode(this XmlElement parentNode, string nodeName, long nodeValue)
         {
             string value = nodeValue.ToString();
             return AppendNode(parentNode, nodeName, value);
         }
 
         // bool -> string
-        public static XmlElement AppendNode(XmlElement parentNode, string nodeName, bool nodeValue)
+        public static XmlElement AppendNode(this XmlElement parentNode, string nodeName, bool nodeValue)
         {
             // Gives "True" or "False", which Convert.ToBoolean accepts on read.
             string value = nodeValue.ToString();
             return AppendNode(parentNode, nodeName, value);
         }
 
-        public static XmlElement AppendNode(XmlElement parentNode, string nodeName, Color color)
+        public static XmlElement AppendNode(this XmlElement parentNode, string nodeName, Color color)
         {
             XmlElement node = XmlUtilities.AppendNode(parentNode, nodeName);
             XmlUtilities.AppendAttribute(node, "A", color.A);

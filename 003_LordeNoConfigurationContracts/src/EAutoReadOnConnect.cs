@@ -8,6 +8,7 @@ namespace LordeNo.Configuration.Contracts
         No,
         Setup,
         SetupAndSnaps,
-        Everything
+        Everything,
+        ClearAndSaveMemory
     }
 }

@@ -101,5 +101,21 @@ namespace LordeNo.Contracts.Common
         PMVariTime = 53,
         PMVariAmp = 54,
         DynamicViscosity = 120,
+        // Quality columns of the factory configuration (002); no table in the tree gives their
+        // numbers, so they lie outside the columns a device delivers.
+        ErrorMrad = 200,
+        GainDb = 201,
+        PowerGraded = 202,
+        PowerRms = 203,
+        PathDiffErrorMrad = 204,
+        PathDiffPowerRms = 205,
+        Difference = 206,
+        PathDiffGainDb = 207,
+        DifferenceGainDb = 208,
+        PathDiffPowerGraded = 209,
+        DifferencePowerGraded = 210,
+        DifferentialDistance = 211,
+        OffsetOffset = 212,
+        Offset = 213,
     }
 }
