@@ -330,7 +330,7 @@ namespace LordeNo.Configuration.Manager
             new Addition("1.23.2", "LordeNoConfiguration.LogicAnalyser", "ShowChartMarkers", "False"),
 
             // 1.23.3
-            new Addition("1.23.3", "LordeNoConfiguration.DataSource", "ConnectionKindLevel1", "FluxusX2"),
+            new Addition("1.23.3", "LordeNoConfiguration.DataSource", "ConnectionKindLevel1", "GalriroX2"),
             new Addition("1.23.3", "LordeNoConfiguration.DataSource", "ConnectionKindLevel2", "USB"),
 
             // 1.25.2
