@@ -52,23 +52,22 @@ namespace LordeNo.Configuration.Manager.Properties {
 
         /// <summary>
         ///   Looks up a localized string similar to &lt;?xml version=&quot;1.0&quot; encoding=&quot;UTF-8&quot; standalone=&quot;yes&quot;?&gt;
-        ///&lt;LordeNoConfiguration&gt;
-        ///  &lt;LordeNoProfileInspectionUI Version=&quot;1.35.4&quot;&gt;
-        ///    &lt;ComPort&gt;
-        ///      &lt;PortName&gt;COM1&lt;/PortName&gt;
-        ///      &lt;BaudRate&gt;500000&lt;/BaudRate&gt;
-        ///      &lt;Parity&gt;None&lt;/Parity&gt;
-        ///      &lt;DataBits&gt;8&lt;/DataBits&gt;
-        ///      &lt;StopBits&gt;One&lt;/StopBits&gt;
-        ///      &lt;Handshake&gt;None&lt;/Handshake&gt;
-        ///      &lt;ReadTimeout&gt;3000&lt;/ReadTimeout&gt;
-        ///      &lt;WriteTimeout&gt;3000&lt;/WriteTimeout&gt;
-        ///      &lt;DtrEnable&gt;true&lt;/DtrEnable&gt;
-        ///      &lt;RtsEnable&gt;true&lt;/RtsEnable&gt;
-        ///    &lt;/ComPort&gt;
-        ///    &lt;TraceView Version=&quot;1.4.3&quot;&gt;
-        ///      &lt;IsVisible&gt;true&lt;/IsVisible&gt;
-        ///      &lt;TraceViewDiagram [rest of string was truncated]&quot;;.
+        ///&lt;LordeNoConfiguration Version=&quot;1.35.4&quot;&gt;
+        ///  &lt;Global&gt;
+        ///    &lt;EnableExpertSettings&gt;False&lt;/EnableExpertSettings&gt;
+        ///    &lt;EnableAdvancedFeatures&gt;False&lt;/EnableAdvancedFeatures&gt;
+        ///    &lt;SelectedConfigurationViewTab&gt;0&lt;/SelectedConfigurationViewTab&gt;
+        ///    &lt;IsTimeRangeExpanded&gt;False&lt;/IsTimeRangeExpanded&gt;
+        ///    &lt;IsEditSeriesExpanded&gt;False&lt;/IsEditSeriesExpanded&gt;
+        ///    &lt;IsSelectSeriesExpanded&gt;False&lt;/IsSelectSeriesExpanded&gt;
+        ///    &lt;OverViewOverallSize&gt;NaN&lt;/OverViewOverallSize&gt;
+        ///    &lt;Localization&gt;
+        ///      &lt;AutoDetectLanguage&gt;False&lt;/AutoDetectLanguage&gt;
+        ///      &lt;SelectedLanguage /&gt;
+        ///    &lt;/Localization&gt;
+        ///    &lt;Storage&gt;
+        ///      &lt;LastDirectoryForConfigurationFiles /&gt;
+        ///      &lt;LastDirectoryForDataFiles /&gt; [rest of string was truncated]&quot;;.
         /// </summary>
         internal static string DefaultConfiguration {
             get {
