@@ -15,6 +15,10 @@ namespace LordeNo.Contracts.DataProvider
         StopTotalizer,
         RestartDevice,
         ChangeProgramProtection,
-        DeviceTimeOperations
+        DeviceTimeOperations,
+        DigitalInputActivated,
+        DigitalInputDeactivated,
+        DigitalInputForDiagnosticSnap,
+        ShutOffCommand
     }
 }

@@ -15,6 +15,8 @@ namespace LordeNo.Contracts.DataProvider
         ChannelY = (byte)'Y',
         ChannelZ = (byte)'Z',
         On = 0x2B,
-        Off = 0x2D
+        Off = 0x2D,
+        Start_1 = 0x01,
+        Stop_2 = 0x02
     }
 }

@@ -7,6 +7,7 @@ namespace LordeNo.Contracts.DataProvider
     {
         Stopped,
         Running,
-        Hold
+        Hold,
+        SingleMeasurement
     }
 }

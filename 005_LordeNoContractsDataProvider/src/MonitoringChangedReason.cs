@@ -8,5 +8,6 @@ namespace LordeNo.Contracts.DataProvider
         Intended,
         ConnectionLost,
         CRTEnabled,
+        ByErrorCode,
     }
 }

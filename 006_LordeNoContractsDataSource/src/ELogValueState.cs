@@ -10,5 +10,6 @@ namespace LordeNo.Contracts.DataSource
     Invalid = 0x02,
     NeverSet = 0x03,
     Unknown = 0x04,
+    Frozen = 0x05,
   }
 }

@@ -248,7 +248,7 @@ namespace LordeNo.DataProvider
 		public void StartMonitoring(Action<DeviceResult, MonitoringMode> completed)
 		{
 			if (m_Device.IsMeasureControlSupported &&
-			    m_Device.MeasureInfos.MeasureMode != MeasureMode.Started)
+			    m_Device.MeasureInfos.MeasureMode != MeasureMode.Running)
 			{
 				s_Log.LogInformation("StartMonitoring - Measure not active. Try to start measure first.");
 
@@ -258,10 +258,10 @@ namespace LordeNo.DataProvider
 				var startMeasureCompletedDelegate = new StartMeasurementCompletedDelegate((result, problems) =>
 				{
 					SetBusyState(BusyState.Idle);
-					if (result == DeviceResult.Error)
+					if (result == DeviceResult.Failure)
 					{
 						// Completed with an error 
-						completed(DeviceResult.Error, MonitoringMode.Off);
+						completed(DeviceResult.Failure, MonitoringMode.Stopped);
 					}
 					else
 					{
@@ -296,7 +296,7 @@ namespace LordeNo.DataProvider
 
 				// The callback is asked only when measure control is supported and a measurement
 				// is running. It is never called otherwise.
-				if (m_Device.IsMeasureControlSupported && m_Device.MeasureInfos.MeasureMode == MeasureMode.Started &&
+				if (m_Device.IsMeasureControlSupported && m_Device.MeasureInfos.MeasureMode == MeasureMode.Running &&
 				    stopMeasurementRequested(m_MeasurementStartedByMonitoring))
 				{
 					// Measure is only stopped if it was automatically started by user
@@ -305,8 +305,8 @@ namespace LordeNo.DataProvider
 						SetBusyState(BusyState.Idle);
 								
 						m_MeasurementStartedByMonitoring = false;
-						// If stopping the measurement fails, the reported mode is On.
-						completed(result, result == DeviceResult.Ok ? MonitoringMode.Off : MonitoringMode.On);
+						// If stopping the measurement fails, the reported mode is Running.
+						completed(result, result == DeviceResult.Success ? MonitoringMode.Stopped : MonitoringMode.Running);
 					};
 
 					SetBusyState(BusyState.Busy);
@@ -314,14 +314,14 @@ namespace LordeNo.DataProvider
 				}
 				else
 				{
-					completed(DeviceResult.Ok, MonitoringMode.Off);
+					completed(DeviceResult.Success, MonitoringMode.Stopped);
 				}
 			}
 			catch(Exception)
 			{
-				// Any exception from the device is reported as Error with monitoring Off, and is
+				// Any exception from the device is reported as Failure with monitoring Stopped, and is
 				// not rethrown.
-				completed(DeviceResult.Error, MonitoringMode.Off);
+				completed(DeviceResult.Failure, MonitoringMode.Stopped);
 			}
 		}
 
@@ -371,7 +371,7 @@ namespace LordeNo.DataProvider
 			};
 
 			// During monitoring following commands are allowed - Device change their operation state directly without need to set mode to idle first
-			if (m_Device.MonitoringMode != MonitoringMode.Off &&
+			if (m_Device.MonitoringMode != MonitoringMode.Stopped &&
 			    (command == DeviceCommand.DigitalInputActivated
 			     || command == DeviceCommand.DigitalInputDeactivated
 			     || command == DeviceCommand.DigitalInputForDiagnosticSnap
@@ -381,9 +381,9 @@ namespace LordeNo.DataProvider
 				return;
 			}
 
-			if (command == DeviceCommand.ManualNewSnap)
+			if (command == DeviceCommand.MakeSnap)
 			{
-				if (m_Device.MonitoringMode != MonitoringMode.Off)
+				if (m_Device.MonitoringMode != MonitoringMode.Stopped)
 				{
 					// During monitoring the snap command and the snap read are issued one after
 					// the other without waiting. The read's result is discarded and the busy state
@@ -391,7 +391,7 @@ namespace LordeNo.DataProvider
 					m_Device.SendCommand(command, commandParameters, completed);
 
 					// Is automatically reading of snaps after taking of new snap activated?
-					if (m_AutoReadSnaps != EFluxusAutoReadSnaps.Off)
+					if (m_AutoReadSnaps != EFluxusAutoReadSnaps.No)
 					{
 						// Execute the reading of snaps - ignore result
 						Action<DeviceResult> completedAutoReadWrapper = result1 => {};
@@ -403,7 +403,7 @@ namespace LordeNo.DataProvider
 					Action<DeviceResult> completedAutoReadWrapper = makeSnapResult =>
 					{
 						// Is automatically reading of snaps after taking of new snap activated?
-						if (makeSnapResult == DeviceResult.Ok && m_AutoReadSnaps == EFluxusAutoReadSnaps.OndDemand)
+						if (makeSnapResult == DeviceResult.Success && m_AutoReadSnaps == EFluxusAutoReadSnaps.Always)
 						{
 							// Execute the reading of snaps - and inform caller about result
 							m_Device.ReadSnaps(completedWrapper);
@@ -448,9 +448,9 @@ namespace LordeNo.DataProvider
 		public bool IsReadLoggerSupported { get { return m_Device.IsReadLoggerSupported; } }
 
 		/// <summary>
-		/// Firmware update is offered only for the FluxArmUSB and FluxArmTCP kinds.
+		/// Firmware update is offered only for the ARM_USB and ARM_TCP kinds.
 		/// </summary>
-		public bool IsFirmwareUpdateSupported { get { return new[] { EFluxusConnectionKind.FluxArmUSB, EFluxusConnectionKind.FluxArmTCP }.Contains(m_Kind); } }
+		public bool IsFirmwareUpdateSupported { get { return new[] { EFluxusConnectionKind.ARM_USB, EFluxusConnectionKind.ARM_TCP }.Contains(m_Kind); } }
 
 		public IFluxusFirmwareUpdater CreateFirmwareUpdater(IConnectionSettings defaultConnectionSettings)
 		{
@@ -577,28 +577,28 @@ namespace LordeNo.DataProvider
 
 			switch (state)
 			{
-				case EConnectionState.Connected:
+				case EConnectionState.Online:
 					Action<DeviceResult> completed = result => { };
 
 					switch (m_PendingAutoReadOnConnect)
 					{
-						case EFluxusAutoReadOnConnect.CurrentSetup:
+						case EFluxusAutoReadOnConnect.Setup:
 							ReadCurrentSetup(completed);
 							break;
-						case EFluxusAutoReadOnConnect.CurrentSetupAndSnaps:
+						case EFluxusAutoReadOnConnect.SetupAndSnaps:
 							// Both reads are started back to back without waiting for each other.
 							// Each sets Busy and then Idle when it completes on its own.
 							ReadCurrentSetup(completed);
 							ReadSnaps(completed);
 							break;
-						case EFluxusAutoReadOnConnect.UpStreamFluxLogger:
+						case EFluxusAutoReadOnConnect.Everything:
 							ReadLogger(completed);
 							break;
 					}
 					// The auto-read request is used once per Connect() call. It is reset so that a
 					// later reconnect by USB arrival or the TCP timer does not read the setup,
 					// snaps or logger again.
-					m_PendingAutoReadOnConnect = EFluxusAutoReadOnConnect.None;
+					m_PendingAutoReadOnConnect = EFluxusAutoReadOnConnect.No;
 					// Signal: reconnect if we go offline in future
 					m_ReconnectIfOffline = true;
 					m_ReconnectTCPCount = 0;
@@ -607,7 +607,7 @@ namespace LordeNo.DataProvider
 					break;
 
 				case EConnectionState.Offline:
-					if (m_ReconnectIfOffline && m_Kind == EFluxusConnectionKind.FluxArmTCP)
+					if (m_ReconnectIfOffline && m_Kind == EFluxusConnectionKind.ARM_TCP)
 					{
 						// Reconnect TCP in case the device closes the connection
 						// Don't retry all 15 seconds in worst case forever - after some attempts, try only every minute a TCP-reconnect.
@@ -633,7 +633,7 @@ namespace LordeNo.DataProvider
 			FireMonitoringChanged(mode, reason);
 
 			// Only a stop by the user or by an error code removes the trailing empty data set.
-			if (mode == MonitoringMode.Off && (reason == MonitoringChangedReason.ByUser || reason == MonitoringChangedReason.ByErrorCode))
+			if (mode == MonitoringMode.Stopped && (reason == MonitoringChangedReason.Intended || reason == MonitoringChangedReason.ByErrorCode))
 			{
 				DeleteLastDataSetIfEmpty();
 			}
@@ -658,20 +658,20 @@ namespace LordeNo.DataProvider
 		private void StartMonitoringInternal1(Action<DeviceResult, MonitoringMode> completed)
 		{
 			// Ensure that current setup is present for internal setup like PGAFactor
-			if (m_DeviceData.CurrentSetup == null && m_Kind != EFluxusConnectionKind.FluxExaRS232 &&
-				m_Kind != EFluxusConnectionKind.FluxExaUSB &&
-				m_Kind != EFluxusConnectionKind.FluxExaPlusUSB &&
-				m_Kind != EFluxusConnectionKind.FluxExaSuperPlusUSB && 
-				m_Kind != EFluxusConnectionKind.FluxExaPhUSB)
+			if (m_DeviceData.CurrentSetup == null && m_Kind != EFluxusConnectionKind.V25_COM &&
+				m_Kind != EFluxusConnectionKind.V25_Bluetooth &&
+				m_Kind != EFluxusConnectionKind.V25_TCP &&
+				m_Kind != EFluxusConnectionKind.Modbus_COM && 
+				m_Kind != EFluxusConnectionKind.Modbus_TCP)
 			{
 				// -> Read current setup first
 
 				Action<DeviceResult> startMonitoringResult = result =>
 				{
-					if (result == DeviceResult.Error)
+					if (result == DeviceResult.Failure)
 					{
 						// Inform about error
-						completed(DeviceResult.Error, MonitoringMode.Off);
+						completed(DeviceResult.Failure, MonitoringMode.Stopped);
 					}
 					else
 					{
@@ -700,7 +700,7 @@ namespace LordeNo.DataProvider
 				completed(result, mode);
 				// A failed start may leave an empty data set behind, so the last set is removed if
 				// it has no points.
-				if (result == DeviceResult.Error)
+				if (result == DeviceResult.Failure)
 				{
 					DeleteLastDataSetIfEmpty();
 				}
@@ -753,13 +753,13 @@ namespace LordeNo.DataProvider
 
 		private void ReconnectUSB()
 		{
-			// USB reconnect happens only for FluxArmUSB, only while Offline, and only after an
+			// USB reconnect happens only for ARM_USB, only while Offline, and only after an
 			// earlier connect reached Connected.
 			if (m_Device.ConnectionState != EConnectionState.Offline)
 				return;
 			if (! m_ReconnectIfOffline)
 				return;
-			if (m_Kind != EFluxusConnectionKind.FluxArmUSB)
+			if (m_Kind != EFluxusConnectionKind.ARM_USB)
 				return;
 
             Action<DeviceResult, EConnectionState> completeHandler = (result, connectionState) => {};
@@ -786,7 +786,7 @@ namespace LordeNo.DataProvider
 			// Has Disconnect() or connection with status connected been called -> leave function
 			if (! m_ReconnectIfOffline)
 				return;
-			if (m_Kind != EFluxusConnectionKind.FluxArmTCP)
+			if (m_Kind != EFluxusConnectionKind.ARM_TCP)
 				return;
 
             Action<DeviceResult, EConnectionState> completeHandler = (result, connectionState) => {};

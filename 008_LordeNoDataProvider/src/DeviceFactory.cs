@@ -17,18 +17,18 @@ namespace LordeNo.DataProvider
         {
             switch (kind)
             {
-                case EFluxusConnectionKind.SerialCOM1:
-                case EFluxusConnectionKind.SerialUSB:
-                case EFluxusConnectionKind.XBee:
+                case EFluxusConnectionKind.V25_COM:
+                case EFluxusConnectionKind.V25_Bluetooth:
+                case EFluxusConnectionKind.V25_TCP:
                     return new RS232Device(kind);
 
-                case EFluxusConnectionKind.DCUSB:
-                case EFluxusConnectionKind.DCEthernet:
+                case EFluxusConnectionKind.Modbus_COM:
+                case EFluxusConnectionKind.Modbus_TCP:
                     // isFluxusX2 is only used on this path; other kinds ignore it.
                     return new ModbusDevice(isFluxusX2);
-                case EFluxusConnectionKind.ArmFluxusUsb:
+                case EFluxusConnectionKind.ARM_USB:
                     return new ArmFluxusDevice(new ArmFluxus.ArmFluxus(), new TransportUsb());
-                case EFluxusConnectionKind.ArmFluxusEthernet:
+                case EFluxusConnectionKind.ARM_TCP:
                     return new ArmFluxusDevice(new ArmFluxus.ArmFluxus(), new TransportTcp());
             }
 

@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
-using GardeVik.Tools.Types;
 using GardeVik.Tools.TraceLog;
-using GardeVik.Tools.XmlExtensions;
 using LordeNo.Contracts.DataProvider;
 using LordeNo.Contracts.DataSource;
 
@@ -55,12 +53,12 @@ namespace LordeNo.DataProvider
 		{
 			switch (SimulationState)
 			{
-				case ESimulationState.Started:
+				case ESimulationState.Running:
 					break;
 
 				case ESimulationState.Paused:
 					s_Log.LogInformation("Start - Resume simulation.");
-					SetState(ESimulationState.Started);
+					SetState(ESimulationState.Running);
 					break;
 
 				case ESimulationState.Stopped:
@@ -85,7 +83,7 @@ namespace LordeNo.DataProvider
 					m_Timer = new System.Threading.Timer(this.TimerCallback, null, m_DeliverTimeSpanInMs, m_DeliverTimeSpanInMs);
 
 					s_Log.LogInformation("Start - Start simulation.");
-					SetState(ESimulationState.Started);
+					SetState(ESimulationState.Running);
 
 					// Remove samples in data set for simulation.
 					m_DataSet.ClearPoints();
@@ -100,7 +98,7 @@ namespace LordeNo.DataProvider
 		{
 			switch (SimulationState)
 			{
-				case ESimulationState.Started:
+				case ESimulationState.Running:
 					// The timer keeps running while paused. Its callbacks return without
 					// delivering, so resuming continues from the same simulation time.
 					SetState(ESimulationState.Paused);
@@ -116,7 +114,7 @@ namespace LordeNo.DataProvider
 		{
 			switch (SimulationState)
 			{
-				case ESimulationState.Started:
+				case ESimulationState.Running:
 				case ESimulationState.Paused:
 					m_Timer.Dispose();
 					m_Timer = null;
@@ -143,7 +141,7 @@ namespace LordeNo.DataProvider
 			// When stopped, the speed is only stored and is applied by the next Start.
 			m_PlaybackSpeed = playBackSpeed;
 
-			if (SimulationState != ESimulationState.Started && SimulationState != ESimulationState.Paused)
+			if (SimulationState != ESimulationState.Running && SimulationState != ESimulationState.Paused)
 			{
 				return;
 			}
@@ -239,7 +237,7 @@ namespace LordeNo.DataProvider
 				m_InsideTimerCallback = true;
 
 				// Ticks that arrive after a pause or while stopping deliver nothing.
-				if (SimulationState != ESimulationState.Started)
+				if (SimulationState != ESimulationState.Running)
 				{
 					return;
 				}

@@ -66,7 +66,7 @@ namespace LordeNo.DataProvider.ArmFluxus
         {
             m_SyncRoot = new Object();
             m_State = EConnectionState.Offline;
-            m_MonitoringMode = MonitoringMode.Off;
+            m_MonitoringMode = MonitoringMode.Stopped;
             m_Commands = new ConcurrentQueue<CommandBase>();
             m_CommandDurationEstimator = new CommandDurationEstimator();
             m_ReceiveSizeEstimator = new ReceiveSizeEstimator();
@@ -304,7 +304,7 @@ namespace LordeNo.DataProvider.ArmFluxus
             bool executed = false;
             lock (m_SyncRoot)
             {
-                if (EConnectionState.Connected == m_State)
+                if (EConnectionState.Online == m_State)
                 {
                     executed = true;
                     // The command reports two values; only the result is passed on.
@@ -326,11 +326,11 @@ namespace LordeNo.DataProvider.ArmFluxus
         /// </summary>
         void IArmFluxus.StartMonitoring(int frequency, Action<ArmFluxusResult, MonitoringMode> completed)
         {
-            OnMonitoringChanged(MonitoringMode.Connecting);
+            OnMonitoringChanged(MonitoringMode.Starting);
 
             m_Scanner.Start(frequency, (r, m) =>
             {
-                if (m_MonitoringMode == MonitoringMode.Connecting)
+                if (m_MonitoringMode == MonitoringMode.Starting)
                 {
                     OnMonitoringChanged(m);
                     completed(r, m);
@@ -341,7 +341,7 @@ namespace LordeNo.DataProvider.ArmFluxus
         void IArmFluxus.StopMonitoring()
         {
             m_Scanner.Stop();
-            OnMonitoringChanged(MonitoringMode.Off);
+            OnMonitoringChanged(MonitoringMode.Stopped);
         }
 
         void IArmFluxus.MeasureStart(Action<ArmFluxusResult> commandCompleted)
@@ -349,7 +349,7 @@ namespace LordeNo.DataProvider.ArmFluxus
             bool executed = false;
             lock (m_SyncRoot)
             {
-                if (EConnectionState.Connected == m_State)
+                if (EConnectionState.Online == m_State)
                 {
                     executed = true;
                     var cmd = new MeasureStartCommand(m_Transport, commandCompleted);
@@ -368,7 +368,7 @@ namespace LordeNo.DataProvider.ArmFluxus
             bool executed = false;
             lock (m_SyncRoot)
             {
-                if (EConnectionState.Connected == m_State)
+                if (EConnectionState.Online == m_State)
                 {
                     executed = true;
                     var cmd = new MeasureStopCommand(m_Transport, commandCompleted);
@@ -402,7 +402,7 @@ namespace LordeNo.DataProvider.ArmFluxus
             bool executed = false;
             lock (m_SyncRoot)
             {
-                if (EConnectionState.Connected == m_State)
+                if (EConnectionState.Online == m_State)
                 {
                     executed = true;
                     var cmd = new ReadCurrentSetupCommand(m_Transport, (r, a, d) => commandCompleted(r, d));
@@ -421,7 +421,7 @@ namespace LordeNo.DataProvider.ArmFluxus
             bool executed = false;
             lock (m_SyncRoot)
             {
-                if (EConnectionState.Connected == m_State)
+                if (EConnectionState.Online == m_State)
                 {
                     executed = true;
                     var cmd = new WriteCurrentSetupCommand(m_Transport, setup, commandCompleted);
@@ -440,7 +440,7 @@ namespace LordeNo.DataProvider.ArmFluxus
             bool executed = false;
             lock (m_SyncRoot)
             {
-                if (EConnectionState.Connected == m_State)
+                if (EConnectionState.Online == m_State)
                 {
                     executed = true;
                     // The protection code is encoded to a blob on the calling thread before the
@@ -466,7 +466,7 @@ namespace LordeNo.DataProvider.ArmFluxus
             bool executed = false;
             lock (m_SyncRoot)
             {
-                if (EConnectionState.Connected == m_State)
+                if (EConnectionState.Online == m_State)
                 {
                     executed = true;
                     var cmd = new ReadLoggerCommand(m_Transport, (r, a, d) => commandCompleted(r, d));
@@ -485,7 +485,7 @@ namespace LordeNo.DataProvider.ArmFluxus
             bool executed = false;
             lock (m_SyncRoot)
             {
-                if (EConnectionState.Connected == m_State)
+                if (EConnectionState.Online == m_State)
                 {
                     executed = true;
                     var cmd = new ReadSnapsCommand(m_Transport, (r, a, d) => commandCompleted(r, d));
@@ -507,7 +507,7 @@ namespace LordeNo.DataProvider.ArmFluxus
             bool executed = false;
             lock (m_SyncRoot)
             {
-                if (EConnectionState.Connected == m_State)
+                if (EConnectionState.Online == m_State)
                 {
                     executed = true;
                     CommandBase cmd = new EnableDisableResetTotalizerCommand(m_Transport, commandCompleted, channels, enable);
@@ -526,7 +526,7 @@ namespace LordeNo.DataProvider.ArmFluxus
             bool executed = false;
             lock (m_SyncRoot)
             {
-                if (EConnectionState.Connected == m_State)
+                if (EConnectionState.Online == m_State)
                 {
                     executed = true;
                     var cmd = new DeleteDataSetsCommand(m_Transport, commandCompleted);
@@ -545,7 +545,7 @@ namespace LordeNo.DataProvider.ArmFluxus
             bool executed = false;
             lock (m_SyncRoot)
             {
-                if (EConnectionState.Connected == m_State)
+                if (EConnectionState.Online == m_State)
                 {
                     executed = true;
                     var cmd = new DeleteLoggerCommand(m_Transport, commandCompleted);
@@ -564,7 +564,7 @@ namespace LordeNo.DataProvider.ArmFluxus
             bool executed = false;
             lock (m_SyncRoot)
             {
-                if (EConnectionState.Connected == m_State)
+                if (EConnectionState.Online == m_State)
                 {
                     executed = true;
                     var cmd = new DeleteSnapsCommand(m_Transport, commandCompleted);
@@ -583,7 +583,7 @@ namespace LordeNo.DataProvider.ArmFluxus
             bool executed = false;
             lock (m_SyncRoot)
             {
-                if (EConnectionState.Connected == m_State)
+                if (EConnectionState.Online == m_State)
                 {
                     executed = true;
                     var cmd = new MakeSnapCommand(m_Transport, commandCompleted, channels);
@@ -602,7 +602,7 @@ namespace LordeNo.DataProvider.ArmFluxus
             bool executed = false;
             lock (m_SyncRoot)
             {
-                if (EConnectionState.Connected == m_State)
+                if (EConnectionState.Online == m_State)
                 {
                     executed = true;
                     var cmd = new ChangeFastFoodCommand( m_Transport, commandCompleted, channels, enable);
@@ -621,7 +621,7 @@ namespace LordeNo.DataProvider.ArmFluxus
             bool executed = false;
             lock (m_SyncRoot)
             {
-                if (EConnectionState.Connected == m_State)
+                if (EConnectionState.Online == m_State)
                 {
                     executed = true;
                     var cmd = new ResetTotalizerCommand(m_Transport, commandCompleted, channels, enable );
@@ -640,7 +640,7 @@ namespace LordeNo.DataProvider.ArmFluxus
             bool executed = false;
             lock (m_SyncRoot)
             {
-                if (EConnectionState.Connected == m_State)
+                if (EConnectionState.Online == m_State)
                 {
                     executed = true;
                     var cmd = new GetSerialNumberCommand(m_Transport, (r, a, d) => commandCompleted(r, d));
@@ -660,7 +660,7 @@ namespace LordeNo.DataProvider.ArmFluxus
             bool executed = false;
             lock (m_SyncRoot)
             {
-                if (EConnectionState.Connected == m_State)
+                if (EConnectionState.Online == m_State)
                 {
                     executed = true;
                     // On success with data the device blob is stored in m_MeasureInfos before the
@@ -688,7 +688,7 @@ namespace LordeNo.DataProvider.ArmFluxus
             bool executed = false;
             lock (m_SyncRoot)
             {
-                if (EConnectionState.Connected == m_State)
+                if (EConnectionState.Online == m_State)
                 {
                     executed = true;
                     // The callback is invoked only on success with non-null data. Other results do
@@ -717,7 +717,7 @@ namespace LordeNo.DataProvider.ArmFluxus
             bool executed = false;
             lock (m_SyncRoot)
             {
-                if (EConnectionState.Connected == m_State)
+                if (EConnectionState.Online == m_State)
                 {
                     executed = true;
                     // As with logger info, the callback only runs on success with data.
@@ -745,7 +745,7 @@ namespace LordeNo.DataProvider.ArmFluxus
             bool executed = false;
             lock (m_SyncRoot)
             {
-                if (EConnectionState.Connected == m_State)
+                if (EConnectionState.Online == m_State)
                 {
                     executed = true;
                     var cmd = new SetDeviceTimeCommand(m_Transport, DeviceTimeProvider.Encode(time), commandCompleted);
@@ -764,16 +764,16 @@ namespace LordeNo.DataProvider.ArmFluxus
             bool executed = false;
             lock (m_SyncRoot)
             {
-                if (EConnectionState.Connected == m_State)
+                if (EConnectionState.Online == m_State)
                 {
                     executed = true;
-                    // EFluxusArgument.Plus is read as protection enabled. The enabled flag and
+                    // EFluxusArgument.On is read as protection enabled. The enabled flag and
                     // code blob are updated together, and only on success with data.
                     var cmd = new GetProgramProtectionCommand(m_Transport, (result, value, data) =>
                     {
                         if (result == ArmFluxusResult.Success && data != null)
                         {
-                            m_ProgramProtection.ProgramProtectionEnabled = (value == EFluxusArgument.Plus);
+                            m_ProgramProtection.ProgramProtectionEnabled = (value == EFluxusArgument.On);
                             m_ProgramProtection.ProgramProtectionCodeBlob = data;
                         }
                         commandCompleted(result);
@@ -823,8 +823,8 @@ namespace LordeNo.DataProvider.ArmFluxus
         /// </summary>
         void ITransportSink.Connected()
         {
-            m_State = EConnectionState.Connected;
-            OnConnectionStateChanged(EConnectionState.Connected);
+            m_State = EConnectionState.Online;
+            OnConnectionStateChanged(EConnectionState.Online);
             lock (m_SyncRoot)
             {
                 if (m_ActiveCommand is LordeNo.DataProvider.ArmFluxus.Commands.ConnectCommand)
@@ -872,7 +872,7 @@ namespace LordeNo.DataProvider.ArmFluxus
 
             lock (m_SyncRoot)
             {
-                if (EConnectionState.Connected != m_State)
+                if (EConnectionState.Online != m_State)
                 {
                     s_Log.LogError(String.Format("ReportProgress: ConnectionState:{0}", m_State));
                     return;
@@ -931,12 +931,12 @@ namespace LordeNo.DataProvider.ArmFluxus
                 // of a ratio.
                 if (phase == CommandPhase.Idle)
                 {
-                    sink.NotifyProgress(this, ProgressKind.Send, 0);
+                    sink.NotifyProgress(this, ProgressKind.ActivityStarted, 0);
                 }
                 else
                 {
                     int value = CalculatePerMille(now, time);
-                    sink.NotifyProgress(this, ProgressKind.Receive, value);
+                    sink.NotifyProgress(this, ProgressKind.ActivityContinued, value);
                 }
             }
         }
@@ -953,7 +953,7 @@ namespace LordeNo.DataProvider.ArmFluxus
 
             lock (m_SyncRoot)
             {
-                if (EConnectionState.Connected != m_State)
+                if (EConnectionState.Online != m_State)
                 {
                     return;
                 }
@@ -1002,14 +1002,14 @@ namespace LordeNo.DataProvider.ArmFluxus
                 // Completed at 1000 per mille.
                 if (time == 0)
                 {
-                    sink.NotifyProgress(this, ProgressKind.Completed,
+                    sink.NotifyProgress(this, ProgressKind.ActivityCompleted,
                     1000
                     );
                 }
                 else
                 {
                     int value = CalculatePerMille(now, time);
-                    sink.NotifyProgress(this, ProgressKind.Receive, value);
+                    sink.NotifyProgress(this, ProgressKind.ActivityContinued, value);
                 }
             }
         }
@@ -1093,7 +1093,7 @@ namespace LordeNo.DataProvider.ArmFluxus
 
             lock (m_SyncRoot)
             {
-                if (EConnectionState.Connected != m_State)
+                if (EConnectionState.Online != m_State)
                 {
                     s_Log.LogError(String.Format("HandleWaitTimer: ConnectionState: {0}", m_State));
                     return;
@@ -1119,7 +1119,7 @@ namespace LordeNo.DataProvider.ArmFluxus
             if (sink != null)
             {
                 int value = CalculatePerMille(now, time);
-                sink.NotifyProgress(this, ProgressKind.Receive, value);
+                sink.NotifyProgress(this, ProgressKind.ActivityContinued, value);
             }
         }
 
@@ -1128,7 +1128,7 @@ namespace LordeNo.DataProvider.ArmFluxus
             bool executed = false;
             lock (m_SyncRoot)
             {
-                if (EConnectionState.Connected == m_State)
+                if (EConnectionState.Online == m_State)
                 {
                     executed = true;
                     var cmd = new GetResultsCommand(m_Transport, (r, a, d) =>

@@ -1,8 +1,8 @@
 using System;
-using GardeVik.Contracts.Tools;
 using GardeVik.Tools.TraceLog;
 using LordeNo.Contracts.DataProvider;
 using LordeNo.DataProvider.ArmFluxus.Commands;
+using LordeNo.DataProvider.ArmFluxus.Contracts;
 
 namespace LordeNo.DataProvider.ArmFluxus
 {
@@ -28,11 +28,44 @@ namespace LordeNo.DataProvider.ArmFluxus
         public const int CompressedBlobHeaderSize = 8;
 
         static public Byte[] EncodeCommand(FluxusCommandCompression compression, FluxusCommand command, FluxusSubCommand subCommand,
-            EFluxusArgument arg0 = EFluxusArgument.Dummy, EFluxusArgument arg1 = EFluxusArgument.Dummy, Byte[] blob = null)
+            EFluxusArgument arg0 = EFluxusArgument.None, EFluxusArgument arg1 = EFluxusArgument.None, Byte[] blob = null)
         {
             var commandBlob = new CommandBlob(compression, command, subCommand, arg0, arg1, blob);
 
             return commandBlob.GetBytes();
+        }
+
+        /// <summary>
+        /// Splits a reply into the device result, the reply argument and the payload, unzipped if the
+        /// reply is zipped. blob is null when the reply carries no payload. A reply shorter than its
+        /// header, or a zipped one that is too short or fails its CRC, gives ProtocolViolation.
+        /// </summary>
+        static public ArmFluxusResult DecodeAnswer(Byte[] data, out FluxusResult result, out EFluxusArgument argument, out Byte[] blob)
+        {
+            result = FluxusResult.UnspecifiedError;
+            argument = EFluxusArgument.None;
+            blob = null;
+
+            if (data == null || data.Length < AnswerHeaderSize)
+            {
+                s_Log.LogError("The answer is shorter than its header.");
+                return ArmFluxusResult.ProtocolViolation;
+            }
+
+            var reply = new BlobReply(data);
+            if (reply.Payload == null)
+            {
+                return ArmFluxusResult.ProtocolViolation;
+            }
+
+            result = reply.Header.Result;
+            argument = reply.Header.Argument;
+            if (reply.Payload.Length != 0)
+            {
+                blob = reply.Payload;
+            }
+
+            return ArmFluxusResult.Success;
         }
     }
 }

@@ -45,13 +45,13 @@ namespace LordeNo.DataProvider.ArmFluxus
                         DeviceCommand.DeleteAll,
                         DeviceCommand.MakeSnap,
                         DeviceCommand.DeleteSnaps,
-                        DeviceCommand.SetRateOfChange,
+                        DeviceCommand.ChangeFastFood,
                         DeviceCommand.ResetTotalizer,
                         DeviceCommand.StartTotalizer,
                         DeviceCommand.StopTotalizer,
                         DeviceCommand.RestartDevice,
                         DeviceCommand.ChangeProgramProtection,
-                        DeviceCommand.SetDeviceTime
+                        DeviceCommand.DeviceTimeOperations
                 };
 
         private Timer m_RefreshTimer;
@@ -75,7 +75,7 @@ namespace LordeNo.DataProvider.ArmFluxus
             m_Transport = transport;
             // Binds this object as the transmitter's sink before the refresh timer starts.
             m_Fluxus.Bind(this, transport);
-            m_MonitoringMode = MonitoringMode.RealTime;
+            m_MonitoringMode = MonitoringMode.Stopped;
             m_RefreshCommandToggleByte = 0;
             m_RefreshTimer = new Timer(HandleRefreshTimer);
             m_RefreshTimer.Change(PingFrequency, PingFrequency);
@@ -286,7 +286,7 @@ namespace LordeNo.DataProvider.ArmFluxus
             // waits for the unlock to finish. The unlock result itself is not checked.
             if (m_AllowDeviceConfigurationIfProtected && m_Fluxus.ProgramProtection.ProgramProtectionEnabled)
             {
-                m_Fluxus.SetProgramProtection(EFluxusArgument.DevelopmentUser,
+                m_Fluxus.SetProgramProtection(EFluxusArgument.Off,
                                               m_Fluxus.ProgramProtection.ProgramProtectionCodeString,
                                               sppresult =>
                                               {
@@ -353,11 +353,11 @@ namespace LordeNo.DataProvider.ArmFluxus
         {
             if (m_ConnectionParameters is IArmUsbSettings)
             {
-                return EDeviceConnectionType.Usb;
+                return EDeviceConnectionType.USB;
             }
             if (m_ConnectionParameters is IArmTcpSettings)
             {
-                return EDeviceConnectionType.Ethernet;
+                return EDeviceConnectionType.TCP;
             }
             throw new IOException("Unknown connection type!");
         }
@@ -575,7 +575,7 @@ namespace LordeNo.DataProvider.ArmFluxus
                                             r => commandCompleted(TranslateResult(r)));
                     break;
 
-                case DeviceCommand.SetRateOfChange:
+                case DeviceCommand.ChangeFastFood:
                     Action changeAction = () =>
                         ExecuteProtectedCommand(m_Fluxus.ChangeFastFood, commandParameters.Argument0,
                                                 commandParameters.Argument1,
@@ -600,10 +600,10 @@ namespace LordeNo.DataProvider.ArmFluxus
                     // The requested change runs only if that step succeeds. Only the first active
                     // channel found is handled.
                     var activeFfChannel = GetActiveFastFoodChannel();
-                    if (activeFfChannel != null && EFluxusArgument.FastFoodFunctionalityDeactivate == commandParameters.Argument1)
+                    if (activeFfChannel != null && EFluxusArgument.Off == commandParameters.Argument1)
                     {
                             ExecuteProtectedCommand(m_Fluxus.ChangeFastFood, activeFfChannel.Value,
-                                        EFluxusArgument.DevelopmentUser,
+                                        EFluxusArgument.Off,
                                         r =>
                                         {
                                             if (ArmFluxusResult.Success == r)
@@ -648,7 +648,7 @@ namespace LordeNo.DataProvider.ArmFluxus
                     var commandResult = ArmFluxusResult.Failure;
                     if (m_AllowDeviceConfigurationIfProtected && m_Fluxus.ProgramProtection.ProgramProtectionEnabled)
                     {
-                        m_Fluxus.SetProgramProtection(EFluxusArgument.DevelopmentUser,
+                        m_Fluxus.SetProgramProtection(EFluxusArgument.Off,
                                                       m_Fluxus.ProgramProtection.ProgramProtectionCodeString,
                                                       r =>
                                                       {
@@ -663,7 +663,7 @@ namespace LordeNo.DataProvider.ArmFluxus
                             commandCompleted(TranslateResult(resetDeviceResult));
                         });
 
-                        m_Fluxus.SetProgramProtection(EFluxusArgument.User,
+                        m_Fluxus.SetProgramProtection(EFluxusArgument.On,
                                                       m_Fluxus.ProgramProtection.ProgramProtectionCodeString, setProgramProtectionResult =>
                                                           {
                                                               if (commandResult == ArmFluxusResult.Success)
@@ -695,16 +695,16 @@ namespace LordeNo.DataProvider.ArmFluxus
                     // protection on: unlock with Argument2, set User with Argument3, then read the
                     // protection back.
                     if (m_Fluxus.ProgramProtection.ProgramProtectionEnabled &&
-                        EFluxusArgument.User == commandParameters.Argument0)
+                        EFluxusArgument.On == commandParameters.Argument0)
                     {
-                        m_Fluxus.SetProgramProtection(EFluxusArgument.DevelopmentUser,
+                        m_Fluxus.SetProgramProtection(EFluxusArgument.Off,
                                                       commandParameters.Argument2,
                                                       sr =>
                                                       {
                                                           if (sr == ArmFluxusResult.Success)
                                                           {
                                                               m_Fluxus.SetProgramProtection(
-                                                                      EFluxusArgument.User,
+                                                                      EFluxusArgument.On,
                                                                       commandParameters.Argument3,
                                                                       pr =>
                                                                       {
@@ -728,11 +728,11 @@ namespace LordeNo.DataProvider.ArmFluxus
                                                       });
                     }
                     else if (!m_Fluxus.ProgramProtection.ProgramProtectionEnabled &&
-                             EFluxusArgument.User == commandParameters.Argument0)
+                             EFluxusArgument.On == commandParameters.Argument0)
                     {
                         // User with protection off: User is set with Argument3 directly, then the
                         // protection is read back.
-                        m_Fluxus.SetProgramProtection(EFluxusArgument.User,
+                        m_Fluxus.SetProgramProtection(EFluxusArgument.On,
                                                       commandParameters.Argument3,
                                                       sr =>
                                                       {
@@ -749,11 +749,11 @@ namespace LordeNo.DataProvider.ArmFluxus
                                                       });
                     }
                     else if (m_Fluxus.ProgramProtection.ProgramProtectionEnabled &&
-                             EFluxusArgument.DevelopmentUser == commandParameters.Argument0)
+                             EFluxusArgument.Off == commandParameters.Argument0)
                     {
                         // DevelopmentUser with protection on: only the unlock with Argument2, then
                         // the protection is read back.
-                        m_Fluxus.SetProgramProtection(EFluxusArgument.DevelopmentUser,
+                        m_Fluxus.SetProgramProtection(EFluxusArgument.Off,
                                                       commandParameters.Argument2,
                                                       sr =>
                                                       {
@@ -796,27 +796,27 @@ namespace LordeNo.DataProvider.ArmFluxus
                 {
                         case "A":
                             {
-                                     return EFluxusArgument.A;
+                                     return EFluxusArgument.ChannelA;
                             }
                         case "B":
                             {
-                                return EFluxusArgument.B;
+                                return EFluxusArgument.ChannelB;
                             }
                         case "C":
                             {
-                                return EFluxusArgument.C;
+                                return EFluxusArgument.ChannelC;
                             }
                         case "D":
                             {
-                                return EFluxusArgument.D;
+                                return EFluxusArgument.ChannelD;
                             }
                         case "Y":
                             {
-                                return EFluxusArgument.Y;
+                                return EFluxusArgument.ChannelY;
                             }
                         case "Z":
                             {
-                                return EFluxusArgument.Z;
+                                return EFluxusArgument.ChannelZ;
                             }
                         default:
                             {
@@ -901,9 +901,9 @@ namespace LordeNo.DataProvider.ArmFluxus
                 result.Add(line);
             }
 
-            // In Data mode the lines also define the series, and then the same lines are added as
+            // In Starting mode the lines also define the series, and then the same lines are added as
             // a point.
-            if (m_MonitoringMode == MonitoringMode.Data)
+            if (m_MonitoringMode == MonitoringMode.Starting)
             {
                 m_DataSet.AddSeries(result);
                 m_DataSet.SetPrimarySeriesBasedOnPrimaryMeasResult();
@@ -931,7 +931,7 @@ namespace LordeNo.DataProvider.ArmFluxus
             }
 
             m_MonitoringMode = mode;
-            sink.MonitoringChanged(this, m_MonitoringMode, MonitoringChangedReason.MonitoringCommand);
+            sink.MonitoringChanged(this, m_MonitoringMode, MonitoringChangedReason.Intended);
         }
 
         #endregion
@@ -947,7 +947,7 @@ namespace LordeNo.DataProvider.ArmFluxus
         {
             if (m_AllowDeviceConfigurationIfProtected && m_Fluxus.ProgramProtection.ProgramProtectionEnabled)
             {
-                m_Fluxus.SetProgramProtection(EFluxusArgument.DevelopmentUser,
+                m_Fluxus.SetProgramProtection(EFluxusArgument.Off,
                                               m_Fluxus.ProgramProtection.ProgramProtectionCodeString,
                                               r =>
                                               {
@@ -956,7 +956,7 @@ namespace LordeNo.DataProvider.ArmFluxus
 
                 command(result => commandCompleted(result));
 
-                m_Fluxus.SetProgramProtection(EFluxusArgument.User,
+                m_Fluxus.SetProgramProtection(EFluxusArgument.On,
                                               m_Fluxus.ProgramProtection.ProgramProtectionCodeString,
                                               r =>
                                               {
@@ -976,7 +976,7 @@ namespace LordeNo.DataProvider.ArmFluxus
         {
             if (m_AllowDeviceConfigurationIfProtected && m_Fluxus.ProgramProtection.ProgramProtectionEnabled)
             {
-                m_Fluxus.SetProgramProtection(EFluxusArgument.DevelopmentUser,
+                m_Fluxus.SetProgramProtection(EFluxusArgument.Off,
                                               m_Fluxus.ProgramProtection.ProgramProtectionCodeString,
                                               r =>
                                               {
@@ -985,7 +985,7 @@ namespace LordeNo.DataProvider.ArmFluxus
 
                 command(argument0, result => commandCompleted(result));
 
-                m_Fluxus.SetProgramProtection(EFluxusArgument.User,
+                m_Fluxus.SetProgramProtection(EFluxusArgument.On,
                                               m_Fluxus.ProgramProtection.ProgramProtectionCodeString,
                                               r =>
                                               {
@@ -1006,7 +1006,7 @@ namespace LordeNo.DataProvider.ArmFluxus
         {
             if (m_AllowDeviceConfigurationIfProtected && m_Fluxus.ProgramProtection.ProgramProtectionEnabled)
             {
-                m_Fluxus.SetProgramProtection(EFluxusArgument.DevelopmentUser,
+                m_Fluxus.SetProgramProtection(EFluxusArgument.Off,
                                               m_Fluxus.ProgramProtection.ProgramProtectionCodeString,
                                               r =>
                                               {
@@ -1015,7 +1015,7 @@ namespace LordeNo.DataProvider.ArmFluxus
 
                 command(argument0, argument1, result => commandCompleted(result));
 
-                m_Fluxus.SetProgramProtection(EFluxusArgument.User,
+                m_Fluxus.SetProgramProtection(EFluxusArgument.On,
                                               m_Fluxus.ProgramProtection.ProgramProtectionCodeString,
                                               r =>
                                               {

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.IO;
-using GardeVik.Contracts.Tools;
 using GardeVik.Tools.TraceLog;
 using LordeNo.DataProvider.ArmFluxus.Commands;
 using LordeNo.Contracts.DataProvider;

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.IO;
-using GardeVik.Contracts.Tools;
 using GardeVik.Tools.TraceLog;
 using LordeNo.DataProvider.ArmFluxus.Commands;
 using LordeNo.Contracts.DataProvider;
@@ -13,7 +12,7 @@ namespace LordeNo.DataProvider.ArmFluxus
         private static readonly Source s_Log = new Source("DataProvider.ArmFluxus.CommandBlob");
 
         internal CommandBlob(FluxusCommandCompression compression, FluxusCommand command, FluxusSubCommand subCommand,
-            EFluxusArgument arg0 = EFluxusArgument.Dummy, EFluxusArgument arg1 = EFluxusArgument.Dummy, Byte[] blob = null)
+            EFluxusArgument arg0 = EFluxusArgument.None, EFluxusArgument arg1 = EFluxusArgument.None, Byte[] blob = null)
         {
             m_Compression = compression;
             Header = new CommandHeader(m_Compression, command, subCommand, arg0, arg1);

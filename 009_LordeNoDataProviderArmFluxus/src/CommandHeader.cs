@@ -8,7 +8,7 @@ namespace LordeNo.DataProvider.ArmFluxus
     internal class CommandHeader
     {
         internal CommandHeader(FluxusCommandCompression compression, FluxusCommand command, FluxusSubCommand subCommand,
-            EFluxusArgument arg0 = EFluxusArgument.Dummy, EFluxusArgument arg1 = EFluxusArgument.Dummy)
+            EFluxusArgument arg0 = EFluxusArgument.None, EFluxusArgument arg1 = EFluxusArgument.None)
         {
             Compression = compression;
             m_Command = command;

@@ -28,7 +28,7 @@ namespace LordeNo.DataProvider.ArmFluxus
 
             m_SyncRoot = new object();
 
-            m_MonitoringMode = LordeNo.Contracts.DataProvider.MonitoringMode.Disconnected;
+            m_MonitoringMode = LordeNo.Contracts.DataProvider.MonitoringMode.Stopped;
 
             // Without a due time this timer stays idle until Start calls Change.
             m_MonitoringTimer = new Timer(HandleMonitoringTimer);
@@ -86,15 +86,15 @@ namespace LordeNo.DataProvider.ArmFluxus
             {
                 if(ArmFluxusResult.Success != result || null == resultData)
                 {
-                    completed(result, LordeNo.Contracts.DataProvider.MonitoringMode.Disconnected);
+                    completed(result, LordeNo.Contracts.DataProvider.MonitoringMode.Stopped);
                     return;
                 }
 
-                if (LordeNo.Contracts.DataProvider.MonitoringMode.Monitoring == m_MonitoringMode)
+                if (LordeNo.Contracts.DataProvider.MonitoringMode.Starting == m_MonitoringMode)
                 {
                     m_Fluxus.DataSetReceived(resultData);
 
-                    completed(result, LordeNo.Contracts.DataProvider.MonitoringMode.Measuring);
+                    completed(result, LordeNo.Contracts.DataProvider.MonitoringMode.Running);
                     m_MonitoringTimer.Change(frequency, frequency);
                 }
             });
@@ -123,9 +123,9 @@ namespace LordeNo.DataProvider.ArmFluxus
                     if (ArmFluxusResult.Success != result || null == resultData)
                     {
                         // Any failed or empty read is treated as a lost device. Polling stops and
-                        // Disconnected is reported.
+                        // Stopped is reported.
                         Stop();
-                        m_Fluxus.OnMonitoringChanged(LordeNo.Contracts.DataProvider.MonitoringMode.Disconnected);
+                        m_Fluxus.OnMonitoringChanged(LordeNo.Contracts.DataProvider.MonitoringMode.Stopped);
 
                         s_Log.LogError("Monitoring failed.");
                         return;

@@ -110,9 +110,9 @@ namespace LordeNo.DataProvider.ArmFluxus
 
                 if (null != activeMeasureChannel)
                 {
-                    return MeasureMode.Measure;
+                    return MeasureMode.Running;
                 }
-                return MeasureMode.Idle;
+                return MeasureMode.Stopped;
             }
         }
 

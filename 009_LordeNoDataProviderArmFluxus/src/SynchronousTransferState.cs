@@ -34,12 +34,12 @@ namespace LordeNo.DataProvider.ArmFluxus
         }
         #endregion
 
-        protected void SendPacket(byte[] packet, bool enableTimeout = true)
+        protected void SendPacket(byte[] packet, bool resetTimeout = true)
         {
             CheckDisposal();
 
             m_PhysicalTransport.SendPacket(packet);
-            if (enableTimeout)
+            if (resetTimeout)
             {
                 EnableTimeout();
             }

@@ -591,7 +591,7 @@ namespace LordeNo.DataProvider.ArmFluxus
                 {                
                     /* Oops. There was an unexpected mismatch, so we seem to have
                        the wrong state here. Let's create a new receive transfer state. */
-                    var newTransfer = 
+                    IAsynchronousPhysicalTransportSink newTransfer = 
                         new ReceiveTransferStateTcp(this, this, 30000);
                             
                     /* By some coincidence, we still may not be able to replace

@@ -31,7 +31,7 @@ namespace LordeNo.DataProvider.ArmFluxus.Commands
 
         protected override void OnCanceled()
         {
-            m_CommandCompleted(ArmFluxusResult.Failure, EConnectionState.Disconnected);
+            m_CommandCompleted(ArmFluxusResult.Failure, EConnectionState.Offline);
         }
 
         /// <summary>
@@ -45,7 +45,7 @@ namespace LordeNo.DataProvider.ArmFluxus.Commands
 
         protected override void OnTimedOut()
         {
-            m_CommandCompleted(ArmFluxusResult.Failure, EConnectionState.Disconnected);
+            m_CommandCompleted(ArmFluxusResult.Failure, EConnectionState.Offline);
         }
 
         /// <summary>
@@ -54,7 +54,7 @@ namespace LordeNo.DataProvider.ArmFluxus.Commands
         /// </summary>
         public void Connected()
         {
-            m_CommandCompleted(ArmFluxusResult.Success, EConnectionState.Connected);
+            m_CommandCompleted(ArmFluxusResult.Success, EConnectionState.Online);
 
             Evt.Set();
         }
@@ -65,7 +65,7 @@ namespace LordeNo.DataProvider.ArmFluxus.Commands
         /// </summary>
         public void Disconnected()
         {
-            m_CommandCompleted(ArmFluxusResult.Failure, EConnectionState.Disconnected);
+            m_CommandCompleted(ArmFluxusResult.Failure, EConnectionState.Offline);
 
             Evt.Set();
         }

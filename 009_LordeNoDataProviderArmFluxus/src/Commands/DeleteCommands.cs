@@ -14,7 +14,7 @@ namespace LordeNo.DataProvider.ArmFluxus.Commands
         private readonly Action<ArmFluxusResult> m_CommandCompleted;
 
         public LoggerCommand(ITransport transport, FluxusSubCommand subCommand, Action<ArmFluxusResult> commandCompleted,
-                            EFluxusArgument arg0 = EFluxusArgument.NoArgument, EFluxusArgument arg1 = EFluxusArgument.NoArgument)
+                            EFluxusArgument arg0 = EFluxusArgument.None, EFluxusArgument arg1 = EFluxusArgument.None)
             : base(transport, subCommand, arg0, arg1, FluxusCommandCompression.None)
         {
             m_Command = FluxusCommand.Logger;

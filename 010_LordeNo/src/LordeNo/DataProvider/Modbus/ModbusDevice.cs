@@ -25,7 +25,7 @@ namespace LordeNo.DataProvider.Modbus
       public ModbusDevice(bool isFluxusX2)
       {
          ConnectionState = EConnectionState.Offline;
-         MonitoringMode = MonitoringMode.Disabled;
+         MonitoringMode = MonitoringMode.Stopped;
 
          // Captures the dispatcher of the thread that constructs the device, so the object should
          // be created on the UI thread if that dispatcher is to be used.
@@ -75,7 +75,7 @@ namespace LordeNo.DataProvider.Modbus
          // Binding resets both states without notifying anyone, because the sink is assigned only
          // afterwards.
          ConnectionState = EConnectionState.Offline;
-         MonitoringMode = MonitoringMode.Disabled;
+         MonitoringMode = MonitoringMode.Stopped;
          m_Sink = sink;
       }
 
@@ -128,7 +128,7 @@ namespace LordeNo.DataProvider.Modbus
          if (EConnectionState.Offline != ConnectionState)
          {
             s_Log.LogWarning("Connect - not offline " + ConnectionState);
-            completed.Invoke(DeviceResult.Failed, ConnectionState);
+            completed.Invoke(DeviceResult.Failure, ConnectionState);
             return;
          }
 
@@ -185,7 +185,7 @@ namespace LordeNo.DataProvider.Modbus
             if (null != Interlocked.CompareExchange(ref m_Connection, connection, null))
             {
                s_Log.LogWarning("Connect - Failed. Another connection was started during preparation.");
-               completed.Invoke(DeviceResult.Failed, ConnectionState);
+               completed.Invoke(DeviceResult.Failure, ConnectionState);
                return;
             }
 
@@ -199,7 +199,7 @@ namespace LordeNo.DataProvider.Modbus
             }, () =>
             {
                SetConnectionState(EConnectionState.Online);
-               completed.Invoke(DeviceResult.Succeeded, ConnectionState);
+               completed.Invoke(DeviceResult.Success, ConnectionState);
             });
          }
          catch (Exception e)
@@ -213,9 +213,9 @@ namespace LordeNo.DataProvider.Modbus
                connection = null;
             }
 
-            SetMonitoringMode(MonitoringMode.Disabled);
+            SetMonitoringMode(MonitoringMode.Stopped);
             SetConnectionState(EConnectionState.Offline);
-            completed.Invoke(DeviceResult.Failed, ConnectionState);
+            completed.Invoke(DeviceResult.Failure, ConnectionState);
          }
       }
 
@@ -280,7 +280,7 @@ namespace LordeNo.DataProvider.Modbus
          if (null == connection)
          {
             s_Log.LogWarning("StartMonitoring failed, connect first");
-            completed.Invoke(DeviceResult.Failed, MonitoringMode);
+            completed.Invoke(DeviceResult.Failure, MonitoringMode);
             return;
          }
 
@@ -313,14 +313,14 @@ namespace LordeNo.DataProvider.Modbus
          if (scanrate < 50)
          {
             s_Log.LogWarning("StartMonitoring - Invalid scan rate (must be bigger or equal to 0.05 seconds) .");
-            completed.Invoke(DeviceResult.Failed, MonitoringMode);
+            completed.Invoke(DeviceResult.Failure, MonitoringMode);
             return;
          }
 
          if (null == columns)
          {
             s_Log.LogWarning("StartMonitoring - Invalid column configuration (null).");
-            completed.Invoke(DeviceResult.Failed, MonitoringMode);
+            completed.Invoke(DeviceResult.Failure, MonitoringMode);
             return;
          }
 
@@ -329,7 +329,7 @@ namespace LordeNo.DataProvider.Modbus
          if (null != columns.ModbusColumns && !columns.ModbusColumns.Any())
          {
             s_Log.LogWarning("StartMonitoring - Invalid column configuration (not null but empty).");
-            completed.Invoke(DeviceResult.Failed, MonitoringMode);
+            completed.Invoke(DeviceResult.Failure, MonitoringMode);
             return;
          }
 
@@ -342,12 +342,12 @@ namespace LordeNo.DataProvider.Modbus
             // The storage rate is in seconds, for example a 250 ms scan rate gives 0.25.
             newDataSet.Setup.GlobalSetups.LoggerSetup.StorageRate.Value = scanrate/1000.0;
 
-            // when in disabled state set to "Stoppped", otherwise do nothing.
+            // when in stopped state set to "Starting", otherwise do nothing.
             // When currently running set state to "running" when task has
             // completed.
-            if (MonitoringMode.Disabled == MonitoringMode)
+            if (MonitoringMode.Stopped == MonitoringMode)
             {
-               SetMonitoringMode(MonitoringMode.Stopped);
+               SetMonitoringMode(MonitoringMode.Starting);
             }
 
             // The mode becomes Running only when the connection calls back. Until then it stays
@@ -355,13 +355,13 @@ namespace LordeNo.DataProvider.Modbus
             connection.StartMonitoring(newDataSet, scanrate, () =>
             {
                SetMonitoringMode(MonitoringMode.Running);
-               completed.Invoke(DeviceResult.Succeeded, MonitoringMode);
+               completed.Invoke(DeviceResult.Success, MonitoringMode);
             });
          }
          catch (Exception e)
          {
             s_Log.LogWarning("StartMonitoring - Failed with " + e);
-            completed.Invoke(DeviceResult.Failed, MonitoringMode);
+            completed.Invoke(DeviceResult.Failure, MonitoringMode);
          }
       }
 
@@ -373,7 +373,7 @@ namespace LordeNo.DataProvider.Modbus
          // Reads the field twice without taking a local copy.
          if (null != m_Connection)
          {
-            // will set the monitoring mode to "Disabled" as soon as
+            // will set the monitoring mode to "Stopped" as soon as
             // the monitring thread is dead.
             m_Connection.StopMonitoring();
          }
@@ -381,7 +381,7 @@ namespace LordeNo.DataProvider.Modbus
          // Blocks the calling thread until the connection reports MonitoringStopped through
          // ModbusStateNotification. If that notification never comes, for example because there is
          // no connection and the mode is already Stopped, this loop never ends.
-         while (MonitoringMode != MonitoringMode.Disabled)
+         while (MonitoringMode != MonitoringMode.Stopped)
          {
             Thread.Sleep(100);
          }
@@ -405,12 +405,12 @@ namespace LordeNo.DataProvider.Modbus
 
       private void SetMonitoringMode(MonitoringMode newMode)
       {
-         SetMonitoringMode(newMode, MonitoringChangedReason.Undefined);
+         SetMonitoringMode(newMode, MonitoringChangedReason.Intended);
       }
 
       /// <summary>
       /// Callback from the connection that maps its states to device states. MonitoringStarting
-      /// maps to Stopped, and every stop reason maps to Disabled, carrying the cause where one is
+      /// maps to Starting, and every stop reason maps to Stopped, carrying the cause where one is
       /// known.
       /// </summary>
       private void ModbusStateNotification(EModusState state)
@@ -429,7 +429,7 @@ namespace LordeNo.DataProvider.Modbus
                }
             case EModusState.MonitoringStarting:
                {
-                  SetMonitoringMode(MonitoringMode.Stopped);
+                  SetMonitoringMode(MonitoringMode.Starting);
                   break;
                }
             case EModusState.MonitoringRunning:
@@ -439,17 +439,17 @@ namespace LordeNo.DataProvider.Modbus
                }
             case EModusState.MonitoringStopped:
                {
-                  SetMonitoringMode(MonitoringMode.Disabled);
+                  SetMonitoringMode(MonitoringMode.Stopped);
                   break;
                }
             case EModusState.MonitoringStoppedBecauseConnectionLost:
                {
-                  SetMonitoringMode(MonitoringMode.Disabled, MonitoringChangedReason.ConnectionLost);
+                  SetMonitoringMode(MonitoringMode.Stopped, MonitoringChangedReason.ConnectionLost);
                   break;
                }
             case EModusState.MonitoringStoppedBecauseCTREnabled:
                {
-                  SetMonitoringMode(MonitoringMode.Disabled, MonitoringChangedReason.CTR);
+                  SetMonitoringMode(MonitoringMode.Stopped, MonitoringChangedReason.CRTEnabled);
                   break;
                }
          }
@@ -546,7 +546,7 @@ namespace LordeNo.DataProvider.Modbus
          // Channels listed as calculation channels get the calculation type, and all others are
          // measurement channels.
          EChannelType channelType = Channels.CalculationChannels.Contains(channelID)
-            ? EChannelType.Calculation : EChannelType.Measurement;
+            ? EChannelType.Calculation : EChannelType.Physical;
 
          newDataSet.AddChannel(channelType, channelID);
       }
@@ -560,6 +560,35 @@ namespace LordeNo.DataProvider.Modbus
       #endregion Monitoring
 
       #endregion Commands
+
+      #region Not supported by Modbus
+
+      // The Is...Supported flags of these operations are false and SupportedCommands is empty, so
+      // callers that honour them never get here.
+
+      public void ReadCurrentSetup(Action<DeviceResult> completed) { throw new NotImplementedException(); }
+
+      public void WriteCurrentSetup(Action<DeviceResult> completed) { throw new NotImplementedException(); }
+
+      public void SetDeviceTime(DateTime deviceTime, Action<DeviceResult> completed) { throw new NotImplementedException(); }
+
+      public void GetDeviceTime(Action<DeviceResult, DateTime> completed) { throw new NotImplementedException(); }
+
+      public void GetLoggerInfo(Action<DeviceResult, ILoggerInfos> completed) { throw new NotImplementedException(); }
+
+      public void ReadSnaps(Action<DeviceResult> completed) { throw new NotImplementedException(); }
+
+      public void ReadLogger(Action<DeviceResult> completed) { throw new NotImplementedException(); }
+
+      public void Cancel() { throw new NotImplementedException(); }
+
+      public void StartMeasure(StartMeasurementCompletedDelegate completed) { throw new NotImplementedException(); }
+
+      public void StopMeasure(Action<DeviceResult> completed) { throw new NotImplementedException(); }
+
+      public void SendCommand(DeviceCommand command, CommandParameters commandParameters, Action<DeviceResult> commandCompleted) { throw new NotImplementedException(); }
+
+      #endregion Not supported by Modbus
 
       /// <summary>
       /// Member variable holder for <see cref="IDevice.ProgramProtection"/>

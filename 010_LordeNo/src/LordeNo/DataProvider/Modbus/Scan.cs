@@ -367,7 +367,7 @@ namespace LordeNo.DataProvider.Modbus
                 if (!isFluxusX2)
                 {
                     // SNR and SCNR are sent in [dB * 100]
-                    if (ELoggerCol.ABS_SNR == loggerCol.LoggerColId || ELoggerCol.ABS_SCNR == loggerCol.LoggerColId)
+                    if (ELoggerCol.SNR == loggerCol.LoggerColId || ELoggerCol.SCNR == loggerCol.LoggerColId)
                     {
                         scaleToDefaultValue[loggerCol.Id] = new Scaling(100, 0);
                         s_Log.LogInformation("_Scaling required for " +
@@ -430,17 +430,17 @@ namespace LordeNo.DataProvider.Modbus
                 return;
             }
 
-            // The check only looks at element 0, so it relies on the array being either all NoData
-            // or freshly created. A new enum array holds zero in every slot, which equals NoData
+            // The check only looks at element 0, so it relies on the array being either all Undefined
+            // or freshly created. A new enum array holds zero in every slot, which equals Undefined
             // here.
-            if ((byte) notAvailableStates[0] == (byte) ELogValueState.NoData)
+            if ((byte) notAvailableStates[0] == (byte) ELogValueState.Undefined)
             {
                 return; // no need to initialize again with same value
             }
 
             for (var arrayPos = 0; arrayPos < notAvailableStates.Length; arrayPos++)
             {
-                notAvailableStates[arrayPos] = ELogValueState.NoData;
+                notAvailableStates[arrayPos] = ELogValueState.Undefined;
             }
         }
 
@@ -465,7 +465,7 @@ namespace LordeNo.DataProvider.Modbus
             var readData = new double[newDataSet.Series.Count()];                           // Cache space for read values
             var readStatuses = new ELogValueState[newDataSet.Series.Count()];   // Cache space for read states
             InitializeArrays(readData, readStatuses);
-            // The last-value arrays start out filled with NaN and NoData on the first read and
+            // The last-value arrays start out filled with NaN and Undefined on the first read and
             // again after every read error. Without them, FillArtificalDataIfTooSlow would skip
             // the gap.
             if (m_LastData == null)
@@ -528,17 +528,17 @@ namespace LordeNo.DataProvider.Modbus
                 // above 3, counts as Valid.
                 switch (answer[0])
                 {
-                    case 0: // ELogValueState.NoData:
-                        readState = ELogValueState.NoData;
+                    case 0: // ELogValueState.Undefined:
+                        readState = ELogValueState.Undefined;
                         break;
                     case 1: // ELogValueState.Frozen:
                         readState = ELogValueState.Frozen;
                         break;
-                    case 2: // ELogValueState.Reserved:
-                        readState = ELogValueState.Reserved;
+                    case 2: // ELogValueState.Unknown:
+                        readState = ELogValueState.Unknown;
                         break;
-                    case 3: // ELogValueState.SensorFailed:
-                        readState = ELogValueState.SensorFailed;
+                    case 3: // ELogValueState.Invalid:
+                        readState = ELogValueState.Invalid;
                         break;
                     default: // ELogValueState.Valid:
                         readState = ELogValueState.Valid;

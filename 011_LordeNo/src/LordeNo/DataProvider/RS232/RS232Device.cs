@@ -57,9 +57,9 @@ namespace LordeNo.DataProvider.RS232
             ResetSupported(kind);
             // The object starts idle. MeasureMode is never changed after this, since measurement
             // control always throws.
-            ConnectionState = EConnectionState.NotConnected;
-            MonitoringMode = MonitoringMode.NotActive;
-            MeasureMode = MeasureMode.Finished;
+            ConnectionState = EConnectionState.Offline;
+            MonitoringMode = MonitoringMode.Stopped;
+            MeasureMode = MeasureMode.Stopped;
         }
 
         #region Implementation of IDevice
@@ -90,9 +90,9 @@ namespace LordeNo.DataProvider.RS232
             m_DeviceData = deviceData;
             m_ConnectionParams = connectionSettings;
 
-            // Listeners see ConnectInProgress before the transport exists. The final state comes
+            // Listeners see Connecting before the transport exists. The final state comes
             // from TryConnectAsync on a worker thread.
-            SetConnectionState(EConnectionState.ConnectInProgress);
+            SetConnectionState(EConnectionState.Connecting);
 
             // update configuration and create transport
             if (m_ConnectionParams is IV25ComSettings)
@@ -110,7 +110,7 @@ namespace LordeNo.DataProvider.RS232
             else
             {
                 // Settings that are neither COM nor Bluetooth are cast to TCP settings, so any
-                // other type throws InvalidCastException here, after ConnectInProgress was already
+                // other type throws InvalidCastException here, after Connecting was already
                 // reported.
                 IV25TcpSettings tcpsettings = (IV25TcpSettings)m_ConnectionParams;
                 m_Transport = new TCPTransport(tcpsettings.TcpConfig);
@@ -122,7 +122,7 @@ namespace LordeNo.DataProvider.RS232
             // Notify listeners
             if (completed != null)
             {
-                // Invoked at once with Success and the current state, normally ConnectInProgress.
+                // Invoked at once with Success and the current state, normally Connecting.
                 // Whether the port actually opens arrives later through the sink's
                 // ConnectionStateChanged.
                 completed(DeviceResult.Success, ConnectionState);
@@ -134,7 +134,7 @@ namespace LordeNo.DataProvider.RS232
         public void Disconnect()
         {
             // Waits up to 5 s for a pending open check, so its final state change normally lands
-            // before NotConnected and it does not use a disposed transport. After the timeout, the
+            // before Offline and it does not use a disposed transport. After the timeout, the
             // disconnect continues regardless.
             if (m_connectTask != null && !m_connectTask.IsCompleted)
             {
@@ -142,7 +142,7 @@ namespace LordeNo.DataProvider.RS232
             }
 
             // check if streaming mode is active
-            if (MonitoringMode != MonitoringMode.NotActive)
+            if (MonitoringMode != MonitoringMode.Stopped)
             {
                 // StopMonitoring rethrows scanner failures, so an exception here leaves the
                 // connection state and transport as they were.
@@ -150,7 +150,7 @@ namespace LordeNo.DataProvider.RS232
             }
 
             // The state is reported before the transport is disposed.
-            SetConnectionState(EConnectionState.NotConnected);
+            SetConnectionState(EConnectionState.Offline);
 
             if (m_Transport != null)
             {
@@ -208,7 +208,7 @@ namespace LordeNo.DataProvider.RS232
             // exposed until StopMonitoring clears it.
             m_Scanner = new LiveScan(m_Transport);
             MonitoringStatistics = m_Scanner.Statistics;
-            // Starting is reported before the worker runs; Active or NotActive follows from
+            // Starting is reported before the worker runs; Running or Stopped follows from
             // StartMonitoringAsync. The thread is a background thread, so a running scan does not
             // keep the process alive.
             SetMonitoringState(MonitoringMode.Starting);
@@ -219,9 +219,9 @@ namespace LordeNo.DataProvider.RS232
         public void StopMonitoring()
         {
             // This needs m_Scanner to be set, which Disconnect relies on by calling here only
-            // while the mode is not NotActive. If Stop throws, the exception is logged and
+            // while the mode is not Stopped. If Stop throws, the exception is logged and
             // rethrown and MonitoringStatistics stays set, but the finally still drops the scanner
-            // and reports NotActive.
+            // and reports Stopped.
             try
             {
                 m_Scanner.Stop();
@@ -238,7 +238,7 @@ namespace LordeNo.DataProvider.RS232
                 m_Scanner = null;
 
                 // set mode
-                SetMonitoringState(MonitoringMode.NotActive);
+                SetMonitoringState(MonitoringMode.Stopped);
             }
         }
 
@@ -377,7 +377,7 @@ namespace LordeNo.DataProvider.RS232
             IsMeasureControlSupported = false;
 
             // Connect type RS232 or TCP
-            if (kind == EFluxusConnectionKind.Tcp || kind == EFluxusConnectionKind.Rs232)
+            if (kind == EFluxusConnectionKind.V25_TCP || kind == EFluxusConnectionKind.V25_COM)
             {
                 IsReadCurrentSetupSupported = true;
                 IsReadSnapsSupported = true;
@@ -414,7 +414,7 @@ namespace LordeNo.DataProvider.RS232
                 return;
             }
 
-            m_Sink.MonitoringChanged(this, MonitoringMode, MonitoringChangedReason.None);
+            m_Sink.MonitoringChanged(this, MonitoringMode, MonitoringChangedReason.Intended);
         }
 
         /// <summary>Signals a process progress.</summary>
@@ -436,13 +436,13 @@ namespace LordeNo.DataProvider.RS232
         /// <param name="result">The result to be notified alonf with.</param>
         private void ReportCompleted(Action<DeviceResult> completed, DeviceResult result)
         {
-            // The callback comes first, then Finished at 1000 per mille, i.e. 100.0 %.
+            // The callback comes first, then ActivityCompleted at 1000 per mille, i.e. 100.0 %.
             if (completed != null)
             {
                 completed(result);
             }
 
-            ReportProgress(ProgressKind.Finished, 1000);
+            ReportProgress(ProgressKind.ActivityCompleted, 1000);
         }
 
         /// <summary>Starts a data reception.</summary>
@@ -453,15 +453,15 @@ namespace LordeNo.DataProvider.RS232
         private void ReadViaDLL(IDeviceData deviceData, Action<DeviceResult> completed, bool receiveSnaps, bool receiveLoggerData)
         {
             // A foreground thread, so a running download keeps the process alive until it ends.
-            // The call returns after reporting PreCommand at 100 per mille, i.e. 10.0 %.
+            // The call returns after reporting ActivityStarted at 100 per mille, i.e. 10.0 %.
             Thread receiveThread = new Thread(() => ReadViaDLLAsync(deviceData, completed, receiveSnaps, receiveLoggerData));
             receiveThread.Start();
-            ReportProgress(ProgressKind.PreCommand, 100);
+            ReportProgress(ProgressKind.ActivityStarted, 100);
         }
 
         /// <summary>
         /// Only COM and Bluetooth settings carry a COM config. TCP settings yield null, and
-        /// ReadViaDLLAsync then completes with GeneralError, so downloads need a serial port.
+        /// ReadViaDLLAsync then completes with Failure, so downloads need a serial port.
         /// </summary>
         private static IFluxusComConfig GetComConfig(IConnectionSettings settings)
         {
@@ -500,7 +500,7 @@ namespace LordeNo.DataProvider.RS232
                 IFluxusComConfig comConfig = GetComConfig(m_ConnectionParams);
                 if (comConfig == null)
                 {
-                    ReportCompleted(completed, DeviceResult.GeneralError);
+                    ReportCompleted(completed, DeviceResult.Failure);
                     return;
                 }
 
@@ -522,7 +522,7 @@ namespace LordeNo.DataProvider.RS232
 
                 if (!success)
                 {
-                    ReportCompleted(completed, DeviceResult.GeneralError);
+                    ReportCompleted(completed, DeviceResult.Failure);
                     return;
                 }
 
@@ -542,7 +542,7 @@ namespace LordeNo.DataProvider.RS232
                 }
 
                 // Reception metadata is written only after storing succeeded. GetConnectionType
-                // throws for unknown settings types, and the catch below then reports GeneralError
+                // throws for unknown settings types, and the catch below then reports Failure
                 // although the data is already stored.
                 if (success)
                 {
@@ -556,15 +556,15 @@ namespace LordeNo.DataProvider.RS232
                 }
                 else
                 {
-                    ReportCompleted(completed, DeviceResult.GeneralError);
+                    ReportCompleted(completed, DeviceResult.Failure);
                 }
             }
             catch (Exception ex)
             {
-                // Any exception, including one from the sink, ends as GeneralError through the
+                // Any exception, including one from the sink, ends as Failure through the
                 // same callback.
                 s_Log.LogError("ReadAsync - Failed with exception: " + ex);
-                ReportCompleted(completed, DeviceResult.GeneralError);
+                ReportCompleted(completed, DeviceResult.Failure);
             }
             finally
             {
@@ -585,14 +585,14 @@ namespace LordeNo.DataProvider.RS232
                 m_Transport.Close();
 
                 // Update state to trigger any listeners..
-                SetConnectionState(EConnectionState.ConnectedSucessful);
+                SetConnectionState(EConnectionState.Online);
             }
             catch (Exception ex)
             {
                 // Any failure to open is logged at information level and reported only as
-                // NotConnected. Connect has already returned Success by then.
+                // Offline. Connect has already returned Success by then.
                 s_Log.LogInformation("TryConnect - Failed with exception: " + ex);
-                SetConnectionState(EConnectionState.NotConnected);
+                SetConnectionState(EConnectionState.Offline);
             }
         }
 
@@ -624,21 +624,21 @@ namespace LordeNo.DataProvider.RS232
                 // if device did not confirm the measurement!
                 if (!ok.Value)
                 {
-                    // The device refused. NotActive is reported before the callback so the
+                    // The device refused. Stopped is reported before the callback so the
                     // callback sees the final mode.
                     m_Scanner = null;
-                    SetMonitoringState(MonitoringMode.NotActive);
+                    SetMonitoringState(MonitoringMode.Stopped);
 
                     if (completed != null)
                     {
-                        completed(DeviceResult.GeneralError, MonitoringMode);
+                        completed(DeviceResult.Failure, MonitoringMode);
                     }
 
                     return;
                 }
 
                 // set monitoring state active
-                SetMonitoringState(MonitoringMode.Active);
+                SetMonitoringState(MonitoringMode.Running);
 
                 // completed successfully!
                 if (completed != null)
@@ -651,21 +651,21 @@ namespace LordeNo.DataProvider.RS232
                 // measurement running...
                 bool result = m_Scanner.Scan(dynamic);
 
-                // Only a false result resets here. After true, m_Scanner and Active remain until
+                // Only a false result resets here. After true, m_Scanner and Running remain until
                 // StopMonitoring.
                 if (!result)
                 {
                     m_Scanner = null;
-                    SetMonitoringState(MonitoringMode.NotActive);
+                    SetMonitoringState(MonitoringMode.Stopped);
                 }
             }
             catch (Exception ex)
             {
-                // Any exception, including one from the callback, ends in NotActive with no
+                // Any exception, including one from the callback, ends in Stopped with no
                 // further callback.
                 s_Log.LogError("StartMonitoringAsync - Failed with exception: " + ex);
                 m_Scanner = null;
-                SetMonitoringState(MonitoringMode.NotActive);
+                SetMonitoringState(MonitoringMode.Stopped);
             }
         }
 

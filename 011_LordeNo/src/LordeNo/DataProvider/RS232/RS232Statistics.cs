@@ -3,7 +3,7 @@ using GardeVik.Tools.TraceLog;
 
 namespace LordeNo.DataProvider.RS232
 {
-	public class RS232Statistics : Contracts.DataProvider.IMonitoringStatistics
+	public class RS232Statistics : LordeNo.Contracts.DataProvider.IMonitoringStatistics
 	{
 		private static readonly Source s_Log = new Source("DataProvider.RS232.RS232Statistics");
 
