@@ -1,0 +1,219 @@
+// Test helper, not a meter: a plain ARM meter stand-in on 127.0.0.1. It speaks the Ethernet framing the driver's
+// TransportTcp speaks (20-byte FLXC header, 5-byte command header, 4-byte reply header, LZ77 + CRC16 zipped payloads),
+// built with the project's own codec classes, and answers the commands the jobs send from the setup, logger, snaps and
+// result lines handed to it. It records every command it receives.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading.Tasks;
+using LordeNo.DataProvider.ArmFluxus;
+using LordeNo.DataProvider.ArmFluxus.Commands;
+
+namespace LordeNo.Tests.DataProvider
+{
+    internal sealed class ArmMeterStandIn : IDisposable
+    {
+        private const byte AnswerNone = 0x41;
+        private const byte AnswerZipped = 0x61;
+
+        private readonly TcpListener m_Listener = new TcpListener(IPAddress.Loopback, 0);
+        private readonly List<TcpClient> m_Clients = new List<TcpClient>();
+        private readonly List<byte[]> m_Received = new List<byte[]>();
+
+        public ArmMeterStandIn()
+        {
+            m_Listener.Start();
+            Task.Run(AcceptLoop);
+        }
+
+        public int Port { get { return ((IPEndPoint)m_Listener.LocalEndpoint).Port; } }
+
+        public byte[] Setup = new byte[0];
+        public byte[] Logger = new byte[0];
+        public byte[] Snaps = new byte[0];
+        public string[] ResultLines = new string[0];
+        public DateTime Time = new DateTime(2020, 1, 2, 3, 4, 5);
+        public bool Measuring;
+        public bool Protected;
+        public string ProtectionCode = "000000";
+        public byte[] WrittenSetup;
+
+        /// <summary>
+        /// The commands received so far: the command blob after unzipping (header of 5 bytes, then payload).
+        /// </summary>
+        public List<byte[]> Received
+        {
+            get { lock (m_Received) return m_Received.ToList(); }
+        }
+
+        public bool HasReceived(FluxusCommand command, byte subCommand)
+        {
+            return Received.Any(c => c[1] == (byte)command && c[2] == subCommand);
+        }
+
+        /// <summary>
+        /// Closes the open connections, as a meter does that is switched off; the listener stays.
+        /// </summary>
+        public void DropConnections()
+        {
+            lock (m_Clients)
+            {
+                m_Clients.ForEach(c => c.Close());
+                m_Clients.Clear();
+            }
+        }
+
+        public void Dispose()
+        {
+            m_Listener.Stop();
+            DropConnections();
+        }
+
+        private async Task AcceptLoop()
+        {
+            while (true)
+            {
+                TcpClient client;
+                try
+                {
+                    client = await m_Listener.AcceptTcpClientAsync();
+                }
+                catch (Exception)
+                {
+                    return;
+                }
+                lock (m_Clients) m_Clients.Add(client);
+                var serve = Task.Run(() => Serve(client));
+            }
+        }
+
+        private void Serve(TcpClient client)
+        {
+            try
+            {
+                NetworkStream stream = client.GetStream();
+                while (true)
+                {
+                    byte version;
+                    CodecTcp.InfoBits infoBits;
+                    uint blobSize;
+                    if (CodecTcp.DecodeTcpHeader(ReadExactly(stream, CodecTcp.CommandHeaderSize), out version, out infoBits, out blobSize)
+                        != CodecTcp.DecodeResult.Success)
+                    {
+                        return;
+                    }
+                    byte[] reply = Answer(ReadExactly(stream, (int)blobSize));
+                    byte[] header = CodecTcp.EncodeTcpHeader(1, (uint)reply.Length, false, false);
+                    stream.Write(header.Concat(reply).ToArray(), 0, header.Length + reply.Length);
+                }
+            }
+            catch (Exception)
+            {
+                client.Close();
+            }
+        }
+
+        private static byte[] ReadExactly(Stream stream, int count)
+        {
+            var data = new byte[count];
+            for (int offset = 0; offset < count;)
+            {
+                int read = stream.Read(data, offset, count - offset);
+                if (read == 0) throw new IOException("closed");
+                offset += read;
+            }
+            return data;
+        }
+
+        private byte[] Answer(byte[] command)
+        {
+            byte[] payload = command.Skip(ArmFluxusCodec.CommandHeaderSize).ToArray();
+            var compression = (FluxusCommandCompression)command[0];
+            if (compression == FluxusCommandCompression.BlobZipped || compression == FluxusCommandCompression.Zipped)
+            {
+                // The zipped command payload has the layout of a zipped reply payload.
+                payload = new BlobReply(new byte[] { AnswerZipped, 0, 0, 0 }.Concat(payload).ToArray()).Payload;
+            }
+            lock (m_Received) m_Received.Add(command.Take(ArmFluxusCodec.CommandHeaderSize).Concat(payload ?? new byte[0]).ToArray());
+
+            var group = (FluxusCommand)command[1];
+            byte sub = command[2];
+            byte arg0 = command[3];
+            switch (group)
+            {
+                case FluxusCommand.Info when sub == 0x05:
+                    var measureAndMisc = new byte[128];
+                    measureAndMisc[0] = (byte)'A';
+                    measureAndMisc[1] = Measuring ? (byte)2 : (byte)0;
+                    return Reply(0, measureAndMisc);
+                case FluxusCommand.Setup when sub == 0x0A:
+                    return Reply(Protected ? (byte)'+' : (byte)'-', Encoding.ASCII.GetBytes(ProtectionCode));
+                case FluxusCommand.Setup when sub == 0x09:
+                    Protected = arg0 == '+';
+                    ProtectionCode = Encoding.ASCII.GetString(payload);
+                    return Reply(0, null);
+                case FluxusCommand.Setup when sub == 0x02:
+                    return ZippedReply(Setup);
+                case FluxusCommand.Setup when sub == 0x01:
+                    WrittenSetup = payload;
+                    return Reply(0, null);
+                case FluxusCommand.Logger when sub == 0x02:
+                    return ZippedReply(Logger);
+                case FluxusCommand.Logger when sub == 0x06:
+                    return ZippedReply(Snaps);
+                case FluxusCommand.Logger when sub == 0x03:
+                    return Reply(0, LoggerStatus());
+                case FluxusCommand.Measure when sub == 0x01:
+                    Measuring = true;
+                    return Reply(0, null);
+                case FluxusCommand.Measure when sub == 0x02:
+                    Measuring = false;
+                    return Reply(0, null);
+                case FluxusCommand.Measure when sub == 0x0E:
+                    return Reply(0, Encoding.ASCII.GetBytes(string.Concat(ResultLines.Select(l => l + "\n"))));
+                case FluxusCommand.DateTime when sub == 0x02:
+                    return Reply(0, DeviceTimeProvider.Encode(Time));
+                case FluxusCommand.DateTime when sub == 0x01:
+                    Time = DeviceTimeProvider.Decode(payload);
+                    return Reply(0, null);
+                default:
+                    return Reply(0, null);
+            }
+        }
+
+        private static byte[] Reply(byte argument, byte[] payload)
+        {
+            return new byte[] { AnswerNone, 0, 0, argument }.Concat(payload ?? new byte[0]).ToArray();
+        }
+
+        private static byte[] ZippedReply(byte[] data)
+        {
+            if (data.Length == 0) return Reply(0, null);
+            // CommandBlob zips a payload the way the meter zips its replies: size/CRC header, then LZ77.
+            byte[] zipped = new CommandBlob(FluxusCommandCompression.Zipped, FluxusCommand.Setup, 0, 0, 0, data).Payload;
+            return new byte[] { AnswerZipped, 0, 0, 0 }.Concat(zipped).ToArray();
+        }
+
+        /// <summary>
+        /// Logger status as LoggerInfoProvider reads it: 40 % used, 10 h 20 min 30 s to full.
+        /// </summary>
+        private static byte[] LoggerStatus()
+        {
+            var stream = new MemoryStream();
+            var writer = new BinaryWriter(stream);
+            writer.Write(new byte[] { 1, 0, 0 });
+            writer.Write(5u);
+            writer.Write(40.0f);
+            writer.Write((byte)1);
+            writer.Write(10u);
+            writer.Write(new byte[] { 20, 30 });
+            writer.Write((ushort)2021);
+            writer.Write(new byte[] { 1, 1, 0, 0, 0 });
+            return stream.ToArray();
+        }
+    }
+}
