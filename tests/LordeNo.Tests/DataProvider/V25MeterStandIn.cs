@@ -1,0 +1,87 @@
+// Test helper, not a meter: a plain V25 meter stand-in on 127.0.0.1 for the line protocol of the RS232 live scan.
+// Once it has read "MBSON" it sends the chunk lines handed to it over and over, one cycle every 100 ms, until it reads
+// "MBSOFF" or the connection closes.
+using System;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace LordeNo.Tests.DataProvider
+{
+    internal sealed class V25MeterStandIn : IDisposable
+    {
+        private readonly TcpListener m_Listener = new TcpListener(IPAddress.Loopback, 0);
+
+        public V25MeterStandIn(params string[] lines)
+        {
+            Lines = lines;
+            m_Listener.Start();
+            Task.Run(AcceptLoop);
+        }
+
+        public int Port { get { return ((IPEndPoint)m_Listener.LocalEndpoint).Port; } }
+
+        public string[] Lines { get; private set; }
+
+        public void Dispose()
+        {
+            m_Listener.Stop();
+        }
+
+        private async Task AcceptLoop()
+        {
+            while (true)
+            {
+                TcpClient client;
+                try
+                {
+                    client = await m_Listener.AcceptTcpClientAsync();
+                }
+                catch (Exception)
+                {
+                    return;
+                }
+                var serve = Task.Run(() => Serve(client));
+            }
+        }
+
+        private void Serve(TcpClient client)
+        {
+            using (client)
+            {
+                NetworkStream stream = client.GetStream();
+                var received = new StringBuilder();
+                bool streaming = false;
+                try
+                {
+                    while (true)
+                    {
+                        while (stream.DataAvailable)
+                        {
+                            received.Append((char)stream.ReadByte());
+                        }
+                        string text = received.ToString();
+                        if (text.EndsWith("MBSOFF")) streaming = false;
+                        else if (text.EndsWith("MBSON")) streaming = true;
+
+                        if (streaming)
+                        {
+                            byte[] cycle = Encoding.ASCII.GetBytes(string.Join("\r\n", Lines) + "\r\n");
+                            stream.Write(cycle, 0, cycle.Length);
+                        }
+                        if (client.Client.Poll(0, SelectMode.SelectRead) && client.Available == 0)
+                        {
+                            return;
+                        }
+                        Thread.Sleep(100);
+                    }
+                }
+                catch (Exception)
+                {
+                }
+            }
+        }
+    }
+}
