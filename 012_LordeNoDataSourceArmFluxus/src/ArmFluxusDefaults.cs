@@ -1,11 +1,8 @@
 using System.Linq;
 using LordeNo.Contracts.Common;
 using LordeNo.Contracts.DataSource;
-using LordeNo.DataSource.ArmFluxus.DataItems;
 using LordeNo.DataSource.ArmFluxus.Raw;
 using LordeNo.DataSource.Fluxus;
-using LordeNo.DataSource.Fluxus.DataItems;
-using LordeNo.DataSource.Fluxus.DataItems.Composite;
 using GardeVik.Tools.TraceLog;
 
 namespace LordeNo.DataSource.ArmFluxus

@@ -1,12 +1,8 @@
-using TE = TraceLog.TraceEvent.TraceEventAccessor;
-
-using CoreParameters = LordeNo.Contracts.Core.Parameters;
 using FD = LordeNo;
 
-using CommonRaw   = LordeNo.DataSource.Fluxus.Raw;
 using ThisNSRaw   = LordeNo.DataSource.ArmFluxus.Raw;
 
-using CommonHandle = LordeNo.DataSource.Fluxus.Handle;
+using LordeNo.DataSource.Fluxus;
 
 using DF = LordeNo.Contracts.DataSource;
 

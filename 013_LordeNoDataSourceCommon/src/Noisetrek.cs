@@ -1,7 +1,6 @@
 using LordeNo.Contracts.Common;
 using LordeNo.Contracts.DataSource;
 using LordeNo.DataSource.ArmFluxus;
-using LordeNo.DataSource.ArmFluxus.CustomClasses;
 using LordeNo.DataSource.Common.Generated;
 using LordeNo.DataSource.Common.Models;
 using LordeNo.Definitions.Units;
