@@ -3,10 +3,8 @@ using System.Linq;
 using System.Text;
 
 using LordeNo.DataSource.Common;
-using LordeNo.Contracts.The_Device;
 using LordeNo.DataSource.ArmFluxus.Blobs;
 
-using tWinProgConfig = LordeNo.DataSource.ArmFluxus.Raw.tWinProgConfig;
 
 using GardeVik.Tools.TraceLog;
 

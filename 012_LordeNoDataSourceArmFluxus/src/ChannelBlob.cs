@@ -49,10 +49,10 @@ namespace LordeNo.DataSource.ArmFluxus
             raw.MassTotal.Union1.AsInt16XX = (ushort)resultsAndUnits.Units.MassTotal_ENUM;
             raw.VolumeFlow.AsIntXX = resultsAndUnits.Units.VolumeFlow_ENUM;
             raw.VolumeTotal.Union1.AsInt16XX = (ushort)resultsAndUnits.Units.VolumeTotal_ENUM;
-            raw.Concentration = (UnitConcentration_t)(byte)GetEnumOrDefault(resultsAndUnits.Units.Concentration_ENUM, (uint)UnitConcentration_t.Concentration_Indecs_Count);
-            raw.FractionMol = (UnitFractionMol_t)(byte)GetEnumOrDefault(resultsAndUnits.Units.FractionMol_ENUM, (uint)UnitFractionMol_t.FractionMol_Indecs_Count);
-            raw.FractionMass = (UnitFractionMass_t)(byte)GetEnumOrDefault(resultsAndUnits.Units.FractionMass_ENUM, (uint)UnitFractionMass_t.FractionMass_Indecs_Count);
-            raw.FractionVolume = (UnitFractionVolume_t)(byte)GetEnumOrDefault(resultsAndUnits.Units.FractionVolume_ENUM, (uint)UnitFractionVolume_t.FractionVolume_Indecs_Count);
+            raw.Concentration = (UnitConcentration_t)(byte)GetEnumOrDefault(resultsAndUnits.Units.Concentration_ENUM, (uint)UnitConcentration_t.UnitConcentration_Count);
+            raw.FractionMol = (UnitFractionMol_t)(byte)GetEnumOrDefault(resultsAndUnits.Units.FractionMol_ENUM, (uint)UnitFractionMol_t.UnitFractionMol_Count);
+            raw.FractionMass = (UnitFractionMass_t)(byte)GetEnumOrDefault(resultsAndUnits.Units.FractionMass_ENUM, (uint)UnitFractionMass_t.UnitFractionMass_Count);
+            raw.FractionVolume = (UnitFractionVolume_t)(byte)GetEnumOrDefault(resultsAndUnits.Units.FractionVolume_ENUM, (uint)UnitFractionVolume_t.UnitFractionVolume_Count);
         }
 
         /// <summary>

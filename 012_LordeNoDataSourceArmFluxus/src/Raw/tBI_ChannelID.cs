@@ -11,5 +11,13 @@ namespace LordeNo.DataSource.ArmFluxus.Raw {
 		internal byte ChanStatus;
 		[MarshalAs(UnmanagedType.ByValArray, SizeConst = (int)(2))]
 		internal byte[] Reserved;
+
+		/// <summary>
+		/// Bits of ChanStatus (CHAN_STATUS_SETUP_VALID, CHAN_STATUS_CHAN_ACTIVE).
+		/// </summary>
+		internal enum tBI_ChanStatus : byte {
+			ChanStatus_Valid = NativeConstants.CHAN_STATUS_SETUP_VALID,
+			ChanStatus_Processed = NativeConstants.CHAN_STATUS_CHAN_ACTIVE,
+		}
 	}
 }

@@ -1,0 +1,14 @@
+namespace LordeNo.DataSource.ArmFluxus.Raw {
+	using System.Runtime.InteropServices;
+
+	/// <summary>
+	/// Fluids of the device's built-in library: count and up to DD_RBIB_FLUID_DESC_MAX_NUMBER
+	/// descriptors.
+	/// </summary>
+	[StructLayout(LayoutKind.Sequential, Pack = 1)]
+	internal struct tBI_DevDesc_RBibFluidDesc {
+		internal uint ItemsNumber;
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst = NativeConstants.DD_RBIB_FLUID_DESC_MAX_NUMBER, ArraySubType = UnmanagedType.Struct)]
+		internal tBI_DevDesc_RBibDescItem[] Items;
+	}
+}
