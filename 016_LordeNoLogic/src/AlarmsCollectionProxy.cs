@@ -4,6 +4,7 @@ using System.Linq;
 using LordeNo.Contracts.Common;
 using LordeNo.Contracts.DataSource;
 using LordeNo.Contracts.Logic;
+using LordeNo.Logic.Contracts;
 using LordeNo.DataSource.Common.Models.Setup.Channels;
 using LordeNo.Localization.Setup;
 

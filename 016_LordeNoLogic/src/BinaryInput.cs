@@ -1,4 +1,4 @@
-using Localization = LordeNo.Logic.Contracts.Localization;
+using Localization = LordeNo.Logic.Localization;
 
 using LordeNo.Contracts.DataSource;
 using LordeNo.Contracts.Logic;

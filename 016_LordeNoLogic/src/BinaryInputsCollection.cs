@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Localization = LordeNo.Logic.Contracts.Localization;
+using Localization = LordeNo.Logic.Localization;
 
 using LordeNo.Contracts.DataSource;
 using LordeNo.Contracts.Logic;

@@ -5,7 +5,6 @@ using LordeNo.Contracts.DataSource;
 using LordeNo.Contracts.Logic;
 using LordeNo.Logic.Contracts;
 using LordeNo.Logic.Models.Setup;
-using LordeNo.Logic.Models.Setup.Definition;
 using LordeNo.Localization;
 using LordeNo.Localization.Setup;
 

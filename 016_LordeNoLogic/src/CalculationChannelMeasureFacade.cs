@@ -13,7 +13,7 @@ namespace LordeNo.Logic
     /// settings as editable values, with rules that show only the unit fields matching the selected
     /// quantity.
     /// </summary>
-    public class CalculationChannelMeasureFacade : TransmitterItemContainerBase, Contracts.Logic.ILogicChannelMeasure, Contracts.Logic.IEditState
+    public class CalculationChannelMeasureFacade : TransmitterItemContainerBase, LordeNo.Contracts.Logic.ILogicChannelMeasure, LordeNo.Contracts.Logic.IEditState
     {
         private readonly CalculationChannelFacade m_CalculationChannelFacade;
         private readonly CalculationChannelProxy m_CalculationChannel;
@@ -46,27 +46,27 @@ namespace LordeNo.Logic
             Initialize();
         }
 
-        public Contracts.Logic.ITransmitterValueString MeasuringPointName { get { return m_MeasuringPointName; } }
-        public Contracts.Logic.ITransmitterValueString MeasuringPointId { get { return m_MeasuringPointId; } }
-        public Contracts.Logic.ITransmitterValue<EPrimaryResultId> PrimaryMeasureResult { get { return m_Measure; } }
+        public LordeNo.Contracts.Logic.ITransmitterValueString MeasuringPointName { get { return m_MeasuringPointName; } }
+        public LordeNo.Contracts.Logic.ITransmitterValueString MeasuringPointId { get { return m_MeasuringPointId; } }
+        public LordeNo.Contracts.Logic.ITransmitterValue<EPrimaryResultId> PrimaryMeasureResult { get { return m_Measure; } }
         /// <summary>
         /// Resolved on each read from the current measured quantity, so the returned value follows
         /// the selection instead of being cached.
         /// </summary>
-        public Contracts.Logic.ITransmitterValue<uint> CurrentMeasureResultUnitId { get { return Helpers.GetPrimaryMeasureResultUnidId(this); } }
-        public Contracts.Logic.ITransmitterValue<uint> CurrentMeasureResultTotalUnitId { get { return Helpers.GetPrimaryMeasureResultTotalUnidId(this); } }
-        public Contracts.Logic.ITransmitterValue<uint> SoundSpeedUnit { get { return m_SoundSpeedUnit; } }
-        public Contracts.Logic.ITransmitterValue<uint> FlowVelocityUnit { get { return m_FlowVelocityUnit; } }
-        public Contracts.Logic.ITransmitterValue<uint> VolumeFlowUnit { get { return m_VolumeFlowUnit; } }
-        public Contracts.Logic.ITransmitterValue<uint> MassFlowUnit { get { return m_MassFlowUnit; } }
-        public Contracts.Logic.ITransmitterValue<uint> HeatFlowUnit { get { return m_HeatFlowUnit; } }
-        public Contracts.Logic.ITransmitterValue<uint> VolumeFlowTotalUnit { get { return m_VolumeFlowTotalUnit; } }
-        public Contracts.Logic.ITransmitterValue<uint> MassFlowTotalUnit { get { return m_MassFlowTotalUnit; } }
-        public Contracts.Logic.ITransmitterValue<uint> HeatFlowTotalUnit { get { return m_HeatFlowTotalUnit; } }
-        public Contracts.Logic.ITransmitterValue<uint> AnalyticsUnit { get { return m_AnalyticsUnit; } }
-        public Contracts.Logic.ITransmitterValue<uint> AnalyticsTotalUnit { get { return m_AnalyticsTotalUnit; } }
-        public Contracts.Logic.ITransmitterValue DampingTime { get { return m_DampingTime; } }
-        public Contracts.Logic.ITransmitterValue DampingProcErrorDelay { get { return m_DampingProcErrorDelay; } }
+        public LordeNo.Contracts.Logic.ITransmitterValue<uint> CurrentMeasureResultUnitId { get { return Helpers.GetPrimaryMeasureResultUnidId(this); } }
+        public LordeNo.Contracts.Logic.ITransmitterValue<uint> CurrentMeasureResultTotalUnitId { get { return Helpers.GetPrimaryMeasureResultTotalUnidId(this); } }
+        public LordeNo.Contracts.Logic.ITransmitterValue<uint> SoundSpeedUnit { get { return m_SoundSpeedUnit; } }
+        public LordeNo.Contracts.Logic.ITransmitterValue<uint> FlowVelocityUnit { get { return m_FlowVelocityUnit; } }
+        public LordeNo.Contracts.Logic.ITransmitterValue<uint> VolumeFlowUnit { get { return m_VolumeFlowUnit; } }
+        public LordeNo.Contracts.Logic.ITransmitterValue<uint> MassFlowUnit { get { return m_MassFlowUnit; } }
+        public LordeNo.Contracts.Logic.ITransmitterValue<uint> HeatFlowUnit { get { return m_HeatFlowUnit; } }
+        public LordeNo.Contracts.Logic.ITransmitterValue<uint> VolumeFlowTotalUnit { get { return m_VolumeFlowTotalUnit; } }
+        public LordeNo.Contracts.Logic.ITransmitterValue<uint> MassFlowTotalUnit { get { return m_MassFlowTotalUnit; } }
+        public LordeNo.Contracts.Logic.ITransmitterValue<uint> HeatFlowTotalUnit { get { return m_HeatFlowTotalUnit; } }
+        public LordeNo.Contracts.Logic.ITransmitterValue<uint> AnalyticsUnit { get { return m_AnalyticsUnit; } }
+        public LordeNo.Contracts.Logic.ITransmitterValue<uint> AnalyticsTotalUnit { get { return m_AnalyticsTotalUnit; } }
+        public LordeNo.Contracts.Logic.ITransmitterValue DampingTime { get { return m_DampingTime; } }
+        public LordeNo.Contracts.Logic.ITransmitterValue DampingProcErrorDelay { get { return m_DampingProcErrorDelay; } }
 
         /// <summary>
         /// Own rules are registered before the base rules.

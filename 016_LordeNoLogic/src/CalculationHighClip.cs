@@ -1,8 +1,8 @@
 namespace LordeNo.Logic
 {
-    using Contracts.Common;
-    using Contracts.DataSource;
-    using Contracts.Logic;
+    using LordeNo.Contracts.Common;
+    using LordeNo.Contracts.DataSource;
+    using LordeNo.Contracts.Logic;
     using LordeNo.Localization;
 
     /// <summary>

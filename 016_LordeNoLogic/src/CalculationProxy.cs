@@ -2,9 +2,9 @@ namespace LordeNo.Logic
 {
     using System.Collections.Generic;
     using System.Linq;
-    using Contracts.Common;
-    using Contracts.DataSource;
-    using Contracts.Logic;
+    using LordeNo.Contracts.Common;
+    using LordeNo.Contracts.DataSource;
+    using LordeNo.Contracts.Logic;
     using LordeNo.Localization;
 
     /// <summary>

@@ -1,7 +1,8 @@
 namespace LordeNo.Logic
 {
-    using Contracts.DataSource;
-    using Contracts.Logic;
+    using LordeNo.Contracts.DataSource;
+    using LordeNo.Contracts.Logic;
+    using LordeNo.Logic.Contracts;
     using LordeNo.Localization;
 
     /// <summary>

@@ -2,7 +2,6 @@ namespace LordeNo.Logic
 {
     using LordeNo.Contracts.Common;
     using LordeNo.Contracts.DataSource;
-    using LordeNo.Localization.Setup.ProfileCorrection;
     using LordeNo.Logic.Contracts;
 
     /// <summary>

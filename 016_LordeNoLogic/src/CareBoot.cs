@@ -14,7 +14,7 @@ namespace LordeNo.Logic
         private readonly TransmitterValue<bool> m_IsFactoryDefault;
         private readonly TransmitterValue m_Value;
 
-        public CareBoot(Logic.Contracts.ITransmitterItemContainer container, LocalizationInfo nameLocalizationInfo, IMeasuring measuring)
+        public CareBoot(LordeNo.Logic.Contracts.ITransmitterItemContainer container, LocalizationInfo nameLocalizationInfo, IMeasuring measuring)
             : base(container, nameLocalizationInfo)
         {
             // Derived from the stored value and never written: its setter does nothing, so it

@@ -12,7 +12,7 @@ namespace LordeNo.Logic
     {
         private readonly TransmitterValue m_DeltaTCalibrations;
 
-        public ChannelOffset(Logic.Contracts.ITransmitterItemContainer container, LocalizationInfo nameLocalizationInfo, IChannelOffset channelOffset, bool isIrrelevant)
+        public ChannelOffset(LordeNo.Logic.Contracts.ITransmitterItemContainer container, LocalizationInfo nameLocalizationInfo, IChannelOffset channelOffset, bool isIrrelevant)
             : base(container, nameLocalizationInfo)
         {
             ChannelId = channelOffset.ChannelId;

@@ -14,13 +14,13 @@ namespace LordeNo.Logic
     /// Presents one coat type of a pipe over a collection of coat proxies: its enabled flag,
     /// thickness and material; thickness and material are relevant only while the coat is enabled.
     /// </summary>
-    public class CoatFacade : TransmitterItemFacadeContainerBase<CoatProxy>, Contracts.Logic.ILogicCoat, Contracts.Logic.IEditState
+    public class CoatFacade : TransmitterItemFacadeContainerBase<CoatProxy>, LordeNo.Contracts.Logic.ILogicCoat, LordeNo.Contracts.Logic.IEditState
     {
         private readonly PipeFacade m_PipeFacade;
         private MaterialFacade m_MaterialFacade;
 
         public CoatFacade(PipeFacade container, LocalizationInfo nameLocalizationInfo, MeasurementPoint measurementPoint,
-                          Contracts.Logic.ILogicDeviceMaterials deviceMaterials, IEnumerable<CoatProxy> proxies, ECoatType coatType)
+                          LordeNo.Contracts.Logic.ILogicDeviceMaterials deviceMaterials, IEnumerable<CoatProxy> proxies, ECoatType coatType)
             : base(container, proxies, nameLocalizationInfo)
         {
             m_PipeFacade = container;
@@ -29,24 +29,24 @@ namespace LordeNo.Logic
         }
 
         public ECoatType Type { get; private set; }
-        public Contracts.Logic.ILogicMaterial Material { get; private set; }
-        public Contracts.Logic.ITransmitterValue<bool> IsEnabled { get; private set; }
-        public Contracts.Logic.ITransmitterValue Thickness { get; private set; }
+        public LordeNo.Contracts.Logic.ILogicMaterial Material { get; private set; }
+        public LordeNo.Contracts.Logic.ITransmitterValue<bool> IsEnabled { get; private set; }
+        public LordeNo.Contracts.Logic.ITransmitterValue Thickness { get; private set; }
 
         /// <summary>
         /// Display name for a selectable material; a null material yields the text for a new other
         /// material, and an unmatched category or a user material that is not a
         /// LogicSelectableMaterial yields the unknown-material text.
         /// </summary>
-        public string GetMaterialName(Contracts.Logic.ILogicSelectableMaterial material)
+        public string GetMaterialName(LordeNo.Contracts.Logic.ILogicSelectableMaterial material)
         {
             if (material == null)
                 return Localizator.GetText(ECategory.Setup, "SetupViewNewOtherMaterial");
-            if (material.Category == Contracts.Common.EMediumCategory.OtherMaterial)
+            if (material.Category == LordeNo.Contracts.Common.EMediumCategory.OtherMaterial)
                 return string.Format("{0} {1}", Localizator.GetText(ECategory.Common, "OtherMaterial"), material.OtherMaterial.Id + 1);
-            if (material.Category == Contracts.Common.EMediumCategory.StandardMaterial)
+            if (material.Category == LordeNo.Contracts.Common.EMediumCategory.StandardMaterial)
                 return Localizator.GetMaterial((uint)material.DescriptorAndHash.Descriptor);
-            if (material.Category == Contracts.Common.EMediumCategory.UserMaterial)
+            if (material.Category == LordeNo.Contracts.Common.EMediumCategory.UserMaterial)
             {
                 var logicSelectableMaterial = material as LogicSelectableMaterial;
                 if (logicSelectableMaterial != null)
@@ -91,7 +91,7 @@ namespace LordeNo.Logic
 
         #region Helpers
 
-        private void Initialize(MeasurementPoint measurementPoint, Contracts.Logic.ILogicDeviceMaterials deviceMaterials)
+        private void Initialize(MeasurementPoint measurementPoint, LordeNo.Contracts.Logic.ILogicDeviceMaterials deviceMaterials)
         {
             // Thickness and the enabled flag each act across all coat proxies of the collection
             // rather than a single proxy.

@@ -8,10 +8,8 @@ using LordeNo.Configuration.Contracts;
 using LordeNo.Contracts.Common;
 using LordeNo.Contracts.DataSource;
 using LordeNo.Contracts.Logic;
-using LordeNo.Contracts.MatchEngine;
 using LordeNo.Definitions;
 using LordeNo.Logic.Contracts;
-using LordeNo.Logic.MatchEngine.MatchModel;
 using LordeNo.Logic.Models;
 
 #endregion
@@ -370,6 +368,14 @@ namespace LordeNo.Logic
         public event EventHandler ChannelsOrSeriesChanged;
         public event EventHandler<DataPointsEventArgs> PointsAdded;
         public event EventHandler SignalSnapsChanged;
+
+        /// <summary>
+        /// Without a source data set there is only the setup, so no data format is offered.
+        /// </summary>
+        public IEnumerable<FluxusDataFormat> AvailableDataFormats
+        {
+            get { return m_DataSet == null ? new FluxusDataFormat[0] : m_DataSet.AvailableDataFormats; }
+        }
 
         public void ToStream(FluxusDataFormat dataFormat, Stream stream)
         {

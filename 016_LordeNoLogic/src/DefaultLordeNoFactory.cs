@@ -5,6 +5,7 @@ using LordeNo.Contracts.DataSource;
 using LordeNo.Logic.Calculation;
 using LordeNo.Configuration.Contracts;
 using LordeNo.Configuration.Manager;
+using LordeNo.Contracts.Logic;
 using LordeNo.Logic.Contracts;
 using LordeNo.Logic.AutoUpdate;
 using LordeNo.Logic.Report;

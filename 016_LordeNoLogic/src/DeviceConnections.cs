@@ -1,7 +1,6 @@
 namespace LordeNo.Logic
 {
     using LordeNo.Configuration.Manager;
-    using LordeNo.Contracts.Configuration;
     using LordeNo.Contracts.DataSource;
     using LordeNo.Logic.Contracts;
     using LordeNo.Contracts.Logic;

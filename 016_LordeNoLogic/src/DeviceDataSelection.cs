@@ -8,22 +8,22 @@ namespace LordeNo.Logic
     /// Keeps one active data set plus the marked, non-active sets that it is compared against, and
     /// rebuilds snapshots, ranges and point modes whenever either changes.
     /// </summary>
-    public class DeviceDataSelection : Contracts.Logic.ILogicDeviceDataSelection
+    public class DeviceDataSelection : LordeNo.Contracts.Logic.ILogicDeviceDataSelection
     {
-        private readonly Contracts.Logic.ILogicDeviceData m_DeviceData;
-        private Contracts.Logic.ELogicConnectionCompareMode? m_ForcedCompareMode;
+        private readonly LordeNo.Contracts.Logic.ILogicDeviceData m_DeviceData;
+        private LordeNo.Contracts.Logic.ELogicConnectionCompareMode? m_ForcedCompareMode;
         private bool m_IgnoreActiveOrMarkedChanges;
         private SetupMatcher m_SetupMatcher;
         private DeviceDataTimeRange m_TimeRange;
 
-        public DeviceDataSelection(Contracts.Logic.ILogicDeviceData deviceData)
+        public DeviceDataSelection(LordeNo.Contracts.Logic.ILogicDeviceData deviceData)
         {
             m_DeviceData = deviceData;
             m_ForcedCompareMode = null;
             m_IgnoreActiveOrMarkedChanges = false;
             m_SetupMatcher = null;
-            CompareSets = new List<Contracts.Logic.ILogicDataSet>();
-            SignalSnaps = new List<Contracts.Logic.ILogicSignalSnap>();
+            CompareSets = new List<LordeNo.Contracts.Logic.ILogicDataSet>();
+            SignalSnaps = new List<LordeNo.Contracts.Logic.ILogicSignalSnap>();
             m_TimeRange = new DeviceDataTimeRange();
             ((Range) m_TimeRange.SelectedRange).RangeInternalChanged += SelectedRangeChanged;
             // Starts with no active set, so the compare list and snapshots are empty and listeners
@@ -31,24 +31,24 @@ namespace LordeNo.Logic
             SetSelection(null);
         }
 
-        public event EventHandler<Contracts.Logic.LogicDataSetEventArgs> ActiveDataSetToBeChangedOrDeleted;
-        public event EventHandler<Contracts.Logic.LogicDataSetEventArgs> ActiveDataSetChanged;
+        public event EventHandler<LordeNo.Contracts.Logic.LogicDataSetEventArgs> ActiveDataSetToBeChangedOrDeleted;
+        public event EventHandler<LordeNo.Contracts.Logic.LogicDataSetEventArgs> ActiveDataSetChanged;
         public event EventHandler SelectionChanged;
 
-        public Contracts.Logic.ILogicDataSet DataSet { get; private set; }
-        public Contracts.Logic.ILogicDeviceDataTimeRange TimeRange => m_TimeRange;
-        public IEnumerable<Contracts.Logic.ILogicDataSet> CompareSets { get; private set; }
-        public IEnumerable<Contracts.Logic.ILogicSignalSnap> SignalSnaps { get; private set; }
+        public LordeNo.Contracts.Logic.ILogicDataSet DataSet { get; private set; }
+        public LordeNo.Contracts.Logic.ILogicDeviceDataTimeRange TimeRange => m_TimeRange;
+        public IEnumerable<LordeNo.Contracts.Logic.ILogicDataSet> CompareSets { get; private set; }
+        public IEnumerable<LordeNo.Contracts.Logic.ILogicSignalSnap> SignalSnaps { get; private set; }
 
         /// <summary>
         /// Returns the current setup first, then the device data sets in device order, keeping only
         /// the active one and those being compared.
         /// </summary>
-        public IEnumerable<Contracts.Logic.ILogicDataSet> AllSets
+        public IEnumerable<LordeNo.Contracts.Logic.ILogicDataSet> AllSets
         {
             get
             {
-                var sets = new List<Contracts.Logic.ILogicDataSet>();
+                var sets = new List<LordeNo.Contracts.Logic.ILogicDataSet>();
                 var currentSetup = m_DeviceData.CurrentSetup;
                 if(currentSetup != null)
                     if (DataSet == currentSetup || CompareSets.Contains(currentSetup))
@@ -64,16 +64,16 @@ namespace LordeNo.Logic
         /// Falls back to Synthesize when there is no active set or nothing to compare, whatever
         /// mode was forced before.
         /// </summary>
-        public Contracts.Logic.ELogicConnectionCompareMode CompareMode
+        public LordeNo.Contracts.Logic.ELogicConnectionCompareMode CompareMode
         {
             get
             {
                 var active = DataSet;
                 if (active == null)
-                    return Contracts.Logic.ELogicConnectionCompareMode.Synthesize;
+                    return LordeNo.Contracts.Logic.ELogicConnectionCompareMode.Synthesize;
                 var sets = CompareSets;
                 if (!sets.Any())
-                    return Contracts.Logic.ELogicConnectionCompareMode.Synthesize;
+                    return LordeNo.Contracts.Logic.ELogicConnectionCompareMode.Synthesize;
                 if (!m_ForcedCompareMode.HasValue)
                     return GetCompareMode();
                 return m_ForcedCompareMode.Value;
@@ -82,9 +82,9 @@ namespace LordeNo.Logic
             {
                 // A forced mode is stored only while comparing is possible and never as
                 // Synthesize, so Synthesize always comes from the state alone.
-                if (CompareMode == Contracts.Logic.ELogicConnectionCompareMode.Synthesize)
+                if (CompareMode == LordeNo.Contracts.Logic.ELogicConnectionCompareMode.Synthesize)
                     return;
-                if (value == Contracts.Logic.ELogicConnectionCompareMode.Synthesize)
+                if (value == LordeNo.Contracts.Logic.ELogicConnectionCompareMode.Synthesize)
                     return;
                 if (CompareMode == value)
                     return;
@@ -93,7 +93,7 @@ namespace LordeNo.Logic
             }
         }
 
-        public void DataSetAdded(Contracts.Logic.ILogicDataSet dataSet)
+        public void DataSetAdded(LordeNo.Contracts.Logic.ILogicDataSet dataSet)
         {
             if (dataSet == null)
                 return;
@@ -102,7 +102,7 @@ namespace LordeNo.Logic
             selection.IsMarkedChanged += DataSet_IsMarkedChanged;
         }
 
-        public void DataSetRemoved(Contracts.Logic.ILogicDataSet dataSet)
+        public void DataSetRemoved(LordeNo.Contracts.Logic.ILogicDataSet dataSet)
         {
             if (dataSet == null)
                 return;
@@ -138,7 +138,7 @@ namespace LordeNo.Logic
                 return;
             if (!CompareSets.Any())
                 return;
-            using (new Contracts.Common.PerformanceLogger("StartMatching"))
+            using (new LordeNo.Contracts.Common.PerformanceLogger("StartMatching"))
                 m_SetupMatcher = new SetupMatcher((LogicSetup) DataSet.LogicSetup, CompareSets.Select(set => (LogicSetup) set.LogicSetup));
         }
 
@@ -162,13 +162,13 @@ namespace LordeNo.Logic
             m_IgnoreActiveOrMarkedChanges = false;
             // Snapshots are not rebuilt here, so SignalSnaps keeps the previous sets until
             // UpdateSignalSnaps is called.
-            CompareSets = new List<Contracts.Logic.ILogicDataSet>();
+            CompareSets = new List<LordeNo.Contracts.Logic.ILogicDataSet>();
             SignalSelectionChanged();
         }
 
         public void UpdateSignalSnaps()
         {
-            var signalSnaps = new List<Contracts.Logic.ILogicSignalSnap>();
+            var signalSnaps = new List<LordeNo.Contracts.Logic.ILogicSignalSnap>();
             if (DataSet != null)
                 foreach (var signalSnap in DataSet.SignalSnaps)
                     signalSnaps.Add(signalSnap);
@@ -192,13 +192,13 @@ namespace LordeNo.Logic
                 return;
             // Points outside the selected range are hidden only while comparing; in Synthesize
             // mode all points are shown.
-            var hide = CompareMode != Contracts.Logic.ELogicConnectionCompareMode.Synthesize;
+            var hide = CompareMode != LordeNo.Contracts.Logic.ELogicConnectionCompareMode.Synthesize;
             GetDataSetInternal(DataSet).SetHidePointsOutsideSelectedRange(hide);
             foreach (var set in CompareSets)
                 GetDataSetInternal(set).SetHidePointsOutsideSelectedRange(hide);
         }
 
-        private void SetSelection(Contracts.Logic.ILogicDataSet activeDataSet)
+        private void SetSelection(LordeNo.Contracts.Logic.ILogicDataSet activeDataSet)
         {
             // Handlers are detached from the old set before DataSet changes; otherwise that set
             // would keep driving ranges after losing focus.
@@ -215,12 +215,12 @@ namespace LordeNo.Logic
             {
                 // With no active set there is nothing to compare against, so marks on other sets
                 // are ignored.
-                CompareSets = new List<Contracts.Logic.ILogicDataSet>();
+                CompareSets = new List<LordeNo.Contracts.Logic.ILogicDataSet>();
                 UpdateSignalSnaps();
                 SignalSelectionChanged();
                 return;
             }
-            var lastCompareSets = new List<Contracts.Logic.ILogicDataSet>();
+            var lastCompareSets = new List<LordeNo.Contracts.Logic.ILogicDataSet>();
             // Compare order is current setup, factory setup, then device sets; a set that is
             // active is never compared with itself.
             if (IsDataSetMarkedAndNotActive(m_DeviceData.CurrentSetup))
@@ -283,14 +283,14 @@ namespace LordeNo.Logic
             }
         }
 
-        private bool IsDataSetMarkedAndNotActive(Contracts.Logic.ILogicDataSet set)
+        private bool IsDataSetMarkedAndNotActive(LordeNo.Contracts.Logic.ILogicDataSet set)
         {
             return set != null && set.Selection.IsMarked && !set.Selection.IsActive;
         }
 
-        private static Contracts.Logic.ELogicConnectionCompareMode GetCompareMode()
+        private static LordeNo.Contracts.Logic.ELogicConnectionCompareMode GetCompareMode()
         {
-            return Contracts.Logic.ELogicConnectionCompareMode.FirstVsLast;
+            return LordeNo.Contracts.Logic.ELogicConnectionCompareMode.FirstVsLast;
         }
 
         /// <summary>
@@ -298,7 +298,7 @@ namespace LordeNo.Logic
         /// re-entering this handler.
         /// </summary>
         private void DataSet_IsActiveChanged(object sender,
-            Contracts.Logic.LogicDataSetActiveChangedEventArgs args)
+            LordeNo.Contracts.Logic.LogicDataSetActiveChangedEventArgs args)
         {
             if (m_IgnoreActiveOrMarkedChanges)
                 return;
@@ -319,7 +319,7 @@ namespace LordeNo.Logic
         }
 
         private void DataSet_IsMarkedChanged(object sender,
-            Contracts.Logic.LogicDataSetMarkedChangedEventArgs args)
+            LordeNo.Contracts.Logic.LogicDataSetMarkedChangedEventArgs args)
         {
             if (m_IgnoreActiveOrMarkedChanges)
                 return;
@@ -329,7 +329,7 @@ namespace LordeNo.Logic
             SetSelection(DataSet);
         }
 
-        private void ActiveDataSetPointsAdded(object sender, Contracts.DataSource.DataPointsEventArgs args)
+        private void ActiveDataSetPointsAdded(object sender, LordeNo.Contracts.DataSource.DataPointsEventArgs args)
         {
             if (DataSet == null || !DataSet.Points.Any())
                 return;
@@ -345,18 +345,18 @@ namespace LordeNo.Logic
             ResetRange();
         }
 
-        private void ActiveDataSetIsLiveChanged(object sender, Contracts.Logic.LogicDataSetLiveStateEventArgs args)
+        private void ActiveDataSetIsLiveChanged(object sender, LordeNo.Contracts.Logic.LogicDataSetLiveStateEventArgs args)
         {
             ResetRange();
             // The range is reset for any live state change, but live ranges are recalculated only
             // on entering Live.
-            if (args.LiveState == Contracts.Logic.EDataSetLiveState.Live)
+            if (args.LiveState == LordeNo.Contracts.Logic.EDataSetLiveState.Live)
                 m_TimeRange.SetLiveRanges(DataSet);
         }
 
         private void SelectedRangeChanged()
         {
-            if (CompareMode != Contracts.Logic.ELogicConnectionCompareMode.Synthesize)
+            if (CompareMode != LordeNo.Contracts.Logic.ELogicConnectionCompareMode.Synthesize)
                 return;
             if (DataSet == null)
                 return;
@@ -368,7 +368,7 @@ namespace LordeNo.Logic
         /// <summary>
         /// Virtual sets are unwrapped to their underlying real data set.
         /// </summary>
-        private static DataSet GetDataSetInternal(Contracts.Logic.ILogicDataSet dataSet)
+        private static DataSet GetDataSetInternal(LordeNo.Contracts.Logic.ILogicDataSet dataSet)
         {
             var realDataSet = dataSet is DataSet
                 ? dataSet as DataSet
@@ -376,14 +376,14 @@ namespace LordeNo.Logic
             return realDataSet;
         }
 
-        private void SetActiveDataSet(Contracts.Logic.ILogicDataSet dataSet)
+        private void SetActiveDataSet(LordeNo.Contracts.Logic.ILogicDataSet dataSet)
         {
             if (DataSet == dataSet)
                 return;
             DataSet = dataSet;
             if (ActiveDataSetChanged == null)
                 return;
-            ActiveDataSetChanged(this, new Contracts.Logic.LogicDataSetEventArgs(DataSet));
+            ActiveDataSetChanged(this, new LordeNo.Contracts.Logic.LogicDataSetEventArgs(DataSet));
         }
 
         private void SignalSelectionChanged()
@@ -399,7 +399,7 @@ namespace LordeNo.Logic
                 return;
             if (ActiveDataSetToBeChangedOrDeleted == null)
                 return;
-            ActiveDataSetToBeChangedOrDeleted(this, new Contracts.Logic.LogicDataSetEventArgs(DataSet));
+            ActiveDataSetToBeChangedOrDeleted(this, new LordeNo.Contracts.Logic.LogicDataSetEventArgs(DataSet));
         }
     }
 }

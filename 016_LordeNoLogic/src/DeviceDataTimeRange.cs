@@ -8,7 +8,7 @@ namespace LordeNo.Logic
     /// Holds the full and selected ranges plus the window lengths offered for live viewing or
     /// simulated playback.
     /// </summary>
-    public class DeviceDataTimeRange : Contracts.Logic.ILogicDeviceDataTimeRange
+    public class DeviceDataTimeRange : LordeNo.Contracts.Logic.ILogicDeviceDataTimeRange
     {
         private static readonly TimeSpan s_Seconds10 = new TimeSpan(0, 0, 0, 10);
         private static readonly TimeSpan s_Minutes1 = new TimeSpan(0, 0, 1, 0);
@@ -44,9 +44,9 @@ namespace LordeNo.Logic
         public event EventHandler LiveRangeChanged;
         public event EventHandler LiveRangesChanged;
 
-        public void SetLiveRanges(Contracts.Logic.ILogicDataSet dataSet)
+        public void SetLiveRanges(LordeNo.Contracts.Logic.ILogicDataSet dataSet)
         {
-            if (dataSet.Selection.LiveState == Contracts.Logic.EDataSetLiveState.Live)
+            if (dataSet.Selection.LiveState == LordeNo.Contracts.Logic.EDataSetLiveState.Live)
                 CalculateLiveRanges();
             else
             {
@@ -87,8 +87,8 @@ namespace LordeNo.Logic
             SelectedRange.Set(liveStart, end);
         }
 
-        public Contracts.Logic.ILogicRange FullRange { get; private set; }
-        public Contracts.Logic.ILogicRange SelectedRange { get; private set; }
+        public LordeNo.Contracts.Logic.ILogicRange FullRange { get; private set; }
+        public LordeNo.Contracts.Logic.ILogicRange SelectedRange { get; private set; }
 
         public TimeSpan LiveRange { get; set; }
 

@@ -28,5 +28,15 @@ namespace LordeNo.Logic
         {
             get { return m_DeviceFluids; }
         }
+
+        public void Add(ILogicDeviceFluid item)
+        {
+            m_DeviceFluids.Add(item);
+        }
+
+        public void Remove(ILogicDeviceFluid item)
+        {
+            m_DeviceFluids.Remove(item);
+        }
     }
 }

@@ -28,5 +28,15 @@ namespace LordeNo.Logic
         {
             get { return m_DeviceMaterials; }
         }
+
+        public void Add(ILogicDeviceMaterial item)
+        {
+            m_DeviceMaterials.Add(item);
+        }
+
+        public void Remove(ILogicDeviceMaterial item)
+        {
+            m_DeviceMaterials.Remove(item);
+        }
     }
 }

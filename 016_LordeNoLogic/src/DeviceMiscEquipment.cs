@@ -1,4 +1,3 @@
-using LordeNo.Contracts.Configuration;
 using LordeNo.Contracts.DataSource;
 using LordeNo.Contracts.Logic;
 

@@ -1,5 +1,4 @@
 using LordeNo.Contracts.Logic;
-using LordeNo.Contracts.Logic.Localization;
 
 namespace LordeNo.Logic
 {

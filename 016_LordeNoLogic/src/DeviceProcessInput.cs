@@ -1,10 +1,8 @@
 using LordeNo.Contracts.Common;
-using LordeNo.Contracts.Configuration;
 using LordeNo.Contracts.DataSource;
 using LordeNo.Contracts.Logic;
 
 using LordeNo.Logic.Contracts;
-using LordeNo.Logic.Contracts.Common;
 
 namespace LordeNo.Logic
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using LordeNo.Contracts.Configuration;
 using LordeNo.Contracts.DataSource;
 using LordeNo.Contracts.Logic;
 

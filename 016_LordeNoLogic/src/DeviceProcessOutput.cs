@@ -3,7 +3,6 @@ using LordeNo.Contracts.DataSource;
 using LordeNo.Contracts.Logic;
 
 using LordeNo.Logic.Contracts;
-using LordeNo.Logic.Contracts.Common;
 
 namespace LordeNo.Logic
 {

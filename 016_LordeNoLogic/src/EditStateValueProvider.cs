@@ -1,5 +1,4 @@
 using System;
-using LordeNo.Contracts.Limits;
 using LordeNo.Contracts.Logic;
 using LordeNo.Contracts.Common;
 using LordeNo.Localization;

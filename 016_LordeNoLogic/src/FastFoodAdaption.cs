@@ -20,7 +20,7 @@ namespace LordeNo.Logic
         private readonly TransmitterValue m_Minutes;
         private readonly TransmitterValue m_Seconds;
 
-        public FastFoodAdaption(Logic.Contracts.ITransmitterItemContainer container, LocalizationInfo nameLocalizationInfo, IMeasuring measuring, TransmitterValue<bool> isFastFoodModeEnabled)
+        public FastFoodAdaption(LordeNo.Logic.Contracts.ITransmitterItemContainer container, LocalizationInfo nameLocalizationInfo, IMeasuring measuring, TransmitterValue<bool> isFastFoodModeEnabled)
             : base(container, nameLocalizationInfo)
         {
             m_Measuring = measuring;

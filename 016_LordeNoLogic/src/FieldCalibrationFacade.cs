@@ -7,7 +7,6 @@ using LordeNo.Contracts;
 using LordeNo.Contracts.Logic;
 using LordeNo.Logic.Contracts;
 using LordeNo.Logic.Models.Setup.Facades.FurtherSettings;
-using LordeNo.Logic.Models.Setup.Facades.FurtherSettings.AnalyticsCorrection;
 
 #endregion
 

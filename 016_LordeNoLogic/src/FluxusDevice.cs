@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.IO.Ports;
 using System.Linq;
 using LordeNo.Configuration.Contracts;
-using LordeNo.Contracts.Configuration;
-using LordeNo.Contracts.Core;
 using LordeNo.Contracts.DataProvider;
 using LordeNo.Contracts.DataProvider.ConnectionSettings;
 using LordeNo.Contracts.DataSource;

@@ -1,4 +1,4 @@
-using LordeNo.Definitions.Channels;
+using static LordeNo.Definitions.Channels;
 using LordeNo.Contracts.DataSource;
 using LordeNo.Contracts.Logic;
 using LordeNo.Logic.Contracts;

@@ -6,7 +6,6 @@ using LordeNo.Contracts.Logic;
 using LordeNo.Localization.Setup;
 using LordeNo.Logic.Common;
 using LordeNo.Logic.Contracts;
-using LordeNo.Logic.RuleEngine;
 
 namespace LordeNo.Logic
 {

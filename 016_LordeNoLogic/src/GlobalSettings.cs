@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 
-using LordeNo.Contracts.Base;
 using LordeNo.Contracts.DataSource;
 using LordeNo.Logic.Contracts;
 using LordeNo.Contracts.Logic;

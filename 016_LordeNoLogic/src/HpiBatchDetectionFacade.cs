@@ -3,7 +3,6 @@ using System.Collections.ObjectModel;
 using LordeNo.Contracts.DataSource;
 using LordeNo.Contracts.Logic;
 using LordeNo.Logic.Contracts;
-using LordeNo.Logic.RuleEngine;
 using LordeNo.Localization.Setup;
 using LordeNo.Logic.Common;
 

@@ -44,7 +44,7 @@ namespace LordeNo.Logic
         /// The data-source setup and unit selector are stored before Initialize runs, because every
         /// value created there reads from them.
         /// </summary>
-        public LoggerSetup(Logic.Contracts.ITransmitterItemContainer container, LocalizationInfo nameLocalizationInfo, ILoggerSetup loggerSetup, TransmitterUnitSelector unitSelector, IEnumerable<string> allChannelNames)
+        public LoggerSetup(LordeNo.Logic.Contracts.ITransmitterItemContainer container, LocalizationInfo nameLocalizationInfo, ILoggerSetup loggerSetup, TransmitterUnitSelector unitSelector, IEnumerable<string> allChannelNames)
             : base(container, nameLocalizationInfo)
         {
             m_LoggerSetup = loggerSetup;

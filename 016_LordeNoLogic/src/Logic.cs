@@ -15,7 +15,6 @@ using LordeNo.Logic.Models;
 
 namespace LordeNo.Logic
 {
-    using Localization;
 
     /// <summary>
     /// Logik-Komponente, steht der Oberfläche zur Verfügung

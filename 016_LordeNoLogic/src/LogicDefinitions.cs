@@ -1,6 +1,5 @@
 #region Using Directives
 
-using LordeNo.Contracts.Base;
 using LordeNo.Contracts.DataSource;
 using LordeNo.Contracts.Logic;
 using LordeNo.Localization.Setup;

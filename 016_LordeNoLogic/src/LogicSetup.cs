@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Windows;
 using LordeNo.Contracts.Common;
-using LordeNo.Contracts.Core;
 using LordeNo.Contracts.DataProvider;
 using LordeNo.Contracts.DataSource;
 using LordeNo.Contracts.Logic;

@@ -1,6 +1,5 @@
 using LordeNo.Localization;
 using LordeNo.Localization.Setup;
-using LordeNo.Contracts.Core;
 using LordeNo.Localization.UI;
 
 namespace LordeNo.Logic

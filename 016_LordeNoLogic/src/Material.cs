@@ -7,7 +7,6 @@ namespace LordeNo.Logic
 	using LordeNo.Contracts.Logic;
 	using LordeNo.DataSource.Common;
 	using LordeNo.MediaLibraries;
-	using LordeNo.Contracts.Configuration;
 
 	internal class Material : TransmitterItemContainerBase, ILogicMaterial, IEditState
 	{

@@ -5,7 +5,6 @@ using LordeNo.Contracts.DataSource;
 using LordeNo.Contracts.Logic;
 using LordeNo.Localization;
 using LordeNo.Logic.Contracts;
-using LordeNo.MediaLibraries.Constants;
 
 namespace LordeNo.Logic
 {

@@ -65,24 +65,24 @@ namespace LordeNo.Logic
     {
       get
       {
-        if ((Contracts.DataSource.EUsage.On == m_LwtDispersion.Usage.Value) ||
-            (Contracts.DataSource.EUsage.NotYet == m_LwtDispersion.Usage.Value) ||
-            (Contracts.DataSource.EUsage.On == m_WindowStretch.Usage.Value) ||
-            (Contracts.DataSource.EUsage.NotYet == m_WindowStretch.Usage.Value) ||
-            (Contracts.DataSource.EUsage.On == m_Thresholds.Usage.Value) ||
-            (Contracts.DataSource.EUsage.NotYet == m_Thresholds.Usage.Value) ||
-            (Contracts.DataSource.EUsage.On == m_SpecialMeasurementSettings.GainDamping.Value) ||
-            (Contracts.DataSource.EUsage.NotYet == m_SpecialMeasurementSettings.GainDamping.Value) ||
-            (Contracts.DataSource.EUsage.On == m_SpecialMeasurementSettings.SiCnr.Value) ||
-            (Contracts.DataSource.EUsage.NotYet == m_SpecialMeasurementSettings.SiCnr.Value) ||
-            (Contracts.DataSource.EUsage.On == m_SpecialMeasurementSettings.SoundspeedToTemperature.Value) ||
-            (Contracts.DataSource.EUsage.NotYet == m_SpecialMeasurementSettings.SoundspeedToTemperature.Value) ||
-            (Contracts.DataSource.EUsage.On == m_SpecialMeasurementSettings.TlMaxMean.Value) ||
-            (Contracts.DataSource.EUsage.NotYet == m_SpecialMeasurementSettings.TlMaxMean.Value) ||
-            (Contracts.DataSource.EUsage.On == m_SpecialMeasurementSettings.TransmitterEnergyFixedHi.Value) ||
-            (Contracts.DataSource.EUsage.NotYet == m_SpecialMeasurementSettings.TransmitterEnergyFixedHi.Value) ||
-            (Contracts.DataSource.EUsage.On == m_SpecialMeasurementSettings.WindowAdjustment.Value) ||
-            (Contracts.DataSource.EUsage.NotYet == m_SpecialMeasurementSettings.WindowAdjustment.Value))
+        if ((LordeNo.Contracts.DataSource.EUsage.On == m_LwtDispersion.Usage.Value) ||
+            (LordeNo.Contracts.DataSource.EUsage.NotYet == m_LwtDispersion.Usage.Value) ||
+            (LordeNo.Contracts.DataSource.EUsage.On == m_WindowStretch.Usage.Value) ||
+            (LordeNo.Contracts.DataSource.EUsage.NotYet == m_WindowStretch.Usage.Value) ||
+            (LordeNo.Contracts.DataSource.EUsage.On == m_Thresholds.Usage.Value) ||
+            (LordeNo.Contracts.DataSource.EUsage.NotYet == m_Thresholds.Usage.Value) ||
+            (LordeNo.Contracts.DataSource.EUsage.On == m_SpecialMeasurementSettings.GainDamping.Value) ||
+            (LordeNo.Contracts.DataSource.EUsage.NotYet == m_SpecialMeasurementSettings.GainDamping.Value) ||
+            (LordeNo.Contracts.DataSource.EUsage.On == m_SpecialMeasurementSettings.SiCnr.Value) ||
+            (LordeNo.Contracts.DataSource.EUsage.NotYet == m_SpecialMeasurementSettings.SiCnr.Value) ||
+            (LordeNo.Contracts.DataSource.EUsage.On == m_SpecialMeasurementSettings.SoundspeedToTemperature.Value) ||
+            (LordeNo.Contracts.DataSource.EUsage.NotYet == m_SpecialMeasurementSettings.SoundspeedToTemperature.Value) ||
+            (LordeNo.Contracts.DataSource.EUsage.On == m_SpecialMeasurementSettings.TlMaxMean.Value) ||
+            (LordeNo.Contracts.DataSource.EUsage.NotYet == m_SpecialMeasurementSettings.TlMaxMean.Value) ||
+            (LordeNo.Contracts.DataSource.EUsage.On == m_SpecialMeasurementSettings.TransmitterEnergyFixedHi.Value) ||
+            (LordeNo.Contracts.DataSource.EUsage.NotYet == m_SpecialMeasurementSettings.TransmitterEnergyFixedHi.Value) ||
+            (LordeNo.Contracts.DataSource.EUsage.On == m_SpecialMeasurementSettings.WindowAdjustment.Value) ||
+            (LordeNo.Contracts.DataSource.EUsage.NotYet == m_SpecialMeasurementSettings.WindowAdjustment.Value))
         {
           return true;
         }

@@ -25,9 +25,9 @@ namespace LordeNo.Logic
       m_IsFastFoodModeEnabled = isFastFoodModeEnabled;
       m_NoiseTrek = noiseTrek;
 
-      m_StartMeasureMode = new TransmitterValueCollectionFacade<ModesProxy, Contracts.DataSource.EStartMeasureMode>(this, m_Proxies, p => p.StartMeasureMode);
+      m_StartMeasureMode = new TransmitterValueCollectionFacade<ModesProxy, LordeNo.Contracts.DataSource.EStartMeasureMode>(this, m_Proxies, p => p.StartMeasureMode);
       m_IsOnlyThisStartMeasureMode = new TransmitterValueCollectionFacade<ModesProxy, bool>(this, m_Proxies, p => p.IsOnlyThisStartMeasureMode);
-      m_TurbolenceMode = new TransmitterValueCollectionFacade<ModesProxy, Contracts.DataSource.EUsage>(this, m_Proxies, p => p.TurbolenceMode);
+      m_TurbolenceMode = new TransmitterValueCollectionFacade<ModesProxy, LordeNo.Contracts.DataSource.EUsage>(this, m_Proxies, p => p.TurbolenceMode);
 
       AddItem(m_StartMeasureMode);
       AddItem(m_IsOnlyThisStartMeasureMode);
@@ -38,7 +38,7 @@ namespace LordeNo.Logic
 
     #region ILogicModes Members
 
-    public ITransmitterValue<Contracts.DataSource.EStartMeasureMode> StartMeasureMode
+    public ITransmitterValue<LordeNo.Contracts.DataSource.EStartMeasureMode> StartMeasureMode
     {
       get { return m_StartMeasureMode; }
     }
@@ -48,7 +48,7 @@ namespace LordeNo.Logic
       get { return m_IsOnlyThisStartMeasureMode; }
     }
 
-    public ITransmitterValue<Contracts.DataSource.EUsage> TurbolenceMode
+    public ITransmitterValue<LordeNo.Contracts.DataSource.EUsage> TurbolenceMode
     {
       get { return m_TurbolenceMode; }
     }
@@ -103,28 +103,28 @@ namespace LordeNo.Logic
     private void AddAllRules()
     {
       Rule.IfNotRelevant(m_IsFastFoodModeEnabled).
-           And.IfRelevantAndEquals(StartMeasureMode, Contracts.DataSource.EStartMeasureMode.WideBand1MHz).
+           And.IfRelevantAndEquals(StartMeasureMode, LordeNo.Contracts.DataSource.EStartMeasureMode.WideBand1MHz).
            SetError(() => Localization.UI.UI.SetupViewToolTipErrorFastFoodNotEquippedRule, m_IsFastFoodModeEnabled, StartMeasureMode);
 
       Rule.IfRelevantAndFalse(m_IsFastFoodModeEnabled).
-           And.IfRelevantAndEquals(StartMeasureMode, Contracts.DataSource.EStartMeasureMode.WideBand1MHz).
+           And.IfRelevantAndEquals(StartMeasureMode, LordeNo.Contracts.DataSource.EStartMeasureMode.WideBand1MHz).
            SetError(() => Localization.UI.UI.SetupViewToolTipErrorFastFoodModeRule, m_IsFastFoodModeEnabled, StartMeasureMode);
 
       // With NoiseTrekOnReceive as the start mode, noise tracking usage is forced On and then
       // locked, so the user cannot turn it off while that start mode is selected.
-      Rule.IfRelevantAndEquals(StartMeasureMode, Contracts.DataSource.EStartMeasureMode.NoiseTrekOnReceive).
-           SetValue(m_NoiseTrek.Usage, Contracts.DataSource.EUsage.On);
+      Rule.IfRelevantAndEquals(StartMeasureMode, LordeNo.Contracts.DataSource.EStartMeasureMode.NoiseTrekOnReceive).
+           SetValue(m_NoiseTrek.Usage, LordeNo.Contracts.DataSource.EUsage.On);
 
-      Rule.IfRelevantAndEquals(StartMeasureMode, Contracts.DataSource.EStartMeasureMode.NoiseTrekOnReceive).
+      Rule.IfRelevantAndEquals(StartMeasureMode, LordeNo.Contracts.DataSource.EStartMeasureMode.NoiseTrekOnReceive).
            SetReadOnly(m_NoiseTrek.Usage);
 
       // When NoiseTrekOnReceive is also the only start mode allowed, the noise tracking mode is
       // set Off and marked irrelevant; both rules share the same conditions.
-      Rule.IfRelevantAndEquals(StartMeasureMode, Contracts.DataSource.EStartMeasureMode.NoiseTrekOnReceive).
+      Rule.IfRelevantAndEquals(StartMeasureMode, LordeNo.Contracts.DataSource.EStartMeasureMode.NoiseTrekOnReceive).
            And.IfRelevantAndTrue(IsOnlyThisStartMeasureMode).
-           SetValue(m_NoiseTrek.NoiseTrekMode, Contracts.DataSource.ENoiseTrekMode.Off);
+           SetValue(m_NoiseTrek.NoiseTrekMode, LordeNo.Contracts.DataSource.ENoiseTrekMode.Off);
 
-      Rule.IfRelevantAndEquals(StartMeasureMode, Contracts.DataSource.EStartMeasureMode.NoiseTrekOnReceive).
+      Rule.IfRelevantAndEquals(StartMeasureMode, LordeNo.Contracts.DataSource.EStartMeasureMode.NoiseTrekOnReceive).
            And.IfRelevantAndTrue(IsOnlyThisStartMeasureMode).
 
            SetIrrelevant(m_NoiseTrek.NoiseTrekMode);
@@ -136,9 +136,9 @@ namespace LordeNo.Logic
 
     private readonly ObservableCollection<ModesProxy> m_Proxies;
     private readonly NoiseTrekFacade m_NoiseTrek;
-    private readonly TransmitterValueCollectionFacade<ModesProxy, Contracts.DataSource.EStartMeasureMode> m_StartMeasureMode;
+    private readonly TransmitterValueCollectionFacade<ModesProxy, LordeNo.Contracts.DataSource.EStartMeasureMode> m_StartMeasureMode;
     private readonly TransmitterValueCollectionFacade<ModesProxy, bool> m_IsOnlyThisStartMeasureMode;
-    private readonly TransmitterValueCollectionFacade<ModesProxy, Contracts.DataSource.EUsage> m_TurbolenceMode;
+    private readonly TransmitterValueCollectionFacade<ModesProxy, LordeNo.Contracts.DataSource.EUsage> m_TurbolenceMode;
     private readonly ITransmitterValue<bool> m_IsFastFoodModeEnabled;
 
     #endregion

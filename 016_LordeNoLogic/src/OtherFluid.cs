@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using LordeNo.Contracts.Common;
-using LordeNo.Contracts.Configuration;
 using LordeNo.Contracts.DataProvider;
 using LordeNo.Contracts.Logic;
 using LordeNo.Logic.Calculation;

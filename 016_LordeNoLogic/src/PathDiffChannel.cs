@@ -65,5 +65,27 @@ namespace LordeNo.Logic
         public Boolean SerialAndLoggerStorageOptionsIsSerialOut { get; private set; }
 
         public String PrimarySeriesUnit { get; set; }
+
+        public IBoundedFluxusProperty<uint> PrimaryResultUnitsFlowVelocity { get; private set; }
+
+        public IBoundedFluxusProperty<uint> PrimaryResultUnitsVolumeFlow { get; private set; }
+
+        public IBoundedFluxusProperty<uint> PrimaryResultUnitsVolumeTotal { get; private set; }
+
+        public IBoundedFluxusProperty<uint> PrimaryResultUnitsMassFlow { get; private set; }
+
+        public IBoundedFluxusProperty<uint> PrimaryResultUnitsMassTotal { get; private set; }
+
+        public IBoundedFluxusProperty<uint> PrimaryResultUnitsHeatFlow { get; private set; }
+
+        public IBoundedFluxusProperty<uint> PrimaryResultUnitsHeatTotal { get; private set; }
+
+        public IBoundedFluxusProperty<uint> PrimaryResultUnitsConcentration { get; private set; }
+
+        public IBoundedFluxusProperty<uint> PrimaryResultUnitsFracMass { get; private set; }
+
+        public IBoundedFluxusProperty<uint> PrimaryResultUnitsFracMol { get; private set; }
+
+        public IBoundedFluxusProperty<uint> PrimaryResultUnitsFracVolume { get; private set; }
     }
 }

@@ -15,20 +15,20 @@ namespace LordeNo.Logic
         private readonly Boolean m_TwoSourceSeries;
         private readonly Definitions.EPathDifferenceType m_PathDiffType;
 
-        public PathDiffDataSeries(ILogicDataSet dataSet, Int32 id, Contracts.DataSource.IChannel channel, Definitions.SPathDifferenceDefinition pathDiffDef, List<Int32> sourceSeriesIDs)
+        public PathDiffDataSeries(ILogicDataSet dataSet, Int32 id, LordeNo.Contracts.DataSource.IChannel channel, Definitions.SPathDifferenceDefinition pathDiffDef, List<Int32> sourceSeriesIDs)
             : base(dataSet)
         {
             Id = id;
             Channel = channel;
             LoggerColId = pathDiffDef.PathDiffLoggerCol;
             GPP = Definitions.ColConversions.GetGPPIdFromRID(Definitions.ColConversions.GetRIDFromLoggerCol(LoggerColId));
-            NameExtension = Contracts.Common.ESeriesNameExtension.NoExtension;
+            NameExtension = LordeNo.Contracts.Common.ESeriesNameExtension.NoExtension;
             m_PathDiffType = pathDiffDef.Type;
             m_SourceSeriesIDs = sourceSeriesIDs;
             m_TwoSourceSeries = m_SourceSeriesIDs.Count == 2;
         }
 
-        public override void Calculate(Contracts.DataSource.IDataPoint point)
+        public override void Calculate(LordeNo.Contracts.DataSource.IDataPoint point)
         {
             if (m_TwoSourceSeries)
                 Calculate2(point);
@@ -36,15 +36,15 @@ namespace LordeNo.Logic
                 CalculateN(point);
         }
 
-        private void Calculate2(Contracts.DataSource.IDataPoint point)
+        private void Calculate2(LordeNo.Contracts.DataSource.IDataPoint point)
         {
             var state1 = point.States[m_SourceSeriesIDs[0]];
             var state2 = point.States[m_SourceSeriesIDs[1]];
             // The first invalid source state, in source order, becomes the result state.
-            if (state1 != Contracts.DataSource.ELogValueState.Valid ||
-                state2 != Contracts.DataSource.ELogValueState.Valid)
+            if (state1 != LordeNo.Contracts.DataSource.ELogValueState.Valid ||
+                state2 != LordeNo.Contracts.DataSource.ELogValueState.Valid)
             {
-                if (state1 != Contracts.DataSource.ELogValueState.Valid)
+                if (state1 != LordeNo.Contracts.DataSource.ELogValueState.Valid)
                     point.States[Id] = state1;
                 else
                     point.States[Id] = state2;
@@ -81,20 +81,20 @@ namespace LordeNo.Logic
         /// <summary>
         /// Any invalid source makes the result invalid with NaN, reporting the first invalid state.
         /// </summary>
-        private void CalculateN(Contracts.DataSource.IDataPoint point)
+        private void CalculateN(LordeNo.Contracts.DataSource.IDataPoint point)
         {
-            Contracts.DataSource.ELogValueState state;
+            LordeNo.Contracts.DataSource.ELogValueState state;
             foreach (var id in m_SourceSeriesIDs)
             {
                 state = point.States[id];
-                if (state != Contracts.DataSource.ELogValueState.Valid)
+                if (state != LordeNo.Contracts.DataSource.ELogValueState.Valid)
                 {
                     point.States[Id] = state;
                     point.Values[Id] = Double.NaN;
                     return;
                 }
             }
-            point.States[Id] = Contracts.DataSource.ELogValueState.Valid;
+            point.States[Id] = LordeNo.Contracts.DataSource.ELogValueState.Valid;
             point.Values[Id] = 0.0;
             var values = m_SourceSeriesIDs.Select(id => point.Values[id]);
 

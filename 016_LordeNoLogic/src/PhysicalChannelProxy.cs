@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using LordeNo.Contracts.Common;
 using LordeNo.Contracts.DataSource;
 using LordeNo.Contracts.Logic;
+using LordeNo.Logic.Contracts;
 using LordeNo.Definitions;
 using LordeNo.Localization.Setup;
 using IInputLinkage = LordeNo.Contracts.DataSource.IInputLinkage;

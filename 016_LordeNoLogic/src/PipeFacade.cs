@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using LordeNo.Contracts.DataSource;
 using LordeNo.Contracts.Logic;
+using LordeNo.Logic.Contracts;
 using LordeNo.Localization.Setup;
 using LordeNo.Localization.UI;
 using LordeNo.Logic.Models.Setup.Common;

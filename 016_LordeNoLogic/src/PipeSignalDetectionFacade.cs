@@ -1,6 +1,5 @@
 #region Using Directives
 
-using LordeNo.Contracts.Core;
 using LordeNo.Contracts.DataSource;
 
 using System.Collections.Generic;

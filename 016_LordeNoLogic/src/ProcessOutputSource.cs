@@ -3,7 +3,6 @@ using System.Linq;
 
 using LordeNo.Contracts.DataSource;
 using LordeNo.Contracts.Logic;
-using LordeNo.Contracts.Logic.Readonly;
 using LordeNo.Logic.Contracts;
 using LordeNo.Localization.UI;
 using LordeNo.Definitions;
@@ -67,13 +66,13 @@ namespace LordeNo.Logic
 
             #pragma warning disable 1720
 
-            m_ChannelId = new TransmitterValueString(this, () => Localization.SourceChannel, processOutput.SourceChannel);
+            m_ChannelId = new TransmitterValueString(this, Localization.SourceChannel, processOutput.SourceChannel);
             // The setter is empty: the category is always derived from the stored source item, so
             // choosing a category only takes effect through the item reset in
             // OnSourceCategoryChanged.
-            m_SourceCategory = new TransmitterValue<ESourceCategory>(this, () => Localization.ProcessOutputSourceCategory, GetSourceCategory, (f) => { });
-            m_ItemRid = new TransmitterValue<EProcessOutputSourceRid>(this, () => Localization.SourceRid, processOutput.SourceItemRID);
-            m_TakeStatus = new TransmitterValue<EProcessOutputSourceTakeStatus>(this, () => Localization.ProcessOutputSourceTakeStatus, GetSourceTakeStatus, SetSourceTakeStatus);
+            m_SourceCategory = new TransmitterValue<ESourceCategory>(this, Localization.ProcessOutputSourceCategory, GetSourceCategory, (f) => { });
+            m_ItemRid = new TransmitterValue<EProcessOutputSourceRid>(this, Localization.SourceRid, processOutput.SourceItemRID);
+            m_TakeStatus = new TransmitterValue<EProcessOutputSourceTakeStatus>(this, Localization.ProcessOutputSourceTakeStatus, GetSourceTakeStatus, SetSourceTakeStatus);
 
             #pragma warning restore 1720
 

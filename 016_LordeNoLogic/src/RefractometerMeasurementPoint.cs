@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using LordeNo.Contracts.DataSource;
 using LordeNo.Contracts.Logic;
-using LordeNo.Contracts.Logic.Setup;
 
 namespace LordeNo.Logic
 {

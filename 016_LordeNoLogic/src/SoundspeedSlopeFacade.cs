@@ -1,5 +1,4 @@
 #region Using Directives
-using LordeNo.Contracts.Core;
 using LordeNo.Contracts.Logic;
 using LordeNo.Logic.Contracts;
 #endregion

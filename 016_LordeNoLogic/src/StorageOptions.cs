@@ -15,7 +15,7 @@ namespace LordeNo.Logic
         private TransmitterValue<bool> m_IsSerialOut;
 
 
-        public StorageOptions(Logic.Contracts.ITransmitterItemContainer container,
+        public StorageOptions(LordeNo.Logic.Contracts.ITransmitterItemContainer container,
             LocalizationInfo nameLocalizationInfo, IStorageOptions storageOptions)
             : base(container, nameLocalizationInfo)
         {

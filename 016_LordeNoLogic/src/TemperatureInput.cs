@@ -41,7 +41,7 @@ namespace LordeNo.Logic
 
             // The getter always returns an empty string and the setter does nothing; the value is
             // read-only and only its relevance is driven by rules.
-            m_ConnectedLinkages = new TransmitterValueString(this, () => Localization.ProcessInputLinkageMeasuredBy, () => string.Empty, v => { }) { IsReadOnly = true };
+            m_ConnectedLinkages = new TransmitterValueString(this, Localization.ProcessInputLinkageMeasuredBy, () => string.Empty, v => { }) { IsReadOnly = true };
 
             #pragma warning restore 1720
 
@@ -112,8 +112,8 @@ namespace LordeNo.Logic
         /// </summary>
         private void Initialize(ILogicDisplayAndEdits displayAndEditSettings)
         {
-            m_IsActive = new TransmitterValue<bool>(this, () => Localization.IsActiveInput, m_PhysicalProcessInput.IsActive);
-            m_Measure = new TransmitterValue<LordeNo.Contracts.Common.GPP>(this, () => Localization.PrimaryMeasure, m_PhysicalProcessInput.MeasureAsGPP);
+            m_IsActive = new TransmitterValue<bool>(this, Localization.IsActiveInput, m_PhysicalProcessInput.IsActive);
+            m_Measure = new TransmitterValue<LordeNo.Contracts.Common.GPP>(this, Localization.PrimaryMeasure, m_PhysicalProcessInput.MeasureAsGPP);
 
             var temperatureSensorNameLocalization = new LocalizationInfo(() => Setup.InputTemperatureSensor);
             m_TemperatureSensor = new TemperatureSensor(this, temperatureSensorNameLocalization, m_PhysicalProcessInput, displayAndEditSettings, m_UnitSelector);

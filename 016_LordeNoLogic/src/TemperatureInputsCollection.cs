@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using LordeNo.Contracts.DataSource;
 using LordeNo.Contracts.Logic;
+using LordeNo.Logic.Contracts;
 
 namespace LordeNo.Logic
 {

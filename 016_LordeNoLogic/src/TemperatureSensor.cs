@@ -33,9 +33,9 @@ namespace LordeNo.Logic
 
             #pragma warning disable 1720
             
-            m_Type = new TransmitterValue<ETemperatureSensorType>(this, () => Localization.TemperatureSensorType, processInput.TemperatureSensorType);
-            m_IsOffsetEnabled = new TransmitterValue<bool>(this, () => Localization.TemperatureSensorIsOffsetEnabled, processInput.TempOffsetIsEnabled);
-            m_OffsetValue = new TransmitterValue(this, () => Localization.TemperatureSensorOffset, unitSelector, processInput.TempOffsetValue);
+            m_Type = new TransmitterValue<ETemperatureSensorType>(this, Localization.TemperatureSensorType, processInput.TemperatureSensorType);
+            m_IsOffsetEnabled = new TransmitterValue<bool>(this, Localization.TemperatureSensorIsOffsetEnabled, processInput.TempOffsetIsEnabled);
+            m_OffsetValue = new TransmitterValue(this, Localization.TemperatureSensorOffset, unitSelector, processInput.TempOffsetValue);
 
             #pragma warning restore 1720
 

@@ -1,7 +1,6 @@
 namespace LordeNo.Logic
 {
     using LordeNo.MediaLibraries;
-    using LordeNo.Contracts.Configuration;
     using LordeNo.Contracts.DataSource;
     using LordeNo.Contracts.Logic;
     using LordeNo.Logic.Contracts;

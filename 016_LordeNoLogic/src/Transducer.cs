@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using LordeNo.Contracts.Common;
-using LordeNo.Contracts.Core;
 using LordeNo.Contracts.DataProvider;
 using LordeNo.Contracts.DataSource;
 using LordeNo.Contracts.Logic;

@@ -1,14 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using LordeNo.Contracts.Configuration;
 using LordeNo.Contracts.DataProvider;
 using LordeNo.Contracts.Logic;
-using LordeNo.Definitions.ConfigurationSections;
 using LordeNo.Logic.Contracts;
 using LordeNo.Logic.Models.Setup;
 using LordeNo.Logic.Models.Setup.Common;
-using LordeNo.Logic.RuleSystem.Common;
 using GardeVik.Tools.TraceLog;
 
 namespace LordeNo.Logic

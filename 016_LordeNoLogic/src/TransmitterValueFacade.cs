@@ -2,6 +2,7 @@ namespace LordeNo.Logic
 {
     using System;
     using LordeNo.Contracts.Logic;
+    using LordeNo.Logic.Contracts;
 
     /// <summary>
     /// Keeps a typed reference to the same inner object that the base holds, for typed access

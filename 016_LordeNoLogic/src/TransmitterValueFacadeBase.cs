@@ -3,7 +3,7 @@ namespace LordeNo.Logic
     using System;
     using System.Collections.Generic;
     using System.Linq;
-    using Logic.Contracts;
+    using LordeNo.Logic.Contracts;
     using LordeNo.Contracts.Logic;
 
     /// <summary>

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows;
 using GardeVik.Tools.TraceLog;
 using LordeNo.Contracts.Common;
-using LordeNo.Contracts.Core;
 using LordeNo.Contracts.DataProvider;
 using LordeNo.Contracts.Logic;
 using LordeNo.DataSource.Common;

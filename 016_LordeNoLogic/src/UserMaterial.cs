@@ -1,6 +1,5 @@
 using System.Linq;
 using LordeNo.Contracts.Common;
-using LordeNo.Contracts.Core;
 using LordeNo.Contracts.Logic;
 using LordeNo.DataSource.Common;
 using LordeNo.Logic.Common;

@@ -1,12 +1,9 @@
 using LordeNo.Contracts.Common;
 using LordeNo.Contracts.DataSource;
-using LordeNo.Contracts.Configuration;
 using LordeNo.Contracts.Logic;
-using LordeNo.Contracts.Logic.Report;
 using LordeNo.Localization.Setup;
 using LordeNo.Localization;
 using LordeNo.Logic.Contracts;
-using LordeNo.Logic.Report.GppReport;
 using LordeNo.DataSource.Common;
 using GardeVik.Tools.TraceLog;
 using System;

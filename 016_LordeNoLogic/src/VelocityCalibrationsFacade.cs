@@ -3,7 +3,6 @@ namespace LordeNo.Logic
   using System.Collections.Generic;
   using System.Collections.ObjectModel;
   using System.Linq;
-  using LordeNo.Contracts.Configuration;
   using LordeNo.Contracts.DataSource;
   using LordeNo.Contracts.Logic;
   using LordeNo.Logic.Contracts;

@@ -1,6 +1,5 @@
 namespace LordeNo.Logic
 {
-  using LordeNo.Contracts.Configuration;
   using LordeNo.Contracts.Logic;
   using LordeNo.Logic.Contracts;
 

@@ -5,7 +5,6 @@ using System;
 using LordeNo.Localization;
 using System.Collections.Generic;
 using System.Diagnostics;
-using LordeNo.Logic.Calculation.Contracts;
 using GardeVik.Tools.TraceLog;
 using LordeNo.Contracts.DataSource;
 using LordeNo.Logic;

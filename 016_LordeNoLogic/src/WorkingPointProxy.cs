@@ -3,7 +3,6 @@ using LordeNo.Contracts.Common;
 using LordeNo.Contracts.DataSource;
 using LordeNo.Contracts.Logic;
 using LordeNo.Definitions;
-using LordeNo.Definitions.Types;
 using LordeNo.Localization;
 using LordeNo.Logic.Contracts;
 using LordeNo.Logic.Report;

@@ -4,7 +4,7 @@ using LordeNo.Configuration.Contracts;
 using LordeNo.Contracts.Logic;
 using LordeNo.Localization.Report;
 using System.Linq;
-using LordeNo.Definitions.Units;
+using static LordeNo.Definitions.Units;
 using LordeNo.Localization;
 
 namespace LordeNo.Logic.Report

@@ -2,9 +2,7 @@ using System;
 using System.Linq;
 using System.Runtime.CompilerServices;
 
-using LordeNo.Contracts.Core;
 using LordeNo.Contracts.DataSource;
-using LordeNo.Core;
 using LordeNo.Definitions;
 using LordeNo.Localization;
 

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using LordeNo.Contracts.Configuration;
-using LordeNo.Contracts.Core;
 using LordeNo.Contracts.DataSource;
 using LordeNo.Contracts.Logic;
 using LordeNo.Localization.Report;

@@ -1,8 +1,7 @@
 using System.Linq;
 using LordeNo.Contracts.Logic;
 using LordeNo.Definitions;
-using LordeNo.Definitions.Excel;
-using LordeNo.Logic.Common.Report;
+using static LordeNo.Definitions.Excel;
 
 namespace LordeNo.Logic.Report
 {

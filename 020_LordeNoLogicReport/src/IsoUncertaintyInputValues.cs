@@ -13,7 +13,7 @@ namespace LordeNo.Logic.Report
   internal class IsoUncertaintyInputValues
   {
     private readonly ILogicUltraSonicMeasurementPoint m_Point;
-    private readonly IEnumerable<Contracts.Common.IExtendedTransducerFallbackValues> m_TransducerFallbackValues;
+    private readonly IEnumerable<LordeNo.Contracts.Common.IExtendedTransducerFallbackValues> m_TransducerFallbackValues;
 
     public IsoUncertaintyInputValues(ILogicUltraSonicMeasurementPoint point)
     {
@@ -24,7 +24,7 @@ namespace LordeNo.Logic.Report
       m_TransducerFallbackValues =
         point.PipeAndTransducers.Transducers.Select(t =>
           {
-            Contracts.Common.IExtendedTransducerFallbackValues fbv;
+            LordeNo.Contracts.Common.IExtendedTransducerFallbackValues fbv;
            bool found = t.GetFallbackValues(out fbv);
            // A transducer without fallback values yields null here; GetErrors reports this, but
            // the First()-based getters would throw on a null entry.
@@ -56,7 +56,7 @@ namespace LordeNo.Logic.Report
       // Throws InvalidOperationException when the point has no transducers, unlike
       // NumberOfSoundpaths, which tolerates that case.
       ILogicTransducer logicTransducer = m_Point.PipeAndTransducers.Transducers.First();
-      if (logicTransducer.TransducerType.Value == Contracts.DataSource.ETransducerSensorToUse.Other)
+      if (logicTransducer.TransducerType.Value == LordeNo.Contracts.DataSource.ETransducerSensorToUse.Other)
       {
         yield return "Other transducers are not supported for uncertainty calculation.";
       }
@@ -155,7 +155,7 @@ namespace LordeNo.Logic.Report
         var waveInjectorType = m_Point.MeasurementAndFluid.WaveInjectorType;
         // An irrelevant injector type or AUTO both count as no wave injector.
         return !waveInjectorType.IsIrrelevant && 
-          (waveInjectorType.Value != Contracts.Logic.EExtendedWaveInjectorType.AUTO);
+          (waveInjectorType.Value != LordeNo.Contracts.Logic.EExtendedWaveInjectorType.AUTO);
       }
     }
 

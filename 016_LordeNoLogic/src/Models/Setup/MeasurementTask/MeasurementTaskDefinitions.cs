@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using LordeNo.Contracts.Common;
+using LordeNo.Contracts.Logic;
 using LordeNo.Contracts.Logic.Setup.MeasurementTask;
 
 namespace LordeNo.Logic.Models.Setup.MeasurementTask

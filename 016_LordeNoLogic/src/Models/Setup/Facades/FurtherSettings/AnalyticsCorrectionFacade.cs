@@ -41,7 +41,7 @@ namespace LordeNo.Logic.Models.Setup.Facades.FurtherSettings
 
         #region Constructors and Destructors
 
-        public AnalyticsCorrectionFacade(ITransmitterItemContainer container, LordeNo.Localization.LocalizationInfo nameLocalizationInfo, AnalyticsCorrectionProxy[] proxies, ILogicMeasurementAndFluid measurementAndFluid)
+        public AnalyticsCorrectionFacade(ITransmitterItemContainer container, LocalizationInfo nameLocalizationInfo, AnalyticsCorrectionProxy[] proxies, ILogicMeasurementAndFluid measurementAndFluid)
             : base(container, proxies, nameLocalizationInfo)
         {
             m_MeasurementAndFluidFacade = measurementAndFluid;
@@ -129,7 +129,7 @@ namespace LordeNo.Logic.Models.Setup.Facades.FurtherSettings
         private void AddSoundspeedOffset(SoundspeedOffsetProxy proxy)
         {
             // The channel id is passed so the label can tell the channels apart.
-            var nameLocalizationInfo = new LordeNo.Localization.LocalizationInfo(
+            var nameLocalizationInfo = new LocalizationInfo(
                 () => LordeNo.Localization.Setup.Setup.SoundspeedOffsetContainer,
                 () => LordeNo.Localization.Setup.Setup.MeasuringPointFieldCalVelocityCalibAnalyticsSoundspeedOffsetLabelToolTip,
                 proxy.ChannelId);
@@ -144,7 +144,7 @@ namespace LordeNo.Logic.Models.Setup.Facades.FurtherSettings
         private void AddSoundspeedSlope(SoundspeedSlopeProxy proxy)
         {
             // This reuses the sound-speed offset tooltip text.
-            var nameLocalizationInfo = new LordeNo.Localization.LocalizationInfo(
+            var nameLocalizationInfo = new LocalizationInfo(
                 () => LordeNo.Localization.Setup.Setup.SoundspeedSlopeContainer,
                 () => LordeNo.Localization.Setup.Setup.MeasuringPointFieldCalVelocityCalibAnalyticsSoundspeedOffsetLabelToolTip,
                 proxy.ChannelId);
@@ -158,7 +158,7 @@ namespace LordeNo.Logic.Models.Setup.Facades.FurtherSettings
 
         private void AddResultOffset(ResultOffsetProxy proxy)
         {
-            var nameLocalizationInfo = new LordeNo.Localization.LocalizationInfo(
+            var nameLocalizationInfo = new LocalizationInfo(
                 () => LordeNo.Localization.Setup.Setup.ResultOffsetContainer,
                 () => LordeNo.Localization.Setup.Setup.MeasuringPointFieldCalVelocityCalibAnalyticsResultOffsetLabelToolTip,
                 proxy.ChannelId);
