@@ -4,8 +4,9 @@ using LordeNo.Configuration.Contracts;
 using LordeNo.Contracts.Logic;
 using LordeNo.Localization.Report;
 using System.Linq;
-using LordeNo.Definitions.Units;
+using static LordeNo.Definitions.Units;
 using LordeNo.Localization;
+using LordeNo.Logic.Report.Properties;
 
 namespace LordeNo.Logic.Report
 {

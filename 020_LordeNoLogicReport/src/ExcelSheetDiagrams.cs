@@ -1,7 +1,7 @@
 using System.Linq;
 using LordeNo.Contracts.Logic;
 using LordeNo.Definitions;
-using LordeNo.Definitions.Excel;
+using static LordeNo.Definitions.Excel;
 using LordeNo.Logic.Common.Report;
 
 namespace LordeNo.Logic.Report

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using LordeNo.Definitions.Units;
+using static LordeNo.Definitions.Units;
 using LordeNo.Contracts.Logic;
 using System.Linq;
 
