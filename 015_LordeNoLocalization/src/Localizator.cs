@@ -108,7 +108,7 @@ namespace LordeNo.Localization
             }
         }
 
-        public static string GetLocalizedDateTime(EDateTimeFormat dateTimeFormat, DateTime dateTime, bool showMilliseconds)
+        public static string GetLocalizedDateTime(EDateTimeFormat dateTimeFormat, DateTime dateTime, bool showMilliseconds = false)
         {
             var dateFormatString = GetLocalizedDateTimeFormatString(dateTimeFormat, showMilliseconds);
             // Only the pattern comes from CurrentCulture. Formatting uses the invariant culture,
@@ -131,6 +131,9 @@ namespace LordeNo.Localization
                     break;
                 case EDateTimeFormat.DateAndTime:
                     dateFormatString = DateTimeFormatInfo.GetInstance(CurrentCulture).ShortDatePattern + " " + DateTimeFormatInfo.GetInstance(CurrentCulture).LongTimePattern;
+                    break;
+                case EDateTimeFormat.DateIsoTimeIso24:
+                    dateFormatString = "yyyy-MM-dd HH:mm:ss";
                     break;
                 default:
                     // "?" is not a format specifier, so it appears literally after the time and
@@ -187,19 +190,19 @@ namespace LordeNo.Localization
         public static string GetDescriptionFromRID(string RID, ESeriesNameExtension extension)
         {
             var ret = GetDescriptionFromRID(RID);
-            if (extension == ESeriesNameExtension.Additional)
+            if (extension == ESeriesNameExtension.None)
             {
                 return ret;
             }
             switch (extension)
             {
-                case ESeriesNameExtension.Additional:
+                case ESeriesNameExtension.None:
                     return ret;
-                case ESeriesNameExtension.Return:
+                case ESeriesNameExtension.TempPressureReturn:
                     // The suffix is appended with no separator, so any spacing must come from the
                     // resource text.
                     return ret + GetText(ECategory.Results, "NameExtensionReturnWithPrecedingEmptySpace");
-                case ESeriesNameExtension.Supply:
+                case ESeriesNameExtension.TempPressureSupply:
                     return ret + GetText(ECategory.Results, "NameExtensionSupplyWithPrecedingEmptySpace");
                 default:
                     return ret + "?";
@@ -216,17 +219,17 @@ namespace LordeNo.Localization
         public static string GetLongDescriptionFromRID(string RID, ESeriesNameExtension extension)
         {
             var ret = GetLongDescriptionFromRID(RID);
-            if (extension == ESeriesNameExtension.Additional)
+            if (extension == ESeriesNameExtension.None)
             {
                 return ret;
             }
             switch (extension)
             {
-                case ESeriesNameExtension.Additional:
+                case ESeriesNameExtension.None:
                     return ret;
-                case ESeriesNameExtension.Return:
+                case ESeriesNameExtension.TempPressureReturn:
                     return ret + GetText(ECategory.Results, "NameExtensionReturn_ext");
-                case ESeriesNameExtension.Supply:
+                case ESeriesNameExtension.TempPressureSupply:
                     return ret + GetText(ECategory.Results, "NameExtensionSupply_ext");
                 default:
                     return ret + "?";

@@ -1,7 +1,5 @@
 namespace LordeNo.Localization.UI
 {
-    using LordeNo.Core;
-
     /// <summary>
     /// Adds nothing to UI; it only provides a parameterless constructor.
     /// </summary>
