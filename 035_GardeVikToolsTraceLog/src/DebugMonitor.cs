@@ -92,8 +92,10 @@ namespace GardeVik.Tools.TraceLog
 
             // This is a plain substring test on the version text. For example, "Microsoft Windows
             // NT 6.1.7601 Service Pack 1" passes, and any text without "Microsoft" is rejected
-            // before a handle is created.
-            if (Environment.OSVersion.ToString().IndexOf("Microsoft") == -1)
+            // before a handle is created. Unix passes too: there the viewer runs under Mono, whose
+            // .exe.config maps kernel32 to the native stand-in (stubs/kernel32) that provides the
+            // file mapping.
+            if (Environment.OSVersion.ToString().IndexOf("Microsoft") == -1 && PlatformID.Unix != Environment.OSVersion.Platform)
             {
                throw new NotSupportedException("This TraceLogViewer is only supported on Microsoft operating systems.");
             }

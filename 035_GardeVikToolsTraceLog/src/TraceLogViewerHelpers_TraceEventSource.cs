@@ -27,7 +27,7 @@ namespace GardeVik.Tools.TraceLog
             AutoSave = false;
             IsRelativePath = true;
             // The default folder is relative and is paired with IsRelativePath set to true above.
-            Folder = ".\\TraceLog";
+            Folder = Path.Combine(".", "TraceLog");
             // The default file name follows the application, e.g. an executable named Viewer gives
             // "Viewer.log" inside ".\TraceLog".
             File = TraceLogViewerHelpers.GetApplicationFileNameWithoutExtension() + ".log";
