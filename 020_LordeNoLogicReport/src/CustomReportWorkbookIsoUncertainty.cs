@@ -6,6 +6,7 @@ using LordeNo.Localization.Report;
 using System.Linq;
 using static LordeNo.Definitions.Units;
 using LordeNo.Localization;
+using LordeNo.Logic.Report.Properties;
 
 namespace LordeNo.Logic.Report
 {
