@@ -18,7 +18,7 @@ namespace LordeNo.Logic
         /// </summary>
         public ProcessInputLinkagesCollectionProxy(ITransmitterItemContainer container,
                                                    LocalizationInfo nameLocalizationInfo,
-                                                   DataSource.IPhysicalChannel physicalChannel)
+                                                   LordeNo.Contracts.DataSource.IPhysicalChannel physicalChannel)
             : base(container, nameLocalizationInfo, true)
         {
             // ProcessInputLinkageProxy overrides no equality here, so the set holds distinct
@@ -46,12 +46,12 @@ namespace LordeNo.Logic
 
         #region Private Members
         private readonly HashSet<ProcessInputLinkageProxy> m_InputLinkages;
-        private void Initialize(DataSource.IPhysicalChannel physicalChannel)
+        private void Initialize(LordeNo.Contracts.DataSource.IPhysicalChannel physicalChannel)
         {
 
             foreach (LordeNo.Contracts.Logic.EInputLinkageType type in Helpers.InputLinkageTypes)
             {
-                DataSource.IInputLinkage currentImputLinkage = GetInputLinkageByType(type, physicalChannel);
+                LordeNo.Contracts.DataSource.IInputLinkage currentImputLinkage = GetInputLinkageByType(type, physicalChannel);
                 // The type name is the localization key, so renaming an enum member changes the
                 // looked-up text.
                 var locInfo = new LocalizationInfo(() => LordeNo.Localization.Setup.Setup.ChannelContainer, physicalChannel.ChannelID, type.ToString());
@@ -67,8 +67,8 @@ namespace LordeNo.Logic
         /// <summary>
         /// Maps each linkage type to its property on the channel data source.
         /// </summary>
-        private static DataSource.IInputLinkage GetInputLinkageByType(LordeNo.Contracts.Logic.EInputLinkageType type,
-                                                  DataSource.IPhysicalChannel physicalChannel)
+        private static LordeNo.Contracts.DataSource.IInputLinkage GetInputLinkageByType(LordeNo.Contracts.Logic.EInputLinkageType type,
+                                                  LordeNo.Contracts.DataSource.IPhysicalChannel physicalChannel)
         {
             switch (type)
             {

@@ -12,7 +12,7 @@ namespace LordeNo.Logic
     /// </summary>
     internal class TemperatureDiffDataSeries : DerivedDataSeriesBase
     {
-        public const ELoggerCol LoggerCol = ELoggerCol.DiffMedTempNom;
+        public const ELoggerCol LoggerCol = ELoggerCol.TemperatureDiff;
         private readonly int m_TemperatureSupplySourceSeriesId;
         private readonly int m_TemperatureReturnSourceSeriesId;
 

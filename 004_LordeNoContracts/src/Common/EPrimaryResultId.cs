@@ -21,6 +21,7 @@ namespace LordeNo.Contracts.Common
         Pressure,
         Power,
         CompTotalErrorDueToBondilek,
+        NotAvailable,
     }
 
 }
