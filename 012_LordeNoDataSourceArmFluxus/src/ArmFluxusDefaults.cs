@@ -360,15 +360,15 @@ namespace LordeNo.DataSource.ArmFluxus
             /// the HPI detect-fluid entries and EmptyPipeDetectActivate start out neutral until the
             /// instrument reports otherwise.
             /// </summary>
-            internal static readonly UsageDefaultContainer GasMeasure                           = new UsageDefaultContainer(tFactoryDefaultUsages.tFDU_GasMeasure, EUsage.Neutral);
-            internal static readonly UsageDefaultContainer HPIMeasure                           = new UsageDefaultContainer(tFactoryDefaultUsages.tFDU_HPIMeasure, EUsage.Neutral);
-            internal static readonly UsageDefaultContainer PigDetection                         = new UsageDefaultContainer(tFactoryDefaultUsages.tFDU_PigDetection, EUsage.Neutral);
+            internal static readonly UsageDefaultContainer GasMeasure                           = new UsageDefaultContainer(tFactoryDefaultUsages.tFDU_GasMeasure, EUsage.FactoryDefault);
+            internal static readonly UsageDefaultContainer HPIMeasure                           = new UsageDefaultContainer(tFactoryDefaultUsages.tFDU_HPIMeasure, EUsage.FactoryDefault);
+            internal static readonly UsageDefaultContainer PigDetection                         = new UsageDefaultContainer(tFactoryDefaultUsages.tFDU_PigDetection, EUsage.FactoryDefault);
             internal static readonly UsageDefaultContainer EmptyPipeDetectionEnable             = new UsageDefaultContainer(tFactoryDefaultUsages.tFDU_EmptyPipeDetectionEnable, EUsage.Off);
             internal static readonly UsageDefaultContainer DSPTurbulentMode                     = new UsageDefaultContainer(tFactoryDefaultUsages.tFDU_DSPTurbulentMode, EUsage.Off);
             internal static readonly UsageDefaultContainer NoiseTrek                            = new UsageDefaultContainer(tFactoryDefaultUsages.tFDU_NoiseTrek, EUsage.Off);
             internal static readonly UsageDefaultContainer TempDiffLowCut                       = new UsageDefaultContainer(tFactoryDefaultUsages.tFDU_TempDiffLowCut, EUsage.Off);
-            internal static readonly UsageDefaultContainer HpIalwaysDetectFluid                 = new UsageDefaultContainer(tFactoryDefaultUsages.tFDU_HPIalwaysDetectFluid, EUsage.Neutral);
-            internal static readonly UsageDefaultContainer HPIDetectFluidAfterNewBatch          = new UsageDefaultContainer(tFactoryDefaultUsages.tFDU_HPIDetectFluidAfterNewBatch, EUsage.Neutral);
+            internal static readonly UsageDefaultContainer HpIalwaysDetectFluid                 = new UsageDefaultContainer(tFactoryDefaultUsages.tFDU_HPIalwaysDetectFluid, EUsage.FactoryDefault);
+            internal static readonly UsageDefaultContainer HPIDetectFluidAfterNewBatch          = new UsageDefaultContainer(tFactoryDefaultUsages.tFDU_HPIDetectFluidAfterNewBatch, EUsage.FactoryDefault);
             internal static readonly UsageDefaultContainer GainToInvalid                        = new UsageDefaultContainer(tFactoryDefaultUsages.tFDU_GainToInvalid, EUsage.Off);
             internal static readonly UsageDefaultContainer Psd                                  = new UsageDefaultContainer(tFactoryDefaultUsages.tFDU_PSD, EUsage.On);
             internal static readonly UsageDefaultContainer ProfileCorr                          = new UsageDefaultContainer(tFactoryDefaultUsages.tFDU_ProfileCorr, EUsage.On);
@@ -398,7 +398,7 @@ namespace LordeNo.DataSource.ArmFluxus
             internal static readonly UsageDefaultContainer ReynFactorCorr                       = new UsageDefaultContainer(tFactoryDefaultUsages.tFDU_ReynFactorCorr, EUsage.Off);
             internal static readonly UsageDefaultContainer KnzFinalCorr                         = new UsageDefaultContainer(tFactoryDefaultUsages.tFDU_KNZFinalCorr, EUsage.Off);
             internal static readonly UsageDefaultContainer AnalyticCorrection                   = new UsageDefaultContainer(tFactoryDefaultUsages.tFDU_AnalyticCorrection, EUsage.Off);
-            internal static readonly UsageDefaultContainer EmptyPipeDetectActivate              = new UsageDefaultContainer(tFactoryDefaultUsages.tFDU_EmptyPipeDetectActivate, EUsage.Neutral);
+            internal static readonly UsageDefaultContainer EmptyPipeDetectActivate              = new UsageDefaultContainer(tFactoryDefaultUsages.tFDU_EmptyPipeDetectActivate, EUsage.FactoryDefault);
             internal static readonly UsageDefaultContainer LambWaveZweiPunktNull                = new UsageDefaultContainer(tFactoryDefaultUsages.tFDU_LambWaveZweiPunktNull, EUsage.On);
             internal static readonly UsageDefaultContainer HPiForceExtOnlyIfBatchIsStable       = new UsageDefaultContainer(tFactoryDefaultUsages.tFDU_HPIForceExtOnlyIfBatchIsStable, EUsage.On);
             internal static readonly UsageDefaultContainer AnaAllowKeepLastValue                = new UsageDefaultContainer(tFactoryDefaultUsages.tFDU_AnaAllowKeepLastValue, EUsage.Off);

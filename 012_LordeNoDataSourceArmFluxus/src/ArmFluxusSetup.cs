@@ -4,7 +4,7 @@ using System.Linq;
 using GardeVik.Tools.TraceLog;
 using LordeNo.Contracts.DataSource;
 using LordeNo.DataSource.ArmFluxus.Blobs;
-using LordeNo.DataSource.Common.ArmFluxChecker;
+using static LordeNo.DataSource.Common.ArmFluxChecker;
 using LordeNo.DataSource.Common.Generated;
 using LordeNo.MediaLibraries;
 using CalculationChannel = LordeNo.DataSource.Common.Generated.CalculationChannel;

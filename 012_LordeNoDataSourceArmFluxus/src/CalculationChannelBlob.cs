@@ -4,6 +4,7 @@ using LordeNo.DataSource.ArmFluxus.Raw;
 using LordeNo.DataSource.Common;
 using LordeNo.Common;
 using LordeNo.DataSource.Common.Generated;
+using CalculationChannel = LordeNo.DataSource.Common.Generated.CalculationChannel;
 
 namespace LordeNo.DataSource.ArmFluxus
 {

@@ -5,7 +5,7 @@ using LordeNo.Common;
 using LordeNo.DataSource.ArmFluxus.Raw;
 using LordeNo.DataSource.Common.Generated;
 using LordeNo.Definitions;
-using LordeNo.MediaLibraries.Constants;
+using LordeNo.MediaLibraries;
 
 namespace LordeNo.DataSource.ArmFluxus
 {

@@ -20,15 +20,15 @@ namespace LordeNo.DataSource.ArmFluxus
         {
             switch ((tEnumUsage)i)
             {
-                case tEnumUsage.EnumUsageDefault: return EUsage.Default;      
+                case tEnumUsage.EnumUsageDefault: return EUsage.FactoryDefault;      
                 case tEnumUsage.EnumUsageOff: return EUsage.Off;            
                 case tEnumUsage.EnumUsageOn: return EUsage.On;             
                 // Auto, the combined default codes, and any unlisted value all collapse to
                 // Default.
-                case tEnumUsage.EnumUsageAuto: return EUsage.Default;          
-                case tEnumUsage.EnumUsageOffDefault: return EUsage.Default;   
-                case tEnumUsage.EnumUsageOnDefault: return EUsage.Default;  
-                default: return EUsage.Default;
+                case tEnumUsage.EnumUsageAuto: return EUsage.FactoryDefault;          
+                case tEnumUsage.EnumUsageOffDefault: return EUsage.FactoryDefault;   
+                case tEnumUsage.EnumUsageOnDefault: return EUsage.FactoryDefault;  
+                default: return EUsage.FactoryDefault;
             }
         }
     }

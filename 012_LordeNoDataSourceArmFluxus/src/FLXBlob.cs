@@ -8,7 +8,7 @@ namespace LordeNo.DataSource.ArmFluxus
         private byte[] m_FLXData;
 
         public FLXBlob()
-            : base(BlobType.V25F, minimumBlobSize: BlobHeader.DataOffset, usedSize: 0)
+            : base(BlobType.V25F, blobSize: BlobHeader.DataOffset, usedSize: 0)
         {
             m_FLXData = new byte[0];
         }

@@ -1,5 +1,4 @@
-using TraceLog.Common;
-using LordeNo.Common.Marshalling;
+using LordeNo.Common;
 using LordeNo.DataSource.ArmFluxus.Raw;
 using LordeNo.DataSource.Common;
 using LordeNo.DataSource.Common.Generated;

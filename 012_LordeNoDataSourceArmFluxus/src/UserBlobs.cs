@@ -4,12 +4,12 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using LordeNo.Common;
-using LordeNo.Contracts.Core.Extensions;
 using LordeNo.DataSource.ArmFluxus.Raw;
 using LordeNo.DataSource.Common;
 using LordeNo.DataSource.Common.Generated;
 using LordeNo.MediaLibraries;
 using Analytics = LordeNo.DataSource.Common.Generated.Analytics;
+using Fluid = LordeNo.DataSource.Common.Generated.Fluid;
 
 namespace LordeNo.DataSource.ArmFluxus
 {

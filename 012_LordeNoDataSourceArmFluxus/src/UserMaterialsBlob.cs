@@ -56,7 +56,7 @@ namespace LordeNo.DataSource.ArmFluxus
 
             // Records are read only when their stored size matches the known layout; any other
             // size would misalign every entry.
-            if (bibEntrySize == Constants.Blobs.BibMatEntrySize)
+            if (bibEntrySize == ArmFlxConstants.MaterialNewSize)
             {
                 tBI_UBibMaterialData[] userMaterials = ReadStructureArray<tBI_UBibMaterialData>(buffer, localOffset, bibNumEntries, bibEntrySize);
 
@@ -80,10 +80,10 @@ namespace LordeNo.DataSource.ArmFluxus
             WriteBytes(m_Reserved, buffer, ref offset);
             // The count is stored in one byte; more than 255 materials would wrap.
             WriteByte((byte)m_UserMaterials.Length, buffer, ref offset);
-            WriteUInt16(Constants.Blobs.BibMatEntrySize, buffer, ref offset);
+            WriteUInt16(ArmFlxConstants.MaterialNewSize, buffer, ref offset);
             WriteByte(m_ReservedByte, buffer, ref offset);
 
-            WriteStructureArray(this.m_UserMaterials, Constants.Blobs.BibMatEntrySize, buffer, offset);
+            WriteStructureArray(this.m_UserMaterials, ArmFlxConstants.MaterialNewSize, buffer, offset);
 
             return Header.BlobSize;
         }
@@ -108,7 +108,7 @@ namespace LordeNo.DataSource.ArmFluxus
             // Total size is 68 fixed bytes plus one record per material; the used size excludes
             // the 32 bytes before the data. For example, 3 records of size S give 68 + 3S total
             // and 36 + 3S used.
-            int newBlobSize = 68 + Constants.Blobs.BibMatEntrySize * m_UserMaterials.Length;
+            int newBlobSize = 68 + ArmFlxConstants.MaterialNewSize * m_UserMaterials.Length;
             Header = new BlobHeader(Header.Type, newBlobSize, newBlobSize - 32, Header.Version);
         }
 
@@ -140,7 +140,7 @@ namespace LordeNo.DataSource.ArmFluxus
         private static Material GetMaterial(ref tBI_UBibMaterialData raw)
         {
             Material d = new Material();
-            d.BinaryData = new byte[Constants.Blobs.BibMatEntrySize];
+            d.BinaryData = new byte[ArmFlxConstants.MaterialNewSize];
             Marshalling.WriteStructure<tBI_UBibMaterialData>(raw, d.BinaryData, 0);
             d.InfoOptBits = raw.InfoOptBits;
             d.Item = GetDescAndHash(ref raw.Props.DescAndHash);

@@ -7,7 +7,7 @@ using LordeNo.DataSource.ArmFluxus;
 using LordeNo.DataSource.Common.Generated;
 using LordeNo.DataSource.Common.Models;
 using LordeNo.DataSource.Common.Models.Setup.Channels;
-using LordeNo.Definitions.Units;
+using static LordeNo.Definitions.Units;
 
 namespace LordeNo.DataSource.Common
 {

@@ -3,7 +3,6 @@ namespace LordeNo.DataSource.Common
 	using System;
 	using LordeNo.Contracts.Common;
 	using LordeNo.Contracts.DataSource;
-	using Generated = Common.Generated;
 
 	/// <summary>
 	/// Exposes one characteristic curve record. The scalar setters report each change through

@@ -85,6 +85,37 @@ namespace LordeNo.DataSource.Common
                 }
             }
         }
+
+        /// <summary>
+        /// Reads a stored record: the 8-byte OLE date, then per series a 1-byte index, a 1-byte
+        /// state and an 8-byte double. A record time in whole seconds gets the milliseconds of the
+        /// milliseconds series, when the set has one.
+        /// </summary>
+        public DataPoint(
+            global::LordeNo.DataSource.Common.Generated.MeasuringSetP point,
+            System.Collections.Generic.IList<Contracts.DataSource.IDataSeries> series,
+            Contracts.DataSource.IDataSeries millisecondsSeries)
+        {
+            Point = point;
+            IsTrigger = point.isTrgSpecified && point.isTrg;
+            var states = new Contracts.DataSource.ELogValueState[series.Count];
+            var values = new double[series.Count];
+            using (var reader = new BinaryReader(new MemoryStream(point.Value)))
+            {
+                var dateTime = System.DateTime.FromOADate(reader.ReadDouble());
+                for (int i = 0; i < series.Count && reader.BaseStream.Position + 10 <= reader.BaseStream.Length; ++i)
+                {
+                    reader.ReadByte();
+                    states[i] = (Contracts.DataSource.ELogValueState)reader.ReadByte();
+                    values[i] = reader.ReadDouble();
+                }
+                if (millisecondsSeries != null && dateTime.Millisecond == 0)
+                    dateTime = dateTime.AddMilliseconds(values[millisecondsSeries.Id]);
+                DateTime = dateTime;
+            }
+            States = states;
+            Values = values;
+        }
         #endregion
 
 

@@ -167,7 +167,7 @@ namespace LordeNo.DataSource.Common
                 s_Log.LogWarning("AddPoint - Call 'AddSeries(IEnumerable<string> modbusChunks)' first!");
                 return null;
             }
-            return m_ChunkParser.AddPoint(chunks);
+            return m_ChunkParser.AddPoint(dateTime, chunks);
         }
 
         public void AddPoints(IEnumerable<IDataPoint> points)

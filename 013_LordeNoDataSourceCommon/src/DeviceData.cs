@@ -47,7 +47,7 @@ namespace LordeNo.DataSource.Common
     public void SetCurrentSetup(Setup setup, ArmFluxusSetup armSetup)
     {
       var armData = setup;
-      var fluxus = new FluxusSetup(armData, armSetup, DataChanged, isFactorySetup: false);
+      var fluxus = new FluxusSetup(armData, armSetup, DataChanged, isReadOnly: false);
       SetCurrentSetup(fluxus);
     }
 
@@ -359,7 +359,7 @@ namespace LordeNo.DataSource.Common
       }
 
       var armData = setup;
-      var fluxus = new FluxusSetup(armData, armSetup, DataChanged, isFactorySetup: true);
+      var fluxus = new FluxusSetup(armData, armSetup, DataChanged, isReadOnly: true);
       SetFactorySetup((ISetup)fluxus);
     }
 

@@ -3,10 +3,10 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using LordeNo.Contracts.Common;
 using LordeNo.DataSource.ArmFluxus;
+using JetBrains.Annotations;
 using LordeNo.DataSource.Common.Annotations;
 using LordeNo.DataSource.Common.Generated;
 using LordeNo.DataSource.Common.Models.Setup.UserSubstances;
-using LordeNo.DataSource.Common.Models.Setup.UserSubstances.Medium;
 using LordeNo.MediaLibraries;
 using Source = GardeVik.Tools.TraceLog.Source;
 
@@ -17,10 +17,10 @@ namespace LordeNo.DataSource.Common
     /// </summary>
     internal class UserFluid : Medium, IUserFluid
     {
-        internal readonly Fluid GeneratedFluid;
+        internal readonly Generated.Fluid GeneratedFluid;
         internal readonly Analytics GeneratedAnalytics;
         
-        public UserFluid(Fluid fluid, [CanBeNull] Analytics analytics, DataChangedHandler dataChangedHandler)
+        public UserFluid(Generated.Fluid fluid, [CanBeNull] Analytics analytics, DataChangedHandler dataChangedHandler)
             : base(fluid, dataChangedHandler)
         {
             GeneratedFluid = fluid;

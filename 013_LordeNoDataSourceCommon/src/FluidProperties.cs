@@ -11,10 +11,10 @@ namespace LordeNo.DataSource.Common
     /// </summary>
     internal class FluidProperties : ModelBase, IFluidProperties
     {
-        readonly Fluid m_Fluid;
+        readonly Generated.Fluid m_Fluid;
         static readonly Source s_Log = new Source("DataSource.Common.FluidProperties");
 
-        public FluidProperties(Fluid fluid, DataChangedHandler dataChangedHandler)
+        public FluidProperties(Generated.Fluid fluid, DataChangedHandler dataChangedHandler)
             : base(dataChangedHandler)
         {
             m_Fluid = fluid;
@@ -54,13 +54,13 @@ namespace LordeNo.DataSource.Common
                     case ItemsChoiceType.Density:
                         Density = new CoefficientsContainer((CharacteristicCurves)item, dataChangedHandler);
                         break;
-                    case ItemsChoiceType.Viscosity:
+                    case ItemsChoiceType.KinematicViscosity:
                         Viscosity = new CoefficientsContainer((CharacteristicCurves)item, dataChangedHandler);
                         break;
                     case ItemsChoiceType.DampLong:
                         DampLong = new CoefficientsContainer((CharacteristicCurves)item, dataChangedHandler);
                         break;
-                    case ItemsChoiceType.GasCompFactor:
+                    case ItemsChoiceType.GasComponentFactor:
                         GasCompFactor = new CoefficientsContainer((CharacteristicCurves)item, dataChangedHandler);
                         break;
                     case ItemsChoiceType.Enthalpy:
@@ -69,7 +69,7 @@ namespace LordeNo.DataSource.Common
                     case ItemsChoiceType.EquilibriumPressure:
                         EquilibriumPressure = new CoefficientsContainer((CharacteristicCurves)item, dataChangedHandler);
                         break;
-                    case ItemsChoiceType.SteamCoeffs:
+                    case ItemsChoiceType.SteamCoefficients:
                         SteamCoeffs = new SteamCoefficient((FluidSteamCoeffs)item, dataChangedHandler);
                         break;
                 }

@@ -90,7 +90,7 @@ namespace LordeNo.DataSource.Common
 
                 // Single throws if the device declares the name more than once, so duplicate
                 // device input names fail construction.
-                DeviceProcessInput deviceProcessInput = setup.Device.ProcessInputs.Single(c => c.Name == name);
+                Generated.DeviceProcessInput deviceProcessInput = setup.Device.ProcessInputs.Single(c => c.Name == name);
                 var processIn = new ProcessInput(processInput, deviceProcessInput, dataChangedHandler);
                 m_ProcessInputs.Add(processIn);
             }
@@ -107,7 +107,7 @@ namespace LordeNo.DataSource.Common
                 }
 
                 // Single throws when the device lists this output name twice.
-                DeviceProcessOutput deviceProcessOutput = setup.Device.ProcessOutputs.Single(c => c.Name == name);
+                Generated.DeviceProcessOutput deviceProcessOutput = setup.Device.ProcessOutputs.Single(c => c.Name == name);
                 var processOut = new ProcessOutput(processOutput, deviceProcessOutput, dataChangedHandler);
                 m_ProcessOutputs.Add(processOut);
             }
@@ -151,7 +151,7 @@ namespace LordeNo.DataSource.Common
                 throw new System.Data.DataException("AddChannel - Inconsistent model. Number of device channels " + device.Channels.Length +
                                               ". Number of serial and logger channels (GlobalSetup): " + serialAndLogger.StorageOptions.Length);
 
-            var addedChannel = new DeviceChannel { ID = channelID };
+            var addedChannel = new Generated.DeviceChannel { ID = channelID };
             var addedSerialLoggerChan = new GlobalSetupsSerialAndLoggerChannel { ID = channelID };
             IChannel retChannel;
 
@@ -398,7 +398,7 @@ namespace LordeNo.DataSource.Common
             }
             try
             {
-                Fluid generatedFluid = ((UserFluid)fluid).GeneratedFluid;
+                Generated.Fluid generatedFluid = ((UserFluid)fluid).GeneratedFluid;
                 // The binding is tied to the device serial number, and a change is signalled only
                 // after it succeeds.
                 if( !m_ArmFluxusSetup.UpdateFluidBinding( generatedFluid, Device.SerialNumber.Value, credentials ) )

@@ -3,7 +3,7 @@ using LordeNo.Contracts.DataSource;
 using LordeNo.DataSource.ArmFluxus;
 using LordeNo.DataSource.Common.Generated;
 using LordeNo.DataSource.Common.Models;
-using LordeNo.Definitions.Units;
+using static LordeNo.Definitions.Units;
 
 namespace LordeNo.DataSource.Common
 {

@@ -1,5 +1,6 @@
 using LordeNo.Contracts.Common;
 using LordeNo.Contracts.DataSource;
+using JetBrains.Annotations;
 using LordeNo.DataSource.Common.Annotations;
 using LordeNo.DataSource.Common.Generated;
 using LordeNo.DataSource.Common.Models;

@@ -9,9 +9,9 @@ namespace LordeNo.DataSource.Common
     /// </summary>
     internal class LibraryMaterial : Medium, ILibraryMaterial
     {
-        private readonly Coat m_Coat;
+        private readonly Generated.Coat m_Coat;
 
-        public LibraryMaterial(Coat coat, DataChangedHandler dataChangedHandler) : base(coat, dataChangedHandler) {
+        public LibraryMaterial(Generated.Coat coat, DataChangedHandler dataChangedHandler) : base(coat, dataChangedHandler) {
             m_Coat = coat;
         }
         public void SetPropertyBits(uint propertyBits)

@@ -4,7 +4,6 @@ using System.Text;
 using LordeNo.Contracts.Common;
 using LordeNo.Contracts.DataSource;
 using LordeNo.DataSource.ArmFluxus;
-using LordeNo.DataSource.ArmFluxus.Flx;
 using LordeNo.DataSource.Common.Generated;
 using LordeNo.DataSource.Common.Models;
 using LordeNo.DataSource.Common.Models.Setup.GlobalSetup;

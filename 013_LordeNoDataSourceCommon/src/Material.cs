@@ -12,7 +12,7 @@ namespace LordeNo.DataSource.Common
     {
         private LibraryMaterial m_LibraryMaterial;
 
-        public Material(Coat coat, DataChangedHandler dataChangedHandler) : base(dataChangedHandler) {
+        public Material(Generated.Coat coat, DataChangedHandler dataChangedHandler) : base(dataChangedHandler) {
             m_LibraryMaterial = new LibraryMaterial(coat, dataChangedHandler);
             FallbackValues = new MaterialFallbackValues(coat, dataChangedHandler);
         }

@@ -9,9 +9,9 @@ namespace LordeNo.DataSource.Common
     /// </summary>
     internal class MaterialFallbackValues : ModelBase, IMaterialFallbackValues
     {
-        private readonly Coat m_Coat;
+        private readonly Generated.Coat m_Coat;
 
-        public MaterialFallbackValues(Coat coat, DataChangedHandler dataChangedHandler) : base(dataChangedHandler) {
+        public MaterialFallbackValues(Generated.Coat coat, DataChangedHandler dataChangedHandler) : base(dataChangedHandler) {
             m_Coat = coat;
         }
 

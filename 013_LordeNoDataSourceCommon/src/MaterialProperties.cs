@@ -10,10 +10,10 @@ namespace LordeNo.DataSource.Common
     /// </summary>
     internal class MaterialProperties : ModelBase, IMaterialProperties
     {
-        readonly Material m_Material;
+        readonly Generated.Material m_Material;
         static readonly Source s_Log = new Source("DataSource.Common.MaterialProperties");
 
-        public MaterialProperties(Material material, DataChangedHandler dataChangedHandler)
+        public MaterialProperties(Generated.Material material, DataChangedHandler dataChangedHandler)
             : base(dataChangedHandler)
         {
             m_Material = material;
@@ -41,10 +41,10 @@ namespace LordeNo.DataSource.Common
                     case ItemsChoiceType1.SoundSpeedTrans:
                         SoundSpeedTrans = new CoefficientsContainer((CharacteristicCurves) item, dataChangedHandler);
                         break;
-                    case ItemsChoiceType1.DampLong:
+                    case ItemsChoiceType1.AttenuationLong:
                         DampLong = new CoefficientsContainer((CharacteristicCurves) item, dataChangedHandler);
                         break;
-                    case ItemsChoiceType1.DampTrans:
+                    case ItemsChoiceType1.AttenuationTrans:
                         DampTrans = new CoefficientsContainer((CharacteristicCurves) item, dataChangedHandler);
                         break;
                 }

@@ -16,19 +16,19 @@ namespace LordeNo.DataSource.Common
             m_MiscSetups = miscSetups;
             // The usage is stored on the record as a uint and converted back to EUsage on read.
             LWTDispersionUsage = new FluxusProperty<EUsage>(
-                name: "LWTDispersionUsage",
-                setter: v => SetValue(ref m_MiscSetups.LWT_Dispersion_usage, (uint)v),
-                getter: () => m_MiscSetups.LWT_Dispersion_usage.From(),
-                defaultProperty: ArmFluxusDefaults.Usages.LWTDispersion.AsEUsage
+                unlocalizedName: "LWTDispersionUsage",
+                setterAction: v => SetValue(ref m_MiscSetups.LWT_Dispersion_usage, (uint)v),
+                getterFunction: () => EUsg.From(m_MiscSetups.LWT_Dispersion_usage),
+                defaultContainer: ArmFluxusDefaults.Usages.LWTDispersion.AsEUsage
             );
 
             // The factor is clamped to the dispersion calibration range; its default is zero.
             LWTDispersionFactor = new BoundedFluxusProperty<double>(
-                name: "LWTDispersionFactor",
-                setter: v => SetValue(ref m_MiscSetups.LWT_Dispersion, v),
-                getter: () => m_MiscSetups.LWT_Dispersion,
-                boundedness: ArmFluxusDefaults.MinMax.CalLwTdispersion.AsDouble,
-                defaultProperty: ArmFluxusDefaults.Values.User.DoubleZero
+                unlocalizedName: "LWTDispersionFactor",
+                setterAction: v => SetValue(ref m_MiscSetups.LWT_Dispersion, v),
+                getterFunction: () => m_MiscSetups.LWT_Dispersion,
+                minMaxBox: ArmFluxusDefaults.MinMax.CalLwTdispersion.AsDouble,
+                defaultContainer: ArmFluxusDefaults.Values.User.DoubleZero
             );
         }
 

@@ -153,6 +153,30 @@ namespace LordeNo.DataSource.Common
             return newSeries;
         }
 
+        /// <summary>
+        /// Adds one point to the data set: each chunk sets the value and state of the series of
+        /// its channel and column; series without a chunk stay Undefined with value 0.
+        /// </summary>
+        public IDataPoint AddPoint(DateTime dateTime, IEnumerable<string> chunks)
+        {
+            var series = m_DataSet.Series.ToList();
+            var states = new ELogValueState[series.Count];
+            var values = new double[series.Count];
+            foreach (string chunkString in chunks)
+            {
+                Chunk? parsedChunk = ParseChunk(chunkString);
+                if (parsedChunk == null)
+                    continue;
+                Chunk chunk = parsedChunk.Value;
+                IDataSeries chunkSeries = series.FirstOrDefault(oneElem => oneElem.Channel.ChannelID == chunk.Channel && oneElem.LoggerColId == chunk.LoggerCol);
+                if (chunkSeries == null)
+                    continue;
+                states[chunkSeries.Id] = chunk.State;
+                values[chunkSeries.Id] = CalculateScaledValue(chunk);
+            }
+            return m_DataSet.AddPoint(dateTime, false, states, values);
+        }
+
         private static Chunk? ParseChunk(string chunkString)
         {
             // Trailing CR/LF are removed first so a terminated record still has exactly 16

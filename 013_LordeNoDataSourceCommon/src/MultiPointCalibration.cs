@@ -6,7 +6,7 @@ using LordeNo.Contracts.DataSource;
 using LordeNo.DataSource.ArmFluxus;
 using LordeNo.DataSource.Common.Generated;
 using LordeNo.DataSource.Common.Models;
-using LordeNo.Definitions.Units;
+using static LordeNo.Definitions.Units;
 
 namespace LordeNo.DataSource.Common
 {
@@ -43,17 +43,17 @@ namespace LordeNo.DataSource.Common
             m_Points.CollectionChanged += PointsOnCollectionChanged;
 
             IsEnabled = new FluxusProperty<bool>(
-                name: "IsEnabled",
-                setter: SetIsEnabled,
-                getter: () => m_MultiPointCalibration.isEnabled,
-                defaultProperty: ArmFluxusDefaults.Usages.MultiPointCalibration.AsBool
+                unlocalizedName: "IsEnabled",
+                setterAction: SetIsEnabled,
+                getterFunction: () => m_MultiPointCalibration.isEnabled,
+                defaultContainer: ArmFluxusDefaults.Usages.MultiPointCalibration.AsBool
             );
 
             IsMirrorMode = new FluxusProperty<bool>(
-                name: "IsMirrorMode",
-                setter: v => SetValue(ref m_MultiPointCalibration.isMirrorMode, v),
-                getter: () => m_MultiPointCalibration.isMirrorMode,
-                defaultProperty: ArmFluxusDefaults.Values.User.BoolFalse
+                unlocalizedName: "IsMirrorMode",
+                setterAction: v => SetValue(ref m_MultiPointCalibration.isMirrorMode, v),
+                getterFunction: () => m_MultiPointCalibration.isMirrorMode,
+                defaultContainer: ArmFluxusDefaults.Values.User.BoolFalse
             );
         }
 
@@ -87,7 +87,7 @@ namespace LordeNo.DataSource.Common
                 };
             }
             // Raised once per collection change, after the record is in step again.
-            FireChanged();
+            FireChanged(EDeviceDataChangeAction.STRING);
         }
 
         public IFluxusProperty<bool> IsEnabled { get; private set; }
@@ -119,20 +119,20 @@ namespace LordeNo.DataSource.Common
             m_Point = point;
             // Duty and Reference are unbounded velocities in m/s shown with 2 decimals.
             Duty = new QualifiedFluxusProperty<double>(
-                name: "Duty",
-                setter: v => SetValue(ref m_Point.DUT, v),
-                getter: () => m_Point.DUT,
-                boundedness: ArmFluxusDefaults.MinMax.WithoutBounds.AsDouble,
-                qualification: FlowVelocity.MetersPerSecond2Prec,
-                defaultProperty: ArmFluxusDefaults.Values.User.DoubleZero
+                unlocalizedName: "Duty",
+                setterAction: v => SetValue(ref m_Point.DUT, v),
+                getterFunction: () => m_Point.DUT,
+                minMaxBox: ArmFluxusDefaults.MinMax.WithoutBounds.AsDouble,
+                unit: FlowVelocity.MetersPerSecond2Prec,
+                defaultContainer: ArmFluxusDefaults.Values.User.DoubleZero
             );
             Reference = new QualifiedFluxusProperty<double>(
-                name: "Reference",
-                setter: v => SetValue(ref m_Point.Reference, v),
-                getter: () => m_Point.Reference,
-                boundedness: ArmFluxusDefaults.MinMax.WithoutBounds.AsDouble,
-                qualification: FlowVelocity.MetersPerSecond2Prec,
-                defaultProperty: ArmFluxusDefaults.Values.User.DoubleZero
+                unlocalizedName: "Reference",
+                setterAction: v => SetValue(ref m_Point.Reference, v),
+                getterFunction: () => m_Point.Reference,
+                minMaxBox: ArmFluxusDefaults.MinMax.WithoutBounds.AsDouble,
+                unit: FlowVelocity.MetersPerSecond2Prec,
+                defaultContainer: ArmFluxusDefaults.Values.User.DoubleZero
             );
         }
 

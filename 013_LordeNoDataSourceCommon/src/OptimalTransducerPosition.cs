@@ -1,9 +1,9 @@
-using ArmFluxChecker;
+using static LordeNo.DataSource.Common.ArmFluxChecker;
 using LordeNo.Contracts.Common;
 using LordeNo.Contracts.DataSource;
 using LordeNo.DataSource.ArmFluxus;
 using LordeNo.DataSource.Common.Models;
-using LordeNo.Definitions.Units;
+using static LordeNo.Definitions.Units;
 
 namespace LordeNo.DataSource.Common
 {

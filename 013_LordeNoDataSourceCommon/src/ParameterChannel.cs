@@ -75,5 +75,12 @@ namespace LordeNo.DataSource.Common
         public IBoundedFluxusProperty<uint> PrimaryResultUnitsFracMass { get; private set; }
 
         public IBoundedFluxusProperty<uint> PrimaryResultUnitsFracVolume { get; private set; }
+
+        /// <summary>
+        /// This channel has no units, so there is nothing to set.
+        /// </summary>
+        public void SetUnitId(GPP gpp, uint unitId)
+        {
+        }
     }
 }

@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using System.Linq;
 using LordeNo.Contracts.Common;
-using LordeNo.Contracts.Common.Files;
 using LordeNo.Contracts.DataSource;
 using LordeNo.DataSource.ArmFluxus;
 using LordeNo.DataSource.Common.Generated;

@@ -5,7 +5,6 @@ using LordeNo.DataSource.Common.Generated;
 using LordeNo.DataSource.Common.Models;
 using LordeNo.DataSource.ArmFluxus;
 using LordeNo.Definitions;
-using LordeNo.Definitions.Key;
 
 namespace LordeNo.DataSource.Common
 {
@@ -79,7 +78,7 @@ namespace LordeNo.DataSource.Common
             new FluxusProperty<EUsage>("CorrectionsPreProfileCalibrationUsageEnum",
                                        v => SetValue(ref m_PhysicalChannelCorrections.PreProfileCalibration.
                                                          Usage_enum, (uint) v),
-                                       () => m_PhysicalChannelCorrections.PreProfileCalibration.Usage_enum.From(),
+                                       () => EUsg.From(m_PhysicalChannelCorrections.PreProfileCalibration.Usage_enum),
                                        ArmFluxusDefaults.Usages.PreProfileCalibration.AsEUsage);
          // The slope is shown in a per-second unit with three decimal places, but the unit is
          // rebuilt with an empty name and only its factor, offset and precision are kept.
@@ -108,7 +107,7 @@ namespace LordeNo.DataSource.Common
             new FluxusProperty<EUsage>("ChannelWeightingUsageEnum",
                                        v => SetValue(ref m_PhysicalChannelCorrections.ChannelWeighting.Usage_enum,
                                                      (uint) v),
-                                       () => m_PhysicalChannelCorrections.ChannelWeighting.Usage_enum.From(),
+                                       () => EUsg.From(m_PhysicalChannelCorrections.ChannelWeighting.Usage_enum),
                                        ArmFluxusDefaults.Usages.ChannelWeighting.AsEUsage);
          // The weighting factor is bounded but has no unit. Its default of one means the channel
          // counts at full weight.
@@ -122,7 +121,7 @@ namespace LordeNo.DataSource.Common
             new FluxusProperty<EUsage>("LwtPipeWallCalibrationUsageEnum",
                                        v => SetValue(ref m_PhysicalChannelCorrections.LwtPipeWallCalibration.Usage_enum,
                                                      (uint) v),
-                                       () => m_PhysicalChannelCorrections.LwtPipeWallCalibration.Usage_enum.From(),
+                                       () => EUsg.From(m_PhysicalChannelCorrections.LwtPipeWallCalibration.Usage_enum),
                                        ArmFluxusDefaults.Usages.LwtPipeWallCalibration.AsEUsage);
          LwtPipeWallCalibrationFactor = new BoundedFluxusProperty<double>(
             "LwtPipeWallCalibrationFactor",
@@ -171,7 +170,7 @@ namespace LordeNo.DataSource.Common
       private IDescriptorAndHash GetLwtPipeWallCalibrationMaterial()
       {
          return
-            new DescriptorAndHash(m_PhysicalChannelCorrections.LwtPipeWallCalibration.WallMaterial);
+            new DescriptorAndHash(m_PhysicalChannelCorrections.LwtPipeWallCalibration.WallMaterial, m_DataChangedHandler);
       }
 
       public IFluxusProperty<IDescriptorAndHash> LwtPipeWallCalibrationMaterial { get; private set; }

@@ -4,7 +4,6 @@ using LordeNo.DataSource.Common.Generated;
 using LordeNo.DataSource.Common.Models;
 using LordeNo.DataSource.ArmFluxus;
 using LordeNo.Definitions;
-using LordeNo.Definitions.Key;
 
 namespace LordeNo.DataSource.Common
 {
@@ -30,7 +29,7 @@ namespace LordeNo.DataSource.Common
          Usage = new FluxusProperty<EUsage>("Usage",
                                             v => SetValue(ref m_PhysicalChannelProfileCorrections.Usage_enum,
                                                           (uint) v),
-                                            () => m_PhysicalChannelProfileCorrections.Usage_enum.From(),
+                                            () => EUsg.From(m_PhysicalChannelProfileCorrections.Usage_enum),
                                             ArmFluxusDefaults.Usages.ProfileCorr.AsEUsage);
 
          // The interpolation type is stored as uint and cast straight back, so a stored number

@@ -17,9 +17,9 @@ namespace LordeNo.DataSource.Common
     {
         private readonly IDevicePin m_DevicePin;
         private readonly Generated.ProcessOutput m_Output;
-        private readonly DeviceProcessOutput m_DeviceOutput;
+        private readonly Generated.DeviceProcessOutput m_DeviceOutput;
 
-        public ProcessOutput(Generated.ProcessOutput output, DeviceProcessOutput deviceOutput, DataChangedHandler dataChangedHandler)
+        public ProcessOutput(Generated.ProcessOutput output, Generated.DeviceProcessOutput deviceOutput, DataChangedHandler dataChangedHandler)
             : base(dataChangedHandler)
         {
             m_Output = output;
@@ -76,11 +76,11 @@ namespace LordeNo.DataSource.Common
         private IEnumerable<KombiMode> GetSupportedKombiModes()
         {
             if (CanHandlePulses)
-                yield return KombiMode.Pulse;
+                yield return LordeNo.Contracts.DataSource.KombiMode.Impulse;
             if (OutputType == EProcessOutputType.ProcOutType_FreqOut)
             {
-                yield return KombiMode.Freq;
-                yield return KombiMode.Actual;
+                yield return LordeNo.Contracts.DataSource.KombiMode.Frequency;
+                yield return LordeNo.Contracts.DataSource.KombiMode.ImpulseAsFrequency;
             }
         }
 

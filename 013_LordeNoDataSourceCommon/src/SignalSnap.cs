@@ -9,10 +9,7 @@ namespace LordeNo.DataSource.Common
 
     using LordeNo.Contracts.Common;
     using LordeNo.Contracts.DataSource;
-    using LordeNo.DataSource.ArmFluxus.Models.Data;
     using LordeNo.DataSource.Common.Models.Data.Snaps;
-    using LordeNo.DataSource.Fluxus.Models.Data;
-    using LordeNo.Definitions.DataSource.ArmFluxus;
 
     using GardeVik.Tools.TraceLog;
 

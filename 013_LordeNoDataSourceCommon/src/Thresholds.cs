@@ -2,11 +2,9 @@ namespace LordeNo.DataSource.Common
 {
 	using LordeNo.Contracts.DataSource;
 	using LordeNo.Contracts.Common;
-	using LordeNo.Definitions.Units;
+	using static LordeNo.Definitions.Units;
 
-	using Generated = Common.Generated;
 	using ArmFluxus = ArmFluxus;
-	using Models = Common.Models;
 
 	/// <summary>
 	/// Wraps one generated threshold record in place. Setters go through SetValue so the owner is
@@ -15,6 +13,12 @@ namespace LordeNo.DataSource.Common
 	internal class Thresholds : ModelBase, IThresholds
 	{
 		readonly Generated.PhysicalChannelSignalThresholds m_Thresholds;
+
+		public Thresholds(Generated.PhysicalChannelSignalThresholds thresholds, DataChangedHandler dataChangedHandler)
+			: base(dataChangedHandler)
+		{
+			m_Thresholds = thresholds;
+		}
 
 		public IFluxusPropertyWithSupportedValues<EUsage> Usage { get; private set; }
 		public IQualifiedFluxusProperty<byte> FrontUpper { get; private set; }

@@ -5,12 +5,10 @@ namespace LordeNo.DataSource.Common
 	using LordeNo.Contracts.DataSource;
 	using LordeNo.Contracts.Common;
 	using LordeNo.Definitions;
-	using LordeNo.Definitions.Units;
+	using static LordeNo.Definitions.Units;
 	using ArmFluxus = ArmFluxus;
 	using ArmFluxusDefaults = ArmFluxus.ArmFluxusDefaults;
-	using Models = Common.Models;
 
-	using Generated = Common.Generated;
 
 	internal class UltrasonicChannel : PhysicalChannelBase, IUltrasonicChannel
 	{

@@ -12,9 +12,9 @@ namespace LordeNo.DataSource.Common
     /// </summary>
     internal class UserMaterial : Medium, IUserMaterial
     {
-        internal readonly Material GeneratedMaterial;
+        internal readonly Generated.Material GeneratedMaterial;
 
-        public UserMaterial(Material material, DataChangedHandler dataChangedHandler)
+        public UserMaterial(Generated.Material material, DataChangedHandler dataChangedHandler)
             : base(material, dataChangedHandler)
         {
             GeneratedMaterial = material;
@@ -36,7 +36,7 @@ namespace LordeNo.DataSource.Common
         {
             get
             {
-                var index = Array.FindIndex(GeneratedMaterial.ItemsElementName, oneElem => oneElem == ItemsChoiceType1.TypicalRoughness);
+                var index = Array.FindIndex(GeneratedMaterial.ItemsElementName, oneElem => oneElem == ItemsChoiceType1.Roughness);
                 return index == -1 ? 0 : (double)GeneratedMaterial.Items[index]; 
             }
         }

@@ -76,8 +76,8 @@ namespace LordeNo.DataSource.Common
       {
         Comment = null,
         UserAnalytics = cons == null ? new Analytics[0] : cons.GetData(),
-        UserFluids = fluids == null ? new Fluid[0] : fluids.GetFluids(comments),
-        UserMaterials = mats == null ? new Material[0] : mats.GetData(comments),
+        UserFluids = fluids == null ? new Generated.Fluid[0] : fluids.GetFluids(comments),
+        UserMaterials = mats == null ? new Generated.Material[0] : mats.GetData(comments),
       };
 
       return new UserSubstances(userSubstances, null);

@@ -2,11 +2,9 @@ namespace LordeNo.DataSource.Common
 {
 	using LordeNo.Contracts.DataSource;
 	using LordeNo.Contracts.Common;
-	using Generated = Common.Generated;
 	using ArmFluxus = ArmFluxus;
 	using ArmFluxusDefaults = ArmFluxus.ArmFluxusDefaults;
-	using Models = Common.Models;
-	using LordeNo.Definitions.Units;
+	using LordeNo.Definitions;
 
 	/// <summary>
 	/// Wraps the fluid block of a channel. Each property writes straight into m_Fluid, so the fluid

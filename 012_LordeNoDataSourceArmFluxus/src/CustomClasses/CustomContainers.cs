@@ -41,6 +41,11 @@ namespace LordeNo.DataSource.ArmFluxus
         public T MinValue { get; private set; }
         public T MaxValue { get; private set; }
         public bool User { get; private set; }
+
+        public IMinMaxContainer<double> AsDouble
+        {
+            get { return new CustomMinMaxContainer<double>(Convert.ToDouble(MinValue), Convert.ToDouble(MaxValue), User); }
+        }
     }
 
     /// <summary>

@@ -16,12 +16,7 @@ namespace LordeNo.DataSource.Common.Generated
         public byte SelectedAnalytics;
         public double ReferenceValue;
         public double SampleValue;
-        public AnalyticCalibrationSampleConditions Conditions;
-    }
-
-    [Serializable, XmlType(Namespace = "http://www.schemas.telvetia.com/fluxus/V1")]
-    public partial class AnalyticCalibrationSampleConditions
-    {
+        public RIDValuePair[] Conditions;
     }
 
     [Serializable, XmlType(Namespace = "http://www.schemas.telvetia.com/fluxus/V1")]
@@ -173,11 +168,11 @@ namespace LordeNo.DataSource.Common.Generated
     {
         public uint FlowVelocity_ENUM;
         public uint VolumeFlow_ENUM;
-        public ushort VolumeTotal_ENUM;
+        public uint VolumeTotal_ENUM;
         public uint MassFlow_ENUM;
-        public ushort MassTotal_ENUM;
+        public uint MassTotal_ENUM;
         public uint HeatFlow_ENUM;
-        public ushort HeatTotal_ENUM;
+        public uint HeatTotal_ENUM;
         public uint Concentration_ENUM;
         public uint FractionMol_ENUM;
         public uint FractionMass_ENUM;
@@ -209,10 +204,10 @@ namespace LordeNo.DataSource.Common.Generated
         public double K_6_;
         public double K_7_;
         public double K_8_;
-        public float Bounds_Xmin;
-        public float Bounds_Xmax;
-        public float Bounds_Ymin;
-        public float Bounds_Ymax;
+        public double Bounds_Xmin;
+        public double Bounds_Xmax;
+        public double Bounds_Ymin;
+        public double Bounds_Ymax;
         public bool SBMagicBit;
         public bool SBEnabled;
         [XmlIgnore] public bool K_8_Specified;
@@ -223,11 +218,13 @@ namespace LordeNo.DataSource.Common.Generated
     {
         public bool isEnabled;
         public double Thickness;
-        public float Soundspeed;
-        public float Roughness;
+        public double Soundspeed;
+        public double Roughness;
         public uint PropertyBits;
-        public float Damping;
-        public DescAndHash Item;
+        public double Damping;
+        [XmlElement("DescAndHash", typeof(DescAndHash))]
+        [XmlElement("Descriptor", typeof(uint))]
+        public object Item;
     }
 
     [Serializable, XmlType(Namespace = "http://www.schemas.telvetia.com/fluxus/V1")]
@@ -242,8 +239,8 @@ namespace LordeNo.DataSource.Common.Generated
     [Serializable, XmlType(Namespace = "http://www.schemas.telvetia.com/fluxus/V1")]
     public partial class DescAndHash
     {
-        public ushort Desc;
-        public ushort Hash;
+        public uint Desc;
+        public uint Hash;
     }
 
     [Serializable, XmlType(Namespace = "http://www.schemas.telvetia.com/fluxus/V1")]
@@ -299,7 +296,7 @@ namespace LordeNo.DataSource.Common.Generated
         public uint MainVersion;
         public uint SubVersion;
         public uint Release;
-        public uint Revision;
+        public byte Revision;
     }
 
     [Serializable, XmlType(Namespace = "http://www.schemas.telvetia.com/fluxus/V1")]
@@ -423,6 +420,35 @@ namespace LordeNo.DataSource.Common.Generated
     [Serializable, XmlType(Namespace = "http://www.schemas.telvetia.com/fluxus/V1")]
     public partial class Fluid
     {
+        public FluidHpiUserSettings HpiUserSettings;
+        public FluidHpiSettings HpiSettings;
+        public string BoundToSerialNumber;
+        public string Name;
+        public uint PropertyBits;
+        [XmlIgnore] public bool isDataAsBinarySpecified;
+        public bool isDataAsBinary;
+        [XmlElement("SoundSpeed", typeof(CharacteristicCurves))]
+        [XmlElement("Density", typeof(CharacteristicCurves))]
+        [XmlElement("KinematicViscosity", typeof(CharacteristicCurves))]
+        [XmlElement("CompressibilityFactorZn", typeof(CharacteristicCurves))]
+        [XmlElement("GasComponentFactor", typeof(CharacteristicCurves))]
+        [XmlElement("Enthalpy", typeof(CharacteristicCurves))]
+        [XmlElement("EquilibriumPressure", typeof(CharacteristicCurves))]
+        [XmlElement("DampLong", typeof(CharacteristicCurves))]
+        [XmlElement("SteamCoefficients", typeof(FluidSteamCoeffs))]
+        [XmlChoiceIdentifier("ItemsElementName")]
+        public object[] Items;
+        [XmlElement("ItemsElementName"), XmlIgnore]
+        public ItemsChoiceType[] ItemsElementName;
+        public byte[] BinaryData;
+        [XmlElement("DescAndHash", typeof(DescAndHash))]
+        [XmlElement("Descriptor", typeof(uint))]
+        public object Item;
+        public string Comment;
+        public uint InfoOptBits;
+        public uint BibInfoOptBits;
+        public IdAndProtect IdAndProtect;
+        public FluidLocalizedName[] localizedName;
     }
 
     [Serializable, XmlType(Namespace = "http://www.schemas.telvetia.com/fluxus/V1")]
@@ -449,12 +475,19 @@ namespace LordeNo.DataSource.Common.Generated
     }
 
     [Serializable, XmlType(Namespace = "http://www.schemas.telvetia.com/fluxus/V1")]
+    public partial class FluidLocalizedName
+    {
+        public uint languageId;
+        public string name;
+    }
+
+    [Serializable, XmlType(Namespace = "http://www.schemas.telvetia.com/fluxus/V1")]
     public partial class FluidSteamCoeffs
     {
         public CharacteristicCurves BoilingTemp;
         public CharacteristicCurves VaporizationHeat;
         public CharacteristicCurves EnthalpyCorr;
-        public float BoilingRange;
+        public double BoilingRange;
     }
 
     [Serializable, XmlType(Namespace = "http://www.schemas.telvetia.com/fluxus/V1")]
@@ -735,7 +768,9 @@ namespace LordeNo.DataSource.Common.Generated
     public partial class Material
     {
         public byte[] BinaryData;
-        public DescAndHash Item;
+        [XmlElement("DescAndHash", typeof(DescAndHash))]
+        [XmlElement("Descriptor", typeof(uint))]
+        public object Item;
         public string Comment;
         public uint InfoOptBits;
         public string Name;
@@ -745,7 +780,14 @@ namespace LordeNo.DataSource.Common.Generated
         public IdAndProtect IdAndProtect;
         public bool isDataAsBinary;
         [XmlIgnore] public bool isDataAsBinarySpecified;
+        [XmlElement("ItemsElementName"), XmlIgnore]
         public ItemsChoiceType1[] ItemsElementName;
+        [XmlElement("SoundSpeedLong", typeof(CharacteristicCurves))]
+        [XmlElement("SoundSpeedTrans", typeof(CharacteristicCurves))]
+        [XmlElement("AttenuationLong", typeof(CharacteristicCurves))]
+        [XmlElement("AttenuationTrans", typeof(CharacteristicCurves))]
+        [XmlElement("Roughness", typeof(double))]
+        [XmlChoiceIdentifier("ItemsElementName")]
         public object[] Items;
         public MaterialLocalizedName[] localizedName;
     }
@@ -860,15 +902,15 @@ namespace LordeNo.DataSource.Common.Generated
     [Serializable, XmlType(Namespace = "http://www.schemas.telvetia.com/fluxus/V1")]
     public partial class PhysicalChannelCorrectionsChannelWeighting
     {
-        public byte Usage_enum;
-        public float Factor;
+        public uint Usage_enum;
+        public double Factor;
     }
 
     [Serializable, XmlType(Namespace = "http://www.schemas.telvetia.com/fluxus/V1")]
     public partial class PhysicalChannelCorrectionsLwtPipeWallCalibration
     {
-        public byte Usage_enum;
-        public float Factor;
+        public uint Usage_enum;
+        public double Factor;
         public DescAndHash WallMaterial;
     }
 
@@ -885,17 +927,17 @@ namespace LordeNo.DataSource.Common.Generated
     [Serializable, XmlType(Namespace = "http://www.schemas.telvetia.com/fluxus/V1")]
     public partial class PhysicalChannelCorrectionsMultiPointCalibrationPoint
     {
-        public float DUT;
-        public float Reference;
+        public double DUT;
+        public double Reference;
         public int Idx;
     }
 
     [Serializable, XmlType(Namespace = "http://www.schemas.telvetia.com/fluxus/V1")]
     public partial class PhysicalChannelCorrectionsPreProfileCalibration
     {
-        public byte Usage_enum;
-        public float Slope;
-        public float Offset;
+        public uint Usage_enum;
+        public double Slope;
+        public double Offset;
     }
 
     [Serializable, XmlType(Namespace = "http://www.schemas.telvetia.com/fluxus/V1")]
@@ -926,13 +968,15 @@ namespace LordeNo.DataSource.Common.Generated
         public PhysicalChannelFluidFallBacks FallBacks;
         public uint PropertyBits;
         public uint InfoOptBits;
-        public float Temperature;
-        public float TemperatureAux;
-        public float Pressure;
-        public float PressureAux;
-        public float Concentration;
-        public byte SelectedAnalytics;
-        public DescAndHash Item;
+        public double Temperature;
+        public double TemperatureAux;
+        public double Pressure;
+        public double PressureAux;
+        public double Concentration;
+        public uint SelectedAnalytics;
+        [XmlElement("DescAndHash", typeof(DescAndHash))]
+        [XmlElement("Descriptor", typeof(uint))]
+        public object Item;
         public PhysicalChannelFluidMultiFluidDescs MultiFluidDescs;
         [XmlIgnore] public bool SelectedAnalyticsSpecified;
     }
@@ -940,17 +984,18 @@ namespace LordeNo.DataSource.Common.Generated
     [Serializable, XmlType(Namespace = "http://www.schemas.telvetia.com/fluxus/V1")]
     public partial class PhysicalChannelFluidFallBacks
     {
-        public float SoundSpeedMIN;
-        public float SoundSpeedMAX;
-        public float Density;
-        public float Viscocity;
-        public float Damping;
-        public float GasCompFactor;
+        public double SoundSpeedMIN;
+        public double SoundSpeedMAX;
+        public double Density;
+        public double Viscocity;
+        public double Damping;
+        public double GasCompFactor;
     }
 
     [Serializable, XmlType(Namespace = "http://www.schemas.telvetia.com/fluxus/V1")]
     public partial class PhysicalChannelFluidMultiFluidDescs
     {
+        [XmlElement("DescAndHash")]
         public DescAndHash[] Items;
     }
 
@@ -996,7 +1041,9 @@ namespace LordeNo.DataSource.Common.Generated
     [Serializable, XmlType(Namespace = "http://www.schemas.telvetia.com/fluxus/V1")]
     public partial class PhysicalChannelInlineWettedWindow
     {
-        public DescAndHash Item;
+        [XmlElement("DescAndHash", typeof(DescAndHash))]
+        [XmlElement("Descriptor", typeof(uint))]
+        public object Item;
     }
 
     [Serializable, XmlType(Namespace = "http://www.schemas.telvetia.com/fluxus/V1")]
@@ -1021,19 +1068,19 @@ namespace LordeNo.DataSource.Common.Generated
     [Serializable, XmlType(Namespace = "http://www.schemas.telvetia.com/fluxus/V1")]
     public partial class PhysicalChannelMiscSetups
     {
-        public byte LWT_Dispersion_usage;
-        public float LWT_Dispersion;
+        public uint LWT_Dispersion_usage;
+        public double LWT_Dispersion;
     }
 
     [Serializable, XmlType(Namespace = "http://www.schemas.telvetia.com/fluxus/V1")]
     public partial class PhysicalChannelNoiseTrek
     {
         public uint InfoOptBits;
-        public byte Usage_enum;
-        public ushort CheckTT;
-        public ushort KeepChecking;
-        public ushort NTtoTT;
-        public ushort TTtoNT;
+        public uint Usage_enum;
+        public uint CheckTT;
+        public uint KeepChecking;
+        public uint NTtoTT;
+        public uint TTtoNT;
         public uint NoiseTrekMode_ENUM;
     }
 
@@ -1131,7 +1178,7 @@ namespace LordeNo.DataSource.Common.Generated
     public partial class PhysicalChannelSignalThresholds
     {
         public uint InfoOptBits;
-        public byte Usage_enum;
+        public uint Usage_enum;
         public byte BU;
         public byte BL;
         public byte FU;
@@ -1175,9 +1222,9 @@ namespace LordeNo.DataSource.Common.Generated
         public float SoundPathDeviation;
         public float AxisDeviation;
         public float CompassAngle;
-        public float Distance;
+        public double Distance;
         public uint SoundPathsNumber;
-        public float AddCableLength;
+        public double AddCableLength;
     }
 
     [Serializable, XmlType(Namespace = "http://www.schemas.telvetia.com/fluxus/V1")]
@@ -1198,10 +1245,10 @@ namespace LordeNo.DataSource.Common.Generated
         public byte SensorClass;
         public uint NomFrequency;
         public uint Desc;
-        public float Angle;
-        public float Soundspeed;
-        public float PathLength;
-        public float EdgeOffset;
+        public double Angle;
+        public double Soundspeed;
+        public double PathLength;
+        public double EdgeOffset;
     }
 
     [Serializable, XmlType(Namespace = "http://www.schemas.telvetia.com/fluxus/V1")]
@@ -1238,29 +1285,29 @@ namespace LordeNo.DataSource.Common.Generated
     [Serializable, XmlType(Namespace = "http://www.schemas.telvetia.com/fluxus/V1")]
     public partial class ProcessInputScaling
     {
-        public float InputFrom_per;
-        public float InputTo_per;
-        public float PropertyFrom;
-        public float PropertyTo;
+        public double InputFrom_per;
+        public double InputTo_per;
+        public double PropertyFrom;
+        public double PropertyTo;
         public bool isErrorDetection;
-        public float ErrorValue_per;
+        public double ErrorValue_per;
     }
 
     [Serializable, XmlType(Namespace = "http://www.schemas.telvetia.com/fluxus/V1")]
     public partial class ProcessInputTempOffset
     {
         public bool isEnabled;
-        public float Value;
+        public double Value;
     }
 
     [Serializable, XmlType(Namespace = "http://www.schemas.telvetia.com/fluxus/V1")]
     public partial class ProcessInputTrigger
     {
         public bool isEnabled;
-        public float Value;
-        public float Hysteresis;
-        public float GlitchInterval;
-        public byte Condition;
+        public double Value;
+        public double Hysteresis;
+        public double GlitchInterval;
+        public int Condition;
         [XmlIgnore] public bool ConditionSpecified;
     }
 
@@ -1282,25 +1329,32 @@ namespace LordeNo.DataSource.Common.Generated
     [Serializable, XmlType(Namespace = "http://www.schemas.telvetia.com/fluxus/V1")]
     public partial class ProcessOutputScaling
     {
-        public float SourceFrom;
-        public float SourceTo;
-        public float PhysicalFrom_per;
-        public float PhysicalTo_per;
-        public float PhysicalError_per;
+        public double SourceFrom;
+        public double SourceTo;
+        public double PhysicalFrom_per;
+        public double PhysicalTo_per;
+        public double PhysicalError_per;
         public uint ErrorMode_ENUM;
         public bool isAbsOfSource;
-        public float PulseValue;
-        public uint PulseWidth_us;
-        public byte KombiMode_ENUM;
+        public double PulseValue;
+        public double PulseWidth_us;
+        public uint KombiMode_ENUM;
         [XmlIgnore] public bool KombiMode_ENUMSpecified;
+    }
+
+    [Serializable, XmlType(Namespace = "http://www.schemas.telvetia.com/fluxus/V1")]
+    public partial class RIDValuePair
+    {
+        public string RID;
+        public double Value;
     }
 
     [Serializable, XmlType(Namespace = "http://www.schemas.telvetia.com/fluxus/V1")]
     public partial class Range
     {
-        public byte Usage_enum;
-        public float Positive;
-        public float Negative;
+        public uint Usage_enum;
+        public double Positive;
+        public double Negative;
     }
 
     [Serializable, XmlType(Namespace = "http://www.schemas.telvetia.com/fluxus/V1")]
@@ -1373,6 +1427,11 @@ namespace LordeNo.DataSource.Common.Generated
     {
         public double NormTemperature;
         public double NormPressure;
+    }
+
+    [Serializable, XmlType(Namespace = "http://www.schemas.telvetia.com/fluxus/V1")]
+    public partial class interp
+    {
     }
 
     [Serializable, XmlType(Namespace = "http://www.schemas.telvetia.com/fluxus/V1", IncludeInSchema = false)]

@@ -225,7 +225,7 @@ namespace LordeNo.DataSource.Common.Models
     internal class FluxusPropertyWithString: FluxusProperty<string>, IFluxusPropertyWithString
     {
         public FluxusPropertyWithString(
-            string unlocalizedName, Action<string> setterAction, Func<string> getterFunction, uint maxChars,
+            string unlocalizedName, Action<string> setterAction, Func<string> getterFunction, uint maxChars = uint.MaxValue,
             IDefaultContainer<string> defaultContainer = null)
             : base(unlocalizedName, setterAction, getterFunction, defaultContainer)
         {

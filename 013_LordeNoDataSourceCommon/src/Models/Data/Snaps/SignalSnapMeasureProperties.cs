@@ -35,24 +35,24 @@ namespace LordeNo.DataSource.Common.Models.Data.Snaps
                 new QualifiedSignalSnapProperty<double>( ttExpectedUSec,
                                                          "ExpectedTransitTime",
                                                          Units.Time.MicroSeconds3Prec),
-                hasValue: ( caller == ESignalSnapCaller.Loop )  );
+                isRelevant: ( caller == ESignalSnapCaller.Loop )  );
             // The measured transit time is present for every caller except FlowLoop.
             this.TransitTimeMeasured = new Optional<IQualifiedSignalSnapProperty<double>>(
                 new QualifiedSignalSnapProperty<double>( ttMeasuredUSec,
                                                          "MeasuredTransitTime", 
                                                          Units.Time.MicroSeconds3Prec),
-                hasValue: ( caller != ESignalSnapCaller.FlowLoop) );
+                isRelevant: ( caller != ESignalSnapCaller.FlowLoop) );
             // Gain and SNR are present for every caller except TTDetLoop.
             this.Gain = new Optional<IQualifiedSignalSnapProperty<double>>(
                 new QualifiedSignalSnapProperty<double>( gain,
                                                          "Gain",
                                                          Units.Gain.Decibel2Prec),
-                hasValue: ( caller != ESignalSnapCaller.TTDetLoop ) );
+                isRelevant: ( caller != ESignalSnapCaller.TTDetLoop ) );
             this.SNR = new Optional<IQualifiedSignalSnapProperty<double>>(
                 new QualifiedSignalSnapProperty<double>( snr,
                                                          "SNR",
                                                          Units.NoiseRate.Decibel2Prec),
-                hasValue: ( caller != ESignalSnapCaller.TTDetLoop ) );
+                isRelevant: ( caller != ESignalSnapCaller.TTDetLoop ) );
             // The split up and down SCNR values are absent for FlowLoop and TTDetLoop. FlowLoop
             // reports the combined SCNR instead, so SCNR and SCNRUp/SCNRDown are never both
             // present.
@@ -60,19 +60,19 @@ namespace LordeNo.DataSource.Common.Models.Data.Snaps
                 new QualifiedSignalSnapProperty<double>( scnrUp,
                                                          "SCNRUp",
                                                          Units.NoiseRate.Decibel2Prec),
-                hasValue: ( caller != ESignalSnapCaller.FlowLoop && caller != ESignalSnapCaller.TTDetLoop ) );
+                isRelevant: ( caller != ESignalSnapCaller.FlowLoop && caller != ESignalSnapCaller.TTDetLoop ) );
             // The combined SCNR is only present for FlowLoop, the opposite of the up and down
             // pair.
             this.SCNR = new Optional<IQualifiedSignalSnapProperty<double>>(
                 new QualifiedSignalSnapProperty<double>( scnr,
                                                          "SCNR",
                                                          Units.NoiseRate.Decibel2Prec),
-                hasValue: ( caller == ESignalSnapCaller.FlowLoop ) );
+                isRelevant: ( caller == ESignalSnapCaller.FlowLoop ) );
             this.SCNRDown = new Optional<IQualifiedSignalSnapProperty<double>>(
                 new QualifiedSignalSnapProperty<double>( scnrDown,
                                                          "SCNRDown",
                                                          Units.NoiseRate.Decibel2Prec),
-                hasValue: ( caller != ESignalSnapCaller.FlowLoop && caller != ESignalSnapCaller.TTDetLoop ) );
+                isRelevant: ( caller != ESignalSnapCaller.FlowLoop && caller != ESignalSnapCaller.TTDetLoop ) );
             // Window start and sampling rate are always present, whatever the caller.
             this.WindowStart = new QualifiedSignalSnapProperty<double>( windowStartUSec,
                                                                         "WindowStart",

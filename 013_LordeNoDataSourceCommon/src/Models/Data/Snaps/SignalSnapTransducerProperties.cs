@@ -36,24 +36,24 @@ namespace LordeNo.DataSource.Common.Models.Data.Snaps
                 new QualifiedSignalSnapProperty<double>( misPosMm ?? default(double),
                                                          "TransducerMisPositioning",
                                                          Units.Length.Millimeters2Prec),
-                hasValue: ( misPosMm != null) );
+                isRelevant: ( misPosMm != null) );
             this.GeomMisPositioning = new Optional<IQualifiedSignalSnapProperty<double>>(
                 new QualifiedSignalSnapProperty<double>( geomMisposMm ?? default(double),
                                                          "TransducerGeomMisPositioning",
                                                          Units.Length.Millimeters2Prec),
-                hasValue: ( geomMisposMm != null) );
+                isRelevant: ( geomMisposMm != null) );
             // The name string is used as given, spelling included. Changing it would change any
             // lookup keyed on it.
             this.KeilTemperature = new Optional<IQualifiedSignalSnapProperty<double>>(
                 new QualifiedSignalSnapProperty<double>( keilTemp ?? default(double),
                                                          "TransducerTemperauture",
                                                          Units.Temperature.Celsius2Prec),
-                hasValue: ( keilTemp != null) );
+                isRelevant: ( keilTemp != null) );
             this.WiKoppelTemperature = new Optional<IQualifiedSignalSnapProperty<double>>(
                 new QualifiedSignalSnapProperty<double>( koppelTemp ?? default(double),
                                                          "WaveInjectorTemp",
                                                          Units.Temperature.Celsius2Prec),
-                hasValue: ( koppelTemp != null) );
+                isRelevant: ( koppelTemp != null) );
         }
         
         [TypeConverter( typeof(ExpandableObjectConverter))]

@@ -1,7 +1,7 @@
 using LordeNo.Contracts.Common;
 using LordeNo.Contracts.DataSource;
 using LordeNo.DataSource.ArmFluxus;
-using LordeNo.Definitions.Units;
+using static LordeNo.Definitions.Units;
 
 namespace LordeNo.DataSource.Common.Models.Setup.GlobalSetup
 {

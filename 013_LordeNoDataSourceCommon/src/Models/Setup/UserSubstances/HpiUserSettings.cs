@@ -1,6 +1,7 @@
 using System.Linq;
 using LordeNo.Contracts.Common;
 using LordeNo.DataSource.ArmFluxus;
+using JetBrains.Annotations;
 using LordeNo.DataSource.Common.Annotations;
 using LordeNo.DataSource.Common.Generated;
 using LordeNo.Definitions;

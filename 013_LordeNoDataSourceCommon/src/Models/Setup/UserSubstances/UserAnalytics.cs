@@ -1,4 +1,6 @@
 using LordeNo.Contracts.Common;
+using LordeNo.Definitions;
+using JetBrains.Annotations;
 using LordeNo.DataSource.Common.Annotations;
 using LordeNo.DataSource.Common.Generated;
 using GardeVik.Tools.TraceLog;
