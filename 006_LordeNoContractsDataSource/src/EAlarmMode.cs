@@ -7,6 +7,8 @@ namespace LordeNo.Contracts.DataSource
   {
     NonHold = 0x00,
     HoldAWhile = 0x01,
-    Hold = 0x02
+    Hold = 0x02,
+    // Alarm mode the data source code names but this enum lacked.
+    ABS = 0x03,
   }
 }

@@ -22,6 +22,9 @@ namespace LordeNo.Contracts.DataSource
     Baudrate115200 = 13,
     Baudrate230400 = 14,
     Baudrate460800 = 15,
-    Baudrate500000 = 16
+    Baudrate500000 = 16,
+    // Rates the setup code offers that have no member above.
+    Baudrate600 = 17,
+    Baudrate921600 = 18,
   }
 }

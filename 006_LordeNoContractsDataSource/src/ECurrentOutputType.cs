@@ -7,6 +7,8 @@ namespace LordeNo.Contracts.DataSource
   {
     Active = 0,
     Passive = 1,
-    Switchable = 2
+    Switchable = 2,
+    // Current output without measurement (main modes).
+    j_E8os_WithoutMeasure = 3,
   }
 }

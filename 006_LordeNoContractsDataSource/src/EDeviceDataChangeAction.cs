@@ -12,6 +12,8 @@ namespace LordeNo.Contracts.DataSource
     AddedDataSets = 4,
     RemovedDataSet = 5,
     RemovedDataSetPoints = 6,
-    MonitoredDataSet = 7
+    MonitoredDataSet = 7,
+    // Points or series added to a data set.
+    AddedDataSetPoints = 8,
   }
 }

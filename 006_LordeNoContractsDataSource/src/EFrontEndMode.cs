@@ -13,6 +13,8 @@ namespace LordeNo.Contracts.DataSource
     Alh5 = 5,
     Apmx = 6,
     Aqua = 7,
-    Ap54 = 8
+    Ap54 = 8,
+    // Front end the global setups check for.
+    E1PAandTDC = 9,
   }
 }

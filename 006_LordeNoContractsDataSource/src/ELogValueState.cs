@@ -11,5 +11,7 @@ namespace LordeNo.Contracts.DataSource
     NeverSet = 0x03,
     Unknown = 0x04,
     Frozen = 0x05,
+    // Logged value above its range (stored as 1e35).
+    Exceeding = 0x06,
   }
 }

@@ -9,6 +9,9 @@ namespace LordeNo.Contracts.DataSource
     Temperature = 1,
     Current = 2,
     Voltage = 3,
-    Binary = 4
+    Binary = 4,
+    // Input kinds for the user-value quantities of generic inputs.
+    CombinedError = 5,
+    AnalogOutput = 6,
   }
 }

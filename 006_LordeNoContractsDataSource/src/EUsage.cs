@@ -7,6 +7,8 @@ namespace LordeNo.Contracts.DataSource
   {
     FactoryDefault,
     Off,
-    On
+    On,
+    // Automatic within the measurement (device usage value 3, EnumUsageAuto).
+    InMeasurementAutomatic = 3,
   }
 }

@@ -10,6 +10,8 @@ namespace LordeNo.Contracts.DataSource
     WaveInjectorSpecialWI = 2,
     WaveInjectorWI200 = 3,
     WaveInjectorWI400 = 4,
-    WaveInjectorWI400KG = 5
+    WaveInjectorWI400KG = 5,
+    // Default wave injector of a channel.
+    DoubleCylinder = 6,
   }
 }

@@ -127,9 +127,9 @@ namespace LordeNo.DataSource.ArmFluxus
 					case PicModSpecIsPassive:
 						return ECurrentOutputType.Passive;
 					case PicModSpecIsActivePassive:
-						return ECurrentOutputType.ActivePassive;
+						return ECurrentOutputType.Switchable;
 					default:
-						return ECurrentOutputType.ActivePassive;
+						return ECurrentOutputType.Switchable;
 				}
 			}
 		}

@@ -312,23 +312,23 @@ namespace LordeNo.DataSource.ArmFluxus
 
                     switch (loggerCol)
                     {
-                        case ELoggerCol.DensityReaderFluidFlowFlag: // 10
-                        case ELoggerCol.DensityReaderDensityFlag: // 11
-                        case ELoggerCol.RHO_APV_VALUE: // 75
-                        case ELoggerCol.RHO_GLO_VALUE: // 76
-                        case ELoggerCol.RHO_GHO_VALUE: // 77
-                        case ELoggerCol.RHO_OIL_VALUE: // 78
-                        case ELoggerCol.RHO_WAT_VALUE: // 79
-                        case ELoggerCol.RHO_WAX_VALUE: // 80
+                        case ELoggerCol.VolumePos: // 10
+                        case ELoggerCol.VolumeNeg: // 11
+                        case ELoggerCol.NormVolumePos: // 75
+                        case ELoggerCol.NormVolumeNeg: // 76
+                        case ELoggerCol.MassPos: // 77
+                        case ELoggerCol.MassNeg: // 78
+                        case ELoggerCol.HeatPos: // 79
+                        case ELoggerCol.HeatNeg: // 80
                             m_ChunkDescriptions[i].Item[currentitempos].Size = 8;
                             break;
-                        case ELoggerCol.DensityReaderBlockageFlag: // 36
+                        case ELoggerCol.DiagErrorBits: // 36
                             m_ChunkDescriptions[i].Item[currentitempos].Size = 1;
                             break;
-                        case ELoggerCol.LogDateTime: // 89
+                        case ELoggerCol.ChannelInfoBits: // 89
                             m_ChunkDescriptions[i].Item[currentitempos].Size = 4;
                             break;
-                        case ELoggerCol.CounterValue: // 96
+                        case ELoggerCol.Milliseconds: // 96
                             m_ChunkDescriptions[i].Item[currentitempos].Size = 2;
                             break;
                         default:
@@ -402,13 +402,13 @@ namespace LordeNo.DataSource.ArmFluxus
                                     ELogValType logValType = (ELogValType)column.LogValType_ENUM;
                                     switch (logValType)
                                     {
-                                        case ELogValType.String:
+                                        case ELogValType.Boolean8Bit:
                                             value = pointReader.ReadByte();
                                             break;
-                                        case ELogValType.Double:
+                                        case ELogValType.Double64Bit:
                                             value = pointReader.ReadDouble();
                                             break;
-                                        case ELogValType.Int:
+                                        case ELogValType.Int32Bit:
                                             value = pointReader.ReadInt32();
                                             break;
                                     }
@@ -431,7 +431,7 @@ namespace LordeNo.DataSource.ArmFluxus
                                         case (byte) ELogValueState.Unknown:
                                             value = 1e37;
                                             break;
-                                        case (byte) ELogValueState.NotReady:
+                                        case (byte) ELogValueState.NeverSet:
                                             value = 1e36;
                                             break;
                                         case (byte) ELogValueState.Exceeding:
@@ -446,27 +446,27 @@ namespace LordeNo.DataSource.ArmFluxus
 
                                     switch (loggerCol)
                                     {
-                                        case ELoggerCol.DensityReaderBlockageFlag: // 36
+                                        case ELoggerCol.DiagErrorBits: // 36
                                             byte valueByte = (byte)value;
                                             dataWriter.Write(valueByte);
                                             break;
 
-                                        case ELoggerCol.DensityReaderFluidFlowFlag: // 10
-                                        case ELoggerCol.DensityReaderDensityFlag: // 11
-                                        case ELoggerCol.RHO_APV_VALUE: // 75
-                                        case ELoggerCol.RHO_GLO_VALUE: // 76
-                                        case ELoggerCol.RHO_GHO_VALUE: // 77
-                                        case ELoggerCol.RHO_OIL_VALUE: // 78
-                                        case ELoggerCol.RHO_WAT_VALUE: // 79
-                                        case ELoggerCol.RHO_WAX_VALUE: // 80
+                                        case ELoggerCol.VolumePos: // 10
+                                        case ELoggerCol.VolumeNeg: // 11
+                                        case ELoggerCol.NormVolumePos: // 75
+                                        case ELoggerCol.NormVolumeNeg: // 76
+                                        case ELoggerCol.MassPos: // 77
+                                        case ELoggerCol.MassNeg: // 78
+                                        case ELoggerCol.HeatPos: // 79
+                                        case ELoggerCol.HeatNeg: // 80
                                             double value4Byte = (double)value;
                                             dataWriter.Write(value4Byte);
                                             break;
-                                        case ELoggerCol.LogDateTime: // 89
+                                        case ELoggerCol.ChannelInfoBits: // 89
                                             int int4Int = (int)value;
                                             dataWriter.Write(int4Int);
                                             break;
-                                        case ELoggerCol.CounterValue: // 96
+                                        case ELoggerCol.Milliseconds: // 96
                                             ushort ushortCounter = (ushort)value;
                                             dataWriter.Write(ushortCounter);
                                             break;
@@ -524,12 +524,12 @@ namespace LordeNo.DataSource.ArmFluxus
                     colSizes.Add(item.Size);
 
                     // V is the only one we care about in this case
-                    if (loggerCol == ELoggerCol.Virtual)
+                    if (loggerCol == ELoggerCol.NoCol)
                     {
                         measuringSetCol.RID = rid;
                     }
 
-                    if (loggerCol == ELoggerCol.LogDateTime)
+                    if (loggerCol == ELoggerCol.ChannelInfoBits)
                     {
                         virtualBitColsNeeded = true;
                     }
@@ -541,7 +541,7 @@ namespace LordeNo.DataSource.ArmFluxus
                 {
                     foreach (ELoggerCol loggerCol in DataSeriesConstants.LoggerColBits.Keys)
                     {
-                        columns.Add(CreateMeasuringSetCol(index++, channel, loggerCol, GPP.Virtual));
+                        columns.Add(CreateMeasuringSetCol(index++, channel, loggerCol, GPP.Bit));
                         colSizes.Add(0);
                     }
                 }
@@ -557,7 +557,7 @@ namespace LordeNo.DataSource.ArmFluxus
                 Idx = index,
                 Chan = channel,
                 ColID = (uint)loggerCol,
-                LogValType_ENUM = (uint)ELogValType.Double,
+                LogValType_ENUM = (uint)ELogValType.Double64Bit,
                 GPP_ENUM = (uint)gpp,
 
                 Int2Akt = new MeasuringSetColInt2Akt
@@ -630,7 +630,7 @@ namespace LordeNo.DataSource.ArmFluxus
                                     }
                                     else if (colSizes[columnIndex] == 4)
                                     {
-                                        if (cols[columnIndex].ColID == (uint)ELoggerCol.LogDateTime)
+                                        if (cols[columnIndex].ColID == (uint)ELoggerCol.ChannelInfoBits)
                                         {
                                             var valueFromBuffer = dataReader.ReadInt32();
                                             flags = valueFromBuffer;
@@ -717,7 +717,7 @@ namespace LordeNo.DataSource.ArmFluxus
             const double notReadyValue = 1.0e36;
             if (value.InRange(notReadyValue - delta * notReadyValue, notReadyValue + delta * notReadyValue))
             {
-                return ELogValueState.NotReady;
+                return ELogValueState.NeverSet;
             }
 
             const double invalidValue = 1.0e37;
@@ -740,41 +740,41 @@ namespace LordeNo.DataSource.ArmFluxus
             string nameOfInput = String.Empty;
             switch (logCol)
             {
-                case ELoggerCol.FluidTempAuxiliary: // 12
+                case ELoggerCol.TemperatureAux: // 12
                     nameOfInput = physicalChannel.InputLinkage.FluidTempAux.MeasuredBy;
                     break;
-                case ELoggerCol.FluidTemperature: // 13
-                case ELoggerCol.FluidTemperatureCalc: // 101
+                case ELoggerCol.TemperatureFluid: // 13
+                case ELoggerCol.TemperatureDiff: // 101
                     nameOfInput = physicalChannel.InputLinkage.FluidTemp.MeasuredBy;
                     break;
-                case ELoggerCol.FluidPressure:
+                case ELoggerCol.PressureFluid:
                     nameOfInput = physicalChannel.InputLinkage.FluidPressure.MeasuredBy;
                     break;
-                case ELoggerCol.FluidPressureAux:
+                case ELoggerCol.PressureAux:
                     nameOfInput = physicalChannel.InputLinkage.FluidPressureAux.MeasuredBy;
                     break;
-                case ELoggerCol.FluidDensity:
+                case ELoggerCol.Density:
                     nameOfInput = physicalChannel.InputLinkage.FluidDensity.MeasuredBy;
                     break;
-                case ELoggerCol.FluidViscosity:
+                case ELoggerCol.KinematicViscosity:
                     nameOfInput = physicalChannel.InputLinkage.FluidViscosity.MeasuredBy;
                     break;
-                case ELoggerCol.FluidViscosityDYN:
+                case ELoggerCol.DynamicViscosity:
                     nameOfInput = physicalChannel.InputLinkage.FluidViscosityDYN.MeasuredBy;
                     break;
                 case ELoggerCol.GasCompFactor:
                     nameOfInput = physicalChannel.InputLinkage.GasCompFactor.MeasuredBy;
                     break;
-                case ELoggerCol.Common1Value: // 85
+                case ELoggerCol.CommonInput1: // 85
                     nameOfInput = physicalChannel.InputLinkage.Common1.MeasuredBy;
                     break;
-                case ELoggerCol.Common2Value: // 86
+                case ELoggerCol.CommonInput2: // 86
                     nameOfInput = physicalChannel.InputLinkage.Common2.MeasuredBy;
                     break;
-                case ELoggerCol.Common3Value: // 87
+                case ELoggerCol.CommonInput3: // 87
                     nameOfInput = physicalChannel.InputLinkage.Common3.MeasuredBy;
                     break;
-                case ELoggerCol.Common4Value: // 88
+                case ELoggerCol.CommonInput4: // 88
                     nameOfInput = physicalChannel.InputLinkage.Common4.MeasuredBy;
                     break;
             }

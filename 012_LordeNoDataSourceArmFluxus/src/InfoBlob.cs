@@ -91,7 +91,7 @@ namespace LordeNo.DataSource.ArmFluxus
                     return "SERIAL";
                 case EDeviceConnectionType.Bluetooth:
                     return "BLUETOOTH";
-                case EDeviceConnectionType.Ethernet:
+                case EDeviceConnectionType.TCP:
                     return "ETHERNET";
                 case EDeviceConnectionType.USB:
                     return "USB";

@@ -138,12 +138,12 @@ namespace LordeNo.DataSource.ArmFluxus
         private static EProcessInputType GetTypeFromDeviceDescription(string name, Device deviceDescription)
         {
             if (deviceDescription == null)
-                return EProcessInputType.Standard;
+                return EProcessInputType.Unknown;
 
             DeviceProcessInput foundInput = deviceDescription.ProcessInputs.FirstOrDefault(oneElem => string.Equals(oneElem.Name, name));
             if (foundInput == null)
             {
-                return EProcessInputType.Standard;
+                return EProcessInputType.Unknown;
             }
 
             return (EProcessInputType)foundInput.ProcInpKind_ENUM;
@@ -213,31 +213,31 @@ namespace LordeNo.DataSource.ArmFluxus
             GPP Gpp = gpp;
             switch (Gpp)
             {
-                case GPP.GPP_NUMBER:
+                case GPP.Undef:
                     return InputPhyProp_t.InputPhyProp_Generic;
-                case GPP.GPP_USERVALUE_WITH_HIGHEST_PRIORITY:
+                case GPP.UserValue:
                     return InputPhyProp_t.InputPhyProp_UserValue;
-                case GPP.GPP_TEMPERATURE_WITH_NORMAL_PRIORITY:
+                case GPP.Temperature:
                     return InputPhyProp_t.InputPhyProp_Temperature;
-                case GPP.GPP_PRESSURE_WITH_LOWER_PRIORITY:
+                case GPP.Pressure:
                     return InputPhyProp_t.InputPhyProp_Pressure;
-                case GPP.GPP_DENSITY_ATSENSOR:
+                case GPP.Density:
                     return InputPhyProp_t.InputPhyProp_Density;
-                case GPP.GPP_VISCOSITY_AT_SENSOR_KIN:
+                case GPP.ViscosityKIN:
                     return InputPhyProp_t.InputPhyProp_KinViscosity;
-                case GPP.GPP_VISCOSITY_AT_SENSOR_DYN:
+                case GPP.ViscosityDYN:
                     return InputPhyProp_t.InputPhyProp_DynViscosity;
-                case GPP.GPP_GAS_COMPRESSIBILITY_FACTOR:
+                case GPP.GasCompFactor:
                     return InputPhyProp_t.InputPhyProp_GasCompFactor;
-                case GPP.GPP_CONDUCTIVITY_CONDUCTANCE:
+                case GPP.Conductance:
                     return InputPhyProp_t.InputPhyProp_Conductance;
-                case GPP.GPP_PH_VALUE_WITH_HIGH_PRIORITY:
+                case GPP.pHValue:
                     return InputPhyProp_t.InputPhyProp_pHValue;
-                case GPP.GPP_SOUND_SPEED_WITH_LOW_PRIORITY:
+                case GPP.SoundSpeed:
                     return InputPhyProp_t.InputPhyProp_SoundSpeed;
-                case GPP.GPP_VOLUMEFLOW:
+                case GPP.VolumeFlow:
                     return InputPhyProp_t.InputPhyProp_VolumeFlow;
-                case GPP.GPP_FLUID_SELECTOR:
+                case GPP.FluidIndex:
                     return InputPhyProp_t.InputPhyProp_FluidSelector;
 
                 case GPP.GPP_USERVALUE1:
@@ -289,59 +289,59 @@ namespace LordeNo.DataSource.ArmFluxus
                     switch (type)
                     {
                         case EProcessInputType.Temperature:
-                            return GPP.GPP_TEMPERATURE_WITH_NORMAL_PRIORITY;
+                            return GPP.Temperature;
 
                             case EProcessInputType.CombinedError:
                             return GPP.GPP_USERVALUE1;
 
-                        case EProcessInputType.BinaryInput:
+                        case EProcessInputType.Binary:
                             return GPP.GPP_USERVALUE2;
 
                         case EProcessInputType.AnalogOutput:
                             return GPP.GPP_USERVALUE3;
 
                         default:
-                            return GPP.GPP_NUMBER;
+                            return GPP.Undef;
                     }
 
                 case InputPhyProp_t.InputPhyProp_UserValue:
-                    return GPP.GPP_USERVALUE_WITH_HIGHEST_PRIORITY;
+                    return GPP.UserValue;
 
                 case InputPhyProp_t.InputPhyProp_Temperature:
-                    return GPP.GPP_TEMPERATURE_WITH_NORMAL_PRIORITY;
+                    return GPP.Temperature;
 
                 case InputPhyProp_t.InputPhyProp_Pressure:
-                    return GPP.GPP_PRESSURE_WITH_LOWER_PRIORITY;
+                    return GPP.Pressure;
 
                 case InputPhyProp_t.InputPhyProp_Density:
-                    return GPP.GPP_DENSITY_ATSENSOR;
+                    return GPP.Density;
 
                 case InputPhyProp_t.InputPhyProp_KinViscosity:
-                    return GPP.GPP_VISCOSITY_AT_SENSOR_KIN;
+                    return GPP.ViscosityKIN;
 
                 case InputPhyProp_t.InputPhyProp_DynViscosity:
-                    return GPP.GPP_VISCOSITY_AT_SENSOR_DYN;
+                    return GPP.ViscosityDYN;
 
                 case InputPhyProp_t.InputPhyProp_GasCompFactor:
-                    return GPP.GPP_GAS_COMPRESSIBILITY_FACTOR;
+                    return GPP.GasCompFactor;
 
                 case InputPhyProp_t.InputPhyProp_Conductance:
-                    return GPP.GPP_CONDUCTIVITY_CONDUCTANCE;
+                    return GPP.Conductance;
 
                 case InputPhyProp_t.InputPhyProp_pHValue:
-                    return GPP.GPP_PH_VALUE_WITH_HIGH_PRIORITY;
+                    return GPP.pHValue;
 
                 case InputPhyProp_t.InputPhyProp_SoundSpeed:
-                    return GPP.GPP_SOUND_SPEED_WITH_LOW_PRIORITY;
+                    return GPP.SoundSpeed;
 
                 case InputPhyProp_t.InputPhyProp_VolumeFlow:
-                    return GPP.GPP_VOLUMEFLOW;
+                    return GPP.VolumeFlow;
 
                 case InputPhyProp_t.InputPhyProp_FluidSelector:
-                    return GPP.GPP_FLUID_SELECTOR;
+                    return GPP.FluidIndex;
 
                 default:
-                    return GPP.GPP_NUMBER;
+                    return GPP.Undef;
             }
         }
 

@@ -18,12 +18,12 @@ namespace LordeNo.DataSource.Common
         /// </summary>
         private static readonly Dictionary<EBaudrate, int> s_BaudRateMapping = new Dictionary<EBaudrate, int>()
         {
-            { EBaudrate.br300, 300 },
-            { EBaudrate.br1200, 1200 },
-            { EBaudrate.br2400, 2400 },
-            { EBaudrate.br4800, 4800 },
-            { EBaudrate.br9600, 9600 },
-            { EBaudrate.br19200, 19200 },
+            { EBaudrate.Baudrate300, 300 },
+            { EBaudrate.Baudrate1200, 1200 },
+            { EBaudrate.Baudrate2400, 2400 },
+            { EBaudrate.Baudrate4800, 4800 },
+            { EBaudrate.Baudrate9600, 9600 },
+            { EBaudrate.Baudrate19200, 19200 },
         };
 
         /// <summary>
@@ -32,9 +32,9 @@ namespace LordeNo.DataSource.Common
         /// </summary>
         private static readonly Dictionary<EParity, int> s_ParityMapping = new Dictionary<EParity, int>()
         {
-            {EParity.none, 0},
-            {EParity.odd, 1},
-            {EParity.even, 2}
+            {EParity.None, 0},
+            {EParity.Odd, 1},
+            {EParity.Even, 2}
         };
 
         /// <summary>
@@ -43,8 +43,8 @@ namespace LordeNo.DataSource.Common
         /// </summary>
         private static readonly Dictionary<EStopBits, int> s_StopBitsMapping = new Dictionary<EStopBits, int>()
         {
-            {EStopBits.one, 1},
-            {EStopBits.two, 2},
+            {EStopBits.StopBits1, 1},
+            {EStopBits.StopBits2, 2},
         };
 
         public enum ConvertOldBinaryResult
@@ -80,9 +80,9 @@ namespace LordeNo.DataSource.Common
         }
 
         #region receive flx file from v2.7
-        public const EBaudrate DefaultBaudrate = EBaudrate.br9600;
-        public const EParity DefaultParity = EParity.even;
-        public const EStopBits DefaultStopBits = EStopBits.two;
+        public const EBaudrate DefaultBaudrate = EBaudrate.Baudrate9600;
+        public const EParity DefaultParity = EParity.Even;
+        public const EStopBits DefaultStopBits = EStopBits.StopBits2;
 
         private static bool IsValid(EStopBits stopBits)
         {
@@ -148,15 +148,15 @@ namespace LordeNo.DataSource.Common
             switch (parity)
             {
                 case System.IO.Ports.Parity.None:
-                    return EParity.none;
+                    return EParity.None;
                 case System.IO.Ports.Parity.Odd:
-                    return EParity.odd;
+                    return EParity.Odd;
                 case System.IO.Ports.Parity.Even:
-                    return EParity.even;
+                    return EParity.Even;
                 case System.IO.Ports.Parity.Mark:
-                    return EParity.mark;
+                    return EParity.Mark;
                 case System.IO.Ports.Parity.Space:
-                    return EParity.space;
+                    return EParity.Space;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(parity), parity, null);
             }
@@ -167,13 +167,13 @@ namespace LordeNo.DataSource.Common
             switch (stopBits)
             {
                 case System.IO.Ports.StopBits.None:
-                    return EStopBits.na;
+                    return EStopBits.Default;
                 case System.IO.Ports.StopBits.One:
-                    return EStopBits.one;
+                    return EStopBits.StopBits1;
                 case System.IO.Ports.StopBits.Two:
-                    return EStopBits.two;
+                    return EStopBits.StopBits2;
                 case System.IO.Ports.StopBits.OnePointFive:
-                    return EStopBits.onePointFive;
+                    return EStopBits.StopBits1point5;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(stopBits), stopBits, null);
             }

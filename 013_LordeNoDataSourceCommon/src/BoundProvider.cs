@@ -44,71 +44,71 @@ namespace LordeNo.DataSource.Common
                     return ArmFluxusDefaults.MinMax.WithoutBoundsPositive.AsDouble;
 
                 // aBURST uses the single-bit range, so only 0 and 1 are expected.
-                case GPP.aBURST:
+                case GPP.Bit:
                     return ArmFluxusDefaults.MinMax.User.Bit.AsDouble;
 
-                case GPP.SignalGain:
+                case GPP.Gain:
                     return ArmFluxusDefaults.MinMax.SignalGain.AsDouble;
 
-                case GPP.SignalAmplitude:
+                case GPP.Amplitude:
                     return ArmFluxusDefaults.MinMax.SignalAmplitude.AsDouble;
 
-                case GPP.SignalQuality:
+                case GPP.Quality:
                     return ArmFluxusDefaults.MinMax.SignalQuality.AsDouble;
 
-                case GPP.SignalSCNR:
+                case GPP.NoiseRate:
                     return ArmFluxusDefaults.MinMax.SignalSCNR.AsDouble;
 
-                case GPP.UserPercentage:
+                case GPP.Percent:
                     return ArmFluxusDefaults.MinMax.User.IntPercentage.AsDouble;
 
-                case GPP.FluidTemperature:
+                case GPP.Temperature:
                     return ArmFluxusDefaults.MinMax.Temperature.AsDouble;
 
-                case GPP.FluidPressure:
+                case GPP.Pressure:
                     return ArmFluxusDefaults.MinMax.FluidPressure.AsDouble;
 
-                case GPP.FluidDensity:
+                case GPP.Density:
                     return ArmFluxusDefaults.MinMax.FluidDensity.AsDouble;
 
-                case GPP.FluidViscosityKIN:
+                case GPP.ViscosityKIN:
                     return ArmFluxusDefaults.MinMax.FluidViscosityKIN.AsDouble;
 
-                case GPP.FluidViscosityDYN:
+                case GPP.ViscosityDYN:
                     return ArmFluxusDefaults.MinMax.FluidViscosityDYN.AsDouble;
 
-                case GPP.FluidVolumeComprFact:
+                case GPP.GasCompFactor:
                     return ArmFluxusDefaults.MinMax.FluidGasCompFactor.AsDouble;
 
-                case GPP.FluidPhWert:
+                case GPP.pHValue:
                     return ArmFluxusDefaults.MinMax.FluidPhWert.AsDouble;
 
-                case GPP.FluidSoundspeed:
+                case GPP.SoundSpeed:
                     return ArmFluxusDefaults.MinMax.Soundspeed.AsDouble;
 
                 case GPP.FlowVelocity:
                     return ArmFluxusDefaults.MinMax.FlowVelocity.AsDouble;
 
-                case GPP.HPIApi:
+                case GPP.API:
                     return ArmFluxusDefaults.MinMax.HPIApi.AsDouble;
 
-                case GPP.HPIVcf1:
-                case GPP.HPIVcf2:
+                case GPP.VCF:
+                case GPP.VCP:
                     return ArmFluxusDefaults.MinMax.HPIVcf.AsDouble;
 
-                case GPP.FluidFractionMol:
+                case GPP.FractionMol:
                     return ArmFluxusDefaults.MinMax.AnaFractionMol.AsDouble;
 
-                case GPP.FluidFractionMass:
+                case GPP.FractionMass:
                     return ArmFluxusDefaults.MinMax.AnaFractionMass.AsDouble;
 
-                case GPP.FluidFractionVolume:
+                case GPP.FractionVolume:
                     return ArmFluxusDefaults.MinMax.AnaFractionVolume.AsDouble;
 
-                case GPP.HpiCpl:
+                case GPP.CPL:
                     return ArmFluxusDefaults.MinMax.HPICpl.AsDouble;
 
-                case GPP.ViscosityGradeAUTO:
+                case GPP.ViscGrade:
                     return ArmFluxusDefaults.MinMax.ViscGrade.AsDouble;
 
                 // The percent form of the symmetry quotient reuses the dry-matter range; the plain
@@ -116,13 +116,13 @@ namespace LordeNo.DataSource.Common
                 case GPP.SymmetryQuotientPercent:
                     return ArmFluxusDefaults.MinMax.DryMatter.AsDouble;
 
-                case GPP.Salinity:
+                case GPP.Sanility:
                     return ArmFluxusDefaults.MinMax.Salinity.AsDouble;
                 // UserPercentage5 takes the humidity range rather than the integer-percentage
                 // range used for UserPercentage.
-                case GPP.UserPercentage5:
+                case GPP.Humidity:
                     return ArmFluxusDefaults.MinMax.Humidity.AsDouble;
-                case GPP.FluidRefractionIndexDiff:
+                case GPP.RefractionIndex:
                     return ArmFluxusDefaults.MinMax.FluidRefractionIndexDiff.AsDouble;
                 case GPP.Symmetry:
                     return ArmFluxusDefaults.MinMax.Symmetry.AsDouble;

@@ -60,10 +60,10 @@ namespace LordeNo.DataSource.Common
             RemoteActions = new List<IRemoteAction>
             {
                 new RemoteAction(ERemoteActionType.SignalLock, remoteActions.SignalLock, dataChangedHandler),
-                new RemoteAction(ERemoteActionType.Stop, remoteActions.StopTotalizer, dataChangedHandler),
-                new RemoteAction(ERemoteActionType.Reset, remoteActions.ResetTotalizer, dataChangedHandler),
-                new RemoteAction(ERemoteActionType.FastFood, remoteActions.ActivateFastFood, dataChangedHandler),
-                new RemoteAction(ERemoteActionType.Calculation, remoteActions.NoCalcChanUse, dataChangedHandler),
+                new RemoteAction(ERemoteActionType.StopTotalizer, remoteActions.StopTotalizer, dataChangedHandler),
+                new RemoteAction(ERemoteActionType.ResetTotalizer, remoteActions.ResetTotalizer, dataChangedHandler),
+                new RemoteAction(ERemoteActionType.ActivateFastFood, remoteActions.ActivateFastFood, dataChangedHandler),
+                new RemoteAction(ERemoteActionType.NoCalcChanUse, remoteActions.NoCalcChanUse, dataChangedHandler),
             };
 
             // Dunno why, but some xml files come with the alarm node present but empty. So be it.
@@ -87,27 +87,27 @@ namespace LordeNo.DataSource.Common
 
             // Each container's getter and setter go through primaryResultAndUnits.Units on every
             // call. Nothing is cached, so a later change to the generated object shows up at once.
-            m_PrimaryResultUnitsFlowVelocity = Helpers.Register(new UnitContainer(GPP.GPP_FLOW_VELOCITY, 
+            m_PrimaryResultUnitsFlowVelocity = Helpers.Register(new UnitContainer(GPP.FlowVelocity, 
                 () => primaryResultAndUnits.Units.FlowVelocity_ENUM, u => { primaryResultAndUnits.Units.FlowVelocity_ENUM = u; }), m_AllUnits);
-            m_PrimaryResultUnitsVolumeFlow = Helpers.Register(new UnitContainer(GPP.GPP_VOLUME_FLOW,
+            m_PrimaryResultUnitsVolumeFlow = Helpers.Register(new UnitContainer(GPP.VolumeFlow,
                 () => primaryResultAndUnits.Units.VolumeFlow_ENUM, u => { primaryResultAndUnits.Units.VolumeFlow_ENUM = u; }), m_AllUnits);
-            m_PrimaryResultUnitsVolumeTotal = Helpers.Register(new UnitContainer(GPP.GPP_VOLUME_TOTAL,
+            m_PrimaryResultUnitsVolumeTotal = Helpers.Register(new UnitContainer(GPP.VolumeTotal,
                 () => primaryResultAndUnits.Units.VolumeTotal_ENUM, u => { primaryResultAndUnits.Units.VolumeTotal_ENUM = u; }), m_AllUnits);
-            m_PrimaryResultUnitsMassFlow = Helpers.Register(new UnitContainer(GPP.GPP_MASS_FLOW,
+            m_PrimaryResultUnitsMassFlow = Helpers.Register(new UnitContainer(GPP.MassFlow,
                 () => primaryResultAndUnits.Units.MassFlow_ENUM, u => { primaryResultAndUnits.Units.MassFlow_ENUM = u; }), m_AllUnits);
-            m_PrimaryResultUnitsMassTotal = Helpers.Register(new UnitContainer(GPP.GPP_MASS_TOTAL,
+            m_PrimaryResultUnitsMassTotal = Helpers.Register(new UnitContainer(GPP.MassTotal,
                 () => primaryResultAndUnits.Units.MassTotal_ENUM, u => { primaryResultAndUnits.Units.MassTotal_ENUM = u; }), m_AllUnits);
-            m_PrimaryResultUnitsHeatFlow = Helpers.Register(new UnitContainer(GPP.GPP_HEAT_FLOW,
+            m_PrimaryResultUnitsHeatFlow = Helpers.Register(new UnitContainer(GPP.HeatFlow,
                 () => primaryResultAndUnits.Units.HeatFlow_ENUM, u => { primaryResultAndUnits.Units.HeatFlow_ENUM = u; }), m_AllUnits);
-            m_PrimaryResultUnitsHeatTotal = Helpers.Register(new UnitContainer(GPP.GPP_HEAT_TOTAL,
+            m_PrimaryResultUnitsHeatTotal = Helpers.Register(new UnitContainer(GPP.HeatTotal,
                 () => primaryResultAndUnits.Units.HeatTotal_ENUM, u => { primaryResultAndUnits.Units.HeatTotal_ENUM = u; }), m_AllUnits);
-            m_PrimaryResultUnitsConcentration = Helpers.Register(new UnitContainer(GPP.GPP_CONCENTRATION,
+            m_PrimaryResultUnitsConcentration = Helpers.Register(new UnitContainer(GPP.Concentration,
                 () => primaryResultAndUnits.Units.Concentration_ENUM, u => { primaryResultAndUnits.Units.Concentration_ENUM = u; }), m_AllUnits);
-            m_PrimaryResultUnitsFracMol = Helpers.Register(new UnitContainer(GPP.GPP_FRACTION_MOL,
+            m_PrimaryResultUnitsFracMol = Helpers.Register(new UnitContainer(GPP.FractionMol,
                 () => primaryResultAndUnits.Units.FractionMol_ENUM, u => { primaryResultAndUnits.Units.FractionMol_ENUM = u; }), m_AllUnits);
-            m_PrimaryResultUnitsFracMass = Helpers.Register(new UnitContainer(GPP.GPP_FRACTION_MASS,
+            m_PrimaryResultUnitsFracMass = Helpers.Register(new UnitContainer(GPP.FractionMass,
                 () => primaryResultAndUnits.Units.FractionMass_ENUM, u => { primaryResultAndUnits.Units.FractionMass_ENUM = u; }), m_AllUnits);
-            m_PrimaryResultUnitsFracVolume = Helpers.Register(new UnitContainer(GPP.GPP_FRACTION_VOLUME,
+            m_PrimaryResultUnitsFracVolume = Helpers.Register(new UnitContainer(GPP.FractionVolume,
                 () => primaryResultAndUnits.Units.FractionVolume_ENUM, u => { primaryResultAndUnits.Units.FractionVolume_ENUM = u; }), m_AllUnits);
 
             // Runs last because the property lambdas use the fields assigned above.
@@ -153,57 +153,57 @@ namespace LordeNo.DataSource.Common
             PrimaryResultUnitsFlowVelocity = new BoundedFluxusProperty<uint>("PrimaryResultUnitsFlowVelocity",
                 v => { m_PrimaryResultUnitsFlowVelocity.Unit = v; }, 
                 () => m_PrimaryResultUnitsFlowVelocity.Unit,
-                ArmFluxusDefaults.MinMax.User.CreateGppUnitContainer(GPP.GPP_FLOW_VELOCITY), ArmFluxusDefaults.Values.User.UnsignedIntZero);
+                ArmFluxusDefaults.MinMax.User.CreateGppUnitContainer(GPP.FlowVelocity), ArmFluxusDefaults.Values.User.UnsignedIntZero);
 
             PrimaryResultUnitsVolumeFlow = new BoundedFluxusProperty<uint>("PrimaryResultUnitsVolumeFlow",
                 v => { m_PrimaryResultUnitsVolumeFlow.Unit = v; },
                 () => m_PrimaryResultUnitsVolumeFlow.Unit,
-                ArmFluxusDefaults.MinMax.User.CreateGppUnitContainer(GPP.GPP_VOLUME_FLOW), ArmFluxusDefaults.Values.User.UnsignedIntZero);
+                ArmFluxusDefaults.MinMax.User.CreateGppUnitContainer(GPP.VolumeFlow), ArmFluxusDefaults.Values.User.UnsignedIntZero);
 
             PrimaryResultUnitsVolumeTotal = new BoundedFluxusProperty<uint>("PrimaryResultUnitsVolumeTotal",
                 v => { m_PrimaryResultUnitsVolumeTotal.Unit = v; },
                 () => m_PrimaryResultUnitsVolumeTotal.Unit,
-                ArmFluxusDefaults.MinMax.User.CreateGppUnitContainer(GPP.GPP_VOLUME_TOTAL), ArmFluxusDefaults.Values.User.UnsignedIntZero);
+                ArmFluxusDefaults.MinMax.User.CreateGppUnitContainer(GPP.VolumeTotal), ArmFluxusDefaults.Values.User.UnsignedIntZero);
 
             PrimaryResultUnitsMassFlow = new BoundedFluxusProperty<uint>("PrimaryResultUnitsMassFlow",
                 v => { m_PrimaryResultUnitsMassFlow.Unit = v; },
                 () => m_PrimaryResultUnitsMassFlow.Unit,
-                ArmFluxusDefaults.MinMax.User.CreateGppUnitContainer(GPP.GPP_MASS_FLOW), ArmFluxusDefaults.Values.User.UnsignedIntZero);
+                ArmFluxusDefaults.MinMax.User.CreateGppUnitContainer(GPP.MassFlow), ArmFluxusDefaults.Values.User.UnsignedIntZero);
 
             PrimaryResultUnitsMassTotal = new BoundedFluxusProperty<uint>("PrimaryResultUnitsMassTotal",
                 v => { m_PrimaryResultUnitsMassTotal.Unit = v; },
                 () => m_PrimaryResultUnitsMassTotal.Unit,
-                ArmFluxusDefaults.MinMax.User.CreateGppUnitContainer(GPP.GPP_MASS_TOTAL), ArmFluxusDefaults.Values.User.UnsignedIntZero);
+                ArmFluxusDefaults.MinMax.User.CreateGppUnitContainer(GPP.MassTotal), ArmFluxusDefaults.Values.User.UnsignedIntZero);
 
             PrimaryResultUnitsHeatFlow = new BoundedFluxusProperty<uint>("PrimaryResultUnitsHeatFlow",
                 v => { m_PrimaryResultUnitsHeatFlow.Unit = v; },
                 () => m_PrimaryResultUnitsHeatFlow.Unit,
-                ArmFluxusDefaults.MinMax.User.CreateGppUnitContainer(GPP.GPP_HEAT_FLOW), ArmFluxusDefaults.Values.User.UnsignedIntZero);
+                ArmFluxusDefaults.MinMax.User.CreateGppUnitContainer(GPP.HeatFlow), ArmFluxusDefaults.Values.User.UnsignedIntZero);
 
             PrimaryResultUnitsHeatTotal = new BoundedFluxusProperty<uint>("PrimaryResultUnitsHeatTotal",
                 v => { m_PrimaryResultUnitsHeatTotal.Unit = v; },
                 () => m_PrimaryResultUnitsHeatTotal.Unit,
-                ArmFluxusDefaults.MinMax.User.CreateGppUnitContainer(GPP.GPP_HEAT_TOTAL), ArmFluxusDefaults.Values.User.UnsignedIntZero);
+                ArmFluxusDefaults.MinMax.User.CreateGppUnitContainer(GPP.HeatTotal), ArmFluxusDefaults.Values.User.UnsignedIntZero);
 
             PrimaryResultUnitsConcentration = new BoundedFluxusProperty<uint>("PrimaryResultUnitsConcentration",
                 v => { m_PrimaryResultUnitsConcentration.Unit = v; },
                 () => m_PrimaryResultUnitsConcentration.Unit,
-                ArmFluxusDefaults.MinMax.User.CreateGppUnitContainer(GPP.GPP_CONCENTRATION), ArmFluxusDefaults.Values.User.UnsignedIntZero);
+                ArmFluxusDefaults.MinMax.User.CreateGppUnitContainer(GPP.Concentration), ArmFluxusDefaults.Values.User.UnsignedIntZero);
 
             PrimaryResultUnitsFracMol = new BoundedFluxusProperty<uint>("PrimaryResultUnitsFracMol",
                 v => { m_PrimaryResultUnitsFracMol.Unit = v; },
                 () => m_PrimaryResultUnitsFracMol.Unit,
-                ArmFluxusDefaults.MinMax.User.CreateGppUnitContainer(GPP.GPP_FRACTION_MOL), ArmFluxusDefaults.Values.User.UnsignedIntZero);
+                ArmFluxusDefaults.MinMax.User.CreateGppUnitContainer(GPP.FractionMol), ArmFluxusDefaults.Values.User.UnsignedIntZero);
 
             PrimaryResultUnitsFracMass = new BoundedFluxusProperty<uint>("PrimaryResultUnitsFracMass",
                 v => { m_PrimaryResultUnitsFracMass.Unit = v; },
                 () => m_PrimaryResultUnitsFracMass.Unit,
-                ArmFluxusDefaults.MinMax.User.CreateGppUnitContainer(GPP.GPP_FRACTION_MASS), ArmFluxusDefaults.Values.User.UnsignedIntZero);
+                ArmFluxusDefaults.MinMax.User.CreateGppUnitContainer(GPP.FractionMass), ArmFluxusDefaults.Values.User.UnsignedIntZero);
 
             PrimaryResultUnitsFracVolume = new BoundedFluxusProperty<uint>("PrimaryResultUnitsFracVolume",
                 v => { m_PrimaryResultUnitsFracVolume.Unit = v; },
                 () => m_PrimaryResultUnitsFracVolume.Unit,
-                ArmFluxusDefaults.MinMax.User.CreateGppUnitContainer(GPP.GPP_FRACTION_VOLUME), ArmFluxusDefaults.Values.User.UnsignedIntZero);
+                ArmFluxusDefaults.MinMax.User.CreateGppUnitContainer(GPP.FractionVolume), ArmFluxusDefaults.Values.User.UnsignedIntZero);
         }
 
         /// <summary>

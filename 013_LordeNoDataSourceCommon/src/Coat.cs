@@ -36,7 +36,7 @@ namespace LordeNo.DataSource.Common
                 "IsEnabled",
                 v => SetValue(ref m_Coat.isEnabled, v),
                 () => m_Coat.isEnabled,
-                type == ECoatType.PipeWall ?
+                type == ECoatType.Wall ?
                     ArmFluxusDefaults.Values.User.BoolTrue :
                     ArmFluxusDefaults.Values.User.BoolFalse);
 
@@ -75,13 +75,13 @@ namespace LordeNo.DataSource.Common
         {
             switch (type)
             {
-                case ECoatType.PipeCoating:
+                case ECoatType.Coating:
                     return ArmFluxusDefaults.MinMax.PipeCoatingThickness.AsDouble;
-                case ECoatType.PipeWall:
+                case ECoatType.Wall:
                     return ArmFluxusDefaults.MinMax.PipeWallThickness.AsDouble;
-                case ECoatType.PipeLining:
+                case ECoatType.Lining1:
                 // Both lining layers share the same thickness limits.
-                case ECoatType.PipeLining2:
+                case ECoatType.Lining2:
                     return ArmFluxusDefaults.MinMax.PipeLiningThickness.AsDouble;
                 default:
                     throw new System.ArgumentOutOfRangeException("type", type, null);

@@ -92,7 +92,7 @@ namespace LordeNo.DataSource.Common
 
 				// The fields are assigned directly, so one change notice is sent after the loop.
 				// It is sent even when no value changed or the array was empty.
-				FireChanged(EDeviceDataChangeAction.None);
+				FireChanged(EDeviceDataChangeAction.ChangedCurrentSetup);
 			}
 			
 		}

@@ -38,28 +38,28 @@ namespace LordeNo.DataSource.Common
 				v => SetValue(ref m_Connection.Baudrate_ENUM, (uint)v),
 				() => (EBaudrate)m_Connection.Baudrate_ENUM,
 				GetSupportedBaudrates(),
-				new CustomDefaultContainer<EBaudrate>(EBaudrate.b50Baud));
+				new CustomDefaultContainer<EBaudrate>(EBaudrate.Baudrate50));
 
 			DataBits = new FluxusPropertySupportedValues<EDataBits>(
 				"DataBits",
 				v => SetValue(ref m_Connection.Databits_ENUM, (uint)v),
 				() => (EDataBits)m_Connection.Databits_ENUM,
 				GetSupportedDataBits(),
-				new CustomDefaultContainer<EDataBits>(EDataBits.e8Bits));
+				new CustomDefaultContainer<EDataBits>(EDataBits.DataBits8));
 
 			StopBits = new FluxusPropertySupportedValues<EStopBits>(
 				"StopBits",
 				v => SetValue(ref m_Connection.Stopbits_ENUM, (uint)v),
 				() => (EStopBits)m_Connection.Stopbits_ENUM,
 				GetSupportedStopBits(),
-				new CustomDefaultContainer<EStopBits>(EStopBits.e1StopBit));
+				new CustomDefaultContainer<EStopBits>(EStopBits.StopBits1));
 
 			Parity = new FluxusPropertySupportedValues<EParity>(
 				"Parity",
 				v => SetValue(ref m_Connection.Parity_ENUM, (uint)v),
 				() => (EParity)m_Connection.Parity_ENUM,
 				GetSupportedParities(),
-				new CustomDefaultContainer<EParity>(EParity.e_None));
+				new CustomDefaultContainer<EParity>(EParity.None));
 		}
 
 		/// <summary>
@@ -68,42 +68,42 @@ namespace LordeNo.DataSource.Common
 		/// </summary>
 		private IEnumerable<EBaudrate> GetSupportedBaudrates()
 		{
-			yield return EBaudrate.b50Baud;
+			yield return EBaudrate.Baudrate50;
 			// The first value is yielded before the switch, so an unknown port type still produces
 			// b50Baud before the exception; the throw happens on enumeration, not when the
 			// iterator is created.
 			switch (m_PortType)
 			{
 				case SerialPortType.FieldbusMBus:
-					yield return EBaudrate.b300Baud;
-					yield return EBaudrate.b600Baud;
-					yield return EBaudrate.b1200Baud;
-					yield return EBaudrate.b2400Baud;
-					yield return EBaudrate.b4800Baud;
+					yield return EBaudrate.Baudrate300;
+					yield return EBaudrate.Baudrate600;
+					yield return EBaudrate.Baudrate1200;
+					yield return EBaudrate.Baudrate2400;
+					yield return EBaudrate.Baudrate4800;
 					break;
 				case SerialPortType.AnyOtherFieldbus:
-					yield return EBaudrate.b600Baud;
-					yield return EBaudrate.b1200Baud;
-					yield return EBaudrate.b2400Baud;
-					yield return EBaudrate.b4800Baud;
-					yield return EBaudrate.b9600Baud;
-					yield return EBaudrate.b19200Baud;
-					yield return EBaudrate.b115200Baud;
+					yield return EBaudrate.Baudrate600;
+					yield return EBaudrate.Baudrate1200;
+					yield return EBaudrate.Baudrate2400;
+					yield return EBaudrate.Baudrate4800;
+					yield return EBaudrate.Baudrate9600;
+					yield return EBaudrate.Baudrate19200;
+					yield return EBaudrate.Baudrate115200;
 					break;
 				case SerialPortType.Debug:
 				case SerialPortType.Output:
 				case SerialPortType.FieldbusRS485:
-					yield return EBaudrate.b600Baud;
-					yield return EBaudrate.b1200Baud;
-					yield return EBaudrate.b2400Baud;
-					yield return EBaudrate.b4800Baud;
-					yield return EBaudrate.b9600Baud;
-					yield return EBaudrate.b19200Baud;
-					yield return EBaudrate.b38400Baud;
-					yield return EBaudrate.b115200Baud;
-					yield return EBaudrate.b230400Baud;
-					yield return EBaudrate.b460800Baud;
-					yield return EBaudrate.b921600Baud;
+					yield return EBaudrate.Baudrate600;
+					yield return EBaudrate.Baudrate1200;
+					yield return EBaudrate.Baudrate2400;
+					yield return EBaudrate.Baudrate4800;
+					yield return EBaudrate.Baudrate9600;
+					yield return EBaudrate.Baudrate19200;
+					yield return EBaudrate.Baudrate38400;
+					yield return EBaudrate.Baudrate115200;
+					yield return EBaudrate.Baudrate230400;
+					yield return EBaudrate.Baudrate460800;
+					yield return EBaudrate.Baudrate921600;
 					break;
 				default:
 					throw new ArgumentOutOfRangeException();
@@ -115,18 +115,18 @@ namespace LordeNo.DataSource.Common
 		/// </summary>
 		private IEnumerable<EDataBits> GetSupportedDataBits()
 		{
-			yield return EDataBits.e8Bits;
+			yield return EDataBits.DataBits8;
 			switch (m_PortType)
 			{
 				case SerialPortType.Debug:
 				case SerialPortType.FieldbusMBus:
 				case SerialPortType.AnyOtherFieldbus:
-					yield return EDataBits.e7Bits;
+					yield return EDataBits.DataBits7;
 					break;
 				case SerialPortType.Output:
 				case SerialPortType.FieldbusRS485:
-					yield return EDataBits.e6Bits;
-					yield return EDataBits.e7Bits;
+					yield return EDataBits.DataBits6;
+					yield return EDataBits.DataBits7;
 					break;
 				default:
 					throw new ArgumentOutOfRangeException();
@@ -138,18 +138,18 @@ namespace LordeNo.DataSource.Common
 		/// </summary>
 		private IEnumerable<EStopBits> GetSupportedStopBits()
 		{
-			yield return EStopBits.e1StopBit;
+			yield return EStopBits.StopBits1;
 			switch (m_PortType)
 			{
 				case SerialPortType.Output:
 				case SerialPortType.FieldbusMBus:
 				case SerialPortType.FieldbusRS485:
 				case SerialPortType.AnyOtherFieldbus:
-					yield return EStopBits.e2StopBits;
-					yield return EStopBits.e1_5StopBits;
+					yield return EStopBits.StopBits2;
+					yield return EStopBits.StopBits1point5;
 					break;
 				case SerialPortType.Debug:
-					yield return EStopBits.e2StopBits;
+					yield return EStopBits.StopBits2;
 					break;
 				default:
 					throw new ArgumentOutOfRangeException();
@@ -161,19 +161,19 @@ namespace LordeNo.DataSource.Common
 		/// </summary>
 		private IEnumerable<EParity> GetSupportedParities()
 		{
-			yield return EParity.e_None;
+			yield return EParity.None;
 			switch (m_PortType)
 			{
 				case SerialPortType.Output:
 				case SerialPortType.FieldbusMBus:
 				case SerialPortType.FieldbusRS485:
 				case SerialPortType.AnyOtherFieldbus:
-					yield return EParity.eOdd;
-					yield return EParity.eEven;
-					yield return EParity.eMark;
+					yield return EParity.Odd;
+					yield return EParity.Even;
+					yield return EParity.Mark;
 					break;
 				case SerialPortType.Debug:
-					yield return EParity.eOdd;
+					yield return EParity.Odd;
 					break;
 				default:
 					throw new ArgumentOutOfRangeException();
@@ -213,9 +213,9 @@ namespace LordeNo.DataSource.Common
 		{
 			switch (deviceType)
 			{
-				case EFieldbusType.TYPE_MBUS:
+				case EFieldbusType.MBus:
 					return SerialPortType.FieldbusMBus;
-				case EFieldbusType.TYPE_RS485:
+				case EFieldbusType.Rs485:
 					return SerialPortType.FieldbusRS485;
 				default:
 					return SerialPortType.AnyOtherFieldbus;

@@ -260,7 +260,7 @@ namespace LordeNo.DataSource.Common
         /// </summary>
         private static uint MapToXmlBusMode(EBusMode mode, EFieldbusType type)
         {
-            if (type == EFieldbusType.HART && mode == EBusMode.HART_Multidrop)
+            if (type == EFieldbusType.Hart && mode == EBusMode.HART_Multidrop)
             {
                 return 1;
             }
@@ -274,7 +274,7 @@ namespace LordeNo.DataSource.Common
         /// </summary>
         private static EBusMode MapToEBusMode(uint enumValue, EFieldbusType type)
         {
-            if (type == EFieldbusType.HART && enumValue == 1)
+            if (type == EFieldbusType.Hart && enumValue == 1)
             {
                 return EBusMode.HART_Multidrop; //interpret this enumvalue as multidrop for a HART module
             }
@@ -289,18 +289,18 @@ namespace LordeNo.DataSource.Common
         {
             switch(type)
             {
-                case EFieldbusType.NONE:
+                case EFieldbusType.NotAvailable:
                     break;
                 case EFieldbusType.FF:
                     yield return EBusMode.FF_M0;
                     break;
-                case EFieldbusType.PROFIBUS_PA:
-                case EFieldbusType.PROFIBUS_DP:
-                case EFieldbusType.PROFINET:
+                case EFieldbusType.PA:
+                case EFieldbusType.Profibus:
+                case EFieldbusType.Profinet:
                     yield return EBusMode.FF_M0;
                     yield return EBusMode.StandardMode;
                     break;
-                case EFieldbusType.HART:
+                case EFieldbusType.Hart:
                     yield return EBusMode.HART_Multidrop;
                     yield return EBusMode.StandardMode;
                     break;

@@ -52,7 +52,7 @@ namespace LordeNo.DataSource.Common
 
             // A user-defined parameter takes its unit from the column's own text, factor, offset
             // and decimal count; every other parameter uses its default unit.
-            Unit = gpp == GPP.UserDefined ?
+            Unit = gpp == GPP.UserValue ?
                 GPPUnit.CreateUserUnit(m_Col.Int2Akt.UnitStr, m_Col.Int2Akt.FAK, m_Col.Int2Akt.OFS, (int)m_Col.Int2Akt.NK) :
                 Definitions.Units.GetDefaultGPPUnit(gpp);
 
@@ -60,12 +60,12 @@ namespace LordeNo.DataSource.Common
             // Some logger columns override the unit derived from the parameter id above.
             switch (LoggerColId)
             {
-                case ELoggerCol.ArProTi2SigProcVal:
-                case ELoggerCol.ArProTi3SigProcVal:
-                case ELoggerCol.TransitTimeDifferenceSigProcVal:
+                case ELoggerCol.TimeMeasured:
+                case ELoggerCol.TimeFluid:
+                case ELoggerCol.TimeDifference:
                     Unit = Definitions.Units.Time.MicroSeconds3Prec;
                     break;
-                case ELoggerCol.ChordAnalytic:
+                case ELoggerCol.Analytics:
                     // A channel that is neither physical nor a calculation channel throws an
                     // InvalidCastException here. A calculation channel uses its first physical
                     // base channel.
@@ -87,7 +87,7 @@ namespace LordeNo.DataSource.Common
                     // The unit follows the analysis result chosen on the channel. A user-defined
                     // result uses the analysis's own default unit.
                     var newGPP = Definitions.Units.GetAnalyticsGPP(analytics.Result);
-                    Unit = newGPP == GPP.UserDefined
+                    Unit = newGPP == GPP.UserValue
                         ? analytics.DefaultUnit
                         : Definitions.Units.GetDefaultGPPUnit(newGPP);
                     return;
@@ -102,7 +102,7 @@ namespace LordeNo.DataSource.Common
                     // For other columns the parameter id is only checked against the one expected
                     // for the column; a mismatch is logged and the unit is kept.
                     var xGpp = Definitions.ColConversions.GetGPPIdFromLoggerCol(LoggerColId);
-                    if (gpp != GPP.UserDefined && gpp != xGpp)
+                    if (gpp != GPP.UserValue && gpp != xGpp)
                     {
                         s_Log.LogWarning(string.Format("DataSeries - Unexpected GPP of {0}. Logger Col is {1} so we " +
                                                        "expect GPP {2}", measuringSetCol.GPP_ENUM, LoggerColId, xGpp));
@@ -171,10 +171,10 @@ namespace LordeNo.DataSource.Common
                 // Down otherwise.
                 if (!pChannel.Btu.IsTransducerAtSupply.Value)
                 {
-                    return ESeriesNameExtension.Down;
+                    return ESeriesNameExtension.TempPressureReturn;
                 }
 
-                return ESeriesNameExtension.Up;
+                return ESeriesNameExtension.TempPressureSupply;
             }
 
 
@@ -182,10 +182,10 @@ namespace LordeNo.DataSource.Common
             // transducer is at supply.
             if (pChannel.Btu.IsTransducerAtSupply.Value)
             {
-                return ESeriesNameExtension.Down;
+                return ESeriesNameExtension.TempPressureReturn;
             }
 
-            return ESeriesNameExtension.Up;
+            return ESeriesNameExtension.TempPressureSupply;
         }
 
         #endregion

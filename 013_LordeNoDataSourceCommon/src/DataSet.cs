@@ -127,7 +127,7 @@ namespace LordeNo.DataSource.Common
             var series = new DataSeries(m_Series.Count, measuringSetCol, channel);
             m_Series.Add(series);
             SetSpecialSeries();
-            FireChanged(EDeviceDataChangeAction.DataAdded);
+            FireChanged(EDeviceDataChangeAction.AddedDataSetPoints);
             return series;
         }
 
@@ -152,7 +152,7 @@ namespace LordeNo.DataSource.Common
             if(m_ChunkParser == null)
                 m_ChunkParser = new ModbusChunkParser(this);
             IList<IDataSeries> addedSeries = m_ChunkParser.AddSeries(modbusChunks);
-            FireChanged(EDeviceDataChangeAction.DataAdded);
+            FireChanged(EDeviceDataChangeAction.AddedDataSetPoints);
             return addedSeries;
         }
 
@@ -186,7 +186,7 @@ namespace LordeNo.DataSource.Common
         {
             m_Points.RemoveRange(index, count);
             UpdateDataSetInfos();
-            FireChanged(EDeviceDataChangeAction.DataRemoved);
+            FireChanged(EDeviceDataChangeAction.RemovedDataSetPoints);
         }
 
         private void UpdateDataSetInfos()
@@ -316,7 +316,7 @@ namespace LordeNo.DataSource.Common
             Infos.EndTime = point.DateTime;
             Infos.PointCount = (uint) m_Points.Count;
             OnPointsAdded(new[] {point});
-            FireChanged(EDeviceDataChangeAction.DataAdded);
+            FireChanged(EDeviceDataChangeAction.AddedDataSetPoints);
         }
 
         private void AddPointInternal(MeasuringSetP point, IList<IDataSeries> series)
@@ -331,7 +331,7 @@ namespace LordeNo.DataSource.Common
         {
             // Either field stays null when the set has no such column. Fast-food detection and
             // millisecond handling are then skipped.
-            m_FastFoodSeries = m_Series.FirstOrDefault(oneElem => oneElem.LoggerColId == ELoggerCol.FastFoodChannel);
+            m_FastFoodSeries = m_Series.FirstOrDefault(oneElem => oneElem.LoggerColId == ELoggerCol.isFastFood);
             m_MillisecondsSeries = m_Series.FirstOrDefault(oneElem => oneElem.LoggerColId == ELoggerCol.Milliseconds);
         }
 
@@ -345,7 +345,7 @@ namespace LordeNo.DataSource.Common
                 int fastFoodSeriesIdx = m_FastFoodSeries.Id;
                 // A point counts as fast food only when that column holds exactly 1 and its state
                 // is Measured.
-                if (newPoint.Values[fastFoodSeriesIdx] == 1 && newPoint.States[fastFoodSeriesIdx] == ELogValueState.Measured)
+                if (newPoint.Values[fastFoodSeriesIdx] == 1 && newPoint.States[fastFoodSeriesIdx] == ELogValueState.Valid)
                 {
                     newPoint.SetFastFood(m_FastFoodSeries.Channel);
                     m_Infos.HasFastFoodPoints = true;
@@ -426,11 +426,11 @@ namespace LordeNo.DataSource.Common
         {
             get
             {
-                yield return FluxusDataFormat.XMLV1;
+                yield return FluxusDataFormat.FlxXMLFormat;
                 // NetV1 is offered only when an ArmFluxus set exists, because writing it goes
                 // through that object.
                 if (ArmFluxusDataSet != null)
-                    yield return FluxusDataFormat.NetV1;
+                    yield return FluxusDataFormat.FluxusFormat;
             }
         }
 
@@ -443,7 +443,7 @@ namespace LordeNo.DataSource.Common
             // points.
             UpdateMeasuringSet();
             UpdateArmFluxusDataSet();
-            if (format == FluxusDataFormat.NetV1)
+            if (format == FluxusDataFormat.FluxusFormat)
             {
                 // NetV1 requires ArmFluxusDataSet to be non-null. Check AvailableDataFormats
                 // before asking for it.
@@ -453,7 +453,7 @@ namespace LordeNo.DataSource.Common
                 stream.Write(buffer, 0, size);
                 return;
             }
-            if (format == FluxusDataFormat.XMLV1)
+            if (format == FluxusDataFormat.FlxXMLFormat)
             {
                 m_FileWriter.SaveXmlDataset(stream, this);
             }

@@ -512,7 +512,7 @@ namespace LordeNo.DataSource.Common
     private void SetFactorySetup(ISetup setup)
     {
       m_FactorySetup = setup;
-      DataChanged(EDeviceDataChangeAction.FactorySetup);
+      DataChanged(EDeviceDataChangeAction.ReplacedFactorySetup);
       if (FactorySetupChanged == null)
         return;
       FactorySetupChanged(this, new SetupEventArgs(setup));
@@ -521,7 +521,7 @@ namespace LordeNo.DataSource.Common
     private void SetCurrentSetup(FluxusSetup setup)
     {
       m_CurrentSetup = setup;
-      DataChanged(EDeviceDataChangeAction.CurrentSetup);
+      DataChanged(EDeviceDataChangeAction.ReplacedCurrentSetup);
       if (CurrentSetupChanged == null)
         return;
       CurrentSetupChanged(this, new SetupEventArgs(setup));
@@ -530,7 +530,7 @@ namespace LordeNo.DataSource.Common
     private void AddDataSetInternal(IDataSet dataSet)
     {
       m_DataSets.Add(dataSet);
-      DataChanged(EDeviceDataChangeAction.DataSetAdded);
+      DataChanged(EDeviceDataChangeAction.AddedDataSets);
       if (DataSetAdded == null)
         return;
       DataSetAdded(this, new DataSetEventArgs(dataSet));
@@ -539,7 +539,7 @@ namespace LordeNo.DataSource.Common
     private void InsertDataSetInternal(IDataSet dataSet, int index)
     {
       m_DataSets.Insert(index, dataSet);
-      DataChanged(EDeviceDataChangeAction.DataSetAdded);
+      DataChanged(EDeviceDataChangeAction.AddedDataSets);
       if (DataSetInserted == null)
         return;
       DataSetInserted(this, new DataSetInsertedEventArgs(dataSet, index));
@@ -548,7 +548,7 @@ namespace LordeNo.DataSource.Common
     private void DeleteSet(IDataSet dataSet)
     {
       m_DataSets.Remove(dataSet);
-      DataChanged(EDeviceDataChangeAction.DataSetRemoved);
+      DataChanged(EDeviceDataChangeAction.RemovedDataSet);
       if (DataSetRemoved == null)
         return;
       DataSetRemoved(this, new DataSetEventArgs(dataSet));
@@ -558,7 +558,7 @@ namespace LordeNo.DataSource.Common
     {
       // The list is replaced, not copied, so later changes by the caller show through SignalSnaps.
       m_SignalSnaps = snaps;
-      DataChanged(EDeviceDataChangeAction.SignalSnaps);
+      DataChanged(EDeviceDataChangeAction.ReplacedSignalSnaps);
       if (SignalSnapsChanged == null)
         return;
       SignalSnapsChanged(this, EventArgs.Empty);

@@ -178,7 +178,7 @@ namespace LordeNo.DataSource.Common
             this.SerialNumber = new ReadOnlyFluxusProperty<string>("SerialNumber", this.m_Device.SerialNumber);
             this.ProductionDate = new ReadOnlyFluxusProperty<string>("ProductionDate", this.m_Device.ProductionDate);
             this.ConfigDate = new ReadOnlyFluxusProperty<string>("ConfigDate", this.m_Device.ConfigDate);
-            this.OverAllMaxGainDB = new QualifiedReadOnlyFluxusProperty<double>("OverAllMaxGainDB", this.m_Device.OverAllMaxGainDB, Gain.Decibel2Prec);
+            this.OverAllMaxGainDB = new QualifiedReadOnlyFluxusProperty<double>("OverAllMaxGainDB", this.m_Device.OverAllMaxGainDB, LordeNo.Definitions.Units.Gain.Decibel2Prec);
             this.IsLowCostFluxus = new ReadOnlyFluxusProperty<bool>("IsLowCostFluxus", this.m_Device.isLowCostFluxus);
             this.IsPortableDevice = new ReadOnlyFluxusProperty<bool>("IsPortableDevice", this.m_Device.isPortableDevice);
             this.IsGasEquipped = new ReadOnlyFluxusProperty<bool>("IsGasEquipped", this.m_Device.isGASequipped);

@@ -21,7 +21,7 @@ namespace LordeNo.DataSource.Common
             this.m_DevicePin = new DevicePinOut(deviceProcessOutput, dataChangedHandler);
             // OutputType reads the record directly, so it is valid here even before the rest of
             // construction finishes.
-            var isCurrentOutput = this.OutputType == EProcessOutputType.kProcOutCurrent;
+            var isCurrentOutput = this.OutputType == EProcessOutputType.CurrentLoop;
             // Specs is cut to a byte before decoding; the result is only flagged present when the
             // output is a current output.
             this.CurrentOutputType = new Optional<ECurrentOutputType>(ArmFlxConstants.CurrentOutputSpecs.GetCurrentOutputType((byte)deviceProcessOutput.Specs), isCurrentOutput);

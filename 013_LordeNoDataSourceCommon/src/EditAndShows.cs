@@ -50,14 +50,14 @@ namespace LordeNo.DataSource.Common
                 this.SetValue( ref m_Setups.DisplayChannelToggelInterval, MapToggleInterval(v) );
             } ,
             () => MapToggleInterval( (int)m_Setups.DisplayChannelToggelInterval ),
-            new CustomDefaultContainer<EDisplayToggleInterval>( EDisplayToggleInterval.Off ) );
+            new CustomDefaultContainer<EDisplayToggleInterval>( EDisplayToggleInterval.Auto ) );
 
             // Whether this property is available follows isV25Imported; the record field is
             // wrapped either way.
             this.BTUDisplayToggleInterval = new Optional<IFluxusProperty<EDisplayToggleInterval>>( new FluxusProperty<EDisplayToggleInterval>( "BTUDisplayToggleInterval",
                 v => this.SetValue( ref m_Setups.BTUDisplayToggelInterval, MapToggleInterval( v ) ),
                 () => MapToggleInterval( (int)m_Setups.BTUDisplayToggelInterval ),
-                new CustomDefaultContainer<EDisplayToggleInterval>( EDisplayToggleInterval.Off ) ),
+                new CustomDefaultContainer<EDisplayToggleInterval>( EDisplayToggleInterval.Auto ) ),
             isV25Imported );
             #endregion
 
@@ -190,7 +190,7 @@ namespace LordeNo.DataSource.Common
         {
             if( !Enum.IsDefined( typeof( EDisplayToggleInterval ), value ) )
             {
-                return EDisplayToggleInterval.Off;
+                return EDisplayToggleInterval.Auto;
             }
 
             return (EDisplayToggleInterval)value;

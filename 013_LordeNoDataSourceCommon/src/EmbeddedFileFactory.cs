@@ -35,10 +35,10 @@ namespace LordeNo.DataSource.Common
         public IEmbeddedFile CreateValidMQTTFile(string content)
         {
             var newFile = CreateNew();
-            ((IFluxusProperty<EEmbeddedFileType>)newFile.Type).Value = EEmbeddedFileType.StringHTML;
+            ((IFluxusProperty<EEmbeddedFileType>)newFile.Type).Value = EEmbeddedFileType.Text;
             newFile.Activated.Value = true;
             newFile.Content.Value = Encoding.ASCII.GetBytes(content);
-            ((IFluxusProperty<EEmbeddedFileKind>)newFile.Kind).Value = EEmbeddedFileKind.MqttLocalConfig;
+            ((IFluxusProperty<EEmbeddedFileKind>)newFile.Kind).Value = EEmbeddedFileKind.SystemMQTT;
             ((IFluxusProperty<string>)newFile.Id).Value = "MQTT";
             return newFile;
         }

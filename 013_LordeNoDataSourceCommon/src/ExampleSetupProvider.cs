@@ -21,10 +21,10 @@ namespace LordeNo.DataSource.Common
 
         public ExampleSetupProvider()
         {
-            m_KnownSetups.Add(new SetupInformation("G721", EPrimaryResultId.PV3, 2, EExampleSetupInfo.G721), () => Resource.G721_Std_Volume_Flow);
-            m_KnownSetups.Add(new SetupInformation("F721", EPrimaryResultId.QEastWest, 1, EExampleSetupInfo.F721), () => Resource.F721_Heat_Flow);
-            m_KnownSetups.Add(new SetupInformation("F704", EPrimaryResultId.PV1, 1, EExampleSetupInfo.F704), () => Resource.F704_Volume_Flow);
-            m_KnownSetups.Add(new SetupInformation("G809", EPrimaryResultId.PV1, 2, EExampleSetupInfo.G809), () => Resource.G809_Volume_Flow);
+            m_KnownSetups.Add(new SetupInformation("G721", EPrimaryResultId.NormVolumeFlow, 2, EExampleSetupInfo.G721), () => Resource.G721_Std_Volume_Flow);
+            m_KnownSetups.Add(new SetupInformation("F721", EPrimaryResultId.ThermalFlow, 1, EExampleSetupInfo.F721), () => Resource.F721_Heat_Flow);
+            m_KnownSetups.Add(new SetupInformation("F704", EPrimaryResultId.VolumeFlow, 1, EExampleSetupInfo.F704), () => Resource.F704_Volume_Flow);
+            m_KnownSetups.Add(new SetupInformation("G809", EPrimaryResultId.VolumeFlow, 2, EExampleSetupInfo.G809), () => Resource.G809_Volume_Flow);
         }
 
         public IEnumerable<ISetupInformation> ExampleSetups

@@ -93,7 +93,7 @@ namespace LordeNo.DataSource.Common
         {
             string tempFluxusFile;
             var result = GetTempFluxusFileFromV25File(fileName, out tempFluxusFile);
-            if (result == ELoadDeviceDataResult.Failed)
+            if (result == ELoadDeviceDataResult.UnknownFailure)
             {
                 finishedCallback(result);
                 return -1;
@@ -143,12 +143,12 @@ namespace LordeNo.DataSource.Common
                 {
                     var data = File.ReadAllBytes(fileName);
                     var result = deviceData.Set(data);
-                    finishedCallback(result ? ELoadDeviceDataResult.Success : ELoadDeviceDataResult.Failed);
+                    finishedCallback(result ? ELoadDeviceDataResult.Success : ELoadDeviceDataResult.UnknownFailure);
                 }
                 catch (Exception ex)
                 {
                     s_Log.LogError("LoadArmFlxFileAsyncLoader - Reading " + fileName + " failed with exception: " + ex);
-                    finishedCallback(ELoadDeviceDataResult.Failed);
+                    finishedCallback(ELoadDeviceDataResult.UnknownFailure);
                 }
             }
             finally
@@ -228,16 +228,16 @@ namespace LordeNo.DataSource.Common
                     case ArmFluxImporter.ConvertOldBinaryResult.Success:
                         return ELoadDeviceDataResult.Success;
                     case ArmFluxImporter.ConvertOldBinaryResult.SuccessButSnapsBroken:
-                        return ELoadDeviceDataResult.SuccessButSnapsBroken;
+                        return ELoadDeviceDataResult.SuccessButSnapsCorrupt;
                     default:
-                        return ELoadDeviceDataResult.Failed;
+                        return ELoadDeviceDataResult.UnknownFailure;
                 }
             }
             catch (Exception ex)
             {
                 fullTempFileName = string.Empty;
                 s_Log.LogError("GetTempFluxusFileFromV25File - Failed with exception: " + ex);
-                return ELoadDeviceDataResult.Failed;
+                return ELoadDeviceDataResult.UnknownFailure;
             }
         }
 
@@ -321,9 +321,9 @@ namespace LordeNo.DataSource.Common
                 else
                 {
                     if (nbrSetsOk)
-                        finishedCallback(ELoadDeviceDataResult.SuccessButPartial);
+                        finishedCallback(ELoadDeviceDataResult.SuccessButSomeSeriesCorrupt);
                     else
-                        finishedCallback(ELoadDeviceDataResult.Failed);
+                        finishedCallback(ELoadDeviceDataResult.UnknownFailure);
                 }
             }
             catch (Exception ex)
@@ -331,7 +331,7 @@ namespace LordeNo.DataSource.Common
                 s_Log.LogError("LoadXMLFileAsynchronous - Reading " + fileName + " failed with exception: " + ex.ToString());
                 // Sets already added stay in the model, so an error after at least one good set
                 // still counts as partial success.
-                finishedCallback(nbrSetsOk ? ELoadDeviceDataResult.SuccessButPartial : ELoadDeviceDataResult.Failed);
+                finishedCallback(nbrSetsOk ? ELoadDeviceDataResult.SuccessButSomeSeriesCorrupt : ELoadDeviceDataResult.UnknownFailure);
             }
             finally
             {

@@ -37,11 +37,11 @@ namespace LordeNo.DataSource.Common
             // Descriptors below 19000 are shown as the offset from 14000. For example, descriptor
             // 14025 gives "25". Higher descriptors show the hash as at least four hex digits. The
             // id stays null for other categories.
-            if (Category == EMediumCategory.UserFluid)
+            if (Category == EMediumCategory.User)
             {
                 UserFluidId = DescriptorAndHash.Descriptor < 19000
-                    ? new UserFluidId(UserFluidIdType.Numeric, (DescriptorAndHash.Descriptor - 14000).ToString())
-                    : new UserFluidId(UserFluidIdType.Hash, DescriptorAndHash.Hash.ToString("X4"));
+                    ? new UserFluidId(UserFluidIdType.FlxId, (DescriptorAndHash.Descriptor - 14000).ToString())
+                    : new UserFluidId(UserFluidIdType.DataId, DescriptorAndHash.Hash.ToString("X4"));
             }
         }
         

@@ -157,7 +157,7 @@ namespace LordeNo.DataSource.Common
 
             switch (channelType)
             {
-                case EChannelType.PhysicalChannel:
+                case EChannelType.Physical:
                     addedChannel.isCalcChan = false;
 
                     int noOfPhysChannels = Setup.PhysicalChannels.Length;
@@ -171,7 +171,7 @@ namespace LordeNo.DataSource.Common
                     m_PhysicalChannels.Add( usChannel );
                     retChannel = usChannel;
                     break;
-                case EChannelType.CalculationChannel:
+                case EChannelType.Calculation:
                     
                     addedChannel.isCalcChan = true;
 
@@ -200,7 +200,7 @@ namespace LordeNo.DataSource.Common
             serialAndLogger.StorageOptions[noOfChannels] = addedSerialLoggerChan;
 
             // Listeners are notified only after every array holds the new channel.
-            FireChanged( EDeviceDataChangeAction.ChannelAdded );
+            FireChanged( EDeviceDataChangeAction.ChangedCurrentSetup );
             return retChannel;
         }
 
@@ -405,7 +405,7 @@ namespace LordeNo.DataSource.Common
         
                     return false;
 
-                FireChanged( EDeviceDataChangeAction.FluidBindingUpdated );
+                FireChanged( EDeviceDataChangeAction.ChangedCurrentSetup );
             }
             catch (Exception e)
             {
@@ -424,7 +424,7 @@ namespace LordeNo.DataSource.Common
             {
                 stdConditions = GlobalSetups.MainModes.StdHpiConditions;
             }
-            else if (usChannel.PrimaryMeasureResult.Value == EPrimaryResultId.AnalyticConcentration)
+            else if (usChannel.PrimaryMeasureResult.Value == EPrimaryResultId.Analytics)
             {
                 stdConditions = GlobalSetups.MainModes.StdAnalyticsConditions;
             }
@@ -436,7 +436,7 @@ namespace LordeNo.DataSource.Common
             PhysicalChannel physChannel = ((UltrasonicChannel) usChannel).GeneratedPhysicalChannel;
 
             var optTraPos = m_ArmFluxusSetup.CalculateOptimalTransducerSetup(Setup, physChannel, 
-                usChannel.Transducer.SetupSensorToUse.Value == ETransducerSensorToUse.RxTx2, 
+                usChannel.Transducer.SetupSensorToUse.Value == ETransducerSensorToUse.AsFoundByDevice, 
                 GlobalSetups.Measuring.LambWaveZweiPunktNull.Value != EUsage.InMeasurementAutomatic,
                 stdConditions == null ? 20.0 : stdConditions.Temperature.Value,
                 stdConditions == null ? 1.0 : stdConditions.Pressure.Value

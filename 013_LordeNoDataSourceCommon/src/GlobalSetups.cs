@@ -65,7 +65,7 @@ namespace LordeNo.DataSource.Common
         /// </summary>
         private void m_EmbeddedFiles_CollectionChanged( object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e )
         {
-            this.FireChanged( EDeviceDataChangeAction.UpdateOptionals );
+            this.FireChanged( EDeviceDataChangeAction.ChangedCurrentSetup );
         }
 
         [TypeConverter(typeof(ExpandableObjectConverter))]

@@ -42,15 +42,15 @@ namespace LordeNo.DataSource.Common
 
             // Each container pairs a parameter id with a getter and setter on the setup data, so
             // the properties and SetUnitId change the same stored field.
-            m_UnitsUnitTemperature = Helpers.Register(new UnitContainer(GPP.UNITS_UNIT_TEMPERATURE, () => units.UnitTemperature_ENUM, u => units.UnitTemperature_ENUM = u), m_AllUnits);
-            m_UnitsUnitPressure = Helpers.Register(new UnitContainer(GPP.UNITS_UNIT_PRESSURE, () => units.UnitPressure_ENUM, u => units.UnitPressure_ENUM = u), m_AllUnits);
-            m_UnitsUnitLength = Helpers.Register(new UnitContainer(GPP.UNITS_UNIT_LENGTH, () => units.UnitLength_ENUM, u => units.UnitLength_ENUM = u), m_AllUnits);
-            m_UnitsUnitSoundspeed = Helpers.Register(new UnitContainer(GPP.UNITS_UNIT_SOUNDSPEED, () => units.UnitSoundspeed_ENUM, u => units.UnitSoundspeed_ENUM = u), m_AllUnits);
-            m_UnitsUnitDensity = Helpers.Register(new UnitContainer(GPP.UNITS_UNIT_DENSITY, () => units.UnitDensity_ENUM, u => units.UnitDensity_ENUM = u), m_AllUnits);
-            m_UnitsUnitViscosityKin = Helpers.Register(new UnitContainer(GPP.UNITS_UNIT_VISCOSITY_KIN, () => units.UnitViscosityKIN_ENUM, u => units.UnitViscosityKIN_ENUM = u), m_AllUnits);
-            m_UnitsUnitViscosityDyn = Helpers.Register(new UnitContainer(GPP.UNITS_UNIT_VISCOSITY_DYN, () => units.UnitViscosityDYN_ENUM, u => units.UnitViscosityDYN_ENUM = u), m_AllUnits);
-            m_UnitsUnitDamping = Helpers.Register(new UnitContainer(GPP.UNITS_UNIT_DAMPING, () => units.UnitDamping_ENUM, u => units.UnitDamping_ENUM = u), m_AllUnits);
-            m_UnitsUnitConductance = Helpers.Register(new UnitContainer(GPP.UNITS_UNIT_CONDUCTANCE, () => units.UnitConductance_ENUM, u => units.UnitConductance_ENUM = u), m_AllUnits);
+            m_UnitsUnitTemperature = Helpers.Register(new UnitContainer(GPP.Temperature, () => units.UnitTemperature_ENUM, u => units.UnitTemperature_ENUM = u), m_AllUnits);
+            m_UnitsUnitPressure = Helpers.Register(new UnitContainer(GPP.Pressure, () => units.UnitPressure_ENUM, u => units.UnitPressure_ENUM = u), m_AllUnits);
+            m_UnitsUnitLength = Helpers.Register(new UnitContainer(GPP.Length, () => units.UnitLength_ENUM, u => units.UnitLength_ENUM = u), m_AllUnits);
+            m_UnitsUnitSoundspeed = Helpers.Register(new UnitContainer(GPP.SoundSpeed, () => units.UnitSoundspeed_ENUM, u => units.UnitSoundspeed_ENUM = u), m_AllUnits);
+            m_UnitsUnitDensity = Helpers.Register(new UnitContainer(GPP.Density, () => units.UnitDensity_ENUM, u => units.UnitDensity_ENUM = u), m_AllUnits);
+            m_UnitsUnitViscosityKin = Helpers.Register(new UnitContainer(GPP.ViscosityKIN, () => units.UnitViscosityKIN_ENUM, u => units.UnitViscosityKIN_ENUM = u), m_AllUnits);
+            m_UnitsUnitViscosityDyn = Helpers.Register(new UnitContainer(GPP.ViscosityDYN, () => units.UnitViscosityDYN_ENUM, u => units.UnitViscosityDYN_ENUM = u), m_AllUnits);
+            m_UnitsUnitDamping = Helpers.Register(new UnitContainer(GPP.Damping, () => units.UnitDamping_ENUM, u => units.UnitDamping_ENUM = u), m_AllUnits);
+            m_UnitsUnitConductance = Helpers.Register(new UnitContainer(GPP.Conductance, () => units.UnitConductance_ENUM, u => units.UnitConductance_ENUM = u), m_AllUnits);
 
             // Writes go through the container rather than the setup data directly, so a value set
             // by id and a value set through this property stay the same; range limits come from
@@ -59,55 +59,55 @@ namespace LordeNo.DataSource.Common
                 "UnitsUnitTemperature",
                 v => m_UnitsUnitTemperature.Unit = v,
                 () => m_UnitsUnitTemperature.Unit,
-                ArmFluxusDefaults.MinMax.User.CreateGppUnitContainer(GPP.UNITS_UNIT_TEMPERATURE), ArmFluxusDefaults.Values.User.UnsignedIntZero);
+                ArmFluxusDefaults.MinMax.User.CreateGppUnitContainer(GPP.Temperature), ArmFluxusDefaults.Values.User.UnsignedIntZero);
 
             UnitsUnitPressure = new BoundedFluxusProperty<uint>(
                 "UnitsUnitPressure",
                 v => m_UnitsUnitPressure.Unit = v,
                 () => m_UnitsUnitPressure.Unit,
-                ArmFluxusDefaults.MinMax.User.CreateGppUnitContainer(GPP.UNITS_UNIT_PRESSURE), ArmFluxusDefaults.Values.User.UnsignedIntZero);
+                ArmFluxusDefaults.MinMax.User.CreateGppUnitContainer(GPP.Pressure), ArmFluxusDefaults.Values.User.UnsignedIntZero);
 
             UnitsUnitLength = new BoundedFluxusProperty<uint>(
                 "UnitsUnitLength",
                 v => m_UnitsUnitLength.Unit = v,
                 () => m_UnitsUnitLength.Unit,
-                ArmFluxusDefaults.MinMax.User.CreateGppUnitContainer(GPP.UNITS_UNIT_LENGTH), ArmFluxusDefaults.Values.User.UnsignedIntZero);
+                ArmFluxusDefaults.MinMax.User.CreateGppUnitContainer(GPP.Length), ArmFluxusDefaults.Values.User.UnsignedIntZero);
 
             UnitsUnitSoundspeed = new BoundedFluxusProperty<uint>(
                 "UnitsUnitSoundspeed",
                 v => m_UnitsUnitSoundspeed.Unit = v,
                 () => m_UnitsUnitSoundspeed.Unit,
-                ArmFluxusDefaults.MinMax.User.CreateGppUnitContainer(GPP.UNITS_UNIT_SOUNDSPEED), ArmFluxusDefaults.Values.User.UnsignedIntZero);
+                ArmFluxusDefaults.MinMax.User.CreateGppUnitContainer(GPP.SoundSpeed), ArmFluxusDefaults.Values.User.UnsignedIntZero);
 
             UnitsUnitDensity = new BoundedFluxusProperty<uint>(
                 "UnitsUnitDensity",
                 v => m_UnitsUnitDensity.Unit = v,
                 () => m_UnitsUnitDensity.Unit,
-                ArmFluxusDefaults.MinMax.User.CreateGppUnitContainer(GPP.UNITS_UNIT_DENSITY), ArmFluxusDefaults.Values.User.UnsignedIntZero);
+                ArmFluxusDefaults.MinMax.User.CreateGppUnitContainer(GPP.Density), ArmFluxusDefaults.Values.User.UnsignedIntZero);
 
             UnitsUnitViscosityKIN = new BoundedFluxusProperty<uint>(
                 "UnitsUnitViscosityKIN",
                 v => m_UnitsUnitViscosityKin.Unit = v,
                 () => m_UnitsUnitViscosityKin.Unit,
-                ArmFluxusDefaults.MinMax.User.CreateGppUnitContainer(GPP.UNITS_UNIT_VISCOSITY_KIN), ArmFluxusDefaults.Values.User.UnsignedIntZero);
+                ArmFluxusDefaults.MinMax.User.CreateGppUnitContainer(GPP.ViscosityKIN), ArmFluxusDefaults.Values.User.UnsignedIntZero);
 
             UnitsUnitViscosityDYN = new BoundedFluxusProperty<uint>(
                 "UnitsUnitViscosityDYN",
                 v => m_UnitsUnitViscosityDyn.Unit = v,
                 () => m_UnitsUnitViscosityDyn.Unit,
-                ArmFluxusDefaults.MinMax.User.CreateGppUnitContainer(GPP.UNITS_UNIT_VISCOSITY_DYN), ArmFluxusDefaults.Values.User.UnsignedIntZero);
+                ArmFluxusDefaults.MinMax.User.CreateGppUnitContainer(GPP.ViscosityDYN), ArmFluxusDefaults.Values.User.UnsignedIntZero);
 
             UnitsUnitDamping = new BoundedFluxusProperty<uint>(
                 "UnitsUnitDamping",
                 v => m_UnitsUnitDamping.Unit = v,
                 () => m_UnitsUnitDamping.Unit,
-                ArmFluxusDefaults.MinMax.User.CreateGppUnitContainer(GPP.UNITS_UNIT_DAMPING), ArmFluxusDefaults.Values.User.UnsignedIntZero);
+                ArmFluxusDefaults.MinMax.User.CreateGppUnitContainer(GPP.Damping), ArmFluxusDefaults.Values.User.UnsignedIntZero);
 
             UnitsUnitConductance = new BoundedFluxusProperty<uint>(
                 "UnitsUnitConductance",
                 v => m_UnitsUnitConductance.Unit = v,
                 () => m_UnitsUnitConductance.Unit,
-                ArmFluxusDefaults.MinMax.User.CreateGppUnitContainer(GPP.UNITS_UNIT_CONDUCTANCE), ArmFluxusDefaults.Values.User.UnsignedIntZero);
+                ArmFluxusDefaults.MinMax.User.CreateGppUnitContainer(GPP.Conductance), ArmFluxusDefaults.Values.User.UnsignedIntZero);
 
             // The prefix property defaults to the enum's default value, which is also what an
             // unknown stored number maps to on read.
@@ -147,22 +147,22 @@ namespace LordeNo.DataSource.Common
         public IFluxusProperty<EVolumeFlowUnitPrefix> UnitsVolumeFlowUnitPrefix { get; set; }
 
         /// <summary>
-        /// Maps a stored number to a prefix: 1 is Litre, 2 is Milli and 3 is Micro. Any other
+        /// Maps a stored number to a prefix: 1 is NormFlow, 2 is StdVol and 3 is StdFlowStdVol. Any other
         /// number, 0 included, gives the enum default.
         /// </summary>
         private static EVolumeFlowUnitPrefix MapUnitPrefix(uint value)
         {
             switch (value)
             {
-                case 1: return EVolumeFlowUnitPrefix.Litre;
-                case 2: return EVolumeFlowUnitPrefix.Milli;
-                case 3: return EVolumeFlowUnitPrefix.Micro;
+                case 1: return EVolumeFlowUnitPrefix.NormFlow;
+                case 2: return EVolumeFlowUnitPrefix.StdVol;
+                case 3: return EVolumeFlowUnitPrefix.StdFlowStdVol;
                 default: return default(EVolumeFlowUnitPrefix);
             }
         }
 
         /// <summary>
-        /// The inverse of the number-to-prefix mapping. Any prefix other than Litre, Milli or Micro
+        /// The inverse of the number-to-prefix mapping. Any prefix other than these three
         /// is stored as 0, so reading it back returns the enum default. A new enum member needs a
         /// case added in both methods.
         /// </summary>
@@ -170,9 +170,9 @@ namespace LordeNo.DataSource.Common
         {
             switch (value)
             {
-                case EVolumeFlowUnitPrefix.Litre: return 1;
-                case EVolumeFlowUnitPrefix.Milli: return 2;
-                case EVolumeFlowUnitPrefix.Micro: return 3;
+                case EVolumeFlowUnitPrefix.NormFlow: return 1;
+                case EVolumeFlowUnitPrefix.StdVol: return 2;
+                case EVolumeFlowUnitPrefix.StdFlowStdVol: return 3;
                 default: return 0;
             }
         }

@@ -103,7 +103,7 @@ namespace LordeNo.DataSource.Common
             SyncLoggerStartTimeMinutes = new FluxusProperty<ELoggerStartTime>(nameof(SyncLoggerStartTimeMinutes),
                 v => { SetValue(ref m_Setups.SyncLoggerStart_min, Map(v)); },
                 () => Map(m_Setups.SyncLoggerStart_min),
-                new CustomDefaultContainer<ELoggerStartTime>(ELoggerStartTime.None));
+                new CustomDefaultContainer<ELoggerStartTime>(ELoggerStartTime.Promptly));
 
 
             // Both trigger-source strings are forced to empty above, so this getter never returns
@@ -249,25 +249,25 @@ namespace LordeNo.DataSource.Common
             SendAfterTriggerMode = new FluxusPropertySupportedValues<ESendAfterTriggerMode>(nameof(SendAfterTriggerMode),
                 v => { SetValue(ref m_Setups.SendAfterTriggerMode, (uint)v); },
                 () => (ESendAfterTriggerMode)m_Setups.SendAfterTriggerMode,
-                new[] { ESendAfterTriggerMode.Deactivated, ESendAfterTriggerMode.Flux2Trigger }, new CustomDefaultContainer<ESendAfterTriggerMode>(ESendAfterTriggerMode.Deactivated));
+                new[] { ESendAfterTriggerMode.Off, ESendAfterTriggerMode.Ethernet }, new CustomDefaultContainer<ESendAfterTriggerMode>(ESendAfterTriggerMode.Off));
 
             SendAfterTriggerFormat = new FluxusPropertySupportedValues<ESendAfterTriggerFormat>(nameof(SendAfterTriggerFormat),
                 v => { SetValue(ref m_Setups.SendAfterTriggerFormat, (uint)v); },
                 () => (ESendAfterTriggerFormat)m_Setups.SendAfterTriggerFormat,
-                new[] { ESendAfterTriggerFormat.LordeNo2 },
-                new CustomDefaultContainer<ESendAfterTriggerFormat>(ESendAfterTriggerFormat.LordeNo2));
+                new[] { ESendAfterTriggerFormat.PlainAsciiDelimited },
+                new CustomDefaultContainer<ESendAfterTriggerFormat>(ESendAfterTriggerFormat.PlainAsciiDelimited));
 
             SendAfterTriggerContent = new FluxusPropertySupportedValues<ESendAfterTriggerContent>(nameof(SendAfterTriggerContent),
                 v => { SetValue(ref m_Setups.SendAfterTriggerContent, (uint)v); },
                 () => (ESendAfterTriggerContent)m_Setups.SendAfterTriggerContent,
-                new[] { ESendAfterTriggerContent.WithStorageId },
-                new CustomDefaultContainer<ESendAfterTriggerContent>(ESendAfterTriggerContent.WithStorageId));
+                new[] { ESendAfterTriggerContent.PrimaryMeasResult },
+                new CustomDefaultContainer<ESendAfterTriggerContent>(ESendAfterTriggerContent.PrimaryMeasResult));
 
             SendAfterTriggerProtocol = new FluxusPropertySupportedValues<ESendAfterTriggerProtocol>(nameof(SendAfterTriggerProtocol),
                 v => { SetValue(ref m_Setups.SendAfterTriggerProtocol, (uint)v); },
                 () => (ESendAfterTriggerProtocol)m_Setups.SendAfterTriggerProtocol,
-                new[] { ESendAfterTriggerProtocol.Tcp_Synchronous },
-                new CustomDefaultContainer<ESendAfterTriggerProtocol>(ESendAfterTriggerProtocol.Tcp_Synchronous));
+                new[] { ESendAfterTriggerProtocol.OwnSpecial },
+                new CustomDefaultContainer<ESendAfterTriggerProtocol>(ESendAfterTriggerProtocol.OwnSpecial));
         }
 
         public IFluxusProperty<bool> IsSendOfflineToRS485 { get; private set; }
@@ -310,7 +310,7 @@ namespace LordeNo.DataSource.Common
             {
                 // No matching file reads as an empty string. The bytes are decoded as ASCII, so
                 // any non-ASCII byte comes back as a replacement character.
-                var mqttEmbeddedFile = m_EmbeddedFiles.FirstOrDefault(f => f.Kind.Value == EEmbeddedFileKind.MQTT || f.Id.Value.ToLower() == "mqtt");
+                var mqttEmbeddedFile = m_EmbeddedFiles.FirstOrDefault(f => f.Kind.Value == EEmbeddedFileKind.SystemMQTT || f.Id.Value.ToLower() == "mqtt");
                 if (mqttEmbeddedFile == null)
                 {
                     return string.Empty;
@@ -320,7 +320,7 @@ namespace LordeNo.DataSource.Common
 
             set
             {
-                var mqttEmbeddedFile = m_EmbeddedFiles.FirstOrDefault(f => f.Kind.Value == EEmbeddedFileKind.MQTT || f.Id.Value.ToLower() == "mqtt");
+                var mqttEmbeddedFile = m_EmbeddedFiles.FirstOrDefault(f => f.Kind.Value == EEmbeddedFileKind.SystemMQTT || f.Id.Value.ToLower() == "mqtt");
                 // An empty string removes the MQTT file, and nothing else does. Assigning null
                 // throws here on Length.
                 if (value.Length == 0)
@@ -341,7 +341,7 @@ namespace LordeNo.DataSource.Common
                         // return exactly the value that was written.
                         mqttEmbeddedFile.Content.Value = Encoding.ASCII.GetBytes(value);
                         mqttEmbeddedFile.Type.Value = EEmbeddedFileType.Binary;
-                        mqttEmbeddedFile.Kind.Value = EEmbeddedFileKind.MQTT;
+                        mqttEmbeddedFile.Kind.Value = EEmbeddedFileKind.SystemMQTT;
                         mqttEmbeddedFile.Id.Value = "MQTT";
                         mqttEmbeddedFile.Activated.Value = true;
                     }
@@ -368,19 +368,19 @@ namespace LordeNo.DataSource.Common
             switch (value)
             {
                 case 5:
-                    return ELoggerStartTime.Minutes5;
+                    return ELoggerStartTime.OnFull5Minutes;
                 case 10:
-                    return ELoggerStartTime.Minutes10;
+                    return ELoggerStartTime.OnFull10Minutes;
                 case 15:
-                    return ELoggerStartTime.Minutes15;
+                    return ELoggerStartTime.OnQuarterHour;
                 case 30:
-                    return ELoggerStartTime.Minutes30;
+                    return ELoggerStartTime.OnHalfHour;
                 case 60:
-                    return ELoggerStartTime.Minutes60;
+                    return ELoggerStartTime.OnFullHour;
                 case 255:
-                    return ELoggerStartTime.NotAssigned;
+                    return ELoggerStartTime.Triggered;
                 default:
-                    return ELoggerStartTime.None;
+                    return ELoggerStartTime.Promptly;
             }
         }
 
@@ -392,17 +392,17 @@ namespace LordeNo.DataSource.Common
         {
             switch (value)
             {
-                case ELoggerStartTime.Minutes5:
+                case ELoggerStartTime.OnFull5Minutes:
                     return 5;
-                case ELoggerStartTime.Minutes10:
+                case ELoggerStartTime.OnFull10Minutes:
                     return 10;
-                case ELoggerStartTime.Minutes15:
+                case ELoggerStartTime.OnQuarterHour:
                     return 15;
-                case ELoggerStartTime.Minutes30:
+                case ELoggerStartTime.OnHalfHour:
                     return 30;
-                case ELoggerStartTime.Minutes60:
+                case ELoggerStartTime.OnFullHour:
                     return 60;
-                case ELoggerStartTime.NotAssigned:
+                case ELoggerStartTime.Triggered:
                     return 255;
                 default:
                     return 0;

@@ -123,7 +123,7 @@ namespace LordeNo.DataSource.Common
 
                 // SNR values come as dB * 100, so Scaling(100, 0) maps 2350 to 23.5 dB; the unit
                 // conversion below is skipped for them.
-                if (chunk.LoggerCol == ELoggerCol.FluxusModbusOut_Signal_to_noise_ratio || chunk.LoggerCol == ELoggerCol.FluxusModbusOut_Signal_to_noise_ratio_corrected)
+                if (chunk.LoggerCol == ELoggerCol.SNR || chunk.LoggerCol == ELoggerCol.SCNR)
                 {
                     logMessage = logMessage + " Special Scaling required for " + signal + ". SNR and SCNR are sent in [dB * 100]";
                     s_Log.LogInformation(logMessage);
@@ -196,21 +196,21 @@ namespace LordeNo.DataSource.Common
 
             string id = chunkString.Substring(2, 3);
             ELoggerCol loggerCol = Definitions.ColConversions.GetLoggerColFromModbusChunkId(id);
-            if (loggerCol == ELoggerCol.Unknown)
+            if (loggerCol == ELoggerCol.NoCol)
                 return null;
             chunk.LoggerCol = loggerCol;
 
             string state = chunkString.Substring(5, 1);
             switch (state)
             {
-                case "=": chunk.State = ELogValueState.Ok; break;
-                case "?": chunk.State = ELogValueState.Error; break;
+                case "=": chunk.State = ELogValueState.Valid; break;
+                case "?": chunk.State = ELogValueState.Invalid; break;
                 default:
                     s_Log.LogWarning("Parse - Invalid state " + state);
                     return null;
             }
 
-            if (chunk.State == ELogValueState.Ok)
+            if (chunk.State == ELogValueState.Valid)
             {
                 string floatHexString = chunkString.Substring(6, 8);
                 // Each pair of hex digits becomes one byte in text order; BitConverter then reads

@@ -68,7 +68,7 @@ namespace LordeNo.DataSource.Common
       protected void SetBitValue ( ref uint propertyField , byte bit , bool on )
          {
          propertyField = ModelBase.SetBit ( propertyField , bit , on ) ;
-         FireChanged ( EDeviceDataChangeAction.STRING ) ;
+         FireChanged ( EDeviceDataChangeAction.ChangedCurrentSetup ) ;
          }
 
       protected void SetValue < T > ( ref T xmlValue , T newValue )
@@ -79,7 +79,7 @@ namespace LordeNo.DataSource.Common
             return ;
             }
          xmlValue = newValue ;
-         FireChanged ( EDeviceDataChangeAction.STRING ) ;
+         FireChanged ( EDeviceDataChangeAction.ChangedCurrentSetup ) ;
          }
       protected virtual void FireChanged ( EDeviceDataChangeAction action )
          {

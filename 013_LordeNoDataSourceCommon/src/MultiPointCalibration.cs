@@ -64,7 +64,7 @@ namespace LordeNo.DataSource.Common
             {
                 // Enabling also sets the global measuring usage to FromGroup; disabling leaves it
                 // unchanged.
-                m_GlobalMeasuring.MultiPointCalibration.Value = EUsage.FromGroup;
+                m_GlobalMeasuring.MultiPointCalibration.Value = EUsage.On;
             }
         }
 
@@ -87,7 +87,7 @@ namespace LordeNo.DataSource.Common
                 };
             }
             // Raised once per collection change, after the record is in step again.
-            FireChanged(EDeviceDataChangeAction.STRING);
+            FireChanged(EDeviceDataChangeAction.ChangedCurrentSetup);
         }
 
         public IFluxusProperty<bool> IsEnabled { get; private set; }

@@ -28,7 +28,7 @@ namespace LordeNo.DataSource.Common
                 unlocalizedName: "NoiseTrekMode",
                 setterAction: v => SetValue(ref m_NoiseTrek.NoiseTrekMode_ENUM, (uint)v),
                 getterFunction: () => (ENoiseTrekMode)m_NoiseTrek.NoiseTrekMode_ENUM,
-                defaultContainer: new CustomDefaultContainer<ENoiseTrekMode>(ENoiseTrekMode.Off)
+                defaultContainer: new CustomDefaultContainer<ENoiseTrekMode>(ENoiseTrekMode.Manual)
             );
 
             // The four timeouts are whole seconds, each clamped to its own range and defaulting to

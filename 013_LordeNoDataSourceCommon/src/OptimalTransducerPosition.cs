@@ -22,7 +22,7 @@ namespace LordeNo.DataSource.Common
                 calculationResults.SensorAbstandOPT, Length.MetersNoPrec, ArmFluxusDefaults.Values.User.DoubleZero);
 
             // Any injector type other than NONE makes the plate and clamp distances available.
-            var hasWaveInjector = waveInjectorType != EWaveInjectorType.NONE;
+            var hasWaveInjector = waveInjectorType != EWaveInjectorType.WaveInjectorNoWI;
 
             WaveInjectorPlateDistance = new Optional<IQualifiedReadOnlyFluxusProperty<double>>(
                 new QualifiedReadOnlyFluxusProperty<double>("WaveInjectorPlateDistance",

@@ -20,7 +20,7 @@ namespace LordeNo.DataSource.Common
         public EChannelType ChannelType
         {
             // Always System, whatever id is given.
-            get { return EChannelType.System; }
+            get { return EChannelType.Parameter; }
         }
 
         public IDataSeries PrimarySeries

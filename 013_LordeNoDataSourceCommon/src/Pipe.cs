@@ -24,10 +24,10 @@ namespace LordeNo.DataSource.Common
 
             // Each layer gets the shared change handler, so edits inside a coat raise the same
             // notifications as edits on the pipe itself.
-            PipeWall     = new Coat(physChannelPipe.Wall,      ECoatType.PipeWallCoat, dataChangedHandler);
-            PipeCoating  = new Coat(physChannelPipe.Coating,   ECoatType.PipeCoating,  dataChangedHandler);
-            PipeLining1  = new Coat(physChannelPipe.Lining1,   ECoatType.PipeLining1,  dataChangedHandler);
-            PipeLining2  = new Coat(physChannelPipe.Lining2,   ECoatType.PipeLining2,  dataChangedHandler);
+            PipeWall     = new Coat(physChannelPipe.Wall,      ECoatType.Wall, dataChangedHandler);
+            PipeCoating  = new Coat(physChannelPipe.Coating,   ECoatType.Coating,  dataChangedHandler);
+            PipeLining1  = new Coat(physChannelPipe.Lining1,   ECoatType.Lining1,  dataChangedHandler);
+            PipeLining2  = new Coat(physChannelPipe.Lining2,   ECoatType.Lining2,  dataChangedHandler);
 
             // List order is wall, coating, lining 1, lining 2; anything that walks Coats relies on
             // this order.

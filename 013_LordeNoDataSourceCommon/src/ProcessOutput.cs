@@ -50,7 +50,7 @@ namespace LordeNo.DataSource.Common
             ScalingPhysicalErrorPer = new BoundedFluxusProperty<double>("ScalingPhysicalErrorPer", v => SetValue(ref m_Output.Scaling.PhysicalError_per, v), () => m_Output.Scaling.PhysicalError_per, scalingMinMaxPer, ArmFluxusDefaults.Values.User.DoubleZero);
             // The stored value is an unsigned number; it is cast through int so an out-of-range
             // stored value still yields an enum value, even one with no name.
-            ErrorMode = new FluxusProperty<EErrorModeType>("ErrorMode", v => SetValue(ref m_Output.Scaling.ErrorMode_ENUM, (uint)v), () => (EErrorModeType)(int)m_Output.Scaling.ErrorMode_ENUM, new CustomDefaultContainer<EErrorModeType>(EErrorModeType.ErrOnHoldLastOutput));
+            ErrorMode = new FluxusProperty<EErrorModeType>("ErrorMode", v => SetValue(ref m_Output.Scaling.ErrorMode_ENUM, (uint)v), () => (EErrorModeType)(int)m_Output.Scaling.ErrorMode_ENUM, new CustomDefaultContainer<EErrorModeType>(EErrorModeType.HoldOutput));
 
             ScalingPulseValue = new BoundedFluxusProperty<double>("ScalingPulseValue", v => SetValue(ref m_Output.Scaling.PulseValue, v), () => m_Output.Scaling.PulseValue, ArmFluxusDefaults.MinMax.WithoutBounds.AsDouble, null);
             // The device maximum is given in milliseconds and scaled to seconds to match the
@@ -61,7 +61,7 @@ namespace LordeNo.DataSource.Common
             ScalingPulseWidth = new BoundedFluxusProperty<double>("ScalingPulseWidth", v => SetValue(ref m_Output.Scaling.PulseWidth_us, v * 1000000.0), () => m_Output.Scaling.PulseWidth_us / 1000000.0, pulseWidthMinMax, null);
             // OutputType reads only the device record, so it is usable here before the remaining
             // properties are built.
-            var isKombiValueRelevant = OutputType == EProcessOutputType.ProcOutType_ExtSwitch;
+            var isKombiValueRelevant = OutputType == EProcessOutputType.BinaryCombi;
             CurrentOutputType = new Optional<ECurrentOutputType>(ArmFlxConstants.CurrentOutputSpecs.GetCurrentOutputType((byte)m_DeviceOutput.Specs), isKombiValueRelevant);
 
             // The supported list is a lazy iterator, so CanHandlePulses and OutputType are
@@ -77,7 +77,7 @@ namespace LordeNo.DataSource.Common
         {
             if (CanHandlePulses)
                 yield return LordeNo.Contracts.DataSource.KombiMode.Impulse;
-            if (OutputType == EProcessOutputType.ProcOutType_FreqOut)
+            if (OutputType == EProcessOutputType.Frequency)
             {
                 yield return LordeNo.Contracts.DataSource.KombiMode.Frequency;
                 yield return LordeNo.Contracts.DataSource.KombiMode.ImpulseAsFrequency;
@@ -121,7 +121,7 @@ namespace LordeNo.DataSource.Common
             EProcessOutputSourceRid sourceRid;
             // The parse ignores case, and an empty, null or unknown name reads as None instead of
             // throwing.
-            return !Enum.TryParse(sourceRidName, true, out sourceRid) ? EProcessOutputSourceRid.None : sourceRid;
+            return !Enum.TryParse(sourceRidName, true, out sourceRid) ? EProcessOutputSourceRid.Unknown : sourceRid;
         }
 
         public IFluxusProperty<bool> IsActive { get; private set; }

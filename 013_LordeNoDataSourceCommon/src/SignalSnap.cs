@@ -85,7 +85,7 @@ namespace LordeNo.DataSource.Common
         {
             get
             {
-                if (this.Caller == ESignalSnapCaller.Trekki)
+                if (this.Caller == ESignalSnapCaller.NoiseTrek)
                 {
                     List<double> series1 = new List<double>();
                     List<double> series2 = new List<double>();
@@ -243,30 +243,30 @@ namespace LordeNo.DataSource.Common
 		private void ReadRawProperties()
 		{ 
 			//A20 - Status 
-			this.AddRawPropertyInt("NumAkku",   1, "NumAkkumulate", false, ESignalSnapCaller.UserSuc, ESignalSnapCaller.CSSDSP, ESignalSnapCaller.Transit);
+			this.AddRawPropertyInt("NumAkku",   1, "NumAkkumulate", false, ESignalSnapCaller.UserPosition, ESignalSnapCaller.SoundSpeed, ESignalSnapCaller.TransitTime);
 
 			// Error words are stored as hex, and a leading "$" is stripped. They are kept only for
 			// the callers listed, so later code may read them only in those caller branches.
-			this.AddRawPropertyInt("ErrorGain", 1, "ErrorGain",     true,  ESignalSnapCaller.UserSuc, ESignalSnapCaller.CSSDSP, ESignalSnapCaller.Transit);
+			this.AddRawPropertyInt("ErrorGain", 1, "ErrorGain",     true,  ESignalSnapCaller.UserPosition, ESignalSnapCaller.SoundSpeed, ESignalSnapCaller.TransitTime);
 			this.TryAddRawPropertyInt("NumPerIst",1,"NumPeriodsIst",false);
-		    this.AddRawPropertyInt("Voltage",   1, "SendeSpannung", false, ESignalSnapCaller.UserSuc, ESignalSnapCaller.CSSDSP, ESignalSnapCaller.Transit, ESignalSnapCaller.Trekki);
-			this.AddRawPropertyDouble("Gain",   1, "Verstaerkung_dB", ESignalSnapCaller.UserSuc, ESignalSnapCaller.CSSDSP, ESignalSnapCaller.Transit);
+		    this.AddRawPropertyInt("Voltage",   1, "SendeSpannung", false, ESignalSnapCaller.UserPosition, ESignalSnapCaller.SoundSpeed, ESignalSnapCaller.TransitTime, ESignalSnapCaller.NoiseTrek);
+			this.AddRawPropertyDouble("Gain",   1, "Verstaerkung_dB", ESignalSnapCaller.UserPosition, ESignalSnapCaller.SoundSpeed, ESignalSnapCaller.TransitTime);
 
-			this.AddRawPropertyInt("ErrorF",    1, "ErrorFindSignal", true,     ESignalSnapCaller.UserSuc, ESignalSnapCaller.Transit);
-			this.AddRawPropertyInt("ErrorDT",   1, "ErrorHWZuck",     true,     ESignalSnapCaller.UserSuc, ESignalSnapCaller.Transit);
-			this.AddRawPropertyInt("ErrorKM",   1, "ErrorFindKm",     true,     ESignalSnapCaller.UserSuc, ESignalSnapCaller.Transit);
-			this.AddRawPropertyInt("ErrorMeas", 1, "ErrorMessung",    true,     ESignalSnapCaller.CSSDSP, ESignalSnapCaller.WDM, ESignalSnapCaller.Transit);
+			this.AddRawPropertyInt("ErrorF",    1, "ErrorFindSignal", true,     ESignalSnapCaller.UserPosition, ESignalSnapCaller.TransitTime);
+			this.AddRawPropertyInt("ErrorDT",   1, "ErrorHWZuck",     true,     ESignalSnapCaller.UserPosition, ESignalSnapCaller.TransitTime);
+			this.AddRawPropertyInt("ErrorKM",   1, "ErrorFindKm",     true,     ESignalSnapCaller.UserPosition, ESignalSnapCaller.TransitTime);
+			this.AddRawPropertyInt("ErrorMeas", 1, "ErrorMessung",    true,     ESignalSnapCaller.SoundSpeed, ESignalSnapCaller.WallThickness, ESignalSnapCaller.TransitTime);
 
 			this.AddRawPropertyDouble("aktT", 1, "aktT_ns");
-			this.AddRawPropertyDouble("*tAcquStrt", 1, "Fensteranfang", ESignalSnapCaller.UserSuc, ESignalSnapCaller.CSSDSP, ESignalSnapCaller.Transit);
-			this.AddRawPropertyDouble("SNR", 1, "SNR", ESignalSnapCaller.UserSuc, ESignalSnapCaller.CSSDSP, ESignalSnapCaller.Transit);
-			this.AddRawPropertyDouble("LZABS", 1, "ISTLaufzeit_ns", ESignalSnapCaller.UserSuc, ESignalSnapCaller.CSSDSP, ESignalSnapCaller.Transit);
+			this.AddRawPropertyDouble("*tAcquStrt", 1, "Fensteranfang", ESignalSnapCaller.UserPosition, ESignalSnapCaller.SoundSpeed, ESignalSnapCaller.TransitTime);
+			this.AddRawPropertyDouble("SNR", 1, "SNR", ESignalSnapCaller.UserPosition, ESignalSnapCaller.SoundSpeed, ESignalSnapCaller.TransitTime);
+			this.AddRawPropertyDouble("LZABS", 1, "ISTLaufzeit_ns", ESignalSnapCaller.UserPosition, ESignalSnapCaller.SoundSpeed, ESignalSnapCaller.TransitTime);
             // Try variants always add the key, with 0 when the field is absent.
             // AddAndGetTransducerProperties relies on WIJ_WiwiL_mm always existing.
             this.TryAddRawPropertyDouble("WI", 4, "WIJ_WiwiL_mm");
 		    this.TryAddRawPropertyInt("SM_Bits",1,"SM_Bits",true);
 
-		    if (Caller == ESignalSnapCaller.Trekki) //Noise Trek Datensatz
+		    if (Caller == ESignalSnapCaller.NoiseTrek) //Noise Trek Datensatz
 			{
 				AddRawPropertyInt("MITTLWERTE", 1, "NoiseTrek_MittelwerteStatus", true);
 				AddRawPropertyDouble("*tAquStrt", 1, "NoiseTrek_SubModeVar0_tAcqu");
@@ -274,12 +274,12 @@ namespace LordeNo.DataSource.Common
 
 				// Both VA columns go under distinct keys. Dictionary.Add throws on a duplicate
 				// property name.
-				AddRawPropertyDouble("VA", 1, "VA_MSNR__db", ESignalSnapCaller.Trekki);
-				AddRawPropertyDouble("VA", 2, "VA_MSNCR_db", ESignalSnapCaller.Trekki);
+				AddRawPropertyDouble("VA", 1, "VA_MSNR__db", ESignalSnapCaller.NoiseTrek);
+				AddRawPropertyDouble("VA", 2, "VA_MSNCR_db", ESignalSnapCaller.NoiseTrek);
 			}
 
-			if (Caller == ESignalSnapCaller.WDM) //WDM Datensatz  
-				AddRawPropertyDouble("LZfein", 1, "LaufzeitFein_ns", ESignalSnapCaller.WDM);
+			if (Caller == ESignalSnapCaller.WallThickness) //WDM Datensatz  
+				AddRawPropertyDouble("LZfein", 1, "LaufzeitFein_ns", ESignalSnapCaller.WallThickness);
 
 		}
 
@@ -358,8 +358,8 @@ namespace LordeNo.DataSource.Common
 			
             switch (Caller) 
 			{
-					#region ESignalSnapCaller.UserSuc
-					case ESignalSnapCaller.UserSuc:
+					#region ESignalSnapCaller.UserPosition
+					case ESignalSnapCaller.UserPosition:
 					{
 						// UserSuc never sets success, so its status can only be Invalid or
 						// Suspicious.
@@ -376,10 +376,10 @@ namespace LordeNo.DataSource.Common
 
 						break;
 					}
-					#endregion ESignalSnapCaller.UserSuc
+					#endregion ESignalSnapCaller.UserPosition
 
-					#region ESignalSnapCaller.Transit
-					case ESignalSnapCaller.Transit:
+					#region ESignalSnapCaller.TransitTime
+					case ESignalSnapCaller.TransitTime:
 					{
 						gainOK = this.m_RawAttr["ErrorGain"] == 0 && this.m_RawAttr["ErrorFindSignal"] == 0 &&
 							this.m_RawAttr["ErrorHWZuck"] == 0 && this.m_RawAttr["ErrorFindKm"] == 0;
@@ -394,10 +394,10 @@ namespace LordeNo.DataSource.Common
 
 						break;
 					}
-					#endregion ESignalSnapCaller.Transit
+					#endregion ESignalSnapCaller.TransitTime
 
-					#region ESignalSnapCaller.Trekki
-					case ESignalSnapCaller.Trekki:
+					#region ESignalSnapCaller.NoiseTrek
+					case ESignalSnapCaller.NoiseTrek:
 					{
 						int tmp = this.m_RawAttr["NoiseTrek_MittelwerteStatus"];
 						// Only bit 7 (128) of the hex status word decides success.
@@ -412,10 +412,10 @@ namespace LordeNo.DataSource.Common
 
 						break;
 					}
-					#endregion ESignalSnapCaller.Trekki
+					#endregion ESignalSnapCaller.NoiseTrek
 
-					#region ESignalSnapCaller.CSSDSP
-					case ESignalSnapCaller.CSSDSP:
+					#region ESignalSnapCaller.SoundSpeed
+					case ESignalSnapCaller.SoundSpeed:
 					{
 						gainOK = this.m_RawAttr["ErrorGain"] == 0 && this.m_RawAttr["ErrorMessung"] == 0;
 						success = gainOK;
@@ -427,10 +427,10 @@ namespace LordeNo.DataSource.Common
 						isttZeitBasis = this.m_RawAttr["ISTLaufzeit_ns"] * 0.001;
 						break;
 					}
-					#endregion ESignalSnapCaller.CSSDSP
+					#endregion ESignalSnapCaller.SoundSpeed
 
-					#region ESignalSnapCaller.WDM
-					case ESignalSnapCaller.WDM:
+					#region ESignalSnapCaller.WallThickness
+					case ESignalSnapCaller.WallThickness:
 					{
 						success = this.m_RawAttr["ErrorMessung"] == 0;
 
@@ -445,18 +445,18 @@ namespace LordeNo.DataSource.Common
 
 					// Generic leaves every value at 0 and success false, so its status is Invalid
 					// unless fluid detection overrides it.
-					case ESignalSnapCaller.Generic:
+					case ESignalSnapCaller.GenericMeasure:
 						break;
 					default:
 						throw new DataException("CTor - Invalid caller: " + this.Caller);       
 			}
 
-			if (Caller == ESignalSnapCaller.UserSuc || Caller == ESignalSnapCaller.Transit || Caller == ESignalSnapCaller.CSSDSP)
+			if (Caller == ESignalSnapCaller.UserPosition || Caller == ESignalSnapCaller.TransitTime || Caller == ESignalSnapCaller.SoundSpeed)
 			{
 				snr = this.m_RawAttr["SNR"];
                 snrCr = 0; //nicht vorhanden -> 0
 			}
-			else if (Caller == ESignalSnapCaller.Trekki)
+			else if (Caller == ESignalSnapCaller.NoiseTrek)
 			{
 				snr = this.m_RawAttr["VA_MSNR__db"];
 				snrCr = this.m_RawAttr["VA_MSNCR_db"];
@@ -465,13 +465,13 @@ namespace LordeNo.DataSource.Common
 			//Vorschrift: Alles mit success=false is schlecht 04.04.2014
 			this.Status = ESignalSnapStatus.Invalid;
 			if (success) 
-				this.Status = ESignalSnapStatus.Good;
-			if (Caller == ESignalSnapCaller.UserSuc && gainOK)
-				this.Status = ESignalSnapStatus.Suspicious;
+				this.Status = ESignalSnapStatus.Valid;
+			if (Caller == ESignalSnapCaller.UserPosition && gainOK)
+				this.Status = ESignalSnapStatus.User;
 
 			if (this.IsFluidDetectionMode())
 			{
-				this.Status = gainOK ? ESignalSnapStatus.Suspicious : ESignalSnapStatus.Invalid;
+				this.Status = gainOK ? ESignalSnapStatus.User : ESignalSnapStatus.Invalid;
 			}
 
             // Read directly from the rows rather than m_RawAttr, because SollLZ is stored there
@@ -546,7 +546,7 @@ namespace LordeNo.DataSource.Common
 			maximumConvertedValue = Math.Pow(2, exp);
 			// Trekki curves are already normalised in CalculateNoiseTrekCurves, so their factor is
 			// 1.
-			this.ScalingFactor = this.Caller == ESignalSnapCaller.Trekki ? 1 : 1 / maximumConvertedValue; //"Normalisierung" 1 = 2^0
+			this.ScalingFactor = this.Caller == ESignalSnapCaller.NoiseTrek ? 1 : 1 / maximumConvertedValue; //"Normalisierung" 1 = 2^0
 		}
 
 		private double CalcAktVerstaerkDb()
@@ -603,14 +603,14 @@ namespace LordeNo.DataSource.Common
 		{
 			switch (callerString)
 			{
-				case "Generic":				return LordeNo.Contracts.Common.ESignalSnapCaller.Generic;
-				case "UserSuc":				return LordeNo.Contracts.Common.ESignalSnapCaller.UserSuc;
+				case "Generic":				return LordeNo.Contracts.Common.ESignalSnapCaller.GenericMeasure;
+				case "UserSuc":				return LordeNo.Contracts.Common.ESignalSnapCaller.UserPosition;
 				// "UserSuch" is accepted as another spelling of UserSuc.
-				case "UserSuch":			return LordeNo.Contracts.Common.ESignalSnapCaller.UserSuc;
-				case "Transit":				return LordeNo.Contracts.Common.ESignalSnapCaller.Transit;
-				case "WDM":					return LordeNo.Contracts.Common.ESignalSnapCaller.WDM;
-				case "Trekki":				return LordeNo.Contracts.Common.ESignalSnapCaller.Trekki;
-				case "CSSDSP":				return LordeNo.Contracts.Common.ESignalSnapCaller.CSSDSP;
+				case "UserSuch":			return LordeNo.Contracts.Common.ESignalSnapCaller.UserPosition;
+				case "Transit":				return LordeNo.Contracts.Common.ESignalSnapCaller.TransitTime;
+				case "WDM":					return LordeNo.Contracts.Common.ESignalSnapCaller.WallThickness;
+				case "Trekki":				return LordeNo.Contracts.Common.ESignalSnapCaller.NoiseTrek;
+				case "CSSDSP":				return LordeNo.Contracts.Common.ESignalSnapCaller.SoundSpeed;
 	            default:	                throw new DataException("GetCallerFromCallerString - Invalid caller string: " + callerString);
 			}
 	    }

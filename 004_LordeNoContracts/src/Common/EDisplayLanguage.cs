@@ -17,6 +17,8 @@ namespace LordeNo.Contracts.Common
         Polish = 21,
         Norwegian = 20,
         Turkish = 31,
-        Russian = 25
+        Russian = 25,
+        // Language id as the others (primary language id).
+        Swedish = 29,
     }
 }

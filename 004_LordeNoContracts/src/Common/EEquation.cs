@@ -72,6 +72,8 @@ namespace LordeNo.Contracts.Common
         /// <summary>
         /// Count sentinel, not an equation; new ids go before it.
         /// </summary>
-        cTK_EquationsCount = 27
+        cTK_EquationsCount = 27,
+        // Steam table equation (placeholder curves of invalid coefficients).
+        IAPWS_IF97 = 28,
     }
 }

@@ -101,5 +101,15 @@ namespace LordeNo.Contracts.Common
         PMVariTime = 53,
         PMVariAmp = 54,
         DynamicViscosity = 120,
+        // Columns the data source code names; no table in the tree gives their numbers.
+        ReynoldsCorrection = 121,
+        MachNoCorrection = 122,
+        QualityCorrection = 123,
+        MachNumeralCorrection = 124,
+        MachNumberCorrection = 125,
+        ReynoldsNumber = 126,
+        TemperatureEvaluation = 127,
+        RunningHoursThermal = 128,
+        TransducerDynamics = 129,
     }
 }

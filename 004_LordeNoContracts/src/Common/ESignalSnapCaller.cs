@@ -10,6 +10,10 @@ namespace LordeNo.Contracts.Common
         TransitTime = 2,
         WallThickness = 3,
         NoiseTrek = 4,
-        SoundSpeed = 5
+        SoundSpeed = 5,
+        // Further callers the snap properties tell apart.
+        Loop = 6,
+        FlowLoop = 7,
+        TTDetLoop = 8,
     }
 }

@@ -36,7 +36,7 @@ namespace LordeNo.DataSource.Common.Models.Setup.AnalyticFieldCalibration
             // "Unknown" with factor 1 and offset 0 is used.
             var unit =
                 (result != null)
-                ? ((LordeNo.Definitions.Units.GetAnalyticsGPP(result.Result) == GPP.Undefined)
+                ? ((LordeNo.Definitions.Units.GetAnalyticsGPP(result.Result) == GPP.Undef)
                     ? result.DefaultUnit
                     : LordeNo.Definitions.Units.GetDefaultGPPUnit(LordeNo.Definitions.Units.GetAnalyticsGPP(result.Result)))
                 : new GPPUnit("Unknown", "Unknown", 1d, 0d, 2);

@@ -5,7 +5,7 @@ using LordeNo.Contracts.Common ;
 using LordeNo.Contracts.DataSource ;
 using LordeNo.DataSource.Common.Models ;
 using LordeNo.DataSource.Common.Generated ;
-using LordeNo.Definitions.Units ;
+using static LordeNo.Definitions.Units ;
 
 namespace LordeNo.DataSource.Common.Models.Setup.AnalyticFieldCalibration
    {

@@ -9,10 +9,10 @@ namespace LordeNo.DataSource.Common.Models.Setup.Channels
    /// </summary>
    public static class AlarmIds
       {
-      public static readonly IAlarmIdentifier R1 = new AlarmIdentifier ( "R1" , ELoggerCol.AlarmStat_1 ) ;
-      public static readonly IAlarmIdentifier R2 = new AlarmIdentifier ( "R2" , ELoggerCol.AlarmStat_2 ) ;
-      public static readonly IAlarmIdentifier R3 = new AlarmIdentifier ( "R3" , ELoggerCol.AlarmStat_3 ) ;
-      public static readonly IAlarmIdentifier R4 = new AlarmIdentifier ( "R4" , ELoggerCol.AlarmStat_4 ) ;
+      public static readonly IAlarmIdentifier R1 = new AlarmIdentifier ( "R1" , ELoggerCol.isR1 ) ;
+      public static readonly IAlarmIdentifier R2 = new AlarmIdentifier ( "R2" , ELoggerCol.isR2 ) ;
+      public static readonly IAlarmIdentifier R3 = new AlarmIdentifier ( "R3" , ELoggerCol.isR3 ) ;
+      public static readonly IAlarmIdentifier R4 = new AlarmIdentifier ( "R4" , ELoggerCol.isR4 ) ;
       /// <summary>
       /// All holds the same instances as R1 to R4, so reference comparison in AlarmIdentifier works
       /// across both.

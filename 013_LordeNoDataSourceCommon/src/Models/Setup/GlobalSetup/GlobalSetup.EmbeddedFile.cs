@@ -38,7 +38,7 @@ namespace LordeNo.DataSource.Common.Models.Setup.GlobalSetup
             this.Type = new FluxusPropertySupportedValues<EEmbeddedFileType>( "Type",
                 t => this.SetValue( ref embeddedFile.DataType, (uint)t ),
                 () => (EEmbeddedFileType)embeddedFile.DataType,
-                new EEmbeddedFileType[] { EEmbeddedFileType.PlainText, EEmbeddedFileType.Html },
+                new EEmbeddedFileType[] { EEmbeddedFileType.Text, EEmbeddedFileType.Text },
                 new CustomDefaultContainer<EEmbeddedFileType>( default( EEmbeddedFileType ) ) );
 
             // The supported list holds Measurement and the enum default; if Measurement is itself
@@ -46,7 +46,7 @@ namespace LordeNo.DataSource.Common.Models.Setup.GlobalSetup
             this.Kind = new FluxusPropertySupportedValues<EEmbeddedFileKind>( "Kind",
                 t => this.SetValue( ref embeddedFile.Kind, (uint)t ),
                 () => (EEmbeddedFileKind)embeddedFile.Kind,
-                new EEmbeddedFileKind[] { EEmbeddedFileKind.Measurement, default( EEmbeddedFileKind ) },
+                new EEmbeddedFileKind[] { EEmbeddedFileKind.User, default( EEmbeddedFileKind ) },
                 new CustomDefaultContainer<EEmbeddedFileKind>( default( EEmbeddedFileKind ) ) );
 
             // Only Id passes a third argument, 8; Name and Description are created without one.

@@ -42,8 +42,8 @@ namespace LordeNo.DataSource.Common.Models.Setup.UserSubstances
 
             // Without a match the GPP is Unknown and the default unit for Unknown is used. A
             // customer GPP takes the analytic's own unit instead.
-            GPP workingPointGpp = analytic == null ? GPP.Unknown : Units.GetAnalyticsGPP(analytic.Result);
-            IUnit workingPointUnit = workingPointGpp == GPP.Customer && analytic != null ? 
+            GPP workingPointGpp = analytic == null ? GPP.Undef : Units.GetAnalyticsGPP(analytic.Result);
+            IUnit workingPointUnit = workingPointGpp == GPP.UserValue && analytic != null ? 
                 analytic.DefaultUnit : 
                 Units.GetDefaultGPPUnit(workingPointGpp);
 

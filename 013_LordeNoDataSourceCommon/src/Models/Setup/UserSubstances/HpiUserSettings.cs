@@ -28,8 +28,8 @@ namespace LordeNo.DataSource.Common.Models.Setup.UserSubstances
 
             // This resolves the unit the same way as in HpiFluidSettings. A customer GPP uses the
             // analytic's own unit, and anything else uses the default unit for the GPP.
-            var workingPointGpp = analytic == null ? GPP.Unknown : Units.GetAnalyticsGPP(analytic.Result);
-            IUnit workingPointUnit = workingPointGpp == GPP.Customer && analytic != null ?
+            var workingPointGpp = analytic == null ? GPP.Undef : Units.GetAnalyticsGPP(analytic.Result);
+            IUnit workingPointUnit = workingPointGpp == GPP.UserValue && analytic != null ?
                 analytic.DefaultUnit :
                 Units.GetDefaultGPPUnit(workingPointGpp);
 

@@ -36,7 +36,7 @@ namespace LordeNo.DataSource.Common.Models.Setup.UserSubstances
                 // are dropped so that the casts below stay valid.
                 var validGeneratedAnalytics = m_GeneratedAnalytics.Outputs.Where(
                     res => Enum.IsDefined(typeof (EAnalyticResult), res.AnalyticResult) &&
-                        res.AnalyticResult != (uint)EAnalyticResult.Unknown);
+                        res.AnalyticResult != (uint)EAnalyticResult.None);
 
                 m_AvailiableResults = validGeneratedAnalytics
                     .Select(ar =>
@@ -45,7 +45,7 @@ namespace LordeNo.DataSource.Common.Models.Setup.UserSubstances
                         // A user-defined unit is built only for a customer GPP with both name and
                         // unit text present, using scale 1 and offset 0. Otherwise the default
                         // unit for the GPP applies.
-                        var unit = gpp == GPP.Customer && ar.UserName != null && ar.UserUnit != null ? 
+                        var unit = gpp == GPP.UserValue && ar.UserName != null && ar.UserUnit != null ? 
                             GPPUnit.CreateUserUnit(ar.UserName, ar.UserUnit, 1.0, 0.0, (int)ar.UserPrecision) : 
                             Units.GetDefaultGPPUnit(gpp);
 
