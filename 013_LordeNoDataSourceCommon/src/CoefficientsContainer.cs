@@ -3,7 +3,6 @@ namespace LordeNo.DataSource.Common
 	using System;
 	using LordeNo.Contracts.Common;
 	using LordeNo.Contracts.DataSource;
-	using Generated = Common.Generated;
 
 	/// <summary>
 	/// Exposes one characteristic curve record. The scalar setters report each change through
@@ -93,7 +92,7 @@ namespace LordeNo.DataSource.Common
 
 				// The fields are assigned directly, so one change notice is sent after the loop.
 				// It is sent even when no value changed or the array was empty.
-				FireChanged(EDeviceDataChangeAction.None);
+				FireChanged(EDeviceDataChangeAction.ChangedCurrentSetup);
 			}
 			
 		}

@@ -3,10 +3,10 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using LordeNo.Contracts.Common;
 using LordeNo.DataSource.ArmFluxus;
+using JetBrains.Annotations;
 using LordeNo.DataSource.Common.Annotations;
 using LordeNo.DataSource.Common.Generated;
 using LordeNo.DataSource.Common.Models.Setup.UserSubstances;
-using LordeNo.DataSource.Common.Models.Setup.UserSubstances.Medium;
 using LordeNo.MediaLibraries;
 using Source = GardeVik.Tools.TraceLog.Source;
 
@@ -17,10 +17,10 @@ namespace LordeNo.DataSource.Common
     /// </summary>
     internal class UserFluid : Medium, IUserFluid
     {
-        internal readonly Fluid GeneratedFluid;
+        internal readonly Generated.Fluid GeneratedFluid;
         internal readonly Analytics GeneratedAnalytics;
         
-        public UserFluid(Fluid fluid, [CanBeNull] Analytics analytics, DataChangedHandler dataChangedHandler)
+        public UserFluid(Generated.Fluid fluid, [CanBeNull] Analytics analytics, DataChangedHandler dataChangedHandler)
             : base(fluid, dataChangedHandler)
         {
             GeneratedFluid = fluid;
@@ -37,11 +37,11 @@ namespace LordeNo.DataSource.Common
             // Descriptors below 19000 are shown as the offset from 14000. For example, descriptor
             // 14025 gives "25". Higher descriptors show the hash as at least four hex digits. The
             // id stays null for other categories.
-            if (Category == EMediumCategory.UserFluid)
+            if (Category == EMediumCategory.User)
             {
                 UserFluidId = DescriptorAndHash.Descriptor < 19000
-                    ? new UserFluidId(UserFluidIdType.Numeric, (DescriptorAndHash.Descriptor - 14000).ToString())
-                    : new UserFluidId(UserFluidIdType.Hash, DescriptorAndHash.Hash.ToString("X4"));
+                    ? new UserFluidId(UserFluidIdType.FlxId, (DescriptorAndHash.Descriptor - 14000).ToString())
+                    : new UserFluidId(UserFluidIdType.DataId, DescriptorAndHash.Hash.ToString("X4"));
             }
         }
         

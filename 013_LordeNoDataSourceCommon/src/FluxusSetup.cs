@@ -90,7 +90,7 @@ namespace LordeNo.DataSource.Common
 
                 // Single throws if the device declares the name more than once, so duplicate
                 // device input names fail construction.
-                DeviceProcessInput deviceProcessInput = setup.Device.ProcessInputs.Single(c => c.Name == name);
+                Generated.DeviceProcessInput deviceProcessInput = setup.Device.ProcessInputs.Single(c => c.Name == name);
                 var processIn = new ProcessInput(processInput, deviceProcessInput, dataChangedHandler);
                 m_ProcessInputs.Add(processIn);
             }
@@ -107,7 +107,7 @@ namespace LordeNo.DataSource.Common
                 }
 
                 // Single throws when the device lists this output name twice.
-                DeviceProcessOutput deviceProcessOutput = setup.Device.ProcessOutputs.Single(c => c.Name == name);
+                Generated.DeviceProcessOutput deviceProcessOutput = setup.Device.ProcessOutputs.Single(c => c.Name == name);
                 var processOut = new ProcessOutput(processOutput, deviceProcessOutput, dataChangedHandler);
                 m_ProcessOutputs.Add(processOut);
             }
@@ -151,13 +151,13 @@ namespace LordeNo.DataSource.Common
                 throw new System.Data.DataException("AddChannel - Inconsistent model. Number of device channels " + device.Channels.Length +
                                               ". Number of serial and logger channels (GlobalSetup): " + serialAndLogger.StorageOptions.Length);
 
-            var addedChannel = new DeviceChannel { ID = channelID };
+            var addedChannel = new Generated.DeviceChannel { ID = channelID };
             var addedSerialLoggerChan = new GlobalSetupsSerialAndLoggerChannel { ID = channelID };
             IChannel retChannel;
 
             switch (channelType)
             {
-                case EChannelType.PhysicalChannel:
+                case EChannelType.Physical:
                     addedChannel.isCalcChan = false;
 
                     int noOfPhysChannels = Setup.PhysicalChannels.Length;
@@ -171,7 +171,7 @@ namespace LordeNo.DataSource.Common
                     m_PhysicalChannels.Add( usChannel );
                     retChannel = usChannel;
                     break;
-                case EChannelType.CalculationChannel:
+                case EChannelType.Calculation:
                     
                     addedChannel.isCalcChan = true;
 
@@ -200,7 +200,7 @@ namespace LordeNo.DataSource.Common
             serialAndLogger.StorageOptions[noOfChannels] = addedSerialLoggerChan;
 
             // Listeners are notified only after every array holds the new channel.
-            FireChanged( EDeviceDataChangeAction.ChannelAdded );
+            FireChanged( EDeviceDataChangeAction.ChangedCurrentSetup );
             return retChannel;
         }
 
@@ -398,14 +398,14 @@ namespace LordeNo.DataSource.Common
             }
             try
             {
-                Fluid generatedFluid = ((UserFluid)fluid).GeneratedFluid;
+                Generated.Fluid generatedFluid = ((UserFluid)fluid).GeneratedFluid;
                 // The binding is tied to the device serial number, and a change is signalled only
                 // after it succeeds.
                 if( !m_ArmFluxusSetup.UpdateFluidBinding( generatedFluid, Device.SerialNumber.Value, credentials ) )
         
                     return false;
 
-                FireChanged( EDeviceDataChangeAction.FluidBindingUpdated );
+                FireChanged( EDeviceDataChangeAction.ChangedCurrentSetup );
             }
             catch (Exception e)
             {
@@ -424,7 +424,7 @@ namespace LordeNo.DataSource.Common
             {
                 stdConditions = GlobalSetups.MainModes.StdHpiConditions;
             }
-            else if (usChannel.PrimaryMeasureResult.Value == EPrimaryResultId.AnalyticConcentration)
+            else if (usChannel.PrimaryMeasureResult.Value == EPrimaryResultId.Analytics)
             {
                 stdConditions = GlobalSetups.MainModes.StdAnalyticsConditions;
             }
@@ -436,7 +436,7 @@ namespace LordeNo.DataSource.Common
             PhysicalChannel physChannel = ((UltrasonicChannel) usChannel).GeneratedPhysicalChannel;
 
             var optTraPos = m_ArmFluxusSetup.CalculateOptimalTransducerSetup(Setup, physChannel, 
-                usChannel.Transducer.SetupSensorToUse.Value == ETransducerSensorToUse.RxTx2, 
+                usChannel.Transducer.SetupSensorToUse.Value == ETransducerSensorToUse.AsFoundByDevice, 
                 GlobalSetups.Measuring.LambWaveZweiPunktNull.Value != EUsage.InMeasurementAutomatic,
                 stdConditions == null ? 20.0 : stdConditions.Temperature.Value,
                 stdConditions == null ? 1.0 : stdConditions.Pressure.Value

@@ -123,7 +123,7 @@ namespace LordeNo.DataSource.Common
 
                 // SNR values come as dB * 100, so Scaling(100, 0) maps 2350 to 23.5 dB; the unit
                 // conversion below is skipped for them.
-                if (chunk.LoggerCol == ELoggerCol.FluxusModbusOut_Signal_to_noise_ratio || chunk.LoggerCol == ELoggerCol.FluxusModbusOut_Signal_to_noise_ratio_corrected)
+                if (chunk.LoggerCol == ELoggerCol.SNR || chunk.LoggerCol == ELoggerCol.SCNR)
                 {
                     logMessage = logMessage + " Special Scaling required for " + signal + ". SNR and SCNR are sent in [dB * 100]";
                     s_Log.LogInformation(logMessage);
@@ -153,6 +153,30 @@ namespace LordeNo.DataSource.Common
             return newSeries;
         }
 
+        /// <summary>
+        /// Adds one point to the data set: each chunk sets the value and state of the series of
+        /// its channel and column; series without a chunk stay Undefined with value 0.
+        /// </summary>
+        public IDataPoint AddPoint(DateTime dateTime, IEnumerable<string> chunks)
+        {
+            var series = m_DataSet.Series.ToList();
+            var states = new ELogValueState[series.Count];
+            var values = new double[series.Count];
+            foreach (string chunkString in chunks)
+            {
+                Chunk? parsedChunk = ParseChunk(chunkString);
+                if (parsedChunk == null)
+                    continue;
+                Chunk chunk = parsedChunk.Value;
+                IDataSeries chunkSeries = series.FirstOrDefault(oneElem => oneElem.Channel.ChannelID == chunk.Channel && oneElem.LoggerColId == chunk.LoggerCol);
+                if (chunkSeries == null)
+                    continue;
+                states[chunkSeries.Id] = chunk.State;
+                values[chunkSeries.Id] = CalculateScaledValue(chunk);
+            }
+            return m_DataSet.AddPoint(dateTime, false, states, values);
+        }
+
         private static Chunk? ParseChunk(string chunkString)
         {
             // Trailing CR/LF are removed first so a terminated record still has exactly 16
@@ -172,21 +196,21 @@ namespace LordeNo.DataSource.Common
 
             string id = chunkString.Substring(2, 3);
             ELoggerCol loggerCol = Definitions.ColConversions.GetLoggerColFromModbusChunkId(id);
-            if (loggerCol == ELoggerCol.Unknown)
+            if (loggerCol == ELoggerCol.NoCol)
                 return null;
             chunk.LoggerCol = loggerCol;
 
             string state = chunkString.Substring(5, 1);
             switch (state)
             {
-                case "=": chunk.State = ELogValueState.Ok; break;
-                case "?": chunk.State = ELogValueState.Error; break;
+                case "=": chunk.State = ELogValueState.Valid; break;
+                case "?": chunk.State = ELogValueState.Invalid; break;
                 default:
                     s_Log.LogWarning("Parse - Invalid state " + state);
                     return null;
             }
 
-            if (chunk.State == ELogValueState.Ok)
+            if (chunk.State == ELogValueState.Valid)
             {
                 string floatHexString = chunkString.Substring(6, 8);
                 // Each pair of hex digits becomes one byte in text order; BitConverter then reads

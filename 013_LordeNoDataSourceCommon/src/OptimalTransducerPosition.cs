@@ -1,9 +1,9 @@
-using ArmFluxChecker;
+using static LordeNo.DataSource.Common.ArmFluxChecker;
 using LordeNo.Contracts.Common;
 using LordeNo.Contracts.DataSource;
 using LordeNo.DataSource.ArmFluxus;
 using LordeNo.DataSource.Common.Models;
-using LordeNo.Definitions.Units;
+using static LordeNo.Definitions.Units;
 
 namespace LordeNo.DataSource.Common
 {
@@ -22,7 +22,7 @@ namespace LordeNo.DataSource.Common
                 calculationResults.SensorAbstandOPT, Length.MetersNoPrec, ArmFluxusDefaults.Values.User.DoubleZero);
 
             // Any injector type other than NONE makes the plate and clamp distances available.
-            var hasWaveInjector = waveInjectorType != EWaveInjectorType.NONE;
+            var hasWaveInjector = waveInjectorType != EWaveInjectorType.WaveInjectorNoWI;
 
             WaveInjectorPlateDistance = new Optional<IQualifiedReadOnlyFluxusProperty<double>>(
                 new QualifiedReadOnlyFluxusProperty<double>("WaveInjectorPlateDistance",

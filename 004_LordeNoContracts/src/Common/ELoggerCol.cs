@@ -117,5 +117,15 @@ namespace LordeNo.Contracts.Common
         DifferentialDistance = 211,
         OffsetOffset = 212,
         Offset = 213,
+        // Columns the data source code names; no table in the tree gives their numbers.
+        ReynoldsCorrection = 121,
+        MachNoCorrection = 122,
+        QualityCorrection = 123,
+        MachNumeralCorrection = 124,
+        MachNumberCorrection = 125,
+        ReynoldsNumber = 126,
+        TemperatureEvaluation = 127,
+        RunningHoursThermal = 128,
+        TransducerDynamics = 129,
     }
 }
