@@ -87,7 +87,7 @@ namespace LordeNo.Logic
 					}
 				}
 
-				LocalizationInfo nameLocalizationInfo = new LocalizationInfo(() => Localization.Setup.Setup.ChannelContainer, channelId, id);
+				LocalizationInfo nameLocalizationInfo = new LocalizationInfo(() => LordeNo.Localization.Setup.Setup.ChannelContainer, channelId, id);
 				var alarmProxy = new AlarmProxy(this, nameLocalizationInfo, a, id, channelId, unitSelector);
 				m_Alarms.Add(alarmProxy);
 				AddItem(alarmProxy);

@@ -17,7 +17,7 @@ namespace LordeNo.Logic
             TransmitterUnitSelector unitSelector,
             ITransmitterValue<bool> isHpiMeasure,
             MeasurementTasksCollection measurementTasks)
-            : base(container, physicalProcessOutput, unitSelector, isHpiMeasure, measurementTasks, isBinaryOutputAsFrequency: true)
+            : base(container, physicalProcessOutput, unitSelector, isHpiMeasure, measurementTasks, canOnlyHandleStatus: true)
         {
         }
 

@@ -5,6 +5,8 @@ namespace LordeNo.Logic
     using LordeNo.Contracts.Common;
     using LordeNo.Contracts.DataSource;
     using LordeNo.Contracts.Logic;
+    using LordeNo.Localization.Setup;
+    using LordeNo.Localization.UI;
     using LordeNo.Localization;
 
     /// <summary>

@@ -27,7 +27,7 @@ namespace LordeNo.Logic
             m_Value = new TransmitterValue(this, Localization.MeasuringCareBoot,
                 () => { return measuring.CareBoot.Value; },
                 d => { measuring.CareBoot.Value = (ushort)d; },
-                () => { return new GPPUnit("s"); },
+                () => { return new GPPUnit("s", 1, 0, 0); },
                 measuring.CareBoot.ToDouble());
 
             AddItem(m_IsFactoryDefault);

@@ -19,7 +19,7 @@ namespace LordeNo.Logic
             m_DeltaTCalibrations = new TransmitterValue(this, new LocalizationInfo(() => LordeNo.Localization.Setup.Setup.ChannelOffsetDeltaTCalibration),
                 () => { return channelOffset.DtOffset_ps.Value; },
                 d => { channelOffset.DtOffset_ps.Value = (int)d; },
-                () => { return new GPPUnit("ps"); },
+                () => { return new GPPUnit("ps", 1, 0, 0); },
                 channelOffset.DtOffset_ps.ToDouble());
 
             AddItem(m_DeltaTCalibrations);

@@ -2,6 +2,7 @@ namespace LordeNo.Logic
 {
     using LordeNo.Contracts.DataSource;
     using LordeNo.Contracts.Logic;
+    using LordeNo.Localization.Setup;
     using LordeNo.Logic.Contracts;
     using LordeNo.Contracts.Common;
     using LordeNo.Localization;

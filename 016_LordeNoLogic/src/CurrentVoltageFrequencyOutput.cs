@@ -213,11 +213,11 @@ namespace LordeNo.Logic
             LocalizationInfo sourceLocInfo = new LocalizationInfo(() => LordeNo.Localization.Setup.Setup.CommonSource);
             m_Source = new ProcessOutputSource(
                 container: this,
-                locInfo: sourceLocInfo,
-                physicalProcessOutput: m_PhysicalProcessOutput,
-                isHpiMeasureValue: isHpiMeasure,
-                isActiveOutputValue: m_IsActive,
-                usePulseCategory: false,
+                nameLocalizationInfo: sourceLocInfo,
+                processOutput: m_PhysicalProcessOutput,
+                isHpiMeasure: isHpiMeasure,
+                isActive: m_IsActive,
+                canOnlyHandleStatus: false,
                 measurementTasks: measurementTasks);
 
             LocalizationInfo scalingLocInfo = new LocalizationInfo(() => LordeNo.Localization.Setup.Setup.InOutPinsScaling);

@@ -227,7 +227,7 @@ namespace LordeNo.Logic
             }
             // The sound path number decides which quality entry applies: 1 selects id 1, and
             // anything else selects id 0.
-            uint? soundPathNumberNullable = transducer.SoundPathNumber;
+            uint? soundPathNumberNullable = transducer.SoundPathNumber.Value;
             uint soundPathNumber = soundPathNumberNullable.Value;
             var qualityId = 0;
             if (soundPathNumber == 1)
@@ -255,7 +255,7 @@ namespace LordeNo.Logic
                         .FirstOrDefault(ch => ch.ChannelID == channelId);
                     if (curChannel == null)
                         continue;
-                    ISeries primarySeries = curChannel.PrimarySeries;
+                    IDataSeries primarySeries = curChannel.PrimarySeries;
                     if (primarySeries == null)
                         continue;
                     return primarySeries.LoggerColId;
@@ -495,7 +495,7 @@ namespace LordeNo.Logic
                 return;
             PhysicalChannelProxy physicalChannel1 = activePhysicalChannels.First();
             if (activePhysicalChannels.Select(
-                    physicalChannel => physicalChannel1.IsCompatibleMeasurementPoint(physicalChannel))
+                    physicalChannel => Helpers.IsCompatibleMeasurementPoint(physicalChannel1, physicalChannel))
                     .Any(usingSamePipe => !usingSamePipe))
                 return;
 

@@ -40,12 +40,12 @@ namespace LordeNo.Logic
             // they are reached through this object's item list.
             m_DisplayAndEdits = new DisplayAndEdits(
                 this,
-                Localization.Localization.DeviceDisplayParameterContainerDisplayAndEdits,
+                Localization.DeviceDisplayParameterContainerDisplayAndEdits,
                 editAndShows,
                 mainModes);
             m_GlobalUnits = new GlobalUnits(
                 this,
-                Localization.Localization.DeviceDisplayParameterContainerGlobalUnits,
+                Localization.DeviceDisplayParameterContainerGlobalUnits,
                 units);
                
             AddItem(m_DisplayAndEdits);

@@ -10,6 +10,13 @@ namespace LordeNo.Logic
     /// </summary>
     public abstract class DevicePinBase : TransmitterItemContainerBase
     {
+        protected DevicePinBase(ITransmitterItemContainer container, string name, string terminals)
+            : base(container)
+        {
+            Name = name;
+            Terminals = terminals;
+        }
+
         public string Name { get; private set; }
 
         public string Terminals { get; private set; }

@@ -146,15 +146,15 @@ namespace LordeNo.Logic
             // Program protection, the protection code and auto light-off come from the main modes.
             // All other values come from the edit-and-shows source.
             m_IsProgramProtectionEnabled = new TransmitterValue<bool>(this,
-                                                                      Localization.Localization.DeviceDisplayMeasureIsProgramProtectionEnabled,
+                                                                      Localization.DeviceDisplayMeasureIsProgramProtectionEnabled,
                                                                       m_PhysicalMainModes.IsProgramProtectionEnabled);
 
             m_Password = new TransmitterValueString(this,
-                                                    Localization.Localization.DeviceDisplayMeasureProgramProtectionCode,
+                                                    Localization.DeviceDisplayMeasureProgramProtectionCode,
                                                     m_PhysicalMainModes.ProgramProtectionCode);
 
             m_LanguageId = new TransmitterValue<EDisplayLanguage>(this,
-                                                                  Localization.Localization.DeviceDisplayLanguage,
+                                                                  Localization.DeviceDisplayLanguage,
                                                                   m_EditShows.LanguageID);
 
             // Only the channel toggle interval uses the specialised
@@ -162,55 +162,55 @@ namespace LordeNo.Logic
             // the plain TransmitterValue.
             m_DisplayChannelToggleInterval =
                 new ChannelDisplayToggleTransmitterValue(this,
-                                                         Localization.Localization.DeviceDisplayChannelToggleInterval,
+                                                         Localization.DeviceDisplayChannelToggleInterval,
                                                          m_EditShows.DisplayChannelToggleInterval);
 
             m_BtuDisplayToggleInterval = new TransmitterValue<EDisplayToggleInterval>(this,
-                                                                                      Localization.Localization.DeviceDisplayBtuToggleInterval,
+                                                                                      Localization.DeviceDisplayBtuToggleInterval,
                                                                                       m_EditShows.BTUDisplayToggleInterval);
 
             m_IsKeepDisplayValueMeasureEnabled = new TransmitterValue<bool>(this,
-                                                                            Localization.Localization.DeviceDisplayIsKeepDisplayValueMeasureEnabled,
+                                                                            Localization.DeviceDisplayIsKeepDisplayValueMeasureEnabled,
                                                                             m_EditShows.IsKeepDisplayValueMeasureEnabled);
 
             m_IsAutoLightOffEnabled = new TransmitterValue<bool>(this,
-                                                                 Localization.Localization.MeasureIsAutoLightOffEnabled,
+                                                                 Localization.MeasureIsAutoLightOffEnabled,
                                                                  m_PhysicalMainModes.IsAutoLightOffEnabled);
 
             m_IsCircumferenceEnabled = new TransmitterValue<bool>(this,
-                                                                  Localization.Localization.DeviceDisplayIsCircumferenceEnabled,
+                                                                  Localization.DeviceDisplayIsCircumferenceEnabled,
                                                                   m_EditShows.IsCircumferenceEnabled);
 
             m_IsPipeCoatingEnabled = new TransmitterValue<bool>(this,
-                                                                Localization.Localization.DeviceDisplayIsPipeCoatingEnabled,
+                                                                Localization.DeviceDisplayIsPipeCoatingEnabled,
                                                                 m_EditShows.IsPipeCoatingEnabled);
 
             m_IsPipeLining2Enabled = new TransmitterValue<bool>(this,
-                                                                Localization.Localization.DeviceDisplayIsPipeLining2Enabled,
+                                                                Localization.DeviceDisplayIsPipeLining2Enabled,
                                                                 m_EditShows.IsPipeLining2Enabled);
 
             m_IsCompareSoundspeedEnabled = new TransmitterValue<bool>(this,
-                                                                      Localization.Localization.DeviceDisplayIsCompareSoundspeedEnabled,
+                                                                      Localization.DeviceDisplayIsCompareSoundspeedEnabled,
                                                                       m_EditShows.IsCompareSoundspeedEnabled);
 
             m_IsNaturalGasUserEnabled = new TransmitterValue<bool>(this,
-                                                                   Localization.Localization.DeviceDisplayIsNaturalGasUserEnabled,
+                                                                   Localization.DeviceDisplayIsNaturalGasUserEnabled,
                                                                    m_EditShows.IsNaturalGasUserEnabled);
 
             m_IsPt100Pt1000CorrectionEnabled = new TransmitterValue<bool>(this,
-                                                                          Localization.Localization.DeviceDisplayIsPt100Pt1000CorrectionEnabled,
+                                                                          Localization.DeviceDisplayIsPt100Pt1000CorrectionEnabled,
                                                                           m_EditShows.IsPt100Pt1000CorrectionEnabled);
 
             m_IsProcErrorDelayEnabled = new TransmitterValue<bool>(this,
-                                                                   Localization.Localization.DeviceDisplayIsProcErrorDelayEnabled,
+                                                                   Localization.DeviceDisplayIsProcErrorDelayEnabled,
                                                                    m_EditShows.IsProcErrorDelayEnabled);
 
             m_IsRememberTransducerDistanceEnabled = new TransmitterValue<bool>(this,
-                                                                               Localization.Localization.DeviceDisplayIsRememberTransducerDistanceEnabled,
+                                                                               Localization.DeviceDisplayIsRememberTransducerDistanceEnabled,
                                                                                m_EditShows.IsRememberTransducerDistanceEnabled);
 
             m_IsFullTextEditEnabled = new TransmitterValue<bool>(this,
-                                                                 Localization.Localization.DeviceDisplayIsFullTextEditEnabled,
+                                                                 Localization.DeviceDisplayIsFullTextEditEnabled,
                                                                  m_EditShows.IsFullTextEditEnabled);
 
             // Only values passed to AddItem become children of this container and take part in its

@@ -35,14 +35,14 @@ namespace LordeNo.Logic
             m_Minutes = new TransmitterValue(this, Localization.MeasuringFastFoodAdaptionMinutes,
                 GetFastFoodAdaptionMinutes,
                 new Action<double>(SetFastFoodAdaption),
-                () => new GPPUnit("min"),
+                () => new GPPUnit("min", 1, 0, 0),
                 measuring.FastFoodAdaptionInterval.ToDouble());
             // Both fields share one setter that rebuilds the whole interval from the two current
             // values.
             m_Seconds = new TransmitterValue(this, Localization.MeasuringFastFoodAdaptionSeconds,
                 GetFastFoodAdaptionSeconds,
                 new Action<double>(SetFastFoodAdaption),
-                () => new GPPUnit("s"),
+                () => new GPPUnit("s", 1, 0, 0),
                 measuring.FastFoodAdaptionInterval.ToDouble());
 
             AddItem(m_IsFactoryDefault);

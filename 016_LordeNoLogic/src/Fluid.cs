@@ -6,6 +6,7 @@ using LordeNo.Contracts.DataSource;
 using LordeNo.Contracts.Logic;
 using LordeNo.DataSource.Common;
 using LordeNo.Definitions;
+using static LordeNo.MediaLibraries.Constants;
 using Source = GardeVik.Tools.TraceLog.Source;
 
 namespace LordeNo.Logic

@@ -85,7 +85,7 @@ namespace LordeNo.Logic
         {
             m_UnitTemperature = new TransmitterValue<uint>(
                 this,
-                Localization.Localization.UnitTemperature,
+                Localization.UnitTemperature,
                 () => m_GlobalUnits.UnitsUnitTemperature.Value,
                 uid => m_GlobalUnits.SetUnitId(GPP.UnitsUnitTemperature, uid),
                 m_GlobalUnits.UnitsUnitTemperature.DefaultValue,
@@ -93,7 +93,7 @@ namespace LordeNo.Logic
 
             m_UnitPressure = new TransmitterValue<uint>(
                 this,
-                Localization.Localization.UnitPressure,
+                Localization.UnitPressure,
                 () => m_GlobalUnits.UnitsUnitPressure.Value,
                 uid => m_GlobalUnits.SetUnitId(GPP.UnitsUnitPressure, uid),
                 m_GlobalUnits.UnitsUnitPressure.DefaultValue,
@@ -103,7 +103,7 @@ namespace LordeNo.Logic
             // getter, setter and default shape as the other units.
             m_UnitLength = new LengthUnitTransmitterValue(
                 this,
-                Localization.Localization.UnitLength,
+                Localization.UnitLength,
                 () => m_GlobalUnits.UnitsUnitLength.Value,
                 uid => m_GlobalUnits.SetUnitId(GPP.UnitsUnitLength, uid),
                 m_GlobalUnits.UnitsUnitLength.DefaultValue,
@@ -111,7 +111,7 @@ namespace LordeNo.Logic
 
             m_UnitSoundSpeed = new TransmitterValue<uint>(
                 this,
-                Localization.Localization.UnitSoundSpeed,
+                Localization.UnitSoundSpeed,
                 () => m_GlobalUnits.UnitsUnitSoundspeed.Value,
                 uid => m_GlobalUnits.SetUnitId(GPP.UnitsUnitSoundspeed, uid),
                 m_GlobalUnits.UnitsUnitSoundspeed.DefaultValue,
@@ -119,7 +119,7 @@ namespace LordeNo.Logic
 
             m_UnitViscosityKin = new TransmitterValue<uint>(
                 this,
-                Localization.Localization.UnitViscosityKin,
+                Localization.UnitViscosityKin,
                 () => m_GlobalUnits.UnitsUnitViscosityKIN.Value,
                 uid => m_GlobalUnits.SetUnitId(GPP.UnitsUnitViscosityKIN, uid),
                 m_GlobalUnits.UnitsUnitViscosityKIN.DefaultValue,
@@ -127,7 +127,7 @@ namespace LordeNo.Logic
 
             m_UnitDensity = new TransmitterValue<uint>(
                 this,
-                Localization.Localization.UnitDensity,
+                Localization.UnitDensity,
                 () => m_GlobalUnits.UnitsUnitDensity.Value,
                 uid => m_GlobalUnits.SetUnitId(GPP.UnitsUnitDensity, uid),
                 m_GlobalUnits.UnitsUnitDensity.DefaultValue,
@@ -135,7 +135,7 @@ namespace LordeNo.Logic
 
             m_UnitDamping = new TransmitterValue<uint>(
                 this,
-                Localization.Localization.UnitDamping,
+                Localization.UnitDamping,
                 () => m_GlobalUnits.UnitsUnitDamping.Value,
                 uid => m_GlobalUnits.SetUnitId(GPP.UnitsUnitDamping, uid),
                 m_GlobalUnits.UnitsUnitDamping.DefaultValue,
@@ -143,7 +143,7 @@ namespace LordeNo.Logic
 
             m_UnitConductance = new TransmitterValue<uint>(
                 this,
-                Localization.Localization.UnitConductance,
+                Localization.UnitConductance,
                 () => m_GlobalUnits.UnitsUnitConductance.Value,
                 uid => m_GlobalUnits.SetUnitId(GPP.UnitsUnitConductance, uid),
                 m_GlobalUnits.UnitsUnitConductance.DefaultValue,
@@ -151,7 +151,7 @@ namespace LordeNo.Logic
 
             m_UnitViscosityDyn = new TransmitterValue<uint>(
                 this,
-                Localization.Localization.UnitViscosityDYN,
+                Localization.UnitViscosityDYN,
                 () => m_GlobalUnits.UnitsUnitViscosityDYN.Value,
                 uid => m_GlobalUnits.SetUnitId(GPP.UnitsUnitViscosityDYN, uid),
                 m_GlobalUnits.UnitsUnitViscosityDYN.DefaultValue,
@@ -161,7 +161,7 @@ namespace LordeNo.Logic
             // separate getter, setter or formatter.
             m_VolumeFlowUnitPrefix = new TransmitterValue<EVolumeFlowUnitPrefix>(
                 this,
-                Localization.Localization.VolumeFlowUnitPrefix,
+                Localization.VolumeFlowUnitPrefix,
                 m_GlobalUnits.UnitsVolumeFlowUnitPrefix);
 
             // The items are registered in this order, the same order they are built in.

@@ -6,6 +6,7 @@ using LordeNo.Configuration.Contracts;
 using LordeNo.Contracts.Common;
 using LordeNo.Contracts.DataSource;
 using LordeNo.Contracts.Logic;
+using LordeNo.DataSource.Common;
 using LordeNo.Definitions;
 using LordeNo.Localization;
 using LordeNo.Localization.Setup;
@@ -173,7 +174,7 @@ namespace LordeNo.Logic
 		/// <summary>
 		/// The handler is called with null event args, so subscribers must not read e.
 		/// </summary>
-		public static void FireEvent(EventHandler handler, object sender)
+		public static void FireEvent(this EventHandler handler, object sender)
 		{
 			if (handler == null)
 			{
@@ -232,7 +233,7 @@ namespace LordeNo.Logic
 
 		public static IUnit GetMeasureUnit(EPrimaryResultId resultId, string channelId, ITransmitterUnitSelector unitSelector)
 		{
-			GPP measureGpp = resultId.GetGPPIdFromPrimaryMeasResult();
+			GPP measureGpp = MeasResults.GetGPPIdFromPrimaryMeasResult(resultId);
 
 			IUnit measureUnit = unitSelector.GetUnit(measureGpp, channelId);
 			return measureUnit;
@@ -254,7 +255,7 @@ namespace LordeNo.Logic
 				return internalValueUnit;
 			}
 
-			internalValueUnit = measureGpp.GetDefaultGPPUnit();
+			internalValueUnit = Units.GetDefaultGPPUnit(measureGpp);
 			if (internalValueUnit == null)
 			{
 				s_Log.LogWarning(String.Format("GetMeasureUnit: Could not found unit for gpp {0}.",measureGpp));
@@ -268,11 +269,11 @@ namespace LordeNo.Logic
 			switch (type)
 			{
 				case EProcessInputType.Temperature:
-					return GPP.Temperature.GetDefaultGPPUnit();
+					return Units.GetDefaultGPPUnit(GPP.Temperature);
 				case EProcessInputType.Pressure:
-					return GPP.Pressure.GetDefaultGPPUnit();
+					return Units.GetDefaultGPPUnit(GPP.Pressure);
 				default:
-					return GPP.Undefined.GetDefaultGPPUnit();
+					return Units.GetDefaultGPPUnit(GPP.Undefined);
 			}
 		}
 
@@ -281,17 +282,17 @@ namespace LordeNo.Logic
 			switch (type)
 			{
 				case EProcessOutputType.Temperature:
-					return GPP.Temperature.GetDefaultGPPUnit();
+					return Units.GetDefaultGPPUnit(GPP.Temperature);
 				case EProcessOutputType.Pressure:
-					return GPP.Pressure.GetDefaultGPPUnit();
+					return Units.GetDefaultGPPUnit(GPP.Pressure);
 				case EProcessOutputType.AnalyticValue:
-					return GPP.AnalyticValue.GetDefaultGPPUnit();
+					return Units.GetDefaultGPPUnit(GPP.AnalyticValue);
 				// Energy and mass outputs also get the analytic value default unit.
 				case EProcessOutputType.Energy:
 				case EProcessOutputType.Mass:
-					return GPP.AnalyticValue.GetDefaultGPPUnit();
+					return Units.GetDefaultGPPUnit(GPP.AnalyticValue);
 				default:
-					return GPP.Undefined.GetDefaultGPPUnit();
+					return Units.GetDefaultGPPUnit(GPP.Undefined);
 			}
 		}
 
@@ -301,7 +302,7 @@ namespace LordeNo.Logic
 		/// </summary>
 		internal static bool SourceRidCanOnlyHandleStatus(ITransmitterValue<EProcessOutputSourceRid> sourceRid)
 		{
-			return sourceRid.Value.ToString().GetGPPIdFromRID() == GPP.SignalStatus;
+			return ColConversions.GetGPPIdFromRID(sourceRid.Value.ToString()) == GPP.SignalStatus;
 		}
 
 		/// <summary>
@@ -775,7 +776,7 @@ namespace LordeNo.Logic
 		/// </summary>
 		public static IUnit GetGppUnit(GPP gpp, uint unitId)
 		{
-			IList<IUnit> units = gpp.GetGPPUnits();
+			IList<IUnit> units = Units.GetGPPUnits(gpp);
 			return units.FirstOrDefault(u => u.Id == unitId);
 		}
 
@@ -784,7 +785,7 @@ namespace LordeNo.Logic
 		/// </summary>
 		public static string GetLocalizedUnit(GPP gpp, uint unitId)
 		{
-			IList<IUnit> units = gpp.GetGPPUnits();
+			IList<IUnit> units = Units.GetGPPUnits(gpp);
 			IUnit unit = units.FirstOrDefault(u => u.Id == unitId);
 			return unit == null ? 
 				unitId.ToString() : 

@@ -82,30 +82,30 @@ namespace LordeNo.Logic
             // not update the hash in the same step.
             var descAndHash = material.DescriptorAndHash;
             var fallBacks = m_Material.FallbackValues;
-            MaterialDescriptor = new TransmitterValue<ushort>(this, Localization.Setup.Setup.CommonDescriptor,
+            MaterialDescriptor = new TransmitterValue<ushort>(this, Localization.CommonDescriptor,
                                                               () => descAndHash.Descriptor,
                                                               b => descAndHash.Descriptor = b);
 
-            MaterialHash = new TransmitterValue<ushort>(this, Localization.Setup.Setup.CommonHash,
+            MaterialHash = new TransmitterValue<ushort>(this, Localization.CommonHash,
                                                         () => descAndHash.Hash, b => descAndHash.Hash = b);
 
             // The name is read-only: it is worked out from descriptor and hash on each read, and
             // writes do nothing.
             MaterialName = new TransmitterValue<string>(
-              this, Localization.Setup.Setup.MaterialName, GetMaterialName, s => { });
+              this, Localization.MaterialName, GetMaterialName, s => { });
 
-            PropertyBits = new TransmitterValue<uint>(this, Localization.Setup.Setup.MaterialFallbackPropertyBits,
+            PropertyBits = new TransmitterValue<uint>(this, Localization.MaterialFallbackPropertyBits,
                                                       GetPropertyBits, SetPropertyBits);
 
             TypicalRoughness = new DoubleTransmitterValue(
-              this, Localization.Setup.Setup.MaterialFallbackRoughness, GetTypicalRoughness,
+              this, Localization.MaterialFallbackRoughness, GetTypicalRoughness,
               SetTypicalRoughness
               );
 
-            Damping = new DoubleTransmitterValue(this, Localization.Setup.Setup.MaterialFallbackDamping, () => fallBacks.Damping,
+            Damping = new DoubleTransmitterValue(this, Localization.MaterialFallbackDamping, () => fallBacks.Damping,
                                                  b => fallBacks.Damping = b);
 
-            SoundSpeed = new DoubleTransmitterValue(this, Localization.Setup.Setup.MaterialFallbackSoundspeed, () => fallBacks.SoundSpeed,
+            SoundSpeed = new DoubleTransmitterValue(this, Localization.MaterialFallbackSoundspeed, () => fallBacks.SoundSpeed,
                                                     b => fallBacks.SoundSpeed = b);
 
             // The name is added between descriptor and hash, which differs from the order the
@@ -127,12 +127,12 @@ namespace LordeNo.Logic
             // A missing material or library material gives the localized unknown name instead of
             // throwing.
             if (m_Material == null)
-                return Localization.Setup.Setup.ChannelMaterialUnknown;
+                return LordeNo.Localization.Setup.Setup.ChannelMaterialUnknown;
 
             var libraryMaterial = m_Material.LibraryMaterial;
 
             if (libraryMaterial == null)
-                return Localization.Setup.Setup.ChannelMaterialUnknown;
+                return LordeNo.Localization.Setup.Setup.ChannelMaterialUnknown;
 
             var descriptor = libraryMaterial.DescriptorAndHash.Descriptor;
 

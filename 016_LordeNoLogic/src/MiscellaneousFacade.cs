@@ -165,10 +165,10 @@ namespace LordeNo.Logic
       var windowStretchProxies = proxies.Select(p => p.WindowStretch);
       var lwtDispersionProxies = proxies.Select(p => p.LwtDispersion);
 
-      var specialMeasurementSetupInfo = new LocalizationInfo(() => Localization.UI.UI.SetupViewSpecialMeasurementSetupsHeader);
-      var thresholdsUsageInfo = new LocalizationInfo(() => Localization.Setup.Setup.ThresholdsUsage);
-      var windowStretchUsageInfo = new LocalizationInfo(() => Localization.Setup.Setup.WindowStretchUsage);
-      var lwtDispersionUsageInfo = new LocalizationInfo(() => Localization.Setup.Setup.LwtDispersionUsage);
+      var specialMeasurementSetupInfo = new LocalizationInfo(() => LordeNo.Localization.UI.UI.SetupViewSpecialMeasurementSetupsHeader);
+      var thresholdsUsageInfo = new LocalizationInfo(() => LordeNo.Localization.Setup.Setup.ThresholdsUsage);
+      var windowStretchUsageInfo = new LocalizationInfo(() => LordeNo.Localization.Setup.Setup.WindowStretchUsage);
+      var lwtDispersionUsageInfo = new LocalizationInfo(() => LordeNo.Localization.Setup.Setup.LwtDispersionUsage);
 
       m_SpecialMeasurementSettings = new SpecialMeasurementFacade(this, specialMeasurementSetupInfo, specialMeasurementProxies);
       m_Thresholds = new SignalThresholdsFacade(this, thresholdsUsageInfo, thresholdsProxies);

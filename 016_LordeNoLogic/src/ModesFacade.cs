@@ -104,11 +104,11 @@ namespace LordeNo.Logic
     {
       Rule.IfNotRelevant(m_IsFastFoodModeEnabled).
            And.IfRelevantAndEquals(StartMeasureMode, LordeNo.Contracts.DataSource.EStartMeasureMode.WideBand1MHz).
-           SetError(() => Localization.UI.UI.SetupViewToolTipErrorFastFoodNotEquippedRule, m_IsFastFoodModeEnabled, StartMeasureMode);
+           SetError(() => LordeNo.Localization.UI.UI.SetupViewToolTipErrorFastFoodNotEquippedRule, m_IsFastFoodModeEnabled, StartMeasureMode);
 
       Rule.IfRelevantAndFalse(m_IsFastFoodModeEnabled).
            And.IfRelevantAndEquals(StartMeasureMode, LordeNo.Contracts.DataSource.EStartMeasureMode.WideBand1MHz).
-           SetError(() => Localization.UI.UI.SetupViewToolTipErrorFastFoodModeRule, m_IsFastFoodModeEnabled, StartMeasureMode);
+           SetError(() => LordeNo.Localization.UI.UI.SetupViewToolTipErrorFastFoodModeRule, m_IsFastFoodModeEnabled, StartMeasureMode);
 
       // With NoiseTrekOnReceive as the start mode, noise tracking usage is forced On and then
       // locked, so the user cannot turn it off while that start mode is selected.

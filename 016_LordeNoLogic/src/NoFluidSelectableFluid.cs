@@ -8,7 +8,7 @@ namespace LordeNo.Logic
     /// <summary>
     /// Placeholder for "no fluid selected". Every flag is false and every fallback value is zero.
     /// </summary>
-    internal class NoFluidSelectableFluid : ILogicSelectableFluid
+    internal class NoFluidSelectableFluid : ILogicSelectableFluid, IDescriptorAndHash
     {
         public NoFluidSelectableFluid()
         {

@@ -56,12 +56,12 @@ namespace LordeNo.Logic
         {
             // Child values are built before AddItem so each one is fully set up when the container
             // receives it.
-            Usage = new UsageTransmitterValue(this, Localization.Setup.Setup.CommonUsage, m_Noisetrek.Usage);
+            Usage = new UsageTransmitterValue(this, Localization.CommonUsage, m_Noisetrek.Usage);
 
             // Writes go through SetNoiseTrekMode, which ignores some requested modes instead of
             // storing them.
             NoiseTrekMode = new TransmitterValue<ENoiseTrekMode>(this,
-                                                                 Localization.Setup.Setup.NoiseTrekMode,
+                                                                 Localization.NoiseTrekMode,
                                                                  () => m_Noisetrek.NoiseTrekMode.Value,
                                                                  SetNoiseTrekMode);
 
@@ -69,28 +69,28 @@ namespace LordeNo.Logic
             // negative value does not keep its sign.
             TransitTimeToNoiseTrek = new TransmitterValue(
               this,
-              Localization.Setup.Setup.NoiseTrekTransitTimeToNoiseTrek,
+              Localization.NoiseTrekTransitTimeToNoiseTrek,
               () => m_Noisetrek.TTtoNT.Value,
               tt => m_Noisetrek.TTtoNT.Value = (uint)tt, GetTimeUnit,
               m_Noisetrek.TTtoNT.ToDouble());
 
             NoiseTrekToTransitTime = new TransmitterValue(
               this,
-              Localization.Setup.Setup.NoiseTrekNoiseTrekToTransitTime,
+              Localization.NoiseTrekNoiseTrekToTransitTime,
               () => m_Noisetrek.NTtoTT.Value,
               tt => m_Noisetrek.NTtoTT.Value = (uint)tt, GetTimeUnit,
               m_Noisetrek.NTtoTT.ToDouble());
 
             CheckTransitTime = new TransmitterValue(
               this,
-              Localization.Setup.Setup.NoiseTrekCheckTransitTime,
+              Localization.NoiseTrekCheckTransitTime,
               () => m_Noisetrek.CheckTT.Value,
               t => m_Noisetrek.CheckTT.Value = (uint)t, GetTimeUnit,
               m_Noisetrek.CheckTT.ToDouble());
 
             KeepCheckingTime = new TransmitterValue(
               this,
-              Localization.Setup.Setup.NoiseTrekKeepChecking,
+              Localization.NoiseTrekKeepChecking,
               () => m_Noisetrek.KeepChecking.Value,
               t => m_Noisetrek.KeepChecking.Value = (uint)t, GetTimeUnit,
               m_Noisetrek.KeepChecking.ToDouble());

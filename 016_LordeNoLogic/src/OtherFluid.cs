@@ -14,7 +14,7 @@ namespace LordeNo.Logic
 	/// any registered measurement point has selected a gas, so the set of points must be kept
 	/// current through RegisterMeasurementPoint and UnregisterMeasurementPoint.
 	/// </summary>
-	public class OtherFluid : TransmitterItemContainerBase, ILogicOtherFluid
+	public class OtherFluid : TransmitterItemContainerBase, ILogicOtherFluid, IDescriptorAndHash
 	{
 		#region Constructors
 
@@ -205,42 +205,42 @@ namespace LordeNo.Logic
 			// The unit is fetched through a lambda on each request, so a change in the unit
 			// selector takes effect without rebuilding the value.
 			m_FallbackDamping = new TransmitterValue(this,
-				                                    Localization.UI.Strings.MediumFallbackDamping,
+				                                    Localization.MediumFallbackDamping,
 				                                    () => DampingContainer,
 				                                    SetDamping,
-				                                    () => m_UnitSelector.GetUnit(GPPs.EquationOfStatePressureDamping));
+				                                    () => m_UnitSelector.GetUnit(GPP.Damping));
 
 			// Uses GetDensityUnit in place of a fixed unit so density switches to gas density
 			// units while a gas is measured.
 			m_FallbackDensity = new TransmitterValue(this,
-				                                    Localization.UI.Strings.MediumFallbackDensity,
+				                                    Localization.MediumFallbackDensity,
 				                                    () => DensityContainer,
 				                                    SetDensity,
 				                                    GetDensityUnit);
 
 			m_FallbackGasCompressionFactor = new TransmitterValue(this,
-				                                                 Localization.UI.Strings.MediumFallbackGasCompressionFactor,
+				                                                 Localization.MediumFallbackGasCompressionFactor,
 				                                                 () => GasCompressionFactorContainer,
 				                                                 SetGasCompFactor,
-			                                                 () => m_UnitSelector.GetUnit(GPPs.Ku));
+			                                                 () => m_UnitSelector.GetUnit(GPP.GasCompFactor));
 
 			m_FallbackSoundSpeedMax = new TransmitterValue(this,
-				                                              Localization.UI.Strings.MediumFallbackSoundspeedMax,
+				                                              Localization.MediumFallbackSoundspeedMax,
 				                                              () => SoundSpeedMaxContainer,
 				                                              SetSoundSpeedMax,
-				                                              () => m_UnitSelector.GetUnit(GPPs.Soundspeed));
+				                                              () => m_UnitSelector.GetUnit(GPP.SoundSpeed));
 
 			m_FallbackSoundSpeedMin = new TransmitterValue(this,
-				                                              Localization.UI.Strings.MediumFallbackSoundspeedMin,
+				                                              Localization.MediumFallbackSoundspeedMin,
 				                                              () => SoundSpeedMinContainer,
 				                                              SetSoundSpeedMin,
-				                                              () => m_UnitSelector.GetUnit(GPPs.Soundspeed));
+				                                              () => m_UnitSelector.GetUnit(GPP.SoundSpeed));
 
 			m_FallbackViscosity = new TransmitterValue(this,
-				                                          Localization.UI.Strings.MediumFallbackViscosity,
+				                                          Localization.MediumFallbackViscosity,
 				                                          () => ViscosityContainer,
 				                                          SetViscocity,
-				                                          () => m_UnitSelector.GetUnit(GPPs.Viscosity));
+				                                          () => m_UnitSelector.GetUnit(GPP.ViscosityKIN));
 
 			#region Adding items to container
 
@@ -263,7 +263,7 @@ namespace LordeNo.Logic
 			}
 			else
 			{
-				return m_UnitSelector.GetUnit(GPPs.Density);
+				return m_UnitSelector.GetUnit(GPP.Density);
 			}
 		}
 
@@ -325,27 +325,27 @@ namespace LordeNo.Logic
 
 			// These limits cover every finite double, so only NaN or infinity can fail this check.
 			Rule.IfRelevantAndFalse(Damping, damping => damping.IsInsideLimits(double.MinValue, double.MaxValue))
-			    .SetError(() => string.Format(Localization.UI.UI.SetupViewToolTipErrorPhysicalLimitsRule, Damping.LocalizedName), Damping);
+			    .SetError(() => string.Format(LordeNo.Localization.UI.UI.SetupViewToolTipErrorPhysicalLimitsRule, Damping.LocalizedName), Damping);
 
 			// The upper and lower limits below are fixed numbers. Whether a value is compared to
 			// them before or after unit conversion depends on IsInsideLimits.
 			Rule.IfRelevantAndFalse(Viscocity, visc => visc.IsInsideLimits(0.01, 30000))
-			    .SetError(() => string.Format(Localization.UI.UI.SetupViewToolTipErrorPhysicalLimitsRule, Viscocity.LocalizedName), Viscocity);
+			    .SetError(() => string.Format(LordeNo.Localization.UI.UI.SetupViewToolTipErrorPhysicalLimitsRule, Viscocity.LocalizedName), Viscocity);
 
 			// The same 25 to 3500 range is checked for min and max separately; no rule here checks
 			// that the minimum is not above the maximum.
 			Rule.IfRelevantAndFalse(SoundSpeedMin, speed => speed.IsInsideLimits(25, 3500))
-			    .SetError(() => string.Format(Localization.UI.UI.SetupViewToolTipErrorPhysicalLimitsRule, SoundSpeedMin.LocalizedName), SoundSpeedMin);
+			    .SetError(() => string.Format(LordeNo.Localization.UI.UI.SetupViewToolTipErrorPhysicalLimitsRule, SoundSpeedMin.LocalizedName), SoundSpeedMin);
 
 			Rule.IfRelevantAndFalse(SoundSpeedMax, speed => speed.IsInsideLimits(25, 3500))
-			    .SetError(() => string.Format(Localization.UI.UI.SetupViewToolTipErrorPhysicalLimitsRule, SoundSpeedMax.LocalizedName), SoundSpeedMax);
+			    .SetError(() => string.Format(LordeNo.Localization.UI.UI.SetupViewToolTipErrorPhysicalLimitsRule, SoundSpeedMax.LocalizedName), SoundSpeedMax);
 
 			// One range covers both liquid and gas, whichever unit is active.
 			Rule.IfRelevantAndFalse(Density, density => density.IsInsideLimits(0.001, 20000))
-			    .SetError(() => string.Format(Localization.UI.UI.SetupViewToolTipErrorPhysicalLimitsRule, Density.LocalizedName), Density);
+			    .SetError(() => string.Format(LordeNo.Localization.UI.UI.SetupViewToolTipErrorPhysicalLimitsRule, Density.LocalizedName), Density);
 
 			Rule.IfRelevantAndFalse(GasCompressionFactor, factor => factor.IsInsideLimits(0.001, 2))
-			    .SetError(() => string.Format(Localization.UI.UI.SetupViewToolTipErrorPhysicalLimitsRule, GasCompressionFactor.LocalizedName), GasCompressionFactor);
+			    .SetError(() => string.Format(LordeNo.Localization.UI.UI.SetupViewToolTipErrorPhysicalLimitsRule, GasCompressionFactor.LocalizedName), GasCompressionFactor);
 
 			#endregion
 		}

@@ -10,7 +10,7 @@ namespace LordeNo.Logic
 	/// Holds the user-entered fallback properties of a pipe material: plastic flag, roughness,
 	/// sound speed and damping.
 	/// </summary>
-	public class OtherMaterial : TransmitterItemContainerBase, ILogicOtherMaterial
+	public class OtherMaterial : TransmitterItemContainerBase, ILogicOtherMaterial, IDescriptorAndHash
 	{
 		#region Constructors
 
@@ -131,29 +131,29 @@ namespace LordeNo.Logic
 		{
 			// A flag has no unit, so the unit getter is null.
 			m_IsPlastic = new TransmitterValue <bool> ( this,
-			                                          Strings.MaterialFallbackIsPlastic,
+			                                          Localization.MaterialFallbackIsPlastic,
 			                                          () => IsPlasticContainer,
 			                                          SetIsPlastic,
 			                                          null);
 
 			// Roughness is in length units, limited below to 0 to 0.005.
 			m_Roughness = new TransmitterValue ( this,
-			                                    Strings.MaterialFallbackRoughness,
+			                                    Localization.MaterialFallbackRoughness,
 			                                    () => RoughnessContainer,
 			                                    SetRoughness,
-			                                    () => m_UnitSelector.GetUnit(GPPs.Length));
+			                                    () => m_UnitSelector.GetUnit(GPP.Length));
 
 			m_Damping = new TransmitterValue (this,
-			                                 Strings.MaterialFallbackDamping,
+			                                 Localization.MaterialFallbackDamping,
 			                                () => DampingContainer,
 			                                 SetDamping,
-			                                () => m_UnitSelector.GetUnit(GPPs.EquationOfStatePressureDamping));
+			                                () => m_UnitSelector.GetUnit(GPP.Damping));
 
 			m_SoundSpeed = new TransmitterValue(this,
-				                               Strings.MaterialFallbackSoundspeed,
+				                               Localization.MaterialFallbackSoundspeed,
 				                               () => SoundSpeedContainer,
 				                               SetSoundSpeed,
-				                               () => m_UnitSelector.GetUnit(GPPs.Soundspeed));
+				                               () => m_UnitSelector.GetUnit(GPP.SoundSpeed));
 
 			#region Adding items to container
 
@@ -207,15 +207,15 @@ namespace LordeNo.Logic
 
 			// Range 600 to 10000, a different range from the fluid's 25 to 3500 sound speed check.
 			Rule.IfRelevantAndFalse(SoundSpeed, (speed => speed.IsInsideLimits(600, 10000)))
-			    .SetError(() => string.Format(Localization.UI.UI.SetupViewToolTipErrorPhysicalLimitsRule, SoundSpeed.LocalizedName), SoundSpeed);
+			    .SetError(() => string.Format(LordeNo.Localization.UI.UI.SetupViewToolTipErrorPhysicalLimitsRule, SoundSpeed.LocalizedName), SoundSpeed);
 
 			// These limits cover every finite double, so only NaN or infinity can fail this check.
 			Rule.IfRelevantAndFalse(Damping, (damping => damping.IsInsideLimits(double.MinValue, double.MaxValue)))
-			    .SetError(() => string.Format(Localization.UI.UI.SetupViewToolTipErrorPhysicalLimitsRule, Damping.LocalizedName), Damping);
+			    .SetError(() => string.Format(LordeNo.Localization.UI.UI.SetupViewToolTipErrorPhysicalLimitsRule, Damping.LocalizedName), Damping);
 
 			// Zero roughness is accepted; negative values fail.
 			Rule.IfRelevantAndFalse(TypicalRoughness, (roughness => roughness.IsInsideLimits(0, 0.005)))
-			    .SetError(() => string.Format(Localization.UI.UI.SetupViewToolTipErrorPhysicalLimitsRule, TypicalRoughness.LocalizedName), TypicalRoughness);
+			    .SetError(() => string.Format(LordeNo.Localization.UI.UI.SetupViewToolTipErrorPhysicalLimitsRule, TypicalRoughness.LocalizedName), TypicalRoughness);
 			#endregion
 		}
 		#endregion

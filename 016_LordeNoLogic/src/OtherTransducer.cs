@@ -80,44 +80,44 @@ namespace LordeNo.Logic
 
 			
 			m_PiezoAngle = new TransmitterValue(this,
-				                               Strings.TransducerFallbackPiezoAngle,
+				                               Localization.TransducerFallbackPiezoAngle,
 				                               () => PiezoAngleContainer,
 				                               SetPiezoAngle,
-				                               () => m_UnitSelector.GetUnit(GPPs.Angle),
+				                               () => m_UnitSelector.GetUnit(GPP.Angle),
 				                               false);
 
 			m_SoundPathLength = new TransmitterValue(this,
-				                                    Strings.TransducerFallbackSoundpathLength,                                                        
+				                                    Localization.TransducerFallbackSoundpathLength,                                                        
 				                                    () => SoundPathLengthContainer,
 				                                    SetSoundPathLength,
-				                                    () => m_UnitSelector.GetUnit(GPPs.Length),
+				                                    () => m_UnitSelector.GetUnit(GPP.Length),
 				                                    false);
 
 			m_SoundspeedMax = new TransmitterValue(this,
-				                                  Strings.TransducerFallbackSoundspeedMax,
+				                                  Localization.TransducerFallbackSoundspeedMax,
 				                                  () => SoundspeedMaxContainer,
 				                                  SetSoundspeedMax,
-				                                  () => m_UnitSelector.GetUnit(GPPs.Soundspeed),
+				                                  () => m_UnitSelector.GetUnit(GPP.SoundSpeed),
 				                                  false);
 
 			m_SoundspeedMin = new TransmitterValue(this,
-				                                  Strings.TransducerFallbackSoundspeedMin,                                                        
+				                                  Localization.TransducerFallbackSoundspeedMin,                                                        
 				                                  () => SoundspeedMinContainer,
 				                                  SetSoundspeedMin,
-				                                  () => m_UnitSelector.GetUnit(GPPs.Soundspeed),
+				                                  () => m_UnitSelector.GetUnit(GPP.SoundSpeed),
 				                                  false);
 
 			m_EdgeOffset = new TransmitterValue(this,
-				                               Strings.TransducerFallbackEdgeOffset,
+				                               Localization.TransducerFallbackEdgeOffset,
 				                               () => EdgeOffsetContainer,
 				                               SetEdgeOffset,
-				                               () => m_UnitSelector.GetUnit(GPPs.Length),
+				                               () => m_UnitSelector.GetUnit(GPP.Length),
 				                               false);
 
 			// Tolerance always uses a fixed "ns" unit built here, independent of the unit
 			// selector.
 			m_Tolerance = new TransmitterValue(this,
-				                              Strings.TransducerFallbackTolerance,
+				                              Localization.TransducerFallbackTolerance,
 				                              () => ToleranceContainer,
 				                              SetTolerance,
 				                              () => new GPPUnit("ns", 1, 0, 0));

@@ -97,17 +97,17 @@ namespace LordeNo.Logic
 			    .SetRelevant(MeasuredByInput);
 			Rule.IfRelevantAndEquals(MeasuredByInput, InputLinkages.FieldBus)
 			    .And.IfRelevantAndFalse(m_FieldbusSettings.IsInputsViaFieldbusEnabled)
-			    .SetError(() => Localization.UI.UI.SetupViewToolTipErrorActiveLinkBusEnabledRule, MeasuredByInput);
+			    .SetError(() => LordeNo.Localization.UI.UI.SetupViewToolTipErrorActiveLinkBusEnabledRule, MeasuredByInput);
 			// A fieldbus link under HART is only accepted when the bus mode is HART_PV; the
 			// fieldbus type is read once here, so a later change of type needs the rules rebuilt.
 			Rule.IfRelevantAndEquals(MeasuredByInput, InputLinkages.FieldBus)
 			    .And.IfConstantlyTrue(m_FieldbusSettings.FieldBusType == EFieldbusType.HART)
 			    .And.IfRelevantAndEqualsNot(m_FieldbusSettings.BusMode, EBusMode.HART_PV)
-			    .SetError(() => Localization.UI.UI.SetupViewToolTipErrorActiveLinkHartBusRule, MeasuredByInput);
+			    .SetError(() => LordeNo.Localization.UI.UI.SetupViewToolTipErrorActiveLinkHartBusRule, MeasuredByInput);
 			Rule.IfRelevantAndEquals(m_PrimaryMeasure, EPrimaryResultId.HPI_HeatFlow)
 			    .And.IfConstantlyTrue(Type == EInputLinkageType.LinkTemperature || EInputLinkageType.LinkAuxTemperature1 == Type)
 			    .And.IfIrrelevantOrEmptyString(m_MeasuredByInput)
-			    .SetError(() => Localization.UI.UI.SetupViewToolTipErrorActiveLinkHeatFlowMeasureRule, IsEnabled, MeasuredByInput);
+			    .SetError(() => LordeNo.Localization.UI.UI.SetupViewToolTipErrorActiveLinkHeatFlowMeasureRule, IsEnabled, MeasuredByInput);
 			if (m_MeasuredByInputFluidTemperature != null)
 			{
 				// Heat flow needs at least one measured temperature: fluid and aux temperature may
@@ -116,12 +116,12 @@ namespace LordeNo.Logic
 				    .And.IfConstantlyTrue(Type == EInputLinkageType.LinkTemperature || EInputLinkageType.LinkAuxTemperature1 == Type)
 				    .And.IfRelevantAndEquals(m_MeasuredByInput, InputLinkages.FixedValue)
 				    .And.IfRelevantAndEquals(m_MeasuredByInputFluidTemperature, InputLinkages.FixedValue)
-				    .SetError(() => Localization.UI.UI.SetupViewToolTipErrorActiveLinkHeatFlowMeasureRule, m_MeasuredByInput, m_MeasuredByInputFluidTemperature);
+				    .SetError(() => LordeNo.Localization.UI.UI.SetupViewToolTipErrorActiveLinkHeatFlowMeasureRule, m_MeasuredByInput, m_MeasuredByInputFluidTemperature);
 			}
 			Rule.IfConstantlyTrue(Type == EInputLinkageType.LinkFluidSelection)
 			    .And.IfRelevantAndEquals(m_FluidSelectionMode, EFluidSelectionMode.DigitalInput)
 			    .And.IfIrrelevantOrEmptyString(MeasuredByInput)
-			    .SetError(() => Localization.UI.UI.SetupViewToolTipErrorActiveLinkFluidSelectionRule, MeasuredByInput, IsEnabled);
+			    .SetError(() => LordeNo.Localization.UI.UI.SetupViewToolTipErrorActiveLinkFluidSelectionRule, MeasuredByInput, IsEnabled);
 			if (Type == EInputLinkageType.LinkTemperature)
 			{
 				// Watch makes the rule re-run when fluid selection mode or enabled state changes,
@@ -129,7 +129,7 @@ namespace LordeNo.Logic
 				Rule.IfRelevantAndTrue(m_FluidFacade.FluidDescriptor, FluidNeedsFluidTemperature)
 				    .And.IfIrrelevantOrEmptyString(m_MeasuredByInput)
 				    .And.Watch(m_FluidSelectionMode, m_IsEnabled)
-				    .SetError(() => Localization.UI.UI.SetupViewToolTipErrorActiveLinkAnalyticsOrHpiFluidRule, m_IsEnabled, m_MeasuredByInput, m_FluidFacade.FluidDescriptor);
+				    .SetError(() => LordeNo.Localization.UI.UI.SetupViewToolTipErrorActiveLinkAnalyticsOrHpiFluidRule, m_IsEnabled, m_MeasuredByInput, m_FluidFacade.FluidDescriptor);
 			}
 			// An enabled link to a process input that is not active is an error, checked against
 			// every process input by name.
@@ -138,7 +138,7 @@ namespace LordeNo.Logic
 				Rule.IfRelevantAndFalse(input.IsActive)
 				    .And.IfRelevantAndTrue(IsEnabled)
 				    .And.IfRelevantAndEquals(MeasuredByInput, input.Name)
-				    .SetError(() => Localization.UI.UI.SetupViewToolTipErrorActiveLinkRule, input.IsActive, MeasuredByInput);
+				    .SetError(() => LordeNo.Localization.UI.UI.SetupViewToolTipErrorActiveLinkRule, input.IsActive, MeasuredByInput);
 			}
 
 			// Inputs with a trigger must measure a quantity that fits this linkage type, for
@@ -149,7 +149,7 @@ namespace LordeNo.Logic
 				    .And.IfRelevantAndTrue(IsEnabled)
 				    .And.IfRelevantAndEquals(MeasuredByInput, input.Name)
 				    .And.IfRelevantAndEqualsNone(input.Measure, GetLinkageGPP())
-				    .SetError(() => Localization.UI.UI.SetupViewToolTipErrorCorrectMeasureLinkRule, input.Measure, MeasuredByInput);
+				    .SetError(() => LordeNo.Localization.UI.UI.SetupViewToolTipErrorCorrectMeasureLinkRule, input.Measure, MeasuredByInput);
 			}
 			base.AddRules();
 		}

@@ -38,7 +38,7 @@ namespace LordeNo.Logic
 
         private void Initialize(IThresholds thresholds)
         {
-            Usage = new UsageTransmitterValue(this, Localization.Setup.Setup.CommonUsage, thresholds.Usage);
+            Usage = new UsageTransmitterValue(this, Localization.CommonUsage, thresholds.Usage);
 
             // Each threshold is read into a local once, so the getters and setters below act on
             // that captured object rather than reading thresholds again.
@@ -50,28 +50,28 @@ namespace LordeNo.Logic
             // The setter casts to byte, so only whole values from 0 to 255 survive; anything
             // outside that range wraps around in an unchecked context.
             BackLower = new TransmitterValue(this,
-                                             Localization.Setup.Setup.ThresholdsBackLower,
+                                             Localization.ThresholdsBackLower,
                                              () => backLower.Value,
                                              b => backLower.Value = (byte)b,
                                              () => backLower.Unit,
                                              backLower.ToDouble());
 
             BackUpper = new TransmitterValue(this,
-                                             Localization.Setup.Setup.ThresholdsBackUpper,
+                                             Localization.ThresholdsBackUpper,
                                              () => backUpper.Value,
                                              b => backUpper.Value = (byte)b,
                                              () => backUpper.Unit,
                                              backUpper.ToDouble());
 
             FrontLower = new TransmitterValue(this,
-                                              Localization.Setup.Setup.ThresholdsFrontLower,
+                                              Localization.ThresholdsFrontLower,
                                               () => frontLower.Value,
                                               b => frontLower.Value = (byte)b,
                                               () => frontLower.Unit,
                                               frontLower.ToDouble());
 
             FrontUpper = new TransmitterValue(this,
-                                              Localization.Setup.Setup.ThresholdsFrontUpper,
+                                              Localization.ThresholdsFrontUpper,
                                               () => frontUpper.Value,
                                               b => frontUpper.Value = (byte)b,
                                               () => frontUpper.Unit,

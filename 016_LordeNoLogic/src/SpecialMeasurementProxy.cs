@@ -46,27 +46,27 @@ namespace LordeNo.Logic
         private void Initialize(IOverrideUsage overrideUsage)
         {
             GainDamping = new UsageTransmitterValue(this,
-                                                    Localization.Setup.Setup.SpecialMeasurementSettingsGainDamping,
+                                                    Localization.SpecialMeasurementSettingsGainDamping,
                                                     overrideUsage.GainDampingUsage);
 
             SoundspeedToTemperature = new UsageTransmitterValue(
               this,
-              Localization.Setup.Setup.SpecialMeasurementSettingsSoundspeedToTemperature,
+              Localization.SpecialMeasurementSettingsSoundspeedToTemperature,
               overrideUsage.Sound2TempUsage);
 
             WindowAdjustment = new UsageTransmitterValue(this,
-                                                         Localization.Setup.Setup.SpecialMeasurementSettingsWindowAdjustment,
+                                                         Localization.SpecialMeasurementSettingsWindowAdjustment,
                                                          overrideUsage.WindowAdjustUsage);
 
-            SiCnr = new UsageTransmitterValue(this, Localization.Setup.Setup.SpecialMeasurementSettingsSiCnr,
+            SiCnr = new UsageTransmitterValue(this, Localization.SpecialMeasurementSettingsSiCnr,
                                               overrideUsage.SiCNRUsage);
 
             TlMaxMean = new UsageTransmitterValue(this,
-                                                  Localization.Setup.Setup.SpecialMeasurementSettingsTlMaxMean,
+                                                  Localization.SpecialMeasurementSettingsTlMaxMean,
                                                   overrideUsage.TlMaxMeanUsage);
 
             TransmitterEnergyFixedHi = new UsageTransmitterValue(this,
-                                                                 Localization.Setup.Setup.SpecialMeasurementSettingsTransmitterEnergyFixedHi,
+                                                                 Localization.SpecialMeasurementSettingsTransmitterEnergyFixedHi,
                                                                  overrideUsage.TransmEnergyFixedHiUsage);
 
             AddItem(GainDamping);

@@ -39,11 +39,11 @@ namespace LordeNo.Logic
             // Both values below read and write the same low cut object taken from the channel.
             var thermalLowCut = channel.Btu.TempDiffLowCut;
 
-            Usage = new UsageTransmitterValue(this, Localization.Setup.Setup.CommonUsage, thermalLowCut.Usage);
+            Usage = new UsageTransmitterValue(this, Localization.CommonUsage, thermalLowCut.Usage);
 
             // The temperature difference is shown in kelvin with two decimals; a new unit instance
             // is made on every request.
-            TemperatureDifference = new TransmitterValue(this, Localization.Setup.Setup.ThermalLowCutTempDiff,
+            TemperatureDifference = new TransmitterValue(this, Localization.ThermalLowCutTempDiff,
                                                          thermalLowCut.TempDiff,
                                                          () => new GPPUnit("K", 1, 0, 2));
 

@@ -84,12 +84,12 @@ namespace LordeNo.Logic
             // pair each flag with its value.
             m_IsAutoPrecision = new TransmitterValue<bool>(
                 this,
-                Localization.Localization.TotalizerIsAutoPrecision,
+                Localization.TotalizerIsAutoPrecision,
                 m_Totalizer.PrecisionDigitsUseDefault);
 
             m_PrecisionDigits = new TransmitterValue<uint>(
                 this,
-                Localization.Localization.TotalizerPrecisionDigits,
+                Localization.TotalizerPrecisionDigits,
                 m_Totalizer.PrecisionDigits);
 
             // The timeout value is bound to the device as a double in seconds. On write it is cast
@@ -97,45 +97,45 @@ namespace LordeNo.Logic
             // the device's min/max, converted to double.
             m_IncrementTimeOut = new TransmitterValue(
                 this,
-                Localization.Localization.TotalizerIncrementTime,
+                Localization.TotalizerIncrementTime,
                 () => m_Totalizer.IncrementTimeout.Value,
                 d => m_Totalizer.IncrementTimeout.Value = (ushort)d,
-                () => new GPPUnit("s"),
+                () => new GPPUnit("s", 1, 0, 0),
                 MinMaxContainerExtension.ToDouble(m_Totalizer.IncrementTimeout));
 
             m_IsDefaultIncrementTime = new TransmitterValue<bool>(
                 this,
-                Localization.Localization.TotalizerIsDefaultIncrementTime,
+                Localization.TotalizerIsDefaultIncrementTime,
                 m_Totalizer.IncrementTimeoutUseDefault);
 
             m_IsRecallLastValuesEnabled = new TransmitterValue<bool>(
                 this,
-                Localization.Localization.TotalizerIsRecallLastValue,
+                Localization.TotalizerIsRecallLastValue,
                 m_Totalizer.IsRecallLastValuesEnabled);
 
             m_IsWrappingValuesEnabled = new TransmitterValue<bool>(
                 this,
-                Localization.Localization.TotalizerIsWrappingValues,
+                Localization.TotalizerIsWrappingValues,
                 m_Totalizer.IsWrappingValuesEnabled);
 
             m_IsVolumeAndHeatTotalizingEnabled = new TransmitterValue<bool>(
                 this,
-                Localization.Localization.TotalizerIsVolumeAndHeatTotalizing,
+                Localization.TotalizerIsVolumeAndHeatTotalizing,
                 m_Totalizer.IsVolumeAndHeatTotalizingEnabled);
 
             m_IsShowDifferenceEnabled = new TransmitterValue<bool>(
                 this,
-                Localization.Localization.TotalizerIsShowDifference,
+                Localization.TotalizerIsShowDifference,
                 m_Totalizer.IsShowDifferenceEnabled);
 
             m_IsShowTotalsOnLowerDisplayLineEnabled = new TransmitterValue<bool>(
                 this,
-                Localization.Localization.TotalizerIsShowTotalsOnLowerDisplay,
+                Localization.TotalizerIsShowTotalsOnLowerDisplay,
                 m_Totalizer.IsShowTotalsOnLowerDisplayLineEnabled);
 
             m_IsAutoToggleEnabled = new TransmitterValue<bool>(
                 this,
-                Localization.Localization.TotalizerIsAutoToggle,
+                Localization.TotalizerIsAutoToggle,
                 m_Totalizer.IsAutoToggleTotalizerEnabled);
 
             // Registration order differs from construction order: the two gated values are listed

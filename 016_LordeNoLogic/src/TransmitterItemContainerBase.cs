@@ -600,6 +600,15 @@ namespace LordeNo.Logic
             }
         }
 
+        /// <summary>
+        /// For child containers held through their contract interface; they must be transmitter
+        /// items.
+        /// </summary>
+        protected void AddItem(IEditState item)
+        {
+            AddItem((ITransmitterItem)item);
+        }
+
         protected void FireErrorMessagesChanged(object sender, EventArgs eventArgs)
         {
             EventHandler handler = ErrorMessagesChanged;

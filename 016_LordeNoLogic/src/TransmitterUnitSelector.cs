@@ -6,6 +6,7 @@ using GardeVik.Tools.TraceLog;
 using LordeNo.Contracts.Common;
 using LordeNo.Contracts.Logic;
 using LordeNo.Definitions;
+using LordeNo.Logic.Common;
 
 
 namespace LordeNo.Logic

@@ -69,6 +69,17 @@ namespace LordeNo.Logic
 
     public TransmitterValue(ITransmitterItemContainer container,
                             LocalizationInfo info,
+                            Func<double> getValue,
+                            Action<double> setValue,
+                            Func<IUnit> getUnit,
+                            IMinMaxContainer<double> minMaxContainer,
+                            bool isDifferenceValue = false)
+      : this(container, info, getValue, setValue, getUnit, () => minMaxContainer, isDifferenceValue)
+    {
+    }
+
+    public TransmitterValue(ITransmitterItemContainer container,
+                            LocalizationInfo info,
                             ITransmitterUnitSelector unitSelector,
                             IQualifiedFluxusProperty<double> fluxusProperty,
                             string channelId = "",

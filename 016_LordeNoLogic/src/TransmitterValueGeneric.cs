@@ -53,13 +53,7 @@ namespace LordeNo.Logic
         }
 
         public TransmitterValue(ITransmitterItemContainer container, LocalizationInfo info, Func<T> getValue, Action<T> setValue,
-                                T defaultValue)
-            : this(container, info, getValue, setValue, true, defaultValue, null, null, null, false, false, true)
-        {
-        }
-
-        public TransmitterValue(ITransmitterItemContainer container, LocalizationInfo info, Func<T> getValue, Action<T> setValue,
-                                T defaultValue, Func<T, string> getLocalizedValue)
+                                T defaultValue, Func<T, string> getLocalizedValue = null)
             : this(container, info, getValue, setValue, true, defaultValue, null, null, getLocalizedValue, false, false, true)
         {
         }
@@ -118,6 +112,11 @@ namespace LordeNo.Logic
         {
         }
 
+        public TransmitterValue(ITransmitterItemContainer container, LocalizationInfo info, Optional<IReadOnlyFluxusProperty<T>> optionalFluxusProperty)
+            : this(container, info, optionalFluxusProperty.Property, !optionalFluxusProperty.IsRelevant)
+        {
+        }
+
         private static Func<IEnumerable<T>> GetSupportedValuesFunc(IFluxusProperty<T> fluxusProperty)
         {
             var withSupportedValues = fluxusProperty as IFluxusPropertyWithSupportedValues<T>;
@@ -128,11 +127,21 @@ namespace LordeNo.Logic
 
         #endregion
 
+        /// <summary>
+        /// A virtual value is not stored: it is read from its source on every access.
+        /// </summary>
+        public bool IsVirtual { get; internal set; }
+
+        /// <summary>
+        /// A value that only shows something derived takes no part in the comparison of setups.
+        /// </summary>
+        public bool SkipComparison { get; internal set; }
+
         #region ITransmitterValue<T>
 
         public virtual T Value
         {
-            get { return m_Value; }
+            get { return IsVirtual ? GetValue() : m_Value; }
             set
             {
                 if (EqualityComparer<T>.Default.Equals(m_Value, value))
@@ -233,6 +242,9 @@ namespace LordeNo.Logic
             var otherValue = other as TransmitterValue<T>;
             if (otherValue == null)
                 return DifferenceType.DifferentValue;
+
+            if (SkipComparison)
+                return DifferenceType.Nothing;
 
             if (!TransmitterValue.CompareReadOnlyValues && (IsReadOnly || otherValue.IsReadOnly))
                 return DifferenceType.Nothing;

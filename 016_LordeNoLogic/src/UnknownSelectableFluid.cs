@@ -9,7 +9,7 @@ namespace LordeNo.Logic
     /// A fluid known only by descriptor, hash and a property bit field. Its fallback values are
     /// taken as given rather than computed.
     /// </summary>
-    internal class UnknownSelectableFluid : ILogicSelectableFluid
+    internal class UnknownSelectableFluid : ILogicSelectableFluid, IDescriptorAndHash
     {
         /// <summary>
         /// Bit field decoded by Constants.Fluid for each flag. It is never stored as separate

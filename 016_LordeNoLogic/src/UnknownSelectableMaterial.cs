@@ -8,7 +8,7 @@ namespace LordeNo.Logic
     /// A material known only by descriptor, hash and property bits, with physical values taken as
     /// given.
     /// </summary>
-    internal class UnknownSelectableMaterial : ILogicSelectableMaterial
+    internal class UnknownSelectableMaterial : ILogicSelectableMaterial, IDescriptorAndHash
     {
         private readonly uint m_Properties;
 

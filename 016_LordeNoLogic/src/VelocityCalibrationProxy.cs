@@ -20,17 +20,17 @@ namespace LordeNo.Logic
         {
             var slope = corrections.CorrectionsPreProfileCalibrationSlope;
 
-            Usage = new UsageTransmitterValue(this, Localization.Setup.Setup.CommonUsage,
+            Usage = new UsageTransmitterValue(this, Localization.CommonUsage,
                                               corrections.CorrectionsPreProfileCalibrationUsageEnum);
 
             // The offset takes its unit from the unit selector for this channel, while the slope
             // takes its unit from the slope value itself.
-            Offset = new TransmitterValue(this, Localization.Setup.Setup.VelocityCalibrationOffset,
+            Offset = new TransmitterValue(this, Localization.VelocityCalibrationOffset,
                                           unitSelector,
                                           corrections.CorrectionsPreProfileCalibrationOffset,
                                           channelId);
 
-            Slope = new TransmitterValue(this, Localization.Setup.Setup.VelocityCalibrationSlope, slope,
+            Slope = new TransmitterValue(this, Localization.VelocityCalibrationSlope, slope,
                                          () => slope.Unit);
 
             // Items are added as usage, offset, slope even though the properties are declared in a

@@ -22,24 +22,24 @@ namespace LordeNo.Logic
             // The velocity calibration name is formatted from the channel container text with the
             // channel id and a fixed key.
             var velocityCalibrationLocalizationInfo = new LocalizationInfo(
-              () => Localization.Setup.Setup.ChannelContainer,
+              () => LordeNo.Localization.Setup.Setup.ChannelContainer,
               channelId,
               "VelocityCalibration");
 
             var lwtCalibrationUsageLocalizationInfo = new LocalizationInfo(
-              () => Localization.Setup.Setup.LwtPipeCalibrationUsage);
+              () => LordeNo.Localization.Setup.Setup.LwtPipeCalibrationUsage);
 
             var weightingFactorUsageLocalizationInfo = new LocalizationInfo(
-              () => Localization.Setup.Setup.WeightingFactorUsage);
+              () => LordeNo.Localization.Setup.Setup.WeightingFactorUsage);
 
             // The usage switches get channel-specific names, while the weighting factor and pipe
             // calibration children get names without a channel.
             var weightingFactorUsageContainerLocalizationInfo = new LocalizationInfo(
-              () => Localization.Setup.Setup.WeightingFactorUsageContainer,
+              () => LordeNo.Localization.Setup.Setup.WeightingFactorUsageContainer,
               channelId);
 
             var lwtCalibrationUsageContainerLocalizationInfo = new LocalizationInfo(
-              () => Localization.Setup.Setup.LwtPipeCalibrationUsageContainer,
+              () => LordeNo.Localization.Setup.Setup.LwtPipeCalibrationUsageContainer,
               channelId);
 
             VelocityCalibration = new VelocityCalibrationProxy(

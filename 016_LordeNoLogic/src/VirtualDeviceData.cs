@@ -128,7 +128,7 @@ namespace LordeNo.Logic
         public void SetCurrentSetup(ILogicDeviceData deviceData, DataSet dataSet)
         {
             // eventuell vorhandenes aktuelles Datenset (wird zunächst entfernt, danach neues Setup angefügt)
-            var currentVds = m_VirtualDataSets.FirstOrDefault(vds => vds.IsSetup && ReferenceEquals(vds.RealDeviceData, deviceData));
+            var currentVds = m_VirtualDataSets.FirstOrDefault(v => v.IsSetup && ReferenceEquals(v.RealDeviceData, deviceData));
             if (currentVds != null)
                 RemoveDataSet(currentVds);
 

@@ -18,7 +18,7 @@ namespace LordeNo.Logic
         {
             ChannelId = channelId;
             // The factor has no unit symbol and is shown with four decimal places.
-            Factor = new TransmitterValue(this, Localization.Setup.Setup.WeightingFactorFactor,
+            Factor = new TransmitterValue(this, Localization.WeightingFactorFactor,
                                           corrections.ChannelWeightingFactor, () => new GPPUnit("", 1, 0, 4));
 
             AddItem(Factor);

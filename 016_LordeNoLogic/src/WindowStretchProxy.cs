@@ -42,9 +42,9 @@ namespace LordeNo.Logic
 
         private void Initialize(IWindowCorrection windowCorrection)
         {
-            Usage = new UsageTransmitterValue(this, Localization.Setup.Setup.CommonUsage,
+            Usage = new UsageTransmitterValue(this, Localization.CommonUsage,
                                               windowCorrection.Usage);
-            Factor = new TransmitterValue(this, Localization.Setup.Setup.WindowStretchFactor,
+            Factor = new TransmitterValue(this, Localization.WindowStretchFactor,
                                           windowCorrection.Factor, () => m_UnitSelector.GetUnit(GPP.P0));
 
             AddItem(Usage);

@@ -65,15 +65,15 @@ namespace LordeNo.Logic.Report
             var col = Col.A;
 
             // Headline
-            Workbook.SetMergedRegionAndCell(Sheet, row, col, col + CompareSetsTableOverallWidth - 1, Workbook.Styles.TableHeadline, Localization.Report.Report.ReportCompareSets);
+            Workbook.SetMergedRegionAndCell(Sheet, row, col, col + CompareSetsTableOverallWidth - 1, Workbook.Styles.TableHeadline, LordeNo.Localization.Report.Report.ReportCompareSets);
             row++;
 
             // Header (description, point name, point id, start, end)
-            WriteTableHeader(row, ref col, CompareSetsTableDescriptionWidth, Localization.Report.Report.ReportCompareDescription);
-            WriteTableHeader(row, ref col, CompareSetsTablePointNameWidth, Localization.Report.Report.ReportParametersGeneralMeasuringPointName);
-            WriteTableHeader(row, ref col, CompareSetsTablePointIdWidth, Localization.Report.Report.ReportCompareMeasuringPointId);
-            WriteTableHeader(row, ref col, CompareSetsTableStartWidth, Localization.Report.Report.ReportCompareStart);
-            WriteTableHeader(row, ref col, CompareSetsTableEndWidth, Localization.Report.Report.ReportCompareEnd);
+            WriteTableHeader(row, ref col, CompareSetsTableDescriptionWidth, LordeNo.Localization.Report.Report.ReportCompareDescription);
+            WriteTableHeader(row, ref col, CompareSetsTablePointNameWidth, LordeNo.Localization.Report.Report.ReportParametersGeneralMeasuringPointName);
+            WriteTableHeader(row, ref col, CompareSetsTablePointIdWidth, LordeNo.Localization.Report.Report.ReportCompareMeasuringPointId);
+            WriteTableHeader(row, ref col, CompareSetsTableStartWidth, LordeNo.Localization.Report.Report.ReportCompareStart);
+            WriteTableHeader(row, ref col, CompareSetsTableEndWidth, LordeNo.Localization.Report.Report.ReportCompareEnd);
             row++;
 
             // Data sets
@@ -150,8 +150,8 @@ namespace LordeNo.Logic.Report
             }
             else
             {
-                this.WriteTableProperty(row, ref col, CompareSetsTableStartWidth, Localization.Report.Report.ReportNA, false, ExcelSheet.TablePropertyStyle.Normal);
-                this.WriteTableProperty(row, ref col, CompareSetsTableEndWidth, Localization.Report.Report.ReportNA, false, ExcelSheet.TablePropertyStyle.Normal);
+                this.WriteTableProperty(row, ref col, CompareSetsTableStartWidth, LordeNo.Localization.Report.Report.ReportNA, false, ExcelSheet.TablePropertyStyle.Normal);
+                this.WriteTableProperty(row, ref col, CompareSetsTableEndWidth, LordeNo.Localization.Report.Report.ReportNA, false, ExcelSheet.TablePropertyStyle.Normal);
             }
 
             row++;
@@ -166,7 +166,7 @@ namespace LordeNo.Logic.Report
                 this.WriteTableProperty(row, ref col, CompareSetsTableDescriptionWidth, string.Empty, false, ExcelSheet.TablePropertyStyle.Normal);
 
                 // Point name
-                var text = string.Format("{0}: {1}", Localization.UI.UI.DataSourceViewDataSeriesComment, dataSet.Infos.Comment);
+                var text = string.Format("{0}: {1}", LordeNo.Localization.UI.UI.DataSourceViewDataSeriesComment, dataSet.Infos.Comment);
                 this.WriteTableProperty(row, ref col, CompareSetsTablePointNameWidth + CompareSetsTablePointIdWidth + CompareSetsTableStartWidth + CompareSetsTableEndWidth, text, false, ExcelSheet.TablePropertyStyle.Normal);
 
                 row++;
@@ -182,7 +182,7 @@ namespace LordeNo.Logic.Report
 
             var pointName = measure != null
                 ? measure.MeasuringPointName.Value
-                : Localization.Report.Report.ReportNA;
+                : LordeNo.Localization.Report.Report.ReportNA;
 
             return pointName;
         }
@@ -193,7 +193,7 @@ namespace LordeNo.Logic.Report
 
             var pointId = measure != null
                 ? measure.MeasuringPointId.Value
-                : Localization.Report.Report.ReportNA;
+                : LordeNo.Localization.Report.Report.ReportNA;
 
             return pointId;
         }

@@ -180,16 +180,16 @@ namespace LordeNo.Logic.Report
             var channel = series.Channel.ChannelID;
             var description = series.Description;
              var unit = series.Unit;
-            var unitName = unit != null ? Localizator.GetGPPUnit(unit) : Localization.Report.Report.ReportNA;
+            var unitName = unit != null ? Localizator.GetGPPUnit(unit) : LordeNo.Localization.Report.Report.ReportNA;
             var headline = string.Format("{0}: {1} [{2}]", channel, description, unitName);
 
             var col = Col.A;
             this.WriteTableHeader(row++, col, DiagnosticTableStatisticsHeadWidth, headline);
-            this.WriteTableProperty(row++, col, DiagnosticTableStatisticsHeadWidth, Localization.UI.UI.CommonMean, false, ExcelSheet.TablePropertyStyle.Normal);
-            this.WriteTableProperty(row++, col, DiagnosticTableStatisticsHeadWidth, Localization.UI.UI.DiagnosticsViewTableHeaderStdDev, false, ExcelSheet.TablePropertyStyle.Normal);
-            this.WriteTableProperty(row++, col, DiagnosticTableStatisticsHeadWidth, Localization.UI.UI.CommonMin, false, ExcelSheet.TablePropertyStyle.Normal);
-            this.WriteTableProperty(row++, col, DiagnosticTableStatisticsHeadWidth, Localization.UI.UI.CommonMax, false, ExcelSheet.TablePropertyStyle.Normal);
-            var text = string.Format("{0} ({1})", Localization.UI.UI.CommonPoints, Localization.UI.UI.DiagnosticsViewTableHeaderValidPoints);
+            this.WriteTableProperty(row++, col, DiagnosticTableStatisticsHeadWidth, LordeNo.Localization.UI.UI.CommonMean, false, ExcelSheet.TablePropertyStyle.Normal);
+            this.WriteTableProperty(row++, col, DiagnosticTableStatisticsHeadWidth, LordeNo.Localization.UI.UI.DiagnosticsViewTableHeaderStdDev, false, ExcelSheet.TablePropertyStyle.Normal);
+            this.WriteTableProperty(row++, col, DiagnosticTableStatisticsHeadWidth, LordeNo.Localization.UI.UI.CommonMin, false, ExcelSheet.TablePropertyStyle.Normal);
+            this.WriteTableProperty(row++, col, DiagnosticTableStatisticsHeadWidth, LordeNo.Localization.UI.UI.CommonMax, false, ExcelSheet.TablePropertyStyle.Normal);
+            var text = string.Format("{0} ({1})", LordeNo.Localization.UI.UI.CommonPoints, LordeNo.Localization.UI.UI.DiagnosticsViewTableHeaderValidPoints);
             this.WriteTableProperty(row++, col, DiagnosticTableStatisticsHeadWidth, text, false, ExcelSheet.TablePropertyStyle.Normal);
         }
 
@@ -233,7 +233,7 @@ namespace LordeNo.Logic.Report
                 if (series == null)
                 {
                     for (int i = 0; i < DiagnosticTableStatisticsRowsCount; i++)
-                        this.WriteTableProperty(r++, col, DiagnosticTableSeriesWidth, Localization.Report.Report.ReportNA, false, valStyle);
+                        this.WriteTableProperty(r++, col, DiagnosticTableSeriesWidth, LordeNo.Localization.Report.Report.ReportNA, false, valStyle);
                 }
                 else
                 {

@@ -82,8 +82,8 @@ namespace LordeNo.Logic.Report
             // depends on which values were logged.
             if (DataSet.Series.FirstOrDefault(s => s.LoggerColId == columnId) != null)
             {
-                var description = columnId.GetRIDFromLoggerCol();
-                WriteTableProperty(row, Col.A, m_DiagPropWidth, description.GetDescriptionFromRID());
+                var description = ColConversions.GetRIDFromLoggerCol(columnId);
+                WriteTableProperty(row, Col.A, m_DiagPropWidth, Localizator.GetDescriptionFromRID(description));
 
                 foreach (var channelId in LogicSetup.AllActivePhysicalChannelNames)
                 {
@@ -104,7 +104,7 @@ namespace LordeNo.Logic.Report
                             WriteTableNumberCell(row, (Col)(m_DiagPropWidth + m_DiagUnitWidth + this.ChannelIndexes[channelId] * m_DiagChanWidth), m_DiagChanWidth, series, unit, stat.Mean, false, cellFormat);
                             // The unit cell is rewritten for every channel that has statistics;
                             // the last such channel's unit is the one shown.
-                            this.WriteTablePropertyCentered(row, (Col)m_DiagPropWidth, m_DiagUnitWidth, unit.GetGPPUnit());
+                            this.WriteTablePropertyCentered(row, (Col)m_DiagPropWidth, m_DiagUnitWidth, Localizator.GetGPPUnit(unit));
                         }
                     }
                 }
@@ -314,7 +314,7 @@ namespace LordeNo.Logic.Report
                     // The rate value goes into the channel column and its unit into the shared
                     // unit column at the same row, before localRow is advanced.
                     WriteStorageRates(localRow, col, m_ChanWidth);
-                    WriteTablePropertyCentered(localRow++, startCol + m_PropWidth, m_UnitWidth, storageRate.Unit.GetGPPUnit());
+                    WriteTablePropertyCentered(localRow++, startCol + m_PropWidth, m_UnitWidth, Localizator.GetGPPUnit(storageRate.Unit));
 
                     var ringBufferEnabled = fieldSettings.LoggerSetup.IsRingBufferEnabled;
                     WriteTableProperty(localRow++, col, m_ChanWidth, GetFormatedString(ringBufferEnabled.Value), ringBufferEnabled, TablePropertyStyle.Centered);

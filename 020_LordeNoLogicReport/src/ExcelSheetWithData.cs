@@ -708,11 +708,11 @@ namespace LordeNo.Logic.Report
             if (totUnit.Value == 0)
             {
                 //although this is not device default, the device has no selected value and we show the best guess
-                var logCol = measure.PrimaryMeasureResult.Value.GetLoggerColFromPrimaryMeasureResult();
-                var gppUnit = logCol.GetGPPIdFromLoggerCol();
+                var logCol = ColConversions.GetLoggerColFromPrimaryMeasureResult(measure.PrimaryMeasureResult.Value);
+                var gppUnit = ColConversions.GetGPPIdFromLoggerCol(logCol);
                 var unit = measure.CurrentMeasureResultUnitId;
-                var flow = gppUnit.GetGPPUnit((int)unit.Value);
-                var tUnit = flow.GetTotalUnit();
+                var flow = Units.GetGPPUnit(gppUnit, (int)unit.Value);
+                var tUnit = Units.GetTotalUnit(flow);
 
                 return $"{Localizator.GetGPPUnit(tUnit)} {totUnit.LocalizedValue}";
             }

@@ -61,25 +61,25 @@ namespace LordeNo.Logic.Report
       switch (tab)
       {
         case EReportTab.Summary:
-          name = Localization.Report.Report.ReportSummary;
+          name = LordeNo.Localization.Report.Report.ReportSummary;
           break;
         case EReportTab.Parameters:
-          name = Localization.Report.Report.ReportParameters;
+          name = LordeNo.Localization.Report.Report.ReportParameters;
           break;
         case EReportTab.Diagnostics:
-          name = Localization.Report.Report.ReportDiagnostics;
+          name = LordeNo.Localization.Report.Report.ReportDiagnostics;
           break;
         case EReportTab.Diagrams:
-          name = Localization.Report.Report.ReportDiagrams;
+          name = LordeNo.Localization.Report.Report.ReportDiagrams;
           break;
         case EReportTab.CompareParameters:
-          name = Localization.Report.Report.ReportCompareParameters;
+          name = LordeNo.Localization.Report.Report.ReportCompareParameters;
           break;
         case EReportTab.CompareDiagnostics:
-          name = Localization.Report.Report.ReportCompareDiagnostics;
+          name = LordeNo.Localization.Report.Report.ReportCompareDiagnostics;
           break;
         case EReportTab.CompareUncertainty:
-          name = Localization.Report.Report.ReportCompareUncertainty;
+          name = LordeNo.Localization.Report.Report.ReportCompareUncertainty;
           break;
         default:
           name = tab.ToString();
