@@ -12,6 +12,7 @@ namespace LordeNo.Configuration.Contracts
 		Modbus_COM,
 		Modbus_TCP,
 	    ARM_USB,
-        ARM_TCP
+        ARM_TCP,
+		LordeNoFile,
     }
 }

@@ -8,6 +8,7 @@ namespace LordeNo.Contracts.DataProvider
         Offline,
         Connecting,
         Online,
-        Disconnecting
+        Disconnecting,
+        DownloadingDataSets,
     }
 }

@@ -6,6 +6,7 @@ namespace LordeNo.Contracts.DataSource
   public enum EPhysicalChannelType : byte
   {
     Ultrasonic = 0x00,
-    Refractometer = 0x01
+    Refractometer = 0x01,
+    Level,
   }
 }

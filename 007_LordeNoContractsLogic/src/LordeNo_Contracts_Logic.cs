@@ -546,7 +546,10 @@ namespace LordeNo.Contracts.Logic
         Liquid,
         Gas,
         Hpi,
-        Analytics
+        Analytics,
+        Emulsion,
+        LMFD,
+        LMFS,
     }
 
     public enum EHeatingCoolingType
@@ -619,7 +622,19 @@ namespace LordeNo.Contracts.Logic
         PrimaryTypeSoundspeed,
         PrimaryTypeHpi,
         PrimaryTypeHpiInterface,
-        PrimaryTypeLeakage
+        PrimaryTypeLeakage,
+        NotAvailable,
+        AnalyticFraction,
+        MuPulsProf,
+        PreBuilt,
+        OverflowMeasurement,
+        HpiMaster,
+        HpiTrimSlave,
+        MasterMeter,
+        ControlMeter,
+        BatchMeter,
+        QuickMeasurement,
+        Sample,
     }
 
     public enum EProcessOutputSourceTakeStatus

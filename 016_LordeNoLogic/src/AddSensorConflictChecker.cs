@@ -27,11 +27,11 @@ namespace LordeNo.Logic
             m_Conflicts = new AddSensorConflicts();
             if (m_PhysicalChannelProxy.Alarms.Alarms.Any(a => a.IsEnabled.Value))
             {
-                m_Conflicts.AddConflict(EAddSensorConflict.Alarms);
+                m_Conflicts.AddConflict(EAddSensorConflict.Alarm);
             }
             if (m_PhysicalChannelProxy.RemoteActions.RemoteActions.Any(a => a.IsEnabled.Value))
             {
-                m_Conflicts.AddConflict(EAddSensorConflict.RemoteActions);
+                m_Conflicts.AddConflict(EAddSensorConflict.RemoteAction);
             }
             return m_Conflicts;
         }

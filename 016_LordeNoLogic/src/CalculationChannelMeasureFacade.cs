@@ -144,18 +144,18 @@ namespace LordeNo.Logic
                 return;
             // When the task's secondary measurement type is relevant and not Undefined, the
             // measured quantity and its flow unit fields are locked against editing.
-            Rule.IfRelevantAndEqualsNot<EPrimaryResultId>(m_MeasurementTask.SecondaryMeasurementTaskType, EPrimaryResultId.Undefined)
+            Rule.IfRelevantAndEqualsNot<EPrimaryResultId>(m_MeasurementTask.SecondaryMeasurementTaskType, EPrimaryResultId.NotAvailable)
                 .SetReadOnly(m_Measure, FlowVelocityUnit, VolumeFlowUnit, VolumeFlowTotalUnit, MassFlowUnit, MassFlowTotalUnit, HeatFlowUnit, HeatFlowTotalUnit);
-            Rule.IfRelevantAndEquals(m_Measure, EPrimaryResultId.SoundVelocity)
+            Rule.IfRelevantAndEquals(m_Measure, EPrimaryResultId.SoundSpeed)
                 .SetRelevant(SoundSpeedUnit);
             Rule.IfRelevantAndEquals(m_Measure, EPrimaryResultId.FlowVelocity)
                 .SetRelevant(FlowVelocityUnit);
             // VolumeFlow and Flow share the same volume unit and volume total unit.
-            Rule.IfRelevantAndEqualsAny(m_Measure, EPrimaryResultId.VolumeFlow, EPrimaryResultId.Flow)
+            Rule.IfRelevantAndEqualsAny(m_Measure, EPrimaryResultId.VolumeFlow, EPrimaryResultId.VolumeFlow)
                 .SetRelevant(VolumeFlowUnit, VolumeFlowTotalUnit);
             Rule.IfRelevantAndEquals(m_Measure, EPrimaryResultId.MassFlow)
                 .SetRelevant(MassFlowUnit, MassFlowTotalUnit);
-            Rule.IfRelevantAndEquals(m_Measure, EPrimaryResultId.HeatFlow)
+            Rule.IfRelevantAndEquals(m_Measure, EPrimaryResultId.ThermalFlow)
                 .SetRelevant(HeatFlowUnit, HeatFlowTotalUnit);
         }
 

@@ -42,11 +42,11 @@ namespace LordeNo.Logic
         {
             if (material == null)
                 return Localizator.GetText(ECategory.Setup, "SetupViewNewOtherMaterial");
-            if (material.Category == LordeNo.Contracts.Common.EMediumCategory.OtherMaterial)
+            if (material.Category == LordeNo.Contracts.Common.EMediumCategory.Other)
                 return string.Format("{0} {1}", Localizator.GetText(ECategory.Common, "OtherMaterial"), material.OtherMaterial.Id + 1);
-            if (material.Category == LordeNo.Contracts.Common.EMediumCategory.StandardMaterial)
+            if (material.Category == LordeNo.Contracts.Common.EMediumCategory.Known)
                 return Localizator.GetMaterial((uint)material.DescriptorAndHash.Descriptor);
-            if (material.Category == LordeNo.Contracts.Common.EMediumCategory.UserMaterial)
+            if (material.Category == LordeNo.Contracts.Common.EMediumCategory.User)
             {
                 var logicSelectableMaterial = material as LogicSelectableMaterial;
                 if (logicSelectableMaterial != null)

@@ -62,8 +62,8 @@ namespace LordeNo.Logic
 
             m_ProviderSettingsHandler = new ConnectionSettingsHandler(configManager);
             // No listener can be attached yet, so no ConnectionStateChanged is seen here.
-            SetState(ELogicConnectionState.Open);
-            ConnectionKind = EConnectionKind.Undefined;
+            SetState(ELogicConnectionState.Idle);
+            ConnectionKind = EConnectionKind.None;
             m_InitialConnectPending = false;
             m_DisconnectPending = false;
         }
@@ -227,7 +227,7 @@ namespace LordeNo.Logic
             // Create Device Data
             IDeviceData deviceData = m_DeviceDataFactory.Create();
             DeviceData logicDeviceData = new DeviceData(m_VirtualConnection.TheVirtualDeviceData,
-                                                        m_ConfigManager, deviceData, EConnectionKind.Undefined)
+                                                        m_ConfigManager, deviceData, EConnectionKind.None)
             {
                 FileName = fileName
             };
@@ -242,7 +242,7 @@ namespace LordeNo.Logic
                 finishedCallback(result);
                 // The caller is notified before the state changes. A failed load returns to Open,
                 // and any other result leaves the data Offline.
-                SetState(result == ELoadDeviceDataResult.Failed ? ELogicConnectionState.Open : ELogicConnectionState.Offline);
+                SetState(result == ELoadDeviceDataResult.UnknownFailure ? ELogicConnectionState.Idle : ELogicConnectionState.FileActive);
             };
 
             int resultCode = m_Provider.LoadFile(fileName, deviceData, completed);
@@ -251,7 +251,7 @@ namespace LordeNo.Logic
             if (resultCode == -1)
             {
                 SetDeviceData(null);
-                SetState(ELogicConnectionState.Open);
+                SetState(ELogicConnectionState.Idle);
             }
             else
             {
@@ -270,7 +270,7 @@ namespace LordeNo.Logic
             // Create Device Data
             IDeviceData deviceData = m_DeviceDataFactory.Create();
             DeviceData logicDeviceData = new DeviceData(m_VirtualConnection.TheVirtualDeviceData,
-                                                        m_ConfigManager, deviceData, EConnectionKind.Undefined);
+                                                        m_ConfigManager, deviceData, EConnectionKind.None);
 
             SetState(ELogicConnectionState.FileLoading);
             SetDeviceData(logicDeviceData);
@@ -281,7 +281,7 @@ namespace LordeNo.Logic
             deviceData.DataSets.Count();
 
             // Example data is shown Offline and always has ConnectionKind Undefined.
-            SetState(ELogicConnectionState.Offline);
+            SetState(ELogicConnectionState.FileActive);
         }
 
         /// <inheritdoc />
@@ -289,7 +289,7 @@ namespace LordeNo.Logic
             Action<string, ELoadDeviceDataResult, ILogicDeviceData> loadFinishedCallback)
         {
             // Is device connected, active or "offline" (after *.fit? load, e. g.)
-            if (ConnectionKind == EConnectionKind.Undefined || m_DeviceData == null)
+            if (ConnectionKind == EConnectionKind.None || m_DeviceData == null)
             {
                 // ConnectionKind is set only by a successful Connect, so data from a loaded file
                 // or an example setup cannot be restored.
@@ -363,14 +363,14 @@ namespace LordeNo.Logic
 
             // Check what user wants to do
             ERestoreConflictResolution resolution = conflictCallback(conflicts);
-            if (resolution == ERestoreConflictResolution.Cancel)
+            if (resolution == ERestoreConflictResolution.AbortRestore)
             {
                 return false;
             }
 
             // Only RetainValues adjusts the conflicting values. Any other resolution except Cancel
             // restores the setup unchanged.
-            if (resolution == ERestoreConflictResolution.RetainValues)
+            if (resolution == ERestoreConflictResolution.PartialRestore)
             {
                 checker.ResolveConflicts();
             }
@@ -411,10 +411,10 @@ namespace LordeNo.Logic
                 SetDeviceData(null);
             }
 
-            ConnectionKind = EConnectionKind.Undefined;
+            ConnectionKind = EConnectionKind.None;
             // The handler must reselect connection parameters on the next Connect.
             m_ProviderSettingsHandler.Reset();
-            SetState(ELogicConnectionState.Open);
+            SetState(ELogicConnectionState.Idle);
             // Cleared only after the state is back to Open, so every disconnect event raised
             // during the close is ignored.
             m_DisconnectPending = false;
@@ -495,7 +495,7 @@ namespace LordeNo.Logic
         {
             switch (args.SimulationState)
             {
-                case ESimulationState.On:
+                case ESimulationState.Paused:
                     // m_DeviceData must not be null here. Only the selected data set is marked as
                     // being simulated.
                     if (m_DeviceData.Selection.DataSet != null)
@@ -503,14 +503,14 @@ namespace LordeNo.Logic
                         ((DataSetSelection)m_DeviceData.Selection.DataSet.Selection).SetIsLive(EDataSetLiveState.Simulation);
                     }
 
-                    SetState(ELogicConnectionState.Simulation);
+                    SetState(ELogicConnectionState.FileSimulationPaused);
                     break;
 
                 case ESimulationState.Running:
-                    SetState(ELogicConnectionState.SimulationRunning);
+                    SetState(ELogicConnectionState.FileSimulationRunning);
                     break;
 
-                case ESimulationState.Off:
+                case ESimulationState.Stopped:
                     // The selected set's time range is reset before the live marker is cleared and
                     // the state falls back to Offline.
                     if (m_DeviceData.Selection.DataSet != null)
@@ -519,7 +519,7 @@ namespace LordeNo.Logic
                     }
 
                     StopLiveDataSet();
-                    SetState(ELogicConnectionState.Offline);
+                    SetState(ELogicConnectionState.FileActive);
                     break;
             }
         }
@@ -532,14 +532,14 @@ namespace LordeNo.Logic
         {
             switch (args.ConnectionState)
             {
-                case EConnectionState.Disconnected:
+                case EConnectionState.Offline:
                     // Manual cancel of unfinished initial Connect()?
                     if (m_InitialConnectPending)
                     {
                         // A Disconnected event before the first Connected means the initial
                         // connect was cancelled or failed. Listeners see ConnectionFailed, and
                         // then Open when Close resets the state.
-                        SetState(ELogicConnectionState.ConnectionFailed);
+                        SetState(ELogicConnectionState.TransmitterInitialConnectFailed);
                         Close();
                         return;
                     }
@@ -552,24 +552,24 @@ namespace LordeNo.Logic
 
                     // An unplanned disconnect after a successful connect is reported as
                     // Connecting, not as closed.
-                    SetState(ELogicConnectionState.Connecting);
+                    SetState(ELogicConnectionState.TransmitterConnecting);
                     break;
 
                 case EConnectionState.Connecting:
-                    SetState(ELogicConnectionState.DetectingFluxus);
+                    SetState(ELogicConnectionState.TransmitterConnecting);
                     break;
 
                 case EConnectionState.DownloadingDataSets:
-                    SetState(ELogicConnectionState.DownloadingDataSets);
+                    SetState(ELogicConnectionState.TransmitterBusy);
                     break;
 
-                case EConnectionState.Connected:
+                case EConnectionState.Online:
                     if (m_InitialConnectPending)
                     {
                         m_InitialConnectPending = false;
                     }
 
-                    SetState(ELogicConnectionState.Connected);
+                    SetState(ELogicConnectionState.TransmitterIdle);
                     break;
             }
         }
@@ -578,7 +578,7 @@ namespace LordeNo.Logic
         {
             switch (args.Mode)
             {
-                case MonitoringMode.Monitoring:
+                case MonitoringMode.Running:
                     // Mark last data set as live if the now active one is not already (because of the Restore operation)
                     if (m_DeviceData.Selection.DataSet != m_DeviceData.DataSets.Last())
                     {
@@ -586,16 +586,16 @@ namespace LordeNo.Logic
                         m_DeviceData.DataSets.Last().Selection.IsActive = true;
                     }
 
-                    SetState(ELogicConnectionState.Monitoring);
+                    SetState(ELogicConnectionState.TransmitterMonitorRunning);
                     break;
 
-                case MonitoringMode.Replay:
-                    SetState(ELogicConnectionState.Replay);
+                case MonitoringMode.Starting:
+                    SetState(ELogicConnectionState.TransmitterMonitorStarting);
                     break;
 
-                case MonitoringMode.Off:
+                case MonitoringMode.Stopped:
                     StopLiveDataSet();
-                    SetState(ELogicConnectionState.Connected);
+                    SetState(ELogicConnectionState.TransmitterIdle);
                     break;
             }
         }
@@ -603,8 +603,8 @@ namespace LordeNo.Logic
         private void DeviceControl_BusyStateChanged(object sender, BusyStateEventArgs args)
         {
             // Busy-Handling Monitoring only!
-            if (ActiveDevice.ConnectionState != EConnectionState.Connected
-                || ActiveDevice.MonitoringMode != MonitoringMode.Off)
+            if (ActiveDevice.ConnectionState != EConnectionState.Online
+                || ActiveDevice.MonitoringMode != MonitoringMode.Stopped)
             {
                 return;
             }
@@ -614,11 +614,11 @@ namespace LordeNo.Logic
             switch (args.BusyState)
             {
                 case BusyState.Idle:
-                    SetState(ELogicConnectionState.Connected);
+                    SetState(ELogicConnectionState.TransmitterIdle);
                     break;
 
                 case BusyState.Busy:
-                    SetState(ELogicConnectionState.Busy);
+                    SetState(ELogicConnectionState.TransmitterBusy);
                     break;
             }
         }
@@ -629,13 +629,13 @@ namespace LordeNo.Logic
         {
             // Only the first live data set is switched off, so at most one set is expected to be
             // live.
-            ILogicDataSet liveSet = m_DeviceData.DataSets.FirstOrDefault(set => set.Selection.LiveState != EDataSetLiveState.Off);
+            ILogicDataSet liveSet = m_DeviceData.DataSets.FirstOrDefault(set => set.Selection.LiveState != EDataSetLiveState.None);
             if (liveSet == null)
             {
                 return;
             }
 
-            ((DataSetSelection)liveSet.Selection).SetIsLive(EDataSetLiveState.Off);
+            ((DataSetSelection)liveSet.Selection).SetIsLive(EDataSetLiveState.None);
         }
 
         private void SetState(ELogicConnectionState state)
@@ -730,23 +730,23 @@ namespace LordeNo.Logic
             // SetDeviceData. Loading it does not replace the displayed data or raise DeviceData
             // events.
             deviceData.IsDeviceDataForRestore = true;
-            m_DeviceDataForRestore = new DeviceData(null, m_ConfigManager, deviceData, EConnectionKind.Undefined);
+            m_DeviceDataForRestore = new DeviceData(null, m_ConfigManager, deviceData, EConnectionKind.None);
 
-            SetState(ELogicConnectionState.RestoreFileLoading);
+            SetState(ELogicConnectionState.TransmitterLoadingRestoreFile);
 
             Action<ELoadDeviceDataResult> loadFinishedDelegate = delegate(ELoadDeviceDataResult result)
             {
                 loadFinishedCallback(fileName, result, m_DeviceDataForRestore);
                 // The state returns to Connected whatever the load result was.
-                SetState(ELogicConnectionState.Connected);
+                SetState(ELogicConnectionState.TransmitterIdle);
             };
 
             int loadResult = deviceData.LoadAsync(fileName, loadFinishedDelegate);
             if (loadResult == -1)
             {
                 // -1 means the load did not start. The caller gets Failed with no device data.
-                loadFinishedCallback(fileName, ELoadDeviceDataResult.Failed, null);
-                SetState(ELogicConnectionState.Connected);
+                loadFinishedCallback(fileName, ELoadDeviceDataResult.UnknownFailure, null);
+                SetState(ELogicConnectionState.TransmitterIdle);
             }
         }
 

@@ -460,15 +460,15 @@ namespace LordeNo.Logic
                     continue;
                 IDataSeries upSeries = null; // 1 = Up
                 IDataSeries downSeries = null; // 2 = Down
-                if (temperatureFluid.NameExtension == ESeriesNameExtension.Up)
+                if (temperatureFluid.NameExtension == ESeriesNameExtension.TempPressureSupply)
                     upSeries = temperatureFluid;
-                else if(temperatureFluid.NameExtension == ESeriesNameExtension.Down)
+                else if(temperatureFluid.NameExtension == ESeriesNameExtension.TempPressureReturn)
                     downSeries = temperatureFluid;
                 // The reference tag is checked second, so if both are tagged the same way, the
                 // reference wins that slot and no series is made.
-                if (temperatureReference.NameExtension == ESeriesNameExtension.Up)
+                if (temperatureReference.NameExtension == ESeriesNameExtension.TempPressureSupply)
                     upSeries = temperatureReference;
-                else if (temperatureReference.NameExtension == ESeriesNameExtension.Down)
+                else if (temperatureReference.NameExtension == ESeriesNameExtension.TempPressureReturn)
                     downSeries = temperatureReference; 
                 if (upSeries != null && downSeries != null)
                 {

@@ -70,10 +70,10 @@ namespace LordeNo.Logic
             {
                 var active = DataSet;
                 if (active == null)
-                    return LordeNo.Contracts.Logic.ELogicConnectionCompareMode.Synthesize;
+                    return LordeNo.Contracts.Logic.ELogicConnectionCompareMode.None;
                 var sets = CompareSets;
                 if (!sets.Any())
-                    return LordeNo.Contracts.Logic.ELogicConnectionCompareMode.Synthesize;
+                    return LordeNo.Contracts.Logic.ELogicConnectionCompareMode.None;
                 if (!m_ForcedCompareMode.HasValue)
                     return GetCompareMode();
                 return m_ForcedCompareMode.Value;
@@ -82,9 +82,9 @@ namespace LordeNo.Logic
             {
                 // A forced mode is stored only while comparing is possible and never as
                 // Synthesize, so Synthesize always comes from the state alone.
-                if (CompareMode == LordeNo.Contracts.Logic.ELogicConnectionCompareMode.Synthesize)
+                if (CompareMode == LordeNo.Contracts.Logic.ELogicConnectionCompareMode.None)
                     return;
-                if (value == LordeNo.Contracts.Logic.ELogicConnectionCompareMode.Synthesize)
+                if (value == LordeNo.Contracts.Logic.ELogicConnectionCompareMode.None)
                     return;
                 if (CompareMode == value)
                     return;
@@ -192,7 +192,7 @@ namespace LordeNo.Logic
                 return;
             // Points outside the selected range are hidden only while comparing; in Synthesize
             // mode all points are shown.
-            var hide = CompareMode != LordeNo.Contracts.Logic.ELogicConnectionCompareMode.Synthesize;
+            var hide = CompareMode != LordeNo.Contracts.Logic.ELogicConnectionCompareMode.None;
             GetDataSetInternal(DataSet).SetHidePointsOutsideSelectedRange(hide);
             foreach (var set in CompareSets)
                 GetDataSetInternal(set).SetHidePointsOutsideSelectedRange(hide);
@@ -290,7 +290,7 @@ namespace LordeNo.Logic
 
         private static LordeNo.Contracts.Logic.ELogicConnectionCompareMode GetCompareMode()
         {
-            return LordeNo.Contracts.Logic.ELogicConnectionCompareMode.FirstVsLast;
+            return LordeNo.Contracts.Logic.ELogicConnectionCompareMode.SingleMP;
         }
 
         /// <summary>
@@ -350,13 +350,13 @@ namespace LordeNo.Logic
             ResetRange();
             // The range is reset for any live state change, but live ranges are recalculated only
             // on entering Live.
-            if (args.LiveState == LordeNo.Contracts.Logic.EDataSetLiveState.Live)
+            if (args.LiveState != LordeNo.Contracts.Logic.EDataSetLiveState.None)
                 m_TimeRange.SetLiveRanges(DataSet);
         }
 
         private void SelectedRangeChanged()
         {
-            if (CompareMode != LordeNo.Contracts.Logic.ELogicConnectionCompareMode.Synthesize)
+            if (CompareMode != LordeNo.Contracts.Logic.ELogicConnectionCompareMode.None)
                 return;
             if (DataSet == null)
                 return;

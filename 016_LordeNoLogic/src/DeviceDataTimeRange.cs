@@ -46,7 +46,7 @@ namespace LordeNo.Logic
 
         public void SetLiveRanges(LordeNo.Contracts.Logic.ILogicDataSet dataSet)
         {
-            if (dataSet.Selection.LiveState == LordeNo.Contracts.Logic.EDataSetLiveState.Live)
+            if (dataSet.Selection.LiveState != LordeNo.Contracts.Logic.EDataSetLiveState.None)
                 CalculateLiveRanges();
             else
             {

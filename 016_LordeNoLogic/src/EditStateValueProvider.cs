@@ -235,7 +235,7 @@ namespace LordeNo.Logic
 
       // When the current value is inactive but the default is not, the default is added in
       // brackets, as in "Inactive (Active)", so the user can see what would normally apply.
-      if (value.Value == EUsage.EUsageInactive && value.HasDefaultValue && value.DefaultValue != EUsage.EUsageInactive)
+      if (value.Value == EUsage.Off && value.HasDefaultValue && value.DefaultValue != EUsage.Off)
       {
         // output the localized default value as well if the values are not the same
         var defaultEnumName = Enum.GetName(typeof(EUsage), value.DefaultValue);

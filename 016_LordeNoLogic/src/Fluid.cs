@@ -93,7 +93,7 @@ namespace LordeNo.Logic
             // This copies the selected other fluid. For library or user fluids it seeds the new
             // fluid with their calculated fallback values, or with defaults when no calculation
             // exists. m_SelectedFluid must not be null here.
-            if (m_SelectedFluid.Category == EMediumCategory.OtherFluid)
+            if (m_SelectedFluid.Category == EMediumCategory.Other)
             {
                 newOtherFluid = fluidDefinitions.Add(m_SelectedFluid.OtherFluid);
             }
@@ -117,7 +117,7 @@ namespace LordeNo.Logic
 
             // Add is expected to raise OtherFluidsChanged, which rebuilds m_AvailableFluids with a
             // wrapper for the new fluid. First throws if that entry is missing.
-            var selectableFluid = AvailableFluids.First(oneElem => oneElem.Category == EMediumCategory.OtherFluid && oneElem.OtherFluid.Id == newOtherFluid.Id);
+            var selectableFluid = AvailableFluids.First(oneElem => oneElem.Category == EMediumCategory.Other && oneElem.OtherFluid.Id == newOtherFluid.Id);
             SelectFluid(selectableFluid);
         }
 
@@ -179,7 +179,7 @@ namespace LordeNo.Logic
         /// </summary>
         private void SelectedOtherFluidValueChanged(object sender, EventArgs e)
         {
-            if (m_SelectedFluid == null || m_SelectedFluid.Category != EMediumCategory.OtherFluid)
+            if (m_SelectedFluid == null || m_SelectedFluid.Category != EMediumCategory.Other)
             {
                 s_Log.LogError("Unexpected state of selected Fluid on OtherFluidValueChange");
                 return;
@@ -222,9 +222,9 @@ namespace LordeNo.Logic
             // Other fluids have no library identity, so one is matched by exact equality of all
             // six values in default units. CompareTo == 0 gives no tolerance. A density of 998.2
             // against 998.2000001 will not match and adds a new other fluid instead.
-            if (category == EMediumCategory.OtherFluid)
+            if (category == EMediumCategory.Other)
             {
-                var fluids = m_AvailableFluids.Where(oneElem => oneElem.Category == EMediumCategory.OtherFluid);
+                var fluids = m_AvailableFluids.Where(oneElem => oneElem.Category == EMediumCategory.Other);
                 foreach (var fluid in fluids)
                 {
                     if (fluid.OtherFluid.Damping.ValueInDefaultUnit.CompareTo(damping) == 0)
@@ -255,9 +255,9 @@ namespace LordeNo.Logic
                     // m_AvailableFluids. First below throws InvalidOperationException if the new
                     // entry is not in the list.
                     var otherFluid = fluidDefinitions.Add(damping, density, gasCompressionFactor, soundSpeedMax, soundSpeedMin, kinematicViscosity);
-                    AvailableFluids.Any(oneElem => oneElem.Category == EMediumCategory.OtherFluid && oneElem.OtherFluid.Id == otherFluid.Id);
+                    AvailableFluids.Any(oneElem => oneElem.Category == EMediumCategory.Other && oneElem.OtherFluid.Id == otherFluid.Id);
 
-                    selectableFluid = AvailableFluids.First(oneElem => oneElem.Category == EMediumCategory.OtherFluid && oneElem.OtherFluid.Id == otherFluid.Id);
+                    selectableFluid = AvailableFluids.First(oneElem => oneElem.Category == EMediumCategory.Other && oneElem.OtherFluid.Id == otherFluid.Id);
                 }
             }
             else
@@ -299,7 +299,7 @@ namespace LordeNo.Logic
 
             if (fluid == null)
             {
-                var preselectedFluids = m_MeasurementPoint.GetMeasurementTask.MediaDefinitions.Fluids.Where(f => Descriptor.GetMediumCategory(f.DescriptorAndHash.Descriptor) == EMediumCategory.Fluid).ToList();
+                var preselectedFluids = m_MeasurementPoint.GetMeasurementTask.MediaDefinitions.Fluids.Where(f => Descriptor.GetMediumCategory(f.DescriptorAndHash.Descriptor) == EMediumCategory.Known).ToList();
                 preselectedFluids.AddRange(m_MeasurementPoint.UserFluids);
                 var libraryFluid = preselectedFluids.FirstOrDefault(f => f.DescriptorAndHash.IsEqual(descriptor, hash));
 
@@ -336,7 +336,7 @@ namespace LordeNo.Logic
 
             m_AvailableAnalyticMeasureResults.Clear();
 
-            if (m_SelectedFluid == null || m_SelectedFluid.Category != EMediumCategory.UserDefinedFluid)
+            if (m_SelectedFluid == null || m_SelectedFluid.Category != EMediumCategory.User)
                 return;
 
             var descriptor = m_FluidFacade.FluidDescriptor.Value;
@@ -378,7 +378,7 @@ namespace LordeNo.Logic
                 case EFluidType.Hpi:
                     filterHpiFluid = true;
                     break;
-                case EFluidType.FluidUserUnit:
+                case EFluidType.Analytics:
                     filterFluidUserUnit = true;
                     break;
                 default:
@@ -396,14 +396,14 @@ namespace LordeNo.Logic
                 m_AvailableFluids.Add(new LogicSelectableFluid(oneOtherFluid, m_MeasurementAndFluidFacade, m_MeasurementPoint.FallbackValuesCalculation, m_MeasurementPoint.GlobalSettings.MeasureSettings.Measure));
             }
 
-            var preselectedFluids = m_MeasurementPoint.GetMeasurementTask.MediaDefinitions.Fluids.Where(f => Descriptor.GetMediumCategory(f.DescriptorAndHash.Descriptor) == EMediumCategory.Fluid).ToList();
+            var preselectedFluids = m_MeasurementPoint.GetMeasurementTask.MediaDefinitions.Fluids.Where(f => Descriptor.GetMediumCategory(f.DescriptorAndHash.Descriptor) == EMediumCategory.Known).ToList();
             preselectedFluids.AddRange(m_MeasurementPoint.UserFluids);
 
             bool measureModeIsUltrasoundAnalytics = EPrimaryResultId.Analytics == m_MeasurementAndFluidFacade.Measure.PrimaryMeasureResult.Value;
 
             foreach (var libraryFluid in preselectedFluids)
             {
-                if (libraryFluid.Category == EMediumCategory.Fluid)
+                if (libraryFluid.Category == EMediumCategory.Known)
                 {
                     // Plain library fluids are shown only if the device lists their descriptor.
                     // User fluids skip this check.
@@ -461,11 +461,11 @@ namespace LordeNo.Logic
                 return;
             }
 
-            if (m_SelectedFluid.Category == EMediumCategory.OtherFluid)
+            if (m_SelectedFluid.Category == EMediumCategory.Other)
             {
                 // Other fluids are re-matched by Id, because their descriptor is not unique to one
                 // entry.
-                var matchedFluid = m_AvailableFluids.FirstOrDefault(f => f.Category == EMediumCategory.OtherFluid && f.OtherFluid.Id == m_SelectedFluid.OtherFluid.Id);
+                var matchedFluid = m_AvailableFluids.FirstOrDefault(f => f.Category == EMediumCategory.Other && f.OtherFluid.Id == m_SelectedFluid.OtherFluid.Id);
                 if (matchedFluid != null)
                 {
                     m_SelectedFluid = matchedFluid;
@@ -526,7 +526,7 @@ namespace LordeNo.Logic
 
             switch (newSelectedFluid.Category)
             {
-                case EMediumCategory.UnknownFluid:
+                case EMediumCategory.Unknown:
                     // This relies on the unknown entry being m_UnknownFluid itself, since the
                     // values are read from that field rather than from newSelectedFluid.
                     m_FluidFacade.Damping.Value = m_UnknownFluid.Damping;
@@ -536,7 +536,7 @@ namespace LordeNo.Logic
                     m_FluidFacade.SoundSpeedMax.Value = m_UnknownFluid.SoundSpeedMax;
                     m_FluidFacade.SoundSpeedMin.Value = m_UnknownFluid.SoundSpeedMin;
                     break;
-                case EMediumCategory.OtherFluid:
+                case EMediumCategory.Other:
                     var otherFluid = newSelectedFluid.OtherFluid;
                     m_FluidFacade.Damping.Value = otherFluid.Damping.ValueInDefaultUnit;
                     m_FluidFacade.Density.Value = otherFluid.Density.ValueInDefaultUnit;
@@ -545,8 +545,8 @@ namespace LordeNo.Logic
                     m_FluidFacade.SoundSpeedMax.Value = otherFluid.SoundSpeedMax.ValueInDefaultUnit;
                     m_FluidFacade.SoundSpeedMin.Value = otherFluid.SoundSpeedMin.ValueInDefaultUnit;
                     break;
-                case EMediumCategory.Fluid:
-                case EMediumCategory.UserDefinedFluid:
+                case EMediumCategory.Known:
+                case EMediumCategory.User:
                     var fallBackValues = m_SelectedFluid.CalculateFallbackValues();
                     // Fallback values are written only when a calculation exists and gives
                     // SoundSpeedMax >= 1. Otherwise the transmitter keeps its previous physical
@@ -573,10 +573,10 @@ namespace LordeNo.Logic
             // Library and unknown fluids need none.
             switch (selectableFluid.Category)
             {
-                case EMediumCategory.OtherFluid:
+                case EMediumCategory.Other:
                     RegisterOtherFluid(selectableFluid);
                     break;
-                case EMediumCategory.UserDefinedFluid:
+                case EMediumCategory.User:
                     RegisterUserFluid(selectableFluid);
                     break;
             }
@@ -588,10 +588,10 @@ namespace LordeNo.Logic
                 return;
             switch (fluid.Category)
             {
-                case EMediumCategory.OtherFluid:
+                case EMediumCategory.Other:
                     UnregisterOtherFluid(fluid);
                     break;
-                case EMediumCategory.UserDefinedFluid:
+                case EMediumCategory.User:
                     UnregisterUserFluid(fluid);
                     break;
             }

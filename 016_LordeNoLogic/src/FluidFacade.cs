@@ -66,7 +66,7 @@ namespace LordeNo.Logic
         {
 	        // A User fluid outside DeviceSpecificAll mode counts as HPI without any library
 	        // lookup; only the all-fluids mode needs the descriptor and hash checked below.
-	        if ( FluidType.Value == EFluidType.User && FluidSelectionMode.Value != EFluidSelectionMode.DeviceSpecificAll )
+	        if ( FluidType.Value == EFluidType.Hpi && FluidSelectionMode.Value != EFluidSelectionMode.DeviceSpecificAll )
 		        return true;
             var descriptor = FluidDescriptor.Value;    
             var hash = FluidHash.Value;
@@ -233,10 +233,10 @@ namespace LordeNo.Logic
 			// For analytic primary tasks the fluid type is fixed and cannot be changed by the
 			// user.
 			this.Rule
-				.IfRelevantAndEqualsAny( this.m_PrimaryMeasurementTaskType, EPrimaryMeasurementTaskType.AnalyticConcentration, EPrimaryMeasurementTaskType.AnalyticFraction )
+				.IfRelevantAndEqualsAny( this.m_PrimaryMeasurementTaskType, EPrimaryMeasurementTaskType.PrimaryTypeAnalytics, EPrimaryMeasurementTaskType.AnalyticFraction )
 				.SetReadOnly( FluidType );
 			this.Rule
-				.IfRelevantAndEquals( this.FluidType, EFluidType.User )
+				.IfRelevantAndEquals( this.FluidType, EFluidType.Hpi )
 				.SetRelevant( FluidSelectionMode );
 
             // Outside DeviceSpecificAll mode the descriptor plays no part, matching IsHpiFluid,
@@ -253,7 +253,7 @@ namespace LordeNo.Logic
 
 	        // A thermal primary result needs a fluid with thermal coefficients; an unknown fluid
 	        // does not raise this error.
-	        this.Rule.IfRelevantAndEquals( this.m_PrimaryMeasure, EPrimaryResultId.Thermal )
+	        this.Rule.IfRelevantAndEquals( this.m_PrimaryMeasure, EPrimaryResultId.ThermalFlow )
 		        .And.IfRelevantAndFalse( this.FluidDescriptor, this.FluidHash, this.FluidIsUnspecifiedOrThermal )
 		        .SetError( () => UI.SetupViewToolTipErrorFluidThermalCoeffsNeeded, this.FluidDescriptor, this.FluidHash );
 
@@ -264,20 +264,20 @@ namespace LordeNo.Logic
 
 			// The error is placed on the selection mode, since in User type the all-fluids entry
 			// is what can be bound elsewhere.
-			this.Rule.IfRelevantAndEquals( this.FluidType, EFluidType.User )
+			this.Rule.IfRelevantAndEquals( this.FluidType, EFluidType.Hpi )
 		        .And.IfRelevantAndTrue( this.FluidSelectionMode, this.IsAllFluidBoundToOtherDevice )
 				.SetError( () => String.Format( UI.SetupViewToolTipErrorFluidBoundToOtherDevice, this.GetBoundedDeviceNameFromHpiApplication() ), this.FluidSelectionMode );
 
 	        // Watching the hash makes the rule re-evaluate when only the hash changes, as the
 	        // check reads both values.
-	        this.Rule.IfRelevantAndEquals( this.FluidType, EFluidType.DatabaseAndCustom )
+	        this.Rule.IfRelevantAndEquals( this.FluidType, EFluidType.Analytics )
 				 .And.IfRelevantAndTrue( this.FluidDescriptor, this.IsCurrentFluidBoundToOtherDevice )
 		         .And.Watch( this.FluidHash )
 				 .SetError( () => String.Format( UI.SetupViewToolTipErrorFluidBoundToOtherDevice, this.GetBoundedDeviceNameFromFluid() ), this.FluidDescriptor );
 
 	        // The analytic result and unit values are relevant only while the current fluid is an
 	        // analytic user fluid with at least one result.
-	        this.Rule.IfRelevantAndEquals( this.FluidType, EFluidType.DatabaseAndCustom )
+	        this.Rule.IfRelevantAndEquals( this.FluidType, EFluidType.Analytics )
 		        .And.IfRelevantAndTrue( this.FluidDescriptor, d => this.IsAnalyticsFluid() )
 		        .And.Watch( this.FluidSelectionMode, this.FluidHash )
 		        .SetRelevant( this.AnalyticsMeasureResult,
@@ -290,7 +290,7 @@ namespace LordeNo.Logic
 
 	        // This is the reverse of the rule above: without analytic results a DatabaseAndCustom
 	        // fluid is flagged on both type and descriptor.
-	        this.Rule.IfRelevantAndEquals( this.FluidType, EFluidType.DatabaseAndCustom )
+	        this.Rule.IfRelevantAndEquals( this.FluidType, EFluidType.Analytics )
 		        .And.IfRelevantAndFalse( this.FluidDescriptor, d => this.IsAnalyticsFluid() )
 		        .And.Watch( this.FluidSelectionMode, this.FluidHash )
 		        .SetError( () => UI.SetupViewToolTipErrorFluidAnalyticResultsNeeded, this.FluidType, this.FluidDescriptor );
@@ -442,7 +442,7 @@ namespace LordeNo.Logic
 		    var isGasFluid = this.FluidType.Value == EFluidType.Gas;
 		    if ( isGasFluid )
 			    return fluid.IsGas;
-		    var isHpiFluid = this.FluidType.Value == EFluidType.User;
+		    var isHpiFluid = this.FluidType.Value == EFluidType.Hpi;
 		    var isHpiMeasure = fluid.IsHpi || fluid.IsHpiAllFluids;
 		    if ( isHpiFluid )
 			    return isHpiMeasure;

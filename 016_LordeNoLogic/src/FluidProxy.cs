@@ -470,16 +470,16 @@ namespace LordeNo.Logic
         /// </summary>
         private void SetFluidType(EFluidType type)
         {
-            EUsage gasUsage = EUsage.kOff;
-            EUsage hpiUsage = EUsage.kOff;
+            EUsage gasUsage = EUsage.Off;
+            EUsage hpiUsage = EUsage.Off;
 
             switch (type)
             {
                 case EFluidType.Gas:
-                        gasUsage = EUsage.kEnabled;
+                        gasUsage = EUsage.On;
                         break;
                 case EFluidType.Hpi:
-                    hpiUsage = EUsage.kEnabled;
+                    hpiUsage = EUsage.On;
                     break;
                 default:
                     break;

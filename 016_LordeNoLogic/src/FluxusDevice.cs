@@ -37,7 +37,7 @@ namespace LordeNo.Logic
         /// </summary>
         public void Reset()
         {
-            CurrentConnectionType = EFluxusConnectionKind.Undefined;
+            CurrentConnectionType = EFluxusConnectionKind.None;
             CurrentConnectionSettings = null;
         }
 
@@ -56,27 +56,27 @@ namespace LordeNo.Logic
 
             switch( kind )
             {
-                case EConnectionKind.V25Com:
+                case EConnectionKind.V25_COM:
                     CurrentConnectionSettings = new V25ComSettings( dataSourceConfig.V25_COM_Config.CurrentConfig );
                     return true;
-                case EConnectionKind.V25Bluetooth:
+                case EConnectionKind.V25_Bluetooth:
                     CurrentConnectionSettings = new V25BluetoothSettings( dataSourceConfig.V25_Bluetooth_Config.CurrentConfig );
                     return true;
-                case EConnectionKind.V25Tcp:
+                case EConnectionKind.V25_TCP:
                     CurrentConnectionSettings = new V25TcpSettings( dataSourceConfig.V25_TCP_Config.CurrentConfig );
                     return true;
-                case EConnectionKind.ModbusCom:
+                case EConnectionKind.Modbus_COM:
                     CurrentConnectionSettings = new ModbusComSettings( dataSourceConfig.ModbusConfig.Modbus_COM_Config.CurrentConfig );
                     return true;
-                case EConnectionKind.ModbusTcp:
+                case EConnectionKind.Modbus_TCP:
                     CurrentConnectionSettings = new ModbusTcpSettings( dataSourceConfig.ModbusConfig.Modbus_TCP_Config.CurrentConfig );
                     return true;
-                case EConnectionKind.RdArmUsb:
+                case EConnectionKind.ARM_USB:
                     // The USB configuration has no CurrentConfig level, unlike the other kinds,
                     // and is passed directly.
                     CurrentConnectionSettings = new ArmUsbSettings( dataSourceConfig.Arm_USB_Config );
                     return true;
-                case EConnectionKind.RdArmTcp:
+                case EConnectionKind.ARM_TCP:
                     CurrentConnectionSettings = new ArmTcpSettings( dataSourceConfig.Arm_TCP_Config.CurrentConfig );
                     return true;
             }
@@ -94,7 +94,7 @@ namespace LordeNo.Logic
 
             switch( CurrentConnectionType )
             {
-                case EFluxusConnectionKind.ModbusCom:
+                case EFluxusConnectionKind.Modbus_COM:
                 {
                     var connectionSetting = CurrentConnectionSettings as ModbusComSettings;
                     // If the settings were built for another kind or were reset, nothing is
@@ -104,7 +104,7 @@ namespace LordeNo.Logic
                     connectionSetting.ScanRateMilliseconds = dataSourceConfig.ModbusConfig.Modbus_COM_Config.CurrentConfig.ScanRateMilliseconds;
                     break;
                 }
-                case EFluxusConnectionKind.ModbusTcp:
+                case EFluxusConnectionKind.Modbus_TCP:
                 {
                     var connectionSetting = CurrentConnectionSettings as ModbusTcpSettings;
                     if( connectionSetting == null )
@@ -112,7 +112,7 @@ namespace LordeNo.Logic
                     connectionSetting.ScanRateMilliseconds = dataSourceConfig.ModbusConfig.Modbus_TCP_Config.CurrentConfig.ScanRateMilliseconds;
                     break;
                 }
-                case EFluxusConnectionKind.RdArmUsb:
+                case EFluxusConnectionKind.ARM_USB:
                 {
                     var connectionSetting = CurrentConnectionSettings as ArmUsbSettings;
                     if( connectionSetting == null )
@@ -120,7 +120,7 @@ namespace LordeNo.Logic
                     connectionSetting.ScanRateMilliseconds = dataSourceConfig.Arm_USB_Config.ScanRateMilliseconds;
                     break;
                 }
-                case EFluxusConnectionKind.RdArmTcp:
+                case EFluxusConnectionKind.ARM_TCP:
                 {
                     var connectionSetting = CurrentConnectionSettings as ArmTcpSettings;
                     if( connectionSetting == null )
@@ -291,16 +291,16 @@ namespace LordeNo.Logic
             {
                 switch( autoReadOnConnect )
                 {
-                    case EAutoReadOnConnect.FiFo:
-                        return EFluxusAutoReadOnConnect.FiFo;
-                    case EAutoReadOnConnect.Statistical:
-                        return EFluxusAutoReadOnConnect.Statistical;
-                    case EAutoReadOnConnect.SnapValues:
-                        return EFluxusAutoReadOnConnect.SnapValues;
-                    case EAutoReadOnConnect.None:
-                        return EFluxusAutoReadOnConnect.None;
+                    case EAutoReadOnConnect.Everything:
+                        return EFluxusAutoReadOnConnect.Everything;
+                    case EAutoReadOnConnect.Setup:
+                        return EFluxusAutoReadOnConnect.Setup;
+                    case EAutoReadOnConnect.SetupAndSnaps:
+                        return EFluxusAutoReadOnConnect.SetupAndSnaps;
+                    case EAutoReadOnConnect.No:
+                        return EFluxusAutoReadOnConnect.No;
                     default:
-                        return EFluxusAutoReadOnConnect.None;
+                        return EFluxusAutoReadOnConnect.No;
                 }
             }
 
@@ -311,12 +311,12 @@ namespace LordeNo.Logic
             {
                 switch( autoReadSnaps )
                 {
-                    case EAutoReadSnaps.Automatic:
-                        return EFluxusAutoReadSnaps.Automatic;
-                    case EAutoReadSnaps.Manual:
-                        return EFluxusAutoReadSnaps.Manual;
+                    case EAutoReadSnaps.Always:
+                        return EFluxusAutoReadSnaps.Always;
+                    case EAutoReadSnaps.No:
+                        return EFluxusAutoReadSnaps.No;
                     default:
-                        return EFluxusAutoReadSnaps.Automatic;
+                        return EFluxusAutoReadSnaps.Always;
                 }
             }
         }
@@ -401,7 +401,7 @@ namespace LordeNo.Logic
             // complete device setup in that case.
             Action<DeviceResult> readCompleted = result =>
                                                  {
-                                                     if( result != DeviceResult.OK )
+                                                     if( result != DeviceResult.Success )
                                                      {
                                                          completed( result );
                                                          return;
@@ -415,7 +415,7 @@ namespace LordeNo.Logic
             // is, and no read is attempted.
             Action<DeviceResult> action = result =>
                                           {
-                                              if( result != DeviceResult.OK )
+                                              if( result != DeviceResult.Success )
                                               {
                                                   completed( result );
                                                   return;

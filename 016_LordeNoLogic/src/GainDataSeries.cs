@@ -20,7 +20,7 @@ namespace LordeNo.Logic
             Channel = channel;
             LoggerColId = ELoggerCol.Gain;
             GPP = Definitions.ColConversions.GetGPPIdFromRID(Definitions.ColConversions.GetRIDFromLoggerCol(LoggerColId));
-            NameExtension = ESeriesNameExtension.NoExtension;
+            NameExtension = ESeriesNameExtension.None;
             m_SourceAmplitudeSeriesId = sourceAmplitudeSeriesId;
             m_OverAllMaxGainDB = overAllMaxGainDB;
         }

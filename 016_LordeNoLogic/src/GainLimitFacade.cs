@@ -64,7 +64,7 @@ namespace LordeNo.Logic
         {
             // Value is relevant only while Usage is itself relevant and equals
             // SingleSideOperating; with any other usage it stays hidden.
-            Rule.IfRelevantAndEquals(Usage, EUsage.SingleSideOperating).SetRelevant(Value);
+            Rule.IfRelevantAndEquals(Usage, EUsage.InMeasurementAutomatic).SetRelevant(Value);
         }
     }
 }

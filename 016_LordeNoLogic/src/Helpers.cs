@@ -31,19 +31,19 @@ namespace LordeNo.Logic
 			EPrimaryResultId primaryResultId = channelMeasure.PrimaryMeasureResult.Value;
 			switch (primaryResultId)
 			{
-				case EPrimaryResultId.None:
+				case EPrimaryResultId.NotAvailable:
 					break;
 				case EPrimaryResultId.FlowVelocity:
 					primaryUnitId = channelMeasure.FlowVelocityUnit;
 					break;
-				case EPrimaryResultId.NormalVolumeFlow:
-				case EPrimaryResultId.OperatingVolumeFlow:
+				case EPrimaryResultId.NormVolumeFlow:
+				case EPrimaryResultId.VolumeFlow:
 					primaryUnitId = channelMeasure.VolumeFlowUnit;
 					break;
 				case EPrimaryResultId.MassFlow:
 					primaryUnitId = channelMeasure.MassFlowUnit;
 					break;
-				case EPrimaryResultId.EnergyFlow:
+				case EPrimaryResultId.ThermalFlow:
 					primaryUnitId = channelMeasure.HeatFlowUnit;
 					break;
 				case EPrimaryResultId.SoundSpeed:
@@ -72,16 +72,16 @@ namespace LordeNo.Logic
 			EPrimaryResultId primaryResultId = channelMeasure.PrimaryMeasureResult.Value;
 			switch (primaryResultId)
 			{
-				case EPrimaryResultId.None:
+				case EPrimaryResultId.NotAvailable:
 					break;
-				case EPrimaryResultId.NormalVolumeFlow:
-				case EPrimaryResultId.OperatingVolumeFlow:
+				case EPrimaryResultId.NormVolumeFlow:
+				case EPrimaryResultId.VolumeFlow:
 					primaryTotalUnitId = channelMeasure.VolumeFlowTotalUnit;
 					break;
 				case EPrimaryResultId.MassFlow:
 					primaryTotalUnitId = channelMeasure.MassFlowTotalUnit;
 					break;
-				case EPrimaryResultId.EnergyFlow:
+				case EPrimaryResultId.ThermalFlow:
 					primaryTotalUnitId = channelMeasure.HeatFlowTotalUnit;
 					break;
 				case EPrimaryResultId.SoundSpeed:
@@ -346,7 +346,7 @@ namespace LordeNo.Logic
 		public static string GetFluidName(ushort descriptor, ushort hash, IEnumerable<ILogicUserFluid> userFluids)
 		{
 			EMediumCategory category = MediaLibraries.Constants.Descriptor.GetMediumCategory(descriptor);
-			if (EMediumCategory.Standard == category ||
+			if (EMediumCategory.Known == category ||
 				EMediumCategory.Other == category)
 			{
 				return Localizator.GetMedium(descriptor);
@@ -371,7 +371,7 @@ namespace LordeNo.Logic
 		public static string GetMaterialName(ushort descriptor, ushort hash, IEnumerable<ILogicUserMaterial> userMaterials)
 		{
 			EMediumCategory category = MediaLibraries.Constants.Descriptor.GetMediumCategory(descriptor);
-			if (EMediumCategory.Standard == category ||
+			if (EMediumCategory.Known == category ||
 				EMediumCategory.Other == category)
 			{
 				return Localizator.GetMaterial(descriptor);
@@ -402,8 +402,8 @@ namespace LordeNo.Logic
 				return true;
 			}
 
-			if (channel1.Type != EPhysicalChannelType.Pipe
-				|| channel2.Type != EPhysicalChannelType.Pipe)
+			if (channel1.Type != EPhysicalChannelType.Ultrasonic
+				|| channel2.Type != EPhysicalChannelType.Ultrasonic)
 			{
 				return false;
 			}
@@ -508,19 +508,19 @@ namespace LordeNo.Logic
 		{
 			switch (connectionKind)
 			{
-				case EConnectionKind.Serial:
+				case EConnectionKind.V25_COM:
 					return String.Format("{0} {1}", UI.DataSourceViewConnectionDeviceFluxus, UI.DataSourceViewConnectionDeviceCOM);
-				case EConnectionKind.Tcp:
+				case EConnectionKind.V25_TCP:
 					return String.Format("{0} {1}", UI.DataSourceViewConnectionDeviceFluxus, UI.DataSourceViewConnectionDeviceTCP);
-				case EConnectionKind.Bluetooth:
+				case EConnectionKind.V25_Bluetooth:
 					return String.Format("{0} {1}", UI.DataSourceViewConnectionDeviceFluxus, UI.DataSourceViewConnectionDeviceBluetooth);
-				case EConnectionKind.TcpX2:
+				case EConnectionKind.ARM_TCP:
 					return String.Format("{0} {1}", UI.DataSourceViewConnectionDeviceFluxusX2, UI.DataSourceViewConnectionDeviceTCP);
-				case EConnectionKind.UsbX2:
+				case EConnectionKind.ARM_USB:
 					return String.Format("{0} {1}", UI.DataSourceViewConnectionDeviceFluxusX2, UI.DataSourceViewConnectionDeviceUSB);
-				case EConnectionKind.ModbusSerial:
+				case EConnectionKind.Modbus_COM:
 					return String.Format("{0} {1}", UI.DataSourceViewConnectionDeviceModbus, UI.DataSourceViewConnectionDeviceCOM);
-				case EConnectionKind.ModbusTcp:
+				case EConnectionKind.Modbus_TCP:
 					return String.Format("{0} {1}", UI.DataSourceViewConnectionDeviceModbus, UI.DataSourceViewConnectionDeviceTCP);
 				default:
 					return String.Empty;
@@ -590,8 +590,8 @@ namespace LordeNo.Logic
 		{
 			// The selection mode counts only when at least one channel takes its fluid by process
 			// input; otherwise the two channels pass regardless of mode.
-			if (EFluidType.ByProcessInput != fluid1.FluidType.Value
-				&& EFluidType.ByProcessInput != fluid2.FluidType.Value)
+			if (EFluidType.Hpi != fluid1.FluidType.Value
+				&& EFluidType.Hpi != fluid2.FluidType.Value)
 			{
 				return true;
 			}

@@ -152,7 +152,7 @@ namespace LordeNo.Logic
         {
             get
             {
-                if (m_LibraryFluid == null || EMediumCategory.UserFluid != m_LibraryFluid.Category)
+                if (m_LibraryFluid == null || EMediumCategory.User != m_LibraryFluid.Category)
                 {
                     return null;
                 }
@@ -168,7 +168,7 @@ namespace LordeNo.Logic
                 {
                     return string.Empty;
                 }
-                if (EMediumCategory.UserFluid == m_LibraryFluid.Category)
+                if (EMediumCategory.User == m_LibraryFluid.Category)
                 {
                     var userFluid = m_LibraryFluid as UserFluid;
                     if (userFluid != null)

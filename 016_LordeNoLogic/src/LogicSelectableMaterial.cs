@@ -86,7 +86,7 @@ namespace LordeNo.Logic
         {
             get
             {
-                if (m_LibraryMaterial == null || EMediumCategory.UserMaterial != m_LibraryMaterial.Category)
+                if (m_LibraryMaterial == null || EMediumCategory.User != m_LibraryMaterial.Category)
                 {
                     return null;
                 }
@@ -110,7 +110,7 @@ namespace LordeNo.Logic
                 }
                 else
                 {
-                    if (EMediumCategory.UserMaterial == m_LibraryMaterial.Category)
+                    if (EMediumCategory.User == m_LibraryMaterial.Category)
                     {
                         var userMaterial = m_LibraryMaterial as UserMaterial;
                         if (userMaterial != null)

@@ -654,8 +654,8 @@ namespace LordeNo.Logic
     /// <summary>
     /// Filtered by channel type, so the cast holds as long as Type matches the proxy class.
     /// </summary>
-    private IEnumerable<UltraSonicChannelProxy> UltrasonicChannels { get { return m_PhysicalChannels.Where(pc => pc.Type == EPhysicalChannelType.UltraSonicChannel).Cast<UltraSonicChannelProxy>(); } }
-    private IEnumerable<RefractometerChannelProxy> RefractometerChannels { get { return m_PhysicalChannels.Where(pc => pc.Type == EPhysicalChannelType.RefractometerChannel).Cast<RefractometerChannelProxy>(); } }
+    private IEnumerable<UltraSonicChannelProxy> UltrasonicChannels { get { return m_PhysicalChannels.Where(pc => pc.Type == EPhysicalChannelType.Ultrasonic).Cast<UltraSonicChannelProxy>(); } }
+    private IEnumerable<RefractometerChannelProxy> RefractometerChannels { get { return m_PhysicalChannels.Where(pc => pc.Type == EPhysicalChannelType.Refractometer).Cast<RefractometerChannelProxy>(); } }
     internal IEnumerable<CalculationChannelProxy> CalculationChannels { get { return m_CalculationChannels; } }
 
     internal TransmitterUnitSelector TransmitterUnitSelector { get { return m_UnitSelector; }}

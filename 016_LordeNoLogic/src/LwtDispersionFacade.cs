@@ -64,7 +64,7 @@ namespace LordeNo.Logic
         private void AddAllRules()
         {
             // Factor is shown only while Usage is relevant and set to SingleSideOperating.
-            Rule.IfRelevantAndEquals(Usage, EUsage.SingleSideOperating).SetRelevant(Factor);
+            Rule.IfRelevantAndEquals(Usage, EUsage.InMeasurementAutomatic).SetRelevant(Factor);
         }
     }
 }

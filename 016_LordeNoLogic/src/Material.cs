@@ -65,7 +65,7 @@ namespace LordeNo.Logic
 		{
 			OtherMaterial newOtherMaterial;
 			MaterialDefinitions otherMaterialDefinitions = m_MeasurementPoint.LogicDefinitions.MaterialDefinitions;
-			if (m_SelectedMaterial.Category == EMediumCategory.OtherMaterial)
+			if (m_SelectedMaterial.Category == EMediumCategory.Other)
 			{
 				// When an other material is already selected, the new one is a copy of it.
 				newOtherMaterial = otherMaterialDefinitions.Add(m_SelectedMaterial.OtherMaterial);
@@ -85,7 +85,7 @@ namespace LordeNo.Logic
 			// wrapper with the new Id; First throws if it does not.
 			ILogicSelectableMaterial newSelectableMaterial =
 				AvailableMaterials.First(oneElem =>
-					(oneElem.Category == EMediumCategory.OtherMaterial) &&
+					(oneElem.Category == EMediumCategory.Other) &&
 					(oneElem.OtherMaterial.Id == newOtherMaterial.Id));
 			SelectMaterial(newSelectableMaterial);
 		}
@@ -146,7 +146,7 @@ namespace LordeNo.Logic
 		/// </summary>
 		private void SelectedOtherMaterialValueChanged(object sender, System.EventArgs e)
 		{
-			if ((m_SelectedMaterial == null) || (m_SelectedMaterial.Category != EMediumCategory.OtherMaterial))
+			if ((m_SelectedMaterial == null) || (m_SelectedMaterial.Category != EMediumCategory.Other))
 				return;
 		
 			ILogicOtherMaterial otherMaterial = m_SelectedMaterial.OtherMaterial;
@@ -182,12 +182,12 @@ namespace LordeNo.Logic
 			double typicalRoughness = m_MaterialFacade.TypicalRoughness.Value;
 			double damping = m_MaterialFacade.Damping.Value;
 			double soundSpeed = m_MaterialFacade.SoundSpeed.Value;
-			if (category == EMediumCategory.OtherMaterial)
+			if (category == EMediumCategory.Other)
 			{
 				//This is a little bit lazy: we try to find an existing other material
 				var materialKnowWellEnough =
 					from oneElem in m_AvailableMaterials
-					where (oneElem.Category == EMediumCategory.OtherMaterial)
+					where (oneElem.Category == EMediumCategory.Other)
 					select oneElem;
 				foreach (ILogicSelectableMaterial availableMaterial in materialKnowWellEnough)
 				{
@@ -217,7 +217,7 @@ namespace LordeNo.Logic
 					OtherMaterial newOtherMaterial = otherMaterials.Add(isPlastic, typicalRoughness, soundSpeed, damping);
 					newSelectedMaterial =
 						AvailableMaterials.First(oneElem =>
-							(oneElem.Category == EMediumCategory.OtherMaterial) &&
+							(oneElem.Category == EMediumCategory.Other) &&
 							(oneElem.OtherMaterial.Id == newOtherMaterial.Id));
 				}
 			}
@@ -241,7 +241,7 @@ namespace LordeNo.Logic
 			m_SelectedMaterial = newSelectedMaterial;
 			// Only other materials are watched for edits; the register method itself repeats this
 			// check.
-			if (m_SelectedMaterial.Category == EMediumCategory.OtherMaterial)
+			if (m_SelectedMaterial.Category == EMediumCategory.Other)
 				RegisterSelectedOtherMaterialChanges();
 			SignalSelectedMaterialChanged();
 		}
@@ -283,13 +283,13 @@ namespace LordeNo.Logic
 				ILogicSelectableMaterial newMaterial = new LogicSelectableMaterial(oneOtherMaterial);
 				m_AvailableMaterials.Add(newMaterial);
 			}
-			List<ILibraryMaterial> listLibMats = m_MeasurementPoint.GetMeasurementTask.MediaDefinitions.Materials.Where(m => Constants.Descriptor.GetMediumCategory(((IMedium)m).DescriptorAndHash.Descriptor) == EMediumCategory.Material).ToList();
+			List<ILibraryMaterial> listLibMats = m_MeasurementPoint.GetMeasurementTask.MediaDefinitions.Materials.Where(m => Constants.Descriptor.GetMediumCategory(((IMedium)m).DescriptorAndHash.Descriptor) == EMediumCategory.Known).ToList();
 			listLibMats.AddRange(m_MeasurementPoint.UserMaterials);
 			foreach (ILibraryMaterial libraryMaterial in listLibMats)
 			{
 				// Library materials are offered only if the device lists their descriptor. User
 				// materials are never filtered by this check.
-				if (libraryMaterial.Category == EMediumCategory.Material &&
+				if (libraryMaterial.Category == EMediumCategory.Known &&
 					m_DeviceMaterials.DeviceMaterials.All(oneElem => oneElem.Descriptor != libraryMaterial.DescriptorAndHash.Descriptor))
 					continue;
 
@@ -299,13 +299,13 @@ namespace LordeNo.Logic
 			SignalAvailableMaterialsChanged();
 			if (m_SelectedMaterial == null)
 				return;
-			if (m_SelectedMaterial.Category == EMediumCategory.OtherMaterial)
+			if (m_SelectedMaterial.Category == EMediumCategory.Other)
 			{
 				// The list was rebuilt with new wrapper objects, so the selection is re-pointed to
 				// the equal entry by Id. If the definition was removed the selection becomes null
 				// and no change event is raised here.
 				ILogicSelectableMaterial existingMaterial = m_AvailableMaterials.FirstOrDefault(oneElem => 
-					(oneElem.Category == EMediumCategory.OtherMaterial) && (oneElem.OtherMaterial.Id == m_SelectedMaterial.OtherMaterial.Id));
+					(oneElem.Category == EMediumCategory.Other) && (oneElem.OtherMaterial.Id == m_SelectedMaterial.OtherMaterial.Id));
 				if (existingMaterial != null)
 					m_SelectedMaterial = existingMaterial;
 				else
@@ -345,14 +345,14 @@ namespace LordeNo.Logic
 
 			// An unknown material keeps the damping and sound speed that were read from the
 			// device. If none was captured, those two facade values are left as they are.
-			if (m_SelectedMaterial.Category == EMediumCategory.UnknownMedium)
+			if (m_SelectedMaterial.Category == EMediumCategory.Unknown)
 			{
 				if (m_UnknownMaterial == null)
 					return;
 				m_MaterialFacade.Damping.Value = m_UnknownMaterial.Damping;
 				m_MaterialFacade.SoundSpeed.Value = m_UnknownMaterial.SoundSpeed;
 			}
-			else if (m_SelectedMaterial.Category == EMediumCategory.OtherMaterial)
+			else if (m_SelectedMaterial.Category == EMediumCategory.Other)
 			{
 				ILogicOtherMaterial otherMaterial = m_SelectedMaterial.OtherMaterial;
 				m_MaterialFacade.Damping.Value = otherMaterial.Damping.ValueInDefaultUnit;
@@ -373,7 +373,7 @@ namespace LordeNo.Logic
 		{
 			// Must be paired with UnregisterSelectedOtherMaterialChanges on the same selection, or
 			// handlers accumulate on the definition's values.
-			if (m_SelectedMaterial == null || m_SelectedMaterial.Category != EMediumCategory.OtherMaterial)
+			if (m_SelectedMaterial == null || m_SelectedMaterial.Category != EMediumCategory.Other)
 				return;
 			ILogicOtherMaterial otherMaterial = m_SelectedMaterial.OtherMaterial;
 			otherMaterial.IsPlastic.ValueChanged += SelectedOtherMaterialValueChanged;
@@ -384,7 +384,7 @@ namespace LordeNo.Logic
 
 		private void UnregisterSelectedOtherMaterialChanges()
 		{
-			if (m_SelectedMaterial == null || m_SelectedMaterial.Category != EMediumCategory.OtherMaterial)
+			if (m_SelectedMaterial == null || m_SelectedMaterial.Category != EMediumCategory.Other)
 				return;
 			ILogicOtherMaterial otherMaterial = m_SelectedMaterial.OtherMaterial;
 			otherMaterial.IsPlastic.ValueChanged -= SelectedOtherMaterialValueChanged;

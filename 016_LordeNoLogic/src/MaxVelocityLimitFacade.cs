@@ -66,7 +66,7 @@ namespace LordeNo.Logic
             // Both limits are relevant only while Usage is relevant and equals
             // SingleSideOperating; for any other usage both are hidden together, never one without
             // the other.
-            Rule.IfRelevantAndEquals(Usage, EUsage.SingleSideOperating).SetRelevant(PositiveValues, NegativeValues);
+            Rule.IfRelevantAndEquals(Usage, EUsage.InMeasurementAutomatic).SetRelevant(PositiveValues, NegativeValues);
         }
     }
 }

@@ -202,7 +202,7 @@ namespace LordeNo.Logic {
 			// SoundSpeedUnit is left out of this list because it is already read-only from
 			// Initialize.
 			Rule.IfRelevantAndEqualsNot(m_MeasurementPoint.GetMeasurementTask.SecondaryMeasurementTaskType,
-				EPrimaryResultId.Undefined)
+				EPrimaryResultId.NotAvailable)
 				.SetReadOnly(m_PrimaryMeasureResult, FlowVelocityUnit, VolumeFlowUnit, VolumeFlowTotalUnit,
 					MassFlowUnit, MassFlowTotalUnit, HeatFlowUnit, HeatFlowTotalUnit);
 
@@ -217,7 +217,7 @@ namespace LordeNo.Logic {
 				.SetRelevant(VolumeFlowUnit, VolumeFlowTotalUnit);
 			Rule.IfRelevantAndEquals(m_PrimaryMeasureResult, EPrimaryResultId.MassFlow)
 				.SetRelevant(MassFlowUnit, MassFlowTotalUnit);
-			Rule.IfRelevantAndEquals(m_PrimaryMeasureResult, EPrimaryResultId.HeatFlow)
+			Rule.IfRelevantAndEquals(m_PrimaryMeasureResult, EPrimaryResultId.ThermalFlow)
 				.SetRelevant(HeatFlowUnit, HeatFlowTotalUnit);
 		}
 

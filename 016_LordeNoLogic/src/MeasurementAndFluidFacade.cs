@@ -130,11 +130,11 @@ namespace LordeNo.Logic
 
             // The shown number is the other-fluid Id plus one, so Id 0 displays as "Other medium
             // 1".
-            if (fluid.Category == EMediumCategory.UserOther)
+            if (fluid.Category == EMediumCategory.Other)
                 return string.Format("{0} {1}",
                     Localizator.GetText(ECategory.Common, "OtherMedium"), fluid.OtherFluid.Id + 1);
 
-            if (fluid.Category == EMediumCategory.Library)
+            if (fluid.Category == EMediumCategory.Known)
                 return Localizator.GetMedium(fluid.DescriptorAndHash.Descriptor);
 
             // Only the concrete LogicSelectableFluid carries a user name; any other User-category
@@ -148,7 +148,7 @@ namespace LordeNo.Logic
 
             // An Invalid fluid is shown as "None" only with descriptor 10000; every other Invalid
             // one is reported as unknown.
-            if (fluid.Category == EMediumCategory.Invalid && fluid.DescriptorAndHash.Descriptor == 10000)
+            if (fluid.Category == EMediumCategory.Unknown && fluid.DescriptorAndHash.Descriptor == 10000)
                 return Setup.None;
 
             return Localizator.GetText(ECategory.Common, "ChannelFluidUnknown");
@@ -222,7 +222,7 @@ namespace LordeNo.Logic
                 .SetRelevant(m_WaveInjectorType);
             // Transducer location and heating/cooling type matter only while the primary measure
             // result is Heat.
-            Rule.IfRelevantAndEquals(Measure.PrimaryMeasureResult, EPrimaryResultId.Heat)
+            Rule.IfRelevantAndEquals(Measure.PrimaryMeasureResult, EPrimaryResultId.ThermalFlow)
                 .SetRelevant(TransducerLocation, HeatingCoolingType);
         }
 

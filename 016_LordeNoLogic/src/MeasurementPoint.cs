@@ -250,16 +250,16 @@ namespace LordeNo.Logic
                 {
                     EAddSensorConflictResolution conflictResolution = conflictCallback.Invoke(conflicts);
 
-                    if (conflictResolution == EAddSensorConflictResolution.Cancel)
+                    if (conflictResolution == EAddSensorConflictResolution.AbortConflicts)
                     {
-                        return EAddSensorOperationResult.OperationAborted;
+                        return EAddSensorOperationResult.Canceled;
                     }
 
-                    if (conflictResolution == EAddSensorConflictResolution.DeactivateAlarms)
+                    if (conflictResolution == EAddSensorConflictResolution.DisableConflicts)
                     {
                         conflictChecker.DisableConflicts();
                     }
-                    else if (conflictResolution == EAddSensorConflictResolution.MoveAlarmsAndRemoteActions)
+                    else if (conflictResolution == EAddSensorConflictResolution.MoveConflicts)
                     {
                         // This claims a second inactive calculation channel, separate from the one
                         // requested further down for the new pair.
@@ -268,7 +268,7 @@ namespace LordeNo.Logic
                         if (inactiveCalculationChannel == null)
                         {
                             // Returns before anything is added, so the point is unchanged.
-                            return EAddSensorOperationResult.NoInactiveChannelLeft;
+                            return EAddSensorOperationResult.Failed;
                         }
 
                         conflictChecker.MoveConflicts(inactiveCalculationChannel);
@@ -309,7 +309,7 @@ namespace LordeNo.Logic
                 {
                     // Here the sensor is already added and active but has no calculation channel,
                     // so this result leaves a partly built point behind.
-                    return EAddSensorOperationResult.NoInactiveChannelLeft;
+                    return EAddSensorOperationResult.Failed;
                 }
 
                 var allPhysicalChannelNames = m_MeasurementTask.GetAllPhysicalChannelNames();

@@ -61,7 +61,7 @@ namespace LordeNo.Logic
 
         public IEnumerable<ILogicUltraSonicMeasurementPoint> UltraSonicMeasurementPoints
         {
-            get { return MeasurementPoints.Where(mp => EPhysicalChannelType.UltraSonic == mp.Type).Cast<ILogicUltraSonicMeasurementPoint>(); }
+            get { return MeasurementPoints.Where(mp => EPhysicalChannelType.Ultrasonic == mp.Type).Cast<ILogicUltraSonicMeasurementPoint>(); }
         }
 
         public IEnumerable<ILogicRefractometerMeasurementPoint> RefractometerMeasurementPoints
@@ -124,7 +124,7 @@ namespace LordeNo.Logic
 
         public bool AddUltrasonicMeasurementPoint()
         {
-            return AddMeasurementPoint(EPhysicalChannelType.UltraSonic);
+            return AddMeasurementPoint(EPhysicalChannelType.Ultrasonic);
         }
 
         public bool AddRefractometerMeasurementPoint()
@@ -139,7 +139,7 @@ namespace LordeNo.Logic
                 return false;
             }
 
-            MeasurementPoint measurementPoint = EPhysicalChannelType.UltraSonic == type
+            MeasurementPoint measurementPoint = EPhysicalChannelType.Ultrasonic == type
                                                     ? (MeasurementPoint)new UltraSonicMeasurementPoint(this, m_DeviceDescription, m_ProcessInputs,
                                                                                                        new[] { m_MeasurementTasks.LogicSetup
                                                                                                            .GetInactiveUltrasonicChannel() },
@@ -260,24 +260,24 @@ namespace LordeNo.Logic
         {
             if (m_MeasurementTasks.LogicSetup.IsReadOnly)
             {
-                return EAddSensorOperationResult.InvalidParameter;
+                return EAddSensorOperationResult.Failed;
             }
 
             MeasurementPoint mp = measurementPoint as MeasurementPoint;
             if (null == mp)
             {
-                return EAddSensorOperationResult.InvalidParameter;
+                return EAddSensorOperationResult.Failed;
             }
 
             if (string.IsNullOrWhiteSpace(sensorId))
             {
-                return EAddSensorOperationResult.InvalidParameter;
+                return EAddSensorOperationResult.Failed;
             }
 
             PhysicalChannelProxy physicalChannel = m_MeasurementTasks.LogicSetup.GetSpecificInactivePhysicalChannel(sensorId);
             if (null == physicalChannel)
             {
-                return EAddSensorOperationResult.InvalidParameter;
+                return EAddSensorOperationResult.Failed;
             }
 
             // Conflicts are resolved by the caller's callback inside AddNewSensor. Any result
@@ -475,7 +475,7 @@ namespace LordeNo.Logic
             foreach (RawMeasurementPoint measurementPoint in m_RawMeasurementPoints)
             {
                 CalculationChannelProxy calculationChannel = measurementPoint.CalculationChannel;
-                MeasurementPoint mp = EPhysicalChannelType.UltraSonic == measurementPoint.Type
+                MeasurementPoint mp = EPhysicalChannelType.Ultrasonic == measurementPoint.Type
                                           ? (MeasurementPoint)new UltraSonicMeasurementPoint(this, m_DeviceDescription, m_ProcessInputs,
                                                                                              measurementPoint.PhysicalChannels.Cast
                                                                                                    <UltraSonicChannelProxy>
@@ -583,10 +583,10 @@ namespace LordeNo.Logic
                 {
                     if (EHpiMode.HpiWithStandardSensor != m_MeasurementTasks.LogicSetup.GetHpiMode())
                     {
-                        return EPrimaryMeasurementTaskType.HpiGasType;
+                        return EPrimaryMeasurementTaskType.PrimaryTypeHpi;
                     }
 
-                    return EPrimaryMeasurementTaskType.HpiGasTypeAndStandardSensor;
+                    return EPrimaryMeasurementTaskType.PrimaryTypeHpiInterface;
                 }
 
                 EPrimaryResultId primaryResultId = channel.PrimaryMeasureResult.Value;
@@ -660,7 +660,7 @@ namespace LordeNo.Logic
                         EPrimaryResultId.MassFlow == physicalChannel1.PrimaryMeasureResult.Value ||
                         EPrimaryResultId.VolumeFlow == physicalChannel1.PrimaryMeasureResult.Value)
                     {
-                        return EPrimaryMeasurementTaskType.DifferenceFromFlow;
+                        return EPrimaryMeasurementTaskType.PrimaryTypeLeakage;
                     }
                 }
             }
@@ -844,10 +844,10 @@ namespace LordeNo.Logic
             // For single-result task types the result id is fixed, so it is shown read-only.
             Rule
                 .IfRelevantAndEqualsAny(m_PrimaryMeasurementTaskType,
-                                        EPrimaryMeasurementTaskType.VolumeFlow,
-                                        EPrimaryMeasurementTaskType.MassFlow,
-                                        EPrimaryMeasurementTaskType.HeatFlow,
-                                        EPrimaryMeasurementTaskType.SpeedOfSound)
+                                        EPrimaryMeasurementTaskType.PrimaryTypeVolumeFlow,
+                                        EPrimaryMeasurementTaskType.PrimaryTypeMassFlow,
+                                        EPrimaryMeasurementTaskType.PrimaryTypeHeatFlow,
+                                        EPrimaryMeasurementTaskType.PrimaryTypeSoundspeed)
                 .SetReadOnly(m_SecondaryMeasurementTaskType);
 
             // Used by all measure
@@ -866,7 +866,7 @@ namespace LordeNo.Logic
                 .IfRelevantAndEquals(m_SecondaryMeasurementTaskType, EPrimaryResultId.MassFlow)
                 .SetRelevant(m_MassFlowUnit, m_MassFlowTotal);
             Rule
-                .IfRelevantAndEquals(m_SecondaryMeasurementTaskType, EPrimaryResultId.HeatFlow)
+                .IfRelevantAndEquals(m_SecondaryMeasurementTaskType, EPrimaryResultId.ThermalFlow)
                 .SetRelevant(m_HeatFlowUnit, m_HeatFlowTotal);
 
             // Dependance between different measurement points
@@ -930,17 +930,17 @@ namespace LordeNo.Logic
             // new one. For example, VolumeFlow -> MassFlow only pushes the new result id to the
             // points. DifferenceFromFlow -> VolumeFlow falls through and rebuilds the layout to
             // one point with no calculation.
-            if (EPrimaryMeasurementTaskType.DifferenceFromFlow != m_PrimaryMeasurementTaskType.Value)
+            if (EPrimaryMeasurementTaskType.PrimaryTypeLeakage != m_PrimaryMeasurementTaskType.Value)
             {
                 // Switch between single point task types, don't need to add points.
                 switch (m_LastMeasurementTaskType)
                 {
-                    case EPrimaryMeasurementTaskType.FlowVelocity:
-                    case EPrimaryMeasurementTaskType.VolumeFlow:
-                    case EPrimaryMeasurementTaskType.MassFlow:
-                    case EPrimaryMeasurementTaskType.HeatFlow:
-                    case EPrimaryMeasurementTaskType.HpiGasType:
-                    case EPrimaryMeasurementTaskType.HpiGasTypeAndStandardSensor:
+                    case EPrimaryMeasurementTaskType.PrimaryTypeIndividual:
+                    case EPrimaryMeasurementTaskType.PrimaryTypeVolumeFlow:
+                    case EPrimaryMeasurementTaskType.PrimaryTypeMassFlow:
+                    case EPrimaryMeasurementTaskType.PrimaryTypeHeatFlow:
+                    case EPrimaryMeasurementTaskType.PrimaryTypeHpi:
+                    case EPrimaryMeasurementTaskType.PrimaryTypeHpiInterface:
                         // Configure measuremnt points
                         SetPrimaryMeasureResultValue();
                         HandleConfigureMeasurementTaskResult(true);
@@ -949,7 +949,7 @@ namespace LordeNo.Logic
             }
 
             m_IsMeasurementTaskChanged = true;
-            if (EPrimaryMeasurementTaskType.DifferenceFromFlow != m_PrimaryMeasurementTaskType.Value)
+            if (EPrimaryMeasurementTaskType.PrimaryTypeLeakage != m_PrimaryMeasurementTaskType.Value)
             {
                 // Calculation shall be switched off
                 bool isOk = AdjustCalculationChannelCount(0);
@@ -1272,26 +1272,26 @@ namespace LordeNo.Logic
 
                 // Both gas task types force every measurement point to Gas, so GetIsHpiMeasure and
                 // the gas-only task types stay consistent.
-                case EPrimaryMeasurementTaskType.HpiGasTypeAndStandardSensor:
-                case EPrimaryMeasurementTaskType.HpiGasType:
+                case EPrimaryMeasurementTaskType.PrimaryTypeHpiInterface:
+                case EPrimaryMeasurementTaskType.PrimaryTypeHpi:
                     foreach (MeasurementPoint measurementPoint in m_MeasurementPoints)
                     {
                         measurementPoint.MeasurementAndFluid.SelectedFluid.FluidType.Value = EFluidType.Gas;
                     }
                     break;
 
-                case EPrimaryMeasurementTaskType.FlowVelocity:
-                case EPrimaryMeasurementTaskType.VolumeFlow:
-                case EPrimaryMeasurementTaskType.MassFlow:
-                case EPrimaryMeasurementTaskType.HeatFlow:
-                case EPrimaryMeasurementTaskType.DifferenceFromFlow:
+                case EPrimaryMeasurementTaskType.PrimaryTypeIndividual:
+                case EPrimaryMeasurementTaskType.PrimaryTypeVolumeFlow:
+                case EPrimaryMeasurementTaskType.PrimaryTypeMassFlow:
+                case EPrimaryMeasurementTaskType.PrimaryTypeHeatFlow:
+                case EPrimaryMeasurementTaskType.PrimaryTypeLeakage:
                     // Non-gas task types only reset points that are currently Gas, and they reset
                     // them to Undefined. Points already set to another fluid keep their choice.
                     foreach (MeasurementPoint measurementPoint in m_MeasurementPoints)
                     {
                         if (measurementPoint.MeasurementAndFluid.SelectedFluid.FluidType.Value == EFluidType.Gas)
                         {
-                            measurementPoint.MeasurementAndFluid.SelectedFluid.FluidType.Value = EFluidType.Undefined;
+                            measurementPoint.MeasurementAndFluid.SelectedFluid.FluidType.Value = EFluidType.Liquid;
                         }
                     }
                     break;

@@ -66,23 +66,23 @@ namespace LordeNo.Logic
       get
       {
         if ((LordeNo.Contracts.DataSource.EUsage.On == m_LwtDispersion.Usage.Value) ||
-            (LordeNo.Contracts.DataSource.EUsage.NotYet == m_LwtDispersion.Usage.Value) ||
+            (LordeNo.Contracts.DataSource.EUsage.InMeasurementAutomatic == m_LwtDispersion.Usage.Value) ||
             (LordeNo.Contracts.DataSource.EUsage.On == m_WindowStretch.Usage.Value) ||
-            (LordeNo.Contracts.DataSource.EUsage.NotYet == m_WindowStretch.Usage.Value) ||
+            (LordeNo.Contracts.DataSource.EUsage.InMeasurementAutomatic == m_WindowStretch.Usage.Value) ||
             (LordeNo.Contracts.DataSource.EUsage.On == m_Thresholds.Usage.Value) ||
-            (LordeNo.Contracts.DataSource.EUsage.NotYet == m_Thresholds.Usage.Value) ||
+            (LordeNo.Contracts.DataSource.EUsage.InMeasurementAutomatic == m_Thresholds.Usage.Value) ||
             (LordeNo.Contracts.DataSource.EUsage.On == m_SpecialMeasurementSettings.GainDamping.Value) ||
-            (LordeNo.Contracts.DataSource.EUsage.NotYet == m_SpecialMeasurementSettings.GainDamping.Value) ||
+            (LordeNo.Contracts.DataSource.EUsage.InMeasurementAutomatic == m_SpecialMeasurementSettings.GainDamping.Value) ||
             (LordeNo.Contracts.DataSource.EUsage.On == m_SpecialMeasurementSettings.SiCnr.Value) ||
-            (LordeNo.Contracts.DataSource.EUsage.NotYet == m_SpecialMeasurementSettings.SiCnr.Value) ||
+            (LordeNo.Contracts.DataSource.EUsage.InMeasurementAutomatic == m_SpecialMeasurementSettings.SiCnr.Value) ||
             (LordeNo.Contracts.DataSource.EUsage.On == m_SpecialMeasurementSettings.SoundspeedToTemperature.Value) ||
-            (LordeNo.Contracts.DataSource.EUsage.NotYet == m_SpecialMeasurementSettings.SoundspeedToTemperature.Value) ||
+            (LordeNo.Contracts.DataSource.EUsage.InMeasurementAutomatic == m_SpecialMeasurementSettings.SoundspeedToTemperature.Value) ||
             (LordeNo.Contracts.DataSource.EUsage.On == m_SpecialMeasurementSettings.TlMaxMean.Value) ||
-            (LordeNo.Contracts.DataSource.EUsage.NotYet == m_SpecialMeasurementSettings.TlMaxMean.Value) ||
+            (LordeNo.Contracts.DataSource.EUsage.InMeasurementAutomatic == m_SpecialMeasurementSettings.TlMaxMean.Value) ||
             (LordeNo.Contracts.DataSource.EUsage.On == m_SpecialMeasurementSettings.TransmitterEnergyFixedHi.Value) ||
-            (LordeNo.Contracts.DataSource.EUsage.NotYet == m_SpecialMeasurementSettings.TransmitterEnergyFixedHi.Value) ||
+            (LordeNo.Contracts.DataSource.EUsage.InMeasurementAutomatic == m_SpecialMeasurementSettings.TransmitterEnergyFixedHi.Value) ||
             (LordeNo.Contracts.DataSource.EUsage.On == m_SpecialMeasurementSettings.WindowAdjustment.Value) ||
-            (LordeNo.Contracts.DataSource.EUsage.NotYet == m_SpecialMeasurementSettings.WindowAdjustment.Value))
+            (LordeNo.Contracts.DataSource.EUsage.InMeasurementAutomatic == m_SpecialMeasurementSettings.WindowAdjustment.Value))
         {
           return true;
         }

@@ -190,7 +190,7 @@ namespace LordeNo.Logic
     private void AddAllRules()
     {
       // Mode depends on usage
-      this.Rule.IfRelevantAndEquals(Usage, EUsage.OnlyDiagnostic)
+      this.Rule.IfRelevantAndEquals(Usage, EUsage.InMeasurementAutomatic)
         .SetRelevant(NoiseTrekMode);
 
       // Remaining items depend on mode

@@ -63,7 +63,7 @@ namespace LordeNo.Logic
 		#endregion
 
 		#region IMedium Members
-		public EMediumType Type { get { return EMediumType.Solid; } }
+		public EMediumType Type { get { return EMediumType.Material; } }
 
 		public EMediumCategory Category { get { return EMediumCategory.Other; } }
 

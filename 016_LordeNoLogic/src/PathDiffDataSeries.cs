@@ -22,7 +22,7 @@ namespace LordeNo.Logic
             Channel = channel;
             LoggerColId = pathDiffDef.PathDiffLoggerCol;
             GPP = Definitions.ColConversions.GetGPPIdFromRID(Definitions.ColConversions.GetRIDFromLoggerCol(LoggerColId));
-            NameExtension = LordeNo.Contracts.Common.ESeriesNameExtension.NoExtension;
+            NameExtension = LordeNo.Contracts.Common.ESeriesNameExtension.None;
             m_PathDiffType = pathDiffDef.Type;
             m_SourceSeriesIDs = sourceSeriesIDs;
             m_TwoSourceSeries = m_SourceSeriesIDs.Count == 2;

@@ -181,34 +181,34 @@ namespace LordeNo.Logic
         private static EFluidType GetFluidType(IDeviceDescription deviceDescription, IPhysicalChannel physicalChannel, IMainModes mainModes)
         {
             bool isGasEquipped = deviceDescription.IsGasEquipped.Value;
-            bool isUseGas = physicalChannel.OverrideUsage.GasMeasureUsage.Value == EUsage.Enabled;
-            bool isUseNoGas = physicalChannel.OverrideUsage.GasMeasureUsage.Value == EUsage.Disabled;
+            bool isUseGas = physicalChannel.OverrideUsage.GasMeasureUsage.Value == EUsage.On;
+            bool isUseNoGas = physicalChannel.OverrideUsage.GasMeasureUsage.Value == EUsage.Off;
             bool isConcEquipped = deviceDescription.MiscEquipment.IsConcentrationEquipped.Value;
             bool isConcMode = mainModes.IsConcentrationMeasureEnabled.Value;
 
             bool isHpiEquipped = deviceDescription.HpiModule.Value != EHpiMode.Disabled;
-            bool isUseHpi = physicalChannel.OverrideUsage.HPIMeasureUsage.Value == EUsage.Enabled;
-            bool isUseNoHpi = physicalChannel.OverrideUsage.HPIMeasureUsage.Value == EUsage.Disabled;
+            bool isUseHpi = physicalChannel.OverrideUsage.HPIMeasureUsage.Value == EUsage.On;
+            bool isUseNoHpi = physicalChannel.OverrideUsage.HPIMeasureUsage.Value == EUsage.Off;
 
             if (isHpiEquipped)
             {
                 if (isUseHpi)
-                    return EFluidType.DensityCorrection;
+                    return EFluidType.Hpi;
                 if (!isUseNoHpi && mainModes.IsHpiMeasureEnabled.Value)
-                    return EFluidType.DensityCorrection;
+                    return EFluidType.Hpi;
             }
 			
 			// Concentration has no per-channel override; equipment and the global mode must both
 			// be on.
 			if (isConcEquipped && isConcMode)
-                return EFluidType.Concentration;
+                return EFluidType.Analytics;
 
             if (isGasEquipped)
             {
             	if (isUseGas)
-                    return EFluidType.PostCorrection;
+                    return EFluidType.Gas;
             	if (!isUseNoGas && mainModes.IsGasMeasureEnabled.Value)
-                    return EFluidType.PostCorrection;
+                    return EFluidType.Gas;
                 
             }
 

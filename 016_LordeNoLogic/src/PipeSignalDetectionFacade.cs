@@ -144,7 +144,7 @@ namespace LordeNo.Logic
     private void AddAllRules()
     {
       // All items depend on usage
-      this.Rule.IfRelevantAndEquals(Usage, EUsage.OnlyDiagnostic)
+      this.Rule.IfRelevantAndEquals(Usage, EUsage.InMeasurementAutomatic)
         .SetRelevant(ThresholdAbsolute, ThresholdRelative);
     } // AddAllRules
 

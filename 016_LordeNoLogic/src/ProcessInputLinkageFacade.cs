@@ -104,7 +104,7 @@ namespace LordeNo.Logic
 			    .And.IfConstantlyTrue(m_FieldbusSettings.FieldBusType == EFieldbusType.HART)
 			    .And.IfRelevantAndEqualsNot(m_FieldbusSettings.BusMode, EBusMode.HART_PV)
 			    .SetError(() => LordeNo.Localization.UI.UI.SetupViewToolTipErrorActiveLinkHartBusRule, MeasuredByInput);
-			Rule.IfRelevantAndEquals(m_PrimaryMeasure, EPrimaryResultId.HPI_HeatFlow)
+			Rule.IfRelevantAndEquals(m_PrimaryMeasure, EPrimaryResultId.ThermalFlow)
 			    .And.IfConstantlyTrue(Type == EInputLinkageType.LinkTemperature || EInputLinkageType.LinkAuxTemperature1 == Type)
 			    .And.IfIrrelevantOrEmptyString(m_MeasuredByInput)
 			    .SetError(() => LordeNo.Localization.UI.UI.SetupViewToolTipErrorActiveLinkHeatFlowMeasureRule, IsEnabled, MeasuredByInput);
@@ -112,7 +112,7 @@ namespace LordeNo.Logic
 			{
 				// Heat flow needs at least one measured temperature: fluid and aux temperature may
 				// not both be fixed values.
-				Rule.IfRelevantAndEquals(m_PrimaryMeasure, EPrimaryResultId.HPI_HeatFlow)
+				Rule.IfRelevantAndEquals(m_PrimaryMeasure, EPrimaryResultId.ThermalFlow)
 				    .And.IfConstantlyTrue(Type == EInputLinkageType.LinkTemperature || EInputLinkageType.LinkAuxTemperature1 == Type)
 				    .And.IfRelevantAndEquals(m_MeasuredByInput, InputLinkages.FixedValue)
 				    .And.IfRelevantAndEquals(m_MeasuredByInputFluidTemperature, InputLinkages.FixedValue)

@@ -55,7 +55,7 @@ namespace LordeNo.Logic
         /// </summary>
         public bool SendSetup(ISendSetupTarget sendSetupTarget, ILogicDataSet dataSet, Func<RestoreConflicts, ERestoreConflictResolution> conflictCallback)
         {
-            if (sendSetupTarget.Type == ESendSetupTargetType.OpenFluxusX2Connection)
+            if (sendSetupTarget.Type == ESendSetupTargetType.CurrentlyOpenConnection)
             {
                 var target = sendSetupTarget as ISendSetupOpenConnectionTarget;
                 if (target == null)
@@ -90,7 +90,7 @@ namespace LordeNo.Logic
                 // source configuration, which the new connection then uses.
                 config.TCPConfig.Initialize(target.Config.TCPConfig);
                 config.ScanRateMilliseconds = target.Config.ScanRateMilliseconds;
-                kind = EConnectionKind.DataSource_TCP;
+                kind = EConnectionKind.ARM_TCP;
             }
             else if (sendSetupTarget is ISendSetupUsbDeviceTarget)
             {
@@ -103,7 +103,7 @@ namespace LordeNo.Logic
                 // The USB device name is stored as the serial number that selects the device to
                 // connect to.
                 config.SerialNumber = target.UsbDevice.DeviceName;
-                kind = EConnectionKind.DataSource_USB;
+                kind = EConnectionKind.ARM_USB;
             }
             else
             {
@@ -149,7 +149,7 @@ namespace LordeNo.Logic
         /// </summary>
         private void ConnectCompleted(DeviceResult deviceResult, EConnectionState connectionState)
         {
-            if (EConnectionState.Connected != connectionState)
+            if (EConnectionState.Online != connectionState)
             {
                 s_Log.LogWarning(string.Format("'Send setup' failed - invalid connection state detected: {0}", connectionState));
                 return;
@@ -192,7 +192,7 @@ namespace LordeNo.Logic
             // Deferred query: it is re-evaluated on every Any()/First(), so the loop removes
             // matches one at a time until none are left.
             IEnumerable<ISendSetupTarget> openFluxusX2Connections =
-                m_SendSetupTargets.Where(t => t.Type == ESendSetupTargetType.OpenFluxusX2Connection);
+                m_SendSetupTargets.Where(t => t.Type == ESendSetupTargetType.CurrentlyOpenConnection);
 
             while (openFluxusX2Connections.Any())
             {
@@ -210,7 +210,7 @@ namespace LordeNo.Logic
         private void UpdateLeastRecentUsedTcpConnections()
         {
             IEnumerable<ISendSetupTarget> lru =
-                m_SendSetupTargets.Where(t => t.Type == ESendSetupTargetType.LeastRecentUsedTcpConnection);
+                m_SendSetupTargets.Where(t => t.Type == ESendSetupTargetType.LeastRecentTcpConnection);
 
             while (lru.Any())
             {
@@ -228,7 +228,7 @@ namespace LordeNo.Logic
         private void OnUsbDevicesUpdated(object sender, EventArgs args)
         {
             IEnumerable<ISendSetupTarget> usbTargets =
-                m_SendSetupTargets.Where(t => t.Type == ESendSetupTargetType.UsbDevice);
+                m_SendSetupTargets.Where(t => t.Type == ESendSetupTargetType.AvailableUsbFluxus);
 
             while (usbTargets.Any())
             {
@@ -251,16 +251,16 @@ namespace LordeNo.Logic
         {
             foreach (ILogicConnection connection in m_Logic.Connections)
             {
-				if ((EConnectionKind.DataSource_USB != connection.ConnectionKind) && (EConnectionKind.DataSource_TCP != connection.ConnectionKind))
+				if ((EConnectionKind.ARM_USB != connection.ConnectionKind) && (EConnectionKind.ARM_TCP != connection.ConnectionKind))
 				{
 					continue;
 				}
 
-				if ((ELogicConnectionState.ConnectedSkibbe != connection.ConnectionState)
-					 && (ELogicConnectionState.ConnectedKwicki != connection.ConnectionState)
-					 && (ELogicConnectionState.ConnectedKwakki != connection.ConnectionState)
-					 && (ELogicConnectionState.ConnectedMaybe != connection.ConnectionState)
-					 && (ELogicConnectionState.ConnectedFirmwareUpgradeMode != connection.ConnectionState))
+				if ((ELogicConnectionState.TransmitterIdle != connection.ConnectionState)
+					 && (ELogicConnectionState.TransmitterIdle != connection.ConnectionState)
+					 && (ELogicConnectionState.TransmitterIdle != connection.ConnectionState)
+					 && (ELogicConnectionState.TransmitterIdle != connection.ConnectionState)
+					 && (ELogicConnectionState.TransmitterIdle != connection.ConnectionState))
 				{
 					continue;
 				}
@@ -272,7 +272,7 @@ namespace LordeNo.Logic
                 string sendSetupLabel;
             
                 var defConnection = connection as Connection;
-                if (defConnection != null && EFluxusConnectionKind.Tcp == defConnection.ConnectionSettingsHandler.CurrentConnectionType)
+                if (defConnection != null && EFluxusConnectionKind.ARM_TCP == defConnection.ConnectionSettingsHandler.CurrentConnectionType)
                 {
                     var tcpSettings = defConnection.ConnectionSettingsHandler.CurrentConnectionSettings as IArmTcpSettings;
                     if (tcpSettings == null)
@@ -299,7 +299,7 @@ namespace LordeNo.Logic
                     sendSetupLabel = deviceName;
                 }
 
-                var target = new SendSetupOpenConnectionTarget(connection, sendSetupLabel, ESendSetupTargetType.OpenFluxusX2Connection);
+                var target = new SendSetupOpenConnectionTarget(connection, sendSetupLabel, ESendSetupTargetType.CurrentlyOpenConnection);
                 m_SendSetupTargets.Add(target);
             }
         }
@@ -309,11 +309,11 @@ namespace LordeNo.Logic
             // One target per stored recent TCP entry, labelled with serial number, IP and port.
             foreach (IArm_TCP_LRUEntry lru in m_Logic.ConfigManager.CurrentConfiguration.DataSourceConfig.Arm_TCP_Config.LRUs)
             {
-                string deviceName = Helpers.GetDeviceNameFromConnectionKind(EConnectionKind.DataSource_TCP);
+                string deviceName = Helpers.GetDeviceNameFromConnectionKind(EConnectionKind.ARM_TCP);
                 string ipString = UI.DataSourceViewDeviceTCPIP;
                 string portString = UI.DataSourceViewDeviceTCPPort;
                 string sendSetupLabel = string.Format("{0}: {1} ({2}: {3} {4}: {5})", deviceName, lru.LRUDeviceInfo.SerialNumber, ipString, lru.Arm_TCP.TCPConfig.IP, portString, lru.Arm_TCP.TCPConfig.Port);
-                var target = new SendSetupLeastRecentUsedTarget(lru.Arm_TCP, sendSetupLabel, ESendSetupTargetType.LeastRecentUsedTcpConnection);
+                var target = new SendSetupLeastRecentUsedTarget(lru.Arm_TCP, sendSetupLabel, ESendSetupTargetType.LeastRecentTcpConnection);
                 m_SendSetupTargets.Add(target);
             }
         }
@@ -333,10 +333,10 @@ namespace LordeNo.Logic
 
             foreach (IUSBDevice usbDevice in usbDevices)
             {
-                string deviceName = Helpers.GetDeviceNameFromConnectionKind(EConnectionKind.DataSource_USB);
+                string deviceName = Helpers.GetDeviceNameFromConnectionKind(EConnectionKind.ARM_USB);
                 string sendSetupLabel = string.Format("{0}: {1}", deviceName, usbDevice.ProductName);
                 var target = new SendSetupUsbDeviceTarget(usbDevice, sendSetupLabel,
-                                                          ESendSetupTargetType.UsbDevice);
+                                                          ESendSetupTargetType.AvailableUsbFluxus);
                 m_SendSetupTargets.Add(target);
             }
         }
@@ -384,9 +384,9 @@ namespace LordeNo.Logic
                     ERestoreConflictResolution resolution = conflictCallback(conflicts);
                     switch (resolution)
                     {
-                        case ERestoreConflictResolution.Cancel:
+                        case ERestoreConflictResolution.AbortRestore:
                             return false;
-                        case ERestoreConflictResolution.ConflictsResolved:
+                        case ERestoreConflictResolution.FullRestore:
                             checker.ResolveConflicts();
                             break;
                     }

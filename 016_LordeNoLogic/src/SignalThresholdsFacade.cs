@@ -171,7 +171,7 @@ namespace LordeNo.Logic
     private void AddAllRules()
     {
       // All items depend on usage
-      this.Rule.IfRelevantAndEquals(Usage, EUsage.OnlyDiagnostic)
+      this.Rule.IfRelevantAndEquals(Usage, EUsage.InMeasurementAutomatic)
         .SetRelevant(FrontLower, FrontUpper, BackUpper, BackLower);
     } // AddAllRules
 

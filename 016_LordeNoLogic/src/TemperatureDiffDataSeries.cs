@@ -24,7 +24,7 @@ namespace LordeNo.Logic
             Channel = channel;
             LoggerColId = LoggerCol;
             GPP = Definitions.ColConversions.GetGPPIdFromRID(Definitions.ColConversions.GetRIDFromLoggerCol(LoggerColId));
-            NameExtension = ESeriesNameExtension.NoExtension;
+            NameExtension = ESeriesNameExtension.None;
             m_TemperatureSupplySourceSeriesId = supplySourceSeriesId;
             m_TemperatureReturnSourceSeriesId = returnSourceSeriesId;
             IsDifferenceSeries = true;

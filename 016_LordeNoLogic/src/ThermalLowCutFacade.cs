@@ -129,7 +129,7 @@ namespace LordeNo.Logic
     private void AddAllRules()
     {
       // All items depend on usage
-      this.Rule.IfRelevantAndEquals(Usage, EUsage.OnlyDiagnostic)
+      this.Rule.IfRelevantAndEquals(Usage, EUsage.InMeasurementAutomatic)
         .SetRelevant(TemperatureDifference);
     } // AddAllRules
 

@@ -63,7 +63,7 @@ namespace LordeNo.Logic
         {
             get
             {
-                return EPhysicalChannelType.UltraSonic;
+                return EPhysicalChannelType.Ultrasonic;
             }
         }
 

@@ -6,7 +6,7 @@ namespace LordeNo.Logic
     using LordeNo.Logic.Contracts;
 
     /// <summary>
-    /// Usage setting whose default state is EUsage.NotAvailable.
+    /// Usage setting whose default state is EUsage.FactoryDefault.
     /// </summary>
     internal class UsageTransmitterValue : TransmitterValue<EUsage>
     {
@@ -34,8 +34,8 @@ namespace LordeNo.Logic
 
         protected override bool EqualsDefault()
         {
-            // A value counts as default exactly when it equals EUsage.NotAvailable.
-            return (this.Value.CompareTo(EUsage.NotAvailable) == 0);
+            // A value counts as default exactly when it equals EUsage.FactoryDefault.
+            return (this.Value.CompareTo(EUsage.FactoryDefault) == 0);
         }
     }
 }

@@ -245,7 +245,7 @@ namespace LordeNo.Logic
         /// </summary>
         private void SetHpiUserValuesIrrelevantForNonHpiFluids()
         {
-            if (EUserFluidType.HpiAllFluid != UserFluidType && EUserFluidType.HpiFluid != UserFluidType)
+            if (EUserFluidType.HpiAll != UserFluidType && EUserFluidType.HpiSingle != UserFluidType)
             {
                 m_ActivateUserAnalyticWorkingPoint.IsIrrelevant = true;
                 m_ActivateUserDensityAtBc.IsIrrelevant = true;
@@ -267,20 +267,20 @@ namespace LordeNo.Logic
         private static EUserFluidType GetUserFluidType(IUserFluid userFluid)
         {
             if (userFluid.IsHpi)
-                return EUserFluidType.HpiFluid;
+                return EUserFluidType.HpiSingle;
 
             if (userFluid.IsHpiAllFluids)
-                return EUserFluidType.HpiAllFluid;
+                return EUserFluidType.HpiAll;
 
             var analyticResults = userFluid.Analytics.AvailiableResults;
             // A null result list is treated like an empty one.
             if (analyticResults != null && analyticResults.Any())
-                return EUserFluidType.AnalyticFluid;
+                return EUserFluidType.Analytic;
 
             if (userFluid.HasThermalCoeffs)
-                return EUserFluidType.ThermalFluid;
+                return EUserFluidType.Thermal;
 
-            return (userFluid.IsGas) ? EUserFluidType.GasFluid : EUserFluidType.LiquidFluid;
+            return (userFluid.IsGas) ? EUserFluidType.Gas : EUserFluidType.Liquid;
         }
 
 
@@ -380,7 +380,7 @@ namespace LordeNo.Logic
             // device.
             var result = (String.Equals(deviceSerialNumber, userSubstanceSerialNumber, StringComparison.InvariantCultureIgnoreCase));
 
-            BoundToDeviceState = result ? LordeNo.Contracts.Logic.EBoundToDeviceState.Bound : LordeNo.Contracts.Logic.EBoundToDeviceState.BoundToOtherFluxus;
+            BoundToDeviceState = result ? LordeNo.Contracts.Logic.EBoundToDeviceState.BoundToSameDevice : LordeNo.Contracts.Logic.EBoundToDeviceState.BoundToOtherDevice;
         }
 
         #endregion

@@ -64,7 +64,7 @@ namespace LordeNo.Logic
             bool removeResult = m_LogicUserMaterials.Remove(userMaterial);
             if (removeResult==false)
             {
-                return ERemoveUserSubstanceResult.NotFound;
+                return ERemoveUserSubstanceResult.Failed;
             }
 
             // By this point the item is already gone from m_LogicUserMaterials. A non-UserMaterial
@@ -72,7 +72,7 @@ namespace LordeNo.Logic
             UserMaterial obj = userMaterial as UserMaterial;
             if (obj == null)
             {
-                return ERemoveUserSubstanceResult.NotFound;
+                return ERemoveUserSubstanceResult.Failed;
             }
 
             RemoveItem(obj);

@@ -74,7 +74,7 @@ namespace LordeNo.Logic
     /// </summary>
     private void AddAllRules()
     {
-      Rule.IfRelevantAndEquals(Usage, EUsage.Enabled)
+      Rule.IfRelevantAndEquals(Usage, EUsage.On)
           .SetRelevant(Offset, Slope);
     }
   }

@@ -163,7 +163,7 @@ namespace LordeNo.Logic
       foreach (var weightingFactor in WeightingFactors)
       {
         Rule
-            .IfRelevantAndEquals(WeightingFactorUsage, EUsage.Enabled)
+            .IfRelevantAndEquals(WeightingFactorUsage, EUsage.On)
             .SetRelevant(weightingFactor.Factor);
       }
 
@@ -171,7 +171,7 @@ namespace LordeNo.Logic
       foreach (var pipeCalibration in m_PipeCalibrations)
       {
         Rule
-            .IfRelevantAndEquals(LwtPipeCalibrationUsage, EUsage.Enabled)
+            .IfRelevantAndEquals(LwtPipeCalibrationUsage, EUsage.On)
             .SetRelevant(pipeCalibration.Factor, pipeCalibration.PipeWallCalibrationMaterial);
       }
     }

@@ -185,12 +185,12 @@ namespace LordeNo.Logic {
       /// Always reports connected as a serial connection, with no device and no simulation.
       /// </summary>
       public ELogicConnectionState ConnectionState {
-         get { return ELogicConnectionState.Connected; }
+         get { return ELogicConnectionState.TransmitterIdle; }
       }
 
 
       public EConnectionKind ConnectionKind {
-         get { return EConnectionKind.Serial; }
+         get { return EConnectionKind.V25_COM; }
       }
 
 

@@ -251,7 +251,7 @@ namespace LordeNo.Logic
         private bool FluidIsKnownOrUser(ITransmitterValue<ushort> descriptor)
         {
             var category = MediaLibraries.Constants.Descriptor.GetMediumCategory(descriptor.Value);
-            return !(category == EMediumCategory.NONE || category == EMediumCategory.Hydrocarbon);
+            return !(category == EMediumCategory.Other || category == EMediumCategory.Unknown);
         }
 
         /// <summary>

@@ -76,7 +76,7 @@ namespace LordeNo.Logic.Calculation
                 if(!dataSeriesForStatistics.Any(oneElem => (oneElem.LoggerColId == series.LoggerColId) && (oneElem.Channel.ChannelID == series.Channel.ChannelID)))
                 {
                     //if series is not part of dataSeriesForStatistics (previously calculated statistics) maybe we can calculate
-                    if(series.Channel.ChannelType != EChannelType.Derived)
+                    if(series.Channel.ChannelType != EChannelType.Calculation)
                     {
                         continue;
                     }
@@ -117,7 +117,7 @@ namespace LordeNo.Logic.Calculation
                                              double total = 0;
                                              foreach(IDataPoint point in pointsWithinTime)
                                              {
-                                                 if(point.States[id] == ELogValueState.Ok)
+                                                 if(point.States[id] == ELogValueState.Valid)
                                                  {
                                                      double value = point.Values[id];
                                                      ++statistic.ValidPoints;
@@ -144,7 +144,7 @@ namespace LordeNo.Logic.Calculation
                                                  double totalVar = 0;
                                                  foreach(IDataPoint point in pointsWithinTime)
                                                  {
-                                                     if(point.States[id] == ELogValueState.Ok)
+                                                     if(point.States[id] == ELogValueState.Valid)
                                                      {
                                                          double diffTemp = point.Values[id] - statistic.Mean;
                                                          totalVar += diffTemp * diffTemp;
@@ -280,16 +280,16 @@ namespace LordeNo.Logic.Calculation
             IEnumerable<IDataPoint> dataPoints = m_LogicDataSet.Points;
             int firstIndex = startIndex;
             int lastIndex = endIndex;
-            while(firstIndex < endIndex && dataPoints.ElementAt(firstIndex).States[id] != ELogValueState.Ok)
+            while(firstIndex < endIndex && dataPoints.ElementAt(firstIndex).States[id] != ELogValueState.Valid)
             {
                 ++firstIndex;
             }
-            while(dataPoints.ElementAt(lastIndex).States[id] != ELogValueState.Ok && lastIndex > firstIndex)
+            while(dataPoints.ElementAt(lastIndex).States[id] != ELogValueState.Valid && lastIndex > firstIndex)
             {
                 --lastIndex;
             }
             // Returns NaN when no valid endpoint was found.
-            if(dataPoints.ElementAt(firstIndex).States[id] != ELogValueState.Ok || dataPoints.ElementAt(lastIndex).States[id] != ELogValueState.Ok)
+            if(dataPoints.ElementAt(firstIndex).States[id] != ELogValueState.Valid || dataPoints.ElementAt(lastIndex).States[id] != ELogValueState.Valid)
             {
                 //single point or no valid point
                 return Double.NaN;

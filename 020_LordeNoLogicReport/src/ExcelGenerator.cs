@@ -307,7 +307,7 @@ namespace LordeNo.Logic.Report
             // The text format is preferred whenever the data set offers it. First throws if no
             // format is available at all; in WriteExcelReport that exception is caught and the
             // report fails with false.
-            var dataFormat = dataFormats.Contains(FluxusDataFormat.Text) ? FluxusDataFormat.Text : dataFormats.First();
+            var dataFormat = dataFormats.Contains(FluxusDataFormat.FlxXMLFormat) ? FluxusDataFormat.FlxXMLFormat : dataFormats.First();
             using (var stream = new MemoryStream())
             {
                 this.m_LogicDeviceData.Selection.DataSet.ToStream(dataFormat, stream);

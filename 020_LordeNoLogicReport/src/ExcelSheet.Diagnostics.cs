@@ -365,7 +365,7 @@ namespace LordeNo.Logic.Report
             var pathDef = PathDifferences.AvailablePathDifferences.First(oneElem => oneElem.Type == pathDiffType &&
                                                                                     oneElem.SourceLoggerCol == loggerCol);
 
-            var series = DataSet.Series.FirstOrDefault(s => s.Channel.ChannelType == EChannelType.Path &&
+            var series = DataSet.Series.FirstOrDefault(s => s.Channel.ChannelType == EChannelType.Physical &&
                                                             s.LoggerColId == pathDef.PathDiffLoggerCol &&
                                                             s.Channel.ChannelID == channel);
             if (series == null)
@@ -387,7 +387,7 @@ namespace LordeNo.Logic.Report
                                                                         oneElem.Series.Channel.ChannelID == channel);
                 // The series used for the colour thresholds is the first path series of the
                 // absolute flow deviation, not filtered by channel.
-                var flowBiasSeries = DataSet.Series.FirstOrDefault(s => s.Channel.ChannelType == EChannelType.Path &&
+                var flowBiasSeries = DataSet.Series.FirstOrDefault(s => s.Channel.ChannelType == EChannelType.Physical &&
                                                                         s.LoggerColId == ELoggerCol.DIAG_MEAS_PATH_DEV_FLOW_ABS);
                 
                 // Left uncoloured when either the statistic or the series for the absolute

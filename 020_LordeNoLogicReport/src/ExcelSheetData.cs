@@ -157,8 +157,8 @@ namespace LordeNo.Logic.Report
         {
             switch (state)
             {
-                case ELogValueState.Na:             Workbook.SetCell(row, col, Workbook.Styles.TableItemNa, LordeNo.Localization.Report.Report.ReportNA); break;
-                case ELogValueState.Failed:         Workbook.SetCell(row, col, Workbook.Styles.TableItemFail, "Fail"); break;
+                case ELogValueState.NeverSet:             Workbook.SetCell(row, col, Workbook.Styles.TableItemNa, LordeNo.Localization.Report.Report.ReportNA); break;
+                case ELogValueState.Invalid:         Workbook.SetCell(row, col, Workbook.Styles.TableItemFail, "Fail"); break;
                 case ELogValueState.Valid: 
                 // WriteData passes only non-valid states here. Any state not handled above shows
                 // "?".

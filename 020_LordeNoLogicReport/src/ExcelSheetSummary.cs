@@ -135,7 +135,7 @@ namespace LordeNo.Logic.Report
                         var pathDef = PathDifferences.AvailablePathDifferences.First(oneElem => oneElem.Type == diffType && oneElem.SourceLoggerCol == columnId);
 
                         // path difference for the selected column
-                        var pathSeries = DataSet.Series.FirstOrDefault(s => s.Channel.ChannelType == EChannelType.UltraSonic && s.LoggerColId == pathDef.PathDiffLoggerCol);
+                        var pathSeries = DataSet.Series.FirstOrDefault(s => s.Channel.ChannelType == EChannelType.Physical && s.LoggerColId == pathDef.PathDiffLoggerCol);
 
                         if (pathSeries != null)
                         {
@@ -153,7 +153,7 @@ namespace LordeNo.Logic.Report
 
                                     // get gain Ch2 series
                                     var baseSeriesStat = m_Statistics.FirstOrDefault(oneElem => oneElem.Series.LoggerColId == ELoggerCol.GainCh2 && oneElem.Series.Channel.ChannelID == pathSeries.Channel.ChannelID);
-                                    var baseSeries = DataSet.Series.FirstOrDefault(s => s.Channel.ChannelType == EChannelType.UltraSonic && s.LoggerColId == ELoggerCol.GainCh2);
+                                    var baseSeries = DataSet.Series.FirstOrDefault(s => s.Channel.ChannelType == EChannelType.Physical && s.LoggerColId == ELoggerCol.GainCh2);
 
                                     cellFormat = QualityColor.None;
 

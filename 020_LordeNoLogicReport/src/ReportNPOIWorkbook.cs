@@ -78,7 +78,7 @@ namespace LordeNo.Logic.Report
         case EReportTab.CompareDiagnostics:
           name = LordeNo.Localization.Report.Report.ReportCompareDiagnostics;
           break;
-        case EReportTab.CompareUncertainty:
+        case EReportTab.Uncertainty:
           name = LordeNo.Localization.Report.Report.ReportCompareUncertainty;
           break;
         default:
@@ -146,7 +146,7 @@ namespace LordeNo.Logic.Report
           break;
         // This tab has an extra fixed English heading that is not the localized tab name and is
         // removed separately.
-        case EReportTab.CompareUncertainty:
+        case EReportTab.Uncertainty:
           innerXml = innerXml.Replace("<h2>Uncertainty</h2>", "");
           break;
         case EReportTab.CompareDiagnostics:
@@ -506,7 +506,7 @@ namespace LordeNo.Logic.Report
             if (PathDifferences.AvailablePathDifferences.Any(p => p.Type == pathDiffType && p.SourceLoggerCol == colId))
             {
               var pathDef = PathDifferences.AvailablePathDifferences.First(p => p.Type == pathDiffType && p.SourceLoggerCol == colId);
-              var series = dataSet.Series.FirstOrDefault(s => s.Channel.ChannelType == EChannelType.PathDifference &&
+              var series = dataSet.Series.FirstOrDefault(s => s.Channel.ChannelType == EChannelType.Calculation &&
                                                            s.LoggerColId == pathDef.PathDiffLoggerCol &&
                                                            s.Channel.ChannelID == channel.ChannelID);
               if (series != null)

@@ -26,6 +26,8 @@ namespace LordeNo.Contracts.Common
         /// Named beside the others by the media library lookups (021), which keep no substances
         /// of it; nothing in the tree yields it.
         /// </summary>
-        Etdc = 4
+        Etdc = 4,
+        Analytics,
+        NaturalGas,
     }
 }

@@ -22,6 +22,13 @@ namespace LordeNo.Contracts.Common
         Power,
         CompTotalErrorDueToBondilek,
         NotAvailable,
+        Invalid,
+        Volume,
+        NetWeight,
+        Mass,
+        RelativeDensity,
+        WorkingPoint,
+        ResultVProfileAverage,
     }
 
 }

@@ -4,6 +4,7 @@ namespace LordeNo.Contracts.Common
     {
         None,
         TempPressureSupply,
-        TempPressureReturn
+        TempPressureReturn,
+        Complement,
     }
 }

@@ -55,15 +55,15 @@ namespace LordeNo.Logic.Models.Setup.Definitions
             var logicSetup = m_FluidDefinitions.Definitions.LogicSetup;
             var userSubstanceDescriptorHash = userFluid.SourceUserFluid.DescriptorAndHash;
             if (logicSetup.IsUserFluidInUse(userSubstanceDescriptorHash))
-                return ERemoveUserSubstanceResult.IsInUse;
+                return ERemoveUserSubstanceResult.InUse;
 
             var isRemoved = m_LogicUserFluids.Remove(userFluid);
             if (!isRemoved)
-                return ERemoveUserSubstanceResult.UnknownFluid;
+                return ERemoveUserSubstanceResult.Failed;
 
             var logicUserFluid = userFluid as UserFluid;
             if (logicUserFluid == null)
-                return ERemoveUserSubstanceResult.UnknownFluid;
+                return ERemoveUserSubstanceResult.Failed;
 
             RemoveItem(logicUserFluid);
             HandleChanges();
@@ -80,7 +80,7 @@ namespace LordeNo.Logic.Models.Setup.Definitions
             if (userFluid == null) return false;
             var boundToDeviceState = userFluid.BoundToDeviceState;
             if (LordeNo.Contracts.Logic.EBoundToDeviceState.NotBound == boundToDeviceState ||
-                LordeNo.Contracts.Logic.EBoundToDeviceState.Bound == boundToDeviceState) return false;
+                LordeNo.Contracts.Logic.EBoundToDeviceState.BoundToSameDevice == boundToDeviceState) return false;
             return true;
         }
 

@@ -234,7 +234,7 @@ namespace LordeNo.Logic.Models.Setup.Facades.FurtherSettings
             // relevant, on top of usage being OfflineCorrection.
             foreach (var offset in ResultOffsets)
             {
-                Rule.IfRelevantAndEquals(Usage, LordeNo.Contracts.DataSource.EUsage.OfflineCorrection)
+                Rule.IfRelevantAndEquals(Usage, LordeNo.Contracts.DataSource.EUsage.InMeasurementAutomatic)
                     .And.IfRelevant(m_MeasurementAndFluidFacade.SelectedFluid.AnalyticMeasureResult)
                     .SetRelevant(offset.Value);
             }
@@ -242,7 +242,7 @@ namespace LordeNo.Logic.Models.Setup.Facades.FurtherSettings
             // Sound-speed offsets and slopes depend only on usage being OfflineCorrection.
             foreach (var offset in SoundspeedOffsets.Union(SoundspeedSlopes))
             {
-                Rule.IfRelevantAndEquals(Usage, LordeNo.Contracts.DataSource.EUsage.OfflineCorrection)
+                Rule.IfRelevantAndEquals(Usage, LordeNo.Contracts.DataSource.EUsage.InMeasurementAutomatic)
                     .SetRelevant(offset.Value);
             }
         }
