@@ -137,7 +137,7 @@ namespace LordeNo.Logic
         private static bool IsBitSource(ITransmitterValue<EChannelAlarmSourceRid> item)
         {
             GPP gppId = ColConversions.GetGPPIdFromRID(Enum.GetName(typeof(EChannelAlarmSourceRid), item.Value));
-            return gppId == GPP.Table1BitTable;
+            return gppId == GPP.Bits;
         }                
     }
 }

@@ -148,8 +148,8 @@ namespace LordeNo.Logic
 			var gppId		= LordeNo.Definitions.ColConversions.GetGPPIdFromRID( ridName );
 			var isDifference= LordeNo.Definitions.ColConversions.IsDifferenceRid( ridName );
 
-			// A difference source gets the bounds of GPP.None, not the bounds of its own quantity.
-			return m_BoundProvider.GetBounds( isDifference ? LordeNo.Contracts.Common.GPP.None : gppId );
+			// A difference source gets the bounds of GPP.Undef, not the bounds of its own quantity.
+			return m_BoundProvider.GetBounds( isDifference ? LordeNo.Contracts.Common.GPP.Undef : gppId );
 		}
 
 		private LordeNo.Contracts.Common.IMinMaxContainer<double> GetMinMaxContainerForGppOffset()
@@ -163,9 +163,9 @@ namespace LordeNo.Logic
 			var gppId = LordeNo.Definitions.ColConversions.GetGPPIdFromRID( Enum.GetName( typeof( LordeNo.Contracts.DataSource.EChannelAlarmSourceRid ), rid ) );
 
 			// Only wAnalytics takes its unit from the fluid analytics; None falls back to the unit
-			// for GPP.None.
+			// for GPP.Undef.
 			if( EChannelAlarmSourceRid.wAnalytics != rid )
-				return m_UnitSelector.GetUnit( EChannelAlarmSourceRid.None == rid ? LordeNo.Contracts.Common.GPP.None : gppId, m_ChannelId );
+				return m_UnitSelector.GetUnit( EChannelAlarmSourceRid.None == rid ? LordeNo.Contracts.Common.GPP.Undef : gppId, m_ChannelId );
 
 			var mp = GetMeasurementPointForChannelId();
 

@@ -135,7 +135,7 @@ namespace LordeNo.Logic
                 Localization.MeasureTransmitterUnitSoundspeed,
                 () => m_GlobalUnits.UnitSoundSpeed.Value,
                 (u) => { },
-                (id) => Helpers.GetLocalizedUnit(GPP.Signalaufbereitung_Schallgeschwindigkeitsausgabe, id));
+                (id) => Helpers.GetLocalizedUnit(GPP.SoundSpeed, id));
             // Each unit value reads the channel's current unit and writes back through a setter
             // below. The setter uses the same GPP parameter as the lookup that localizes the unit
             // id, so a displayed id and a written id refer to the same unit table.
@@ -143,22 +143,22 @@ namespace LordeNo.Logic
                 Localization.MeasureTransmitterUnitFlowVelocity,
                 () => m_Channel.PrimaryResultUnitsFlowVelocity.Value,
                 this.SetFlowVelocityUnit,
-                (id) => Helpers.GetLocalizedUnit(GPP.Signalaufbereitung_Durchflussgeschwindigkeit_Einheit, id));
+                (id) => Helpers.GetLocalizedUnit(GPP.FlowVelocity, id));
             m_VolumeFlowUnit = new TransmitterValue<UInt32>(this,
                 Localization.MeasureTransmitterUnitVolumeFlow,
                 () => m_Channel.PrimaryResultUnitsVolumeFlow.Value,
                 this.SetVolumeFlowUnit,
-                (id) => Helpers.GetLocalizedUnit(GPP.Signalaufbereitung_Volumenstrom_Einheit, id));
+                (id) => Helpers.GetLocalizedUnit(GPP.VolumeFlow, id));
             m_MassFlowUnit = new TransmitterValue<UInt32>(this,
                 Localization.MeasureTransmitterUnitMassFlow,
                 () => m_Channel.PrimaryResultUnitsMassFlow.Value,
                 this.SetMassFlowUnit,
-                (id) => Helpers.GetLocalizedUnit(GPP.Signalaufbereitung_Massenstrom_Einheit, id));
+                (id) => Helpers.GetLocalizedUnit(GPP.MassFlow, id));
             m_HeatFlowUnit = new TransmitterValue<UInt32>(this,
                 Localization.MeasureTransmitterUnitHeatFlow,
                 () => m_Channel.PrimaryResultUnitsHeatFlow.Value,
                 this.SetHeatFlowUnit,
-                (id) => Helpers.GetLocalizedUnit(GPP.Signalaufbereitung_Waermeleistung_Einheit, id));
+                (id) => Helpers.GetLocalizedUnit(GPP.HeatFlow, id));
             // The analytics units always read 0 and ignore writes. They have no localizer, so no
             // unit text is produced for them.
             m_AnalyticsUnit = new TransmitterValue<UInt32>(this,
@@ -175,17 +175,17 @@ namespace LordeNo.Logic
                 Localization.MeasureTransmitterTotalUnitVolumeFlow,
                 () => m_Channel.PrimaryResultUnitsVolumeTotal.Value,
                 this.SetVolumeTotalUnit,
-                (id) => Helpers.GetLocalizedUnit(GPP.Signalaufbereitung_Volumen_Einheit, id));
+                (id) => Helpers.GetLocalizedUnit(GPP.VolumeTotal, id));
             m_MassFlowTotalUnit = new TransmitterValue<UInt32>(this,
                 Localization.MeasureTransmitterTotalUnitMassFlow,
                 () => m_Channel.PrimaryResultUnitsMassTotal.Value,
                 this.SetMassTotalUnit,
-                (id) => Helpers.GetLocalizedUnit(GPP.Signalaufbereitung_Masse_Einheit, id));
+                (id) => Helpers.GetLocalizedUnit(GPP.MassTotal, id));
             m_HeatFlowTotalUnit = new TransmitterValue<UInt32>(this,
                 Localization.MeasureTransmitterTotalUnitHeatFlow,
                 () => m_Channel.PrimaryResultUnitsHeatTotal.Value,
                 this.SetHeatTotalUnit,
-                (id) => Helpers.GetLocalizedUnit(GPP.Signalaufbereitung_Energie_Einheit, id));
+                (id) => Helpers.GetLocalizedUnit(GPP.HeatTotal, id));
 
             m_MeasuringPointName = new TransmitterValueString(this, Localization.ChannelMeasuringPointName, m_Channel.IDAndNamesMeasuringPoint);
             m_MeasuringPointId = new TransmitterValueString(this, Localization.ChannelMeasuringPointId, m_Channel.IDAndNamesMeasuringPointID);
@@ -221,31 +221,31 @@ namespace LordeNo.Logic
         /// </summary>
         private void SetFlowVelocityUnit(uint unit)
         {
-            m_Channel.SetUnitId(GPP.Signalaufbereitung_Durchflussgeschwindigkeit_Einheit, unit);
+            m_Channel.SetUnitId(GPP.FlowVelocity, unit);
         }
         private void SetVolumeFlowUnit(uint unit)
         {
-            m_Channel.SetUnitId(GPP.Signalaufbereitung_Volumenstrom_Einheit, unit);
+            m_Channel.SetUnitId(GPP.VolumeFlow, unit);
         }
         private void SetMassFlowUnit(uint unit)
         {
-            m_Channel.SetUnitId(GPP.Signalaufbereitung_Massenstrom_Einheit, unit);
+            m_Channel.SetUnitId(GPP.MassFlow, unit);
         }
         private void SetHeatFlowUnit(uint unit)
         {
-            m_Channel.SetUnitId(GPP.Signalaufbereitung_Waermeleistung_Einheit, unit);
+            m_Channel.SetUnitId(GPP.HeatFlow, unit);
         }
         private void SetVolumeTotalUnit(uint unit)
         {
-            m_Channel.SetUnitId(GPP.Signalaufbereitung_Volumen_Einheit, unit);
+            m_Channel.SetUnitId(GPP.VolumeTotal, unit);
         }
         private void SetMassTotalUnit(uint unit)
         {
-            m_Channel.SetUnitId(GPP.Signalaufbereitung_Masse_Einheit, unit);
+            m_Channel.SetUnitId(GPP.MassTotal, unit);
         }
         private void SetHeatTotalUnit(uint unit)
         {
-            m_Channel.SetUnitId(GPP.Signalaufbereitung_Energie_Einheit, unit);
+            m_Channel.SetUnitId(GPP.HeatTotal, unit);
         }
         #endregion
     }

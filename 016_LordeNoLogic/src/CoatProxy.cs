@@ -74,7 +74,7 @@ namespace LordeNo.Logic
                 this,
                 Localization.CoatThickness,
                 m_Coat.Thickness,
-                () => m_UnitSelector.GetUnit(GPP.CoatThickness),
+                () => m_UnitSelector.GetUnit(GPP.Length),
                 false);
 
             this.IsEnabled = new TransmitterValue<bool>(

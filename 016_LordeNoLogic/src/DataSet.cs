@@ -181,7 +181,7 @@ namespace LordeNo.Logic
             var channel = series.Channel.ChannelID;
             var mmTaugeingJson = m_ConfigManager.CurrentConfiguration.GlobalConfig.QualitiesConfig;
             // Every column except GAIN_DB2 is matched only by channel and column.
-            if (loggerCol != ELoggerCol.GAIN_DB2)
+            if (loggerCol != ELoggerCol.GainDb)
             {
                 return mmTaugeingJson.Qualities.FirstOrDefault(
                     oneElem => oneElem.Channel == channel && oneElem.PropertyLoggerColId == (uint)loggerCol);
@@ -260,7 +260,7 @@ namespace LordeNo.Logic
                         continue;
                     return primarySeries.LoggerColId;
                 }
-                return ELoggerCol.NONE;
+                return ELoggerCol.NoCol;
             }
         }
 
@@ -327,7 +327,7 @@ namespace LordeNo.Logic
         {
             switch (series.LoggerColId)
             {
-                case ELoggerCol.NONE:
+                case ELoggerCol.NoCol:
                 case ELoggerCol.TIMEUTC:
                 case ELoggerCol.AIRTEMPERATURE: 
                     return false;
@@ -417,13 +417,13 @@ namespace LordeNo.Logic
             if (overAllMaxGainDb.CompareTo(0) == 0)
                 return;
             var dataSeries = series as IDataSeries[] ?? series.ToArray();
-            foreach (var amplitudeSeries in dataSeries.Where(oneElem => oneElem.LoggerColId == ELoggerCol.AMPLITUDE))
+            foreach (var amplitudeSeries in dataSeries.Where(oneElem => oneElem.LoggerColId == ELoggerCol.Amplitude))
             {
                 // An amplitude channel that already carries a DERIVED series gets no computed gain
                 // series.
                 var gainSeries = dataSeries.FirstOrDefault(
                     oneElem =>
-                        oneElem.LoggerColId == ELoggerCol.DERIVED &&
+                        oneElem.LoggerColId == ELoggerCol.Gain &&
                         oneElem.Channel == amplitudeSeries.Channel) ;
                 if (gainSeries == null)
                 {
@@ -442,11 +442,11 @@ namespace LordeNo.Logic
         private void AddTemperatureDiffSeries(IEnumerable<IDataSeries> series)
         {
             var dataSeries = series as IDataSeries[] ?? series.ToArray();
-            foreach (var temperatureFluid in dataSeries.Where(oneElem => oneElem.LoggerColId == ELoggerCol.TEMPERATURE_FLUID))
+            foreach (var temperatureFluid in dataSeries.Where(oneElem => oneElem.LoggerColId == ELoggerCol.TemperatureFluid))
             {
                 var temperatureReference = dataSeries.FirstOrDefault(
                     oneElem =>
-                        oneElem.LoggerColId == ELoggerCol.TEMPERATURE_REFERENCE &&
+                        oneElem.LoggerColId == ELoggerCol.TemperatureAux &&
                         oneElem.Channel == temperatureFluid.Channel) ;
                 // A difference is built only when the channel has both fluid and reference
                 // temperature and no recorded temperature difference. One of the two must be
@@ -454,7 +454,7 @@ namespace LordeNo.Logic
                 if (temperatureReference == null)
                     continue;
                 var temperatureDiff = dataSeries.FirstOrDefault(
-                    oneElem => oneElem.LoggerColId == ELoggerCol.TEMPDIFFERENCE && 
+                    oneElem => oneElem.LoggerColId == ELoggerCol.TemperatureDiff && 
                                oneElem.Channel == temperatureFluid.Channel);
                 if (temperatureDiff != null)
                     continue;

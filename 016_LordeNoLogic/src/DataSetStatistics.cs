@@ -38,7 +38,7 @@ namespace LordeNo.Logic
         /// </summary>
         private static readonly GPP[] m_GppsInvalidForStatistics = new[]
         {
-            GPP.PGA, GPP.Unknown, GPP.NONE
+            GPP.PGA, GPP.Undef, GPP.Undef
         };
 
         #endregion member

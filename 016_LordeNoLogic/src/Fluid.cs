@@ -349,7 +349,7 @@ namespace LordeNo.Logic
                 {
                     // The name stays empty unless the result's unit group is GPP.
                     string gppName = string.Empty;
-                    if (GPP.GPP == Units.GetAnalyticsGPP(oneAvailable.Result))
+                    if (GPP.UserValue == Units.GetAnalyticsGPP(oneAvailable.Result))
                         gppName = oneAvailable.DefaultUnit.UnlocalizedGPPName;
                     m_AvailableAnalyticMeasureResults.Add(new AnalyticMeasureFacade(oneAvailable.Result, gppName));
                 }

@@ -135,11 +135,11 @@ namespace LordeNo.Logic
                 return;
             }
 		    // These results keep their own units, so neither shown unit is rewritten for them.
-		    if ( gpp == GPP.Viscosity
+		    if ( gpp == GPP.ViscosityKIN
 		         || gpp == GPP.Density
-		         || gpp == GPP.TotalMass
-		         || gpp == GPP.TotalVolume
-		         || gpp == GPP.ReferenceVolume)
+		         || gpp == GPP.MassTotal
+		         || gpp == GPP.VolumeTotal
+		         || gpp == GPP.VolumeTotal)
 			    return;
 	        // Every other result shows the global unit name the proxy derives for that result.
 	        AnalyticsGlobalUnit.Value = proxy.GetAnalyticsGlobalUnitName( analyticMeasureResult );
@@ -298,37 +298,37 @@ namespace LordeNo.Logic
 			// Only one unit value is relevant for each analytic result; the last rule catches
 			// every result not listed here.
 			this.Rule.IfRelevantAndEqualsAny( this.AnalyticsMeasureResult,
-				EAnalyticResult.Concentration,
-				EAnalyticResult.MassConcentration )
+				EAnalyticResult.ConcentrationSolution,
+				EAnalyticResult.ConcentrationSolvent )
 				.SetRelevant( this.AnalyticsConcentrationUnit );
 
-			this.Rule.IfRelevantAndEquals( this.AnalyticsMeasureResult, EAnalyticResult.MassFraction )
+			this.Rule.IfRelevantAndEquals( this.AnalyticsMeasureResult, EAnalyticResult.FractionMass )
 				.SetRelevant( this.AnalyticsFractionMassUnit );
 
-			this.Rule.IfRelevantAndEquals( this.AnalyticsMeasureResult, EAnalyticResult.MolFraction )
+			this.Rule.IfRelevantAndEquals( this.AnalyticsMeasureResult, EAnalyticResult.FractionMol )
 				.SetRelevant( this.AnalyticsFractionMolUnit );
 
 	        this.Rule.IfRelevantAndEqualsAny( this.AnalyticsMeasureResult,
-				EAnalyticResult.DenomFracCorrOil,
-				EAnalyticResult.DenomFrac1004SlurryOil,
-				EAnalyticResult.MassFlow )
+				EAnalyticResult.UserScale,
+				EAnalyticResult.UserValue,
+				EAnalyticResult.MainDirect )
 				.SetRelevant( this.AnalyticsUserUnit );
 
 			this.Rule.IfRelevantAndEqualsAny( this.AnalyticsMeasureResult,
-				EAnalyticResult.VolumeFraction )
+				EAnalyticResult.FractionVolume )
 				.SetRelevant( this.AnalyticsFractionVolumeUnit );
 
 	        // This list must hold every result named in the four rules above, else a result gets
 	        // two units or none.
 	        this.Rule.IfRelevantAndEqualsNone( this.AnalyticsMeasureResult,
-		        EAnalyticResult.Concentration,
-		        EAnalyticResult.MassConcentration,
-		        EAnalyticResult.MassFraction,
-		        EAnalyticResult.MolFraction,
-				EAnalyticResult.DenomFracCorrOil,
-		        EAnalyticResult.DenomFrac1004SlurryOil,
-		        EAnalyticResult.MassFlow,
-		        EAnalyticResult.VolumeFraction )
+		        EAnalyticResult.ConcentrationSolution,
+		        EAnalyticResult.ConcentrationSolvent,
+		        EAnalyticResult.FractionMass,
+		        EAnalyticResult.FractionMol,
+				EAnalyticResult.UserScale,
+		        EAnalyticResult.UserValue,
+		        EAnalyticResult.MainDirect,
+		        EAnalyticResult.FractionVolume )
 		        .SetRelevant( this.AnalyticsGlobalUnit );
         }
 

@@ -135,7 +135,7 @@ namespace LordeNo.Logic
             SoundSpeed = new TransmitterValue(this, Localization.MaterialFallbackSoundspeed,
                 GetAverageSoundspeed,
                 v => { },
-                () => Definitions.Units.GetDefaultGPPUnit(GPP.kGPP_Soundspeed),
+                () => Definitions.Units.GetDefaultGPPUnit(GPP.SoundSpeed),
                 false) { IsVirtual = true, IsReadOnly = true };
 
             AnalyticMeasureResult = new TransmitterValue<EAnalyticResult>(
@@ -151,28 +151,28 @@ namespace LordeNo.Logic
                 Localization.AnalyticUnitConcentration,
                 () => m_PhysicalChannel.PrimaryResultUnitsConcentration.Value,
                 SetConcentrationUnit,
-                id => Helpers.GetLocalizedUnit(GPP.kGPP_Concentration, id));
+                id => Helpers.GetLocalizedUnit(GPP.Concentration, id));
 
             AnalyticsFractionMassUnit = new TransmitterValue<uint>(
                 this,
                 Localization.AnalyticUnitFracMass,
                 () => m_PhysicalChannel.PrimaryResultUnitsFracMass.Value,
                 SetFracMassUnit,
-                id => Helpers.GetLocalizedUnit(GPP.kGPP_FracMass, id));
+                id => Helpers.GetLocalizedUnit(GPP.FractionMass, id));
 
             AnalyticsFractionMolUnit = new TransmitterValue<uint>(
                 this,
                 Localization.AnalyticUnitFracMol,
                 () => m_PhysicalChannel.PrimaryResultUnitsFracMol.Value,
                 SetFracMolUnit,
-                id => Helpers.GetLocalizedUnit(GPP.kGPP_FracMol, id));
+                id => Helpers.GetLocalizedUnit(GPP.FractionMol, id));
 
             AnalyticsFractionVolumeUnit = new TransmitterValue<uint>(
                 this,
                 Localization.AnalyticUnitFracVolume,
                 () => m_PhysicalChannel.PrimaryResultUnitsFracVolume.Value,
                 SetFracVolumeUnit,
-                id => Helpers.GetLocalizedUnit(GPP.kGPP_FracVolume, id));
+                id => Helpers.GetLocalizedUnit(GPP.FractionVolume, id));
 
             // The user and global unit texts are derived from the selected analytic result, so
             // their setters discard input.
@@ -320,7 +320,7 @@ namespace LordeNo.Logic
         internal string GetAnalyticsUserName()
         {
             EAnalyticResult userResult = AnalyticMeasureResult.Value;
-            if (GPP.kGPP_Global != Helpers.GetAnalyticsGpp(userResult))
+            if (GPP.Undef != Helpers.GetAnalyticsGpp(userResult))
             {
                 return string.Empty;
             }
@@ -346,7 +346,7 @@ namespace LordeNo.Logic
         internal IUnit GetAnalyticsUserUnit()
         {
             EAnalyticResult userResult = AnalyticMeasureResult.Value;
-            if (GPP.kGPP_Global != Helpers.GetAnalyticsGpp(userResult))
+            if (GPP.Undef != Helpers.GetAnalyticsGpp(userResult))
             {
                 return new GPPUnit(string.Empty, 1, 0, 0);
             }
@@ -375,17 +375,17 @@ namespace LordeNo.Logic
             EAnalyticResult result = AnalyticMeasureResult.Value;
             switch (Helpers.GetAnalyticsGpp(result))
             {
-                case GPP.kGPP_Global:
+                case GPP.Undef:
                     return string.Empty;
-                case GPP.kGPP_Density:
+                case GPP.Density:
                     return Setup.Density;
-                case GPP.kGPP_Concentration:
-                case GPP.kGPP_FracMass:
-                case GPP.kGPP_FracMol:
-                case GPP.kGPP_FracVolume:
-                case GPP.kGPP_FracUser:
+                case GPP.Concentration:
+                case GPP.FractionMass:
+                case GPP.FractionMol:
+                case GPP.FractionVolume:
+                case GPP.UserValue:
                     return string.Empty;
-                case GPP.kGPP_Soundspeed:
+                case GPP.SoundSpeed:
                     return Setup.CommonSoundspeed;
                 default :
                     {
@@ -530,7 +530,7 @@ namespace LordeNo.Logic
             IAnalyticResult result = m_PhysicalChannel.SelectedAnalytics;
             return result != null
                 ? result.Result
-                : EAnalyticResult.kGlobal;
+                : EAnalyticResult.None;
         }
 
         /// <summary>
@@ -565,12 +565,12 @@ namespace LordeNo.Logic
             GPP gpp = Definitions.Units.GetAnalyticsGPP(result.Result);
             switch (gpp)
             {
-                case GPP.kGPP_Global:
-                case GPP.kGPP_Concentration:
-                case GPP.kGPP_FracMass:
-                case GPP.kGPP_FracMol:
-                case GPP.kGPP_FracVolume:
-                case GPP.kGPP_FracUser:
+                case GPP.Undef:
+                case GPP.Concentration:
+                case GPP.FractionMass:
+                case GPP.FractionMol:
+                case GPP.FractionVolume:
+                case GPP.UserValue:
                     return string.Empty;
                 default:
                     {
@@ -597,7 +597,7 @@ namespace LordeNo.Logic
             }
 
             GPP gpp = Definitions.Units.GetAnalyticsGPP(result.Result);
-            if (GPP.kGPP_Global == gpp)
+            if (GPP.Undef == gpp)
             {
                 IUnit unit = result.DefaultUnit;
 
@@ -617,22 +617,22 @@ namespace LordeNo.Logic
 
         private void SetConcentrationUnit(uint unit)
         {
-            m_PhysicalChannel.SetUnitId(GPP.kGPP_Concentration, unit);
+            m_PhysicalChannel.SetUnitId(GPP.Concentration, unit);
         }
 
         private void SetFracMassUnit(uint unit)
         {
-            m_PhysicalChannel.SetUnitId(GPP.kGPP_FracMass, unit);
+            m_PhysicalChannel.SetUnitId(GPP.FractionMass, unit);
         }
 
         private void SetFracMolUnit(uint unit)
         {
-            m_PhysicalChannel.SetUnitId(GPP.kGPP_FracMol, unit);
+            m_PhysicalChannel.SetUnitId(GPP.FractionMol, unit);
         }
 
         private void SetFracVolumeUnit(uint unit)
         {
-            m_PhysicalChannel.SetUnitId(GPP.kGPP_FracVolume, unit);
+            m_PhysicalChannel.SetUnitId(GPP.FractionVolume, unit);
         }
 
         #endregion

@@ -87,17 +87,17 @@ namespace LordeNo.Logic
                 this,
                 Localization.UnitTemperature,
                 () => m_GlobalUnits.UnitsUnitTemperature.Value,
-                uid => m_GlobalUnits.SetUnitId(GPP.UnitsUnitTemperature, uid),
+                uid => m_GlobalUnits.SetUnitId(GPP.Temperature, uid),
                 m_GlobalUnits.UnitsUnitTemperature.DefaultValue,
-                id => Helpers.GetLocalizedUnit(GPP.UnitsUnitTemperature, id));
+                id => Helpers.GetLocalizedUnit(GPP.Temperature, id));
 
             m_UnitPressure = new TransmitterValue<uint>(
                 this,
                 Localization.UnitPressure,
                 () => m_GlobalUnits.UnitsUnitPressure.Value,
-                uid => m_GlobalUnits.SetUnitId(GPP.UnitsUnitPressure, uid),
+                uid => m_GlobalUnits.SetUnitId(GPP.Pressure, uid),
                 m_GlobalUnits.UnitsUnitPressure.DefaultValue,
-                id => Helpers.GetLocalizedUnit(GPP.UnitsUnitPressure, id));
+                id => Helpers.GetLocalizedUnit(GPP.Pressure, id));
 
             // Length is the only unit that uses LengthUnitTransmitterValue; it keeps the same
             // getter, setter and default shape as the other units.
@@ -105,57 +105,57 @@ namespace LordeNo.Logic
                 this,
                 Localization.UnitLength,
                 () => m_GlobalUnits.UnitsUnitLength.Value,
-                uid => m_GlobalUnits.SetUnitId(GPP.UnitsUnitLength, uid),
+                uid => m_GlobalUnits.SetUnitId(GPP.Length, uid),
                 m_GlobalUnits.UnitsUnitLength.DefaultValue,
-                id => Helpers.GetLocalizedUnit(GPP.UnitsUnitLength, id));
+                id => Helpers.GetLocalizedUnit(GPP.Length, id));
 
             m_UnitSoundSpeed = new TransmitterValue<uint>(
                 this,
                 Localization.UnitSoundSpeed,
                 () => m_GlobalUnits.UnitsUnitSoundspeed.Value,
-                uid => m_GlobalUnits.SetUnitId(GPP.UnitsUnitSoundspeed, uid),
+                uid => m_GlobalUnits.SetUnitId(GPP.SoundSpeed, uid),
                 m_GlobalUnits.UnitsUnitSoundspeed.DefaultValue,
-                id => Helpers.GetLocalizedUnit(GPP.UnitsUnitSoundspeed, id));
+                id => Helpers.GetLocalizedUnit(GPP.SoundSpeed, id));
 
             m_UnitViscosityKin = new TransmitterValue<uint>(
                 this,
                 Localization.UnitViscosityKin,
                 () => m_GlobalUnits.UnitsUnitViscosityKIN.Value,
-                uid => m_GlobalUnits.SetUnitId(GPP.UnitsUnitViscosityKIN, uid),
+                uid => m_GlobalUnits.SetUnitId(GPP.ViscosityKIN, uid),
                 m_GlobalUnits.UnitsUnitViscosityKIN.DefaultValue,
-                id => Helpers.GetLocalizedUnit(GPP.UnitsUnitViscosityKIN, id));
+                id => Helpers.GetLocalizedUnit(GPP.ViscosityKIN, id));
 
             m_UnitDensity = new TransmitterValue<uint>(
                 this,
                 Localization.UnitDensity,
                 () => m_GlobalUnits.UnitsUnitDensity.Value,
-                uid => m_GlobalUnits.SetUnitId(GPP.UnitsUnitDensity, uid),
+                uid => m_GlobalUnits.SetUnitId(GPP.Density, uid),
                 m_GlobalUnits.UnitsUnitDensity.DefaultValue,
-                id => Helpers.GetLocalizedUnit(GPP.UnitsUnitDensity, id));
+                id => Helpers.GetLocalizedUnit(GPP.Density, id));
 
             m_UnitDamping = new TransmitterValue<uint>(
                 this,
                 Localization.UnitDamping,
                 () => m_GlobalUnits.UnitsUnitDamping.Value,
-                uid => m_GlobalUnits.SetUnitId(GPP.UnitsUnitDamping, uid),
+                uid => m_GlobalUnits.SetUnitId(GPP.Damping, uid),
                 m_GlobalUnits.UnitsUnitDamping.DefaultValue,
-                id => Helpers.GetLocalizedUnit(GPP.UnitsUnitDamping, id));
+                id => Helpers.GetLocalizedUnit(GPP.Damping, id));
 
             m_UnitConductance = new TransmitterValue<uint>(
                 this,
                 Localization.UnitConductance,
                 () => m_GlobalUnits.UnitsUnitConductance.Value,
-                uid => m_GlobalUnits.SetUnitId(GPP.UnitsUnitConductance, uid),
+                uid => m_GlobalUnits.SetUnitId(GPP.Conductance, uid),
                 m_GlobalUnits.UnitsUnitConductance.DefaultValue,
-                id => Helpers.GetLocalizedUnit(GPP.UnitsUnitConductance, id));
+                id => Helpers.GetLocalizedUnit(GPP.Conductance, id));
 
             m_UnitViscosityDyn = new TransmitterValue<uint>(
                 this,
                 Localization.UnitViscosityDYN,
                 () => m_GlobalUnits.UnitsUnitViscosityDYN.Value,
-                uid => m_GlobalUnits.SetUnitId(GPP.UnitsUnitViscosityDYN, uid),
+                uid => m_GlobalUnits.SetUnitId(GPP.ViscosityDYN, uid),
                 m_GlobalUnits.UnitsUnitViscosityDYN.DefaultValue,
-                id => Helpers.GetLocalizedUnit(GPP.UnitsUnitViscosityDYN, id));
+                id => Helpers.GetLocalizedUnit(GPP.ViscosityDYN, id));
 
             // The prefix is an enum value bound straight to its device parameter, so it has no
             // separate getter, setter or formatter.

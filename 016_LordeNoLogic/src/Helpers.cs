@@ -246,11 +246,11 @@ namespace LordeNo.Logic
 		/// </summary>
 		public static IUnit GetInputMeasureUnit(GPP measureGpp, string userValueUnit, uint userValueDigits, ITransmitterUnitSelector unitSelector)
 		{
-			IUnit internalValueUnit = GPP.NoGPP == measureGpp
+			IUnit internalValueUnit = GPP.UserValue == measureGpp
 				? GPPUnit.CreateUserUnit(userValueUnit, 1, 0, (int)userValueDigits)
 				: unitSelector.GetUnit(measureGpp);
 
-			if (internalValueUnit != null && internalValueUnit.GPP != GPP.Undefined)
+			if (internalValueUnit != null && internalValueUnit.GPP != GPP.Undef)
 			{
 				return internalValueUnit;
 			}
@@ -273,7 +273,7 @@ namespace LordeNo.Logic
 				case EProcessInputType.Pressure:
 					return Units.GetDefaultGPPUnit(GPP.Pressure);
 				default:
-					return Units.GetDefaultGPPUnit(GPP.Undefined);
+					return Units.GetDefaultGPPUnit(GPP.Undef);
 			}
 		}
 
@@ -286,13 +286,13 @@ namespace LordeNo.Logic
 				case EProcessOutputType.Pressure:
 					return Units.GetDefaultGPPUnit(GPP.Pressure);
 				case EProcessOutputType.AnalyticValue:
-					return Units.GetDefaultGPPUnit(GPP.AnalyticValue);
+					return Units.GetDefaultGPPUnit(GPP.AnalyticsUndef);
 				// Energy and mass outputs also get the analytic value default unit.
 				case EProcessOutputType.Energy:
 				case EProcessOutputType.Mass:
-					return Units.GetDefaultGPPUnit(GPP.AnalyticValue);
+					return Units.GetDefaultGPPUnit(GPP.AnalyticsUndef);
 				default:
-					return Units.GetDefaultGPPUnit(GPP.Undefined);
+					return Units.GetDefaultGPPUnit(GPP.Undef);
 			}
 		}
 
@@ -302,7 +302,7 @@ namespace LordeNo.Logic
 		/// </summary>
 		internal static bool SourceRidCanOnlyHandleStatus(ITransmitterValue<EProcessOutputSourceRid> sourceRid)
 		{
-			return ColConversions.GetGPPIdFromRID(sourceRid.Value.ToString()) == GPP.SignalStatus;
+			return ColConversions.GetGPPIdFromRID(sourceRid.Value.ToString()) == GPP.Bit;
 		}
 
 		/// <summary>

@@ -107,7 +107,7 @@ namespace LordeNo.Logic
             // The unit is resolved afresh on each call, so a change of the selected unit system
             // shows up without rebuilding the proxy.
             var sourceUnit = m_UnitSelector.GetUnit(m_HpiSettings.SlopeThreshold.Unit.GPP);
-            var defaultUnit = Units.GetDefaultGPPUnit(LordeNo.Contracts.Common.GPP.VelocityFlowRate);
+            var defaultUnit = Units.GetDefaultGPPUnit(LordeNo.Contracts.Common.GPP.FlowVelocity);
             // The display name reads as a rate, the source unit over the default velocity flow
             // rate unit, while factor and offset still come from the source unit alone.
             var displayName = string.Format("{0} /{1}", LordeNo.Localization.Localizator.GetGPPUnit(sourceUnit), LordeNo.Localization.Localizator.GetGPPUnit(defaultUnit));

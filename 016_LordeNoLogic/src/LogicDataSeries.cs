@@ -37,7 +37,7 @@ namespace LordeNo.Logic
         {
             get
             {
-                if (GPP.DIFF == GPP)
+                if (GPP.UserValue == GPP)
                     return m_DataSeries.Unit;
                 if (!m_DataSeries.Unit.IsDefaultUnit)
                     return m_DataSeries.Unit;
@@ -70,7 +70,7 @@ namespace LordeNo.Logic
                 // DIFF units carry an unlocalized name, so it is shown as is.
                 if (LoggerColId == ELoggerCol.GenPurpPhysicalQuantityName)
                 {
-                    if (Unit.GPP != GPP.DIFF)
+                    if (Unit.GPP != GPP.UserValue)
                         return Localizator.GetGPP(Unit.GPP);
                     return Unit.UnlocalizedGPPName;
                 }
@@ -97,8 +97,8 @@ namespace LordeNo.Logic
                 }
                 if (LoggerColId == ELoggerCol.GenPurpPhysicalQuantityName)
                 {
-                    string name = string.Format("{0} ({1})", Localizator.GetGPP(GPP.GenPurpQuantity),
-                        Unit.GPP == GPP.DIFF ? Unit.UnlocalizedGPPName : Localizator.GetGPP(Unit.GPP));
+                    string name = string.Format("{0} ({1})", Localizator.GetGPP(GPP.UserValue),
+                        Unit.GPP == GPP.UserValue ? Unit.UnlocalizedGPPName : Localizator.GetGPP(Unit.GPP));
                     return name;
                 }
                 return Localizator.GetLongDescriptionFromRID(RID, NameExtension);
@@ -112,7 +112,7 @@ namespace LordeNo.Logic
         {
             get
             {
-                if (LoggerColId == ELoggerCol.NoValue)
+                if (LoggerColId == ELoggerCol.NoCol)
                     return "?RID";
                 return ColConversions.GetRIDFromLoggerCol(LoggerColId);
             }
@@ -129,13 +129,13 @@ namespace LordeNo.Logic
             var physChannel = (IPhysicalChannel)Channel;
             switch (LoggerColId)
             {
-                case ELoggerCol.Input1MeasValue1:
+                case ELoggerCol.CommonInput1:
                     return physChannel.InputLinkageCommon1.MeasuredBy.Value;
-                case ELoggerCol.Input2MeasValue2:
+                case ELoggerCol.CommonInput2:
                     return physChannel.InputLinkageCommon2.MeasuredBy.Value;
-                case ELoggerCol.Input3MeasValue3:
+                case ELoggerCol.CommonInput3:
                     return physChannel.InputLinkageCommon3.MeasuredBy.Value;
-                case ELoggerCol.Input4MeasValue4:
+                case ELoggerCol.CommonInput4:
                     return physChannel.InputLinkageCommon4.MeasuredBy.Value;
                 default:
                     return string.Empty;
@@ -152,20 +152,20 @@ namespace LordeNo.Logic
                 return false;
             // A complement temperature needs a pressure series on the same channel; without it the
             // complement is missing.
-            if (LoggerColId == ELoggerCol.CurrentMedTemp && m_DataSeries.NameExtension == ESeriesNameExtension.Complement)
+            if (LoggerColId == ELoggerCol.TemperatureFluid && m_DataSeries.NameExtension == ESeriesNameExtension.Complement)
             {
                 if (!m_DataSet.Series.Any(s =>
-                    s.LoggerColId == ELoggerCol.CurrentMedPress &&
+                    s.LoggerColId == ELoggerCol.PressureFluid &&
                     s.Channel.ChannelID == Channel.ChannelID
                 ))
                 {
                     return true;
                 }
             }
-            if (LoggerColId == ELoggerCol.MedTempNom && m_DataSeries.NameExtension == ESeriesNameExtension.Complement)
+            if (LoggerColId == ELoggerCol.TemperatureAux && m_DataSeries.NameExtension == ESeriesNameExtension.Complement)
             {
                 if (!m_DataSet.Series.Any(s =>
-                    s.LoggerColId == ELoggerCol.MedPresNom &&
+                    s.LoggerColId == ELoggerCol.PressureAux &&
                     s.Channel.ChannelID == Channel.ChannelID
                 ))
                 {

@@ -876,9 +876,9 @@ namespace LordeNo.Logic
           if (soundSpeedChanged)
           {
             logicMeasurementPoint.MeasurementAndFluid.Measure.SoundSpeedUnit.Value = newSoundSpeed.Value;
-            if (EAnalyticResult.SpeedOfSoundFluid == result)
+            if (EAnalyticResult.NormSoundSpeed == result)
             {
-              var gUnit = m_UnitSelector.GetUnit(GPP.SpeedOfSoundFluid);
+              var gUnit = m_UnitSelector.GetUnit(GPP.SoundSpeed);
               if (gUnit != null)
               {
                 meda.AnalyticsGlobalUnit.Value = LordeNo.Localization.Localizator.GetGPPUnit(gUnit);
@@ -887,9 +887,9 @@ namespace LordeNo.Logic
           }
           else if (densityChanged)
           {
-            if (EAnalyticResult.DensityFluid == result || EAnalyticResult.DensityMilkCream == result)
+            if (EAnalyticResult.Density == result || EAnalyticResult.NormDensity == result)
             {
-              var gUnit = m_UnitSelector.GetUnit(GPP.DensityFluid);
+              var gUnit = m_UnitSelector.GetUnit(GPP.Density);
               if (gUnit != null)
               {
                 meda.AnalyticsGlobalUnit.Value = LordeNo.Localization.Localizator.GetGPPUnit(gUnit);

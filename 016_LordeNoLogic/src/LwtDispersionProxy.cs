@@ -57,8 +57,8 @@ namespace LordeNo.Logic
         {
             Usage = new UsageTransmitterValue(this, Localization.CommonUsage, miscSetups.LWTDispersionUsage);
             // The factor has no physical quantity, so its unit is whatever the selector returns
-            // for GPP.None; the lambda defers that lookup until the unit is needed.
-            Factor = new TransmitterValue(this, Localization.LwtDispersionFactor, miscSetups.LWTDispersionFactor, () => m_UnitSelector.GetUnit(LordeNo.Contracts.Common.GPP.None));
+            // for GPP.Undef; the lambda defers that lookup until the unit is needed.
+            Factor = new TransmitterValue(this, Localization.LwtDispersionFactor, miscSetups.LWTDispersionFactor, () => m_UnitSelector.GetUnit(LordeNo.Contracts.Common.GPP.Undef));
 
             AddItem(Usage);
             AddItem(Factor);

@@ -66,11 +66,11 @@ namespace LordeNo.Logic
         private void AddAllRules()
         {
             // Name, Unit and Precision become relevant only when the input is active and its
-            // measure equals GPP.MilliampereAndUserVoltage. Otherwise they stay hidden.
+            // measure equals GPP.UserValue. Otherwise they stay hidden.
             this.Rule
                 .IfRelevantAndTrue(m_LogicInput.IsActive)
                     .And
-                .IfRelevantAndEquals(m_LogicInput.Measure, GPP.MilliampereAndUserVoltage)
+                .IfRelevantAndEquals(m_LogicInput.Measure, GPP.UserValue)
                 .SetRelevant(Name, Unit, Precision);
         }
 

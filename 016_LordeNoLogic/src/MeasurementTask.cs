@@ -510,28 +510,28 @@ namespace LordeNo.Logic
             // m_CalculationChannels was still empty.
             m_PrimaryMeasurementTaskType.Value = GetPrimaryTaskType();
             m_SoundSpeedUnit = new TransmitterValue<uint>(this, Localization.MeasureTransmitterUnitSoundspeed, GetSoundSpeedUnit, u => { },
-                                                          id => Helpers.GetLocalizedUnit(GPP.MeasureSoundspeedUnit, id));
+                                                          id => Helpers.GetLocalizedUnit(GPP.SoundSpeed, id));
 
             m_FlowVelocityUnit = new TransmitterValue<uint>(this, Localization.MeasureTransmitterUnitFlowVelocity, GetFlowVelocityUnit,
-                                                            u => { }, id => Helpers.GetLocalizedUnit(GPP.MeasureFlowVelocityUnit, id));
+                                                            u => { }, id => Helpers.GetLocalizedUnit(GPP.FlowVelocity, id));
 
             m_VolumeFlowUnit = new TransmitterValue<uint>(this, Localization.MeasureTransmitterUnitVolumeFlow, GetVolumeFlowUnit, u => { },
-                                                          id => Helpers.GetLocalizedUnit(GPP.MeasureVolumeFlowUnit, id));
+                                                          id => Helpers.GetLocalizedUnit(GPP.VolumeFlow, id));
 
             m_VolumeFlowTotal = new TransmitterValue<uint>(this, Localization.MeasureTransmitterTotalUnitVolumeFlow, GetVolumeFlowTotalUnit,
-                                                           u => { }, id => Helpers.GetLocalizedUnit(GPP.MeasureVolumeFlowUnitTotal, id));
+                                                           u => { }, id => Helpers.GetLocalizedUnit(GPP.VolumeTotal, id));
 
             m_MassFlowUnit = new TransmitterValue<uint>(this, Localization.MeasureTransmitterUnitMassFlow, GetMassFlowUnit, u => { },
-                                                        id => Helpers.GetLocalizedUnit(GPP.MeasureMassFlowUnit, id));
+                                                        id => Helpers.GetLocalizedUnit(GPP.MassFlow, id));
 
             m_MassFlowTotal = new TransmitterValue<uint>(this, Localization.MeasureTransmitterTotalUnitMassFlow, GetMassFlowTotalUnit, u => { },
-                                                         id => Helpers.GetLocalizedUnit(GPP.MeasureMassFlowUnitTotal, id));
+                                                         id => Helpers.GetLocalizedUnit(GPP.MassTotal, id));
 
             m_HeatFlowUnit = new TransmitterValue<uint>(this, Localization.MeasureTransmitterUnitHeatFlow, GetHeatFlowUnit, u => { },
-                                                        id => Helpers.GetLocalizedUnit(GPP.MeasureHeatFlowUnit, id));
+                                                        id => Helpers.GetLocalizedUnit(GPP.HeatFlow, id));
 
             m_HeatFlowTotal = new TransmitterValue<uint>(this, Localization.MeasureTransmitterTotalUnitHeatFlow, GetHeatFlowTotalUnit,
-                                                         u => { }, id => Helpers.GetLocalizedUnit(GPP.MeasureHeatFlowUnitTotal, id));
+                                                         u => { }, id => Helpers.GetLocalizedUnit(GPP.HeatTotal, id));
 
             AddItem(m_PrimaryMeasurementTaskType);
             AddItem(m_SecondaryMeasurementTaskType);
@@ -738,42 +738,42 @@ namespace LordeNo.Logic
 
         private uint GetSoundSpeedUnit()
         {
-            return GetTransmitterUnit(GPP.MeasureSoundspeedUnit);
+            return GetTransmitterUnit(GPP.SoundSpeed);
         }
 
         private uint GetFlowVelocityUnit()
         {
-            return GetTransmitterUnit(GPP.MeasureFlowVelocityUnit);
+            return GetTransmitterUnit(GPP.FlowVelocity);
         }
 
         private uint GetVolumeFlowUnit()
         {
-            return GetTransmitterUnit(GPP.MeasureVolumeFlowUnit);
+            return GetTransmitterUnit(GPP.VolumeFlow);
         }
 
         private uint GetMassFlowUnit()
         {
-            return GetTransmitterUnit(GPP.MeasureMassFlowUnit);
+            return GetTransmitterUnit(GPP.MassFlow);
         }
 
         private uint GetHeatFlowUnit()
         {
-            return GetTransmitterUnit(GPP.MeasureHeatFlowUnit);
+            return GetTransmitterUnit(GPP.HeatFlow);
         }
 
         private uint GetVolumeFlowTotalUnit()
         {
-            return GetTransmitterUnit(GPP.MeasureVolumeFlowUnitTotal);
+            return GetTransmitterUnit(GPP.VolumeTotal);
         }
 
         private uint GetMassFlowTotalUnit()
         {
-            return GetTransmitterUnit(GPP.MeasureMassFlowUnitTotal);
+            return GetTransmitterUnit(GPP.MassTotal);
         }
 
         private uint GetHeatFlowTotalUnit()
         {
-            return GetTransmitterUnit(GPP.MeasureHeatFlowUnitTotal);
+            return GetTransmitterUnit(GPP.HeatTotal);
         }
 
         private uint GetTransmitterUnit(GPP gpp)
@@ -800,28 +800,28 @@ namespace LordeNo.Logic
                 default:
                     return 0;
 
-                case GPP.MeasureSoundspeedUnit:
+                case GPP.SoundSpeed:
                     return physicalChannels[0].SoundSpeedUnit.Value;
 
-                case GPP.MeasureFlowVelocityUnit:
+                case GPP.FlowVelocity:
                     return physicalChannels[0].FlowVelocityUnit.Value;
 
-                case GPP.MeasureVolumeFlowUnit:
+                case GPP.VolumeFlow:
                     return physicalChannels[0].VolumeFlowUnit.Value;
 
-                case GPP.MeasureMassFlowUnit:
+                case GPP.MassFlow:
                     return physicalChannels[0].MassFlowUnit.Value;
 
-                case GPP.MeasureHeatFlowUnit:
+                case GPP.HeatFlow:
                     return physicalChannels[0].HeatFlowUnit.Value;
 
-                case GPP.MeasureVolumeFlowUnitTotal:
+                case GPP.VolumeTotal:
                     return physicalChannels[0].VolumeFlowTotalUnit.Value;
 
-                case GPP.MeasureMassFlowUnitTotal:
+                case GPP.MassTotal:
                     return physicalChannels[0].MassFlowTotalUnit.Value;
 
-                case GPP.MeasureHeatFlowUnitTotal:
+                case GPP.HeatTotal:
                     return physicalChannels[0].HeatFlowTotalUnit.Value;
             }
         }
@@ -1305,37 +1305,37 @@ namespace LordeNo.Logic
 
         private void OnFlowVelocityUnitChanged(object sender, EventArgs e)
         {
-            UpdateTransmitterUnit(GPP.MeasureFlowVelocityUnit);
+            UpdateTransmitterUnit(GPP.FlowVelocity);
         }
 
         private void OnVolumeFlowUnitChanged(object sender, EventArgs e)
         {
-            UpdateTransmitterUnit(GPP.MeasureVolumeFlowUnit);
+            UpdateTransmitterUnit(GPP.VolumeFlow);
         }
 
         private void OnMassFlowUnitChanged(object sender, EventArgs e)
         {
-            UpdateTransmitterUnit(GPP.MeasureMassFlowUnit);
+            UpdateTransmitterUnit(GPP.MassFlow);
         }
 
         private void OnHeatFlowUnitChanged(object sender, EventArgs e)
         {
-            UpdateTransmitterUnit(GPP.MeasureHeatFlowUnit);
+            UpdateTransmitterUnit(GPP.HeatFlow);
         }
 
         private void OnVolumeFlowTotalUnitChanged(object sender, EventArgs e)
         {
-            UpdateTransmitterUnit(GPP.MeasureVolumeFlowUnitTotal);
+            UpdateTransmitterUnit(GPP.VolumeTotal);
         }
 
         private void OnMassFlowTotalUnitChanged(object sender, EventArgs e)
         {
-            UpdateTransmitterUnit(GPP.MeasureMassFlowUnitTotal);
+            UpdateTransmitterUnit(GPP.MassTotal);
         }
 
         private void OnHeatFlowTotalUnitChanged(object sender, EventArgs e)
         {
-            UpdateTransmitterUnit(GPP.MeasureHeatFlowUnitTotal);
+            UpdateTransmitterUnit(GPP.HeatTotal);
         }
 
         private void UpdateTransmitterUnit(GPP measureGpp)
@@ -1369,31 +1369,31 @@ namespace LordeNo.Logic
                 default:
                     return;
 
-                case GPP.MeasureFlowVelocityUnit:
+                case GPP.FlowVelocity:
                     measure.FlowVelocityUnit.Value = m_FlowVelocityUnit.Value;
                     return;
 
-                case GPP.MeasureVolumeFlowUnit:
+                case GPP.VolumeFlow:
                     measure.VolumeFlowUnit.Value = m_VolumeFlowUnit.Value;
                     return;
 
-                case GPP.MeasureMassFlowUnit:
+                case GPP.MassFlow:
                     measure.MassFlowUnit.Value = m_MassFlowUnit.Value;
                     return;
 
-                case GPP.MeasureHeatFlowUnit:
+                case GPP.HeatFlow:
                     measure.HeatFlowUnit.Value = m_HeatFlowUnit.Value;
                     return;
 
-                case GPP.MeasureVolumeFlowUnitTotal:
+                case GPP.VolumeTotal:
                     measure.VolumeFlowTotalUnit.Value = m_VolumeFlowTotal.Value;
                     return;
 
-                case GPP.MeasureMassFlowUnitTotal:
+                case GPP.MassTotal:
                     measure.MassFlowTotalUnit.Value = m_MassFlowTotal.Value;
                     return;
 
-                case GPP.MeasureHeatFlowUnitTotal:
+                case GPP.HeatTotal:
                     measure.HeatFlowTotalUnit.Value = m_HeatFlowTotal.Value;
                     return;
             }

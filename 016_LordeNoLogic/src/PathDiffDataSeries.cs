@@ -56,15 +56,15 @@ namespace LordeNo.Logic
             var value2 = point.Values[m_SourceSeriesIDs[1]];
             switch (m_PathDiffType)
             {
-                case Definitions.EPathDifferenceType.Average:
+                case Definitions.EPathDifferenceType.Mean:
                     point.Values[Id] = (value1 + value2) / 2.0;
                     break;
 
-                case Definitions.EPathDifferenceType.AbsoluteDifference:
+                case Definitions.EPathDifferenceType.Absolute:
                     point.Values[Id] = value1 - value2;
                     break;
 
-                case Definitions.EPathDifferenceType.RelativeDifference:
+                case Definitions.EPathDifferenceType.Relative:
                     // A zero sum gives 0 rather than dividing by zero.
                     if (value1 + value2 == 0.0 )
                         point.Values[Id] = 0.0;
@@ -98,14 +98,14 @@ namespace LordeNo.Logic
             point.Values[Id] = 0.0;
             var values = m_SourceSeriesIDs.Select(id => point.Values[id]);
 
-            if (m_PathDiffType == Definitions.EPathDifferenceType.Average)
+            if (m_PathDiffType == Definitions.EPathDifferenceType.Mean)
             {
                 point.Values[Id] = values.Average();
                 return;
             }
 
-            if (m_PathDiffType == Definitions.EPathDifferenceType.AbsoluteDifference
-            || m_PathDiffType == Definitions.EPathDifferenceType.RelativeDifference)
+            if (m_PathDiffType == Definitions.EPathDifferenceType.Absolute
+            || m_PathDiffType == Definitions.EPathDifferenceType.Relative)
             {
                 // Materialized once so the values are not read twice from the point.
                 var valueArray = values as double[] ?? values.ToArray();
@@ -121,7 +121,7 @@ namespace LordeNo.Logic
                 // sqrt(2/3) ≈ 0.816.
                 double S2 = S / m_SourceSeriesIDs.Count;
                 var S3 = System.Math.Sqrt(S2);
-                if (m_PathDiffType == Definitions.EPathDifferenceType.AbsoluteDifference)
+                if (m_PathDiffType == Definitions.EPathDifferenceType.Absolute)
                 {
                     point.Values[Id] = S3;
                 }

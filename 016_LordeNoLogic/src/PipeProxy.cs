@@ -50,11 +50,11 @@ namespace LordeNo.Logic
             #region OuterDiameter
             // The diameter and roughness units are looked up on each access, so they follow later
             // unit selector changes.
-            OuterDiameter = new TransmitterValue(this, Localization.PipeOuterDiameter, m_Pipe.PipeOuterDiameter, () => m_UnitSelector.GetUnit(GPP.LENGTH));
+            OuterDiameter = new TransmitterValue(this, Localization.PipeOuterDiameter, m_Pipe.PipeOuterDiameter, () => m_UnitSelector.GetUnit(GPP.Length));
             #endregion
 
             #region Roughness
-            Roughness = new TransmitterValue(this, Localization.PipeRoughness, m_Pipe.PipeRoughness, () => m_UnitSelector.GetUnit(GPP.LENGTH));
+            Roughness = new TransmitterValue(this, Localization.PipeRoughness, m_Pipe.PipeRoughness, () => m_UnitSelector.GetUnit(GPP.Length));
             #endregion
 
             #region UseTypicalRoughness
@@ -95,7 +95,7 @@ namespace LordeNo.Logic
             #region EffectiveRoughness
             // Computed rather than stored: writes are ignored, it is read-only, and the result is
             // always in the default length unit.
-            EffectiveRoughness = new TransmitterValue(this, Localization.PipeEffectiveRoughness, GetEffectivePipeRoughness, v => { }, () => Units.GetDefaultGPPUnit(GPP.LENGTH))
+            EffectiveRoughness = new TransmitterValue(this, Localization.PipeEffectiveRoughness, GetEffectivePipeRoughness, v => { }, () => Units.GetDefaultGPPUnit(GPP.Length))
                                         {
                                             IsVirtual = true,
                                             IsReadOnly = true

@@ -191,20 +191,20 @@ namespace LordeNo.Logic
 			{
 				case EInputLinkageType.LinkPressure:
 				case EInputLinkageType.LinkAuxPressure1:
-					return new GPP[] { GPP.ContentPressure };
+					return new GPP[] { GPP.Pressure };
 				case EInputLinkageType.LinkTemperature:
 				case EInputLinkageType.LinkAuxTemperature1:
-					return new GPP[] { GPP.ContentTemperature };
+					return new GPP[] { GPP.Temperature };
 				case EInputLinkageType.LinkDensity:
 					return new GPP[] { GPP.Density };
 				case EInputLinkageType.LinkKinematicViscosity:
-					return new GPP[] { GPP.KinematicViscosity };
+					return new GPP[] { GPP.ViscosityKIN };
 				case EInputLinkageType.LinkDynamicViscosity:
-					return new GPP[] { GPP.DynamicViscosity };
+					return new GPP[] { GPP.ViscosityDYN };
 				case EInputLinkageType.LinkCompressiblityFactor:
-					return new GPP[] { GPP.CompressibilityCoeff };
+					return new GPP[] { GPP.GasCompFactor };
 				case EInputLinkageType.LinkFluidSelection:
-					return new GPP[] { GPP.ContentFluidSelector };
+					return new GPP[] { GPP.FluidIndex };
 				default:
 					return (from p in Enum.GetValues(typeof(GPP)).OfType<GPP>() select p).ToArray();
 			}

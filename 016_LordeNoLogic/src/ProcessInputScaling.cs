@@ -191,7 +191,7 @@ namespace LordeNo.Logic
         private bool IsGenericInput(ITransmitterValue<GPP> measure)
         {
             return m_ProcessInput.InputType == EProcessInputType.Voltage && measure.Value == GPP.Voltage ||
-                   m_ProcessInput.InputType == EProcessInputType.Current && measure.Value == GPP.Milliampere;
+                   m_ProcessInput.InputType == EProcessInputType.Current && measure.Value == GPP.Current;
         }
 
         #endregion

@@ -170,7 +170,7 @@ namespace LordeNo.Logic
 
             if (m_CurrentVoltageInput != null)
             {
-                if (new[] { GPP.Milliampere, GPP.Voltage }.Contains(m_CurrentVoltageInput.Measure.Value))
+                if (new[] { GPP.Current, GPP.Voltage }.Contains(m_CurrentVoltageInput.Measure.Value))
                 {
                     outputValue *= m_ProcessInput.DevicePin.NominalEnd / 100;
                 }
@@ -185,7 +185,7 @@ namespace LordeNo.Logic
 
             if (m_CurrentVoltageInput != null)
             {
-                if (new[] { GPP.Milliampere, GPP.Voltage }.Contains(m_CurrentVoltageInput.Measure.Value))
+                if (new[] { GPP.Current, GPP.Voltage }.Contains(m_CurrentVoltageInput.Measure.Value))
                 {
                     outputValue *= m_ProcessInput.DevicePin.NominalEnd / 100;
                 }
@@ -211,7 +211,7 @@ namespace LordeNo.Logic
 
             if (m_CurrentVoltageInput != null)
             {
-                if (new[] { GPP.Milliampere, GPP.Voltage }.Contains(m_CurrentVoltageInput.Measure.Value))
+                if (new[] { GPP.Current, GPP.Voltage }.Contains(m_CurrentVoltageInput.Measure.Value))
                 {
                     // This inverts the percentage conversion. Example: 5 with NominalEnd 10
                     // becomes 50.
@@ -236,7 +236,7 @@ namespace LordeNo.Logic
 
             if (m_CurrentVoltageInput != null)
             {
-                if (new[] { GPP.Milliampere, GPP.Voltage }.Contains(m_CurrentVoltageInput.Measure.Value))
+                if (new[] { GPP.Current, GPP.Voltage }.Contains(m_CurrentVoltageInput.Measure.Value))
                 {
                     value *= 100 / m_ProcessInput.DevicePin.NominalEnd;
                 }

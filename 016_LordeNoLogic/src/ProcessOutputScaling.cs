@@ -189,7 +189,7 @@ namespace LordeNo.Logic
       return res;
     }
     /// <summary>
-    /// Difference sources use the bounds of GPP.Unknown instead of those of their mapped GPP.
+    /// Difference sources use the bounds of GPP.Undef instead of those of their mapped GPP.
     /// </summary>
     private IMinMaxContainer<double> GetMinMaxBoundsFromGPP()
     {
@@ -200,7 +200,7 @@ namespace LordeNo.Logic
       var gpp = LordeNo.Definitions.ColConversions.GetGPPIdFromRID(name);
       var difference = LordeNo.Definitions.ColConversions.IsDifferenceRid(name);
      
-      return m_BoundProvider.GetBounds(difference? GPP.Unknown : gpp);
+      return m_BoundProvider.GetBounds(difference? GPP.Undef : gpp);
     }
     private IMinMaxContainer<double> GetPulsesMinMaxBoundsFromGPP()
     {
@@ -212,7 +212,7 @@ namespace LordeNo.Logic
       var difference = LordeNo.Definitions.ColConversions.IsDifferenceRid(name);
 
       // ForOffsets adapts the bounds for use as offset (difference) values.
-      return m_BoundProvider.GetBounds(difference ? GPP.Unknown : gpp).ForOffsets<double>();
+      return m_BoundProvider.GetBounds(difference ? GPP.Undef : gpp).ForOffsets<double>();
     }
     private IUnit GetSourceUnit()
     {

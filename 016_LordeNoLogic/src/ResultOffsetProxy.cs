@@ -37,28 +37,28 @@ namespace LordeNo.Logic
 
             // Mol-density results are checked first and use the user unit, before any match on the
             // result itself.
-            if (GPP.MolDensity == Helpers.GetAnalyticsGpp(channelResult))
+            if (GPP.Density == Helpers.GetAnalyticsGpp(channelResult))
             {
                 unit = m_Fluid.GetAnalyticsUserUnit();
             }
-            else if (channelResult == EAnalyticResult.ConcentrationMass || 
-                     channelResult == EAnalyticResult.ConcentrationMol)
+            else if (channelResult == EAnalyticResult.ConcentrationSolution || 
+                     channelResult == EAnalyticResult.ConcentrationSolvent)
             {
-                unit = Helpers.GetGppUnit(GPP.MolarConcentration, m_Fluid.AnalyticsConcentrationUnit.Value);
+                unit = Helpers.GetGppUnit(GPP.Concentration, m_Fluid.AnalyticsConcentrationUnit.Value);
             }
             else if (channelResult == EAnalyticResult.FractionMass)
             {
-                unit = Helpers.GetGppUnit(GPP.MassFractionRatio, m_Fluid.AnalyticsFractionMassUnit.Value);
+                unit = Helpers.GetGppUnit(GPP.FractionMass, m_Fluid.AnalyticsFractionMassUnit.Value);
             }
             else if (channelResult == EAnalyticResult.FractionMol)
             {
-                unit = Helpers.GetGppUnit(GPP.MolFractionRatio, m_Fluid.AnalyticsFractionMolUnit.Value);
+                unit = Helpers.GetGppUnit(GPP.FractionMol, m_Fluid.AnalyticsFractionMolUnit.Value);
             }
             else if (channelResult == EAnalyticResult.FractionVolume)
             {
-                unit = Helpers.GetGppUnit(GPP.VolFractionRatio, m_Fluid.AnalyticsFractionVolumeUnit.Value);
+                unit = Helpers.GetGppUnit(GPP.FractionVolume, m_Fluid.AnalyticsFractionVolumeUnit.Value);
             }
-            else if (channelResult == EAnalyticResult.MassFlow || channelResult == EAnalyticResult.VolumeFlow || channelResult == EAnalyticResult.Density)
+            else if (channelResult == EAnalyticResult.MainDirect || channelResult == EAnalyticResult.AuxDirect || channelResult == EAnalyticResult.Density)
             {
                 unit = m_Fluid.GetAnalyticsGlobalUnit(channelResult);
             }

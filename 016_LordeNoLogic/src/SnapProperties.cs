@@ -91,16 +91,16 @@ namespace LordeNo.Logic
       this.AddProperty(out m_GeomMisPositioning, transducerProperties.GeomMisPositioning, () => Setup.ChannelTransducerGeomMisPositioning);
       AddProperty(out m_SoundPaths, transducerProperties.SoundPaths, () => Setup.ChannelTransducerMountingSoundPaths);
       // The label is taken from a GPP lookup and not from a Setup or UI resource string.
-      this.AddProperty(out m_KeilTemperature, transducerProperties.KeilTemperature, () => Localizator.GetGPP(GPP.PPM));
+      this.AddProperty(out m_KeilTemperature, transducerProperties.KeilTemperature, () => Localizator.GetGPP(GPP.Percent));
       this.AddProperty(out m_KoppelTemperature, transducerProperties.WiKoppelTemperature, () => UI.SignalViewWISensorKoppelTemp);
 
       var measureProperties = signalSnap.MeasureProperties;
 
       this.AddProperty(out m_TransitTimeExpected, measureProperties.TransitTimeExpected, () => UI.SignalViewTransitTimeExpected);
       this.AddProperty(out m_TransitTimeMeasured, measureProperties.TransitTimeMeasured, () => UI.SignalViewTransitTimeMeasured);
-      this.AddProperty(out m_Gain, measureProperties.Gain, () => GetDescriptionFromColID(ELoggerCol.AutoSignalStrength));
-      this.AddProperty(out m_SNR, measureProperties.SNR, () => GetDescriptionFromColID(ELoggerCol.SignalNoiseRatio));
-      this.AddProperty(out m_SCNR, measureProperties.SCNR, () => GetDescriptionFromColID(ELoggerCol.SignalContamNoiseRatio));
+      this.AddProperty(out m_Gain, measureProperties.Gain, () => GetDescriptionFromColID(ELoggerCol.Gain));
+      this.AddProperty(out m_SNR, measureProperties.SNR, () => GetDescriptionFromColID(ELoggerCol.SNR));
+      this.AddProperty(out m_SCNR, measureProperties.SCNR, () => GetDescriptionFromColID(ELoggerCol.SCNR));
       this.AddProperty(out m_SCNRUp, measureProperties.SCNRUp, () => GetLocalizationForSCNRUp());
       this.AddProperty(out m_SCNRDown, measureProperties.SCNRDown, () => GetLocalizationForSCNRDown());
       // These have no label, so LocalizedName returns an empty string.
@@ -393,12 +393,12 @@ namespace LordeNo.Logic
     /// </summary>
     private static string GetLocalizationForSCNRUp()
     {
-      return GetDescriptionFromColID(ELoggerCol.SignalContamNoiseRatio) + " " + Localizator.GetText(ECategory.UI, "SignalViewTransitTimeUp");
+      return GetDescriptionFromColID(ELoggerCol.SCNR) + " " + Localizator.GetText(ECategory.UI, "SignalViewTransitTimeUp");
     }
 
     private static string GetLocalizationForSCNRDown()
     {
-      return GetDescriptionFromColID(ELoggerCol.SignalContamNoiseRatio) + " " + Localizator.GetText(ECategory.UI, "SignalViewTransitTimeDown");
+      return GetDescriptionFromColID(ELoggerCol.SCNR) + " " + Localizator.GetText(ECategory.UI, "SignalViewTransitTimeDown");
     }
 
     /// <summary>

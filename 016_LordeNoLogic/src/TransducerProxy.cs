@@ -196,7 +196,7 @@ namespace LordeNo.Logic
 
         IUnit GetDistanceUnit()
         {
-            return this.m_UnitSelector.GetUnit(GPP.Dst);
+            return this.m_UnitSelector.GetUnit(GPP.Length);
         }
     }
 }

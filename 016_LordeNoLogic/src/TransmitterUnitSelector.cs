@@ -161,35 +161,35 @@ namespace LordeNo.Logic
         GPP anaGpp = Helpers.GetAnalyticsGpp(measureResult);
         switch (anaGpp)
         {
-          case GPP.AnaUnknown:
+          case GPP.Undef:
             // An unknown analytic result uses the user-entered unit text with factor 1.0 and
             // offset 0.0, meaning no scaling.
             unit = new GPPUnit(measurementPoint.MeasurementAndFluid.SelectedFluid.AnalyticsUserUnit.Value, 1.0, 0.0, UnitPrecision.Default);
             break;
-          case GPP.FluidDensity:
-            unit = GetUnit(GPP.FluidDensity, channelId);
+          case GPP.Density:
+            unit = GetUnit(GPP.Density, channelId);
             break;
-          case GPP.HighPressureArea:
-            unit = GetUnit(GPP.HighPressureArea, channelId);
+          case GPP.Concentration:
+            unit = GetUnit(GPP.Concentration, channelId);
             break;
-          case GPP.FluidSoundSpeed:
-            unit = GetUnit(GPP.FluidSoundSpeed, channelId);
+          case GPP.SoundSpeed:
+            unit = GetUnit(GPP.SoundSpeed, channelId);
             break;
-          case GPP.UniformityLow:
-            unit = GetUnit(GPP.UniformityLow, channelId);
+          case GPP.Temperature:
+            unit = GetUnit(GPP.Temperature, channelId);
             break;
-          case GPP.AnalyticM:
+          case GPP.FractionMass:
             // The fraction units come from the selected fluid's own setting, not from the global
             // or channel units.
-            unit = GetGppUnit(GPP.AnalyticM, measurementPoint.MeasurementAndFluid.SelectedFluid.AnalyticsFractionMassUnit.Value);
+            unit = GetGppUnit(GPP.FractionMass, measurementPoint.MeasurementAndFluid.SelectedFluid.AnalyticsFractionMassUnit.Value);
             break;
-          case GPP.AnalyticN:
-            unit = GetGppUnit(GPP.AnalyticN, measurementPoint.MeasurementAndFluid.SelectedFluid.AnalyticsFractionMolUnit.Value);
+          case GPP.FractionMol:
+            unit = GetGppUnit(GPP.FractionMol, measurementPoint.MeasurementAndFluid.SelectedFluid.AnalyticsFractionMolUnit.Value);
             break;
-          case GPP.AnalyticV:
-            unit = GetGppUnit(GPP.AnalyticV, measurementPoint.MeasurementAndFluid.SelectedFluid.AnalyticsFractionVolumeUnit.Value);
+          case GPP.FractionVolume:
+            unit = GetGppUnit(GPP.FractionVolume, measurementPoint.MeasurementAndFluid.SelectedFluid.AnalyticsFractionVolumeUnit.Value);
             break;
-          case GPP.AnalyticReynolds:
+          case GPP.UserValue:
           default:
             unit = GetUnit(gpp, channelId);
             break;
@@ -217,7 +217,7 @@ namespace LordeNo.Logic
     {
       // Length takes the global unit but switches its scale: m maps to mm and ft maps to in, while
       // any other unit is returned unchanged.
-      if(gpp == GPP.LengthAndDiameter)
+      if(gpp == GPP.Length)
       {
         IList<IUnit> gppUnits = Units.GetGPPUnits(gpp);
         uint unitId = GetGlobalUnitId(gpp);
@@ -262,8 +262,8 @@ namespace LordeNo.Logic
       {
         case EUnitSelectionMode.CableLength:
           {
-            IList<IUnit> gppUnits = Units.GetGPPUnits(GPP.LengthAndDiameter);
-            uint lengthUnitId = GetGlobalUnitId(GPP.LengthAndDiameter);
+            IList<IUnit> gppUnits = Units.GetGPPUnits(GPP.Length);
+            uint lengthUnitId = GetGlobalUnitId(GPP.Length);
             IUnit lengthUnit = gppUnits.FirstOrDefault(oneElem => oneElem.Id == lengthUnitId);
             if (lengthUnit == null)
             {
@@ -285,8 +285,8 @@ namespace LordeNo.Logic
           }
         case EUnitSelectionMode.DensityForGasMeasure:
           {
-            IList<IUnit> gppUnits = Units.GetGPPUnits(GPP.FluidDensity);
-            uint densityUnitId = GetGlobalUnitId(GPP.FluidDensity);
+            IList<IUnit> gppUnits = Units.GetGPPUnits(GPP.Density);
+            uint densityUnitId = GetGlobalUnitId(GPP.Density);
             IUnit densityUnit = gppUnits.FirstOrDefault(oneElem => oneElem.Id == densityUnitId);
             if (densityUnit == null)
             {
@@ -396,31 +396,31 @@ namespace LordeNo.Logic
 
       switch (gpp)
       {
-        case GPP.FluidTemperature:
+        case GPP.Temperature:
           return m_GlobalUnits.UnitTemperature.Value;
 
-        case GPP.FluidPressure:
+        case GPP.Pressure:
           return m_GlobalUnits.UnitPressure.Value;
 
-        case GPP.LengthAndDiameter:
+        case GPP.Length:
           return m_GlobalUnits.UnitLength.Value;
           
-        case GPP.FluidSoundSpeed:
+        case GPP.SoundSpeed:
           return m_GlobalUnits.UnitSoundSpeed.Value;
           
-        case GPP.FluidViscosityKinematic:
+        case GPP.ViscosityKIN:
           return m_GlobalUnits.UnitViscosityKIN.Value;
         
-        case GPP.FluidDensity:
+        case GPP.Density:
           return m_GlobalUnits.UnitDensity.Value;
           
         case GPP.Damping:
           return m_GlobalUnits.UnitDamping.Value;
           
-        case GPP.FluidElectricConductivity:
+        case GPP.Conductance:
           return m_GlobalUnits.UnitConductance.Value;
           
-        case GPP.FluidViscosityDynamic:
+        case GPP.ViscosityDYN:
           return m_GlobalUnits.UnitViscosityDYN.Value;
 
         default:
@@ -473,19 +473,19 @@ namespace LordeNo.Logic
         case GPP.VolumeFlow:
           return channelProxy.VolumeFlowUnit.Value;
 
-        case GPP.VolumeFlowTotal:
+        case GPP.VolumeTotal:
           return channelProxy.VolumeFlowTotalUnit.Value;
 
         case GPP.MassFlow:
           return channelProxy.MassFlowUnit.Value;
 
-        case GPP.MassFlowTotal:
+        case GPP.MassTotal:
           return channelProxy.MassFlowTotalUnit.Value;
 
-        case GPP.SensorHeatFlow:
+        case GPP.HeatFlow:
           return channelProxy.HeatFlowUnit.Value;
 
-        case GPP.SensorHeatFlowTotal:
+        case GPP.HeatTotal:
           return channelProxy.HeatFlowTotalUnit.Value;
 
         default:

@@ -33,7 +33,7 @@ namespace LordeNo.Logic
         {
             // None and LastUsed have no configured selection, so the unit is passed through
             // unchanged.
-            if (unit.GPP == GPP.None || unit.GPP == GPP.LastUsed)
+            if (unit.GPP == GPP.Undef || unit.GPP == GPP.UserValue)
             {
                 return unit;
             }
@@ -56,7 +56,7 @@ namespace LordeNo.Logic
         /// </summary>
         public IUnit GetLordeNoUnit(ITransmitterUnitSelector transmitterUnitSelector, IUnit unit, string channel)
         {
-            if (unit.GPP == GPP.None || unit.GPP == GPP.LastUsed)
+            if (unit.GPP == GPP.Undef || unit.GPP == GPP.UserValue)
             {
                 return unit;
             }
@@ -77,9 +77,9 @@ namespace LordeNo.Logic
         /// </summary>
         public IUnit GetLordeNoUnit(ITransmitterUnitSelector transmitterUnitSelector, GPP gpp)
         {
-            if (gpp == GPP.WOBBEFuelGas)
+            if (gpp == GPP.Length)
             {
-                IUnit gcu = GetLordeNoUnit(transmitterUnitSelector, GPP.WOBBEFuelGas, string.Empty);
+                IUnit gcu = GetLordeNoUnit(transmitterUnitSelector, GPP.Length, string.Empty);
 
                 if (gcu == Definitions.Units.Length.MetersNoPrec)
                 {
@@ -107,7 +107,7 @@ namespace LordeNo.Logic
                 case EUnitSelectionMode.CableLength:
                 {
 
-                    IUnit gcu = GetLordeNoUnit(transmitterUnitSelector, GPP.WOBBEFuelGas, string.Empty);
+                    IUnit gcu = GetLordeNoUnit(transmitterUnitSelector, GPP.Length, string.Empty);
 
                     // Reverses the mapping of the GPP overload, so a finer selection is reported
                     // as the coarse length unit.
@@ -209,7 +209,7 @@ namespace LordeNo.Logic
 
                 // LastUsed is also an analytics GPP above, so this branch is reached only when the
                 // selector path did not return.
-                if (gpp == GPP.LastUsed)
+                if (gpp == GPP.UserValue)
                 {
                     string msg = string.Format("GetLordeNoUnit of GPP {0} requested. Thats not valid.", gpp);
                     s_Log.LogError(msg);
@@ -262,11 +262,11 @@ namespace LordeNo.Logic
         // part of channel configurations (like etc and staggeredetc)
         private static bool IsAnalyticsGpp(GPP gpp)
         {
-            return GPP.ETCHeatOutput == gpp ||
-                   GPP.ETCEnergyOutput == gpp ||
-                   GPP.StaggeredETCInputEnergy == gpp ||
-                   GPP.LastUsed == gpp || 
-                   GPP.ETCEnergyCoefficient == gpp;
+            return GPP.Concentration == gpp ||
+                   GPP.FractionMol == gpp ||
+                   GPP.FractionMass == gpp ||
+                   GPP.UserValue == gpp || 
+                   GPP.FractionVolume == gpp;
 
         }
     }

@@ -45,7 +45,7 @@ namespace LordeNo.Logic
             Usage = new UsageTransmitterValue(this, Localization.CommonUsage,
                                               windowCorrection.Usage);
             Factor = new TransmitterValue(this, Localization.WindowStretchFactor,
-                                          windowCorrection.Factor, () => m_UnitSelector.GetUnit(GPP.P0));
+                                          windowCorrection.Factor, () => m_UnitSelector.GetUnit(GPP.Percent));
 
             AddItem(Usage);
             AddItem(Factor);

@@ -137,9 +137,9 @@ namespace LordeNo.Logic
                     return null;
                 }
 
-                // This user check comes before the switch. When the result maps to GPP.Position1,
+                // This user check comes before the switch. When the result maps to GPP.UserValue,
                 // the user value wins over any specific mapping below.
-                if (GPP.Position1 == Units.GetAnalyticsGPP(analyticMeasureResult.Value))
+                if (GPP.UserValue == Units.GetAnalyticsGPP(analyticMeasureResult.Value))
                 {
                     return AnalyticsUser;
                 }
@@ -147,20 +147,20 @@ namespace LordeNo.Logic
                 switch (analyticMeasureResult.Value)
                 {
                     // Uge and Gec share the concentration value.
-                    case EAnalyticResult.Uge:
-                    case EAnalyticResult.Gec:
+                    case EAnalyticResult.UserValue:
+                    case EAnalyticResult.ConcentrationSolution:
                         return AnalyticsConcentration;
-                    case EAnalyticResult.Mas:
+                    case EAnalyticResult.FractionMass:
                         return AnalyticsFractionMass;
-                    case EAnalyticResult.Mol:
+                    case EAnalyticResult.FractionMol:
                         return AnalyticsFractionMol;
-                    case EAnalyticResult.Gev:
+                    case EAnalyticResult.FractionVolume:
                         return AnalyticsFractionVolume;
-                    case EAnalyticResult.Den:
+                    case EAnalyticResult.Density:
                         return AnalyticsDensity;
-                    case EAnalyticResult.DeN:
+                    case EAnalyticResult.NormDensity:
                         return AnalyticsNormDensity;
-                    case EAnalyticResult.Snd:
+                    case EAnalyticResult.NormSoundSpeed:
                         return AnalyticsSoundSpeed;
                     // Any result not listed above, including values added to EAnalyticResult
                     // later, falls back to the global analytics value.

@@ -206,19 +206,19 @@ namespace LordeNo.Logic
         private IUnit GetUnitFracMass()
         {
             var unit = m_PhysicalChannelProxy.Fluid.AnalyticsFractionMassUnit.Value;
-            return TransmitterUnitSelector.GetGppUnit(GPP.MassFraction, unit);
+            return TransmitterUnitSelector.GetGppUnit(GPP.FractionMass, unit);
         }
 
         private IUnit GetUnitFracMol()
         {
             var unit = m_PhysicalChannelProxy.Fluid.AnalyticsFractionMolUnit.Value;
-            return TransmitterUnitSelector.GetGppUnit(GPP.MolFraction, unit);
+            return TransmitterUnitSelector.GetGppUnit(GPP.FractionMol, unit);
         }
 
         private IUnit GetUnitFracVolume()
         {
             var unit = m_PhysicalChannelProxy.Fluid.AnalyticsFractionVolumeUnit.Value;
-            return TransmitterUnitSelector.GetGppUnit(GPP.VolFraction, unit);
+            return TransmitterUnitSelector.GetGppUnit(GPP.FractionVolume, unit);
         }
 
         /// <summary>
@@ -257,8 +257,8 @@ namespace LordeNo.Logic
         /// </summary>
         private void SetAnalyticsConcentration(double value)
         {
-            if (EAnalyticResult.Concentration != m_PhysicalChannelProxy.Fluid.AnalyticMeasureResult.Value &&
-                EAnalyticResult.ConcentrationHand != m_PhysicalChannelProxy.Fluid.AnalyticMeasureResult.Value)
+            if (EAnalyticResult.ConcentrationSolution != m_PhysicalChannelProxy.Fluid.AnalyticMeasureResult.Value &&
+                EAnalyticResult.ConcentrationSolvent != m_PhysicalChannelProxy.Fluid.AnalyticMeasureResult.Value)
             {
                 return;
             }
@@ -314,11 +314,11 @@ namespace LordeNo.Logic
                 case EAnalyticResult.FractionMass:
                 case EAnalyticResult.FractionMol:
                 case EAnalyticResult.FractionVolume:
-                case EAnalyticResult.Concentration:
+                case EAnalyticResult.ConcentrationSolution:
                 case EAnalyticResult.None:
                 case EAnalyticResult.Density: 
-                case EAnalyticResult.NormalDensity:
-                case EAnalyticResult.SoundSpeed: 
+                case EAnalyticResult.NormDensity:
+                case EAnalyticResult.NormSoundSpeed: 
                     return;
             }
 
@@ -341,7 +341,7 @@ namespace LordeNo.Logic
 
         private void SetAnalyticsNormDensity(double value)
         {
-            if (EAnalyticResult.NormalDensity != m_PhysicalChannelProxy.Fluid.AnalyticMeasureResult.Value)
+            if (EAnalyticResult.NormDensity != m_PhysicalChannelProxy.Fluid.AnalyticMeasureResult.Value)
             {
                 return;
             }
@@ -351,7 +351,7 @@ namespace LordeNo.Logic
 
         private void SetAnalyticsSoundspeed(double value)
         {
-            if (EAnalyticResult.SoundSpeed != m_PhysicalChannelProxy.Fluid.AnalyticMeasureResult.Value)
+            if (EAnalyticResult.NormSoundSpeed != m_PhysicalChannelProxy.Fluid.AnalyticMeasureResult.Value)
             {
                 return;
             }
@@ -362,11 +362,11 @@ namespace LordeNo.Logic
         /// <summary>
         /// The check goes through Units.GetAnalyticsGPP rather than comparing result kinds
         /// directly. Whether a write is accepted therefore follows that mapping, and every kind
-        /// that maps to GPP.AnalyticsUser qualifies.
+        /// that maps to GPP.UserValue qualifies.
         /// </summary>
         private void SetAnalyticsUser(double value)
         {
-            if (GPP.AnalyticsUser != Units.GetAnalyticsGPP(m_PhysicalChannelProxy.Fluid.AnalyticMeasureResult.Value))
+            if (GPP.UserValue != Units.GetAnalyticsGPP(m_PhysicalChannelProxy.Fluid.AnalyticMeasureResult.Value))
             {
                 return;
             }

@@ -30,13 +30,13 @@ namespace LordeNo.Logic.Calculation
             m_AllPDRs = new List<PDRMapping>();
             // Built once from all path-difference definitions. Each PDR is paired with the PM and
             // PDA definitions that share its SourceLoggerCol.
-            foreach(SPathDifferenceDefinition pdr in PathDifferences.AvailablePathDifferences.Where(oneElem => oneElem.Type == EPathDifferenceType.PDR))
+            foreach(SPathDifferenceDefinition pdr in PathDifferences.AvailablePathDifferences.Where(oneElem => oneElem.Type == EPathDifferenceType.Relative))
             {
                 m_AllPDRs.Add(new PDRMapping()
                 {
                     PDR = pdr,
-                    PM = PathDifferences.AvailablePathDifferences.FirstOrDefault(oneElem => ( oneElem.Type == EPathDifferenceType.PM && oneElem.SourceLoggerCol == pdr.SourceLoggerCol )),
-                    PDA = PathDifferences.AvailablePathDifferences.FirstOrDefault(oneElem => ( oneElem.Type == EPathDifferenceType.PDA && oneElem.SourceLoggerCol == pdr.SourceLoggerCol ))
+                    PM = PathDifferences.AvailablePathDifferences.FirstOrDefault(oneElem => ( oneElem.Type == EPathDifferenceType.Mean && oneElem.SourceLoggerCol == pdr.SourceLoggerCol )),
+                    PDA = PathDifferences.AvailablePathDifferences.FirstOrDefault(oneElem => ( oneElem.Type == EPathDifferenceType.Absolute && oneElem.SourceLoggerCol == pdr.SourceLoggerCol ))
                 });
             }
         }

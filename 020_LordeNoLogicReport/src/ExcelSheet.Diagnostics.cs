@@ -91,7 +91,7 @@ namespace LordeNo.Logic.Report
             EPrimaryResultId primaryMeasureResultId = mop.MeasurementAndFluid.Measure.PrimaryMeasureResult.Value;
             ELoggerCol primaryMeasureResultColId = ColConversions.GetLoggerColFromPrimaryMeasureResult(primaryMeasureResultId);
             string primaryMeasureResultRID = ColConversions.GetRIDFromLoggerCol(primaryMeasureResultColId);
-            if (ELoggerCol.ANALYSIS_VALUE == primaryMeasureResultColId)
+            if (ELoggerCol.Analytics == primaryMeasureResultColId)
             {
                 WriteTableProperty(row, col, m_DiagPropWidth, ReportHelpers.GetAnalyticsResultName(mop));
             }
@@ -195,7 +195,7 @@ namespace LordeNo.Logic.Report
             if (string.IsNullOrWhiteSpace(analyticsResultName))
                 return;
 
-            WriteMeterDiagnostics_Row(ref row, col, ELoggerCol.ANALYSIS_VALUE, analyticsResultName);
+            WriteMeterDiagnostics_Row(ref row, col, ELoggerCol.Analytics, analyticsResultName);
         }
 
         void WriteDiagnosticsValues(ref int row, Col col)
@@ -336,7 +336,7 @@ namespace LordeNo.Logic.Report
 
         void WritePathDiffAbs(ELoggerCol loggerCol, string channel, int row, Col col)
         {
-            if (WritePathDiff(EPathDifferenceType.DiffAbsolute, loggerCol, channel, row, col))
+            if (WritePathDiff(EPathDifferenceType.Absolute, loggerCol, channel, row, col))
                 return;
 
             // write n/a on error
@@ -347,7 +347,7 @@ namespace LordeNo.Logic.Report
         bool WritePathDiffRel(ELoggerCol loggerCol, string channel, int row, Col col)
         {
             // relative diff row follows below, so + 1
-            return WritePathDiff(EPathDifferenceType.DiffRelative, loggerCol, channel, row + 1, col);
+            return WritePathDiff(EPathDifferenceType.Relative, loggerCol, channel, row + 1, col);
         }
 
         bool WritePathDiff(EPathDifferenceType pathDiffType,
@@ -381,14 +381,14 @@ namespace LordeNo.Logic.Report
             IUnit unit = series.Unit;
             // The relative flow deviation is coloured by the mean of the absolute flow deviation
             // of the same channel, not by its own mean.
-            if (pathDef.PathDiffLoggerCol == ELoggerCol.DIAG_MEAS_PATH_DEV_FLOW_REL)
+            if (pathDef.PathDiffLoggerCol == ELoggerCol.PDRVelocity)
             {
-                var flowBiasStat = m_Statistics.FirstOrDefault(oneElem => oneElem.Series.LoggerColId == ELoggerCol.DIAG_MEAS_PATH_DEV_FLOW_ABS &&
+                var flowBiasStat = m_Statistics.FirstOrDefault(oneElem => oneElem.Series.LoggerColId == ELoggerCol.PDAVelocity &&
                                                                         oneElem.Series.Channel.ChannelID == channel);
                 // The series used for the colour thresholds is the first path series of the
                 // absolute flow deviation, not filtered by channel.
                 var flowBiasSeries = DataSet.Series.FirstOrDefault(s => s.Channel.ChannelType == EChannelType.Physical &&
-                                                                        s.LoggerColId == ELoggerCol.DIAG_MEAS_PATH_DEV_FLOW_ABS);
+                                                                        s.LoggerColId == ELoggerCol.PDAVelocity);
                 
                 // Left uncoloured when either the statistic or the series for the absolute
                 // deviation is missing.

@@ -176,14 +176,14 @@ namespace LordeNo.Logic.Report
             bool forceScientific;
 
             //  bit set series (display as integer)
-            if (series.GPP == GPP.BitSet)
+            if (series.GPP == GPP.Bits)
             {   
 				// A zero bit-set value creates no cell, so it shows as empty rather than 0.
 				if( value == 0)
 					return;// don't write 0
 				style = Workbook.Styles.TableItemGPPBitSet;
             }
-            else if(series.LoggerColId == ELoggerCol.ErrorBits)
+            else if(series.LoggerColId == ELoggerCol.DiagErrorBits)
             {   // ...display red only if there is error bit set
                 // When no error bit is set, the zero-decimal number style is used.
                 style = ( value != 0) ? Workbook.Styles.TableItemErrorBitsSet : Workbook.Styles.TableItemNumberArray[0];

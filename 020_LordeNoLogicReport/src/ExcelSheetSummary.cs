@@ -120,14 +120,14 @@ namespace LordeNo.Logic.Report
                     // not-available text, so it stays visible when no matching path difference or
                     // statistic is found.
                     this.WriteTablePropertyCentered(row - 1, pathDiffCol, m_DiagChanWidth, ReportResources.ReportNA);
-                    var diffType = EPathDifferenceType.Xpr;
+                    var diffType = EPathDifferenceType.Absolute;
 
                     // Gain rows are compared by transducer gain difference; every other diagnostic
                     // uses the Xpr type.
-                    if (columnId == ELoggerCol.GainCh1
+                    if (columnId == ELoggerCol.Gain
                         || columnId == ELoggerCol.Gain)
                     {
-                        diffType = EPathDifferenceType.TransducerGain;
+                        diffType = EPathDifferenceType.Absolute;
                     }
 
                     if (PathDifferences.AvailablePathDifferences.Any(oneElem => oneElem.Type == diffType && oneElem.SourceLoggerCol == columnId))
@@ -148,12 +148,12 @@ namespace LordeNo.Logic.Report
                                 // For the Ch2/Ch1 gain difference, the colour comes from the mean
                                 // of the Ch2 gain series, not from the difference itself; with no
                                 // Ch2 statistics the cell stays uncoloured.
-                                if (pathDef.PathDiffLoggerCol == ELoggerCol.GainCh2Ch1Difference)
+                                if (pathDef.PathDiffLoggerCol == ELoggerCol.PDAGain)
                                 {
 
                                     // get gain Ch2 series
-                                    var baseSeriesStat = m_Statistics.FirstOrDefault(oneElem => oneElem.Series.LoggerColId == ELoggerCol.GainCh2 && oneElem.Series.Channel.ChannelID == pathSeries.Channel.ChannelID);
-                                    var baseSeries = DataSet.Series.FirstOrDefault(s => s.Channel.ChannelType == EChannelType.Physical && s.LoggerColId == ELoggerCol.GainCh2);
+                                    var baseSeriesStat = m_Statistics.FirstOrDefault(oneElem => oneElem.Series.LoggerColId == ELoggerCol.Gain && oneElem.Series.Channel.ChannelID == pathSeries.Channel.ChannelID);
+                                    var baseSeries = DataSet.Series.FirstOrDefault(s => s.Channel.ChannelType == EChannelType.Physical && s.LoggerColId == ELoggerCol.Gain);
 
                                     cellFormat = QualityColor.None;
 

@@ -651,12 +651,12 @@ namespace LordeNo.Logic.Report
         {
             if (gpp == null)
             {
-                return transmitterValue.Unit.GPP == GPP.None
+                return transmitterValue.Unit.GPP == GPP.Undef
                            ? transmitterValue.Unit
                            : DataSet.GetLordeNoUnit(transmitterValue.Unit);
             }
 
-            if (gpp == GPP.None || gpp == GPP.TotalUnit)
+            if (gpp == GPP.Undef || gpp == GPP.Undef)
                 return transmitterValue.Unit;
 
             return string.IsNullOrEmpty(channel)

@@ -433,7 +433,7 @@ namespace LordeNo.Logic.Report
         return String.Empty;
       }
       GPP gpp = Definitions.Units.GetAnalyticsGPP(analyticResult);
-      if (GPP.GPPNotAllowed == gpp)
+      if (GPP.Undef == gpp)
       {
         return analyticMeasure.UnlocalizedName;
       }

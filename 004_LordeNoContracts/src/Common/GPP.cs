@@ -104,5 +104,6 @@ namespace LordeNo.Contracts.Common
         SharpnessY = 113,
         Sharpness = 114,
         SymmetryQuotientPercent = 115,
+        PGA,
     }
 }
