@@ -89,6 +89,7 @@ namespace LordeNo.Contracts.DataSource
     HIFS,
     HIFR,
     HIFE,
-    HBST
+    HBST,
+    wAnalytics,
   }
 }

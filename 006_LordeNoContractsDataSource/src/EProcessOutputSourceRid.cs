@@ -111,6 +111,7 @@ namespace LordeNo.Contracts.DataSource
     DiagnosticChannelOwidIntersection1,
     DiagnosticChannelOwidIntersection2,
     DiagnosticChannelOwidIntersection3,
-    DiagnosticChannelSignalQuality
+    DiagnosticChannelSignalQuality,
+    Analytics,
   }
 }

@@ -689,6 +689,7 @@ namespace LordeNo.Contracts.Logic
         SourceHpi,
         SourceMiscInfo,
         SourceExtendedDiagnostics,
+        Analytics,
     }
 
     public enum ETransducerLocation

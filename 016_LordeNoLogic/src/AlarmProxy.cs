@@ -165,7 +165,7 @@ namespace LordeNo.Logic
 			// Only wAnalytics takes its unit from the fluid analytics; None falls back to the unit
 			// for GPP.Undef.
 			if( EChannelAlarmSourceRid.wAnalytics != rid )
-				return m_UnitSelector.GetUnit( EChannelAlarmSourceRid.None == rid ? LordeNo.Contracts.Common.GPP.Undef : gppId, m_ChannelId );
+				return m_UnitSelector.GetUnit( EChannelAlarmSourceRid.Unknown == rid ? LordeNo.Contracts.Common.GPP.Undef : gppId, m_ChannelId );
 
 			var mp = GetMeasurementPointForChannelId();
 
@@ -230,30 +230,30 @@ namespace LordeNo.Logic
 			var name = Enum.GetName( typeof( LordeNo.Contracts.DataSource.EChannelAlarmSourceRid ), rid );
 
 			if( LordeNo.Definitions.AlarmSources.FlowMoment.Contains( name ) )
-				return EAlarmSourceValueType.FlowMoment;
+				return EAlarmSourceValueType.SourceFlowMoment;
 			
 			if( LordeNo.Definitions.AlarmSources.Hpi.Contains( name ) )
-				return EAlarmSourceValueType.Hpi;
+				return EAlarmSourceValueType.SourceHpi;
 			
 			if( LordeNo.Definitions.AlarmSources.MiscInfo.Contains( name ) )
-				return EAlarmSourceValueType.MiscInfo;
+				return EAlarmSourceValueType.SourceMiscInfo;
 
 			if( LordeNo.Definitions.AlarmSources.Properties.Contains( name ) )
-				return EAlarmSourceValueType.Properties;
+				return EAlarmSourceValueType.SourceProperties;
 
 			if( LordeNo.Definitions.AlarmSources.SignalDiagnostics.Contains( name ) )
-				return EAlarmSourceValueType.SignalDiagnostics;
+				return EAlarmSourceValueType.SourceSignalDiagnostics;
 
 			if( LordeNo.Definitions.AlarmSources.Soundspeed.Contains( name ) )
-				return EAlarmSourceValueType.Soundspeed;
+				return EAlarmSourceValueType.SourceSoundspeed;
 
 			if( LordeNo.Definitions.AlarmSources.Totalizing.Contains( name ) )
-				return EAlarmSourceValueType.Totalizing;
+				return EAlarmSourceValueType.SourceTotalizing;
 
 			if( LordeNo.Definitions.AlarmSources.ExtendedDiagnostics.Contains( name ) )
-				return EAlarmSourceValueType.ExtendedDiagnostics;
+				return EAlarmSourceValueType.SourceExtendedDiagnostics;
 
-			return EAlarmSourceValueType.None;
+			return EAlarmSourceValueType.SourceNoSource;
 		}
 
 		/// <summary>
@@ -264,40 +264,40 @@ namespace LordeNo.Logic
 		{
 			switch( SourceCategory.Value )
 			{
-				case EAlarmSourceValueType.FlowMoment:
-					SourceItemId.Value =  EChannelAlarmSourceRid.Flow_moment; 
+				case EAlarmSourceValueType.SourceFlowMoment:
+					SourceItemId.Value =  EChannelAlarmSourceRid.FSTR; 
 					break;
 
-				case EAlarmSourceValueType.Hpi:
-					SourceItemId.Value =  EChannelAlarmSourceRid.HPI; 
+				case EAlarmSourceValueType.SourceHpi:
+					SourceItemId.Value =  EChannelAlarmSourceRid.HCBC; 
 					break;
 
-				case EAlarmSourceValueType.MiscInfo:
-					SourceItemId.Value =  EChannelAlarmSourceRid.Misc_Info; 
+				case EAlarmSourceValueType.SourceMiscInfo:
+					SourceItemId.Value =  EChannelAlarmSourceRid.MCI1; 
 					break;
 
-				case EAlarmSourceValueType.Properties:
-					SourceItemId.Value =  EChannelAlarmSourceRid.Properties; 
+				case EAlarmSourceValueType.SourceProperties:
+					SourceItemId.Value =  EChannelAlarmSourceRid.PTF_; 
 					break;
 
-				case EAlarmSourceValueType.SignalDiagnostics:
-					SourceItemId.Value =  EChannelAlarmSourceRid.SignalDiag_cRSNR; 
+				case EAlarmSourceValueType.SourceSignalDiagnostics:
+					SourceItemId.Value =  EChannelAlarmSourceRid.SSC_; 
 					break;
 
-				case EAlarmSourceValueType.Soundspeed:
-					SourceItemId.Value =  EChannelAlarmSourceRid.Soundspeed; 
+				case EAlarmSourceValueType.SourceSoundspeed:
+					SourceItemId.Value =  EChannelAlarmSourceRid.CFLU; 
 					break;
 
-				case EAlarmSourceValueType.Totalizing:
-					SourceItemId.Value =  EChannelAlarmSourceRid.Totalizing; 
+				case EAlarmSourceValueType.SourceTotalizing:
+					SourceItemId.Value =  EChannelAlarmSourceRid.QVP_; 
 					break;
 
-				case EAlarmSourceValueType.ExtendedDiagnostics:
-					SourceItemId.Value =  EChannelAlarmSourceRid.ExtDiag_cRSNRPercent; 
+				case EAlarmSourceValueType.SourceExtendedDiagnostics:
+					SourceItemId.Value =  EChannelAlarmSourceRid.YSCN; 
 					break;
 
 				default:
-					SourceItemId.Value =  EChannelAlarmSourceRid.None; 
+					SourceItemId.Value =  EChannelAlarmSourceRid.Unknown; 
 					break;
 			}
 		}
@@ -307,7 +307,7 @@ namespace LordeNo.Logic
 			EChannelAlarmSourceRid rid;
 			// Parsing ignores case; a stored name that is empty or unknown reads as None.
 			if( !Enum.TryParse( m_Alarm.SourceItemId.Value, true, out rid ) )
-				return EChannelAlarmSourceRid.None;
+				return EChannelAlarmSourceRid.Unknown;
 
 			return rid;
 		}
@@ -315,7 +315,7 @@ namespace LordeNo.Logic
 		private void SetSourceRid( EChannelAlarmSourceRid sourceRid )
 		{
 			// None is never written back, so an alarm with a source keeps it.
-			if( sourceRid == EChannelAlarmSourceRid.None )
+			if( sourceRid == EChannelAlarmSourceRid.Unknown )
 				return;
 
 			m_Alarm.SourceItemId.Value = Enum.GetName( typeof( LordeNo.Contracts.DataSource.EChannelAlarmSourceRid ), sourceRid );
@@ -325,10 +325,10 @@ namespace LordeNo.Logic
 		{
 			// When the alarm is enabled without a source item, Soundspeed becomes the default so
 			// that units and bounds can be worked out.
-			if( SourceItemId.Value != EChannelAlarmSourceRid.None )
+			if( SourceItemId.Value != EChannelAlarmSourceRid.Unknown )
 				return;
 
-			SourceItemId.Value = EChannelAlarmSourceRid.Soundspeed;
+			SourceItemId.Value = EChannelAlarmSourceRid.CFLU;
 		}
 
 		private void UpdateValuesDependsOnSourceUnit()

@@ -38,7 +38,7 @@ namespace LordeNo.Logic
             // Pulse value and width apply only to an active output whose source category is energy
             // pulse.
             Rule.IfRelevantAndTrue(IsActive).And
-                .IfRelevantAndEquals(Source.SourceCategory, ESourceCategory.EnergyPulse)
+                .IfRelevantAndEquals(Source.SourceCategory, ESourceCategory.SourceImpulse)
                 .SetRelevant(ImpulseScaling.PulseValue, ImpulseScaling.PulseWidth);
 
             // The idle contact state matters only when an active output takes an error status.

@@ -145,19 +145,19 @@ namespace LordeNo.Logic
 
 		public static readonly EInputLinkageType[] InputLinkageTypes = new[]
 		{
-			EInputLinkageType.FlowVelocity,
-			EInputLinkageType.VolumeFlow,
-			EInputLinkageType.MassFlow,
-			EInputLinkageType.EnergyFlow,
-			EInputLinkageType.Volume,
-			EInputLinkageType.Mass,
-			EInputLinkageType.Energy,
-			EInputLinkageType.ReynoldsNumber,
-			EInputLinkageType.ProfileFactor, 
-			EInputLinkageType.SoundSpeed,
-			EInputLinkageType.Analytics,
-			EInputLinkageType.Temperature,
-			EInputLinkageType.Level
+			EInputLinkageType.PTF_,
+			EInputLinkageType.PTX_,
+			EInputLinkageType.PPF_,
+			EInputLinkageType.PPX_,
+			EInputLinkageType.PROH,
+			EInputLinkageType.PVK_,
+			EInputLinkageType.PVD_,
+			EInputLinkageType.PGCF,
+			EInputLinkageType.MCI1, 
+			EInputLinkageType.MCI2,
+			EInputLinkageType.MCI3,
+			EInputLinkageType.MCI4,
+			EInputLinkageType.FluidSelector
 		};
 
 		public static readonly ERemoteActionType[] RemoteActionTypes = new[]

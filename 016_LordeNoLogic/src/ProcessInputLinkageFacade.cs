@@ -65,12 +65,12 @@ namespace LordeNo.Logic
 			// linkage already exists in the container; the paired heat flow rule is only added
 			// when it was found.
 			m_MeasuredByInputFluidTemperature = null;
-			if (EInputLinkageType.LinkAuxTemperature1 == type)
+			if (EInputLinkageType.PTX_ == type)
 			{
 				// The lookup sees only linkages added before this one, so the fluid temperature
 				// linkage must be created ahead of the aux temperature linkage for the pairing to
 				// work.
-				ILogicInputLinkage logicInputLinkage = container.InputLinkages.FirstOrDefault((ILogicInputLinkage l) => l.Type == EInputLinkageType.LinkTemperature);
+				ILogicInputLinkage logicInputLinkage = container.InputLinkages.FirstOrDefault((ILogicInputLinkage l) => l.Type == EInputLinkageType.PTF_);
 				if (logicInputLinkage != null)
 				{
 					m_MeasuredByInputFluidTemperature = logicInputLinkage.MeasuredByInput;
@@ -105,7 +105,7 @@ namespace LordeNo.Logic
 			    .And.IfRelevantAndEqualsNot(m_FieldbusSettings.BusMode, EBusMode.HART_PV)
 			    .SetError(() => LordeNo.Localization.UI.UI.SetupViewToolTipErrorActiveLinkHartBusRule, MeasuredByInput);
 			Rule.IfRelevantAndEquals(m_PrimaryMeasure, EPrimaryResultId.ThermalFlow)
-			    .And.IfConstantlyTrue(Type == EInputLinkageType.LinkTemperature || EInputLinkageType.LinkAuxTemperature1 == Type)
+			    .And.IfConstantlyTrue(Type == EInputLinkageType.PTF_ || EInputLinkageType.PTX_ == Type)
 			    .And.IfIrrelevantOrEmptyString(m_MeasuredByInput)
 			    .SetError(() => LordeNo.Localization.UI.UI.SetupViewToolTipErrorActiveLinkHeatFlowMeasureRule, IsEnabled, MeasuredByInput);
 			if (m_MeasuredByInputFluidTemperature != null)
@@ -113,16 +113,16 @@ namespace LordeNo.Logic
 				// Heat flow needs at least one measured temperature: fluid and aux temperature may
 				// not both be fixed values.
 				Rule.IfRelevantAndEquals(m_PrimaryMeasure, EPrimaryResultId.ThermalFlow)
-				    .And.IfConstantlyTrue(Type == EInputLinkageType.LinkTemperature || EInputLinkageType.LinkAuxTemperature1 == Type)
+				    .And.IfConstantlyTrue(Type == EInputLinkageType.PTF_ || EInputLinkageType.PTX_ == Type)
 				    .And.IfRelevantAndEquals(m_MeasuredByInput, InputLinkages.FixedValue)
 				    .And.IfRelevantAndEquals(m_MeasuredByInputFluidTemperature, InputLinkages.FixedValue)
 				    .SetError(() => LordeNo.Localization.UI.UI.SetupViewToolTipErrorActiveLinkHeatFlowMeasureRule, m_MeasuredByInput, m_MeasuredByInputFluidTemperature);
 			}
-			Rule.IfConstantlyTrue(Type == EInputLinkageType.LinkFluidSelection)
+			Rule.IfConstantlyTrue(Type == EInputLinkageType.FluidSelector)
 			    .And.IfRelevantAndEquals(m_FluidSelectionMode, EFluidSelectionMode.DigitalInput)
 			    .And.IfIrrelevantOrEmptyString(MeasuredByInput)
 			    .SetError(() => LordeNo.Localization.UI.UI.SetupViewToolTipErrorActiveLinkFluidSelectionRule, MeasuredByInput, IsEnabled);
-			if (Type == EInputLinkageType.LinkTemperature)
+			if (Type == EInputLinkageType.PTF_)
 			{
 				// Watch makes the rule re-run when fluid selection mode or enabled state changes,
 				// since the fluid check is a method and not a watched value.
@@ -189,21 +189,21 @@ namespace LordeNo.Logic
 			EInputLinkageType inputLinkageType = Type;
 			switch (inputLinkageType)
 			{
-				case EInputLinkageType.LinkPressure:
-				case EInputLinkageType.LinkAuxPressure1:
+				case EInputLinkageType.PPF_:
+				case EInputLinkageType.PPX_:
 					return new GPP[] { GPP.Pressure };
-				case EInputLinkageType.LinkTemperature:
-				case EInputLinkageType.LinkAuxTemperature1:
+				case EInputLinkageType.PTF_:
+				case EInputLinkageType.PTX_:
 					return new GPP[] { GPP.Temperature };
-				case EInputLinkageType.LinkDensity:
+				case EInputLinkageType.PROH:
 					return new GPP[] { GPP.Density };
-				case EInputLinkageType.LinkKinematicViscosity:
+				case EInputLinkageType.PVK_:
 					return new GPP[] { GPP.ViscosityKIN };
-				case EInputLinkageType.LinkDynamicViscosity:
+				case EInputLinkageType.PVD_:
 					return new GPP[] { GPP.ViscosityDYN };
-				case EInputLinkageType.LinkCompressiblityFactor:
+				case EInputLinkageType.PGCF:
 					return new GPP[] { GPP.GasCompFactor };
-				case EInputLinkageType.LinkFluidSelection:
+				case EInputLinkageType.FluidSelector:
 					return new GPP[] { GPP.FluidIndex };
 				default:
 					return (from p in Enum.GetValues(typeof(GPP)).OfType<GPP>() select p).ToArray();

@@ -80,21 +80,21 @@ namespace LordeNo.Logic
 		{
 			switch (type)
 			{
-				case EInputLinkageType.LinkTemperature: return LordeNo.Localization.Setup.Setup.MeasuringPointInputLinkagesFluidTemperatureToolTip;
-				case EInputLinkageType.LinkAuxTemperature1: return LordeNo.Localization.Setup.Setup.MeasuringPointInputLinkagesAuxTemperatureToolTip;
-				case EInputLinkageType.LinkPressure: return LordeNo.Localization.Setup.Setup.MeasuringPointInputLinkagesFluidPressureToolTip;
-				case EInputLinkageType.LinkAuxPressure1: return LordeNo.Localization.Setup.Setup.MeasuringPointInputLinkagesAuxPressureToolTip;
-				case EInputLinkageType.LinkDensity: return LordeNo.Localization.Setup.Setup.MeasuringPointInputLinkagesDensityToolTip;
-				case EInputLinkageType.LinkKinematicViscosity: return LordeNo.Localization.Setup.Setup.MeasuringPointInputLinkagesKinematicViscosityToolTip;
-				case EInputLinkageType.LinkDynamicViscosity: return LordeNo.Localization.Setup.Setup.MeasuringPointInputLinkagesDynamicViscosityToolTip;
-				case EInputLinkageType.LinkCompressiblityFactor: return LordeNo.Localization.Setup.Setup.MeasuringPointInputLinkagesCompressibilityCoefToolTip;
+				case EInputLinkageType.PTF_: return LordeNo.Localization.Setup.Setup.MeasuringPointInputLinkagesFluidTemperatureToolTip;
+				case EInputLinkageType.PTX_: return LordeNo.Localization.Setup.Setup.MeasuringPointInputLinkagesAuxTemperatureToolTip;
+				case EInputLinkageType.PPF_: return LordeNo.Localization.Setup.Setup.MeasuringPointInputLinkagesFluidPressureToolTip;
+				case EInputLinkageType.PPX_: return LordeNo.Localization.Setup.Setup.MeasuringPointInputLinkagesAuxPressureToolTip;
+				case EInputLinkageType.PROH: return LordeNo.Localization.Setup.Setup.MeasuringPointInputLinkagesDensityToolTip;
+				case EInputLinkageType.PVK_: return LordeNo.Localization.Setup.Setup.MeasuringPointInputLinkagesKinematicViscosityToolTip;
+				case EInputLinkageType.PVD_: return LordeNo.Localization.Setup.Setup.MeasuringPointInputLinkagesDynamicViscosityToolTip;
+				case EInputLinkageType.PGCF: return LordeNo.Localization.Setup.Setup.MeasuringPointInputLinkagesCompressibilityCoefToolTip;
 				// The four aux inputs share one format string and differ only by the index, 1 to
 				// 4.
-				case EInputLinkageType.LinkAuxInput1: return string.Format(LordeNo.Localization.Setup.Setup.MeasuringPointInputLinkagesAuxInputToolTip, 1);
-				case EInputLinkageType.LinkAuxInput2: return string.Format(LordeNo.Localization.Setup.Setup.MeasuringPointInputLinkagesAuxInputToolTip, 2);
-				case EInputLinkageType.LinkAuxInput3: return string.Format(LordeNo.Localization.Setup.Setup.MeasuringPointInputLinkagesAuxInputToolTip, 3);
-				case EInputLinkageType.LinkAuxInput4: return string.Format(LordeNo.Localization.Setup.Setup.MeasuringPointInputLinkagesAuxInputToolTip, 4);
-				case EInputLinkageType.LinkFluidSelection: return LordeNo.Localization.Setup.Setup.MeasuringPointInputLinkagesFluidSelectorToolTip;
+				case EInputLinkageType.MCI1: return string.Format(LordeNo.Localization.Setup.Setup.MeasuringPointInputLinkagesAuxInputToolTip, 1);
+				case EInputLinkageType.MCI2: return string.Format(LordeNo.Localization.Setup.Setup.MeasuringPointInputLinkagesAuxInputToolTip, 2);
+				case EInputLinkageType.MCI3: return string.Format(LordeNo.Localization.Setup.Setup.MeasuringPointInputLinkagesAuxInputToolTip, 3);
+				case EInputLinkageType.MCI4: return string.Format(LordeNo.Localization.Setup.Setup.MeasuringPointInputLinkagesAuxInputToolTip, 4);
+				case EInputLinkageType.FluidSelector: return LordeNo.Localization.Setup.Setup.MeasuringPointInputLinkagesFluidSelectorToolTip;
 				// Types without a tooltip get an empty description.
 				default: return string.Empty;
 			}

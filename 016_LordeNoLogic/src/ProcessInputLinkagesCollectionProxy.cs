@@ -72,32 +72,32 @@ namespace LordeNo.Logic
         {
             switch (type)
             {
-                case LordeNo.Contracts.Logic.EInputLinkageType.FluidTemp:
+                case LordeNo.Contracts.Logic.EInputLinkageType.PTF_:
 
                     return physicalChannel.InputLinkageFluidTemp;
-                case LordeNo.Contracts.Logic.EInputLinkageType.FluidTempAux:
+                case LordeNo.Contracts.Logic.EInputLinkageType.PTX_:
                     return physicalChannel.InputLinkageFluidTempAux;
-                case LordeNo.Contracts.Logic.EInputLinkageType.FluidPressure:
+                case LordeNo.Contracts.Logic.EInputLinkageType.PPF_:
                     return physicalChannel.InputLinkageFluidPressure;
-                case LordeNo.Contracts.Logic.EInputLinkageType.FluidPressureAux:
+                case LordeNo.Contracts.Logic.EInputLinkageType.PPX_:
                     return physicalChannel.InputLinkageFluidPressureAux;
-                case LordeNo.Contracts.Logic.EInputLinkageType.FluidDensity:
+                case LordeNo.Contracts.Logic.EInputLinkageType.PROH:
                     return physicalChannel.InputLinkageFluidDensity;
-                case LordeNo.Contracts.Logic.EInputLinkageType.FluidViscosity:
+                case LordeNo.Contracts.Logic.EInputLinkageType.PVK_:
                     return physicalChannel.InputLinkageFluidViscosity;
-                case LordeNo.Contracts.Logic.EInputLinkageType.FluidViscosityDyn:
+                case LordeNo.Contracts.Logic.EInputLinkageType.PVD_:
                     return physicalChannel.InputLinkageFluidViscosityDyn;
-                case LordeNo.Contracts.Logic.EInputLinkageType.GasCompFactor:
+                case LordeNo.Contracts.Logic.EInputLinkageType.PGCF:
                     return physicalChannel.InputLinkageGasCompFactor;
-                case LordeNo.Contracts.Logic.EInputLinkageType.Common1:
+                case LordeNo.Contracts.Logic.EInputLinkageType.MCI1:
                     return physicalChannel.InputLinkageCommon1;
-                case LordeNo.Contracts.Logic.EInputLinkageType.Common2:
+                case LordeNo.Contracts.Logic.EInputLinkageType.MCI2:
                     return physicalChannel.InputLinkageCommon2;
-                case LordeNo.Contracts.Logic.EInputLinkageType.Common3:
+                case LordeNo.Contracts.Logic.EInputLinkageType.MCI3:
                     return physicalChannel.InputLinkageCommon3;
-                case LordeNo.Contracts.Logic.EInputLinkageType.Common4:
+                case LordeNo.Contracts.Logic.EInputLinkageType.MCI4:
                     return physicalChannel.InputLinkageCommon4;
-				case LordeNo.Contracts.Logic.EInputLinkageType.FluidSelection:
+				case LordeNo.Contracts.Logic.EInputLinkageType.FluidSelector:
 					return physicalChannel.InputLinkageFluidSelection;
                 // Unlisted types fall back to Common1, so two proxies can end up sharing one data
                 // source linkage.

@@ -192,55 +192,55 @@ namespace LordeNo.Logic
 
             if (ProcessOutputSources.AlarmStatus.Contains(rid))
             {
-                return ESourceCategory.AlarmStatus;
+                return ESourceCategory.SourceAlarmStatus;
             }
 
             if (ProcessOutputSources.FlowMoment.Contains(rid))
             {
-                return ESourceCategory.FlowMoment;
+                return ESourceCategory.SourceFlowMoment;
             }
 
             if (ProcessOutputSources.Hpi.Contains(rid))
             {
-                return ESourceCategory.Hpi;
+                return ESourceCategory.SourceHpi;
             }
 
             if (ProcessOutputSources.Impulse.Contains(rid))
             {
-                return ESourceCategory.Impulses;
+                return ESourceCategory.SourceImpulse;
             }
 
             if (ProcessOutputSources.MiscInfo.Contains(rid))
             {
-                return ESourceCategory.MiscInfo;
+                return ESourceCategory.SourceMiscInfo;
             }
 
             if (ProcessOutputSources.Properties.Contains(rid))
             {
-                return ESourceCategory.Properties;
+                return ESourceCategory.SourceProperties;
             }
 
             if (ProcessOutputSources.SignalDiagnostics.Contains(rid))
             {
-                return ESourceCategory.SignalDiag;
+                return ESourceCategory.SourceSignalDiagnostics;
             }
 
             if (ProcessOutputSources.Soundspeed.Contains(rid))
             {
-                return ESourceCategory.Soundspeed;
+                return ESourceCategory.SourceSoundspeed;
             }
 
             if (ProcessOutputSources.Totalizing.Contains(rid))
             {
-                return ESourceCategory.Totalizing;
+                return ESourceCategory.SourceTotalizing;
             }
 
             if (ProcessOutputSources.ExtendedDiagnostics.Contains(rid))
             {
-                return ESourceCategory.ExtDiagnostics;
+                return ESourceCategory.SourceExtendedDiagnostics;
             }
 
-            return ESourceCategory.Undefined;
+            return ESourceCategory.SourceNoSource;
         }
 
         #endregion       
@@ -256,39 +256,39 @@ namespace LordeNo.Logic
         {
             switch (m_SourceCategory.Value)
             {
-                case ESourceCategory.AlarmStatus:
-                    m_ItemRid.Value = EProcessOutputSourceRid.AlarmStatus;
+                case ESourceCategory.SourceAlarmStatus:
+                    m_ItemRid.Value = EProcessOutputSourceRid.R1__;
                     break;
-                case ESourceCategory.FlowMoment:
-                    m_ItemRid.Value = EProcessOutputSourceRid.FlowMoment;
+                case ESourceCategory.SourceFlowMoment:
+                    m_ItemRid.Value = EProcessOutputSourceRid.FSTR;
                     break;
-                case ESourceCategory.Hpi:
-                    m_ItemRid.Value = EProcessOutputSourceRid.HpiResultStatus;
+                case ESourceCategory.SourceHpi:
+                    m_ItemRid.Value = EProcessOutputSourceRid.HCBC;
                     break;
-                case ESourceCategory.Impulses:
-                    m_ItemRid.Value = EProcessOutputSourceRid.Impulses;
+                case ESourceCategory.SourceImpulse:
+                    m_ItemRid.Value = EProcessOutputSourceRid.IVA_;
                     break;
-                case ESourceCategory.MiscInfo:
-                    m_ItemRid.Value = EProcessOutputSourceRid.TotInCorrStatusDep;
+                case ESourceCategory.SourceMiscInfo:
+                    m_ItemRid.Value = EProcessOutputSourceRid.MCI1;
                     break;
-                case ESourceCategory.Properties:
-                    m_ItemRid.Value = EProcessOutputSourceRid.MeasuredDensity;
+                case ESourceCategory.SourceProperties:
+                    m_ItemRid.Value = EProcessOutputSourceRid.PROH;
                     break;
-                case ESourceCategory.SignalDiag:
-                    m_ItemRid.Value = EProcessOutputSourceRid.MeasuredVarOfGain;
+                case ESourceCategory.SourceSignalDiagnostics:
+                    m_ItemRid.Value = EProcessOutputSourceRid.SGAI;
                     break;
-                case ESourceCategory.Soundspeed:
-                    m_ItemRid.Value = EProcessOutputSourceRid.Accoustic;
+                case ESourceCategory.SourceSoundspeed:
+                    m_ItemRid.Value = EProcessOutputSourceRid.CFLU;
                     break;
-                case ESourceCategory.Totalizing:
-                    m_ItemRid.Value = EProcessOutputSourceRid.IncrementalMass;
+                case ESourceCategory.SourceTotalizing:
+                    m_ItemRid.Value = EProcessOutputSourceRid.QMP_;
                     break;
-                case ESourceCategory.ExtDiagnostics:
-                    m_ItemRid.Value = EProcessOutputSourceRid.ExtendedDiagnostics;
+                case ESourceCategory.SourceExtendedDiagnostics:
+                    m_ItemRid.Value = EProcessOutputSourceRid.YVCH;
                     break;
-                case ESourceCategory.Undefined:
+                case ESourceCategory.SourceNoSource:
                 default:
-                    m_ItemRid.Value = EProcessOutputSourceRid.Undefined;
+                    m_ItemRid.Value = EProcessOutputSourceRid.Unknown;
                     break;
             }        
         }        
@@ -310,7 +310,7 @@ namespace LordeNo.Logic
 
             // Only alarm-status sources have a linked alarm; for any other category the alarm
             // stays null.
-            if(ESourceCategory.AlarmStatus != m_SourceCategory.Value)
+            if(ESourceCategory.SourceAlarmStatus != m_SourceCategory.Value)
             {
                 return;
             }
@@ -370,7 +370,7 @@ namespace LordeNo.Logic
         private void AddAllRules()
         {
             // Flags an HPI category chosen while the HPI measurement is off.
-            Rule.IfRelevantAndFalse(m_IsHpiMeasure).And.IfRelevantAndEquals(SourceCategory, ESourceCategory.Hpi).SetError(() => UI.SetupViewToolTipErrorHpiOutputSource, m_SourceCategory);
+            Rule.IfRelevantAndFalse(m_IsHpiMeasure).And.IfRelevantAndEquals(SourceCategory, ESourceCategory.SourceHpi).SetError(() => UI.SetupViewToolTipErrorHpiOutputSource, m_SourceCategory);
 
             Rule.IfRelevantAndTrue(m_IsActive).SetRelevant(ChannelId);
             Rule.IfRelevantAndTrue(m_IsActive).SetRelevant(SourceCategory);
@@ -409,7 +409,7 @@ namespace LordeNo.Logic
             // The rule watches the alarm's IsEnabled, so turning the alarm on or off updates the
             // error without rebuilding the rule. Watch(ItemRid) re-evaluates it when the item
             // changes.
-            m_LinkedAlarmActiveRule = Rule.IfRelevantAndTrue(m_IsActive).And.IfRelevantAndEquals(SourceCategory, ESourceCategory.AlarmStatus).And.IfRelevantAndFalse(m_LinkedAlarm.IsEnabled).And.Watch(ItemRid).SetError(() => UI.SetupViewToolTipErrorActiveAlarmRule, m_ItemRid);
+            m_LinkedAlarmActiveRule = Rule.IfRelevantAndTrue(m_IsActive).And.IfRelevantAndEquals(SourceCategory, ESourceCategory.SourceAlarmStatus).And.IfRelevantAndFalse(m_LinkedAlarm.IsEnabled).And.Watch(ItemRid).SetError(() => UI.SetupViewToolTipErrorActiveAlarmRule, m_ItemRid);
         }
 
         #endregion

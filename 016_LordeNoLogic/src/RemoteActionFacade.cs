@@ -262,7 +262,7 @@ namespace LordeNo.Logic
 			}
 
 			m_LinkedAlarmMeasurandFlowBasedRule
-				= Rule.IfRelevantAndEqualsAny(LinkedAlarm.SourceCategory, EAlarmSourceValueType.MeasurandFlow, EAlarmSourceValueType.TotalizerFlow)
+				= Rule.IfRelevantAndEqualsAny(LinkedAlarm.SourceCategory, EAlarmSourceValueType.SourceFlowMoment, EAlarmSourceValueType.SourceTotalizing)
 					.SetError(() => UI.SetupViewToolTipErrorAlarmMeasurandFlowOrTotalizer, LinkedAlarm.SourceCategory, m_ActivatedBy);
 		}
 		

@@ -27,7 +27,7 @@ namespace LordeNo.Logic.Models.Setup.Pins
         {
             Rule
                 .IfRelevantAndTrue(IsActive)
-                .And.IfRelevantAndEquals(Source.SourceCategory, ESourceCategory.Impulse)
+                .And.IfRelevantAndEquals(Source.SourceCategory, ESourceCategory.SourceImpulse)
                 .SetRelevant(Scaling.PulsesPerUnit);
 
             base.AddRules();

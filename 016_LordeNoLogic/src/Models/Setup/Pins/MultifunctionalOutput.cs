@@ -32,7 +32,7 @@ namespace LordeNo.Logic.Models.Setup.Pins
         {
             Rule
                 .IfRelevantAndTrue(IsActive)
-                .And.IfRelevantAndEquals(Source.SourceCategory, ESourceCategory.Impulse)
+                .And.IfRelevantAndEquals(Source.SourceCategory, ESourceCategory.SourceImpulse)
                 .SetRelevant(Scaling.CombiMode)
                 ;
 
@@ -40,7 +40,7 @@ namespace LordeNo.Logic.Models.Setup.Pins
             // source.
             Rule
                 .IfRelevantAndTrue(IsActive)
-                .And.IfRelevantAndEquals(Source.SourceCategory, ESourceCategory.Impulse)
+                .And.IfRelevantAndEquals(Source.SourceCategory, ESourceCategory.SourceImpulse)
                 .And.IfRelevantAndEqualsAny(Scaling.CombiMode, new KombiMode[] { KombiMode.Frequency, KombiMode.Pulse })
                 .SetRelevant(ImpulseScaling.PulseValue, ImpulseScaling.PulseWidth)
                 ;
@@ -48,7 +48,7 @@ namespace LordeNo.Logic.Models.Setup.Pins
             // Pulses per unit applies only in FrequencyPulse combi mode.
             Rule
                 .IfRelevantAndTrue(IsActive)
-                .And.IfRelevantAndEquals(Source.SourceCategory, ESourceCategory.Impulse)
+                .And.IfRelevantAndEquals(Source.SourceCategory, ESourceCategory.SourceImpulse)
                 .And.IfRelevantAndEqualsAny(Scaling.CombiMode, new KombiMode[] { KombiMode.FrequencyPulse })
                 .SetRelevant(Scaling.PulsesPerUnit)
                 ;
