@@ -29,6 +29,7 @@ namespace LordeNo.Contracts.DataSource
     AnalogOutput,
     Profinet,
     ProfinetAndProfibus,
-    EtherNetIp
+    EtherNetIp,
+    MQTT,
   }
 }

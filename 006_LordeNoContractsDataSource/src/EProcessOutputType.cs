@@ -11,6 +11,12 @@ namespace LordeNo.Contracts.DataSource
     Frequency = 3,
     Binary = 4,
     FieldBus = 5,
-    BinaryCombi = 6
+    BinaryCombi = 6,
+    ClampOn,
+    Temperature,
+    Pressure,
+    AnalyticValue,
+    Energy,
+    Mass,
   }
 }

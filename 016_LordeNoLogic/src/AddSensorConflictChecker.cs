@@ -98,8 +98,8 @@ namespace LordeNo.Logic
                 var type = remoteAction.Type;
                 // These two types are never carried over. They are only switched off along with
                 // the rest of the source channel.
-                if (type != ERemoteActionType.CurveReposition
-                    && type != ERemoteActionType.AutoImpulseWidth)
+                if (type != ERemoteActionType.ActivateFastFood
+                    && type != ERemoteActionType.NoCalcChanUse)
                 {
                     // Targets are matched by type, so only the first target of each type gets the
                     // settings, and only ActivatedBy is copied.

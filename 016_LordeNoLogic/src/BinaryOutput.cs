@@ -43,7 +43,7 @@ namespace LordeNo.Logic
 
             // The idle contact state matters only when an active output takes an error status.
             Rule.IfRelevantAndTrue(IsActive).And
-                .IfRelevantAndEquals(Source.TakeStatus, EProcessOutputSourceTakeStatus.Error)
+                .IfRelevantAndEquals(Source.TakeStatus, EProcessOutputSourceTakeStatus.OutputSourceTakeStatus)
                 .SetRelevant(IdleStateIsNormallyOpen);
         }
     }

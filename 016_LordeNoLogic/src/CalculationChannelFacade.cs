@@ -187,11 +187,11 @@ namespace LordeNo.Logic
 
 				if (isDifference && index == 1)
 				{
-					sourceChannel.SignHandling.Value = ESignHandlingType.Minus;
+					sourceChannel.SignHandling.Value = ESignHandlingType.NegateValue;
 				}
 				else
 				{
-					sourceChannel.SignHandling.Value = ESignHandlingType.Addition;
+					sourceChannel.SignHandling.Value = ESignHandlingType.KeepSign;
 				}
 
 				index++;

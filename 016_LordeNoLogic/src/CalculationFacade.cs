@@ -188,17 +188,17 @@ namespace LordeNo.Logic
 
 				var value = sourceChannel.ChannelId.Value;
 
-				if (ECalculationType.SourceChannelA == m_CalculationType.Value)
+				if (ECalculationType.SpecialCalculation == m_CalculationType.Value)
 				{
 					switch (sourceChannel.SignHandling.Value)
 					{
-						case ESignHandlingType.Minus:
+						case ESignHandlingType.NegateValue:
 							value = string.Format("- {0}", sourceChannel.ChannelId.Value);
 							break;
-						case ESignHandlingType.Absolute:
+						case ESignHandlingType.ForcePositiveValue:
 							value = string.Format("- |{0}|", sourceChannel.ChannelId.Value);
 							break;
-						case ESignHandlingType.NoChange:
+						case ESignHandlingType.KeepSign:
 							value = string.Format("|{0}|", sourceChannel.ChannelId.Value);
 							break;
 					}
@@ -220,9 +220,9 @@ namespace LordeNo.Logic
 				return result;
 			}
 
-			if (ECalculationType.Difference == m_CalculationType.Value
-				|| ECalculationType.Average == m_CalculationType.Value
-				|| ECalculationType.SourceChannelA == m_CalculationType.Value && m_IsMean.Value)
+			if (ECalculationType.MeanWithAnd == m_CalculationType.Value
+				|| ECalculationType.MeanWithOr == m_CalculationType.Value
+				|| ECalculationType.SpecialCalculation == m_CalculationType.Value && m_IsMean.Value)
 			{
 				if (result.Length > 1)
 				{
@@ -232,13 +232,13 @@ namespace LordeNo.Logic
 
 			switch (m_CalculationType.Value)
 			{
-				case ECalculationType.Difference:
+				case ECalculationType.MeanWithAnd:
 					result = string.Format("{0} / {1}", result, index);
 					break;
-				case ECalculationType.Average:
+				case ECalculationType.MeanWithOr:
 					result = string.Format("{0} / n", result);
 					break;
-				case ECalculationType.SourceChannelA:
+				case ECalculationType.SpecialCalculation:
 					if (m_IsMean.Value)
 					{
 						// When failed inputs are ignored the count of valid inputs varies, so "n"
@@ -261,11 +261,11 @@ namespace LordeNo.Logic
 				item => UpdateCalculationFunction());
 
 			Rule.IfRelevantAndEqualsNot(m_CalculationType,
-					ECalculationType.SourceChannelA)
+					ECalculationType.SpecialCalculation)
 				.SetReadOnly(m_IsMean);
 
 			Rule.IfRelevantAndEqualsNot(m_CalculationType,
-					ECalculationType.SourceChannelA)
+					ECalculationType.SpecialCalculation)
 				.SetReadOnly(m_IgnoreFailInput);
 
 			Rule.IfRelevantAndTrue(m_IsMean)
@@ -273,7 +273,7 @@ namespace LordeNo.Logic
 
 			// Average always ignores failed inputs, matching the "/ n" divisor used for that type.
 			Rule.IfRelevantAndEquals(m_CalculationType,
-				ECalculationType.Average)
+				ECalculationType.MeanWithOr)
 				.SetTrue(m_IgnoreFailInput);
 		}
 	}

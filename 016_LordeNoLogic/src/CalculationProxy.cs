@@ -228,7 +228,7 @@ namespace LordeNo.Logic
         /// </summary>
         private bool GetIsMean()
         {
-            return m_CalculationType.Value != ECalculationType.Add || m_SourceCalculation.IsMean.Value;
+            return m_CalculationType.Value != ECalculationType.SpecialCalculation || m_SourceCalculation.IsMean.Value;
         }
 
         /// <summary>
@@ -237,12 +237,12 @@ namespace LordeNo.Logic
         /// </summary>
         private bool GetIgnoreFailInputs()
         {
-            if (m_CalculationType.Value == ECalculationType.Add)
+            if (m_CalculationType.Value == ECalculationType.SpecialCalculation)
             {
                 return m_SourceCalculation.IsIgnoreFailInput.Value;
             }
              
-            if (ECalculationType.Subtract == m_CalculationType.Value)
+            if (ECalculationType.MeanWithAnd == m_CalculationType.Value)
             {
                 return false;
             }
@@ -264,19 +264,19 @@ namespace LordeNo.Logic
                 {
                     var signedChannel = calcSourceChannelproxy.ChannelId.Value;
 
-                    if (m_CalculationType.Value == ECalculationType.Add)
+                    if (m_CalculationType.Value == ECalculationType.SpecialCalculation)
                     {
                         // Sign handling only affects the text for Add; other types show the plain
                         // channel id.
                         switch(calcSourceChannelproxy.SignHandling.Value)
                         {
-                            case ESignHandlingType.Minus:
+                            case ESignHandlingType.NegateValue:
                                 signedChannel = string.Format("- {0}", calcSourceChannelproxy.ChannelId.Value);
                                 break;
-                            case ESignHandlingType.Absolute:
+                            case ESignHandlingType.ForcePositiveValue:
                                 signedChannel = string.Format("|{0}|", calcSourceChannelproxy.ChannelId.Value);
                                 break;
-                            case ESignHandlingType.MinusAbsolute:
+                            case ESignHandlingType.ForceNegativeValue:
                                 signedChannel = string.Format("- |{0}|", calcSourceChannelproxy.ChannelId.Value);
                                 break;
                         }
@@ -299,8 +299,8 @@ namespace LordeNo.Logic
                 return calcFct;
             }
 
-            if (ECalculationType.Subtract == m_CalculationType.Value || ECalculationType.Multiply == m_CalculationType.Value ||
-                m_CalculationType.Value == ECalculationType.Add && this.m_IsMean.Value)
+            if (ECalculationType.MeanWithAnd == m_CalculationType.Value || ECalculationType.MeanWithOr == m_CalculationType.Value ||
+                m_CalculationType.Value == ECalculationType.SpecialCalculation && this.m_IsMean.Value)
             {
                 // Brackets are skipped only for text of one character, so a single named channel
                 // is still bracketed.
@@ -312,14 +312,14 @@ namespace LordeNo.Logic
 
             switch (m_CalculationType.Value)
             {
-                case ECalculationType.Subtract:
+                case ECalculationType.MeanWithAnd:
                     // Subtract divides by the counted channels, for example "(A - B) / 2".
                     calcFct = string.Format("{0} / {1}", calcFct, calcChannelNr);
                     break;
-                case ECalculationType.Multiply:
+                case ECalculationType.MeanWithOr:
                     calcFct = string.Format("{0} / n", calcFct);
                     break;
-                case ECalculationType.Add:
+                case ECalculationType.SpecialCalculation:
                     if (m_IsMean.Value)
                     {
                         // When failed inputs are ignored the divisor is not fixed, so it is shown

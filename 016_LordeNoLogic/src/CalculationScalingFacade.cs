@@ -75,7 +75,7 @@ namespace LordeNo.Logic
 		private void AddAllRules()
 		{
 			Rule.IfRelevantAndEqualsNot(m_Container.CalculationType,
-					ECalculationType.SourceChannelA)
+					ECalculationType.SpecialCalculation)
 				.SetReadOnly(m_IsEnabled);
 
 			Rule.IfRelevantAndTrue(m_IsEnabled)

@@ -64,13 +64,13 @@ namespace LordeNo.Logic
 			base.AddRules();
 
 			Rule.IfRelevantAndEquals(m_ChannelCalculation.CalculationType,
-					ECalculationType.SourceChannelA)
+					ECalculationType.SpecialCalculation)
 				.SetRelevant(m_SignHandling);
 
 			// For any type other than SourceChannelA the slots are filled by code, so both fields
 			// are read-only.
 			Rule.IfRelevantAndEqualsNot(m_ChannelCalculation.CalculationType,
-					ECalculationType.SourceChannelA)
+					ECalculationType.SpecialCalculation)
 				.SetReadOnly(m_SignHandling, m_ChannelId);
 
 

@@ -35,7 +35,7 @@ namespace LordeNo.Logic
             // unlike for binary outputs.
             foreach (IProcessOutput physicalProcessOutput in processOutputs)
             {
-                if (EProcessOutputType.Current == physicalProcessOutput.OutputType)
+                if (EProcessOutputType.CurrentLoop == physicalProcessOutput.OutputType)
                 {
                     var logicCurrentOutput = new CurrentOutput(this, physicalProcessOutput, logicSetup, isHpiMeasure, measurementTasks);
                     m_CurrentOutputs.Add(logicCurrentOutput);

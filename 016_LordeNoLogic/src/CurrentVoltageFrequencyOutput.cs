@@ -193,7 +193,7 @@ namespace LordeNo.Logic
             // initial value.
             Rule
                 .IfRelevantAndTrue(IsActive)
-                .And.IfRelevantAndEquals(Source.TakeStatus, EProcessOutputSourceTakeStatus.InitialValue)
+                .And.IfRelevantAndEquals(Source.TakeStatus, EProcessOutputSourceTakeStatus.OutputSourceTakeStatus)
                 .SetRelevant(IdleStateIsNormallyMin)
                 ;
 

@@ -257,7 +257,7 @@ namespace LordeNo.Logic
 			// Device address and BACnet MAC address share the one DeviceAddress register, so only
 			// the setter that matches the fitted bus writes it. With BACnet fitted this setter
 			// does nothing, and the other setter returns early otherwise.
-			if(EFieldbusType.BacNet == m_FieldbusType.Value)
+			if(EFieldbusType.Bacnet == m_FieldbusType.Value)
 			{
 				return;
 			}
@@ -270,7 +270,7 @@ namespace LordeNo.Logic
 
 		private void SetBacNetAddress(UInt32 value)
 		{
-			if(EFieldbusType.BacNet != m_FieldbusType.Value)
+			if(EFieldbusType.Bacnet != m_FieldbusType.Value)
 			{
 				return;
 			}
@@ -304,7 +304,7 @@ namespace LordeNo.Logic
 		private void AddAllRules()
 		{
 			// The four BACnet parameters apply only to a BACnet module.
-			Rule.IfRelevantAndEquals(m_FieldbusType, EFieldbusType.BacNet)
+			Rule.IfRelevantAndEquals(m_FieldbusType, EFieldbusType.Bacnet)
 				.SetEquipped(BacNetDeviceInstance,
 							 BacNetMacAddress,
 							 BacNetMaxInfoFrames,
@@ -313,18 +313,18 @@ namespace LordeNo.Logic
 			// them.
 			Rule.IfRelevantAndEqualsAny(m_FieldbusType, HandledFieldBusTypes.ToArray())
 				.SetEquipped(BusMode);
-			Rule.IfRelevantAndEqualsAny(m_FieldbusType, EFieldbusType.ModbusPlus, EFieldbusType.Profibus, EFieldbusType.SerialModbus, EFieldbusType.ModbusTcp)
+			Rule.IfRelevantAndEqualsAny(m_FieldbusType, EFieldbusType.MBus, EFieldbusType.Profibus, EFieldbusType.ModbusRtu, EFieldbusType.ModbusTcp)
 				.SetEquipped(DeviceAddress);
 			Rule.IfRelevantAndEquals(m_FieldbusType, EFieldbusType.ModbusTcp)
 				.SetEquipped(ModbusTcpPort, ModbusTcpPortType);
-			Rule.IfRelevantAndEqualsAny(m_FieldbusType, EFieldbusType.FedPU, EFieldbusType.SerialModbus, EFieldbusType.Hart)
+			Rule.IfRelevantAndEqualsAny(m_FieldbusType, EFieldbusType.PA, EFieldbusType.ModbusRtu, EFieldbusType.Hart)
 				.SetEquipped(IsWriteProtectionEnabled);
-			Rule.IfRelevantAndEqualsAny(m_FieldbusType, EFieldbusType.FedPU, EFieldbusType.SerialModbus)
+			Rule.IfRelevantAndEqualsAny(m_FieldbusType, EFieldbusType.PA, EFieldbusType.ModbusRtu)
 				.SetEquipped(IsSimulationModeEnabled);
 			// Inputs via bus needs both support from the communication equipment and a fitted
 			// module, meaning any type other than None.
 			Rule.IfRelevantAndTrue(m_IsInputsViaBusSupported)
-				.And.IfRelevantAndEqualsNot(m_FieldbusType, EFieldbusType.None)
+				.And.IfRelevantAndEqualsNot(m_FieldbusType, EFieldbusType.NotAvailable)
 				.SetEquipped(m_IsInputsViaBusEnabled);
 			// With a standard port type the port becomes read-only and is forced to 502, which
 			// matches GetPort.
@@ -347,12 +347,12 @@ namespace LordeNo.Logic
 		{
 			get
 			{
-				yield return EFieldbusType.FedHDW;
-				yield return EFieldbusType.ModbusPlus;
+				yield return EFieldbusType.FF;
+				yield return EFieldbusType.MBus;
 				yield return EFieldbusType.Profibus;
 				yield return EFieldbusType.ModbusTcp;
-				yield return EFieldbusType.FedPU;
-				yield return EFieldbusType.SerialModbus;
+				yield return EFieldbusType.PA;
+				yield return EFieldbusType.ModbusRtu;
 				yield return EFieldbusType.Hart;
 			}
 		}

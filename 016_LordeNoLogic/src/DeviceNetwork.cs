@@ -384,7 +384,7 @@ namespace LordeNo.Logic
         {
             // The fieldbus settings disappear when no fieldbus module is fitted; RS232 and debug
             // settings follow their own port equipment flags below.
-            Rule.IfRelevantAndEquals(m_CommunicationEquipment.FieldbusModule, EFieldbusType.None)
+            Rule.IfRelevantAndEquals(m_CommunicationEquipment.FieldbusModule, EFieldbusType.NotAvailable)
                 .SetNotEquipped(m_FieldbusInterface.Baudrate, m_FieldbusInterface.DataBits, m_FieldbusInterface.StopBits, m_FieldbusInterface.Parity);
             Rule.IfRelevantAndFalse(m_CommunicationEquipment.IsSerialPortEquipped)
                 .SetNotEquipped(m_Rs232Interface.Baudrate, m_Rs232Interface.DataBits, m_Rs232Interface.StopBits, m_Rs232Interface.Parity);

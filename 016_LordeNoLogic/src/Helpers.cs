@@ -162,11 +162,11 @@ namespace LordeNo.Logic
 
 		public static readonly ERemoteActionType[] RemoteActionTypes = new[]
 		{
-			ERemoteActionType.ZeroPointAdjustment,
-			ERemoteActionType.Calibration,
-			ERemoteActionType.InternalCalibration,
-			ERemoteActionType.SoundSpeedAdjustment, 
-			ERemoteActionType.AutomaticSoundSpeedAdjustment,
+			ERemoteActionType.SignalLock,
+			ERemoteActionType.ResetTotalizer,
+			ERemoteActionType.StopTotalizer,
+			ERemoteActionType.ActivateFastFood, 
+			ERemoteActionType.NoCalcChanUse,
 		};
 
 		public static readonly string[] AlarmIds = new[] { "R1", "R2", "R3", "R4" };

@@ -325,7 +325,7 @@ namespace LordeNo.Logic
                 calculationChannel.Synchronized();
                 calculationChannel.AddRules();
                 calculationChannel.IsActive.Value = true;
-                calculationChannel.Calculation.CalculationType.Value = ECalculationType.ConventionalCalibration;
+                calculationChannel.Calculation.CalculationType.Value = ECalculationType.SpecialCalculation;
 
                 m_CalculationChannel = calculationChannel;
             }

@@ -615,7 +615,7 @@ namespace LordeNo.Logic
 
                 // Only a non-mean DifferenceBetweenTwoChannels calculation qualifies. Any other
                 // calculation type, or a mean, leaves the task type NotAvailable.
-                if (calculation.CalculationType.Value != ECalculationType.DifferenceBetweenTwoChannels || calculation.IsMean.Value)
+                if (calculation.CalculationType.Value != ECalculationType.SpecialCalculation || calculation.IsMean.Value)
                 {
                     return EPrimaryMeasurementTaskType.NotAvailable;
                 }
@@ -650,8 +650,8 @@ namespace LordeNo.Logic
                 // or with other sign handling, do not count as DifferenceFromFlow.
                 if (firstSourceChannel.ChannelId.Value == physicalChannel1.ChannelId
                     && secondSourceChannel.ChannelId.Value == physicalChannel2.ChannelId
-                    && firstSourceChannel.SignHandling.Value == ESignHandlingType.AsIs
-                    && ESignHandlingType.SwappedSigns == secondSourceChannel.SignHandling.Value)
+                    && firstSourceChannel.SignHandling.Value == ESignHandlingType.KeepSign
+                    && ESignHandlingType.NegateValue == secondSourceChannel.SignHandling.Value)
                 {
                     // A NotAvailable result on the channels is accepted here too, alongside mass
                     // and volume flow. Any other shared result, such as heat flow, ends as
@@ -1057,7 +1057,7 @@ namespace LordeNo.Logic
             // Every channel added here becomes a non-mean two-channel difference. This is the form
             // GetPrimaryTaskType accepts for DifferenceFromFlow.
             calculationChannelFacade.IsActive.Value = true;
-            calculationChannelFacade.Calculation.CalculationType.Value = ECalculationType.DifferenceBetweenTwoChannels;
+            calculationChannelFacade.Calculation.CalculationType.Value = ECalculationType.SpecialCalculation;
             calculationChannelFacade.Calculation.IsMean.Value = false;
             if (EPrimaryResultId.Invalid != SecondaryMeasurementTaskType.Value)
             {

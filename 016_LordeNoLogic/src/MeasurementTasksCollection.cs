@@ -587,7 +587,7 @@ namespace LordeNo.Logic
 					if (calculationSourceChannelProxies.Length == usedPhysicalChannels.Count)
 					{
 						clean = true;
-						if (calculationProxy.CalculationType.Value == ECalculationType.Single)
+						if (calculationProxy.CalculationType.Value == ECalculationType.SpecialCalculation)
 						{
 							ESignHandlingType commonSignHandling = calculationSourceChannelProxies.First().SignHandling.Value;
 							CalculationSourceChannelProxy signHandlingDifferentSource = calculationSourceChannelProxies.FirstOrDefault(
@@ -634,10 +634,10 @@ namespace LordeNo.Logic
 
 			switch (calc.CalculationType.Value)
 			{
-				case ECalculationType.Single:
-				case ECalculationType.Scaling:
-				case ECalculationType.Differential:
-					if (calc.CalculationType.Value == ECalculationType.Single && !calc.IsMean.Value)
+				case ECalculationType.SpecialCalculation:
+				case ECalculationType.MeanWithAnd:
+				case ECalculationType.MeanWithOr:
+					if (calc.CalculationType.Value == ECalculationType.SpecialCalculation && !calc.IsMean.Value)
 						return false;
 					CalculationSourceChannelProxy source = calc.SourceChannels.FirstOrDefault(sc => sc.ChannelId.Value == physicalChannel.ChannelId);
 					return (null != source);

@@ -23,7 +23,7 @@ namespace LordeNo.Logic
 
             foreach (var processOutput in processOutputs)
             {
-                if (EProcessOutputType.MultiFunctional != processOutput.OutputType)
+                if (EProcessOutputType.BinaryCombi != processOutput.OutputType)
                 {
                     continue;
                 }

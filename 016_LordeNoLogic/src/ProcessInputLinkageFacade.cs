@@ -101,7 +101,7 @@ namespace LordeNo.Logic
 			// A fieldbus link under HART is only accepted when the bus mode is HART_PV; the
 			// fieldbus type is read once here, so a later change of type needs the rules rebuilt.
 			Rule.IfRelevantAndEquals(MeasuredByInput, InputLinkages.FieldBus)
-			    .And.IfConstantlyTrue(m_FieldbusSettings.FieldBusType == EFieldbusType.HART)
+			    .And.IfConstantlyTrue(m_FieldbusSettings.FieldBusType == EFieldbusType.Hart)
 			    .And.IfRelevantAndEqualsNot(m_FieldbusSettings.BusMode, EBusMode.HART_PV)
 			    .SetError(() => LordeNo.Localization.UI.UI.SetupViewToolTipErrorActiveLinkHartBusRule, MeasuredByInput);
 			Rule.IfRelevantAndEquals(m_PrimaryMeasure, EPrimaryResultId.ThermalFlow)

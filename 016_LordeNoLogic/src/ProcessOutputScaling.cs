@@ -88,8 +88,8 @@ namespace LordeNo.Logic
     private bool MaxIrrelevantCondition()
     {
       var clampOn = m_LogicOutput.ProcessOutputKind == EProcessOutputType.ClampOn;
-      var freq = m_LogicOutput.ProcessOutputKind == EProcessOutputType.Pulse;
-      var takeAsTotalizer = m_LogicOutput.Source.TakeStatus.Value == EProcessOutputSourceTakeStatus.AsTotalizer;
+      var freq = m_LogicOutput.ProcessOutputKind == EProcessOutputType.Frequency;
+      var takeAsTotalizer = m_LogicOutput.Source.TakeStatus.Value == EProcessOutputSourceTakeStatus.OutputSourceTakeValue;
       var takeStatusRelevant = !m_LogicOutput.Source.TakeStatus.IsIrrelevant;
       var sourceCategory = m_LogicOutput.Source.SourceCategory.Value == ESourceCategory.Analytics;
       var process = !m_IsActive.Value;
@@ -109,8 +109,8 @@ namespace LordeNo.Logic
     private bool MinIrrelevantCondition()
     {
       var clampOn = m_LogicOutput.ProcessOutputKind == EProcessOutputType.ClampOn;
-      var freq = m_LogicOutput.ProcessOutputKind == EProcessOutputType.Pulse;
-      var takeAsTotalizer = m_LogicOutput.Source.TakeStatus.Value == EProcessOutputSourceTakeStatus.AsTotalizer;
+      var freq = m_LogicOutput.ProcessOutputKind == EProcessOutputType.Frequency;
+      var takeAsTotalizer = m_LogicOutput.Source.TakeStatus.Value == EProcessOutputSourceTakeStatus.OutputSourceTakeValue;
       var combiModeRelevant = !CombiMode.IsIrrelevant;
       var process = !m_IsActive.Value;
 
@@ -136,21 +136,21 @@ namespace LordeNo.Logic
         SetIrrelevant(OutputMin);
         
 
-      Rule.IfRelevantAndTrue(m_IsActive).And.IfRelevantAndEquals(m_LogicOutput.Source.TakeStatus, EProcessOutputSourceTakeStatus.AsAnalog).
+      Rule.IfRelevantAndTrue(m_IsActive).And.IfRelevantAndEquals(m_LogicOutput.Source.TakeStatus, EProcessOutputSourceTakeStatus.OutputSourceTakeValue).
         SetRelevant(ErrorMode);
 
-      Rule.IfRelevantAndTrue(m_IsActive).And.IfRelevantAndEquals(ErrorMode, EErrorModeType.OutputError).And.IfRelevantAndEquals(m_LogicOutput.Source.TakeStatus, EProcessOutputSourceTakeStatus.AsAnalog).
+      Rule.IfRelevantAndTrue(m_IsActive).And.IfRelevantAndEquals(ErrorMode, EErrorModeType.OutputError).And.IfRelevantAndEquals(m_LogicOutput.Source.TakeStatus, EProcessOutputSourceTakeStatus.OutputSourceTakeValue).
         SetRelevant(OutputError);
 
-      Rule.IfRelevantAndTrue(m_IsActive).And.IfRelevantAndEquals(m_LogicOutput.Source.TakeStatus, EProcessOutputSourceTakeStatus.AsAnalog).
+      Rule.IfRelevantAndTrue(m_IsActive).And.IfRelevantAndEquals(m_LogicOutput.Source.TakeStatus, EProcessOutputSourceTakeStatus.OutputSourceTakeValue).
         SetRelevant(SourceMin);
 
-      Rule.IfRelevantAndTrue(m_IsActive).And.IfRelevantAndEquals(m_LogicOutput.Source.TakeStatus, EProcessOutputSourceTakeStatus.AsAnalog).
+      Rule.IfRelevantAndTrue(m_IsActive).And.IfRelevantAndEquals(m_LogicOutput.Source.TakeStatus, EProcessOutputSourceTakeStatus.OutputSourceTakeValue).
         SetRelevant(SourceMax);
 
       // Taking the absolute value only matters when the source range can be negative, that is,
       // when its lower bound is below zero.
-      Rule.IfRelevantAndTrue(m_IsActive).And.IfRelevantAndEquals(m_LogicOutput.Source.TakeStatus, EProcessOutputSourceTakeStatus.AsAnalog).And.IfRelevantAndTrue(SourceMin, src => src.HasMinMaxValues && src.MinValue < 0).
+      Rule.IfRelevantAndTrue(m_IsActive).And.IfRelevantAndEquals(m_LogicOutput.Source.TakeStatus, EProcessOutputSourceTakeStatus.OutputSourceTakeValue).And.IfRelevantAndTrue(SourceMin, src => src.HasMinMaxValues && src.MinValue < 0).
         SetRelevant(TakeAbsoluteSourceValue);
 
       // change units globally

@@ -170,15 +170,15 @@ namespace LordeNo.Logic
 
             if (false == takeStatus)
             {
-                return EProcessOutputSourceTakeStatus.FTF; 
+                return EProcessOutputSourceTakeStatus.OutputSourceTakeValue; 
             }
 
-            return EProcessOutputSourceTakeStatus.OK;
+            return EProcessOutputSourceTakeStatus.OutputSourceTakeStatus;
         }
 
         private void SetSourceTakeStatus(EProcessOutputSourceTakeStatus sourceTakeStatus)
         {
-            m_ProcessOutput.IsSrcTakeStatus.Value = (EProcessOutputSourceTakeStatus.OK == sourceTakeStatus);
+            m_ProcessOutput.IsSrcTakeStatus.Value = (EProcessOutputSourceTakeStatus.OutputSourceTakeStatus == sourceTakeStatus);
         }
 
         /// <summary>
@@ -383,7 +383,7 @@ namespace LordeNo.Logic
             // This rule and the next share one condition: status-only sources lock take status and
             // pin it to OK together.
             Rule.IfRelevantAndTrue(m_IsActive).And.IfRelevantAndTrue(ItemRid, rid => Helpers.SourceRidCanOnlyHandleStatus(rid) || m_CanOnlyHandleStatus).SetReadOnly(TakeStatus);
-            Rule.IfRelevantAndTrue(m_IsActive).And.IfRelevantAndTrue(ItemRid, rid => Helpers.SourceRidCanOnlyHandleStatus(rid) || m_CanOnlyHandleStatus).SetValue(TakeStatus, EProcessOutputSourceTakeStatus.OK); 
+            Rule.IfRelevantAndTrue(m_IsActive).And.IfRelevantAndTrue(ItemRid, rid => Helpers.SourceRidCanOnlyHandleStatus(rid) || m_CanOnlyHandleStatus).SetValue(TakeStatus, EProcessOutputSourceTakeStatus.OutputSourceTakeStatus); 
         }
 
         private void UpdateSourceChannelValidationRule()

@@ -251,7 +251,7 @@ namespace LordeNo.Logic
 
 			// Only zeroing the measured value is checked against alarms that watch flow measurands
 			// or flow totalizers.
-			if (Type != ERemoteActionType.MeasuredValueToZero)
+			if (Type != ERemoteActionType.SignalLock)
 			{
 				return;
 			}

@@ -72,7 +72,7 @@ namespace LordeNo.Logic
 			{
 				// Calculation channels leave out both calculation-marking types, so their facades
 				// are never created.
-				if (((remoteActionType == ERemoteActionType.SetFastFoodType) || (remoteActionType == ERemoteActionType.SetNoFastFoodType))
+				if (((remoteActionType == ERemoteActionType.ActivateFastFood) || (remoteActionType == ERemoteActionType.NoCalcChanUse))
 					&& isCalculationChannel)
 				{
 					continue;
@@ -93,15 +93,15 @@ namespace LordeNo.Logic
 		{
 			switch (type)
 			{
-				case ERemoteActionType.MeasuredValueToZero:
+				case ERemoteActionType.SignalLock:
 					return Setup.MeasuringPointRemoteActionsMeasuredValueZeroToolTip;
 				case ERemoteActionType.ResetTotalizer:
 					return Setup.MeasuringPointRemoteActionsResetTotalizerToolTip;
 				case ERemoteActionType.StopTotalizer:
 					return Setup.MeasuringPointRemoteActionsStopTotalizerToolTip;
-				case ERemoteActionType.SetFastFoodType:
+				case ERemoteActionType.ActivateFastFood:
 					return Setup.MeasuringPointRemoteActionsActivateFastFoodToolTip;
-				case ERemoteActionType.SetNoFastFoodType:
+				case ERemoteActionType.NoCalcChanUse:
 					return Setup.MeasuringPointRemoteActionsNotForCalculationToolTip;
 				default:
 					// Types with no tooltip get an empty description.

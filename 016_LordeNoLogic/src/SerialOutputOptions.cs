@@ -80,7 +80,7 @@ namespace LordeNo.Logic
         {
             // Sending logged values is only marked equipped for MODBUS RTU, MODBUS TCP and MQTT;
             // other fieldbus types leave it unequipped.
-            Rule.IfRelevantAndEqualsAny(m_FieldbusType, EFieldbusType.MODBUS_RTU, EFieldbusType.MODBUS_TCP, EFieldbusType.MQTT)
+            Rule.IfRelevantAndEqualsAny(m_FieldbusType, EFieldbusType.ModbusRtu, EFieldbusType.ModbusTcp, EFieldbusType.MQTT)
                 .SetEquipped(IsSendLoggedValuesViaFieldbus);
         }
     }

@@ -45,7 +45,7 @@ namespace LordeNo.Logic
       // collection may end up empty.
       foreach (IProcessOutput oneIProcessOutput in processOutputs)
       {
-        if (EProcessOutputType.VoltageOutput == oneIProcessOutput.OutputType)
+        if (EProcessOutputType.Voltage == oneIProcessOutput.OutputType)
         {
           // Every output is built with the same logic setup, HPI measure value and measurement
           // tasks, so all outputs follow the same shared state.

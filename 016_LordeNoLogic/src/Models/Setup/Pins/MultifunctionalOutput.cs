@@ -58,7 +58,7 @@ namespace LordeNo.Logic.Models.Setup.Pins
             Rule
                 .IfRelevantAndTrue(IsActive)
                 .And.Watch(Source.TakeStatus)
-                .And.IfConstantlyTrue(() => Source.TakeStatus.IsIrrelevant || Source.TakeStatus.Value == EProcessOutputSourceTakeStatus.InitialValue)
+                .And.IfConstantlyTrue(() => Source.TakeStatus.IsIrrelevant || Source.TakeStatus.Value == EProcessOutputSourceTakeStatus.OutputSourceTakeStatus)
                 .SetRelevant(IdleStateIsNormallyOpen);
 
             AddCommonRule(this, m_PhysicalProcessOutput.DevicePin.NominalEnd);
