@@ -13,5 +13,6 @@ namespace LordeNo.Contracts.DataSource
     // Input kinds for the user-value quantities of generic inputs.
     CombinedError = 5,
     AnalogOutput = 6,
+    Pressure,
   }
 }

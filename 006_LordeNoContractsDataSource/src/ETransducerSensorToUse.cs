@@ -7,6 +7,7 @@ namespace LordeNo.Contracts.DataSource
   {
     AsFoundByDevice = 0x00,
     FromDeviceLibrary = 0x01,
-    OtherTransducer = 0x02
+    OtherTransducer = 0x02,
+    PathExchange,
   }
 }

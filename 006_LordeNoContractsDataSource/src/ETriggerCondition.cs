@@ -9,6 +9,7 @@ namespace LordeNo.Contracts.DataSource
     InputLessThan = 0x01,
     InputError = 0x02,
     InputInsideWindow = 0x03,
-    InputOutsideWindow = 0x04
+    InputOutsideWindow = 0x04,
+    Off,
   }
 }

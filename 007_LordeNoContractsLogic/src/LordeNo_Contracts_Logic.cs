@@ -609,7 +609,8 @@ namespace LordeNo.Contracts.Logic
         FlowVelocityFactor,
         VolumeFlowFactor,
         FlowVelocityOffset,
-        VolumeFlowOffset
+        VolumeFlowOffset,
+        NotUsed,
     }
 
     public enum EPrimaryMeasurementTaskType

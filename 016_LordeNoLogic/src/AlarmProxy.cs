@@ -182,10 +182,10 @@ namespace LordeNo.Logic
 		private void SetTriggerValue( double value )
 		{
 			// A disabled alarm or a Volatile function never writes the trigger.
-			if( !IsEnabled.Value || EAlarmFunction.Volatile == Function.Value )
+			if( !IsEnabled.Value || EAlarmFunction.Error == Function.Value )
 				return;
 
-			if( EAlarmFunction.MaintainceHigh == Function.Value || EAlarmFunction.MaintainceLow == Function.Value )
+			if( EAlarmFunction.InsideWindow == Function.Value || EAlarmFunction.OutsideWindow == Function.Value )
 				return;
 
 			m_Alarm.Trigger.Value = value;
@@ -193,10 +193,10 @@ namespace LordeNo.Logic
 
 		private void SetTriggerHysteresis( double value )
 		{
-			if( !IsEnabled.Value || EAlarmFunction.Volatile == Function.Value )
+			if( !IsEnabled.Value || EAlarmFunction.Error == Function.Value )
 				return;
 
-			if( EAlarmFunction.MaintainceHigh == Function.Value || EAlarmFunction.MaintainceLow == Function.Value )
+			if( EAlarmFunction.InsideWindow == Function.Value || EAlarmFunction.OutsideWindow == Function.Value )
 				return;
 
 			m_Alarm.Hysterese.Value = value;
@@ -204,19 +204,19 @@ namespace LordeNo.Logic
 
 		private void SetWindowCenter( double value )
 		{
-			if( !IsEnabled.Value || EAlarmFunction.Volatile == Function.Value )
+			if( !IsEnabled.Value || EAlarmFunction.Error == Function.Value )
 				return;
 
-			if( EAlarmFunction.MaintainceHigh == Function.Value || EAlarmFunction.MaintainceLow == Function.Value )
+			if( EAlarmFunction.InsideWindow == Function.Value || EAlarmFunction.OutsideWindow == Function.Value )
 				m_Alarm.Trigger.Value = value;
 		}
 
 		private void SetWindowWidth( double value )
 		{
-			if( !IsEnabled.Value || EAlarmFunction.Volatile == Function.Value )
+			if( !IsEnabled.Value || EAlarmFunction.Error == Function.Value )
 				return;
 
-			if( EAlarmFunction.MaintainceHigh == Function.Value || EAlarmFunction.MaintainceLow == Function.Value )
+			if( EAlarmFunction.InsideWindow == Function.Value || EAlarmFunction.OutsideWindow == Function.Value )
 				m_Alarm.Hysterese.Value = value;
 		}
 

@@ -85,11 +85,11 @@ namespace LordeNo.Logic
 
             // high clip rules
             this.Rule
-                .IfRelevantAndEquals(m_NegativeValuesClippingMode, EClippingModeType.Normal)
+                .IfRelevantAndEquals(m_NegativeValuesClippingMode, EClippingModeType.ClipToValue)
                 .SetIrrelevant(m_NegativeValues);
 
             this.Rule
-                .IfRelevantAndEquals(m_PositiveValuesClippingMode, EClippingModeType.Normal)
+                .IfRelevantAndEquals(m_PositiveValuesClippingMode, EClippingModeType.ClipToValue)
                 .SetIrrelevant(m_PositiveValues);
         }
 

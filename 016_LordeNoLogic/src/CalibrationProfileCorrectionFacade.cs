@@ -289,7 +289,7 @@ namespace LordeNo.Logic
             // Factor k and coefficients 0 to 7 depend on the interpolation type, which is relevant
             // only while Usage is On. They are therefore relevant only when usage is On and the
             // interpolation type is Polynomial.
-            Rule.IfRelevantAndEquals(TransitionZoneInterpolationType, EInterpolationType.Polynomial)
+            Rule.IfRelevantAndEquals(TransitionZoneInterpolationType, EInterpolationType.Extended)
                 .SetRelevant(FactorKLaminar, CoefficientLt0, CoefficientLt1, CoefficientLt2, CoefficientLt3, CoefficientLt4, CoefficientLt5, CoefficientLt6, CoefficientLt7);
         }
         #endregion

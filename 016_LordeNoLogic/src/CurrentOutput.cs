@@ -55,7 +55,7 @@ namespace LordeNo.Logic
             // Rule to set IsActive irrelevant in case of Bus-Mode HART controlled
             Rule
                 .IfConstantlyTrue(IsHartModuleOutput)
-                    .And.IfRelevantAndEquals(m_FieldbusSettings.BusMode, EBusMode.HARTControlled)
+                    .And.IfRelevantAndEquals(m_FieldbusSettings.BusMode, EBusMode.AsFieldbus)
                 .SetIrrelevant(IsActive);
 
             base.AddRules();

@@ -108,7 +108,7 @@ namespace LordeNo.Logic
 
       // The enum value is the character limit, e.g. a limit of 8 turns "Oscilloscope" into
       // "Oscillos..". Unrestricted skips truncation.
-      if (length != LordeNo.Contracts.Logic.SelectionNameLength.Unrestricted)
+      if (length != LordeNo.Contracts.Logic.SelectionNameLength.Full)
       {
         int theLength = (int)length;
 

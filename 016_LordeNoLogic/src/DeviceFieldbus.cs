@@ -283,8 +283,8 @@ namespace LordeNo.Logic
 		{
 			// Any stored port other than 502 counts as Custom, including 0.
 			return m_DeviceConnections.BusPort.Value == 502
-					   ? EModbusTcpPortType.Standard
-					   : EModbusTcpPortType.Custom;
+					   ? EModbusTcpPortType.Port502
+					   : EModbusTcpPortType.SpecialPort;
 		}
 
 
@@ -292,7 +292,7 @@ namespace LordeNo.Logic
 		{
 			// While the port type is Standard, 502 is reported even if the register holds
 			// something else.
-			if(EModbusTcpPortType.Standard == m_ModbusTcpPortType.Value)
+			if(EModbusTcpPortType.Port502 == m_ModbusTcpPortType.Value)
 			{
 				return 502;
 			}
@@ -328,9 +328,9 @@ namespace LordeNo.Logic
 				.SetEquipped(m_IsInputsViaBusEnabled);
 			// With a standard port type the port becomes read-only and is forced to 502, which
 			// matches GetPort.
-			Rule.IfRelevantAndEquals(ModbusTcpPortType, EModbusTcpPortType.Standard)
+			Rule.IfRelevantAndEquals(ModbusTcpPortType, EModbusTcpPortType.Port502)
 				.SetReadOnly(ModbusTcpPort);
-			Rule.IfRelevantAndEquals(ModbusTcpPortType, EModbusTcpPortType.Standard)
+			Rule.IfRelevantAndEquals(ModbusTcpPortType, EModbusTcpPortType.Port502)
 				.SetValue(ModbusTcpPort, 502u);
 			// On a HART module, a disabled bus mode is flagged as an error on BusMode.
 			Rule.IfRelevantAndEquals(m_FieldbusType, EFieldbusType.Hart)

@@ -125,14 +125,14 @@ namespace LordeNo.Logic
         {
             // Port 50001 is read back as Tpdo and any other port as Other, so the port type is
             // never stored on its own and always follows the port value.
-            return m_DeviceConnections.IP4Port.Value == 50001 ? ENetworkPortType.Tpdo : ENetworkPortType.Other;
+            return m_DeviceConnections.IP4Port.Value == 50001 ? ENetworkPortType.Port50001 : ENetworkPortType.SpecialPort;
         }
 
         private uint GetPort()
         {
             // While the type is Tpdo the port reads as 50001 whatever value is stored; this
             // matches the rule that sets Ip4Port to 50001 and makes it read-only.
-            return m_Ip4PortType.Value == ENetworkPortType.Tpdo ? 50001u : m_DeviceConnections.IP4Port.Value;
+            return m_Ip4PortType.Value == ENetworkPortType.Port50001 ? 50001u : m_DeviceConnections.IP4Port.Value;
         }
 
         private void AddAllRules()
@@ -160,9 +160,9 @@ namespace LordeNo.Logic
 
             // With Tpdo selected the port is locked and forced to 50001; switching to Other
             // unlocks it but keeps the stored value.
-            Rule.IfRelevantAndEquals(Ip4PortType, ENetworkPortType.Tpdo)
+            Rule.IfRelevantAndEquals(Ip4PortType, ENetworkPortType.Port50001)
                 .SetReadOnly(Ip4Port);
-            Rule.IfRelevantAndEquals(Ip4PortType, ENetworkPortType.Tpdo)
+            Rule.IfRelevantAndEquals(Ip4PortType, ENetworkPortType.Port50001)
                 .SetValue(Ip4Port, 50001u);
         }
 

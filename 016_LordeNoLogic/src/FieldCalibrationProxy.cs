@@ -38,7 +38,7 @@ namespace LordeNo.Logic
             var multiPointCalibrations = physicalChannel.PhysicalChannelCorrections.MultiPointCalibration;
             // Only the wetted coat's material is passed on, to the velocity calibrations. The
             // indexer needs a wetted entry in the pipe's coat proxies, or construction stops here.
-            var wettedMaterial = pipeProxy.CoatProxies[ECoatType.Wetted].MaterialProxy; // Wetted material info.
+            var wettedMaterial = pipeProxy.CoatProxies[ECoatType.Wall].MaterialProxy; // Wetted material info.
 
             // Section header localizations
             var nsProfileCorrection = new LocalizationInfo(() => Setup.ChannelContainer, channelID, "Profile Correction");

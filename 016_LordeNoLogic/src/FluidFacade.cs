@@ -66,7 +66,7 @@ namespace LordeNo.Logic
         {
 	        // A User fluid outside DeviceSpecificAll mode counts as HPI without any library
 	        // lookup; only the all-fluids mode needs the descriptor and hash checked below.
-	        if ( FluidType.Value == EFluidType.Hpi && FluidSelectionMode.Value != EFluidSelectionMode.DeviceSpecificAll )
+	        if ( FluidType.Value == EFluidType.Hpi && FluidSelectionMode.Value != EFluidSelectionMode.AutoDetect )
 		        return true;
             var descriptor = FluidDescriptor.Value;    
             var hash = FluidHash.Value;
@@ -242,7 +242,7 @@ namespace LordeNo.Logic
             // Outside DeviceSpecificAll mode the descriptor plays no part, matching IsHpiFluid,
             // which then needs no lookup.
             this.Rule
-                .IfRelevantAndEqualsNot( FluidSelectionMode, EFluidSelectionMode.DeviceSpecificAll )
+                .IfRelevantAndEqualsNot( FluidSelectionMode, EFluidSelectionMode.AutoDetect )
                 .SetIrrelevant( this.FluidDescriptor );
 
 	        // The wrong-fluid check runs only when the type changes, so a fluid set earlier is

@@ -622,17 +622,17 @@ namespace LordeNo.Logic
 				return false;
 			}
 
-			if (!CheckCoat(pipe1.CoatProxies[ECoatType.First], pipe2.CoatProxies[ECoatType.First]))
+			if (!CheckCoat(pipe1.CoatProxies[ECoatType.Lining1], pipe2.CoatProxies[ECoatType.Lining1]))
 			{
 				return false;
 			}
 
-			if (!CheckCoat(pipe1.CoatProxies[ECoatType.Inner], pipe2.CoatProxies[ECoatType.Inner]))
+			if (!CheckCoat(pipe1.CoatProxies[ECoatType.Lining2], pipe2.CoatProxies[ECoatType.Lining2]))
 			{
 				return false;
 			}
 
-			if (!CheckCoat(pipe1.CoatProxies[ECoatType.Outer], pipe2.CoatProxies[ECoatType.Outer]))
+			if (!CheckCoat(pipe1.CoatProxies[ECoatType.Coating], pipe2.CoatProxies[ECoatType.Coating]))
 			{
 				return false;
 			}
@@ -652,7 +652,7 @@ namespace LordeNo.Logic
 		{
 			// The branch tests only coat1.Type, so callers must pass two coats of the same type,
 			// as UsingSamePipeGeometry does.
-			if (ECoatType.First == coat1.Type)
+			if (ECoatType.Lining1 == coat1.Type)
 			{
 				if (!coat1.IsEnabled.Value || !coat2.IsEnabled.Value)
 				{

@@ -83,11 +83,11 @@ namespace LordeNo.Logic
         {
             // The rules form a chain: protocol needs mode to be relevant, and MQTT content needs
             // protocol to be relevant, so leaving Toggle hides all three.
-            Rule.IfRelevantAndEquals(m_LoggerStartTime, ELoggerStartTime.Toggle)
+            Rule.IfRelevantAndEquals(m_LoggerStartTime, ELoggerStartTime.Triggered)
                 .SetRelevant(SendAfterTriggerMode);
 
             // The protocol is offered only for SendEveryNTimes.
-            Rule.IfRelevantAndEquals(SendAfterTriggerMode, ESendAfterTriggerMode.SendEveryNTimes)
+            Rule.IfRelevantAndEquals(SendAfterTriggerMode, ESendAfterTriggerMode.Ethernet)
                 .SetRelevant(SendAfterTriggerProtocol);
 
             Rule.IfRelevantAndEquals(SendAfterTriggerProtocol, ESendAfterTriggerProtocol.MQTT)

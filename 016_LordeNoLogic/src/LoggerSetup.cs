@@ -145,7 +145,7 @@ namespace LordeNo.Logic
             // The trigger channel, trigger source and pre/post storage times become relevant only
             // while the start time is relevant and set to ExternalTrigger; in any other start mode
             // they stay hidden.
-            Rule.IfRelevantAndEquals(TimeToStartLogger, ELoggerStartTime.ExternalTrigger)
+            Rule.IfRelevantAndEquals(TimeToStartLogger, ELoggerStartTime.Triggered)
                 .SetRelevant(
                     TriggeredLoggerStartSourceChannel,
                     TriggeredLoggerStartSource,

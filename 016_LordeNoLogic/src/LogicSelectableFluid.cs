@@ -126,7 +126,7 @@ namespace LordeNo.Logic
                 {
                     return false;
                 }
-                return fluid.GasCompFactor.EquId != EEquation.None;
+                return fluid.GasCompFactor.EquId != EEquation.cTK_Invalid;
             }
         }
 

@@ -153,7 +153,7 @@ namespace LordeNo.Logic
         {
             // Property bits are rebuilt from the library material on each read, so a write appears
             // in the next read only if it changes that material.
-            uint fallbackMat = Material.CreatePropertyBits(m_Material.LibraryMaterial);
+            uint fallbackMat = LordeNo.MediaLibraries.Constants.Material.CreatePropertyBits(m_Material.LibraryMaterial);
 
             return fallbackMat;
         }

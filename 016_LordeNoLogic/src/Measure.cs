@@ -168,7 +168,7 @@ namespace LordeNo.Logic
       // change leaves the values available.
       Rule.IfConstantlyFalse(m_DeviceDescription.IsGasEquipped.Value).SetNotEquipped(GasNormConditions.NormTemperature, GasNormConditions.NormPressure);
       Rule.IfConstantlyFalse(m_DeviceDescription.MiscEquipment.IsConcentrationEquipped.Value).SetNotEquipped(AnalyticNormConditions.NormTemperature, AnalyticNormConditions.NormPressure);
-      Rule.IfConstantlyTrue(m_DeviceDescription.HpiModule.Value == EHpiMode.Off).SetNotEquipped(HpiNormConditions.NormTemperature, HpiNormConditions.NormPressure);
+      Rule.IfConstantlyTrue(m_DeviceDescription.HpiModule.Value == EHpiMode.NoHpi).SetNotEquipped(HpiNormConditions.NormTemperature, HpiNormConditions.NormPressure);
     }
   }
 }

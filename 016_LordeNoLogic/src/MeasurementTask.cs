@@ -581,7 +581,7 @@ namespace LordeNo.Logic
                 // HpiGasTypeAndStandardSensor.
                 if (EFluidType.Gas == channel.Fluid.FluidType.Value)
                 {
-                    if (EHpiMode.HpiWithStandardSensor != m_MeasurementTasks.LogicSetup.GetHpiMode())
+                    if (EHpiMode.InterfaceOnly != m_MeasurementTasks.LogicSetup.GetHpiMode())
                     {
                         return EPrimaryMeasurementTaskType.PrimaryTypeHpi;
                     }

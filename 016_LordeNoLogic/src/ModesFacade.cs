@@ -103,28 +103,28 @@ namespace LordeNo.Logic
     private void AddAllRules()
     {
       Rule.IfNotRelevant(m_IsFastFoodModeEnabled).
-           And.IfRelevantAndEquals(StartMeasureMode, LordeNo.Contracts.DataSource.EStartMeasureMode.WideBand1MHz).
+           And.IfRelevantAndEquals(StartMeasureMode, LordeNo.Contracts.DataSource.EStartMeasureMode.FastFood).
            SetError(() => LordeNo.Localization.UI.UI.SetupViewToolTipErrorFastFoodNotEquippedRule, m_IsFastFoodModeEnabled, StartMeasureMode);
 
       Rule.IfRelevantAndFalse(m_IsFastFoodModeEnabled).
-           And.IfRelevantAndEquals(StartMeasureMode, LordeNo.Contracts.DataSource.EStartMeasureMode.WideBand1MHz).
+           And.IfRelevantAndEquals(StartMeasureMode, LordeNo.Contracts.DataSource.EStartMeasureMode.FastFood).
            SetError(() => LordeNo.Localization.UI.UI.SetupViewToolTipErrorFastFoodModeRule, m_IsFastFoodModeEnabled, StartMeasureMode);
 
       // With NoiseTrekOnReceive as the start mode, noise tracking usage is forced On and then
       // locked, so the user cannot turn it off while that start mode is selected.
-      Rule.IfRelevantAndEquals(StartMeasureMode, LordeNo.Contracts.DataSource.EStartMeasureMode.NoiseTrekOnReceive).
+      Rule.IfRelevantAndEquals(StartMeasureMode, LordeNo.Contracts.DataSource.EStartMeasureMode.NoiseTrek).
            SetValue(m_NoiseTrek.Usage, LordeNo.Contracts.DataSource.EUsage.On);
 
-      Rule.IfRelevantAndEquals(StartMeasureMode, LordeNo.Contracts.DataSource.EStartMeasureMode.NoiseTrekOnReceive).
+      Rule.IfRelevantAndEquals(StartMeasureMode, LordeNo.Contracts.DataSource.EStartMeasureMode.NoiseTrek).
            SetReadOnly(m_NoiseTrek.Usage);
 
       // When NoiseTrekOnReceive is also the only start mode allowed, the noise tracking mode is
       // set Off and marked irrelevant; both rules share the same conditions.
-      Rule.IfRelevantAndEquals(StartMeasureMode, LordeNo.Contracts.DataSource.EStartMeasureMode.NoiseTrekOnReceive).
+      Rule.IfRelevantAndEquals(StartMeasureMode, LordeNo.Contracts.DataSource.EStartMeasureMode.NoiseTrek).
            And.IfRelevantAndTrue(IsOnlyThisStartMeasureMode).
-           SetValue(m_NoiseTrek.NoiseTrekMode, LordeNo.Contracts.DataSource.ENoiseTrekMode.Off);
+           SetValue(m_NoiseTrek.NoiseTrekMode, LordeNo.Contracts.DataSource.ENoiseTrekMode.Manual);
 
-      Rule.IfRelevantAndEquals(StartMeasureMode, LordeNo.Contracts.DataSource.EStartMeasureMode.NoiseTrekOnReceive).
+      Rule.IfRelevantAndEquals(StartMeasureMode, LordeNo.Contracts.DataSource.EStartMeasureMode.NoiseTrek).
            And.IfRelevantAndTrue(IsOnlyThisStartMeasureMode).
 
            SetIrrelevant(m_NoiseTrek.NoiseTrekMode);

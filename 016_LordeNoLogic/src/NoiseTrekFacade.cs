@@ -194,7 +194,7 @@ namespace LordeNo.Logic
         .SetRelevant(NoiseTrekMode);
 
       // Remaining items depend on mode
-      this.Rule.IfRelevantAndEquals(NoiseTrekMode, ENoiseTrekMode.Automatic)
+      this.Rule.IfRelevantAndEquals(NoiseTrekMode, ENoiseTrekMode.Hybrid)
         .SetRelevant(CheckTransitTime, KeepCheckingTime, NoiseTrekToTransitTime, TransitTimeToNoiseTrek);
     } // AddAllRules
 

@@ -110,7 +110,7 @@ namespace LordeNo.Logic
         /// </summary>
         private void SetNoiseTrekMode(ENoiseTrekMode mode)
         {
-            if (ENoiseTrekMode.NoiseTrekActive == mode)
+            if (ENoiseTrekMode.ParallelBeam == mode)
                 return;
 
             m_Noisetrek.NoiseTrekMode.Value = mode;

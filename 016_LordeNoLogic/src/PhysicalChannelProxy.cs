@@ -186,7 +186,7 @@ namespace LordeNo.Logic
             bool isConcEquipped = deviceDescription.MiscEquipment.IsConcentrationEquipped.Value;
             bool isConcMode = mainModes.IsConcentrationMeasureEnabled.Value;
 
-            bool isHpiEquipped = deviceDescription.HpiModule.Value != EHpiMode.Disabled;
+            bool isHpiEquipped = deviceDescription.HpiModule.Value != EHpiMode.NoHpi;
             bool isUseHpi = physicalChannel.OverrideUsage.HPIMeasureUsage.Value == EUsage.On;
             bool isUseNoHpi = physicalChannel.OverrideUsage.HPIMeasureUsage.Value == EUsage.Off;
 
@@ -225,14 +225,14 @@ namespace LordeNo.Logic
         private ETransducerLocation GetTransducerLocation()
         {
             if (!m_PhysicalChannel.Btu.IsTransducerAtSupply.Value)
-                return ETransducerLocation.TransducerAtReturn;
+                return ETransducerLocation.Return;
 
-            return ETransducerLocation.TransducerAtSupply;
+            return ETransducerLocation.Supply;
         }
 
         private void SetTransducerLocation(ETransducerLocation value)
         {
-            m_PhysicalChannel.Btu.IsTransducerAtSupply.Value = ETransducerLocation.TransducerAtSupply == value;
+            m_PhysicalChannel.Btu.IsTransducerAtSupply.Value = ETransducerLocation.Supply == value;
         }
         #endregion
 
@@ -246,12 +246,12 @@ namespace LordeNo.Logic
         private EHeatingCoolingType GetHeatingCoolingType()
         {
             if (m_PhysicalChannel.Btu.IsCoolingSystem.Value == false)
-                return EHeatingCoolingType.HeatingSystem;
+                return EHeatingCoolingType.Heating;
 
             if (m_PhysicalChannel.Btu.IsKeepSign.Value == false)
-                return EHeatingCoolingType.CoolingSystem;
+                return EHeatingCoolingType.CoolingPositiveSign;
 
-            return EHeatingCoolingType.HeatingAndCooling;
+            return EHeatingCoolingType.CoolingPhysicalSign;
         }
 
         private void SetHeatingCoolingType(EHeatingCoolingType value)
@@ -259,15 +259,15 @@ namespace LordeNo.Logic
             // Values outside the three listed cases leave both flags untouched.
             switch (value)
             {
-                case EHeatingCoolingType.HeatingSystem:
+                case EHeatingCoolingType.Heating:
                     m_PhysicalChannel.Btu.IsCoolingSystem.Value = false;
                     m_PhysicalChannel.Btu.IsKeepSign.Value = true;
                     break;
-                case EHeatingCoolingType.HeatingAndCooling:
+                case EHeatingCoolingType.CoolingPhysicalSign:
                     m_PhysicalChannel.Btu.IsCoolingSystem.Value = true;
                     m_PhysicalChannel.Btu.IsKeepSign.Value = true;
                     break;
-                case EHeatingCoolingType.CoolingSystem:
+                case EHeatingCoolingType.CoolingPositiveSign:
                     m_PhysicalChannel.Btu.IsCoolingSystem.Value = true;
                     m_PhysicalChannel.Btu.IsKeepSign.Value = false;
                     break;
@@ -287,29 +287,29 @@ namespace LordeNo.Logic
 
             switch (m_PhysicalChannel.WaveInjectorTypeEnum.Value)
             {
-                case EWaveInjectorType.Straight:
+                case EWaveInjectorType.WaveInjectorUserWI:
                     {
-                        return EExtendedWaveInjectorType.Straight;
+                        return EExtendedWaveInjectorType.WaveInjectorUserWI;
                     }
-                case EWaveInjectorType.Grove:
+                case EWaveInjectorType.WaveInjectorSpecialWI:
                     {
-                        return EExtendedWaveInjectorType.Grove;
+                        return EExtendedWaveInjectorType.WaveInjectorSpecialWI;
                     }
-                case EWaveInjectorType.HighTemp:
+                case EWaveInjectorType.WaveInjectorWI200:
                     {
-                        return EExtendedWaveInjectorType.HighTemp;
+                        return EExtendedWaveInjectorType.WaveInjectorWI200;
                     }
-                case EWaveInjectorType.ExtendedLFR1:
+                case EWaveInjectorType.WaveInjectorWI400:
                     {
-                        return hasTransducerBox.Value ? EExtendedWaveInjectorType.LFR1_Box : EExtendedWaveInjectorType.LFR1;
+                        return hasTransducerBox.Value ? EExtendedWaveInjectorType.WaveInjectorWI400 : EExtendedWaveInjectorType.WaveInjectorWI400NoBox;
                     }
-                case EWaveInjectorType.ExtendedLFR2:
+                case EWaveInjectorType.WaveInjectorWI400KG:
                     {
-                        return hasTransducerBox.Value ? EExtendedWaveInjectorType.LFR2_Box : EExtendedWaveInjectorType.LFR2;
+                        return hasTransducerBox.Value ? EExtendedWaveInjectorType.WaveInjectorWI400KG : EExtendedWaveInjectorType.WaveInjectorWI400KGNoBox;
                     }
                 default:
                     {
-                        return EExtendedWaveInjectorType.Disabled;
+                        return EExtendedWaveInjectorType.WaveInjectorNoWI;
                     }
             }
         }
@@ -322,47 +322,47 @@ namespace LordeNo.Logic
 
             switch (value)
             {
-                case EExtendedWaveInjectorType.Disabled:
+                case EExtendedWaveInjectorType.WaveInjectorNoWI:
                 default:
                     {
-                        m_PhysicalChannel.WaveInjectorTypeEnum.Value = EWaveInjectorType.Disabled;
+                        m_PhysicalChannel.WaveInjectorTypeEnum.Value = EWaveInjectorType.WaveInjectorNoWI;
                         break;
                     }
-                case EExtendedWaveInjectorType.Straight:
+                case EExtendedWaveInjectorType.WaveInjectorUserWI:
                     {
-                        m_PhysicalChannel.WaveInjectorTypeEnum.Value = EWaveInjectorType.Straight;
+                        m_PhysicalChannel.WaveInjectorTypeEnum.Value = EWaveInjectorType.WaveInjectorUserWI;
                         break;
                     }
-                case EExtendedWaveInjectorType.Grove:
+                case EExtendedWaveInjectorType.WaveInjectorSpecialWI:
                     {
-                        m_PhysicalChannel.WaveInjectorTypeEnum.Value = EWaveInjectorType.Grove;
+                        m_PhysicalChannel.WaveInjectorTypeEnum.Value = EWaveInjectorType.WaveInjectorSpecialWI;
                         break;
                     }
-                case EExtendedWaveInjectorType.HighTemp:
+                case EExtendedWaveInjectorType.WaveInjectorWI200:
                     {
-                        m_PhysicalChannel.WaveInjectorTypeEnum.Value = EWaveInjectorType.HighTemp;
+                        m_PhysicalChannel.WaveInjectorTypeEnum.Value = EWaveInjectorType.WaveInjectorWI200;
                         break;
                     }
-                case EExtendedWaveInjectorType.LFR1:
+                case EExtendedWaveInjectorType.WaveInjectorWI400NoBox:
                     {
-                        m_PhysicalChannel.WaveInjectorTypeEnum.Value = EWaveInjectorType.ExtendedLFR1;
+                        m_PhysicalChannel.WaveInjectorTypeEnum.Value = EWaveInjectorType.WaveInjectorWI400;
                         break;
                     }
-                case EExtendedWaveInjectorType.LFR1_Box:
-                    {
-                        hasTransducerBox = true;
-                        m_PhysicalChannel.WaveInjectorTypeEnum.Value = EWaveInjectorType.ExtendedLFR1;
-                        break;
-                    }
-                case EExtendedWaveInjectorType.LFR2:
-                    {
-                        m_PhysicalChannel.WaveInjectorTypeEnum.Value = EWaveInjectorType.ExtendedLFR2;
-                        break;
-                    }
-                case EExtendedWaveInjectorType.LFR2_Box:
+                case EExtendedWaveInjectorType.WaveInjectorWI400:
                     {
                         hasTransducerBox = true;
-                        m_PhysicalChannel.WaveInjectorTypeEnum.Value = EWaveInjectorType.ExtendedLFR2;
+                        m_PhysicalChannel.WaveInjectorTypeEnum.Value = EWaveInjectorType.WaveInjectorWI400;
+                        break;
+                    }
+                case EExtendedWaveInjectorType.WaveInjectorWI400KGNoBox:
+                    {
+                        m_PhysicalChannel.WaveInjectorTypeEnum.Value = EWaveInjectorType.WaveInjectorWI400KG;
+                        break;
+                    }
+                case EExtendedWaveInjectorType.WaveInjectorWI400KG:
+                    {
+                        hasTransducerBox = true;
+                        m_PhysicalChannel.WaveInjectorTypeEnum.Value = EWaveInjectorType.WaveInjectorWI400KG;
                         break;
                     }
             }

@@ -129,7 +129,7 @@ namespace LordeNo.Logic
             if (allReflex)
                 TransducerLayout.Value = ETransducerLayout.Reflex;
             else if (allDiagonal)
-                TransducerLayout.Value = ETransducerLayout.Diagonal;
+                TransducerLayout.Value = ETransducerLayout.Direct;
             else
                 TransducerLayout.Value = ETransducerLayout.Unknown;
         }

@@ -102,7 +102,7 @@ namespace LordeNo.Logic
 			// fieldbus type is read once here, so a later change of type needs the rules rebuilt.
 			Rule.IfRelevantAndEquals(MeasuredByInput, InputLinkages.FieldBus)
 			    .And.IfConstantlyTrue(m_FieldbusSettings.FieldBusType == EFieldbusType.Hart)
-			    .And.IfRelevantAndEqualsNot(m_FieldbusSettings.BusMode, EBusMode.HART_PV)
+			    .And.IfRelevantAndEqualsNot(m_FieldbusSettings.BusMode, EBusMode.AsCurrentLoop)
 			    .SetError(() => LordeNo.Localization.UI.UI.SetupViewToolTipErrorActiveLinkHartBusRule, MeasuredByInput);
 			Rule.IfRelevantAndEquals(m_PrimaryMeasure, EPrimaryResultId.ThermalFlow)
 			    .And.IfConstantlyTrue(Type == EInputLinkageType.PTF_ || EInputLinkageType.PTX_ == Type)
@@ -119,7 +119,7 @@ namespace LordeNo.Logic
 				    .SetError(() => LordeNo.Localization.UI.UI.SetupViewToolTipErrorActiveLinkHeatFlowMeasureRule, m_MeasuredByInput, m_MeasuredByInputFluidTemperature);
 			}
 			Rule.IfConstantlyTrue(Type == EInputLinkageType.FluidSelector)
-			    .And.IfRelevantAndEquals(m_FluidSelectionMode, EFluidSelectionMode.DigitalInput)
+			    .And.IfRelevantAndEquals(m_FluidSelectionMode, EFluidSelectionMode.ExternalSelection)
 			    .And.IfIrrelevantOrEmptyString(MeasuredByInput)
 			    .SetError(() => LordeNo.Localization.UI.UI.SetupViewToolTipErrorActiveLinkFluidSelectionRule, MeasuredByInput, IsEnabled);
 			if (Type == EInputLinkageType.PTF_)

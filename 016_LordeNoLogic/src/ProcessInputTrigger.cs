@@ -204,7 +204,7 @@ namespace LordeNo.Logic
             {
                 return;
             }
-            if (ETriggerCondition.WindowInside == m_Condition.Value || ETriggerCondition.WindowOutside == m_Condition.Value)
+            if (ETriggerCondition.InputInsideWindow == m_Condition.Value || ETriggerCondition.InputOutsideWindow == m_Condition.Value)
             {
                 return;
             }
@@ -228,7 +228,7 @@ namespace LordeNo.Logic
             {
                 return;
             }
-            if (ETriggerCondition.WindowInside == m_Condition.Value || ETriggerCondition.WindowOutside == m_Condition.Value)
+            if (ETriggerCondition.InputInsideWindow == m_Condition.Value || ETriggerCondition.InputOutsideWindow == m_Condition.Value)
             {
                 return;
             }
@@ -255,7 +255,7 @@ namespace LordeNo.Logic
             {
                 return;
             }
-            if (ETriggerCondition.WindowInside == m_Condition.Value || ETriggerCondition.WindowOutside == m_Condition.Value)
+            if (ETriggerCondition.InputInsideWindow == m_Condition.Value || ETriggerCondition.InputOutsideWindow == m_Condition.Value)
             {
                 m_ProcessInput.TriggerValue.Value = value;
             }
@@ -270,7 +270,7 @@ namespace LordeNo.Logic
             {
                 return;
             }
-            if (ETriggerCondition.WindowInside == m_Condition.Value || ETriggerCondition.WindowOutside == m_Condition.Value)
+            if (ETriggerCondition.InputInsideWindow == m_Condition.Value || ETriggerCondition.InputOutsideWindow == m_Condition.Value)
             {
                 m_ProcessInput.TriggerHysteresis.Value = value;
             }
@@ -297,13 +297,13 @@ namespace LordeNo.Logic
             this.Rule
                 .IfRelevantAndTrue(IsEnabled)
                     .And
-                    .IfRelevantAndEqualsAny(Condition, ETriggerCondition.Lower, ETriggerCondition.Higher)
+                    .IfRelevantAndEqualsAny(Condition, ETriggerCondition.InputLessThan, ETriggerCondition.InputGreaterThan)
                     .SetRelevant(Value, Hysteresis);
 
             this.Rule
                 .IfRelevantAndTrue(IsEnabled)
                     .And
-                    .IfRelevantAndEqualsAny(Condition, ETriggerCondition.WindowInside, ETriggerCondition.WindowOutside)
+                    .IfRelevantAndEqualsAny(Condition, ETriggerCondition.InputInsideWindow, ETriggerCondition.InputOutsideWindow)
                     .SetRelevant(WindowCenter, WindowWidth);
 
         }

@@ -139,7 +139,7 @@ namespace LordeNo.Logic
       Rule.IfRelevantAndTrue(m_IsActive).And.IfRelevantAndEquals(m_LogicOutput.Source.TakeStatus, EProcessOutputSourceTakeStatus.OutputSourceTakeValue).
         SetRelevant(ErrorMode);
 
-      Rule.IfRelevantAndTrue(m_IsActive).And.IfRelevantAndEquals(ErrorMode, EErrorModeType.OutputError).And.IfRelevantAndEquals(m_LogicOutput.Source.TakeStatus, EProcessOutputSourceTakeStatus.OutputSourceTakeValue).
+      Rule.IfRelevantAndTrue(m_IsActive).And.IfRelevantAndEquals(ErrorMode, EErrorModeType.ErrorOutput).And.IfRelevantAndEquals(m_LogicOutput.Source.TakeStatus, EProcessOutputSourceTakeStatus.OutputSourceTakeValue).
         SetRelevant(OutputError);
 
       Rule.IfRelevantAndTrue(m_IsActive).And.IfRelevantAndEquals(m_LogicOutput.Source.TakeStatus, EProcessOutputSourceTakeStatus.OutputSourceTakeValue).
@@ -293,7 +293,7 @@ namespace LordeNo.Logic
     private void SetOutputErrorDependsOnErrorMode(double value)
     {
       // if ErrorMode is SwitchOff it may break some constraints. Setter should be empty 
-      if (m_ErrorMode.Value != EErrorModeType.OutputError)
+      if (m_ErrorMode.Value != EErrorModeType.ErrorOutput)
         return;
       m_ProcessOutput.ScalingPhysicalErrorPer.Value = value * 100 / m_ProcessOutput.DevicePin.NominalEnd;
     }

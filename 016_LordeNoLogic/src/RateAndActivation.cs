@@ -131,7 +131,7 @@ namespace LordeNo.Logic
         /// </summary>
         private void SetStorageRate(double value)
         {
-            if (ELoggerStartTime.Toggle != m_TimeToStartLogger.Value)
+            if (ELoggerStartTime.Triggered != m_TimeToStartLogger.Value)
             {
                 m_LoggerSetup.StorageRate.Value = value;
             }
@@ -142,7 +142,7 @@ namespace LordeNo.Logic
         /// </summary>
         private void SetTriggeredStorageRate(double value)
         {
-            if (ELoggerStartTime.Toggle == m_TimeToStartLogger.Value)
+            if (ELoggerStartTime.Triggered == m_TimeToStartLogger.Value)
             {
                 m_LoggerSetup.StorageRate.Value = value;
             }
@@ -160,10 +160,10 @@ namespace LordeNo.Logic
 
             // In Toggle mode the triggered and untriggered rates replace the single storage rate;
             // the next rule covers every other mode, so exactly one set is relevant.
-            Rule.IfRelevantAndEquals(m_TimeToStartLogger, ELoggerStartTime.Toggle)
+            Rule.IfRelevantAndEquals(m_TimeToStartLogger, ELoggerStartTime.Triggered)
                 .SetRelevant(TriggeredStorageRate, UntriggeredStorageRate);
 
-            Rule.IfRelevantAndEqualsNot(m_TimeToStartLogger, ELoggerStartTime.Toggle)
+            Rule.IfRelevantAndEqualsNot(m_TimeToStartLogger, ELoggerStartTime.Triggered)
                 .SetRelevant(StorageRate);
         }
     }

@@ -110,14 +110,14 @@ namespace LordeNo.Logic
     public void SetTransducerAsFoundByDevice()
     {
       m_SelectedOtherTransducer = null;
-      TransducerType.Value = ETransducerSensorToUse.FoundByDevice;
+      TransducerType.Value = ETransducerSensorToUse.AsFoundByDevice;
       SignalSelectedTransducerChanged();
     }
 
     public void SetTransducerFromDeviceLibrary()
     {
       m_SelectedOtherTransducer = null;
-      TransducerType.Value = ETransducerSensorToUse.LibraryTransducer;
+      TransducerType.Value = ETransducerSensorToUse.FromDeviceLibrary;
       SignalSelectedTransducerChanged();
     }
 
@@ -190,7 +190,7 @@ namespace LordeNo.Logic
     {
       switch (TransducerType.Value)
       {
-        case ETransducerSensorToUse.FoundByDevice:
+        case ETransducerSensorToUse.AsFoundByDevice:
           {
             var isvalid = m_FallbackValuesCalculation.GetFallbackValuesForTransducer(SerialNumber.Value, out fallbackValues);
             if (!isvalid) 
@@ -210,7 +210,7 @@ namespace LordeNo.Logic
             
             return true;
           }
-        case ETransducerSensorToUse.LibraryTransducer:
+        case ETransducerSensorToUse.FromDeviceLibrary:
           {
             var isvalid = m_FallbackValuesCalculation.GetFallbackValuesForTransducer(SerialNumber.Value, out fallbackValues);
             //no serial number from device or no LibraryTransducer for the device serial number
@@ -283,8 +283,8 @@ namespace LordeNo.Logic
 
       switch (type)
       {
-        case ETransducerSensorToUse.FoundByDevice:
-        case ETransducerSensorToUse.LibraryTransducer:
+        case ETransducerSensorToUse.AsFoundByDevice:
+        case ETransducerSensorToUse.FromDeviceLibrary:
           m_SelectedOtherTransducer = null;
           break;
         case ETransducerSensorToUse.OtherTransducer:

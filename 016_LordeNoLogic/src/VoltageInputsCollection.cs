@@ -41,7 +41,7 @@ namespace LordeNo.Logic
       // voltage-free sequence yields an empty collection.
       foreach (IProcessInput oneIProcessInput in physicalProcessInputs)
       {
-        if (EProcessInputType.VoltageInput == oneIProcessInput.InputType)
+        if (EProcessInputType.Voltage == oneIProcessInput.InputType)
         {
           // Each input gets this collection as its container and shares the one unit selector, so
           // unit changes reach every input through the same selector.

@@ -126,8 +126,8 @@ namespace LordeNo.Logic.Report
 
             // Description
             var nameMaxLength = dataSet == this.DataSet
-                ? SelectionNameLength.Normal : SelectionNameLength.Normal + 5;
-            var name = dataSet.Selection.GetName(nameMaxLength);
+                ? SelectionNameLength.Medium : SelectionNameLength.Medium + 5;
+            var name = dataSet.Selection.GetName(nameMaxLength, false);
             var nameStyle = dataSet == this.DataSet ?
                 ExcelSheet.TablePropertyStyle.Highlighted : ExcelSheet.TablePropertyStyle.Normal;
             this.WriteTableProperty(row, ref col, CompareSetsTableDescriptionWidth, name, false, nameStyle);

@@ -209,8 +209,8 @@ namespace LordeNo.Logic.Report
                 var isActive = dataset == this.DataSet;
                 // Each data set column is only DiagnosticTableSeriesWidth wide, so names are cut
                 // shorter than in the overview table.
-                var nameMaxLength = isActive ? SelectionNameLength.Normal - 10 : SelectionNameLength.Normal - 5;
-                var name = dataset.Selection.GetName(nameMaxLength);
+                var nameMaxLength = isActive ? SelectionNameLength.Medium - 10 : SelectionNameLength.Medium - 5;
+                var name = dataset.Selection.GetName(nameMaxLength, false);
                 var nameStyle = isActive ? ExcelSheet.TableHeaderStyle.Highlighted : ExcelSheet.TableHeaderStyle.Normal;
 
                 var r = row;

@@ -56,7 +56,7 @@ namespace LordeNo.Logic.Report
       // Throws InvalidOperationException when the point has no transducers, unlike
       // NumberOfSoundpaths, which tolerates that case.
       ILogicTransducer logicTransducer = m_Point.PipeAndTransducers.Transducers.First();
-      if (logicTransducer.TransducerType.Value == LordeNo.Contracts.DataSource.ETransducerSensorToUse.Other)
+      if (logicTransducer.TransducerType.Value == LordeNo.Contracts.DataSource.ETransducerSensorToUse.OtherTransducer)
       {
         yield return "Other transducers are not supported for uncertainty calculation.";
       }
@@ -155,7 +155,7 @@ namespace LordeNo.Logic.Report
         var waveInjectorType = m_Point.MeasurementAndFluid.WaveInjectorType;
         // An irrelevant injector type or AUTO both count as no wave injector.
         return !waveInjectorType.IsIrrelevant && 
-          (waveInjectorType.Value != LordeNo.Contracts.Logic.EExtendedWaveInjectorType.AUTO);
+          (waveInjectorType.Value != LordeNo.Contracts.Logic.EExtendedWaveInjectorType.WaveInjectorNoWI);
       }
     }
 

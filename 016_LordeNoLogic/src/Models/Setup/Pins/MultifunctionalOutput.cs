@@ -41,7 +41,7 @@ namespace LordeNo.Logic.Models.Setup.Pins
             Rule
                 .IfRelevantAndTrue(IsActive)
                 .And.IfRelevantAndEquals(Source.SourceCategory, ESourceCategory.SourceImpulse)
-                .And.IfRelevantAndEqualsAny(Scaling.CombiMode, new KombiMode[] { KombiMode.Frequency, KombiMode.Pulse })
+                .And.IfRelevantAndEqualsAny(Scaling.CombiMode, new KombiMode[] { KombiMode.Frequency, KombiMode.Impulse })
                 .SetRelevant(ImpulseScaling.PulseValue, ImpulseScaling.PulseWidth)
                 ;
 
@@ -49,7 +49,7 @@ namespace LordeNo.Logic.Models.Setup.Pins
             Rule
                 .IfRelevantAndTrue(IsActive)
                 .And.IfRelevantAndEquals(Source.SourceCategory, ESourceCategory.SourceImpulse)
-                .And.IfRelevantAndEqualsAny(Scaling.CombiMode, new KombiMode[] { KombiMode.FrequencyPulse })
+                .And.IfRelevantAndEqualsAny(Scaling.CombiMode, new KombiMode[] { KombiMode.ImpulseAsFrequency })
                 .SetRelevant(Scaling.PulsesPerUnit)
                 ;
 
