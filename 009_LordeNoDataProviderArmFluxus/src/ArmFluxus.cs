@@ -1255,6 +1255,11 @@ namespace LordeNo.DataProvider.ArmFluxus
         private static int CalculatePerMille(long now, int remainingTime)
         {
             int estimated_end_time = (int)now + remainingTime;
+            // Nothing elapsed and nothing left (a fast link): complete, instead of dividing by zero.
+            if (estimated_end_time == 0)
+            {
+                return 1000;
+            }
             int current_per_mille = ((estimated_end_time - remainingTime) * 1000 + estimated_end_time / 2) / estimated_end_time;
             return current_per_mille;
         }
