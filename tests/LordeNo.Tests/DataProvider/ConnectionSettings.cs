@@ -2,13 +2,14 @@
 // COM port this machine lacks. No auto-read on connect.
 using System.Collections.Generic;
 using System.IO.Ports;
+using LordeNo.Contracts.Common;
 using LordeNo.Contracts.DataProvider;
 using LordeNo.Contracts.DataProvider.ConnectionSettings;
 
 namespace LordeNo.Tests.DataProvider
 {
     internal class TestSettings : IFluxusAutoReadSettings, IFluxusTcpConfig, IFluxusComConfig, IFluxusModbusTimingConfig,
-                                  IFluxusModbusColumnsConfig
+                                  IFluxusModbusColumnsConfig, IFluxusModbusColumnConfig
     {
         public static IConnectionSettings For(EFluxusConnectionKind kind, int port = 0, int scanRateMilliseconds = 200)
         {
@@ -47,10 +48,12 @@ namespace LordeNo.Tests.DataProvider
         public uint WaitToRetryMilliseconds { get { return 0; } }
 
         /// <summary>
-        /// No column list: the Modbus driver then reads every channel and column it knows.
+        /// Modbus reads one column: the fluid temperature of channel A (registers 1000 to 1003).
         /// </summary>
         public IFluxusModbusColumnsConfig ModbusColumns { get { return this; } }
-        IEnumerable<IFluxusModbusColumnConfig> IFluxusModbusColumnsConfig.ModbusColumns { get { return null; } }
+        IEnumerable<IFluxusModbusColumnConfig> IFluxusModbusColumnsConfig.ModbusColumns { get { return new IFluxusModbusColumnConfig[] { this }; } }
+        public string Channel { get { return "A"; } }
+        public uint LoggerCol { get { return (uint)ELoggerCol.TemperatureFluid; } }
 
         private sealed class ArmTcp : TestSettings, IArmTcpSettings { }
         private sealed class ArmUsb : TestSettings, IArmUsbSettings { public string SerialNumber { get { return "0000001"; } } }
