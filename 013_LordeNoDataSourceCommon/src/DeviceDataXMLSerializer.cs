@@ -91,7 +91,7 @@ namespace LordeNo.DataSource.Common
             var path = new Uri(Assembly.GetExecutingAssembly().CodeBase).LocalPath;
             string executablePath = Path.GetDirectoryName(path);
             var schemaFileName = @"FluxusV" + version.ToString() + ".xsd";
-            return Path.Combine(executablePath, "Schemas\\" + schemaFileName);
+            return Path.Combine(executablePath, "Schemas", schemaFileName);
         }
 
         static void CreateSerializerAsynchronous()
