@@ -50,7 +50,7 @@ namespace LordeNo.Tests.DataProvider
             }
         }
 
-        private static string Chunk(string text)
+        internal static string Chunk(string text)
         {
             return text + ((byte)text.Sum(c => c)).ToString("X2");
         }
