@@ -50,11 +50,6 @@ namespace LordeNo.Tests.DataProvider
             get { lock (m_Received) return m_Received.ToList(); }
         }
 
-        public bool HasReceived(FluxusCommand command, byte subCommand)
-        {
-            return Received.Any(c => c[1] == (byte)command && c[2] == subCommand);
-        }
-
         /// <summary>
         /// Closes the open connections, as a meter does that is switched off; the listener stays.
         /// </summary>
