@@ -4,7 +4,9 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using LordeNo.Contracts.Common;
+using LordeNo.Contracts.DataSource;
 using LordeNo.DataSource.ArmFluxus;
 using LordeNo.DataSource.Common.Generated;
 
@@ -38,7 +40,32 @@ namespace LordeNo.Tests.DataSource
             return armSetup.ToBuffer();
         }
 
-        private static byte[] Blob(string type, int size)
+        /// <summary>
+        /// A SNAP blob holding one snap of the generic caller.
+        /// </summary>
+        public static byte[] SnapBlob()
+        {
+            var blob = Blob("SNAP", 32 + SnapText.Length);
+            System.Text.Encoding.ASCII.GetBytes(SnapText).CopyTo(blob, 32);
+            return blob;
+        }
+
+        public const string SnapText = "%DUMP_SNAP[1]\nA:;01.03.2024;12:00:00\nCaller;Generic\nMeasPoint;Point A\naktT;100\nSollLZ;1000\n"
+            + "Fluid;Water;14800;9990\nPipe;Steel;1000;50\nTrans;CDM2;10000\nSWF;30\nMODE_X;MODE_Y\n1;2\n3;4\n%THIS_IS_THE_END_SNAP[1]\n";
+
+        /// <summary>
+        /// Loads a file through IDeviceData.LoadAsync; the result is null when the callback did not come.
+        /// </summary>
+        public static ELoadDeviceDataResult? Load(IDeviceData data, string file, out int expectedSets)
+        {
+            ELoadDeviceDataResult? result = null;
+            var done = new ManualResetEvent(false);
+            expectedSets = data.LoadAsync(file, r => { result = r; done.Set(); });
+            done.WaitOne(expectedSets < 0 ? 500 : 30000);
+            return result;
+        }
+
+        public static byte[] Blob(string type, int size)
         {
             var blob = new byte[size];
             BitConverter.GetBytes((uint)size).CopyTo(blob, 0);

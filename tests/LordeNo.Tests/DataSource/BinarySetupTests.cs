@@ -1,0 +1,73 @@
+using System;
+using System.IO;
+using System.Linq;
+using LordeNo.Contracts.Common;
+using LordeNo.Contracts.DataSource;
+using LordeNo.DataSource.ArmFluxus;
+using LordeNo.DataSource.Common;
+using Xunit;
+
+namespace LordeNo.Tests.DataSource
+{
+    public class BinarySetupTests
+    {
+        [Fact]
+        public void SetupReadFromBytesAndWrittenBackGivesTheSameBytes()
+        {
+            byte[] bytes = Setups.Make(2, EPrimaryResultId.NormVolumeFlow);
+            var setup = new ArmFluxusSetup(ArmSerializer.BlobsFromBuffer(bytes));
+            setup.Update(setup.GetData());
+            Assert.Equal(bytes, setup.ToBuffer());
+        }
+
+        [Fact]
+        public void ModelChangesReachTheBytes()
+        {
+            var setup = new ArmFluxusSetup(ArmSerializer.BlobsFromBuffer(Setups.Make(1, EPrimaryResultId.VolumeFlow)));
+            var model = setup.GetData();
+            model.PhysicalChannels[0].IDandNames.MeasPoint = "Outlet";
+            model.PhysicalChannels[0].PrimaryResultAndUnits.PrimaryMeasResult_ENUM = (uint)EPrimaryResultId.MassFlow;
+            setup.Update(model);
+
+            var reread = new ArmFluxusSetup(ArmSerializer.BlobsFromBuffer(setup.ToBuffer())).GetData();
+            Assert.Equal("Outlet", reread.PhysicalChannels[0].IDandNames.MeasPoint);
+            Assert.Equal((uint)EPrimaryResultId.MassFlow, reread.PhysicalChannels[0].PrimaryResultAndUnits.PrimaryMeasResult_ENUM);
+        }
+
+        [Fact]
+        public void BlobsAfterTheFirstBrokenHeaderAreNotRead()
+        {
+            byte[] bytes = Setups.Make(1, EPrimaryResultId.VolumeFlow);
+            Assert.Equal(5, ArmSerializer.BlobsFromBuffer(bytes).Length);
+            // The second blob's magic number spoilt: parsing stops before it.
+            bytes[4096 + 4] = 0;
+            Assert.Single(ArmSerializer.BlobsFromBuffer(bytes));
+        }
+
+        [Fact]
+        public void DeviceBufferKeepsItsParts()
+        {
+            var device = new ArmFluxusDevice();
+            Assert.True(device.IsEmpty());
+            device.SetCurrentSetupFromBuffer(Setups.Make(1, EPrimaryResultId.VolumeFlow));
+            device.SetSignalSnapsFromBuffer(Setups.SnapBlob());
+            device.UpdateFLXdata(new byte[] { 7 });
+
+            var copy = ArmFluxusDevice.FromBuffer(device.GetBuffer());
+            Assert.Equal(device.CurrentSetup.ToBuffer(), copy.CurrentSetup.ToBuffer());
+            Assert.Equal(Setups.SnapText, copy.GetSnapData().AsTxt);
+            Assert.Equal(new byte[] { 7 }, copy.FlxBlob.GetData());
+            Assert.Equal(0u, copy.GetEOIData().ItemCount);
+        }
+
+        [Fact]
+        public void SetupBytesFromAnotherSourceReplaceTheCurrentSetup()
+        {
+            var data = new DeviceDataFactory().Create();
+            Assert.True(data.SetCurrentSetup(Setups.Make(2, EPrimaryResultId.VolumeFlow)));
+            Assert.True(data.IsCurrentSetupX2);
+            Assert.False(data.SetCurrentSetup(new byte[] { 1, 2, 3 }));
+            Assert.Equal(2, data.CurrentSetup.Channels.Count());
+        }
+    }
+}
