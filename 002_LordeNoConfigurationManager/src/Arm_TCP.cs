@@ -8,7 +8,7 @@ namespace LordeNo.Configuration.Manager
     /// <summary>
     /// Arm device over TCP.
     /// </summary>
-    public class Arm_TCP : ConfigurationBase, IArm_TCP
+    public class Arm_TCP : ConfigurationBase, IArm_TCP, IConfigurationNode<IArm_TCP>
     {
         private const string NODE_ROOT = "Arm_TCP";
 

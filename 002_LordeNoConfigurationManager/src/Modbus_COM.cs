@@ -8,7 +8,7 @@ namespace LordeNo.Configuration.Manager
     /// <summary>
     /// Modbus RTU device on a serial port.
     /// </summary>
-    public class Modbus_COM : ConfigurationBase, IModbus_COM
+    public class Modbus_COM : ConfigurationBase, IModbus_COM, IConfigurationNode<IModbus_COM>
     {
         private const string NODE_ROOT = "Modbus_COM";
 

@@ -8,7 +8,7 @@ namespace LordeNo.Configuration.Manager
     /// <summary>
     /// Modbus TCP device.
     /// </summary>
-    public class Modbus_TCP : ConfigurationBase, IModbus_TCP
+    public class Modbus_TCP : ConfigurationBase, IModbus_TCP, IConfigurationNode<IModbus_TCP>
     {
         private const string NODE_ROOT = "Modbus_TCP";
 

@@ -8,7 +8,7 @@ namespace LordeNo.Configuration.Manager
     /// <summary>
     /// V25 device over Bluetooth (serial port).
     /// </summary>
-    public class V25_Bluetooth : ConfigurationBase, IV25_Bluetooth
+    public class V25_Bluetooth : ConfigurationBase, IV25_Bluetooth, IConfigurationNode<IV25_Bluetooth>
     {
         private const string NODE_ROOT = "V25_Bluetooth";
 

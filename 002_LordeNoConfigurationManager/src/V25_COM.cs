@@ -8,7 +8,7 @@ namespace LordeNo.Configuration.Manager
     /// <summary>
     /// V25 device on a serial port.
     /// </summary>
-    public class V25_COM : ConfigurationBase, IV25_COM
+    public class V25_COM : ConfigurationBase, IV25_COM, IConfigurationNode<IV25_COM>
     {
         private const string NODE_ROOT = "V25_COM";
 

@@ -8,7 +8,7 @@ namespace LordeNo.Configuration.Manager
     /// <summary>
     /// V25 device over TCP.
     /// </summary>
-    public class V25_TCP : ConfigurationBase, IV25_TCP
+    public class V25_TCP : ConfigurationBase, IV25_TCP, IConfigurationNode<IV25_TCP>
     {
         private const string NODE_ROOT = "V25_TCP";
 
