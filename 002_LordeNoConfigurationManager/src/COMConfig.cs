@@ -9,7 +9,7 @@ namespace LordeNo.Configuration.Manager
     /// <summary>
     /// Serial port settings.
     /// </summary>
-    public class COMConfig : ConfigurationBase, ICOMConfig
+    public class COMConfig : ConfigurationBase, ICOMConfig, IConfigurationNode<ICOMConfig>
     {
         private const string NODE_ROOT = "COM";
 

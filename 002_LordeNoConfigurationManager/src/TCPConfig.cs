@@ -8,7 +8,7 @@ namespace LordeNo.Configuration.Manager
     /// <summary>
     /// Network address and port.
     /// </summary>
-    public class TCPConfig : ConfigurationBase, ITCPConfig
+    public class TCPConfig : ConfigurationBase, ITCPConfig, IConfigurationNode<ITCPConfig>
     {
         private const string NODE_ROOT = "TCP";
 

@@ -1,5 +1,4 @@
 using System;
-using System.Xml;
 
 using LordeNo.Configuration.Contracts;
 
@@ -8,15 +7,13 @@ namespace LordeNo.Configuration.Manager
     /// <summary>
     /// V25 device over Bluetooth (serial port).
     /// </summary>
-    public class V25_Bluetooth : ConfigurationBase, IV25_Bluetooth, IConfigurationNode<IV25_Bluetooth>
+    public class V25_Bluetooth : V25SettingsBase<IV25_Bluetooth, ICOMConfig>, IV25_Bluetooth
     {
         private const string NODE_ROOT = "V25_Bluetooth";
 
         public V25_Bluetooth(Action<ChangedArgs> changedCallback)
-            : base(changedCallback)
+            : base(NODE_ROOT, new COMConfig(changedCallback), changedCallback)
         {
-            COMConfig = new COMConfig(changedCallback);
-            AutoReadSettings = new AutoReadSettings(changedCallback);
         }
 
         public V25_Bluetooth(IV25_Bluetooth master, Action<ChangedArgs> changedCallback)
@@ -25,40 +22,14 @@ namespace LordeNo.Configuration.Manager
             InitializeSilent(master);
         }
 
-        public void LoadFromSilent(XmlNode parentNode)
+        public ICOMConfig COMConfig
         {
-            XmlNode rootNode = XmlUtilities.GetRequiredSubnode(parentNode, NODE_ROOT);
-            LoadFromInternal(rootNode);
+            get { return Connection; }
         }
 
-        public void SaveTo(XmlNode parentNode)
+        public override void InitializeSilent(IV25_Bluetooth master)
         {
-            XmlElement rootNode = XmlUtilities.AppendNode(parentNode, NODE_ROOT);
-
-            ((COMConfig)COMConfig).SaveTo(rootNode);
-            ((AutoReadSettings)AutoReadSettings).SaveTo(rootNode);
-        }
-
-        public ICOMConfig COMConfig { get; private set; }
-
-        public IAutoReadSettings AutoReadSettings { get; private set; }
-
-        public void Initialize(IV25_Bluetooth master)
-        {
-            InitializeSilent(master);
-            Changed();
-        }
-
-        public void InitializeSilent(IV25_Bluetooth master)
-        {
-            ((COMConfig)COMConfig).InitializeSilent(master.COMConfig);
-            ((AutoReadSettings)AutoReadSettings).InitializeSilent(master.AutoReadSettings);
-        }
-
-        private void LoadFromInternal(XmlNode rootNode)
-        {
-            ((COMConfig)COMConfig).LoadFromSilent(rootNode);
-            ((AutoReadSettings)AutoReadSettings).LoadFromSilent(rootNode);
+            InitializeSilent(master.COMConfig, master.AutoReadSettings);
         }
     }
 }
