@@ -7,7 +7,6 @@ using LordeNo.Definitions;
 using LordeNo.Contracts.DataSource;
 using LordeNo.Contracts.Logic;
 using LordeNo.Localization;
-using LordeNo.UI.Common.Properties;
 using SciChart.Core.Extensions;
 using EChannelType = LordeNo.Contracts.DataSource.EChannelType;
 

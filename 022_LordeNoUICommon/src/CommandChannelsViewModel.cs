@@ -1,7 +1,6 @@
 using System.Collections.ObjectModel;
 using System.Linq;
 using LordeNo.Configuration.Contracts;
-using LordeNo.Contracts.Core;
 using LordeNo.Contracts.Logic;
 using LordeNo.Definitions;
 using LordeNo.Localization;

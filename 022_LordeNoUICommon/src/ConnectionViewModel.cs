@@ -4,7 +4,6 @@ namespace LordeNo.UI.Common
 	using System.Linq.Expressions;
 	using System.Windows.Threading;
 	using LordeNo.Configuration.Contracts;
-	using LordeNo.Contracts.Configuration;
 	using LordeNo.Contracts.DataProvider;
 	using LordeNo.Contracts.Logic;
 	using LordeNo.Localization;

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using LordeNo.Configuration.Contracts;
-using LordeNo.Configuration.Contracts.Storage;
 using LordeNo.Contracts.Logic;
 using LordeNo.Definitions;
 using LordeNo.Localization;

@@ -11,11 +11,9 @@ namespace LordeNo.UI.Common
 
   using LordeNo.Configuration.Contracts;
   using LordeNo.Contracts.Common;
-  using LordeNo.Contracts.Configuration;
   using LordeNo.Contracts.DataProvider;
   using LordeNo.Contracts.DataSource;
   using LordeNo.Contracts.Logic;
-  using LordeNo.Contracts.UI;
   using LordeNo.Definitions;
   using LordeNo.Localization;
   using GardeVik.Tools.TraceLog;

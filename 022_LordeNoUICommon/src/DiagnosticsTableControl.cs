@@ -1,9 +1,6 @@
-using LordeNo.ExceptionHandling;
-using LordeNo.UI.Common.ViewModels;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Imaging;
-using Loc = LordeNo.UI.Common.ViewModels.LocalizationViewModel;
 
 namespace LordeNo.UI.Common
 {

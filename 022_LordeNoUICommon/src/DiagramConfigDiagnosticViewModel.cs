@@ -3,16 +3,13 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 
-using LordeNo.Core;
 using LordeNo.Contracts.Common;
 using LordeNo.Configuration.Contracts;
 using LordeNo.Contracts.DataProvider;
 using LordeNo.Contracts.Logic;
 using LordeNo.Definitions;
 using LordeNo.Localization;
-using LordeNo.UI.Common.ViewModels.ChartImageCreator;
 using SciChart.Charting;
-using SciChart.Charting.Model.ChartSeries;
 using SciChart.Data.Model;
 
 namespace LordeNo.UI.Common

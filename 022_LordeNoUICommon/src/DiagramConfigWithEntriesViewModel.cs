@@ -4,14 +4,12 @@ using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.Linq;
 
-using LordeNo.Core;
 using LordeNo.Contracts.Common;
 using LordeNo.Localization;
 using LordeNo.Localization.UI;
 using LordeNo.UI.Common.ViewModels.Diagrams;
 
 using SciChart.Charting;
-using SciChart.Charting.Model.ChartSeries;
 using SciChart.Charting.Visuals.RenderableSeries;
 using SciChart.Data.Model;
 

@@ -7,7 +7,6 @@ using SciChart.Charting.Model.DataSeries;
 using LordeNo.Configuration.Contracts;
 using LordeNo.Contracts.Common;
 using LordeNo.Contracts.Logic;
-using LordeNo.UI.Common.Model;
 
 namespace LordeNo.UI.Common
 {

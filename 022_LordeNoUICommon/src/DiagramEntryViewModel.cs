@@ -5,7 +5,6 @@ using LordeNo.Definitions;
 using SciChart.Charting.ChartModifiers;
 using SciChart.Charting.Model.DataSeries;
 using SciChart.Charting.Visuals;
-using SciChart.Charting.Visuals.PaletteProviders;
 using SciChart.Core.Extensions;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using LordeNo.Contracts.Core;
 using LordeNo.Definitions;
 using LordeNo.Localization.Contracts;
 using SciChart.Charting.Visuals;

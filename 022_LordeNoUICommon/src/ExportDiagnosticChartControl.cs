@@ -1,7 +1,4 @@
-using LordeNo.ExceptionHandling;
-using LordeNo.UI.Common.ViewModels;
 using SciChart.Charting.Visuals;
-using SciChart.Charting.Model.ChartSeries;
 using SciChart.Charting.Model.DataSeries;
 using SciChart.Charting.Visuals.Axes;
 using SciChart.Charting.Visuals.PointMarkers;

@@ -1,4 +1,3 @@
-using LordeNo.UI.Common.Definitions;
 using LordeNo.Configuration.Contracts;
 using SciChart.Charting.Visuals;
 using System;

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Threading;
-using LordeNo.Contracts.Core.ReportManager;
 using LordeNo.Contracts.DataProvider;
 using LordeNo.Contracts.Logic;
 using LordeNo.Localization;

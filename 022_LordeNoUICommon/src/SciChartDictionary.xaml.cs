@@ -4,7 +4,6 @@ using System.Windows.Controls.Primitives;
 using SciChart.Charting;
 using SciChart.Charting.ChartModifiers;
 using SciChart.Charting.Visuals.Axes;
-using SciChart.Core.Model;
 using SciChart.Drawing.Common;
 using System.Windows.Media;
 using SciChart.Charting.Visuals.RenderableSeries;
@@ -16,9 +15,7 @@ using SciChart.Charting.Visuals.Axes.LabelProviders;
 using System;
 using SciChart.Core.Utility.Mouse;
 using System.Collections.Generic;
-using SciChart.Core.Framework.Notifications;
 using LordeNo.Localization;
-using LordeNo.UI.Common.ControlSystem.DataVisualization.Charting;
 
 namespace LordeNo.UI.Common {
     public partial class SciChartDictionary : ResourceDictionary {

@@ -1,11 +1,9 @@
 using LordeNo.Contracts;
-using LordeNo.ExceptionHandling;
 using System;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 
-using Loc = LordeNo.UI.Common.ViewModels.LocalizationViewModel;
 
 namespace LordeNo.UI.Common
 {

@@ -1,12 +1,9 @@
-using LordeNo.ExceptionHandling;
 using SciChart.Charting.Visuals;
-using SciChart.Charting.Model.ChartSeries;
 using SciChart.Charting.Model.DataSeries;
 using SciChart.Charting.Visuals.Annotations;
 using SciChart.Charting.Visuals.Axes;
 using SciChart.Charting.Visuals.PointMarkers;
 using SciChart.Charting.Visuals.RenderableSeries;
-using SciChart.Charting.Visuals.TradeChart;
 using SciChart.Data.Model;
 using SciChart.Drawing.Common;
 using System;
@@ -14,7 +11,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Imaging;
 using LordeNo.Contracts;
-using Loc = LordeNo.UI.Common.ViewModels.LocalizationViewModel;
 
 namespace LordeNo.UI.Common
 {

@@ -5,9 +5,7 @@ using LordeNo.Contracts.DataProvider;
 using LordeNo.Contracts.Logic;
 using LordeNo.Localization;
 using LordeNo.UI.Common.Helper;
-using LordeNo.UI.Common.Services;
 using SciChart.Core.Extensions;
-using UserActivityLogger;
 
 namespace LordeNo.UI.Common
 {

@@ -175,6 +175,22 @@ namespace LordeNo.UI.Common
             }
         }
 
+        /// <summary>
+        /// Queues the action on the dispatcher of the constructing thread.
+        /// </summary>
+        protected void BeginInvoke(Action method, DispatcherPriority priority = DispatcherPriority.Normal)
+        {
+            BeginInvoke((Delegate)method, priority);
+        }
+
+        /// <summary>
+        /// Runs the action on the dispatcher of the constructing thread and waits for it.
+        /// </summary>
+        protected void Invoke(Action method, DispatcherPriority priority = DispatcherPriority.Normal)
+        {
+            Invoke((Delegate)method, priority);
+        }
+
         #endregion
 
         /// <summary>
