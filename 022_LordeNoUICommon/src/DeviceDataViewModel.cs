@@ -348,7 +348,7 @@ namespace LordeNo.UI.Common
         /// <summary>
         /// Returns the name for the given dataset and cut it to the specified length.
         /// </summary>
-        public string GetDataSetName(DataSetViewModel dataSet, SelectionNameLength length = SelectionNameLength.Name30, bool insertNewLine = false)
+        public string GetDataSetName(DataSetViewModel dataSet, SelectionNameLength length = SelectionNameLength.Long, bool insertNewLine = false)
         {
             // Only sets listed in SelectableAllSets have a name; any other set, including null,
             // yields an empty string.
@@ -861,7 +861,7 @@ namespace LordeNo.UI.Common
         {
             Overview.UpdateOverview(ActiveDataSet);
             Overview.UpdateSignalSnapLinks(SignalSnaps, DeviceData.Selection.SignalSnaps);
-            Overview.OverviewChart.SelectedCompareSet = CompareSets.Any() ? GetDataSetName(ActiveDataSet, SelectionNameLength.Name30) : null;
+            Overview.OverviewChart.SelectedCompareSet = CompareSets.Any() ? GetDataSetName(ActiveDataSet, SelectionNameLength.Long) : null;
             UpdateOverview();
         }
 

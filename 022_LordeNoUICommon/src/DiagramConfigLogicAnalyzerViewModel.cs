@@ -27,7 +27,7 @@ namespace LordeNo.UI.Common
             var entry = new DiagramEntryViewModel(binarySeries, true);
             if (!ViewModelBase.CurrentConfig.LogicAnalyserView.ShowChartMarkers)
             {
-                entry.RenderSeries.MarkerType = EDiagramSymbols.NoSymbol;
+                entry.RenderSeries.MarkerType = EDiagramSymbols.None;
             }
 
             entry.SetAxisConfig(axisConfig);

@@ -8,7 +8,6 @@ using LordeNo.Configuration.Contracts;
 using LordeNo.Contracts.Common;
 using LordeNo.Contracts.DataSource;
 using LordeNo.Contracts.Logic;
-using LordeNo.Definitions.Configuration;
 using LordeNo.Localization;
 
 namespace LordeNo.UI.Common

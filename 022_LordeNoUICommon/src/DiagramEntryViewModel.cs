@@ -397,11 +397,11 @@ namespace LordeNo.UI.Common
                 || property == ELoggerCol.AMD_RP_Height_Set_FWedge 
                 || LoggerCols.PathDifferenceLoggerColumns.Contains(property))
             {
-                RenderSeries.MarkerType = EDiagramSymbols.Crosses;
+                RenderSeries.MarkerType = EDiagramSymbols.Cross;
             }
             else
             {
-                RenderSeries.MarkerType = EDiagramSymbols.Ellipse;
+                RenderSeries.MarkerType = EDiagramSymbols.Circle;
             }
 
             // The marker always takes the line colour at a fixed size of 6.

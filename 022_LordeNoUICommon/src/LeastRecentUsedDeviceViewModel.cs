@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using LordeNo.Configuration.Contracts;
-using LordeNo.Definitions.Channels;
+using static LordeNo.Definitions.Channels;
 
 namespace LordeNo.UI.Common
 {

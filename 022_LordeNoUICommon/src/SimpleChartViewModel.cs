@@ -2,7 +2,7 @@ using System;
 using System.Collections.ObjectModel;
 using System.Linq;
 using LordeNo.Contracts.Common;
-using LordeNo.Definitions.Units;
+using static LordeNo.Definitions.Units;
 using LordeNo.Localization;
 using SciChart.Charting.Model.DataSeries;
 using SciChart.Data.Model;

@@ -160,10 +160,10 @@ namespace LordeNo.UI.Common
                 case EDiagramSymbols.RhombiUnfilled:
                     RhombiUnfilled.Visibility = Visibility.Visible;
                     break;
-                case EDiagramSymbols.TriangleBox:
+                case EDiagramSymbols.Triangle:
                     TriangleBox.Visibility = Visibility.Visible;
                     break;
-                case EDiagramSymbols.TriangleBoxUnfilled:
+                case EDiagramSymbols.TriangleUnfilled:
                     TriangleBoxUnfilled.Visibility = Visibility.Visible;
                     break;
                 default:

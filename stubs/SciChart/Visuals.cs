@@ -443,10 +443,25 @@ namespace SciChart.Charting.Visuals.RenderableSeries
 
     public abstract class BaseRenderableSeries : FrameworkElement, IRenderableSeries
     {
-        public IDataSeries DataSeries { get; set; }
+        public static readonly DependencyProperty DataSeriesProperty =
+            DependencyProperty.Register("DataSeries", typeof(IDataSeries), typeof(BaseRenderableSeries), new PropertyMetadata(null));
+        public static readonly new DependencyProperty IsVisibleProperty =
+            DependencyProperty.Register("IsVisible", typeof(bool), typeof(BaseRenderableSeries), new PropertyMetadata(true));
+
+        public IDataSeries DataSeries
+        {
+            get { return (IDataSeries)GetValue(DataSeriesProperty); }
+            set { SetValue(DataSeriesProperty, value); }
+        }
+
+        public new bool IsVisible
+        {
+            get { return (bool)GetValue(IsVisibleProperty); }
+            set { SetValue(IsVisibleProperty, value); }
+        }
+
         public string YAxisId { get; set; }
         public string XAxisId { get; set; }
-        public new bool IsVisible { get; set; }
         public bool IsSelected { get; set; }
         public Color Stroke { get; set; }
         public int StrokeThickness { get; set; }
@@ -477,6 +492,7 @@ namespace SciChart.Charting.Visuals.RenderableSeries
 
     public class FastLineRenderableSeries : BaseRenderableSeries
     {
+        public bool IsDigitalLine { get; set; }
     }
 
     public class XyScatterRenderableSeries : BaseRenderableSeries
