@@ -177,11 +177,11 @@ namespace LordeNo.UI.Host
             {
                 switch (CommonData.Edition)
                 {
-                    case LordeNoEdition.LordeNo:
+                    case LordeNoEdition.Standard:
                         return Localization.UI.UI.CommonLordeNo;
                     case LordeNoEdition.Reader:
                         return Localization.UI.UI.CommonLordeNoReader;
-                    case LordeNoEdition.DataViewer:
+                    case LordeNoEdition.OEM:
                         return "DataViewer";
                     default:
                         // Any edition other than the three handled ones throws when the view binds

@@ -66,7 +66,7 @@ namespace LordeNo.UI.Host
 
       switch (e.DialogModel.DialogType)
       {
-        case DialogViewModelBase.DialogTypes.BackupTraceMapCatalog:
+        case DialogViewModelBase.DialogTypes.RestoreDialog:
           {
             var dialog1 = new RestoreWindow();
             dialog1.DataContext = e.DialogModel;
@@ -75,7 +75,7 @@ namespace LordeNo.UI.Host
 
           return;
 
-        case DialogViewModelBase.DialogTypes.NameConflictDialog:
+        case DialogViewModelBase.DialogTypes.RestoreConflictDialog:
           {
             var dialog1 = new RestoreConflictWindow();
             dialog1.DataContext = e.DialogModel;
@@ -84,7 +84,7 @@ namespace LordeNo.UI.Host
 
           return;
 
-        case DialogViewModelBase.DialogTypes.ThreeChoicesDialog:
+        case DialogViewModelBase.DialogTypes.ThreeChoicesConflictDialog:
           {
             var dialog1 = new ThreeChoicesWindow();
             dialog1.DataContext = e.DialogModel;
@@ -93,7 +93,7 @@ namespace LordeNo.UI.Host
 
           return;
 
-        case DialogViewModelBase.DialogTypes.UserFluidDialog:
+        case DialogViewModelBase.DialogTypes.ImportUserFluidsDialog:
           {
             var dialog1 = new ImportUserFluidsWindow();
             dialog1.DataContext = e.DialogModel;
@@ -102,7 +102,7 @@ namespace LordeNo.UI.Host
 
           return;
 
-        case DialogViewModelBase.DialogTypes.UserMaterialDialog:
+        case DialogViewModelBase.DialogTypes.ImportUserMaterialsDialog:
           {
             var dialog1 = new ImportUserMaterialsWindow();
             dialog1.DataContext = e.DialogModel;
@@ -111,7 +111,7 @@ namespace LordeNo.UI.Host
 
           return;
 
-        case DialogViewModelBase.DialogTypes.UserFluidDeviceBindingDialog:
+        case DialogViewModelBase.DialogTypes.SetUserFluidDeviceBindingDialog:
           {
             var dialog1 = new SetUserFluidDeviceBindingWindow();
             dialog1.DataContext = e.DialogModel;
@@ -120,7 +120,7 @@ namespace LordeNo.UI.Host
 
           return;
 
-        case DialogViewModelBase.DialogTypes.FileOpen:
+        case DialogViewModelBase.DialogTypes.OpenFileDialog:
           {
             var openTemplateFileDailog = (FileOpenDialogViewModel)e.DialogModel;
 
@@ -163,7 +163,7 @@ namespace LordeNo.UI.Host
 
           break;
 
-        case DialogViewModelBase.DialogTypes.FileSave:
+        case DialogViewModelBase.DialogTypes.SaveFileDialog:
           {
             var saveTemplateFileDailog = (FileSaveDialogViewModel)e.DialogModel;
 
@@ -203,7 +203,7 @@ namespace LordeNo.UI.Host
           isInLeftBlock = true;
           break;
 
-        case DialogViewModelBase.DialogTypes.FolderBrowser:
+        case DialogViewModelBase.DialogTypes.FolderBrowserDialog:
           {
             var dialogViewModel = (FolderBrowserDialogViewModel)e.DialogModel;
 

@@ -658,7 +658,7 @@ namespace LordeNo.UI.Host
         [Conditional("OEM")]
         private static void ApplyOemSetting()
         {
-            CommonData.Edition = LordeNoEdition.Oem;
+            CommonData.Edition = LordeNoEdition.OEM;
         }
 
         [Conditional("READER")]

@@ -26,9 +26,9 @@ namespace LordeNo.UI.Host
 			// own case here or it throws.
 			switch ( programMode )
 			{
-			case LordeNoEdition.ThermalDiag:
+			case LordeNoEdition.Standard:
 				uriSource = new Uri( "pack://application:,,,/LordeNo;component/Resources/TELVETIAIcon.Ico", UriKind.RelativeOrAbsolute ); break;
-			case LordeNoEdition.LordeNoReader:
+			case LordeNoEdition.Reader:
 				uriSource = new Uri( "pack://application:,,,/LordeNo Reader;component/Resources/TELVETIAIconReader.Ico", UriKind.RelativeOrAbsolute ); break;
 			case LordeNoEdition.OEM:
 				uriSource = new Uri( "pack://application:,,,/DataViewer;component/Resources/OEMIcon.Ico", UriKind.RelativeOrAbsolute ); break;
