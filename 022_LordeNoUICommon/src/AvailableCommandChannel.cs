@@ -45,7 +45,7 @@ namespace LordeNo.UI.Common
         {
             get
             {
-                if (string.IsNullOrEmpty(m_ChannelId)) return EFluxusArgument.NotAChannel;
+                if (string.IsNullOrEmpty(m_ChannelId)) return EFluxusArgument.None;
 
                 switch (m_ChannelId.ToUpper())
                 {
@@ -58,9 +58,9 @@ namespace LordeNo.UI.Common
                     case "D":
                         return EFluxusArgument.ChannelD;
                     case "Y":
-                        return EFluxusArgument.NoneOEMChannelY;
+                        return EFluxusArgument.ChannelY;
                     case "Z":
-                        return EFluxusArgument.NoneOEMChannelZ;
+                        return EFluxusArgument.ChannelZ;
                     default:
                         return default(EFluxusArgument);
                 }

@@ -74,7 +74,7 @@ namespace LordeNo.UI.Common
             string measuringPointText = string.Empty;
             string primaryResult1Text = string.Empty;
             // The unit text starts as a placeholder that is replaced only when the data set
-            // returns a unit; a unit of G00_Nothing gives an empty text, and the result is then
+            // returns a unit; a unit of Undef gives an empty text, and the result is then
             // shown without parentheses.
             string primaryResult1UnitText = "n/a";
 
@@ -93,20 +93,20 @@ namespace LordeNo.UI.Common
                 IUnit primaryResultUnit = dataSet.GetLordeNoUnit(primaryResultGPP, m_ChannelId);
                 if (primaryResultUnit != null)
                 {
-                    primaryResult1UnitText = primaryResultUnit.GPP != GPP.G00_Nothing ? Localizator.GetGPPUnit(primaryResultUnit) : string.Empty;
+                    primaryResult1UnitText = primaryResultUnit.GPP != GPP.Undef ? Localizator.GetGPPUnit(primaryResultUnit) : string.Empty;
                 }
             }
             MeasuringPoint = measuringPointText;
             PrimaryResultAndUnit = primaryResult1UnitText.IsNullOrWhiteSpace() ? primaryResult1Text : string.Format("{0} ({1})", primaryResult1Text, primaryResult1UnitText);
             switch (m_ChannelType)
             {
-                case EChannelType.Measurement:
+                case EChannelType.Physical:
 
                     // Pipe, medium and transducer are filled only for a measurement channel with a
                     // point; otherwise they keep earlier values.
                     if (measurementPoint != null)
                     {
-                        IUnit pipeLength = dataSet.GetLordeNoUnit(GPP.G15_cLength);
+                        IUnit pipeLength = dataSet.GetLordeNoUnit(GPP.Length);
                         Pipe = GetPipeText(measurementPoint, pipeLength);
 
                         string fluidTemperatureUnt = string.Empty;
@@ -200,9 +200,9 @@ namespace LordeNo.UI.Common
 
                 EExtendedWaveInjectorType waveInjector = measurementPoint.MeasurementAndFluid.WaveInjectorType.Value;
 
-                // Any wave injector other than the air transducer is appended, looked up by its
+                // Any wave injector other than none is appended, looked up by its
                 // enum name in the units texts.
-                if (waveInjector != EExtendedWaveInjectorType.AirTransducer)
+                if (waveInjector != EExtendedWaveInjectorType.WaveInjectorNoWI)
                 {
                     string adapterRing = Enum.GetName(typeof(EExtendedWaveInjectorType), waveInjector);
                     string wave = Localizator.GetText(ECategory.Units, adapterRing);

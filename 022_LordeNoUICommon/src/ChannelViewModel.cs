@@ -85,7 +85,7 @@ namespace LordeNo.UI.Common
             }
         }
 
-        public bool IsCalculationChannel { get { return ChannelType == EChannelType.EVC; } }
+        public bool IsCalculationChannel { get { return ChannelType == EChannelType.Calculation; } }
 
 
         public void AddMeasurementProperty(MeasurementPropertyViewModel newValue)
@@ -97,9 +97,9 @@ namespace LordeNo.UI.Common
 
         public void SetChannelInfoProperties()
         {
-            // Only Real and EVC channels carry channel info; other types keep ChannelData
+            // Only physical and calculation channels carry channel info; other types keep ChannelData
             // unchanged.
-            if (ChannelType != EChannelType.Real && ChannelType != EChannelType.EVC)
+            if (ChannelType != EChannelType.Physical && ChannelType != EChannelType.Calculation)
                 return;
 
             ChannelData.Set(m_DataSet, MeasurementPoint, LogicCalculationChannel);
@@ -107,7 +107,7 @@ namespace LordeNo.UI.Common
 
         public void UpdateIsLoggedProperty()
         {
-            if (ChannelType != EChannelType.Real && ChannelType != EChannelType.EVC)
+            if (ChannelType != EChannelType.Physical && ChannelType != EChannelType.Calculation)
                 return;
 
             ChannelData.UpdateIsLogged(m_DataSet);
@@ -126,8 +126,8 @@ namespace LordeNo.UI.Common
 
             ELoggerCol primaryCol = setup.GetPrimaryMeasure(ChannelId);
 
-            // ELoggerCol.NO means there is no primary measure, so any earlier series is dropped.
-            if (primaryCol == ELoggerCol.NO)
+            // ELoggerCol.NoCol means there is no primary measure, so any earlier series is dropped.
+            if (primaryCol == ELoggerCol.NoCol)
             {
                 PrimarySeries = null;
                 return;

@@ -61,15 +61,10 @@ namespace LordeNo.UI.Common
         {
             return new ELogicConnectionState[]
             {
-                ELogicConnectionState.CanControlUsb,
-                ELogicConnectionState.IsIpConnected,
-                ELogicConnectionState.IsSerialConnected,
-                ELogicConnectionState.IsUsbConnected,
-                ELogicConnectionState.IsBluetoothConnected,
-                ELogicConnectionState.IsBluetoothLeConnected,
-                ELogicConnectionState.CanControlIp,
-                ELogicConnectionState.CanControlSerial,
-                ELogicConnectionState.CanControlBluetooth
+                ELogicConnectionState.TransmitterIdle,
+                ELogicConnectionState.TransmitterBusy,
+                ELogicConnectionState.TransmitterMonitorStarting,
+                ELogicConnectionState.TransmitterMonitorRunning
             }.Contains(state);
         }
 
@@ -164,8 +159,8 @@ namespace LordeNo.UI.Common
             {
                 List<EDeviceConnectionKindLevel1> retValue = new List<EDeviceConnectionKindLevel1>()
                 {
-                    EDeviceConnectionKindLevel1.Simulator,
-                    EDeviceConnectionKindLevel1.Device
+                    EDeviceConnectionKindLevel1.Galriro,
+                    EDeviceConnectionKindLevel1.GalriroX2
                 };
                 return retValue;
             }
@@ -285,40 +280,28 @@ namespace LordeNo.UI.Common
         {
             switch (DeviceLevel1Kind)
             {
-                case EDeviceConnectionKindLevel1.Simulator:
-                    if (DeviceLevel2Kind == EDeviceConnectionKindLevel2.Usb)
+                case EDeviceConnectionKindLevel1.Galriro:
+                    switch (DeviceLevel2Kind)
                     {
-                        return EConnectionKind.SimulatorUsb;
-                    }
-                    if (DeviceLevel2Kind == EDeviceConnectionKindLevel2.Serial)
-                    {
-                        return EConnectionKind.SimulatorSerial;
-                    }
-                    if (DeviceLevel2Kind == EDeviceConnectionKindLevel2.Ip)
-                    {
-                        return EConnectionKind.SimulatorIp;
-                    }
-                    if (DeviceLevel2Kind == EDeviceConnectionKindLevel2.Reader)
-                    {
-                        return EConnectionKind.SimulatorReader;
+                        case EDeviceConnectionKindLevel2.COM:
+                            return EConnectionKind.V25_COM;
+                        case EDeviceConnectionKindLevel2.Bluetooth:
+                            return EConnectionKind.V25_Bluetooth;
+                        case EDeviceConnectionKindLevel2.TCP:
+                            return EConnectionKind.V25_TCP;
+                        case EDeviceConnectionKindLevel2.Modbus_RTU:
+                            return EConnectionKind.Modbus_COM;
+                        case EDeviceConnectionKindLevel2.Modbus_TCP:
+                            return EConnectionKind.Modbus_TCP;
                     }
                     return EConnectionKind.None;
-                case EDeviceConnectionKindLevel1.Device:
-                    if (DeviceLevel2Kind == EDeviceConnectionKindLevel2.FICommStandard)
+                case EDeviceConnectionKindLevel1.GalriroX2:
+                    switch (DeviceLevel2Kind)
                     {
-                        return EConnectionKind.DeviceFICommStandard;
-                    }
-                    if (DeviceLevel2Kind == EDeviceConnectionKindLevel2.Serial)
-                    {
-                        return EConnectionKind.DeviceSerial;
-                    }
-                    if (DeviceLevel2Kind == EDeviceConnectionKindLevel2.Reader)
-                    {
-                        return EConnectionKind.SimulatorReader;
-                    }
-                    if (DeviceLevel2Kind == EDeviceConnectionKindLevel2.BluetoothLE)
-                    {
-                        return EConnectionKind.DeviceBluetoothLE;
+                        case EDeviceConnectionKindLevel2.USB:
+                            return EConnectionKind.ARM_USB;
+                        case EDeviceConnectionKindLevel2.TCP:
+                            return EConnectionKind.ARM_TCP;
                     }
                     return EConnectionKind.None;
                 default:
@@ -327,31 +310,24 @@ namespace LordeNo.UI.Common
         }
 
         /// <summary>
-        /// Rebuilds the level 2 options for the current level 1 kind. When CommonData.IsReader is
-        /// set, Reader is left out, and so is BluetoothLE for Device.
+        /// Rebuilds the level 2 options for the current level 1 kind: the older devices connect by
+        /// COM, Bluetooth, TCP or Modbus, the X2 devices by USB or TCP.
         /// </summary>
         private void SetDeviceLevel2Kinds()
         {
             DeviceLevel2Kinds.Clear();
             switch (DeviceLevel1Kind)
             {
-                case EDeviceConnectionKindLevel1.Simulator:
-                    DeviceLevel2Kinds.Add(EDeviceConnectionKindLevel2.Usb);
-                    DeviceLevel2Kinds.Add(EDeviceConnectionKindLevel2.Serial);
-                    DeviceLevel2Kinds.Add(EDeviceConnectionKindLevel2.Ip);
-                    if (!CommonData.IsReader)
-                    {
-                        DeviceLevel2Kinds.Add(EDeviceConnectionKindLevel2.Reader);
-                    }
+                case EDeviceConnectionKindLevel1.Galriro:
+                    DeviceLevel2Kinds.Add(EDeviceConnectionKindLevel2.COM);
+                    DeviceLevel2Kinds.Add(EDeviceConnectionKindLevel2.Bluetooth);
+                    DeviceLevel2Kinds.Add(EDeviceConnectionKindLevel2.TCP);
+                    DeviceLevel2Kinds.Add(EDeviceConnectionKindLevel2.Modbus_RTU);
+                    DeviceLevel2Kinds.Add(EDeviceConnectionKindLevel2.Modbus_TCP);
                     break;
-                case EDeviceConnectionKindLevel1.Device:
-                    DeviceLevel2Kinds.Add(EDeviceConnectionKindLevel2.FICommStandard);
-                    DeviceLevel2Kinds.Add(EDeviceConnectionKindLevel2.Serial);
-                    if (!CommonData.IsReader)
-                    {
-                        DeviceLevel2Kinds.Add(EDeviceConnectionKindLevel2.Reader);
-                        DeviceLevel2Kinds.Add(EDeviceConnectionKindLevel2.BluetoothLE);
-                    }
+                case EDeviceConnectionKindLevel1.GalriroX2:
+                    DeviceLevel2Kinds.Add(EDeviceConnectionKindLevel2.USB);
+                    DeviceLevel2Kinds.Add(EDeviceConnectionKindLevel2.TCP);
                     break;
             }
         }

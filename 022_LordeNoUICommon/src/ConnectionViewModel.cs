@@ -298,17 +298,16 @@ namespace LordeNo.UI.Common
 		}
 
 		/// <summary>
-		/// The four logger kinds open the Logger tab; every other kind, including LoggerFile, opens
-		/// Monitoring.
+		/// The older devices read by COM, TCP or Bluetooth open the Logger tab; every other kind,
+		/// including the file source, opens Monitoring.
 		/// </summary>
 		private void ConnectionKindChanged(object sender, ConnectionKindChangedEventArgs e)
 		{
 			switch (e.ConnectionKind)
 			{
-				case EConnectionKind.LoggerSingleDevice:
-				case EConnectionKind.LoggerMultipleDevices:
-				case EConnectionKind.LoggerNetworkDevice:
-				case EConnectionKind.LoggerBluetoothDevice:
+				case EConnectionKind.V25_COM:
+				case EConnectionKind.V25_TCP:
+				case EConnectionKind.V25_Bluetooth:
 					SelectedTabIndex = (int)ETabs.Logger;
 					break;
 				default:
@@ -348,14 +347,14 @@ namespace LordeNo.UI.Common
 			}
 			else if (this.HasDeviceData)
 			{
-				string deviceDataKindText = this.Model.ConnectionKind == EConnectionKind.LoggerFile ? UI.DataSourceViewActiveFile : UI.DataSourceViewActiveDevice;
+				string deviceDataKindText = this.Model.ConnectionKind == EConnectionKind.None ? UI.DataSourceViewActiveFile : UI.DataSourceViewActiveDevice;
 				windowTitleExtension += string.Format(" - {0} {1}", deviceDataKindText, this.ActiveDeviceDataName);
 
 				if (this.Model.HasActiveDevice)
 				{
 					// Example: a connected device with a running measurement gives " - Active
 					// device Name - Measurement running (channels)" in the title.
-					if (this.Model.ActiveDevice.ConnectionState == EConnectionState.Connected
+					if (this.Model.ActiveDevice.ConnectionState == EConnectionState.Online
 						&& this.DeviceControl.Measuring.IsMeasureRunning)
 					{
 						string measure = Setup.CommonMeasurement;
@@ -374,10 +373,10 @@ namespace LordeNo.UI.Common
 							case EConnectionState.Disconnecting:
 								stateText = Localizator.GetText(ECategory.UI, "DataSourceViewDeviceDisconnecting");
 								break;
-							case EConnectionState.Disconnected:
+							case EConnectionState.Offline:
 								stateText = Localizator.GetText(ECategory.UI, "DataSourceViewDeviceDisconnected");
 								break;
-							case EConnectionState.Connected:
+							case EConnectionState.Online:
 								stateText = Localizator.GetText(ECategory.UI, "DataSourceViewDeviceConnected");
 								break;
 							// Any other state leaves stateText empty, producing a trailing " - ".
@@ -405,7 +404,7 @@ namespace LordeNo.UI.Common
 			}
 
 			// File Connection
-			if (this.Model.ConnectionKind == EConnectionKind.LoggerFile)
+			if (this.Model.ConnectionKind == EConnectionKind.None)
 			{
 				return EConnectionType.File;
 			}
@@ -421,7 +420,7 @@ namespace LordeNo.UI.Common
 				case EConnectionState.Connecting:
 				case EConnectionState.Disconnecting:
 					return EConnectionType.DeviceConnecting;
-				case EConnectionState.Disconnected:
+				case EConnectionState.Offline:
 					return EConnectionType.DeviceDisconnected;
 				// Any state other than the three listed counts as connected.
 				default:

@@ -242,7 +242,7 @@ namespace LordeNo.UI.Common
                 // so each appears once and at the end.
                 if (DataSet.PathDifferenceChannels.Any(c => c.ChannelID == channelId)) { continue; }//channelId of a path difference channel
                 var isPhysical = setup.PhysicalChannelsNames.Contains(channelId);
-                var type = isPhysical ? EChannelType.Physical : EChannelType.Virtual;
+                var type = isPhysical ? EChannelType.Physical : EChannelType.Calculation;
                 var channelViewModel = new ChannelViewModel(this, channelId, type);
                 Channels.Add(channelViewModel);
             }
@@ -251,7 +251,7 @@ namespace LordeNo.UI.Common
             {
                 // Path difference channel view models are created without a reference to this data
                 // set.
-                var channelViewModel = new ChannelViewModel(channel.ChannelID, EChannelType.PathDifference);
+                var channelViewModel = new ChannelViewModel(channel.ChannelID, EChannelType.PathDiff);
                 Channels.Add(channelViewModel);
             }
 

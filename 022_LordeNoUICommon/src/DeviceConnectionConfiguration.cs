@@ -1071,11 +1071,11 @@ namespace LordeNo.UI.Common
 
             switch (e.ConnectionKind)
             {
-                case EConnectionKind.ModbusCOM:
+                case EConnectionKind.Modbus_COM:
                     ModbusColumnsToScan = new ModbusColumnsToScanViewModel(Config.ModbusConfig.Modbus_COM_Config.CurrentConfig.ModbusColumns);
                     ModbusColumnsToScan.ReadFromConfiguration();
                     break;
-                case EConnectionKind.ModbusTCP:
+                case EConnectionKind.Modbus_TCP:
                     ModbusColumnsToScan = new ModbusColumnsToScanViewModel(Config.ModbusConfig.Modbus_TCP_Config.CurrentConfig.ModbusColumns);
                     ModbusColumnsToScan.ReadFromConfiguration();
                     break;

@@ -102,11 +102,11 @@ namespace LordeNo.UI.Common
 
       TotalizerSigns = new ObservableCollection<EFluxusArgument>
       {
-        EFluxusArgument.ResetTotalizerPlus,
-        EFluxusArgument.ResetTotalizerMinus,
-        EFluxusArgument.ResetTotalizerPlusMinus
+        EFluxusArgument.On,
+        EFluxusArgument.Off,
+        EFluxusArgument.All
       };
-      m_ResetTotalizerSign = EFluxusArgument.ResetTotalizerPlus;
+      m_ResetTotalizerSign = EFluxusArgument.On;
 
       m_SimulationPlayPauseButtonContent = UILocalizable.CommonSimulationPlay;
 
@@ -326,7 +326,7 @@ namespace LordeNo.UI.Common
 
         // Firmware updates are offered only for USB FLUXUS connections. HasActiveDevice is checked
         // before ActiveDevice is read.
-        if (ConnectionKindViewModel.DeviceLevel1Kind != EDeviceConnectionKindLevel1.UsbFluxus)
+        if (ConnectionKindViewModel.DeviceLevel1Kind != EDeviceConnectionKindLevel1.GalriroX2)
         {
           return false;
         }
@@ -372,7 +372,7 @@ namespace LordeNo.UI.Common
         }
         // The file-name test lowercases with the current culture. Names ending in .flxxml, in any
         // case, never enable sending.
-        return m_Connection.ConnectionState == ELogicConnectionState.FileLoaded && IsSetup && ActiveDeviceData.IsCurrentSetupActive && !m_Connection.ActiveDeviceDataName.ToLower().EndsWith(".flxxml");
+        return m_Connection.ConnectionState == ELogicConnectionState.FileActive && IsSetup && ActiveDeviceData.IsCurrentSetupActive && !m_Connection.ActiveDeviceDataName.ToLower().EndsWith(".flxxml");
       }
     }
 
@@ -429,7 +429,7 @@ namespace LordeNo.UI.Common
       get
       {
         return m_Connection.Model.HasActiveDevice
-            && m_Connection.Model.ActiveDevice.SupportedCommands.Contains(FluxusCommand.ResetDevice);
+            && m_Connection.Model.ActiveDevice.SupportedCommands.Contains(FluxusCommand.RestartDevice);
       }
     }
 
@@ -438,7 +438,7 @@ namespace LordeNo.UI.Common
       get
       {
         return m_Connection.Model.HasActiveDevice
-            && m_Connection.Model.ActiveDevice.SupportedCommands.Contains(FluxusCommand.DeleteSeries);
+            && m_Connection.Model.ActiveDevice.SupportedCommands.Contains(FluxusCommand.DeleteDataSets);
       }
     }
 
@@ -447,7 +447,7 @@ namespace LordeNo.UI.Common
       get
       {
         return m_Connection.Model.HasActiveDevice
-            && m_Connection.Model.ActiveDevice.SupportedCommands.Contains(FluxusCommand.MakeSnaps);
+            && m_Connection.Model.ActiveDevice.SupportedCommands.Contains(FluxusCommand.MakeSnap);
       }
     }
 
@@ -474,7 +474,7 @@ namespace LordeNo.UI.Common
       get
       {
         return m_Connection.Model.HasActiveDevice
-            && m_Connection.Model.ActiveDevice.SupportedCommands.Contains(FluxusCommand.StartMeasurement);
+            && m_Connection.Model.ActiveDevice.SupportedCommands.Contains(FluxusCommand.StartTotalizer);
       }
     }
 
@@ -483,7 +483,7 @@ namespace LordeNo.UI.Common
       get
       {
         return m_Connection.Model.HasActiveDevice
-            && m_Connection.Model.ActiveDevice.SupportedCommands.Contains(FluxusCommand.StopMeasurement);
+            && m_Connection.Model.ActiveDevice.SupportedCommands.Contains(FluxusCommand.StopTotalizer);
       }
     }
 
@@ -492,7 +492,7 @@ namespace LordeNo.UI.Common
       get
       {
         return m_Connection.Model.HasActiveDevice
-            && m_Connection.Model.ActiveDevice.SupportedCommands.Contains(FluxusCommand.SetDeviceTime);
+            && m_Connection.Model.ActiveDevice.SupportedCommands.Contains(FluxusCommand.DeviceTimeOperations);
       }
     }
 
@@ -510,45 +510,45 @@ namespace LordeNo.UI.Common
     {
       get
       {
-        return m_Connection.ConnectionState == ELogicConnectionState.FileLoaded
-            || m_Connection.ConnectionState == ELogicConnectionState.SimulationRunning
-            || m_Connection.ConnectionState == ELogicConnectionState.SimulationPaused;
+        return m_Connection.ConnectionState == ELogicConnectionState.FileActive
+            || m_Connection.ConnectionState == ELogicConnectionState.FileSimulationRunning
+            || m_Connection.ConnectionState == ELogicConnectionState.FileSimulationPaused;
       }
     }
 
     public bool IsDeviceIdle
     {
-      get { return m_Connection.ConnectionState == ELogicConnectionState.DeviceIdle; }
+      get { return m_Connection.ConnectionState == ELogicConnectionState.TransmitterIdle; }
     }
 
     public bool IsLoadingRestoreFile
     {
-      get { return m_Connection.ConnectionState == ELogicConnectionState.FileLoadingForRestore; }
+      get { return m_Connection.ConnectionState == ELogicConnectionState.TransmitterLoadingRestoreFile; }
     }
 
     public bool IsConnecting
     {
-      get { return m_Connection.ConnectionState == ELogicConnectionState.DeviceConnecting; }
+      get { return m_Connection.ConnectionState == ELogicConnectionState.TransmitterConnecting; }
     }
 
     public bool IsDisconnecting
     {
-      get { return m_Connection.ConnectionState == ELogicConnectionState.DeviceDisconnecting; }
+      get { return m_Connection.ConnectionState == ELogicConnectionState.TransmitterDisconnecting; }
     }
 
     public bool IsOffline
     {
-      get { return m_Connection.ConnectionState == ELogicConnectionState.DeviceOffline; }
+      get { return m_Connection.ConnectionState == ELogicConnectionState.TransmitterOffline; }
     }
 
     public bool IsDeviceBusy
     {
-      get { return m_Connection.ConnectionState == ELogicConnectionState.DeviceBusy; }
+      get { return m_Connection.ConnectionState == ELogicConnectionState.TransmitterBusy; }
     }
 
     public bool IsMonitoring
     {
-      get { return m_Connection.ConnectionState == ELogicConnectionState.DeviceMonitorRunning; }
+      get { return m_Connection.ConnectionState == ELogicConnectionState.TransmitterMonitorRunning; }
     }
 
     public bool IsDisconnectDeviceEnabled
@@ -565,8 +565,8 @@ namespace LordeNo.UI.Common
     {
       get
       {
-        return m_Connection.ConnectionState == ELogicConnectionState.DeviceMonitorStarting
-            || m_Connection.ConnectionState == ELogicConnectionState.DeviceMonitorRunning;
+        return m_Connection.ConnectionState == ELogicConnectionState.TransmitterMonitorStarting
+            || m_Connection.ConnectionState == ELogicConnectionState.TransmitterMonitorRunning;
       }
     }
 
@@ -574,8 +574,8 @@ namespace LordeNo.UI.Common
     {
       get
       {
-        return m_Connection.ConnectionState == ELogicConnectionState.SimulationPaused
-            || m_Connection.ConnectionState == ELogicConnectionState.SimulationRunning;
+        return m_Connection.ConnectionState == ELogicConnectionState.FileSimulationPaused
+            || m_Connection.ConnectionState == ELogicConnectionState.FileSimulationRunning;
       }
     }
 
@@ -595,12 +595,12 @@ namespace LordeNo.UI.Common
 
     public bool IsOldFluxusBusy
     {
-      get { return IsDeviceBusy && ConnectionKindViewModel.DeviceLevel1Kind == EDeviceConnectionKindLevel1.OldFluxus; }
+      get { return IsDeviceBusy && ConnectionKindViewModel.DeviceLevel1Kind == EDeviceConnectionKindLevel1.Galriro; }
     }
 
     public bool IsNewFluxusBusy
     {
-      get { return IsDeviceBusy && ConnectionKindViewModel.DeviceLevel1Kind == EDeviceConnectionKindLevel1.UsbFluxus; }
+      get { return IsDeviceBusy && ConnectionKindViewModel.DeviceLevel1Kind == EDeviceConnectionKindLevel1.GalriroX2; }
     }
 
     public bool HasActiveDeviceData
@@ -663,7 +663,7 @@ namespace LordeNo.UI.Common
 
     public bool IsCompareMode
     {
-      get { return HasActiveDeviceData && m_Connection.DeviceData.CompareMode != ELogicConnectionCompareMode.NotInCompareMode; }
+      get { return HasActiveDeviceData && m_Connection.DeviceData.CompareMode != ELogicConnectionCompareMode.None; }
     }
 
     public bool IsExtractFLXFileButtonVisible
@@ -958,7 +958,7 @@ namespace LordeNo.UI.Common
     {
       BeginInvoke(() =>
       {
-        if (args.ConnectionState == EConnectionState.Open)
+        if (args.ConnectionState == EConnectionState.Online)
         {
           // modify the LRU entry as soon as the connection has been established
           DataSetViewModel currentSetup = (m_Connection.DeviceData != null) ? m_Connection.DeviceData.CurrentSetup : null;
@@ -997,11 +997,11 @@ namespace LordeNo.UI.Common
           // Only these two stop reasons produce a message. Other reasons stop silently.
           switch (args.Reason)
           {
-            case MonitoringChangedReason.UsbCommunicationFailure:
+            case MonitoringChangedReason.ConnectionLost:
               UserFeedback.SetErrorMessage(UILocalizable.DataSourceViewDeviceErrorMonitorConnectionLost);
               break;
 
-            case MonitoringChangedReason.UnexpectedResponse:
+            case MonitoringChangedReason.CRTEnabled:
               UserFeedback.SetErrorMessage(UILocalizable.DataSourceViewDeviceErrorMonitorCRT);
               break;
           }
@@ -1150,7 +1150,7 @@ namespace LordeNo.UI.Common
         return;
       }
 
-      deviceControl.SendCommand(FluxusCommand.ResetDevice, new CommandParameters(), CommandCompletedCallback);
+      deviceControl.SendCommand(FluxusCommand.RestartDevice, new CommandParameters(), CommandCompletedCallback);
     }
 
     private void OnFirmwareUpdate()
@@ -1281,7 +1281,7 @@ namespace LordeNo.UI.Common
         return;
       }
 
-      deviceControl.SendCommand(FluxusCommand.MakeSnaps, parameters, CommandCompletedCallback);
+      deviceControl.SendCommand(FluxusCommand.MakeSnap, parameters, CommandCompletedCallback);
     }
 
     private void OnDeleteSnaps()
@@ -1338,7 +1338,7 @@ namespace LordeNo.UI.Common
         return;
       }
 
-      deviceControl.SendCommand(FluxusCommand.StartMeasurement, parameters, CommandCompletedCallback);
+      deviceControl.SendCommand(FluxusCommand.StartTotalizer, parameters, CommandCompletedCallback);
     }
 
     private void OnStopTotalizer()
@@ -1356,7 +1356,7 @@ namespace LordeNo.UI.Common
         return;
       }
 
-      deviceControl.SendCommand(FluxusCommand.StopMeasurement, parameters, CommandCompletedCallback);
+      deviceControl.SendCommand(FluxusCommand.StopTotalizer, parameters, CommandCompletedCallback);
     }
 
     private void OnReadLogger()
@@ -1392,10 +1392,10 @@ namespace LordeNo.UI.Common
         return;
       }
 
-      FluxusCommand command = FluxusCommand.DeleteSeries;
+      FluxusCommand command = FluxusCommand.DeleteDataSets;
 
       // The second question has three outcomes. Cancel aborts the delete, No keeps the plain
-      // DeleteSeries, and Yes switches to DeleteSeriesWithMeasure.
+      // DeleteDataSets, and Yes switches to DeleteAll.
       if (Measuring.IsMeasureRunning)
       {
         mbr = AskForAcknowledgement(UILocalizable.DataSourceViewDeviceDeleteSeriesQuestionMeasure);
@@ -1405,7 +1405,7 @@ namespace LordeNo.UI.Common
         }
         if (mbr == MessageBoxResult.Yes)
         {
-          command = FluxusCommand.DeleteSeriesWithMeasure;
+          command = FluxusCommand.DeleteAll;
         }
       }
 
@@ -1593,7 +1593,7 @@ namespace LordeNo.UI.Common
     private void OnStartAndPauseSimulation()
     {
       // A running simulation is paused. Any other state starts or resumes playback.
-      if (m_Connection.ConnectionState == ELogicConnectionState.SimulationRunning)
+      if (m_Connection.ConnectionState == ELogicConnectionState.FileSimulationRunning)
       {
         m_Connection.Model.Simulation.Pause();
       }
@@ -1644,7 +1644,7 @@ namespace LordeNo.UI.Common
     public void CurrentSetupChanged(DataSetViewModel currentSetup)
     {
       // A change of setup with an ARM USB connection leaves the device LRU untouched.
-      if (m_Connection.Model.ConnectionKind != EConnectionKind.ArmUsbConnection)
+      if (m_Connection.Model.ConnectionKind != EConnectionKind.ARM_USB)
       {
         // some connections don't have a serial and version
         DeviceLRU.UpdateLRUConfig(currentSetup);
@@ -1679,7 +1679,7 @@ namespace LordeNo.UI.Common
 
         // update the LRU counters
         if (!m_Connection.DeviceData.IsStandardSetup
-         && m_Connection.ConnectionState == ELogicConnectionState.FileLoaded)
+         && m_Connection.ConnectionState == ELogicConnectionState.FileActive)
         {
           // add only, if the loaded file contains a valid series that has been selected.
           FileLRU.AddRecentUsedSeries(m_Connection.DeviceData.FileName, selectedSet);
@@ -1761,14 +1761,14 @@ namespace LordeNo.UI.Common
 
       // The connection error is shown here for the state change, in addition to any message from
       // ConnectCompletedCallback.
-      if (newState == ELogicConnectionState.ConnectionFailed)
+      if (newState == ELogicConnectionState.TransmitterInitialConnectFailed)
       {
         UserFeedback.SetErrorMessage(UILocalizable.DataSourceViewDeviceErrorConnect);
       }
 
       // A drop from monitor running to device idle without a user request is reported as a
       // monitoring failure.
-      if ((oldState == ELogicConnectionState.DeviceMonitorRunning) && (newState == ELogicConnectionState.DeviceIdle))
+      if ((oldState == ELogicConnectionState.TransmitterMonitorRunning) && (newState == ELogicConnectionState.TransmitterIdle))
       {
         if (!UserFeedback.MonitorStopInitiatedByUser)
         {
@@ -1778,7 +1778,7 @@ namespace LordeNo.UI.Common
 
       // Out-of-memory failures counted while adding data sets are reported once the device is
       // idle, and then the count starts again at zero.
-      if ((newState == ELogicConnectionState.DeviceIdle) && (m_AddDataSetFailOutOfMemoryCount != 0))
+      if ((newState == ELogicConnectionState.TransmitterIdle) && (m_AddDataSetFailOutOfMemoryCount != 0))
       {
         UserFeedback.SetMessage(MessageViewModel.MessageTypes.Warning, string.Format(UILocalizable.DataSourceViewFileLoadOutOfMemoryErrorMsg, m_AddDataSetFailOutOfMemoryCount));
         m_AddDataSetFailOutOfMemoryCount = 0;
@@ -1802,7 +1802,7 @@ namespace LordeNo.UI.Common
 
       // With an ARM USB connection the connection settings are reloaded even when data is open,
       // while the connection kind stays as it is.
-      if (!m_Connection.HasDeviceData || ConnectionKindViewModel.ConnectionKind == EConnectionKind.ArmUsbConnection)
+      if (!m_Connection.HasDeviceData || ConnectionKindViewModel.ConnectionKind == EConnectionKind.ARM_USB)
       {
         ConnectionConfiguration.ReadFromConfiguration();
       }
@@ -2007,7 +2007,7 @@ namespace LordeNo.UI.Common
 
       EConnectionKind connectionKind = ConnectionKindViewModel.ConnectionKind;
 
-      bool isNewFluxus = (ConnectionKindViewModel.DeviceLevel1Kind == EDeviceConnectionKindLevel1.UsbFluxus);
+      bool isNewFluxus = (ConnectionKindViewModel.DeviceLevel1Kind == EDeviceConnectionKindLevel1.GalriroX2);
 
       m_Connection.Model.Connect(connectionKind, isNewFluxus, ConnectCompletedCallback);
     }
@@ -2018,7 +2018,7 @@ namespace LordeNo.UI.Common
       {
         // Failure has the highest priority, then out-of-memory drops, then broken snaps, then
         // broken series. Only a clean success re-activates a set remembered from the LRU list.
-        if (result == ELoadDeviceDataResult.Failed)
+        if (result == ELoadDeviceDataResult.UnknownFailure)
         {
           UserFeedback.SetErrorMessage(UILocalizable.DataSourceViewFileLoadErrorMsg);
         }
@@ -2026,11 +2026,11 @@ namespace LordeNo.UI.Common
         {
           UserFeedback.SetMessage(MessageViewModel.MessageTypes.Warning, string.Format(UILocalizable.DataSourceViewFileLoadOutOfMemoryErrorMsg, m_AddDataSetFailOutOfMemoryCount));
         }
-        else if (result == ELoadDeviceDataResult.SuccessWithBrokenSnaps)
+        else if (result == ELoadDeviceDataResult.SuccessButSnapsCorrupt)
         {
           UserFeedback.SetMessage(MessageViewModel.MessageTypes.Warning, UILocalizable.DataSourceViewFileLoadSnapsBroken);
         }
-        else if (result == ELoadDeviceDataResult.SuccessWithSomeBrokenSeries)
+        else if (result == ELoadDeviceDataResult.SuccessButSomeSeriesCorrupt)
         {
           UserFeedback.SetMessage(MessageViewModel.MessageTypes.Warning, UILocalizable.DataSourceViewFileLoadSomeSeriesBroken);
         }
@@ -2085,11 +2085,11 @@ namespace LordeNo.UI.Common
       {
         // Only Failed and SuccessWithSomeBrokenSeries skip the dialog. Every other result, broken
         // snaps included, goes on to the restore dialog.
-        if (result == ELoadDeviceDataResult.Failed)
+        if (result == ELoadDeviceDataResult.UnknownFailure)
         {
           UserFeedback.SetErrorMessage(UILocalizable.DataSourceViewFileLoadErrorMsg);
         }
-        else if (result == ELoadDeviceDataResult.SuccessWithSomeBrokenSeries)
+        else if (result == ELoadDeviceDataResult.SuccessButSomeSeriesCorrupt)
         {
           UserFeedback.SetMessage(MessageViewModel.MessageTypes.Warning, UILocalizable.DataSourceViewFileLoadSomeSeriesBroken);
         }
@@ -2138,7 +2138,7 @@ namespace LordeNo.UI.Common
 
     private void SetSimulationPlayPauseButtonContent(ELogicConnectionState newState)
     {
-      if (newState == ELogicConnectionState.SimulationRunning)
+      if (newState == ELogicConnectionState.FileSimulationRunning)
       {
         SimulationPlayPauseButtonContent = UILocalizable.CommonSimulationPause;
       }
@@ -2173,12 +2173,12 @@ namespace LordeNo.UI.Common
       {
         List<ISendSetupTarget> availableSendSetupTargets =  Logic.SendSetupTargetsManager.SendSetupTargets.ToList();
 
-        List<ISendSetupTarget> fluxusTargets = availableSendSetupTargets.Where(target => target.Type == ESendSetupTargetType.Fluxus).ToList();
-        List<ISendSetupTarget> simulationTargets = availableSendSetupTargets.Where(target => target.Type == ESendSetupTargetType.Simulation).ToList();
-        List<ISendSetupTarget> fileTargets = availableSendSetupTargets.Where(target => target.Type == ESendSetupTargetType.File).ToList();
+        List<ISendSetupTarget> fluxusTargets = availableSendSetupTargets.Where(target => target.Type == ESendSetupTargetType.AvailableUsbFluxus).ToList();
+        List<ISendSetupTarget> simulationTargets = availableSendSetupTargets.Where(target => target.Type == ESendSetupTargetType.CurrentlyOpenConnection).ToList();
+        List<ISendSetupTarget> fileTargets = availableSendSetupTargets.Where(target => target.Type == ESendSetupTargetType.LeastRecentTcpConnection).ToList();
 
-        // Targets are grouped in a fixed order: device targets first, then simulation targets,
-        // then file targets. Within each group the manager's order is kept.
+        // Targets are grouped in a fixed order: USB devices first, then open connections, then
+        // recently used TCP connections. Within each group the manager's order is kept.
         foreach (SendSetupTargetViewModel target in fluxusTargets.Select(target => new SendSetupTargetViewModel(target)))
         {
           m_AvailableSendSetupTargets.Add(target);

@@ -76,7 +76,7 @@ namespace LordeNo.UI.Common
 
       foreach (ChannelViewModel chv in activeDataSet.Channels)
       {
-        if (chv.ChannelType == EChannelType.Analog)
+        if (chv.ChannelType == EChannelType.Physical)
         {
           SeriesOfMeasurementViewModel measurementSeries = chv.PrimarySeries;
 
@@ -96,7 +96,7 @@ namespace LordeNo.UI.Common
         // mixed with analog ones.
         foreach (ChannelViewModel chv in activeDataSet.Channels)
         {
-          if (chv.ChannelType == EChannelType.Digital)
+          if (chv.ChannelType == EChannelType.Parameter)
           {
             SeriesOfMeasurementViewModel digitalSeries = chv.PrimarySeries;
             if (digitalSeries != null)

@@ -63,7 +63,7 @@ namespace LordeNo.UI.Common
 
         // A running simulation is paused before the selection changes, so dragging or zooming the
         // chart stops the live run.
-        if (ActiveConnection.ConnectionState == ELogicConnectionState.Running)
+        if (ActiveConnection.ConnectionState == ELogicConnectionState.FileSimulationRunning)
         {
           ActiveConnection.Model.Simulation.Pause();
         }

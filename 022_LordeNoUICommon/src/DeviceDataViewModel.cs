@@ -47,7 +47,7 @@ namespace LordeNo.UI.Common
         /// Initializes a new instance of <see cref="LordeNo.UI.Common.DeviceDataViewModel"/>
         /// </summary>
         public DeviceDataViewModel(ConnectionViewModel connection, ILogicDeviceData deviceData, DeviceControlViewModel connectionDeviceControl)
-            : base(Definitions.LordeNo.Name)
+            : base(UI.CommonLordeNo)
         {
             m_Connection = connection;
             m_ConnectionDeviceControl = connectionDeviceControl;
@@ -329,7 +329,7 @@ namespace LordeNo.UI.Common
             return HasActiveConnection
                 && ActiveConnection.IsVirtualConnection == false
                 && ActiveConnection.HasDeviceData
-                && ActiveConnection.DeviceData.CompareMode == ELogicConnectionCompareMode.Off
+                && ActiveConnection.DeviceData.CompareMode == ELogicConnectionCompareMode.None
                 && SelectedDataSet != null
                 && SelectedDataSet.DataSet.IsLive == false;
         }
@@ -549,7 +549,7 @@ namespace LordeNo.UI.Common
             var activeSetupIsChanged = DeviceData.CurrentSetup != null && DeviceData.CurrentSetup.LogicSetup.IsChanged;
             if (currentSetupIsChanged || activeSetupIsChanged)
             {
-                var isFile = m_Connection.Model.ConnectionKind == EConnectionKind.File;
+                var isFile = m_Connection.Model.ConnectionKind == EConnectionKind.None;
                 msg = isFile
                     ? string.Format(UI.CommonSaveChangesFile, DeviceData.Name)
                     : string.Format(UI.CommonSaveChangesTransmitter, DeviceData.Name);
@@ -601,21 +601,21 @@ namespace LordeNo.UI.Common
         {
             switch (action)
             {
-                case EDeviceDataChangeAction.SettingsChanged:
+                case EDeviceDataChangeAction.ChangedCurrentSetup:
                     return UI.ChangedCurrentSetupGeneral;
-                case EDeviceDataChangeAction.CurrentSetupReplaced:
+                case EDeviceDataChangeAction.ReplacedCurrentSetup:
                     return isFile ? UI.ReplacedCurrentSetupFile : UI.ReplacedCurrentSetupDevice;
-                case EDeviceDataChangeAction.FactorySetupReplaced:
+                case EDeviceDataChangeAction.ReplacedFactorySetup:
                     return UI.ReplacedFactorySetupDevice;
-                case EDeviceDataChangeAction.SnapsReplaced:
+                case EDeviceDataChangeAction.ReplacedSignalSnaps:
                     return UI.ReplacedSignalSnapsDevice;
-                case EDeviceDataChangeAction.AddedDataSet:
+                case EDeviceDataChangeAction.AddedDataSets:
                     return isFile ? UI.AddedDataSetFile : UI.AddedDataSetDevice;
                 case EDeviceDataChangeAction.RemovedDataSet:
                     return UI.RemovedDataSetGeneral;
-                case EDeviceDataChangeAction.RemovedDataSetPoint:
+                case EDeviceDataChangeAction.RemovedDataSetPoints:
                     return UI.RemovedDataSetPointGeneral;
-                case EDeviceDataChangeAction.DataSetMonitored:
+                case EDeviceDataChangeAction.MonitoredDataSet:
                     return UI.MonitoredDataSet;
                 default:
                     throw new ArgumentOutOfRangeException("action", action, null);
@@ -708,7 +708,7 @@ namespace LordeNo.UI.Common
         /// </summary>
         private string GetDefaultFileName()
         {
-            return m_Connection.Model.ConnectionKind == EConnectionKind.File ? Path.GetFileNameWithoutExtension(DeviceData.Name)
+            return m_Connection.Model.ConnectionKind == EConnectionKind.None ? Path.GetFileNameWithoutExtension(DeviceData.Name)
                 : string.Format("{0:yyyy_MM_dd_HH_mm_} ", DateTime.Now) + DeviceData.Name;
         }
 

@@ -388,7 +388,7 @@ namespace LordeNo.UI.Common
 
             foreach (var dataSet in ActiveAndNonCompareSetsSorted)
             {
-                var name = ActiveDeviceData.GetDataSetName(dataSet, SelectionNameLength.ExactMatchHeight, true);
+                var name = ActiveDeviceData.GetDataSetName(dataSet, SelectionNameLength.Short, true);
                 var isActiveSelection = (ActiveDataSet == dataSet);
                 var diagnosticsLabelViewModel = new DiagnosticsLabelInfo(
                   name, dataSet.DataSet.SelectedRangeStartTime, dataSet.DataSet.SelectedRangeEndTime, isActiveSelection);

@@ -263,13 +263,13 @@ namespace LordeNo.UI.Common
         }
         if (CopyToClipBoardViewModel.ShowNoOfMeasSeries && HasActiveDataSet)
         {
-          yield return new ImageContext(Localization.UI.UI.CopyToClipboardShowNoOfMeasSeries, ActiveDeviceData.CompareMode == ELogicConnectionCompareMode.Disabled ? ActiveDataSet.Infos.Index.ToString() : Localization.UI.UI.CommonVarious);
+          yield return new ImageContext(Localization.UI.UI.CopyToClipboardShowNoOfMeasSeries, ActiveDeviceData.CompareMode == ELogicConnectionCompareMode.None ? ActiveDataSet.Infos.Index.ToString() : Localization.UI.UI.CommonVarious);
         }
         if (CopyToClipBoardViewModel.ShowDateOfMeasurement)
         {
           // Unlike the other caption lines, this one has no HasActiveDataSet check, so it reads
           // ActiveDataSet directly.
-          yield return new ImageContext(Localization.UI.UI.CopyToClipboardShowDateOfMeasurement, ActiveDeviceData.CompareMode == ELogicConnectionCompareMode.Disabled ? Localizator.GetLocalizedDateTime(EDateTimeFormat.Date, ActiveDataSet.Infos.StartDate, false) : Localization.UI.UI.CommonVarious);
+          yield return new ImageContext(Localization.UI.UI.CopyToClipboardShowDateOfMeasurement, ActiveDeviceData.CompareMode == ELogicConnectionCompareMode.None ? Localizator.GetLocalizedDateTime(EDateTimeFormat.Date, ActiveDataSet.Infos.StartDate, false) : Localization.UI.UI.CommonVarious);
         }
       }
     }

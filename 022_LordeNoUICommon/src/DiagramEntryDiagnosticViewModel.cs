@@ -256,7 +256,7 @@ namespace LordeNo.UI.Common
 
             if (selectedColor == null)
             {
-                selectedColor = colorConfig.Colors.FirstOrDefault(c => c.Channel == channel && c.PropertyLoggerColId == (uint)ELoggerCol.Value);
+                selectedColor = colorConfig.Colors.FirstOrDefault(c => c.Channel == channel && c.PropertyLoggerColId == (uint)ELoggerCol.PMRMom);
             }
 
             if (selectedColor == null)

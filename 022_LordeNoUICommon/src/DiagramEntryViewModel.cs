@@ -389,13 +389,8 @@ namespace LordeNo.UI.Common
             RenderSeries.LineColor = color != null ? color.LineColor : Colors.DarkRed;
             RenderSeries.StrokeThickness = color != null ? color.LineStroke : 1;
             
-            // Height set points and path-difference columns are drawn as crosses; all other
-            // quantities as ellipses.
-            if (property == ELoggerCol.AMD_LP_Height_Set_FBright 
-                || property == ELoggerCol.AMD_RP_Height_Set_FBright 
-                || property == ELoggerCol.AMD_LP_Height_Set_FWedge 
-                || property == ELoggerCol.AMD_RP_Height_Set_FWedge 
-                || LoggerCols.PathDifferenceLoggerColumns.Contains(property))
+            // Path-difference columns are drawn as crosses; all other quantities as circles.
+            if (LoggerCols.PathDifferenceLoggerColumns.Contains(property))
             {
                 RenderSeries.MarkerType = EDiagramSymbols.Cross;
             }

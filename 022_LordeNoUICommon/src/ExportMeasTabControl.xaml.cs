@@ -103,7 +103,7 @@ namespace LordeNo.UI.Common
       }
 
       // Export overview chart
-      if (viewModel.OverviewStyle != EMeasurementExportOverview.DoNotShow)
+      if (viewModel.OverviewStyle != EMeasurementExportOverview.None)
       {
         var width = viewModel.DiagramWidth;
         // The overview is two fifths of the diagram height, so 500 gives 200.
@@ -144,7 +144,7 @@ namespace LordeNo.UI.Common
         }
       }
 
-      if (viewModel.TimeRangeStyle != EMeasurementExportTimeRange.DoNotShow)
+      if (viewModel.TimeRangeStyle != EMeasurementExportTimeRange.None)
       {
         //No dpi calculation because the time ranger is defined with a fixed size
         ExportMeasTabTimeRangerControl timeRanger = new ExportMeasTabTimeRangerControl(viewModel);
@@ -160,7 +160,7 @@ namespace LordeNo.UI.Common
         }
       }
 
-      if (viewModel.DiagnosticsStyle != EMeasurementExportDiagnostics.DoNotShow)
+      if (viewModel.DiagnosticsStyle != EMeasurementExportDiagnostics.None)
       {
         DiagnosticsTableControl diagnosticsTable = new DiagnosticsTableControl(viewModel.StatisticsTable);
         BitmapSource bmp = diagnosticsTable.GetBitmapSource(1d);

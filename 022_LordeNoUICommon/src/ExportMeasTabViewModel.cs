@@ -76,7 +76,7 @@ namespace LordeNo.UI.Common
         public EMeasurementExportDiagnostics DiagnosticsStyle { get { return m_Config.Diagnostics; } }
         public EMeasurementExportTimeRange TimeRangeStyle { get { return m_Config.TimeRange; } }
         public bool IsAutoLegend { get { return m_Config.Legend == EMeasurementExportLegend.Auto; } }
-        public bool IsCompactLegend { get { return m_Config.Legend == EMeasurementExportLegend.CompactView; } }
+        public bool IsCompactLegend { get { return m_Config.Legend == EMeasurementExportLegend.Compact; } }
         public bool IsChannelsLegend { get { return m_Config.Legend == EMeasurementExportLegend.Channels; } }
         public bool IsQuantitiesLegend { get { return m_Config.Legend == EMeasurementExportLegend.Quantities; } }
         public bool IsNoneLegend { get { return m_Config.Legend == EMeasurementExportLegend.None; } }
@@ -131,7 +131,7 @@ namespace LordeNo.UI.Common
                     bool showXAxis = false;
                     // With AtLast, the axis goes only on the last diagram of the whole sequence;
                     // if that one is hidden, no exported diagram shows an X axis.
-                    if ((XAxisStyle == EMeasurementExportXAxis.AtLast && diagram == diagrams.Last()) || XAxisStyle == EMeasurementExportXAxis.AtEachDiagram)
+                    if ((XAxisStyle == EMeasurementExportXAxis.LastDiagram && diagram == diagrams.Last()) || XAxisStyle == EMeasurementExportXAxis.AllDiagrams)
                     {
                         showXAxis = true;
                     }

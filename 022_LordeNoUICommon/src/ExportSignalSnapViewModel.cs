@@ -35,7 +35,7 @@ namespace LordeNo.UI.Common
                     return true;
                 if (SelectedSnap == null)
                     return true;
-                if (SelectedSnap.SignalSnapModel.Caller != ESignalSnapCaller.SensorSignal)
+                if (SelectedSnap.SignalSnapModel.Caller != ESignalSnapCaller.TransitTime)
                     return true;
 
                 return false;

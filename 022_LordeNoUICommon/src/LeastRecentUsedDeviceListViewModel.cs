@@ -107,7 +107,7 @@ namespace LordeNo.UI.Common
                         return LRUModbusCOM.Count != 0;
                     case EConnectionKind.Modbus_TCP:
                         return LRUModbusTCP.Count != 0;
-                    case EConnectionKind.Arm_TCP:
+                    case EConnectionKind.ARM_TCP:
                         return LRUArmTCP.Count != 0;
                 }
 
@@ -157,7 +157,7 @@ namespace LordeNo.UI.Common
                         case EConnectionKind.Modbus_TCP:
                             ((LeastRecentUsedModbusTCPViewModel)value).WriteToCurrentConfig(dataSourceConfig.ModbusConfig.Modbus_TCP_Config.CurrentConfig);
                             break;
-                        case EConnectionKind.Arm_TCP:
+                        case EConnectionKind.ARM_TCP:
                             ((LeastRecentUsedArmTCPViewModel)value).WriteToCurrentConfig(dataSourceConfig.Arm_TCP_Config.CurrentConfig);
                             break;
                     }
@@ -202,7 +202,7 @@ namespace LordeNo.UI.Common
                     case EConnectionKind.Modbus_TCP:
                         AddRecentUsedModbusTCPDevice(currentSetup);
                         break;
-                    case EConnectionKind.Arm_TCP:
+                    case EConnectionKind.ARM_TCP:
                         AddRecentUsedArmTCPDevice(currentSetup);
                         break;
                     default:
@@ -248,7 +248,7 @@ namespace LordeNo.UI.Common
                     case EConnectionKind.Modbus_TCP:
                         UpdateLRUListModbusTCP();
                         break;
-                    case EConnectionKind.Arm_TCP:
+                    case EConnectionKind.ARM_TCP:
                         UpdateLRUListArmTCP();
                         break;
                 }
@@ -293,7 +293,7 @@ namespace LordeNo.UI.Common
                 case EConnectionKind.Modbus_TCP:
                     dataSourceConfig.ModbusConfig.Modbus_TCP_Config.ClearLRUs();
                     break;
-                case EConnectionKind.Arm_TCP:
+                case EConnectionKind.ARM_TCP:
                     dataSourceConfig.Arm_TCP_Config.ClearLRUs();
                     break;
             }

@@ -130,7 +130,7 @@ namespace LordeNo.UI.Common
                     // the entry as it is.
                     if (MessageBoxResult.No == decision)
                     {
-                        IFileConfig fileConfig = this.CurrentConfig.DataSourceConfig.FileConfig;
+                        IFileConfig fileConfig = CurrentConfig.DataSourceConfig.FileConfig;
                         var seriesConfigs =
                             from e in fileConfig.LRUs
                             where e.File == value.FileName
@@ -171,7 +171,7 @@ namespace LordeNo.UI.Common
         /// </summary>
         public void AddRecentUsedSeries(string fileName, DataSetViewModel datset)
         {
-            IFileConfig fileConfig = this.CurrentConfig.DataSourceConfig.FileConfig;
+            IFileConfig fileConfig = CurrentConfig.DataSourceConfig.FileConfig;
             var lru =
                 (from oneElem in fileConfig.LRUs
                  where oneElem.File == fileName && oneElem.Index == datset.Infos.Index
@@ -179,7 +179,7 @@ namespace LordeNo.UI.Common
 
             // Notifications are held back while the entry is deleted, added and filled in.
             // Observers then see one final state, not each step on its own.
-            using (IChangeNotificationSuspender suspender = this.ConfigManager.SuspendChangeNotifications(false))
+            using (IChangeNotificationSuspender suspender = ConfigManager.SuspendChangeNotifications(false))
             {
                 if (lru != null)
                 {
@@ -194,7 +194,7 @@ namespace LordeNo.UI.Common
                 {
                     // Channels of unknown type are left out. The IDs are joined one after another,
                     // with no separator.
-                    if (channel.ChannelType != EChannelType.Unkonwn)
+                    if (Enum.IsDefined(typeof(EChannelType), channel.ChannelType))
                     {
                         newLRU.Channels += channel.ChannelId;
                     }
@@ -214,7 +214,7 @@ namespace LordeNo.UI.Common
 
         public void UpdateLRUList(bool triggerChange = true)
         {
-            IFileConfig fileConfig = this.CurrentConfig.DataSourceConfig.FileConfig;
+            IFileConfig fileConfig = CurrentConfig.DataSourceConfig.FileConfig;
             this.LRUFiles.Clear();
             // Goes backwards so the newest entry (the last in the configuration) shows first.
             for (int i = fileConfig.LRUs.Count - 1; i >= 0; i--)
@@ -236,7 +236,7 @@ namespace LordeNo.UI.Common
         /// </summary>
         private void OnClearLRU(object paramter)
         {
-            this.CurrentConfig.DataSourceConfig.FileConfig.ClearLRUs();
+            CurrentConfig.DataSourceConfig.FileConfig.ClearLRUs();
             this.ResetList();
             this.IsLRUOpen = false;
         }

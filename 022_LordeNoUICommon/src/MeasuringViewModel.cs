@@ -95,7 +95,7 @@ namespace LordeNo.UI.Common
         /// </summary>
         public bool IsDeviceIdle
         {
-            get { return m_Connection.Model.ConnectionState == ELogicConnectionState.DeviceConnectedIdle; }
+            get { return m_Connection.Model.ConnectionState == ELogicConnectionState.TransmitterIdle; }
         }
 
         /// <summary>
@@ -118,7 +118,7 @@ namespace LordeNo.UI.Common
             {
                 return
                     m_Connection.Model.HasActiveDevice &&
-                    m_Connection.Model.ActiveDevice.SupportedCommands.Contains(DeviceCommand.SetFastFood);
+                    m_Connection.Model.ActiveDevice.SupportedCommands.Contains(DeviceCommand.ChangeFastFood);
             }
         }
 
@@ -127,7 +127,7 @@ namespace LordeNo.UI.Common
         /// </summary>
         public bool IsMeasureRunning
         {
-            get { return IsMeasureSupported && MeasureInfo.MeasureMode == MeasureMode.Active; }
+            get { return IsMeasureSupported && MeasureInfo.MeasureMode == MeasureMode.Running; }
         }
 
         /// <summary>
@@ -425,7 +425,7 @@ namespace LordeNo.UI.Common
             var values = new CommandParameters(channel, onOff);
             m_UserFeedback.Reset(DeviceOperation.SetFastFood);
             Action<DeviceResult> setFastFoodCallback = CommandCompletedCallback;
-            m_Connection.Model.ActiveDevice.SendCommand(DeviceCommand.SetFastFood, values, setFastFoodCallback);
+            m_Connection.Model.ActiveDevice.SendCommand(DeviceCommand.ChangeFastFood, values, setFastFoodCallback);
         }
 
         private void SignalMeasureInfosChanged()

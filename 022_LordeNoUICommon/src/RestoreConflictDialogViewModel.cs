@@ -18,7 +18,7 @@ namespace LordeNo.UI.Common
         {
             // Starts as Abort so that closing the window without pressing a button never restores
             // anything.
-            this.Result = ERestoreConflictResolution.Abort;
+            this.Result = ERestoreConflictResolution.AbortRestore;
             this.WindowTitle = Localizator.GetText(ECategory.UI, "DataSourceViewDeviceRestoreSetup");
             this.FullRestoreCommand = new RelayCommand(OnFullRestore, Logic.ApplicationReportManager);
             this.PartialRestoreCommand = new RelayCommand(OnPartialRestore, Logic.ApplicationReportManager);
@@ -91,7 +91,7 @@ namespace LordeNo.UI.Common
 
         void OnAbortRestore()
         {
-            this.Result = ERestoreConflictResolution.Abort;
+            this.Result = ERestoreConflictResolution.AbortRestore;
             this.CloseAction.Invoke();
         }
     }

@@ -114,7 +114,7 @@ namespace LordeNo.UI.Common
             {
                 if (!HasActiveDeviceData)
                 {
-                    return ELogicConnectionCompareMode.NONE;
+                    return ELogicConnectionCompareMode.None;
                 }
                 return ActiveDeviceData.CompareMode;
             }

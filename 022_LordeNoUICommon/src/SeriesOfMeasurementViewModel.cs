@@ -47,7 +47,7 @@ namespace LordeNo.UI.Common
 
 			// Only custom-value series get a lookup of user fluid names; every other series gets
 			// an empty array, so callers never see null.
-			if (series.GPP == GPP.CustomValue)
+			if (series.GPP == GPP.UserValue)
 			{
 				CustomValueLookUpTable = dataSet.DataSet.LogicSetup.LogicDefinitions.Fluids.UserFluids.UserFluids.Select(u => u.Name)
 												.ToArray();
@@ -358,7 +358,7 @@ namespace LordeNo.UI.Common
 				outStates[index] = state;
 
 				double value = dataPoint.Values[IndexInDataSeries];
-				if (state != ELogValueState.Ok)
+				if (state != ELogValueState.Valid)
 				{
 					outValues[index] = float.NaN;
 				}
@@ -384,7 +384,7 @@ namespace LordeNo.UI.Common
 			IDataPoint firstDataPoint = points.First();
 			outTimes[0] = firstDataPoint.DateTime;
 			outValues[0] = (float) (firstDataPoint.Values[IndexInDataSeries]*factor + offset);
-			if (firstDataPoint.States[IndexInDataSeries] != ELogValueState.Ok)
+			if (firstDataPoint.States[IndexInDataSeries] != ELogValueState.Valid)
 			{
 				outValues[0] = float.NaN;
 			}
@@ -404,7 +404,7 @@ namespace LordeNo.UI.Common
 				ELogValueState state = dataPoint.States[IndexInDataSeries];
 				double value = dataPoint.Values[IndexInDataSeries]*factor + offset;
 
-				if (state == ELogValueState.Ok)
+				if (state == ELogValueState.Valid)
 				{
 					if (double.IsNaN(damped))
 					{
@@ -426,7 +426,7 @@ namespace LordeNo.UI.Common
 						// ElementAt walks the sequence from the start on each call, so the cost
 						// grows with the square of the point count on sequences without an index.
 						IDataPoint dataPointToDampOut = points.ElementAt(anchor);
-						if (dataPointToDampOut.States[IndexInDataSeries] == ELogValueState.Ok)
+						if (dataPointToDampOut.States[IndexInDataSeries] == ELogValueState.Valid)
 						{
 							damped -= (dataPointToDampOut.Values[IndexInDataSeries]*factor + offset);
 							itemCounter--;
@@ -446,7 +446,7 @@ namespace LordeNo.UI.Common
 				if (itemCounter > 0)
 				{
 					outValues[count] = (float) (damped/itemCounter);
-					outStates[count] = ELogValueState.Ok;
+					outStates[count] = ELogValueState.Valid;
 				}
 				else
 				{
@@ -459,15 +459,13 @@ namespace LordeNo.UI.Common
 		}
 
 		/// <summary>
-		/// Ok, Inactive and External are normal states; every other state is drawn as a gap.
+		/// Valid is the normal state; every other state is drawn as a gap.
 		/// </summary>
 		private static bool IsGapPoint(ELogValueState valueState)
 		{
 			switch (valueState)
 			{
-				case ELogValueState.Ok:
-				case ELogValueState.Inactive:
-				case ELogValueState.External:
+				case ELogValueState.Valid:
 					return false;
 				default:
 					return true;

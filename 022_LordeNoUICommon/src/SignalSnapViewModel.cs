@@ -146,9 +146,9 @@ namespace LordeNo.UI.Common
                 {
                     case LordeNo.Contracts.DataSource.ESignalSnapStatus.Valid:
                         return UI.SignalViewSnapStateValid;
-                    case LordeNo.Contracts.DataSource.ESignalSnapStatus.UserMarkedInvalid:
+                    case LordeNo.Contracts.DataSource.ESignalSnapStatus.User:
                         return UI.SignalViewSnapStateUser;
-                    case LordeNo.Contracts.DataSource.ESignalSnapStatus.IncorrectPositionDetected:
+                    case LordeNo.Contracts.DataSource.ESignalSnapStatus.Invalid:
                         return UI.SignalViewSnapStateInvalid;
                 }
                 return "?";
@@ -304,17 +304,17 @@ namespace LordeNo.UI.Common
         {
             switch (caller)
             {
-                case Contracts.Common.ESignalSnapCaller.GenericMeasurement:
+                case LordeNo.Contracts.Common.ESignalSnapCaller.GenericMeasure:
                     return LordeNo.Localization.Setup.Setup.SnapCallerGenericMeasure;
-                case Contracts.Common.ESignalSnapCaller.UserPositionMeasurement:
+                case LordeNo.Contracts.Common.ESignalSnapCaller.UserPosition:
                     return LordeNo.Localization.Setup.Setup.SnapCallerUserPosition;
-                case Contracts.Common.ESignalSnapCaller.TransitTimeMeasurement:
+                case LordeNo.Contracts.Common.ESignalSnapCaller.TransitTime:
                     return LordeNo.Localization.Setup.Setup.SnapCallerTransitTime;
-                case Contracts.Common.ESignalSnapCaller.WallThicknessMeasurement:
+                case LordeNo.Contracts.Common.ESignalSnapCaller.WallThickness:
                     return LordeNo.Localization.Setup.Setup.SnapCallerWallThickness;
-                case Contracts.Common.ESignalSnapCaller.NoiseTrekMeasurement:
+                case LordeNo.Contracts.Common.ESignalSnapCaller.NoiseTrek:
                     return LordeNo.Localization.Setup.Setup.SnapCallerNoiseTrek;
-                case Contracts.Common.ESignalSnapCaller.SoundSpeedMeasurement:
+                case LordeNo.Contracts.Common.ESignalSnapCaller.SoundSpeed:
                     return LordeNo.Localization.Setup.Setup.SnapCallerSoundSpeed;
                 default:
                     return "Unknown";

@@ -590,11 +590,11 @@ namespace LordeNo.UI.Common
         {
             switch (axisOrientation)
             {
-                case AxisMode.Positive:
+                case AxisMode.Left:
                     axis.AxisAlignment = AxisAlignment.Left;
                     axis.BorderThickness = new Thickness(0, 0, 1, 0);
                     break;
-                case AxisMode.Negative:
+                case AxisMode.Right:
                     axis.AxisAlignment = AxisAlignment.Right;
                     axis.BorderThickness = new Thickness(1, 0, 0, 0);
                     break;

@@ -373,19 +373,20 @@ namespace LordeNo.UI.Common
         }
 
         /// <summary>
-        /// Maps connection states to simulation states. Going back to Connected counts as Finished
-        /// only when coming from a simulation state, so an ordinary connect triggers no reset.
+        /// Maps connection states to simulation states: an active file is stopped, a running file
+        /// simulation runs. Going back to an idle transmitter counts as stopped only when coming from
+        /// a file state, so an ordinary connect triggers no reset.
         /// </summary>
         private void StateChanged(object sender, ConnectionStateChangedEventArgs e)
         {
-            if ( e.NewState == ELogicConnectionState.SimulationNotStarted )
-                SimulationStateChanged(ESimulationState.ReadyForSimulation);
-            else if ( e.NewState == ELogicConnectionState.Simulation )
-                SimulationStateChanged(ESimulationState.Simulation);
-            else if ( e.NewState == ELogicConnectionState.Connected )
+            if ( e.NewState == ELogicConnectionState.FileActive )
+                SimulationStateChanged(ESimulationState.Stopped);
+            else if ( e.NewState == ELogicConnectionState.FileSimulationRunning )
+                SimulationStateChanged(ESimulationState.Running);
+            else if ( e.NewState == ELogicConnectionState.TransmitterIdle )
             {
-                if ( e.OldState == ELogicConnectionState.SimulationNotStarted || e.OldState == ELogicConnectionState.Simulation )
-                    SimulationStateChanged(ESimulationState.Finished);
+                if ( e.OldState == ELogicConnectionState.FileActive || e.OldState == ELogicConnectionState.FileSimulationRunning )
+                    SimulationStateChanged(ESimulationState.Stopped);
             }
 
             ConnectionStateChanged(e.OldState, e.NewState);

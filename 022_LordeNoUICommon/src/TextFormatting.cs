@@ -37,7 +37,7 @@ namespace LordeNo.UI.Common
 
                     // Only groups whose series carry differing name extensions need a per-channel
                     // listing.
-                    if (linkedEntriesGroupSorted.Any(oneElem => oneElem.Series.SeriesModel.NameExtension != ESeriesNameExtension.NONE))
+                    if (linkedEntriesGroupSorted.Any(oneElem => oneElem.Series.SeriesModel.NameExtension != ESeriesNameExtension.None))
                     {
                         title.Append(ConstructTitleFragmentForPropertyWithExtension(linkedEntriesGroupSorted, useLongName, delimiter));
                     }

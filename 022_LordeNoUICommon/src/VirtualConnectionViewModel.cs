@@ -27,9 +27,9 @@ namespace LordeNo.UI.Common
             // save data series which are enabled and have the supported data format
             var selectedDataSets = VirtualDeviceData.VirtualDataSets.Where(s => s.IsEnabled).Where(s => !s.DataSet.IsSetup).ToArray();
 
-            var savableFluxusDataSets = selectedDataSets.Where(s => s.DataSet.DataSet.AvailableDataFormats.Contains((FluxusDataFormat)EFluxusDataFormat.RawData)).ToArray();
+            var savableFluxusDataSets = selectedDataSets.Where(s => s.DataSet.DataSet.AvailableDataFormats.Contains(FluxusDataFormat.FluxusFormat)).ToArray();
 
-            var notSavableFluxusDataSets = selectedDataSets.Where(s => !s.DataSet.DataSet.AvailableDataFormats.Contains((FluxusDataFormat)EFluxusDataFormat.RawData)).ToArray();
+            var notSavableFluxusDataSets = selectedDataSets.Where(s => !s.DataSet.DataSet.AvailableDataFormats.Contains(FluxusDataFormat.FluxusFormat)).ToArray();
             if (notSavableFluxusDataSets.Any())
             {
                 // show user a list of not savable data series and ask him to cancel the operation
@@ -52,7 +52,7 @@ namespace LordeNo.UI.Common
             {
                 foreach (var selectedDataSet in savableFluxusDataSets)
                 {
-                    selectedDataSet.DataSet.DataSet.ToStream((FluxusDataFormat)EFluxusDataFormat.RawData, fileStream);
+                    selectedDataSet.DataSet.DataSet.ToStream(FluxusDataFormat.FluxusFormat, fileStream);
                 }
             }
         }

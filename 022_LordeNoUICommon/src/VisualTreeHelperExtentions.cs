@@ -11,7 +11,7 @@ namespace LordeNo.UI.Common
         /// <typeparam name="T">DepedencyObject</typeparam>
         /// <param name="current">The current element.</param>
         /// <returns>A DependencyObject that is a ancestor of current of null if no necessary object can be found.</returns>
-        public static T FindAncestor<T>(DependencyObject current)
+        public static T FindAncestor<T>(this DependencyObject current)
                  where T : DependencyObject
         {
             // The starting element is tested first, so it is returned itself when it is already a

@@ -92,6 +92,11 @@ namespace SciChart.Data.Model
         {
         }
 
+        public double Diff
+        {
+            get { return Max - Min; }
+        }
+
         public override DoubleRange AsDoubleRange()
         {
             return new DoubleRange(Min, Max);

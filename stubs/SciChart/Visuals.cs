@@ -122,11 +122,6 @@ namespace SciChart.Charting.Visuals
         AxisCollection YAxes { get; set; }
     }
 
-    /// <summary>The panel behind the plot that draws the grid lines.</summary>
-    public class GridLinesPanel : Canvas
-    {
-    }
-
     public class SciChartSurface : Control, ISciChartSurface, IDisposable
     {
         public static readonly DependencyProperty GridLinesPanelStyleProperty =
@@ -263,6 +258,11 @@ namespace SciChart.Charting.Visuals.Axes
         double ActualWidth { get; }
         AutoRange AutoRange { get; set; }
         AxisAlignment AxisAlignment { get; set; }
+    }
+
+    /// <summary>The panel behind the plot that draws the grid lines.</summary>
+    public class GridLinesPanel : Canvas
+    {
     }
 
     /// <summary>Holds the axes of one side of the surface.</summary>
