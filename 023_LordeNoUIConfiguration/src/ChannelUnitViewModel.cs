@@ -269,7 +269,7 @@ namespace LordeNo.UI.Configuration
             // The physical property is cast through int to convert between the two enum types by
             // numeric value.
             var unit = logic.UnitSelector.GetUnit((GPP)(int)config.GlobalPhysicalProperty, channelId);
-            if (unit == null || unit.GPP == GPP.None)
+            if (unit == null || unit.GPP == GPP.Undef)
             {
                 return "--";
             }

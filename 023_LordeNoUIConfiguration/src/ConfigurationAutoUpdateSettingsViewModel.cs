@@ -13,9 +13,7 @@ using System.Windows.Input;
 using System.Windows.Threading;
 
 using GardeVik.Tools.TraceLog;
-using LordeNo.Contracts.Core;
 using LordeNo.Contracts.Logic;
-using LordeNo.Definitions.Configuration;
 using LordeNo.Localization;
 using LordeNo.UI.Common;
 
@@ -56,7 +54,7 @@ namespace LordeNo.UI.Configuration
             // initialize commands
             CheckForUpdateNowCommand = new RelayCommand( OnCheckForUpdateNow, CheckForUpdateNowCanExecute, Logic.ApplicationReportManager );
             DownloadUpdateCommand = new RelayCommand( OnDownloadUpdateNow, DownloadUpdateNowCanExecute, Logic.ApplicationReportManager );
-            // Downgrade shares the update's CanExecute, so it also needs the UpdateAvailable
+            // Downgrade shares the update's CanExecute, so it also needs the DownloadAvailable
             // state, a selected release and complete user data.
             DownloadDowngradeCommand = new RelayCommand( OnDownloadDowngradeNow, DownloadUpdateNowCanExecute, Logic.ApplicationReportManager );
             InstallUpdateNowCommand = new RelayCommand( OnInstallUpdateNow, InstallUpdateNowCanExecute, Logic.ApplicationReportManager );
@@ -278,9 +276,9 @@ namespace LordeNo.UI.Configuration
                 if ( DesignerProperties.GetIsInDesignMode( new DependencyObject() ) )
                     return true;
 
-                // The download panel appears only in UpdateAvailable. DowngradeAvailable never
-                // shows it, because downgrades are offered through the same UpdateAvailable state.
-                return m_State == EUpdateState.UpdateAvailable;
+                // The download panel appears only in DownloadAvailable; downgrades are offered
+                // through the same state.
+                return m_State == EUpdateState.DownloadAvailable;
             }
         }
 
@@ -310,7 +308,7 @@ namespace LordeNo.UI.Configuration
                 if ( m_SelectedRelease == null )
                     return false;
 
-                if ( m_State != EUpdateState.UpdateAvailable )
+                if ( m_State != EUpdateState.DownloadAvailable )
                     return false;
 
                 if ( m_SelectedRelease.AutoUpdateInfo.Version > Logic.AutoUpdater.CurrentVersion )
@@ -333,7 +331,7 @@ namespace LordeNo.UI.Configuration
                 if ( m_SelectedRelease == null )
                     return false;
 
-                if ( m_State != EUpdateState.UpdateAvailable )
+                if ( m_State != EUpdateState.DownloadAvailable )
                     return false;
 
                 // This mirrors the update check. At most one of the two download buttons is
@@ -355,7 +353,7 @@ namespace LordeNo.UI.Configuration
                 if ( DesignerProperties.GetIsInDesignMode( new DependencyObject() ) )
                     return false;
 
-                return m_State == EUpdateState.ReadyForInstallation;
+                return m_State == EUpdateState.ReadyToInstall;
             }
         }
 
@@ -369,9 +367,9 @@ namespace LordeNo.UI.Configuration
                 if ( DesignerProperties.GetIsInDesignMode( new DependencyObject() ) )
                     return false;
 
-                // Cancel is offered only after "Install Now" has moved the updater to ReadyToRun.
-                // Cancelling returns it to ReadyForInstallation.
-                return m_State == EUpdateState.ReadyToRun;
+                // Cancel is offered only after "Install Now" has moved the updater to InstallOnClose.
+                // Cancelling returns it to ReadyToInstall.
+                return m_State == EUpdateState.InstallOnClose;
             }
         }
 
@@ -587,23 +585,22 @@ namespace LordeNo.UI.Configuration
             if ( DesignerProperties.GetIsInDesignMode( new DependencyObject() ) )
                 return true;
 
-            // A check is allowed only in NoUpdateAvailable and in states not listed here, such as
-            // Idle and Disabled. Every state of an ongoing or finished check, download or install
+            // A check is allowed only in UpToDate and in states not listed here, such as
+            // Configured and NotConfigured. Every state of an ongoing or finished check, download or install
             // blocks it.
             switch ( m_State )
             {
                 case EUpdateState.CheckingForUpdate:
-                case EUpdateState.UpdateAvailable:
+                case EUpdateState.DownloadAvailable:
                 case EUpdateState.DownloadingUpdate:
                 case EUpdateState.UpdateDownloaded:
-                case EUpdateState.DowngradeAvailable:
                 case EUpdateState.DownloadingDowngrade:
                 case EUpdateState.DowngradeDownloaded:
-                case EUpdateState.ReadyForInstallation:
-                case EUpdateState.ReadyToRun:
+                case EUpdateState.ReadyToInstall:
+                case EUpdateState.InstallOnClose:
                     return false;
 
-                case EUpdateState.NoUpdateAvailable:
+                case EUpdateState.UpToDate:
                 default:
                     return true;
             }
@@ -636,7 +633,7 @@ namespace LordeNo.UI.Configuration
             if ( DesignerProperties.GetIsInDesignMode( new DependencyObject() ) )
                 return true;
 
-            if ( EUpdateState.UpdateAvailable != m_State )
+            if ( EUpdateState.DownloadAvailable != m_State )
                 return false;
 
             if ( null == m_SelectedRelease )
@@ -762,25 +759,25 @@ namespace LordeNo.UI.Configuration
 
         private bool InstallUpdateNowCanExecute()
         {
-            return ( m_State == EUpdateState.ReadyForInstallation );
+            return ( m_State == EUpdateState.ReadyToInstall );
         }
 
         private void OnInstallUpdateNow()
         {
             // The state is switched before the window closes, because installation happens on
-            // exit. Cancel restores ReadyForInstallation before the window closes.
-            Logic.AutoUpdater.ChangeState( EUpdateState.ReadyToRun );
+            // exit. Cancel restores ReadyToInstall before the window closes.
+            Logic.AutoUpdater.ChangeState( EUpdateState.InstallOnClose );
             Application.Current.MainWindow.Close();
         }
 
         private bool CancelUpdateCanExecute()
         {
-            return ( m_State == EUpdateState.ReadyToRun );
+            return ( m_State == EUpdateState.InstallOnClose );
         }
 
         private void OnCancelUpdate()
         {
-            Logic.AutoUpdater.ChangeState( EUpdateState.ReadyForInstallation );
+            Logic.AutoUpdater.ChangeState( EUpdateState.ReadyToInstall );
         }
 
         private void SetStateString()
@@ -788,22 +785,22 @@ namespace LordeNo.UI.Configuration
             string stateString;
             switch ( m_State )
             {
-                case EUpdateState.Idle:
-                case EUpdateState.Disabled:
-                    // In Idle or Disabled, the hint is shown only when a check is actually
+                case EUpdateState.Configured:
+                case EUpdateState.NotConfigured:
+                    // In Configured or NotConfigured, the hint is shown only when a check is actually
                     // possible. Otherwise the message is cleared.
                     stateString = ( CheckForUpdateNowCanExecute() ) ? UI.UI.ConfigurationViewAutoUpdateCanCheckForUpdates : string.Empty;
                     break;
 
-                case EUpdateState.ReadyToRun:
+                case EUpdateState.InstallOnClose:
                     stateString = Localizator.GetText( ECategory.UI, "ConfigurationViewAutoUpdateInstallOnClose" );
                     break;
 
-                case EUpdateState.ReadyForInstallation:
+                case EUpdateState.ReadyToInstall:
                     stateString = Localizator.GetText( ECategory.UI, "ConfigurationViewAutoUpdateReadyToInstall" );
                     break;
 
-                case EUpdateState.UpdateAvailable:
+                case EUpdateState.DownloadAvailable:
                     // With an empty list the method returns early and leaves the previous
                     // StateMessage unchanged.
                     if ( !m_AutoUpdateReleases.Any() )
@@ -821,9 +818,9 @@ namespace LordeNo.UI.Configuration
 
                     if ( !ValidateUserData() )
                     {
-                        // The generic Idle text is appended as the hint when registration data is
+                        // The generic Configured text is appended as the hint when registration data is
                         // incomplete or invalid.
-                        stateString = string.Format( "{0} {1}", stateString, AutoUpdateStateFormatting.GetStateString( EUpdateState.Idle ) );
+                        stateString = string.Format( "{0} {1}", stateString, AutoUpdateStateFormatting.GetStateString( EUpdateState.Configured ) );
                     }
 
                     break;

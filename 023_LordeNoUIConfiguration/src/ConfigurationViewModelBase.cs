@@ -6,15 +6,16 @@ namespace LordeNo.UI.Configuration
     public abstract class ConfigurationViewModelBase : TabViewModelBase
     {
         /// <summary>
-        /// Configuration tabs always pass TabUpdateType.None and false as the last base argument;
+        /// Configuration tabs always pass TabUpdateType.NoUpdate and false as the last base argument;
         /// only the localization, overview and compare settings vary.
         /// </summary>
         protected ConfigurationViewModelBase(
             TabTypes type,
             Func<string> getLocalization,
             bool showOverView,
-            bool canCompare)
-            : base(type, TabUpdateType.None, getLocalization, showOverView, canCompare, false)
+            bool canCompare = false,
+            bool linkToRestoreOnFileChange = false)
+            : base(type, TabUpdateType.NoUpdate, getLocalization, showOverView, canCompare, false)
         {
         }
 
