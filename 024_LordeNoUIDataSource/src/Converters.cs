@@ -26,15 +26,15 @@ namespace LordeNo.UI.DataSource
       EDeviceConnectionKindLevel2 connectionKind = (EDeviceConnectionKindLevel2 )value;
 
       switch (connectionKind) {
-        case EDeviceConnectionKindLevel2.V25_COM:
+        case EDeviceConnectionKindLevel2.COM:
           return UI.DataSourceViewConnectionDeviceCOM;
-        case EDeviceConnectionKindLevel2.V25_Bluetooth:
+        case EDeviceConnectionKindLevel2.Bluetooth:
           return UI.DataSourceViewConnectionDeviceBluetooth;
-        case EDeviceConnectionKindLevel2.V25_TCP:
+        case EDeviceConnectionKindLevel2.TCP:
           return UI.DataSourceViewConnectionDeviceTCP;
-        case EDeviceConnectionKindLevel2.V25_USB:
+        case EDeviceConnectionKindLevel2.USB:
           return UI.DataSourceViewConnectionDeviceUSB;
-        case EDeviceConnectionKindLevel2.Modbus_COM:
+        case EDeviceConnectionKindLevel2.Modbus_RTU:
           return UI.DataSourceViewConnectionDeviceModbusRTU;
         case EDeviceConnectionKindLevel2.Modbus_TCP:
           return UI.DataSourceViewConnectionDeviceModbusTCP;
@@ -130,20 +130,19 @@ namespace LordeNo.UI.DataSource
       // typo in the binding silently hides the control.
       switch (wantedConnectionKind) {
         case "File":
-          return als == EConnectionKind.File ? Visibility.Visible : Visibility.Collapsed;
+          return als == EConnectionKind.None ? Visibility.Visible : Visibility.Collapsed;
         case "Device":
-          // Every kind other than File counts as a device, including Arm_TCP, which has no label
-          // in DeviceLevel2KindToStringConverter.
-          return als != EConnectionKind.File ? Visibility.Visible : Visibility.Collapsed;
+          // Every kind other than the file source (None) counts as a device.
+          return als != EConnectionKind.None ? Visibility.Visible : Visibility.Collapsed;
         case "Modbus":
           if (als == EConnectionKind.Modbus_COM || als == EConnectionKind.Modbus_TCP) {
             return Visibility.Visible;
           }
           return Visibility.Collapsed;
         case "USB":
-          return als == EConnectionKind.V25_USB ? Visibility.Visible : Visibility.Collapsed;
+          return als == EConnectionKind.ARM_USB ? Visibility.Visible : Visibility.Collapsed;
         case "NotUSB":
-          return als != EConnectionKind.V25_USB ? Visibility.Visible : Visibility.Collapsed;
+          return als != EConnectionKind.ARM_USB ? Visibility.Visible : Visibility.Collapsed;
         case "V25_COM":
           return als == EConnectionKind.V25_COM ? Visibility.Visible : Visibility.Collapsed;
         case "V25_Bluetooth":
@@ -155,11 +154,11 @@ namespace LordeNo.UI.DataSource
         case "Modbus_TCP":
           return als == EConnectionKind.Modbus_TCP ? Visibility.Visible : Visibility.Collapsed;
         case "Arm_TCP":
-          return als == EConnectionKind.Arm_TCP ? Visibility.Visible : Visibility.Collapsed;
-        // Only the Modbus kinds, V25_USB and Arm_TCP have monitoring settings; the COM, Bluetooth
+          return als == EConnectionKind.ARM_TCP ? Visibility.Visible : Visibility.Collapsed;
+        // Only the Modbus kinds, ARM_USB and ARM_TCP have monitoring settings; the COM, Bluetooth
         // and TCP V25 kinds do not.
         case "HasMonitoringSettings":
-          if (als == EConnectionKind.Modbus_COM || als == EConnectionKind.Modbus_TCP || als == EConnectionKind.V25_USB || als == EConnectionKind.Arm_TCP) {
+          if (als == EConnectionKind.Modbus_COM || als == EConnectionKind.Modbus_TCP || als == EConnectionKind.ARM_USB || als == EConnectionKind.ARM_TCP) {
             return Visibility.Visible;
           }
           return Visibility.Collapsed;

@@ -4,7 +4,6 @@ using System.Linq;
 using LordeNo.UI.Common;
 using System.Windows.Input;
 using LordeNo.Localization.UI;
-using LordeNo.DataProvider.Contracts;
 using LordeNo.Configuration.Contracts;
 
 namespace LordeNo.UI.DataSource
