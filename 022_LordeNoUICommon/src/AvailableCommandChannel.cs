@@ -38,14 +38,14 @@ namespace LordeNo.UI.Common
         }
 
         /// <summary>
-        /// Letters are matched in any case. An unknown letter returns the enum default, not
-        /// NotAChannel.
+        /// Letters are matched in any case; no id means all channels. An unknown letter returns the
+        /// enum default (None), not All.
         /// </summary>
         public EFluxusArgument ChannelArgument
         {
             get
             {
-                if (string.IsNullOrEmpty(m_ChannelId)) return EFluxusArgument.None;
+                if (string.IsNullOrEmpty(m_ChannelId)) return EFluxusArgument.All;
 
                 switch (m_ChannelId.ToUpper())
                 {

@@ -2083,7 +2083,7 @@ namespace LordeNo.UI.Common
     {
       BeginInvoke(() =>
       {
-        // Only Failed and SuccessWithSomeBrokenSeries skip the dialog. Every other result, broken
+        // Only UnknownFailure and SuccessButSomeSeriesCorrupt skip the dialog. Every other result, broken
         // snaps included, goes on to the restore dialog.
         if (result == ELoadDeviceDataResult.UnknownFailure)
         {

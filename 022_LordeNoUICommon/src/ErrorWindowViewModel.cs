@@ -33,9 +33,9 @@ namespace LordeNo.UI.Common
             m_Saver = applicationReportManager.FileSaver;
             m_Title = caption;
 
-            CopyCommand = new RelayCommand(OnCopyCommandExecuted, () => IsCopyCommandAvailable, Logic.ApplicationReportManager);
-            SendCommand = new RelayCommand(OnSendCommandExecuted, () => IsSendCommandAvailable, Logic.ApplicationReportManager);
-            CloseCommand = new RelayCommand(OnCloseCommandExecuted, () => IsCloseCommandAvailable, Logic.ApplicationReportManager);
+            CopyCommand = new RelayCommand(OnCopyCommandExecuted, () => IsCopyCommandAvailable, applicationReportManager);
+            SendCommand = new RelayCommand(OnSendCommandExecuted, () => IsSendCommandAvailable, applicationReportManager);
+            CloseCommand = new RelayCommand(OnCloseCommandExecuted, () => IsCloseCommandAvailable, applicationReportManager);
 
             SendingFailedImage = MessageBoxImage.Error;
             SendingSucceededImage = MessageBoxImage.None;
