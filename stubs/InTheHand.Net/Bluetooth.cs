@@ -45,10 +45,7 @@ namespace InTheHand.Net.Sockets
         public BluetoothAddress DeviceAddress { get; private set; }
         public string DeviceName { get; set; }
         public bool Authenticated { get; private set; }
-        public bool Remembered { get; private set; }
-        public bool Connected { get; private set; }
         public DateTime LastUsed { get; private set; }
-        public DateTime LastSeen { get; private set; }
     }
 
     public class BluetoothClient : IDisposable

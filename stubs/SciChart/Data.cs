@@ -224,7 +224,6 @@ namespace SciChart.Charting.Model.DataSeries
         public event PropertyChangedEventHandler PropertyChanged;
 
         public string SeriesName { get; set; }
-        public bool AcceptsUnsortedData { get; set; }
         public int Count { get { return m_XValues.Count; } }
         public bool HasValues { get { return m_XValues.Count > 0; } }
         public IList<TX> XValues { get { return m_XValues; } }
@@ -294,10 +293,7 @@ namespace SciChart.Charting.Model.DataSeries
         {
         }
 
-        public IList<TY> MedianValues { get { return m_YValues; } }
         public IList<TY> MinimumValues { get { return m_Minimum; } }
-        public IList<TY> LowerQuartileValues { get { return m_LowerQuartile; } }
-        public IList<TY> UpperQuartileValues { get { return m_UpperQuartile; } }
         public IList<TY> MaximumValues { get { return m_Maximum; } }
 
         public override IComparable YMin { get { return HasValues ? (IComparable)m_Minimum.Min() : default(TY); } }

@@ -39,9 +39,9 @@ using SciChart.Drawing.Common;
 
 namespace SciChart.Charting
 {
-    public enum XyDirection { XDirection, YDirection, XYDirection }
+    public enum XyDirection { XDirection }
 
-    public enum ClipMode { None, StretchAtExtents, ClipAtMin, ClipAtMax, ClipAtExtents }
+    public enum ClipMode { ClipAtExtents }
 }
 
 namespace SciChart.Charting.Model
@@ -116,13 +116,7 @@ namespace SciChart.Charting.Visuals.Events
 
 namespace SciChart.Charting.Visuals
 {
-    public interface ISciChartSurface
-    {
-        IAxis XAxis { get; set; }
-        AxisCollection YAxes { get; set; }
-    }
-
-    public class SciChartSurface : Control, ISciChartSurface, IDisposable
+    public class SciChartSurface : Control, IDisposable
     {
         public static readonly DependencyProperty GridLinesPanelStyleProperty =
             DependencyProperty.Register("GridLinesPanelStyle", typeof(Style), typeof(SciChartSurface), new PropertyMetadata(null));
@@ -183,7 +177,8 @@ namespace SciChart.Charting.Visuals
             return bitmap;
         }
 
-        public void ZoomExtents()
+        /// <summary>The stand-in needs no runtime key.</summary>
+        public static void SetRuntimeLicenseKey(string key)
         {
         }
 
@@ -234,11 +229,11 @@ namespace SciChart.Charting.Visuals
 
 namespace SciChart.Charting.Visuals.Axes
 {
-    public enum AutoRange { Once, Always, Never }
+    public enum AutoRange { Always, Never }
 
-    public enum AxisAlignment { Default, Left, Right, Top, Bottom }
+    public enum AxisAlignment { Left, Right }
 
-    public enum AxisDragModes { Scale, Pan }
+    public enum AxisDragModes { Scale }
 
     public interface IAxisParams
     {
@@ -414,7 +409,6 @@ namespace SciChart.Charting.Visuals.RenderableSeries
     {
         IDataSeries DataSeries { get; set; }
         string YAxisId { get; set; }
-        string XAxisId { get; set; }
         bool IsVisible { get; set; }
         bool IsSelected { get; set; }
     }
@@ -461,7 +455,6 @@ namespace SciChart.Charting.Visuals.RenderableSeries
         }
 
         public string YAxisId { get; set; }
-        public string XAxisId { get; set; }
         public bool IsSelected { get; set; }
         public Color Stroke { get; set; }
         public int StrokeThickness { get; set; }
@@ -507,7 +500,7 @@ namespace SciChart.Charting.Visuals.RenderableSeries
 
 namespace SciChart.Charting.Visuals.Annotations
 {
-    public enum LabelPlacement { Auto, Axis, Left, Top, Right, Bottom, TopLeft, TopRight, BottomLeft, BottomRight }
+    public enum LabelPlacement { Top }
 
     public struct AnnotationCoordinates
     {
@@ -520,7 +513,6 @@ namespace SciChart.Charting.Visuals.Annotations
     public interface IAnnotation
     {
         object DataContext { get; set; }
-        string XAxisId { get; set; }
         string YAxisId { get; set; }
         IComparable X1 { get; set; }
         IComparable X2 { get; set; }
@@ -534,13 +526,11 @@ namespace SciChart.Charting.Visuals.Annotations
 
     public abstract class AnnotationBase : ContentControl, IAnnotation
     {
-        public string XAxisId { get; set; }
         public string YAxisId { get; set; }
         public IComparable X1 { get; set; }
         public IComparable X2 { get; set; }
         public IComparable Y1 { get; set; }
         public IComparable Y2 { get; set; }
-        public bool IsEditable { get; set; }
 
         /// <summary>The canvas the annotation is placed on; an empty one until a surface hosts it.</summary>
         public FrameworkElement ModifierSurface { get; set; } = new Canvas();
@@ -551,24 +541,11 @@ namespace SciChart.Charting.Visuals.Annotations
         protected virtual void PlaceAnnotation(AnnotationCoordinates coordinates)
         {
         }
-
-        protected void OnDragStarted()
-        {
-            var handler = DragStarted;
-            if (handler != null) handler(this, EventArgs.Empty);
-        }
-
-        protected void OnDragEnded()
-        {
-            var handler = DragEnded;
-            if (handler != null) handler(this, EventArgs.Empty);
-        }
     }
 
     public class AnnotationLabel : Control
     {
         public LabelPlacement LabelPlacement { get; set; }
-        public object Text { get; set; }
     }
 
     public class BoxAnnotation : AnnotationBase
@@ -593,11 +570,11 @@ namespace SciChart.Charting.Visuals.Annotations
 
 namespace SciChart.Charting.ChartModifiers
 {
-    public enum ExecuteOn { MouseLeftButton, MouseRightButton, MouseMiddleButton, MouseDoubleClick, MouseMove }
+    public enum ExecuteOn { MouseRightButton, MouseDoubleClick }
 
-    public enum SourceMode { AllSeries, AllVisibleSeries, SelectedSeries, UnselectedSeries }
+    public enum SourceMode { SelectedSeries }
 
-    public enum ShowTooltipOptions { Always, MouseOver, MouseHover, MouseLeftButtonDown, MouseRightButtonDown }
+    public enum ShowTooltipOptions { MouseOver }
 
     public interface IChartModifier
     {
@@ -613,7 +590,7 @@ namespace SciChart.Charting.ChartModifiers
     {
         public bool ReceiveHandledEvents { get; set; }
         public ExecuteOn ExecuteOn { get; set; }
-        public ISciChartSurface ParentSurface { get; set; }
+        public SciChartSurface ParentSurface { get; set; }
 
         public IAxis XAxis
         {
@@ -717,7 +694,6 @@ namespace SciChart.Core.Utility.Mouse
     public class ModifierMouseArgs : EventArgs
     {
         public bool IsMaster { get; set; }
-        public Point MousePoint { get; set; }
     }
 
     public static class MouseManager
@@ -728,11 +704,6 @@ namespace SciChart.Core.Utility.Mouse
         public static void SetMouseEventGroup(DependencyObject element, string groupName)
         {
             element.SetValue(MouseEventGroupProperty, groupName);
-        }
-
-        public static string GetMouseEventGroup(DependencyObject element)
-        {
-            return (string)element.GetValue(MouseEventGroupProperty);
         }
     }
 }

@@ -16,18 +16,9 @@ namespace Xceed.Wpf.Toolkit
                 new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, OnValueChanged));
         public static readonly DependencyProperty FormatStringProperty =
             DependencyProperty.Register("FormatString", typeof(string), typeof(DoubleUpDown), new PropertyMetadata(string.Empty, OnValueChanged));
-        public static readonly DependencyProperty MinimumProperty =
-            DependencyProperty.Register("Minimum", typeof(double?), typeof(DoubleUpDown), new PropertyMetadata(null));
-        public static readonly DependencyProperty MaximumProperty =
-            DependencyProperty.Register("Maximum", typeof(double?), typeof(DoubleUpDown), new PropertyMetadata(null));
-        public static readonly DependencyProperty IncrementProperty =
-            DependencyProperty.Register("Increment", typeof(double?), typeof(DoubleUpDown), new PropertyMetadata(null));
 
         public double? Value { get { return (double?)GetValue(ValueProperty); } set { SetValue(ValueProperty, value); } }
         public string FormatString { get { return (string)GetValue(FormatStringProperty); } set { SetValue(FormatStringProperty, value); } }
-        public double? Minimum { get { return (double?)GetValue(MinimumProperty); } set { SetValue(MinimumProperty, value); } }
-        public double? Maximum { get { return (double?)GetValue(MaximumProperty); } set { SetValue(MaximumProperty, value); } }
-        public double? Increment { get { return (double?)GetValue(IncrementProperty); } set { SetValue(IncrementProperty, value); } }
 
         public DoubleUpDown()
         {
