@@ -18,6 +18,8 @@ namespace LordeNo.UI.Common
                     return UI.ConfigurationViewAutoUpdateCanCheckForUpdates;
                 case EUpdateState.DownloadAvailable:
                     return UI.ConfigurationViewAutoUpdateUpdateAvaiable;
+                case EUpdateState.DowngradeAvailable:
+                    return UI.AutoUpdateDowngradeAvailable;
                 case EUpdateState.DownloadingUpdate:
                     return UI.AutoUpdateDownloading;
                 case EUpdateState.DownloadingDowngrade:
