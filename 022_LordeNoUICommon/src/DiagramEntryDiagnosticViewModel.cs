@@ -7,7 +7,6 @@ using SciChart.Charting.Model.DataSeries;
 using LordeNo.Configuration.Contracts;
 using LordeNo.Contracts.Common;
 using LordeNo.Contracts.Logic;
-using LordeNo.UI.Common.Model;
 
 namespace LordeNo.UI.Common
 {
@@ -257,7 +256,7 @@ namespace LordeNo.UI.Common
 
             if (selectedColor == null)
             {
-                selectedColor = colorConfig.Colors.FirstOrDefault(c => c.Channel == channel && c.PropertyLoggerColId == (uint)ELoggerCol.Value);
+                selectedColor = colorConfig.Colors.FirstOrDefault(c => c.Channel == channel && c.PropertyLoggerColId == (uint)ELoggerCol.PMRMom);
             }
 
             if (selectedColor == null)

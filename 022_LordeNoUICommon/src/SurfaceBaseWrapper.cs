@@ -9,14 +9,8 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Media;
 using LordeNo.Configuration.Contracts;
-using LordeNo.Definitions.Contracts;
 using LordeNo.UI.Common.Converters;
 using LordeNo.UI.Common.View.SciChart;
-using LordeNo.Log.Contracts.Domain;
-using LordeNo.Log.Contracts.Domain.BINLogs;
-using LordeNo.Logic.Contracts.Device;
-using LordeNo.Logic.Contracts.Range;
-using LVR_Surface.Contracts;
 using SciChart.Charting;
 using SciChart.Charting.ChartModifiers;
 using SciChart.Charting.Model;
@@ -596,11 +590,11 @@ namespace LordeNo.UI.Common
         {
             switch (axisOrientation)
             {
-                case AxisMode.Positive:
+                case AxisMode.Left:
                     axis.AxisAlignment = AxisAlignment.Left;
                     axis.BorderThickness = new Thickness(0, 0, 1, 0);
                     break;
-                case AxisMode.Negative:
+                case AxisMode.Right:
                     axis.AxisAlignment = AxisAlignment.Right;
                     axis.BorderThickness = new Thickness(1, 0, 0, 0);
                     break;
