@@ -8,8 +8,6 @@ namespace LordeNo.Contracts.DataSource
     Physical = 0x00,
     Calculation = 0x01,
     PathDiff = 0x02,
-    Parameter = 0x03,
-    // Channel created for data of a channel missing from the setup.
-    PipeWall = 0x04,
+    Parameter = 0x03
   }
 }

@@ -109,9 +109,9 @@ namespace LordeNo.DataSource.Common
                 if (channel == null)
                 {
                     s_Log.LogInformation("AddSeries - Add channel " + chunk.Channel + " to setup because it does not exist yet!");
-                    // Channels missing from the setup are created as pipe-wall channels so the
+                    // Channels missing from the setup are created as physical (pipe-wall) channels so the
                     // series has a channel to attach to.
-                    channel = m_DataSet.AddChannel(EChannelType.PipeWall, chunk.Channel);
+                    channel = m_DataSet.AddChannel(EChannelType.Physical, chunk.Channel);
                 }
                 IDataSeries series = m_DataSet.AddSeries(channel, chunk.LoggerCol);
                 newSeries.Add(series);
