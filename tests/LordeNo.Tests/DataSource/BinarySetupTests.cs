@@ -50,11 +50,13 @@ namespace LordeNo.Tests.DataSource
             var device = new ArmFluxusDevice();
             Assert.True(device.IsEmpty());
             device.SetCurrentSetupFromBuffer(Setups.Make(1, EPrimaryResultId.VolumeFlow));
+            device.SetFactorySetupFromBuffer(Setups.Make(2, EPrimaryResultId.VolumeFlow));
             device.SetSignalSnapsFromBuffer(Setups.SnapBlob());
             device.UpdateFLXdata(new byte[] { 7 });
 
             var copy = ArmFluxusDevice.FromBuffer(device.GetBuffer());
             Assert.Equal(device.CurrentSetup.ToBuffer(), copy.CurrentSetup.ToBuffer());
+            Assert.Equal(Setups.Make(2, EPrimaryResultId.VolumeFlow), copy.FactorySetup.ToBuffer());
             Assert.Equal(Setups.SnapText, copy.GetSnapData().AsTxt);
             Assert.Equal(new byte[] { 7 }, copy.FlxBlob.GetData());
             Assert.Equal(0u, copy.GetEOIData().ItemCount);

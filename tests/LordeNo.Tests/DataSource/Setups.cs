@@ -54,13 +54,14 @@ namespace LordeNo.Tests.DataSource
             + "Fluid;Water;14800;9990\nPipe;Steel;1000;50\nTrans;CDM2;10000\nSWF;30\nMODE_X;MODE_Y\n1;2\n3;4\n%THIS_IS_THE_END_SNAP[1]\n";
 
         /// <summary>
-        /// Loads a file through IDeviceData.LoadAsync; the result is null when the callback did not come.
+        /// Loads a file as the program does (DataProvider.LoadFile); the result is null when the callback did not come.
         /// </summary>
         public static ELoadDeviceDataResult? Load(IDeviceData data, string file, out int expectedSets)
         {
             ELoadDeviceDataResult? result = null;
             var done = new ManualResetEvent(false);
-            expectedSets = data.LoadAsync(file, r => { result = r; done.Set(); });
+            using (var provider = new LordeNo.DataProvider.DataProvider())
+                expectedSets = provider.LoadFile(file, data, r => { result = r; done.Set(); });
             done.WaitOne(expectedSets < 0 ? 500 : 30000);
             return result;
         }
