@@ -113,7 +113,7 @@ namespace LordeNo.DataSource.ArmFluxus
 
 			/// <summary>
 			/// Only the low three bits of the spec byte count. For example, 0x0B &amp; 0x07 = 3
-			/// gives Active. Unknown codes such as 0 or 5 to 7 fall back to ActivePassive.
+			/// gives Active. Unknown codes such as 0 or 5 to 7 fall back to Switchable.
 			/// </summary>
 			public static ECurrentOutputType GetCurrentOutputType(byte specByte)
 			{

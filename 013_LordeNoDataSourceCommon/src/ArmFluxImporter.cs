@@ -38,7 +38,7 @@ namespace LordeNo.DataSource.Common
         };
 
         /// <summary>
-        /// As with parity, na and onePointFive are produced by MapStopbits but have no code here,
+        /// As with parity, Default and StopBits1point5 are produced by MapStopbits but have no code here,
         /// so passing them to ReceiveFluxDataFile throws.
         /// </summary>
         private static readonly Dictionary<EStopBits, int> s_StopBitsMapping = new Dictionary<EStopBits, int>()

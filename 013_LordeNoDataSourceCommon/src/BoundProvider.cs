@@ -43,7 +43,7 @@ namespace LordeNo.DataSource.Common
                 case GPP.Sharpness:
                     return ArmFluxusDefaults.MinMax.WithoutBoundsPositive.AsDouble;
 
-                // aBURST uses the single-bit range, so only 0 and 1 are expected.
+                // Bit uses the single-bit range, so only 0 and 1 are expected.
                 case GPP.Bit:
                     return ArmFluxusDefaults.MinMax.User.Bit.AsDouble;
 
@@ -118,8 +118,8 @@ namespace LordeNo.DataSource.Common
 
                 case GPP.Sanility:
                     return ArmFluxusDefaults.MinMax.Salinity.AsDouble;
-                // UserPercentage5 takes the humidity range rather than the integer-percentage
-                // range used for UserPercentage.
+                // Humidity takes the humidity range rather than the integer-percentage range used
+                // for Percent.
                 case GPP.Humidity:
                     return ArmFluxusDefaults.MinMax.Humidity.AsDouble;
                 case GPP.RefractionIndex:

@@ -63,14 +63,14 @@ namespace LordeNo.DataSource.Common
 		}
 
 		/// <summary>
-		/// b50Baud, the default, is offered for every port type, so the default always stays
+		/// Baudrate50, the default, is offered for every port type, so the default always stays
 		/// selectable. M-Bus stops at 4800 and has no 9600 or faster.
 		/// </summary>
 		private IEnumerable<EBaudrate> GetSupportedBaudrates()
 		{
 			yield return EBaudrate.Baudrate50;
 			// The first value is yielded before the switch, so an unknown port type still produces
-			// b50Baud before the exception; the throw happens on enumeration, not when the
+			// Baudrate50 before the exception; the throw happens on enumeration, not when the
 			// iterator is created.
 			switch (m_PortType)
 			{
@@ -111,7 +111,7 @@ namespace LordeNo.DataSource.Common
 		}
 
 		/// <summary>
-		/// e8Bits, the default, is always offered. Only Output and RS485 ports also allow 6 bits.
+		/// DataBits8, the default, is always offered. Only Output and RS485 ports also allow 6 bits.
 		/// </summary>
 		private IEnumerable<EDataBits> GetSupportedDataBits()
 		{

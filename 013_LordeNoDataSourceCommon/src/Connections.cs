@@ -282,7 +282,7 @@ namespace LordeNo.DataSource.Common
         }
 
         /// <summary>
-        /// Lists the bus modes offered for the installed fieldbus module. NONE yields an empty
+        /// Lists the bus modes offered for the installed fieldbus module. NotAvailable yields an empty
         /// list, so no mode can be picked. Unknown module types fall back to StandardMode alone.
         /// </summary>
         private static IEnumerable<EBusMode> GetAllowedValues(EFieldbusType type)

@@ -218,7 +218,7 @@ namespace LordeNo.DataSource.Common
         {
             m_Points.Clear();
             UpdateDataSetInfos();
-            // Listeners get AllDataInvalid here rather than a DataRemoved change, so they can
+            // Listeners get AllDataInvalid here rather than a RemovedDataSetPoints change, so they can
             // discard everything at once.
             AllDataInvalid?.Invoke(this, EventArgs.Empty);
         }
@@ -427,7 +427,7 @@ namespace LordeNo.DataSource.Common
             get
             {
                 yield return FluxusDataFormat.FlxXMLFormat;
-                // NetV1 is offered only when an ArmFluxus set exists, because writing it goes
+                // FluxusFormat is offered only when an ArmFluxus set exists, because writing it goes
                 // through that object.
                 if (ArmFluxusDataSet != null)
                     yield return FluxusDataFormat.FluxusFormat;
@@ -445,7 +445,7 @@ namespace LordeNo.DataSource.Common
             UpdateArmFluxusDataSet();
             if (format == FluxusDataFormat.FluxusFormat)
             {
-                // NetV1 requires ArmFluxusDataSet to be non-null. Check AvailableDataFormats
+                // FluxusFormat requires ArmFluxusDataSet to be non-null. Check AvailableDataFormats
                 // before asking for it.
                 var size = ArmFluxusDataSet.GetSize();
                 var buffer = new byte[size];

@@ -52,7 +52,7 @@ namespace LordeNo.DataSource.Common
     }
 
     /// <summary>
-    /// The old snaps are cleared even when the new logger is null. In that case no SignalSnaps
+    /// The old snaps are cleared even when the new logger is null. In that case no ReplacedSignalSnaps
     /// change is reported.
     /// </summary>
     public void SetSignalSnaps(SetupSnapLogger snapLogger)

@@ -184,7 +184,7 @@ namespace LordeNo.DataSource.Common
         }
 
         /// <summary>
-        /// Undefined raw values fall back to Off, so an unknown interval never reaches the UI.
+        /// Undefined raw values fall back to Auto, so an unknown interval never reaches the UI.
         /// </summary>
         private static EDisplayToggleInterval MapToggleInterval( int value )
         {

@@ -105,7 +105,7 @@ namespace LordeNo.DataSource.Common
                                     {
                                         File.Delete(tempFluxusFile);
                                         // If loading succeeded but conversion reported e.g.
-                                        // SuccessButSnapsBroken, that conversion result is passed
+                                        // SuccessButSnapsCorrupt, that conversion result is passed
                                         // on instead of plain Success.
                                         if (loadResult == ELoadDeviceDataResult.Success && result != ELoadDeviceDataResult.Success)
                                         {

@@ -60,7 +60,7 @@ namespace LordeNo.DataSource.Common
         }
 
         /// <summary>
-        /// Adding or removing files reports UpdateOptionals; edits inside a file go through that
+        /// Adding or removing files reports ChangedCurrentSetup; edits inside a file go through that
         /// file's own handler instead.
         /// </summary>
         private void m_EmbeddedFiles_CollectionChanged( object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e )

@@ -360,8 +360,8 @@ namespace LordeNo.DataSource.Common
         public IEnumerable<IStorageOptions> StorageOptionsList => m_StorageOptionsList;
 
         /// <summary>
-        /// This converts the stored minute count to the enum. 255 means not assigned; every unknown
-        /// number falls back to None.
+        /// This converts the stored minute count to the enum. 255 means start by trigger; every
+        /// unknown number falls back to Promptly.
         /// </summary>
         private static ELoggerStartTime Map(uint value)
         {
@@ -385,8 +385,8 @@ namespace LordeNo.DataSource.Common
         }
 
         /// <summary>
-        /// This is the inverse of the mapping above. None and any unlisted value are written as 0,
-        /// so a stored 7 reads back as None and is saved as 0.
+        /// This is the inverse of the mapping above. Promptly and any unlisted value are written as 0,
+        /// so a stored 7 reads back as Promptly and is saved as 0.
         /// </summary>
         private static uint Map(ELoggerStartTime value)
         {

@@ -62,7 +62,7 @@ namespace LordeNo.DataSource.Common
             SetValue(ref m_MultiPointCalibration.isEnabled, value);
             if (value)
             {
-                // Enabling also sets the global measuring usage to FromGroup; disabling leaves it
+                // Enabling also sets the global measuring usage to On; disabling leaves it
                 // unchanged.
                 m_GlobalMeasuring.MultiPointCalibration.Value = EUsage.On;
             }

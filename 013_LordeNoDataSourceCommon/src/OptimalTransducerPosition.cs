@@ -21,7 +21,7 @@ namespace LordeNo.DataSource.Common
             TransducerDistance = new QualifiedReadOnlyFluxusProperty<double>("TransducerDistance",
                 calculationResults.SensorAbstandOPT, Length.MetersNoPrec, ArmFluxusDefaults.Values.User.DoubleZero);
 
-            // Any injector type other than NONE makes the plate and clamp distances available.
+            // Any injector type other than WaveInjectorNoWI makes the plate and clamp distances available.
             var hasWaveInjector = waveInjectorType != EWaveInjectorType.WaveInjectorNoWI;
 
             WaveInjectorPlateDistance = new Optional<IQualifiedReadOnlyFluxusProperty<double>>(

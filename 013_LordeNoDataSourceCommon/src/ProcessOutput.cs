@@ -70,8 +70,8 @@ namespace LordeNo.DataSource.Common
         }
 
         /// <summary>
-        /// A pulse-capable frequency output offers Pulse, Freq and Actual; an output that is
-        /// neither offers no modes, giving an empty list.
+        /// A pulse-capable frequency output offers Impulse, Frequency and ImpulseAsFrequency; an
+        /// output that is neither offers no modes, giving an empty list.
         /// </summary>
         private IEnumerable<KombiMode> GetSupportedKombiModes()
         {
