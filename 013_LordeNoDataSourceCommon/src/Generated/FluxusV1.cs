@@ -43,13 +43,13 @@ namespace LordeNo.DataSource.Common.Generated
     public partial class AnalyticsCorrection
     {
         public uint Usage_enum;
-        public double ResultOffset;
-        public double SoundSpeedCoeff0;
-        public double SoundSpeedCoeff1;
-        [XmlIgnore] public bool SoundSpeedCoeff0Specified;
-        [XmlIgnore] public bool SoundSpeedCoeff1Specified;
-        [XmlIgnore] public bool ResultOffsetSpecified;
         [XmlIgnore] public bool Usage_enumSpecified;
+        public double ResultOffset;
+        [XmlIgnore] public bool ResultOffsetSpecified;
+        public double SoundSpeedCoeff0;
+        [XmlIgnore] public bool SoundSpeedCoeff0Specified;
+        public double SoundSpeedCoeff1;
+        [XmlIgnore] public bool SoundSpeedCoeff1Specified;
         [XmlIgnore] public bool SoundSpeedSpecified;
     }
 
@@ -151,8 +151,8 @@ namespace LordeNo.DataSource.Common.Generated
         public string ChannelID;
         public bool isValid;
         public uint InfoOptBits;
-        [XmlIgnore] public bool TypeSpecified;
         public uint Type;
+        [XmlIgnore] public bool TypeSpecified;
     }
 
     [Serializable, XmlType(Namespace = "http://www.schemas.telvetia.com/fluxus/V1")]
@@ -204,13 +204,13 @@ namespace LordeNo.DataSource.Common.Generated
         public double K_6_;
         public double K_7_;
         public double K_8_;
+        [XmlIgnore] public bool K_8_Specified;
         public double Bounds_Xmin;
         public double Bounds_Xmax;
         public double Bounds_Ymin;
         public double Bounds_Ymax;
         public bool SBMagicBit;
         public bool SBEnabled;
-        [XmlIgnore] public bool K_8_Specified;
     }
 
     [Serializable, XmlType(Namespace = "http://www.schemas.telvetia.com/fluxus/V1")]
@@ -264,30 +264,30 @@ namespace LordeNo.DataSource.Common.Generated
         public bool isPortableDevice;
         public byte FieldBus_enum;
         public bool isInputsViaBusSupported;
+        [XmlIgnore] public bool isInputsViaBusSupportedSpecified;
         public bool isLowCostFluxus;
         public bool isGASequipped;
         public bool isBMSWaitEquipped;
         public uint HPIM_FwCfgMode_ENUM;
         public uint PIOX_FwCfgMode_ENUM;
         public byte Frontend_ENUM;
+        [XmlIgnore] public bool Frontend_ENUMSpecified;
         public uint TransducerEnabler;
         public byte DeviceType_ENUM;
         public byte PowerSupply_ENUM;
-        [XmlIgnore] public bool IsCrtTableActiveSpecified;
         public bool IsCrtTableActive;
+        [XmlIgnore] public bool IsCrtTableActiveSpecified;
         public DeviceCommInterfaces CommInterfaces;
         public DeviceMaterial[] BibMaterials;
         public DeviceFluid[] BibFluids;
         public byte OverAllMaxGainDB;
         public DeviceNetwork Network;
-        [XmlIgnore] public bool isInputsViaBusSupportedSpecified;
         public bool isV25Imported;
         [XmlIgnore] public bool isV25ImportedSpecified;
-        [XmlIgnore] public bool Frontend_ENUMSpecified;
-        [XmlIgnore] public bool InnerDiameterLimitMaxMMSpecified;
-        [XmlIgnore] public bool InnerDiameterLimitMinMMSpecified;
         public ushort InnerDiameterLimitMinMM;
+        [XmlIgnore] public bool InnerDiameterLimitMinMMSpecified;
         public ushort InnerDiameterLimitMaxMM;
+        [XmlIgnore] public bool InnerDiameterLimitMaxMMSpecified;
     }
 
     [Serializable, XmlType(Namespace = "http://www.schemas.telvetia.com/fluxus/V1")]
@@ -322,11 +322,11 @@ namespace LordeNo.DataSource.Common.Generated
     public partial class DeviceFirmwareVersion
     {
         public uint Release;
+        [XmlIgnore] public bool ReleaseSpecified;
         public uint MainVersion;
         public uint SubVersion;
         public string BuildDate;
         public int Deflated;
-        [XmlIgnore] public bool ReleaseSpecified;
     }
 
     [Serializable, XmlType(Namespace = "http://www.schemas.telvetia.com/fluxus/V1")]
@@ -425,8 +425,8 @@ namespace LordeNo.DataSource.Common.Generated
         public string BoundToSerialNumber;
         public string Name;
         public uint PropertyBits;
-        [XmlIgnore] public bool isDataAsBinarySpecified;
         public bool isDataAsBinary;
+        [XmlIgnore] public bool isDataAsBinarySpecified;
         [XmlElement("SoundSpeed", typeof(CharacteristicCurves))]
         [XmlElement("Density", typeof(CharacteristicCurves))]
         [XmlElement("KinematicViscosity", typeof(CharacteristicCurves))]
@@ -528,6 +528,7 @@ namespace LordeNo.DataSource.Common.Generated
         [XmlIgnore] public bool FieldbusMode_ENUMSpecified;
         public byte DeviceAddress;
         public ushort BusPort;
+        [XmlIgnore] public bool BusPortSpecified;
         public bool isHARTWriteProtection;
         public bool isFFsimulationMode;
         public uint InfoOptBits;
@@ -535,11 +536,10 @@ namespace LordeNo.DataSource.Common.Generated
         [XmlIgnore] public bool IP_UseDHCPSpecified;
         public byte IP4NetworkMask;
         public ushort IP4Port;
+        [XmlIgnore] public bool IP4PortSpecified;
         public uint BacNetDeviceInstace;
         public byte BacNetMaxMaster;
         public byte BacNetMaxInfoFrames;
-        [XmlIgnore] public bool BusPortSpecified;
-        [XmlIgnore] public bool IP4PortSpecified;
     }
 
     [Serializable, XmlType(Namespace = "http://www.schemas.telvetia.com/fluxus/V1")]
@@ -558,8 +558,8 @@ namespace LordeNo.DataSource.Common.Generated
         public uint LambWave2_usage;
         public byte StayOnChannel;
         public ushort CareBoot;
-        [XmlIgnore] public bool FastFoodAdaptionSpecified;
         public ushort FastFoodAdaption;
+        [XmlIgnore] public bool FastFoodAdaptionSpecified;
     }
 
     [Serializable, XmlType(Namespace = "http://www.schemas.telvetia.com/fluxus/V1")]
@@ -575,20 +575,20 @@ namespace LordeNo.DataSource.Common.Generated
         public uint LanguageID;
         public byte DisplayChannelToggelInterval;
         public byte BTUDisplayToggelInterval;
+        [XmlIgnore] public bool BTUDisplayToggelIntervalSpecified;
         public bool isKeepDisplayValueMeasureEnab;
         public bool isEditCircumferenceEnab;
         public bool isEditCoating;
+        [XmlIgnore] public bool isEditCoatingSpecified;
         public bool isEditLining2;
+        [XmlIgnore] public bool isEditLining2Specified;
         public bool isCompareSoundspeedEnab;
         public bool isNaturalGasUserEnab;
         public bool isPt100Pt1000CorrectionEnabled;
+        [XmlIgnore] public bool isPt100Pt1000CorrectionEnabledSpecified;
         public bool isEditProcErrorDelayEnab;
         public bool isRemeberTransducerDistanceEnab;
         public bool isFullTextEditEnab;
-        [XmlIgnore] public bool BTUDisplayToggelIntervalSpecified;
-        [XmlIgnore] public bool isEditCoatingSpecified;
-        [XmlIgnore] public bool isEditLining2Specified;
-        [XmlIgnore] public bool isPt100Pt1000CorrectionEnabledSpecified;
     }
 
     [Serializable, XmlType(Namespace = "http://www.schemas.telvetia.com/fluxus/V1")]
@@ -698,8 +698,8 @@ namespace LordeNo.DataSource.Common.Generated
         public bool isResetBy3xKeyClearEnab;
         public bool isShowDifferenceEnab;
         public bool isShowOnLowerLineEnab;
-        public bool isAutoToggleEnab;
         [XmlIgnore] public bool isShowOnLowerLineEnabSpecified;
+        public bool isAutoToggleEnab;
     }
 
     [Serializable, XmlType(Namespace = "http://www.schemas.telvetia.com/fluxus/V1")]
@@ -974,11 +974,11 @@ namespace LordeNo.DataSource.Common.Generated
         public double PressureAux;
         public double Concentration;
         public uint SelectedAnalytics;
+        [XmlIgnore] public bool SelectedAnalyticsSpecified;
         [XmlElement("DescAndHash", typeof(DescAndHash))]
         [XmlElement("Descriptor", typeof(uint))]
         public object Item;
         public PhysicalChannelFluidMultiFluidDescs MultiFluidDescs;
-        [XmlIgnore] public bool SelectedAnalyticsSpecified;
     }
 
     [Serializable, XmlType(Namespace = "http://www.schemas.telvetia.com/fluxus/V1")]
@@ -1088,7 +1088,9 @@ namespace LordeNo.DataSource.Common.Generated
     public partial class PhysicalChannelOverrideUsage_ENUM
     {
         public uint StartMeasMode_enum;
+        [XmlIgnore] public bool StartMeasMode_enumSpecified;
         public bool isStartMeasModeOnlyThisMode;
+        [XmlIgnore] public bool isStartMeasModeOnlyThisModeSpecified;
         public uint GasMeasure_usage;
         public uint HPIMeasure_usage;
         public uint PigDetection_usage;
@@ -1097,13 +1099,11 @@ namespace LordeNo.DataSource.Common.Generated
         public uint Sound2Temp_usage;
         public uint GainDamping_usage;
         public uint tlMaxMean_usage;
+        [XmlIgnore] public bool tlMaxMean_usageSpecified;
         public uint TransmEnergyFixedHi_usage;
+        [XmlIgnore] public bool TransmEnergyFixedHi_usageSpecified;
         public uint DSPTurbulentMode;
         public bool HPIAlwaysDetectFluid;
-        [XmlIgnore] public bool StartMeasMode_enumSpecified;
-        [XmlIgnore] public bool isStartMeasModeOnlyThisModeSpecified;
-        [XmlIgnore] public bool tlMaxMean_usageSpecified;
-        [XmlIgnore] public bool TransmEnergyFixedHi_usageSpecified;
     }
 
     [Serializable, XmlType(Namespace = "http://www.schemas.telvetia.com/fluxus/V1")]
@@ -1255,8 +1255,8 @@ namespace LordeNo.DataSource.Common.Generated
     public partial class PhysicalChannelWaveInjector
     {
         public uint Type_ENUM;
-        [XmlIgnore] public bool WithSensorBoxSpecified;
         public bool WithSensorBox;
+        [XmlIgnore] public bool WithSensorBoxSpecified;
     }
 
     [Serializable, XmlType(Namespace = "http://www.schemas.telvetia.com/fluxus/V1")]
@@ -1317,13 +1317,13 @@ namespace LordeNo.DataSource.Common.Generated
         public bool isActivated;
         public bool isSrcTakeStatus;
         public bool isNormallyClosed;
+        [XmlIgnore] public bool isNormallyClosedSpecified;
         public string SourceChannel;
         public string SourceItemRID;
         public ProcessOutputScaling Scaling;
         public bool isLinked;
         public uint InfoOptBits;
         public string Name;
-        [XmlIgnore] public bool isNormallyClosedSpecified;
     }
 
     [Serializable, XmlType(Namespace = "http://www.schemas.telvetia.com/fluxus/V1")]
