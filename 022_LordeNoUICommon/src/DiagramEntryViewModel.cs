@@ -5,7 +5,6 @@ using LordeNo.Definitions;
 using SciChart.Charting.ChartModifiers;
 using SciChart.Charting.Model.DataSeries;
 using SciChart.Charting.Visuals;
-using SciChart.Charting.Visuals.PaletteProviders;
 using SciChart.Core.Extensions;
 using System;
 using System.Collections.Generic;
@@ -390,19 +389,14 @@ namespace LordeNo.UI.Common
             RenderSeries.LineColor = color != null ? color.LineColor : Colors.DarkRed;
             RenderSeries.StrokeThickness = color != null ? color.LineStroke : 1;
             
-            // Height set points and path-difference columns are drawn as crosses; all other
-            // quantities as ellipses.
-            if (property == ELoggerCol.AMD_LP_Height_Set_FBright 
-                || property == ELoggerCol.AMD_RP_Height_Set_FBright 
-                || property == ELoggerCol.AMD_LP_Height_Set_FWedge 
-                || property == ELoggerCol.AMD_RP_Height_Set_FWedge 
-                || LoggerCols.PathDifferenceLoggerColumns.Contains(property))
+            // Path-difference columns are drawn as crosses; all other quantities as circles.
+            if (LoggerCols.PathDifferenceLoggerColumns.Contains(property))
             {
-                RenderSeries.MarkerType = EDiagramSymbols.Crosses;
+                RenderSeries.MarkerType = EDiagramSymbols.Cross;
             }
             else
             {
-                RenderSeries.MarkerType = EDiagramSymbols.Ellipse;
+                RenderSeries.MarkerType = EDiagramSymbols.Circle;
             }
 
             // The marker always takes the line colour at a fixed size of 6.

@@ -1,6 +1,4 @@
-using LordeNo.Contracts.Core;
 using LordeNo.Definitions;
-using LordeNo.Localization.Contracts;
 using SciChart.Charting.Visuals;
 using System;
 using System.Windows;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using LordeNo.Contracts.Common;
-using LordeNo.Contracts.Configuration;
 using LordeNo.Localization;
 
 namespace LordeNo.UI.Common
@@ -38,7 +37,7 @@ namespace LordeNo.UI.Common
 
                     // Only groups whose series carry differing name extensions need a per-channel
                     // listing.
-                    if (linkedEntriesGroupSorted.Any(oneElem => oneElem.Series.SeriesModel.NameExtension != ESeriesNameExtension.NONE))
+                    if (linkedEntriesGroupSorted.Any(oneElem => oneElem.Series.SeriesModel.NameExtension != ESeriesNameExtension.None))
                     {
                         title.Append(ConstructTitleFragmentForPropertyWithExtension(linkedEntriesGroupSorted, useLongName, delimiter));
                     }

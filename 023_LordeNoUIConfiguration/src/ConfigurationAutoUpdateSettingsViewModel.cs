@@ -13,9 +13,7 @@ using System.Windows.Input;
 using System.Windows.Threading;
 
 using GardeVik.Tools.TraceLog;
-using LordeNo.Contracts.Core;
 using LordeNo.Contracts.Logic;
-using LordeNo.Definitions.Configuration;
 using LordeNo.Localization;
 using LordeNo.UI.Common;
 
