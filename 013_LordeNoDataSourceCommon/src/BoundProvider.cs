@@ -15,6 +15,8 @@ namespace LordeNo.DataSource.Common
         {
             switch (gpp)
             {
+                // Undef is what the logic asks for difference sources (alarms, outputs).
+                case GPP.Undef:
                 case GPP.CalcResult:
                 case GPP.MeaResult:
                 case GPP.AdjustRefl:

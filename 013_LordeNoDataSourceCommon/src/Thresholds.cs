@@ -2,13 +2,14 @@ namespace LordeNo.DataSource.Common
 {
 	using LordeNo.Contracts.DataSource;
 	using LordeNo.Contracts.Common;
+	using LordeNo.DataSource.Common.Models;
 	using static LordeNo.Definitions.Units;
 
 	using ArmFluxus = ArmFluxus;
 
 	/// <summary>
 	/// Wraps one generated threshold record in place. Setters go through SetValue so the owner is
-	/// told of each change; the properties are declared here but never assigned in this file.
+	/// told of each change.
 	/// </summary>
 	internal class Thresholds : ModelBase, IThresholds
 	{
@@ -18,6 +19,12 @@ namespace LordeNo.DataSource.Common
 			: base(dataChangedHandler)
 		{
 			m_Thresholds = thresholds;
+			Usage = new FluxusPropertySupportedValues<EUsage>("Usage", SetUsage, GetUsage,
+				new[] { EUsage.FactoryDefault, EUsage.Off, EUsage.On }, ArmFluxus.ArmFluxusDefaults.Usages.DSPUserThreshold.AsEUsage);
+			FrontUpper = new QualifiedFluxusProperty<byte>("FrontUpper", SetFrontUpper, GetFrontUpper, ArmFluxus.ArmFluxusDefaults.MinMax.User.Byte, new GPPUnit("NUM", 1, 0, 0));
+			FrontLower = new QualifiedFluxusProperty<byte>("FrontLower", SetFrontLower, GetFrontLower, ArmFluxus.ArmFluxusDefaults.MinMax.User.Byte, new GPPUnit("NUM", 1, 0, 0));
+			BackUpper = new QualifiedFluxusProperty<byte>("BackUpper", SetBackUpper, GetBackUpper, ArmFluxus.ArmFluxusDefaults.MinMax.User.Byte, new GPPUnit("NUM", 1, 0, 0));
+			BackLower = new QualifiedFluxusProperty<byte>("BackLower", SetBackLower, GetBackLower, ArmFluxus.ArmFluxusDefaults.MinMax.User.Byte, new GPPUnit("NUM", 1, 0, 0));
 		}
 
 		public IFluxusPropertyWithSupportedValues<EUsage> Usage { get; private set; }

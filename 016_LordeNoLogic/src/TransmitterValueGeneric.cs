@@ -18,7 +18,7 @@ namespace LordeNo.Logic
     {
         private readonly Func<T> m_GetValue;
         private readonly Action<T> m_SetValue;
-        private readonly T m_DefaultValue;
+        private readonly Func<T> m_GetDefaultValue;
         private readonly Func<IMinMaxContainer<T>> m_GetMinMaxContainer;
         private readonly Func<IEnumerable<T>> m_GetSupportedValues;
         private readonly Func<T, string> m_GetLocalizedValue;
@@ -27,14 +27,14 @@ namespace LordeNo.Logic
         #region Constructors
 
         private TransmitterValue(ITransmitterItemContainer container, LocalizationInfo info, Func<T> getValue, Action<T> setValue,
-                                 bool hasDefaultValue, T defaultValue, Func<IMinMaxContainer<T>> getMinMaxContainer,
+                                 bool hasDefaultValue, Func<T> getDefaultValue, Func<IMinMaxContainer<T>> getMinMaxContainer,
                                  Func<IEnumerable<T>> getSupportedValues, Func<T, string> getLocalizedValue,
                                  bool isIrrelevant, bool isReadOnly, bool isCompareValue)
             : base(container, info, hasDefaultValue, isIrrelevant, isReadOnly, isCompareValue)
         {
             m_GetValue = getValue;
             m_SetValue = setValue;
-            m_DefaultValue = defaultValue;
+            m_GetDefaultValue = getDefaultValue;
             m_GetMinMaxContainer = getMinMaxContainer;
             m_GetSupportedValues = getSupportedValues;
             m_GetLocalizedValue = getLocalizedValue;
@@ -42,58 +42,58 @@ namespace LordeNo.Logic
         }
 
         public TransmitterValue(ITransmitterItemContainer container, LocalizationInfo info, Func<T> getValue, Action<T> setValue)
-            : this(container, info, getValue, setValue, false, default(T), null, null, null, false, false, true)
+            : this(container, info, getValue, setValue, false, null, null, null, null, false, false, true)
         {
         }
 
         public TransmitterValue(ITransmitterItemContainer container, LocalizationInfo info, Func<T> getValue, Action<T> setValue,
                                 bool isCompareValue)
-            : this(container, info, getValue, setValue, false, default(T), null, null, null, false, false, isCompareValue)
+            : this(container, info, getValue, setValue, false, null, null, null, null, false, false, isCompareValue)
         {
         }
 
         public TransmitterValue(ITransmitterItemContainer container, LocalizationInfo info, Func<T> getValue, Action<T> setValue,
                                 T defaultValue, Func<T, string> getLocalizedValue = null)
-            : this(container, info, getValue, setValue, true, defaultValue, null, null, getLocalizedValue, false, false, true)
+            : this(container, info, getValue, setValue, true, () => defaultValue, null, null, getLocalizedValue, false, false, true)
         {
         }
 
         public TransmitterValue(ITransmitterItemContainer container, LocalizationInfo info, Func<T> getValue, Action<T> setValue,
                                 Func<T, string> getLocalizedValue)
-            : this(container, info, getValue, setValue, false, default(T), null, null, getLocalizedValue, false, false, true)
+            : this(container, info, getValue, setValue, false, null, null, null, getLocalizedValue, false, false, true)
         {
         }
 
         public TransmitterValue(ITransmitterItemContainer container, LocalizationInfo info, Func<T> getValue, Action<T> setValue,
                                 IMinMaxContainer<T> minMaxContainer, Func<T, string> getLocalizedValue = null)
-            : this(container, info, getValue, setValue, false, default(T), () => minMaxContainer, null, getLocalizedValue, false, false, true)
+            : this(container, info, getValue, setValue, false, null, () => minMaxContainer, null, getLocalizedValue, false, false, true)
         {
         }
 
         protected TransmitterValue(ITransmitterItemContainer container, LocalizationInfo info, Func<T> getValue, Action<T> setValue,
                                    Func<IMinMaxContainer<T>> getMinMaxContainer)
-            : this(container, info, getValue, setValue, false, default(T), getMinMaxContainer, null, null, false, false, true)
+            : this(container, info, getValue, setValue, false, null, getMinMaxContainer, null, null, false, false, true)
         {
         }
 
         public TransmitterValue(ITransmitterItemContainer container, LocalizationInfo info, IFluxusProperty<T> fluxusProperty,
                                 bool isIrrelevant = false)
             : this(container, info, () => fluxusProperty.Value, v => fluxusProperty.Value = v, fluxusProperty.HasDefault,
-                   fluxusProperty.DefaultValue, null, GetSupportedValuesFunc(fluxusProperty), null, isIrrelevant, false, true)
+                   () => fluxusProperty.DefaultValue, null, GetSupportedValuesFunc(fluxusProperty), null, isIrrelevant, false, true)
         {
         }
 
         public TransmitterValue(ITransmitterItemContainer container, LocalizationInfo info, IBoundedFluxusProperty<T> fluxusProperty,
                                 bool isIrrelevant = false)
             : this(container, info, () => fluxusProperty.Value, v => fluxusProperty.Value = v, fluxusProperty.HasDefault,
-                   fluxusProperty.DefaultValue, () => fluxusProperty, GetSupportedValuesFunc(fluxusProperty), null, isIrrelevant, false, true)
+                   () => fluxusProperty.DefaultValue, () => fluxusProperty, GetSupportedValuesFunc(fluxusProperty), null, isIrrelevant, false, true)
         {
         }
 
         public TransmitterValue(ITransmitterItemContainer container, LocalizationInfo info, IFluxusProperty<T> fluxusProperty,
                                 Func<IMinMaxContainer<T>> getMinMaxContainer)
             : this(container, info, () => fluxusProperty.Value, v => fluxusProperty.Value = v, fluxusProperty.HasDefault,
-                   fluxusProperty.DefaultValue, getMinMaxContainer, GetSupportedValuesFunc(fluxusProperty), null, false, false, true)
+                   () => fluxusProperty.DefaultValue, getMinMaxContainer, GetSupportedValuesFunc(fluxusProperty), null, false, false, true)
         {
         }
 
@@ -103,7 +103,7 @@ namespace LordeNo.Logic
         public TransmitterValue(ITransmitterItemContainer container, LocalizationInfo info, IReadOnlyFluxusProperty<T> fluxusProperty,
                                 bool isIrrelevant = false)
             : this(container, info, () => fluxusProperty.Value, v => { }, fluxusProperty.HasDefault,
-                   fluxusProperty.DefaultValue, null, null, null, isIrrelevant, true, true)
+                   () => fluxusProperty.DefaultValue, null, null, null, isIrrelevant, true, true)
         {
         }
 
@@ -155,7 +155,7 @@ namespace LordeNo.Logic
 
         public T DefaultValue
         {
-            get { return m_DefaultValue; }
+            get { return HasDefaultValue && m_GetDefaultValue != null ? m_GetDefaultValue() : default(T); }
         }
 
         public T MinValue
