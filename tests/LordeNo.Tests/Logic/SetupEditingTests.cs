@@ -1,4 +1,5 @@
 using System.Linq;
+using LordeNo.Contracts.DataSource;
 using LordeNo.Contracts.Logic;
 using LordeNo.Logic;
 using Xunit;
@@ -11,26 +12,117 @@ namespace LordeNo.Tests.Logic
         internal static LogicSetup LoadExample(global::LordeNo.Logic.Logic logic, int index = 0)
         {
             var connection = logic.Connections.First();
-            System.Diagnostics.Trace.Listeners.Add(new System.Diagnostics.TextWriterTraceListener("/tmp/trace.txt"));
-            System.Diagnostics.Trace.AutoFlush = true;
             connection.LoadStandardExampleSetup(logic.StandardExampleSetups.ElementAt(index));
-            Assert.True(connection.DeviceData != null, "devicedata");
-            Assert.True(connection.DeviceData.CurrentSetup != null, "currentsetup " + connection.DeviceData.DataSets.Count());
-            Assert.NotNull(connection.DeviceData.CurrentSetup.LogicSetup);
             return (LogicSetup)connection.DeviceData.CurrentSetup.LogicSetup;
         }
 
+        private static ILogicPipe FirstPipe(ILogicSetup setup)
+        {
+            return setup.MeasurementTasks.MeasurementTasks.First().UltraSonicMeasurementPoints.First().PipeAndTransducers.Pipe;
+        }
+
+        private static bool HasDiameterError(ILogicPipe pipe)
+        {
+            return pipe.OuterDiameter.ErrorMessages.Any(m => m.StartsWith(LordeNo.Localization.Setup.Setup.InnerPipeDiameterGlobalViolationError));
+        }
+
         [Fact]
-        public void AnExampleSetupOpensAsAnEditableSetup()
+        public void AnExampleSetupOpensAsAnEditableSetupWithItsTasksAndChannels()
         {
             var logic = TestFactory.CreateLogic();
-            var setup = LoadExample(logic);
+            var setup = LoadExample(logic, 3);
 
             Assert.Equal(ELogicConnectionState.FileActive, logic.Connections.First().ConnectionState);
-            Assert.NotEmpty(setup.MeasurementTasks.MeasurementTasks);
-            Assert.NotEmpty(setup.AllActiveChannelsNames);
+            Assert.Equal(new[] { "A", "B" }, setup.PhysicalChannelsNames);
+            Assert.Equal(2, setup.MeasurementTasks.MeasurementTasks.Count());
             Assert.False(setup.IsReadOnly);
             Assert.False(setup.IsChanged);
         }
-    }
+
+        [Fact]
+        public void AnEditedValueIsCheckedByItsRulesAndUndoOrApplyEndTheEdit()
+        {
+            var setup = LoadExample(TestFactory.CreateLogic(), 2);
+            var pipe = FirstPipe(setup);
+            var wall = pipe.PipeWall;
+            wall.IsEnabled.Value = true;
+            wall.Thickness.Value = 5;
+
+            pipe.OuterDiameter.Value = 20;
+            Assert.False(HasDiameterError(pipe));
+            Assert.True(setup.IsChanged);
+
+            // 20 - 2 * 15 leaves no inner diameter: the value is flagged.
+            wall.Thickness.Value = 15;
+            Assert.True(HasDiameterError(pipe));
+            Assert.True(setup.HasErrorMessages);
+
+            setup.Undo();
+            Assert.False(setup.IsChanged);
+            Assert.NotEqual(20, pipe.OuterDiameter.Value);
+
+            pipe.OuterDiameter.Value = 250;
+            setup.Apply();
+            Assert.False(setup.IsChanged);
+            Assert.Equal(250, pipe.OuterDiameter.Value);
+            pipe.OuterDiameter.Value = 300;
+            setup.Undo();
+            Assert.Equal(250, pipe.OuterDiameter.Value, 6);
+        }
+    
+
+        [Fact]
+        public void TasksPointsCalculationChannelsAndSensorsAreAddedAndRemovedAndUndoRestoresTheSetup()
+        {
+            var connection = TestFactory.CreateLogic().Connections.First();
+            Assert.Equal(ELoadDeviceDataResult.Success, Measurements.Load(connection, Measurements.File(".fluxus", 2, 2, 1.0)));
+            var setup = connection.DeviceData.CurrentSetup.LogicSetup;
+            var tasks = setup.MeasurementTasks;
+            Assert.Equal(2, tasks.MeasurementTasks.Count());
+            var first = tasks.MeasurementTasks.First();
+            var point = first.MeasurementPoints.Single();
+
+            Assert.True(tasks.Remove(tasks.MeasurementTasks.Last()));
+            Assert.Single(tasks.MeasurementTasks);
+            Assert.Equal(new[] { "B" }, setup.AllInactivePhysicalChannelNames);
+            Assert.True(setup.IsChanged);
+
+            // Two sensors on one point are combined by a calculation channel taken from the inactive ones.
+            Assert.Equal(EAddSensorOperationResult.Success, first.AddSensorToMeasurementPoint(point, "B", c => EAddSensorConflictResolution.AbortConflicts));
+            Assert.Empty(setup.AllInactivePhysicalChannelNames);
+            Assert.Equal(new[] { "Z" }, setup.AllInactiveCalculationChannelsNames);
+            Assert.True(first.RemoveSensorFromMeasurementPoint(point, "B"));
+
+            tasks.Add();
+            var added = tasks.MeasurementTasks.Last();
+            Assert.True(added.AddUltrasonicMeasurementPoint());
+            Assert.True(added.AddCalculationChannel("Z"));
+            Assert.Single(added.CalculationChannels);
+            Assert.True(added.RemoveCalculationChannel(added.CalculationChannels.Single()));
+            Assert.True(added.RemoveMeasurementPoint(added.MeasurementPoints.Single()));
+            Assert.Empty(added.MeasurementPoints);
+
+            setup.Undo();
+            Assert.Equal(2, setup.MeasurementTasks.MeasurementTasks.Count());
+            Assert.All(setup.MeasurementTasks.MeasurementTasks, t => Assert.Single(t.MeasurementPoints));
+            Assert.Empty(setup.AllInactivePhysicalChannelNames);
+            Assert.False(setup.IsChanged);
+        }
+
+        [Fact]
+        public void InReaderModeTheSetupIsReadOnlyAndRefusesEdits()
+        {
+            var setup = LoadExample(TestFactory.CreateLogic(readerMode: true), 3);
+            var tasks = setup.MeasurementTasks;
+            var first = tasks.MeasurementTasks.First();
+
+            Assert.True(setup.IsReadOnly);
+            Assert.True(FirstPipe(setup).OuterDiameter.IsReadOnly);
+            tasks.Add();
+            Assert.Equal(2, tasks.MeasurementTasks.Count());
+            Assert.False(tasks.Remove(first));
+            Assert.False(first.RemoveMeasurementPoint(first.MeasurementPoints.Single()));
+            Assert.False(setup.IsChanged);
+        }
+}
 }

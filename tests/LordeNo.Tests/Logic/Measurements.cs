@@ -1,0 +1,84 @@
+// Test helper: small measurement files made with the project's own classes (the data source helper's blob
+// builder, the setup model and DeviceData.Save), and their loading through a Logic connection.
+using System;
+using System.Linq;
+using System.Threading;
+using LordeNo.Contracts.Common;
+using LordeNo.Contracts.DataSource;
+using LordeNo.Contracts.Logic;
+using LordeNo.DataSource.ArmFluxus;
+using LordeNo.DataSource.Common;
+using DeviceChannel = LordeNo.DataSource.Common.Generated.DeviceChannel;
+using Setup = LordeNo.DataSource.Common.Generated.Setup;
+using LordeNo.Tests.DataSource;
+
+namespace LordeNo.Tests.Logic
+{
+    internal static class Measurements
+    {
+        public static readonly DateTime Start = new DateTime(2024, 3, 1, 12, 0, 0);
+
+        /// <summary>
+        /// A setup with active physical channels A, B, ... (volume flow) and inactive calculation channels Y, Z, ...
+        /// </summary>
+        public static byte[] Setup(int physicalChannels, int calculationChannels)
+        {
+            var blobs = Setups.Blob("DDHW", 4096).Concat(Setups.Blob("DGST", 2048)).Concat(Setups.Blob("PRIS", 2000)).Concat(Setups.Blob("PROS", 1504));
+            for (int i = 0; i < physicalChannels; i++)
+                blobs = blobs.Concat(Setups.Blob("PHCS", 4608));
+            for (int i = 0; i < calculationChannels; i++)
+                blobs = blobs.Concat(Setups.Blob("CACS", 2048));
+            var armSetup = new ArmFluxusSetup(ArmSerializer.BlobsFromBuffer(blobs.ToArray()));
+            Setup setup = armSetup.GetData();
+            setup.Device.Channels = new DeviceChannel[physicalChannels];
+            for (int i = 0; i < physicalChannels; i++)
+            {
+                string id = ((char)('A' + i)).ToString();
+                setup.Device.Channels[i] = new DeviceChannel { ID = id };
+                var names = setup.PhysicalChannels[i].IDandNames;
+                names.ChannelID = id;
+                names.isActive = true;
+                names.isValid = true;
+                names.MeasPoint = "Point " + id;
+                setup.PhysicalChannels[i].PrimaryResultAndUnits.PrimaryMeasResult_ENUM = (uint)EPrimaryResultId.VolumeFlow;
+            }
+            for (int i = 0; i < calculationChannels; i++)
+            {
+                var names = setup.CalculationChannels[i].IDandNames;
+                names.ChannelID = ((char)('Y' + i)).ToString();
+                names.isValid = true;
+            }
+            armSetup.Update(setup);
+            return armSetup.ToBuffer();
+        }
+
+        /// <summary>
+        /// A measurement file: the setup above and one data set of volume flow values of channel A, one per second.
+        /// </summary>
+        public static string File(string extension, int physicalChannels, int calculationChannels, params double[] volumeFlows)
+        {
+            var data = (DeviceData)new DeviceDataFactory().Create();
+            if (!data.SetCurrentSetup(Setup(physicalChannels, calculationChannels)))
+                throw new InvalidOperationException("setup");
+            IDataSet set = data.AddDataSet();
+            set.AddSeries(set.Setup.Channels.First(), ELoggerCol.VolumeFlow);
+            for (int i = 0; i < volumeFlows.Length; i++)
+                set.AddPoint(Start.AddSeconds(i), false, new[] { ELogValueState.Valid }, new[] { volumeFlows[i] });
+            var file = Setups.TempFile(extension);
+            if (!data.Save(file))
+                throw new InvalidOperationException("save");
+            return file;
+        }
+
+        /// <summary>Connection.LoadFile as the program calls it; waits for the finished callback.</summary>
+        public static ELoadDeviceDataResult Load(ILogicConnection connection, string file)
+        {
+            var result = ELoadDeviceDataResult.UnknownFailure;
+            var done = new ManualResetEvent(false);
+            int expected = connection.LoadFile(file, r => { result = r; done.Set(); });
+            if (expected >= 0)
+                done.WaitOne(30000);
+            return result;
+        }
+    }
+}
