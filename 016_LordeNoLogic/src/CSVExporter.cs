@@ -154,7 +154,7 @@ namespace LordeNo.Logic
             {
                 if (fileName == null)
                 {
-                    System.Windows.Clipboard.SetText(text);
+                    CopyToClipboard(text);
                 }
                 else
                 {
@@ -167,6 +167,14 @@ namespace LordeNo.Logic
                 s_Log.LogError(string.Format("Export to {0} failed: {1}", fileName ?? "clipboard", ex));
                 return false;
             }
+        }
+
+        /// <summary>
+        /// Kept apart so that only the clipboard export needs the WPF assemblies (and an STA thread).
+        /// </summary>
+        private static void CopyToClipboard(string text)
+        {
+            System.Windows.Clipboard.SetText(text);
         }
     }
 }

@@ -622,7 +622,7 @@ namespace LordeNo.Logic
 				return false;
 			}
 
-			if (!CheckCoat(pipe1.CoatProxies[ECoatType.Lining1], pipe2.CoatProxies[ECoatType.Lining1]))
+			if (!CheckCoat(pipe1.CoatProxies[ECoatType.Wall], pipe2.CoatProxies[ECoatType.Wall]))
 			{
 				return false;
 			}
@@ -652,7 +652,7 @@ namespace LordeNo.Logic
 		{
 			// The branch tests only coat1.Type, so callers must pass two coats of the same type,
 			// as UsingSamePipeGeometry does.
-			if (ECoatType.Lining1 == coat1.Type)
+			if (ECoatType.Wall == coat1.Type)
 			{
 				if (!coat1.IsEnabled.Value || !coat2.IsEnabled.Value)
 				{

@@ -55,9 +55,13 @@ namespace LordeNo.Tests.Logic
             return new ApplicationReportManager(manager, version, isLordeNoReader);
         }
 
+        /// <summary>The factory of the Logic made last on this thread, for its configuration.</summary>
+        [ThreadStatic] public static TestFactory LastFactory;
+
         public static global::LordeNo.Logic.Logic CreateLogic(bool readerMode = false)
         {
-            return new global::LordeNo.Logic.Logic(new TestFactory(), new Version(1, 0), new ApplicationWorkingMode(() => readerMode, () => false));
+            LastFactory = new TestFactory();
+            return new global::LordeNo.Logic.Logic(LastFactory, new Version(1, 0), new ApplicationWorkingMode(() => readerMode, () => false));
         }
     }
 }

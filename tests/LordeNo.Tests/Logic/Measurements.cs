@@ -41,6 +41,10 @@ namespace LordeNo.Tests.Logic
                 names.isValid = true;
                 names.MeasPoint = "Point " + id;
                 setup.PhysicalChannels[i].PrimaryResultAndUnits.PrimaryMeasResult_ENUM = (uint)EPrimaryResultId.VolumeFlow;
+                var pipe = setup.PhysicalChannels[i].Pipe;
+                pipe.OuterDiameter = 100;
+                pipe.Wall.isEnabled = true;
+                pipe.Wall.Thickness = 5;
             }
             for (int i = 0; i < calculationChannels; i++)
             {
@@ -57,17 +61,47 @@ namespace LordeNo.Tests.Logic
         /// </summary>
         public static string File(string extension, int physicalChannels, int calculationChannels, params double[] volumeFlows)
         {
+            return File(extension, physicalChannels, calculationChannels, new Series(0, ELoggerCol.VolumeFlow, volumeFlows));
+        }
+
+        /// <summary>A measurement file with one data set of the given series, one point per second.</summary>
+        public static string File(string extension, int physicalChannels, int calculationChannels, params Series[] series)
+        {
             var data = (DeviceData)new DeviceDataFactory().Create();
             if (!data.SetCurrentSetup(Setup(physicalChannels, calculationChannels)))
                 throw new InvalidOperationException("setup");
             IDataSet set = data.AddDataSet();
-            set.AddSeries(set.Setup.Channels.First(), ELoggerCol.VolumeFlow);
-            for (int i = 0; i < volumeFlows.Length; i++)
-                set.AddPoint(Start.AddSeconds(i), false, new[] { ELogValueState.Valid }, new[] { volumeFlows[i] });
+            foreach (var oneSeries in series)
+                set.AddSeries(set.Setup.Channels.ElementAt(oneSeries.Channel), oneSeries.Column);
+            for (int i = 0; i < series[0].Values.Length; i++)
+                set.AddPoint(Start.AddSeconds(i), false, series.Select(x => ELogValueState.Valid).ToArray(), series.Select(x => x.Values[i]).ToArray());
             var file = Setups.TempFile(extension);
             if (!data.Save(file))
                 throw new InvalidOperationException("save");
             return file;
+        }
+
+        public sealed class Series
+        {
+            public Series(int channel, ELoggerCol column, params double[] values)
+            {
+                Channel = channel;
+                Column = column;
+                Values = values;
+            }
+
+            public int Channel { get; private set; }
+            public ELoggerCol Column { get; private set; }
+            public double[] Values { get; private set; }
+        }
+
+        /// <summary>The data set of a measurement file loaded on a new Logic's first connection.</summary>
+        public static ILogicDataSet LoadDataSet(string file)
+        {
+            var connection = TestFactory.CreateLogic().Connections.First();
+            if (Load(connection, file) != ELoadDeviceDataResult.Success)
+                throw new InvalidOperationException("load");
+            return connection.DeviceData.DataSets.Single();
         }
 
         /// <summary>Connection.LoadFile as the program calls it; waits for the finished callback.</summary>
