@@ -1,4 +1,7 @@
+using System.IO;
 using System.Linq;
+using LordeNo.Contracts.Common;
+using LordeNo.Tests.DataSource;
 using LordeNo.Contracts.DataSource;
 using LordeNo.Contracts.Logic;
 using Xunit;
@@ -23,5 +26,38 @@ namespace LordeNo.Tests.Logic
             Assert.Equal(new[] { "A", "B" }, connection.DeviceData.CurrentSetup.LogicSetup.PhysicalChannelsNames);
             Assert.Equal(new[] { "Y" }, connection.DeviceData.CurrentSetup.LogicSetup.CalculationChannelsNames);
         }
-    }
+    
+
+        [Fact]
+        public void DeviceDataSetupAndDataSetAreSaved()
+        {
+            var connection = TestFactory.CreateLogic().Connections.First();
+            Assert.Equal(ELoadDeviceDataResult.Success, Measurements.Load(connection, Measurements.File(".fluxus", 2, 0, 1.5, 2.5)));
+            var deviceData = connection.DeviceData;
+            var all = Setups.TempFile(".fluxus");
+            var setupOnly = Setups.TempFile(".fluxus");
+            var snaps = Setups.TempFile(".txt");
+            var attached = Setups.TempFile(".flx");
+
+            Assert.True(deviceData.Save(all));
+            Assert.True(deviceData.CurrentSetup.LogicSetup.Save(setupOnly));
+            Assert.True(deviceData.SaveSnaps(snaps));
+            Assert.True(deviceData.SaveAttachedFLXData(attached));
+            var stream = new MemoryStream();
+            deviceData.DataSets.Single().ToStream(FluxusDataFormat.FluxusFormat, stream);
+
+            Assert.Equal(Setups.SnapText, File.ReadAllText(snaps));
+            Assert.Equal(Measurements.AttachedData, File.ReadAllBytes(attached));
+            var reloaded = TestFactory.CreateLogic().Connections.First();
+            Assert.Equal(ELoadDeviceDataResult.Success, Measurements.Load(reloaded, all));
+            Assert.Equal(new[] { 1.5, 2.5 }, reloaded.DeviceData.DataSets.Single().Points.Select(p => p.Values[0]));
+            Assert.Equal(ELoadDeviceDataResult.Success, Measurements.Load(reloaded, setupOnly));
+            Assert.Empty(reloaded.DeviceData.DataSets);
+            Assert.Equal(new[] { "A", "B" }, reloaded.DeviceData.CurrentSetup.LogicSetup.PhysicalChannelsNames);
+            var streamed = Setups.TempFile(".fluxus");
+            File.WriteAllBytes(streamed, stream.ToArray());
+            Assert.Equal(ELoadDeviceDataResult.Success, Measurements.Load(reloaded, streamed));
+            Assert.Equal(new[] { 1.5, 2.5 }, reloaded.DeviceData.DataSets.Single().Points.Select(p => p.Values[0]));
+        }
+}
 }

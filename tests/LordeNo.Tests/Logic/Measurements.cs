@@ -18,6 +18,9 @@ namespace LordeNo.Tests.Logic
     {
         public static readonly DateTime Start = new DateTime(2024, 3, 1, 12, 0, 0);
 
+        /// <summary>The V2.5 data attached to every measurement file made here.</summary>
+        public static readonly byte[] AttachedData = { 0x25, 0x00, 0xFF };
+
         /// <summary>
         /// A setup with active physical channels A, B, ... (volume flow) and inactive calculation channels Y, Z, ...
         /// </summary>
@@ -70,6 +73,9 @@ namespace LordeNo.Tests.Logic
             var data = (DeviceData)new DeviceDataFactory().Create();
             if (!data.SetCurrentSetup(Setup(physicalChannels, calculationChannels)))
                 throw new InvalidOperationException("setup");
+            if (!data.SetSignalSnaps(Setups.SnapBlob()))
+                throw new InvalidOperationException("snaps");
+            data.SetV25Data(AttachedData);
             IDataSet set = data.AddDataSet();
             foreach (var oneSeries in series)
                 set.AddSeries(set.Setup.Channels.ElementAt(oneSeries.Channel), oneSeries.Column);
