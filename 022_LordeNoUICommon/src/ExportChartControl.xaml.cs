@@ -1,5 +1,4 @@
 using LordeNo.Definitions;
-using LordeNo.Localization.Contracts;
 using SciChart.Charting.Visuals;
 using System;
 using System.Windows;
