@@ -53,10 +53,10 @@ namespace LordeNo.UI.Common
         public DataSetGapSpan(DateTime startDate, DateTime endDate, DataSetGapType type)
             : base(startDate, endDate)
         {
-            Type = type;
+            GapType = type;
         }
 
-        public DataSetGapType Type { get; private set; }
+        public DataSetGapType GapType { get; private set; }
     }
 
     /// <summary>

@@ -28,7 +28,7 @@ namespace LordeNo.UI.DataView {
 
 
 		public DataViewModel(ChannelSelectionViewModel channelFilter)
-			: base(TabTypes.MeasurementData, TabUpdateType.DataUpdated, () => Localization.UI.UI.DataView, forceTriggerUpdateOnActivation: true, initOnConnect: false, supportsLiveData: false) {
+			: base(TabTypes.MeasurementData, TabUpdateType.DataSet, () => LordeNo.Localization.UI.UI.DataView, true, false, false) {
 			m_ChannelFilter = channelFilter;
 			// Channel selection changes rebuild at once, without the debounce used for range
 			// changes.
@@ -122,7 +122,7 @@ namespace LordeNo.UI.DataView {
 		/// it.
 		/// </summary>
 		public override void WriteConfiguration() {
-			if (InitializationState != InitializeState.Initialized)
+			if (InitializationState != InitializeState.LazyInitialized)
 				return;
 
 			var current = CurrentConfig.DataView;
@@ -187,9 +187,9 @@ namespace LordeNo.UI.DataView {
 			BeginInvoke(new System.Action(() => {
 				IsExporting = false;
 				if (!success) {
-					string message = Localization.UI.UI.CommonCSVExportFailed;
+					string message = LordeNo.Localization.UI.UI.CommonCSVExportFailed;
 					Style errorStyle = MessageBoxStyle.OKYesNoCancelMessageBoxStyle;
-					MessageBoxHelper.ShowMessageBox(message, Localization.UI.UI.CommonLordeNo, MessageBoxButton.OK, MessageBoxImage.Hand, errorStyle, MessageBoxResult.None);
+					MessageBoxHelper.ShowMessageBox(message, LordeNo.Localization.UI.UI.CommonLordeNo, MessageBoxButton.OK, MessageBoxImage.Hand, errorStyle, MessageBoxResult.None);
 				}
 			}), DispatcherPriority.Normal, null);
 		}
@@ -210,9 +210,9 @@ namespace LordeNo.UI.DataView {
 			BeginInvoke(new System.Action(() => {
 				IsExporting = false;
 				if (!success) {
-					string message = Localization.UI.UI.CommonClipboardExportFailed;
+					string message = LordeNo.Localization.UI.UI.CommonClipboardExportFailed;
 					Style errorStyle = MessageBoxStyle.OKYesNoCancelMessageBoxStyle;
-					MessageBoxHelper.ShowMessageBox(message, Localization.UI.UI.CommonLordeNo, MessageBoxButton.OK, MessageBoxImage.Hand, errorStyle, MessageBoxResult.None);
+					MessageBoxHelper.ShowMessageBox(message, LordeNo.Localization.UI.UI.CommonLordeNo, MessageBoxButton.OK, MessageBoxImage.Hand, errorStyle, MessageBoxResult.None);
 				}
 			}), DispatcherPriority.Normal, null);
 		}

@@ -93,15 +93,15 @@ namespace LordeNo.UI.DataView
 				Brush brush;
 				switch (model.MeasuringState)
 				{
-					case LordeNo.Contracts.DataSource.ELogValueState.OK:
+					case LordeNo.Contracts.DataSource.ELogValueState.Valid:
 						// Set bits draw blue and set error bits draw red. The check is an exact
 						// string comparison with "0", so any other text, such as "0.0", counts as
 						// set.
-						if (model.GPP == LordeNo.Contracts.Common.GPP.bit)
+						if (model.GPP == LordeNo.Contracts.Common.GPP.Bit)
 						{
 							brush = model.Value != "0" ? OkBrush_Bit : OkBrush;
 						}
-						else if (model.LoggerCol == LordeNo.Contracts.Common.ELoggerCol.ErrorBits)
+						else if (model.LoggerCol == LordeNo.Contracts.Common.ELoggerCol.DiagErrorBits)
 						{
 							brush = model.Value != "0" ? OkBrush_ErrorBits : OkBrush;
 						}
@@ -110,10 +110,10 @@ namespace LordeNo.UI.DataView
 							brush = OkBrush;
 						}
 						break;
-					case LordeNo.Contracts.DataSource.ELogValueState.Fail:
+					case LordeNo.Contracts.DataSource.ELogValueState.Invalid:
 						brush = FailBrush;
 						break;
-					case LordeNo.Contracts.DataSource.ELogValueState.NotAvailable:
+					case LordeNo.Contracts.DataSource.ELogValueState.NeverSet:
 						brush = NABrush;
 						break;
 					default:

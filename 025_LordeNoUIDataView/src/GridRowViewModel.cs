@@ -22,10 +22,10 @@ namespace LordeNo.UI.DataView
 			{
 				switch (gapType)
 				{
-					case DataSetGapType.Trigger:
+					case DataSetGapType.NoData:
 						Trigger = Localization.UI.UI.DataViewTriggerTrigger;
 						break;
-					case DataSetGapType.DataTransferRestart:
+					case DataSetGapType.RestartWithoutReset:
 						Trigger = Localization.UI.UI.DataViewTriggerRestart;
 						break;
 				}

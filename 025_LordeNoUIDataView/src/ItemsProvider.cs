@@ -153,15 +153,15 @@ namespace LordeNo.UI.DataView
 			value = Math.Round(value, series.Unit.DecimalPlaces);
 			switch (state)
 			{
-				case ELogValueState.Ok:
+				case ELogValueState.Valid:
 					return series.CustomValueLookUpTable.Any()
 						? NumericFormattingHelper.GetValueAtIndex(value, series.CustomValueLookUpTable, longString)
 						: value.ToString(NumericFormattingHelper.GetFormatString(value, series.Unit.DecimalPlaces, longString));
 
-				case ELogValueState.DataAcquitionFailed:
+				case ELogValueState.Invalid:
 					return ValueFail;
 
-				case ELogValueState.NotAvailable:
+				case ELogValueState.NeverSet:
 					return ValueNotAvailable;
 
 				// Any state other than these shows "?".
