@@ -34,14 +34,14 @@ namespace LordeNo.UI.Logicanalyser
 		#region Parameterlose Konstruktoren
 		[Obsolete("For WPF XAML Binding only")]
 		public LogicanalyserViewModel()
-			: base(TabTypes.LogicAnalyser, TabUpdateType.Automatic, () => "LogicAnalyzerInDesigner", true, false, true)
+			: base(TabTypes.LogicAnalyser, TabUpdateType.DataSet, () => "LogicAnalyzerInDesigner", true, false, true)
 		{
 		}
 
 		#endregion
 		#region Parameterkonstruktor 1 (ViewModel)
 		public LogicanalyserViewModel(ChannelSelectionViewModel channelFilter)
-			: base(TabTypes.LogicAnalyser, TabUpdateType.Automatic, () => LordeNo.Localization.UI.UI.LogicanalyserView, true, false, true)
+			: base(TabTypes.LogicAnalyser, TabUpdateType.DataSet, () => LordeNo.Localization.UI.UI.LogicanalyserView, true, false, true)
 		{
 			m_ChannelFilter = channelFilter;
 			m_ChannelFilter.ChannelChanged += (sender, args) => UpdateView();
@@ -374,7 +374,7 @@ namespace LordeNo.UI.Logicanalyser
 		public override void WriteConfiguration()
 		{
 			// After a reset there is no valid layout to save.
-			if (InitializationState == InitializeState.Reset) return;
+			if (InitializationState == InitializeState.Uninitialized) return;
 			// Stores the binary chart's share of the total height, not an absolute size. For
 			// example, 0.6* for the references and 0.4* for the binary chart saves 0.4/(0.6+0.4) =
 			// 0.4. Initialize turns that back into 0.6* and 0.4*.
@@ -467,7 +467,7 @@ namespace LordeNo.UI.Logicanalyser
 				var series =
 					ActiveAndNonCompareSetsSorted
 					.SelectMany(ds => ds.MeasurementSeriesView.OfType<SeriesOfMeasurementViewModel>())
-					.Where(series0 => series0.Unit.GPP.Equals(GPP.BINARY))
+					.Where(series0 => series0.Unit.GPP.Equals(GPP.Bit))
 					.Distinct(SeriesOfMeasurementViewModel.DefaultComparer);
 				return series;
 			}
@@ -572,7 +572,7 @@ namespace LordeNo.UI.Logicanalyser
 				return;
 			}
 
-			var diagram = new DiagramConfigMeasurementViewModel(ChartInteractionMode.ZoomBox)
+			var diagram = new DiagramConfigMeasurementViewModel(ChartInteractionMode.Full)
 			{
 				Position = diagrams.Count + 1,
 				Property = loggerCol,
