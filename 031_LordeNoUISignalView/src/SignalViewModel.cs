@@ -21,7 +21,7 @@ namespace LordeNo.UI.SignalView
         /// Initializes a new instance of the <see cref="SignalViewModel"/> class. 
         /// </summary>
         public SignalViewModel()
-            : base(TabTypes.SignalView, TabUpdateType.EventHandle, () => Localization.UI.UI.SignalView, true, true, false)
+            : base(TabTypes.SignalView, TabUpdateType.DeviceData, () => Localization.UI.UI.SignalView, true, true, false)
         {
             // prepare an empty chart axis
             VisibleXRange = new DoubleRange(0, 0);
@@ -302,7 +302,7 @@ namespace LordeNo.UI.SignalView
                 }
 
                 // do not display for custom snaps
-                if (m_SelectedSnap.SignalSnapModel.Caller != ESignalSnapCaller.Device)
+                if (m_SelectedSnap.SignalSnapModel.Caller != ESignalSnapCaller.TransitTime)
                 {
                     return true;
                 }
@@ -420,7 +420,7 @@ namespace LordeNo.UI.SignalView
         {
             // Before lazy initialization the expander fields still hold their defaults. Writing
             // them then would overwrite the saved states.
-            if (InitializationState != InitializeState.Done)
+            if (InitializationState != InitializeState.LazyInitialized)
             {
                 return;
             }
