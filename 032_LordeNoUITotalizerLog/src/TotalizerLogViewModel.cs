@@ -44,7 +44,7 @@ namespace LordeNo.UI.TotalizerLog
                 // loaded data set.
                 if (DesignerProperties.GetIsInDesignMode(new DependencyObject()))
                 {
-                    return new DiagramConfigMeasurementViewModel(ChartInteractionMode.ShowingSeries);
+                    return new DiagramConfigMeasurementViewModel(ChartInteractionMode.Static);
                 }
 
                 return m_DiagramConfig;
@@ -148,7 +148,7 @@ namespace LordeNo.UI.TotalizerLog
         /// </summary>
         /// <param name="channelFilter">The channel filter.</param>
         public TotalizerLogViewModel(ChannelSelectionViewModel channelFilter)
-            : base(TabTypes.TotalsLog, TabUpdateType.AllElectricalValues, () => LordeNo.Localization.UI.UI.TotalizerView)
+            : base(TabTypes.TotalsLog, TabUpdateType.DataSet, () => LordeNo.Localization.UI.UI.TotalizerView, true, true, false)
         {
             m_ChannelFilter = channelFilter;
 
@@ -243,12 +243,12 @@ namespace LordeNo.UI.TotalizerLog
 
             // Without a channel that has a primary series no chart is created, and the previous
             // config stays in place.
-            if (loggerCol == ELoggerCol.None)
+            if (loggerCol == ELoggerCol.NoCol)
             {
                 return;
             }
 
-            DiagramConfig = new DiagramConfigMeasurementViewModel(ChartInteractionMode.PointSelectionOnly)
+            DiagramConfig = new DiagramConfigMeasurementViewModel(ChartInteractionMode.NoXAxisZoom)
                 {
                     Position = DiagramViewPosition.North,
                     ShowXAxis = true,
@@ -279,7 +279,7 @@ namespace LordeNo.UI.TotalizerLog
         {
             // Virtual channels take precedence; normal channels are used only when no virtual
             // channel has a primary series.
-            foreach (ChannelViewModel channel in ActiveDataSet.Channels.Where(oneElem => oneElem.ChannelType == EChannelType.VirtualEMT))
+            foreach (ChannelViewModel channel in ActiveDataSet.Channels.Where(oneElem => oneElem.ChannelType == EChannelType.Calculation))
             {
                 if (channel.PrimarySeries != null)
                 {
@@ -287,7 +287,7 @@ namespace LordeNo.UI.TotalizerLog
                 }
             }
 
-            foreach (ChannelViewModel channel in ActiveDataSet.Channels.Where(oneElem => oneElem.ChannelType == EChannelType.Normal))
+            foreach (ChannelViewModel channel in ActiveDataSet.Channels.Where(oneElem => oneElem.ChannelType == EChannelType.Physical))
             {
                 if (channel.PrimarySeries != null)
                 {
@@ -295,7 +295,7 @@ namespace LordeNo.UI.TotalizerLog
                 }
             }
 
-            return ELoggerCol.None;
+            return ELoggerCol.NoCol;
         }
 
         /// <summary>
@@ -333,7 +333,7 @@ namespace LordeNo.UI.TotalizerLog
             // alongside new ones.
             Totals.Clear();
 
-            if (CompareMode == ELogicConnectionCompareMode.Single)
+            if (CompareMode == ELogicConnectionCompareMode.None)
             {
                 AddTotals(ActiveDataSet, string.Empty);
             }
@@ -344,7 +344,7 @@ namespace LordeNo.UI.TotalizerLog
                 foreach (DataSetViewModel dataSetViewModel in ActiveAndNonCompareSetsSorted)
                 {
 
-                    AddTotals(dataSetViewModel, ActiveDeviceData.GetDataSetName(dataSetViewModel, SelectionNameLength.WithStationAndScanRateAndCustomName));
+                    AddTotals(dataSetViewModel, ActiveDeviceData.GetDataSetName(dataSetViewModel, SelectionNameLength.Full));
                 }
             }
         }
