@@ -16,7 +16,7 @@ namespace LordeNo.UI.TrendView
         public TrendViewDiagramModel(int position, ELoggerCol propertyloggerCol)
             : base("")
         {
-            DiagramConfig = new DiagramConfigMeasurementViewModel(ChartInteractionMode.Zoom)
+            DiagramConfig = new DiagramConfigMeasurementViewModel(ChartInteractionMode.Full)
             {
                 Position = position,
                 Property = propertyloggerCol

@@ -30,7 +30,7 @@ namespace LordeNo.UI.TrendView
         #region Construction
 
         public TrendViewModel()
-            : base(TabTypes.TrendView, TabUpdateType.ActiveTableDependent, () => LocalizedUI.TrendView, true, true, false)
+            : base(TabTypes.TrendView, TabUpdateType.DataSet, () => LocalizedUI.TrendView, true, true, false)
         {
             Diagrams = new ObservableCollection<TrendViewDiagramModel>();
             Diagrams.CollectionChanged += Diagrams_CollectionChanged;
@@ -112,7 +112,7 @@ namespace LordeNo.UI.TrendView
         {
             // Before lazy initialization Diagrams is still empty, and writing would clear every
             // saved layout.
-            if (InitializationState != InitializeState.Initialized)
+            if (InitializationState != InitializeState.LazyInitialized)
             {
                 return;
             }
