@@ -6,7 +6,6 @@ namespace LordeNo.UI.Diagnostics
     using LordeNo.Configuration.Contracts;
     using LordeNo.Contracts;
     using LordeNo.Contracts.Common;
-    using LordeNo.Contracts.Core;
     using LordeNo.Contracts.Logic;
     using Definitions;
     using System;
@@ -187,7 +186,7 @@ namespace LordeNo.UI.Diagnostics
         {
             // Before lazy initialization Diagrams is empty, and writing then would clear the saved
             // diagrams.
-            if (InitializationState != InitializeState.Initialized)
+            if (InitializationState != InitializeState.LazyInitialized)
             {
                 return;
             }

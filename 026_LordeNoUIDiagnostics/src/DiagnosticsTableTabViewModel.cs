@@ -6,7 +6,6 @@ namespace LordeNo.UI.Diagnostics
     using LordeNo.Configuration.Contracts;
     using LordeNo.Contracts;
     using LordeNo.Contracts.Common;
-    using LordeNo.Contracts.Core;
     using LordeNo.Contracts.Logic;
     using System;
     using System.Collections.Generic;
@@ -147,7 +146,7 @@ namespace LordeNo.UI.Diagnostics
         {
             // Before lazy initialization the fields still hold defaults, which would overwrite the
             // saved panel state.
-            if (InitializationState != InitializeState.Initialized)
+            if (InitializationState != InitializeState.LazyInitialized)
             {
                 return;
             }
@@ -213,7 +212,7 @@ namespace LordeNo.UI.Diagnostics
             }
 
             // The table name stays empty outside comparison mode.
-            StatisticsTable.Name = CompareMode == ELogicConnectionCompareMode.NoComparison ?
+            StatisticsTable.Name = CompareMode == ELogicConnectionCompareMode.None ?
                 String.Empty : ActiveDeviceData.GetDataSetName(ActiveDataSet, SelectionNameLength.Long);
             StatisticsTable.Add(statistic);
         }
@@ -251,12 +250,12 @@ namespace LordeNo.UI.Diagnostics
 
         void DataExport_Export(object sender, ExportDataEventArgs e)
         {
-            ActiveDataSet.WriteStatistics(e.FileName);
+            ActiveDataSet.WriteStatistics(e.FileName, null);
         }
 
         private void OnCopyDiagnosticsAsText()
         {
-            ActiveDataSet.CopyStatisticsToClipboard();
+            ActiveDataSet.CopyStatisticsToClipboard(null);
         }
         private void OnCopyDiagnosticsAsImage()
         {

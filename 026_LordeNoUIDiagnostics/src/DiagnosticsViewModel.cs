@@ -54,7 +54,7 @@ namespace LordeNo.UI.Diagnostics
         }
 
         // .ctor
-        public DiagnosticsViewModel() : base(TabTypes.DiagnosticsTab, TabUpdateType.Recorded, () => Localization.UI.UI.DiagnosticsView, settingsEnabled: true, timeNavigatorVisible: true, visibleForSetupDataSet: false)
+        public DiagnosticsViewModel() : base(TabTypes.Diagnostics, TabUpdateType.DataSet, () => Localization.UI.UI.DiagnosticsView, true, true, false)
         {
             DiagnosticsTabs = new ObservableCollection<DiagnosticsTabViewModelBase>();
 
@@ -77,7 +77,7 @@ namespace LordeNo.UI.Diagnostics
         public override void WriteConfiguration()
         {
             // Before initialization nothing is written.
-            if (InitializationState != InitializeState.Initialized)
+            if (InitializationState != InitializeState.LazyInitialized)
                 return;
 
             // the SelectedTabIndex is already saved and re-instantiation is handled dynamically

@@ -2488,5 +2488,17 @@ namespace LordeNo.Localization.UI {
                 return ResourceManager.GetString("TrendView", resourceCulture);
             }
         }
+        
+        public static string DiagnosticsViewCompareTrend {
+            get {
+                return ResourceManager.GetString("DiagnosticsViewCompareTrend", resourceCulture);
+            }
+        }
+        
+        public static string DiagnosticsViewTable {
+            get {
+                return ResourceManager.GetString("DiagnosticsViewTable", resourceCulture);
+            }
+        }
     }
 }
