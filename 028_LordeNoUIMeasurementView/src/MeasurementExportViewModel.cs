@@ -20,10 +20,10 @@ namespace LordeNo.UI.MeasurementView
             XAxis = xAxis;
             switch (XAxis)
             {
-                case EMeasurementExportXAxis.Last:
+                case EMeasurementExportXAxis.LastDiagram:
                     LocalizedName = Localizator.GetText(ECategory.View, "MeasurementViewExportXAxisLast");
                     break;
-                case EMeasurementExportXAxis.All:
+                case EMeasurementExportXAxis.AllDiagrams:
                     LocalizedName = Localizator.GetText(ECategory.View, "MeasurementViewExportXAxisAll");
                     break;
                 case EMeasurementExportXAxis.None:

@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 
-using LordeNo.Contracts.Core;
 
 using LordeNo.UI.Common;
 

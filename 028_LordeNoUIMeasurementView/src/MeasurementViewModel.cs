@@ -71,7 +71,7 @@ namespace LordeNo.UI.MeasurementView
         /// <summary>
         /// Initializes a new instance of the <see cref="MeasurementViewModel"/> class.
         /// </summary>
-        public MeasurementViewModel() : base(TabTypes.MeasurementTab, TabUpdateType.AllData, () => UI.MeasurementView, true, true, true)
+        public MeasurementViewModel() : base(TabTypes.MeasurementView, TabUpdateType.DataSet, () => UI.MeasurementView, true, true, true)
         {
             // The designer has no data or configuration, so every field stays null there.
             if (DesignerProperties.GetIsInDesignMode(new DependencyObject()))
@@ -320,7 +320,7 @@ namespace LordeNo.UI.MeasurementView
         {
             // Nothing is written before the first initialization, so a saved configuration is not
             // overwritten with empty values.
-            if (InitializationState == InitializeState.None)
+            if (InitializationState == InitializeState.Uninitialized)
             {
                 return;
             }

@@ -1,6 +1,5 @@
 using LordeNo.Configuration.Contracts;
 using LordeNo.Contracts.Common;
-using LordeNo.Contracts.Core.Model;
 using LordeNo.UI.Common;
 using GardeVik.Tools.TraceLog;
 using SciChart.Data.Model;
@@ -31,7 +30,7 @@ namespace LordeNo.UI.MeasurementView
       m_ChannelFilter = channelFilter;
       m_ChannelFilter.ChannelChanged += ChannelFilterOnChannelChanged;
 
-      DiagramConfig = new DiagramConfigMeasurementViewModel(ChartInteractionMode.MeasurementView);
+      DiagramConfig = new DiagramConfigMeasurementViewModel(ChartInteractionMode.Full);
 
       AddConfigEntryCommand = new RelayCommandWithParameter(
                                                             OnAddConfigEntryExecuted,
@@ -44,7 +43,7 @@ namespace LordeNo.UI.MeasurementView
       LineColorForAllSeries = Colors.DarkRed;
       StrokeThicknessForAllSeries = 1;
       MarkerColorForAllSeries = Colors.Black;
-      MarkerTypeForAllSeries = EDiagramSymbols.NoSymbol;
+      MarkerTypeForAllSeries = EDiagramSymbols.None;
       MarkerSizeForAllSeries = 6;
       m_SelectedConfigurationTabIndex = 0;
     }

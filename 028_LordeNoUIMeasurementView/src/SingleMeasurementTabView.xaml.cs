@@ -1,9 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 
-using Digestion = LordeNo.Contracts.Logic.Digestion;
 
-using LordeNo.Contracts.Core;
 
 using LordeNo.UI.Common;
 using LordeNo.UI.Logicanalyser;

@@ -8,7 +8,6 @@ using System.Linq;
 using System.Threading;
 using System.Windows.Input;
 using LordeNo.Configuration.Contracts;
-using LordeNo.Contracts.Core;
 using LordeNo.Contracts.Logic;
 using LordeNo.Localization;
 using LordeNo.Localization.UI;
@@ -789,7 +788,7 @@ namespace LordeNo.UI.MeasurementView
       }
 
       // In Connection compare mode the table gets no data-set name.
-      StatisticsTable.Name = CompareMode == ELogicConnectionCompareMode.Connection ? string.Empty : ActiveDeviceData.GetDataSetName(ActiveDataSet, SelectionNameLength.Long);
+      StatisticsTable.Name = CompareMode == ELogicConnectionCompareMode.None ? string.Empty : ActiveDeviceData.GetDataSetName(ActiveDataSet, SelectionNameLength.Long);
       StatisticsTable.Add(statistics);
     }
 

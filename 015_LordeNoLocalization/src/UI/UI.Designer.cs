@@ -2500,5 +2500,11 @@ namespace LordeNo.Localization.UI {
                 return ResourceManager.GetString("DiagnosticsViewTable", resourceCulture);
             }
         }
+        
+        public static string MeasurementView {
+            get {
+                return ResourceManager.GetString("MeasurementView", resourceCulture);
+            }
+        }
     }
 }
