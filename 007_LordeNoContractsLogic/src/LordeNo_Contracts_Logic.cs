@@ -644,7 +644,11 @@ namespace LordeNo.Contracts.Logic
         RawData,
         CompareParameters,
         CompareDiagnostics,
-        Uncertainty
+        Uncertainty,
+        // Chart tabs the report view keeps an update state for; they have no sheet of their own.
+        AmplitudesAndFrequencies,
+        TonalGramms,
+        DeviceDetails
     }
 
     public enum ERestoreConflictResolution

@@ -1,6 +1,5 @@
 using LordeNo.Contracts.Common;
 using LordeNo.Definitions;
-using LordeNo.Definitions.Mui;
 using LordeNo.UI.Common;
 using System.Linq;
 using System.Linq.Expressions;
@@ -51,14 +50,14 @@ namespace LordeNo.UI.Report
         }
 
         /// <summary>
-        /// Defaults to the summary chart height and current A, then prefers the first measured
+        /// Defaults to the summary chart height and the flow velocity, then prefers the first measured
         /// quantity of the active data set so a new entry plots something that exists.
         /// </summary>
         protected CollectionDiagramBase()
             :base("")
         {
             Rows = (uint)Excel.SummaryTabChartHeight;
-            Quantity = ELoggerCol.eCurrentA;
+            Quantity = ELoggerCol.FlowVelocity;
             if (HasActiveDataSet && ActiveDataSet.MeasurementSeries.Any())
             {
                 Quantity = ActiveDataSet.MeasurementSeries.First().Property.MeasurementProperty;

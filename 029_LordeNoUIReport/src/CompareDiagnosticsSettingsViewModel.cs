@@ -5,7 +5,6 @@ using LordeNo.Configuration.Contracts;
 using LordeNo.Contracts.Common;
 using LordeNo.Contracts.Logic;
 using LordeNo.Definitions;
-using LordeNo.Definitions.Mui;
 using LordeNo.UI.Common;
 using System.Collections.ObjectModel;
 

@@ -1,6 +1,5 @@
 using System;
 using LordeNo.Configuration.Contracts;
-using LordeNo.Definitions.Mui;
 using LordeNo.Contracts.Logic;
 using LordeNo.UI.Common;
 

@@ -1,5 +1,4 @@
 using LordeNo.UI.Common;
-using LordeNo.Definitions.Mui;
 using LordeNo.Configuration.Contracts;
 
 namespace LordeNo.UI.Report

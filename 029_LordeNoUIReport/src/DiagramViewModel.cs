@@ -20,7 +20,7 @@ namespace LordeNo.UI.Report
 
         public DiagramViewModel(ELoggerCol propertyloggerCol, bool physicalChannelsOnly) : base("")
         {
-            m_DiagramConfig = new DiagramConfigMeasurementViewModel(ChartInteractionMode.Appendix);
+            m_DiagramConfig = new DiagramConfigMeasurementViewModel(ChartInteractionMode.Static);
             // The config is used only for export here, so it is detached from the shared
             // notifications it would otherwise follow.
             m_DiagramConfig.Unsubscribe();
@@ -65,7 +65,7 @@ namespace LordeNo.UI.Report
             // The description comes from the first entry whether or not it is visible; with no
             // entries it is empty.
             var description = firstVisible != null ? firstVisible.Series.SeriesModel.LongDescription : string.Empty;
-            return new ReportDiagram(description, bytes, ELoggerCol.Column1);
+            return new ReportDiagram(description, bytes, ELoggerCol.NoCol);
         }
     }
 }

@@ -255,7 +255,7 @@ namespace LordeNo.UI.Report
             {
                 return null;
             }
-            return ActiveDataSet.DataSet.GetLordeNoUnit(GPP.Distance);
+            return ActiveDataSet.DataSet.GetLordeNoUnit(GPP.Length);
         }
     }
 }

@@ -29,7 +29,7 @@ namespace LordeNo.UI.Report
                 {
                     return String.Empty;
                 }
-                var distanceUnit = ActiveDataSet.DataSet.GetLordeNoUnit(GPP.Distance);
+                var distanceUnit = ActiveDataSet.DataSet.GetLordeNoUnit(GPP.Length);
                 if (distanceUnit != null)
                 {
                     return string.Format("({0})", Localizator.GetGPPUnit(distanceUnit));

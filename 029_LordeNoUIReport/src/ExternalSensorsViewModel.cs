@@ -5,7 +5,6 @@ using LordeNo.Contracts.DataSource;
 using LordeNo.Contracts.Logic;
 using LordeNo.Localization;
 using LordeNo.UI.Common;
-using LordeNo.UI.Common.Controls;
 
 namespace LordeNo.UI.Report
 {
@@ -37,8 +36,8 @@ namespace LordeNo.UI.Report
         }
 
         /// <summary>
-        /// True when any InBoard channel's measurement point has an enabled
-        /// ExternalSignalTemperatureUp or ExternalSignalTemperatureDown input linkage. False with
+        /// True when any physical channel's measurement point has an enabled
+        /// PTF_ (fluid) or PTX_ (auxiliary) temperature input linkage. False with
         /// no active data set or no channels.
         /// </summary>
         public bool ExternalTemperaturSensorsAvailable
@@ -53,22 +52,22 @@ namespace LordeNo.UI.Report
 
                 foreach (var chVM in ActiveDataSet.Channels)
                 {
-                    // Only InBoard channels are checked; other channel types never count, even if
+                    // Only physical channels are checked; other channel types never count, even if
                     // they carry linkages.
-                    if (chVM.ChannelType == EChannelType.InBoard)
+                    if (chVM.ChannelType == EChannelType.Physical)
                     {
-                        var mp = chVM.MeasurementPoint; // if should be, it's an InBoard channel
+                        var mp = chVM.MeasurementPoint; // if should be, it's an physical channel
                         if (mp != null)
                         {
                             ILogicInputLinkage li = mp.InputLinkages.InputLinkages.FirstOrDefault(
-                                li1 => li1.Type == EInputLinkageType.ExternalSignalTemperatureUp);
+                                li1 => li1.Type == EInputLinkageType.PTF_);
                             // Only the first linkage of each type is checked, so a disabled first
                             // entry hides a later enabled one of the same type.
                             if (li != null && li.IsEnabled.Value)
                                 return true;
 
                             li = mp.InputLinkages.InputLinkages.FirstOrDefault(
-                                li1 => li1.Type == EInputLinkageType.ExternalSignalTemperatureDown);
+                                li1 => li1.Type == EInputLinkageType.PTX_);
                             if (li != null && li.IsEnabled.Value)
                                 return true;
                         }
@@ -79,8 +78,8 @@ namespace LordeNo.UI.Report
         }
 
         /// <summary>
-        /// Same rule as the temperature check, using the ExternalSignalPressureUp and
-        /// ExternalSignalPressureDown linkage types.
+        /// Same rule as the temperature check, using the PPF_ and
+        /// PPX_ pressure linkage types.
         /// </summary>
         public bool ExternalPressureSensorsAvailable
         {
@@ -94,19 +93,19 @@ namespace LordeNo.UI.Report
 
                 foreach (var chVM in ActiveDataSet.Channels)
                 {
-                    if (chVM.ChannelType == EChannelType.InBoard)
+                    if (chVM.ChannelType == EChannelType.Physical)
                     {
-                        var mp = chVM.MeasurementPoint; // if should be, it's an InBoard channel
+                        var mp = chVM.MeasurementPoint; // if should be, it's an physical channel
                         if (mp != null)
                         {
                             ILogicInputLinkage li = mp.InputLinkages.InputLinkages.FirstOrDefault(
-                                li1 => li1.Type == EInputLinkageType.ExternalSignalPressureUp);
+                                li1 => li1.Type == EInputLinkageType.PPF_);
 
                             if (li != null && li.IsEnabled.Value)
                                 return true;
 
                             li = mp.InputLinkages.InputLinkages.FirstOrDefault(
-                                li1 => li1.Type == EInputLinkageType.ExternalSignalPressureDown);
+                                li1 => li1.Type == EInputLinkageType.PPX_);
 
                             if (li != null && li.IsEnabled.Value)
                                 return true;

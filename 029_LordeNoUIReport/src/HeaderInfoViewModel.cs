@@ -96,7 +96,7 @@ namespace LordeNo.UI.Report
         {
             if (!HasActiveDataSet)
                 return null;
-            return ActiveDataSet.DataSet.GetLordeNoUnit(GPP.c);
+            return ActiveDataSet.DataSet.GetLordeNoUnit(GPP.SoundSpeed);
         }
         #endregion methods
     }

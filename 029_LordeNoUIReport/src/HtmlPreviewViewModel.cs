@@ -182,7 +182,7 @@ namespace LordeNo.UI.Report
         public void Invalidate()
         {
             m_ReportTabsUpdateState.Clear();
-            m_ReportTabsUpdateState.Add(EReportTab.Report, false);
+            m_ReportTabsUpdateState.Add(EReportTab.Summary, false);
             m_ReportTabsUpdateState.Add(EReportTab.Parameters, false);
             m_ReportTabsUpdateState.Add(EReportTab.Diagnostics, false);
             m_ReportTabsUpdateState.Add(EReportTab.Diagrams, false);
@@ -237,7 +237,7 @@ namespace LordeNo.UI.Report
                 // Tabs without a preview property are ignored; Update still marks them as updated.
                 default:
                     return;
-                case EReportTab.Report:
+                case EReportTab.Summary:
                     HtmlPreviewReport = preview;
                     break;
                 case EReportTab.Parameters:

@@ -36,8 +36,8 @@ namespace LordeNo.UI.Report
         }
 
         /// <summary>
-        /// True when any InBoard channel's measurement point has a wave injector type other than
-        /// unused.
+        /// True when any physical channel's measurement point has a wave injector type other than
+        /// WaveInjectorNoWI.
         /// </summary>
         public bool InstallationEnytriesAvailable
         {
@@ -48,10 +48,10 @@ namespace LordeNo.UI.Report
 
                 foreach (var chVM in ActiveDataSet.Channels)
                 {
-                    if (chVM.ChannelType == EChannelType.InBoard)
+                    if (chVM.ChannelType == EChannelType.Physical)
                     {
-                        var mp = chVM.MeasurementPoint; // if should be, it's an InBoard channel
-                        if (mp != null && mp.MeasurementAndFluid.WaveInjectorType.Value != EExtendedWaveInjectorType.unused)
+                        var mp = chVM.MeasurementPoint; // if should be, it's an physical channel
+                        if (mp != null && mp.MeasurementAndFluid.WaveInjectorType.Value != EExtendedWaveInjectorType.WaveInjectorNoWI)
                             return true;
                     }
                 }

@@ -20,14 +20,14 @@ namespace LordeNo.UI.Report
 
         public void Invalidate(bool forceUpdate)
         {
-            // A pending force must not be weakened to NeedsUpdate by a later non-forced
+            // A pending force must not be weakened to Update by a later non-forced
             // invalidation.
             if (m_UpdateState == EReportSnapsUpdateState.ForceUpdate)
             {
                 return;
             }
 
-            m_UpdateState = forceUpdate ? EReportSnapsUpdateState.ForceUpdate : EReportSnapsUpdateState.NeedsUpdate;
+            m_UpdateState = forceUpdate ? EReportSnapsUpdateState.ForceUpdate : EReportSnapsUpdateState.Update;
         }
 
         public void Update(EReportTab tab)

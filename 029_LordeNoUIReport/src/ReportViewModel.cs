@@ -24,12 +24,13 @@ using GardeVik.Tools.TraceLog;
 using SciChart.Charting.Model.DataSeries;
 
 using IDataSet = LordeNo.Contracts.Logic.ILogicDataSet;
-
-using UI = LordeNo.Localization.UI.UI;
 #endregion
 
 namespace LordeNo.UI.Report
 {
+  // Inside the namespace, so that it is not hidden by the namespace LordeNo.UI.
+  using UI = LordeNo.Localization.UI.UI;
+
   public class ReportViewModel : TabViewModelBase, IDisposable
   {
     #region Member Data
@@ -49,8 +50,8 @@ namespace LordeNo.UI.Report
 
     #region Construct/Destruct
     public ReportViewModel()
-      : base(TabTypes.Report, TabUpdateType.OnConfigChangeLazy, () => UI.ReportView,
-             hasData: true, needsFullDataSet: true, establishMeasurementRange: false)
+      : base(TabTypes.Report, TabUpdateType.DataSet, () => UI.ReportView,
+             true, true, false)
     {
       #region DesignMode
       // Skips all setup in the designer, so child view models stay null there.
@@ -297,7 +298,7 @@ namespace LordeNo.UI.Report
     public override void WriteConfiguration()
     {
       // Writing before initialization would overwrite the stored values with defaults.
-      if (InitializationState != InitializeState.Initialized)
+      if (InitializationState != InitializeState.LazyInitialized)
         return;
 
       Config.SelectedTab = m_SelectedTabIndex;
@@ -325,16 +326,16 @@ namespace LordeNo.UI.Report
       // The restored tab index may point to a page that is now hidden, so it falls back to the
       // first tab. ResetReportTab writes the field directly, so no tab update runs during
       // initialization.
-      if ((!ShowDiagnosticsTab && (selectedTab == EReportTab.DiagnosticDiagrams)) ||
-      (!ShowDiagramTab && (selectedTab == EReportTab.DiagramSignalDiagrams)) ||
-      (!ShowDiagnosticCompareTab && (selectedTab == EReportTab.DiagnosticCompare)))
+      if ((!ShowDiagnosticsTab && (selectedTab == EReportTab.Diagnostics)) ||
+      (!ShowDiagramTab && (selectedTab == EReportTab.Diagrams)) ||
+      (!ShowDiagnosticCompareTab && (selectedTab == EReportTab.CompareDiagnostics)))
       {
         ResetReportTab();
       }
 
       if (!ShowParameterCompareTab)
       {
-        if (selectedTab == EReportTab.ParameterCompare)
+        if (selectedTab == EReportTab.CompareParameters)
         {
           ResetReportTab();
         }
@@ -625,9 +626,9 @@ namespace LordeNo.UI.Report
         return;
 
       // Cheap fix to prevent uncertainty analysis and diagram tab from referencing incorrect chart
-      if (!ShowDiagramTab && currentTab == EReportTab.DiagramSignalDiagrams ||
-         !ShowDiagnosticsTab && currentTab == EReportTab.DiagnosticDiagrams ||
-         !UncertaintySettings.Enabled && currentTab == EReportTab.UncertaintyAnalysis)
+      if (!ShowDiagramTab && currentTab == EReportTab.Diagrams ||
+         !ShowDiagnosticsTab && currentTab == EReportTab.Diagnostics ||
+         !UncertaintySettings.Enabled && currentTab == EReportTab.Uncertainty)
       {
         SelectedTabIndex = 0;
         return;
@@ -661,7 +662,7 @@ namespace LordeNo.UI.Report
             string msg =
               Localizator.GetText(ECategory.UI,
                                           "ReportViewSettingsRawDataOverflowWarning");
-            MessageBoxResult result =
+            MessageBoxResult answer =
               MessageBoxHelper.ShowMessageBox(msg,
                                           UI.CommonLordeNo,
                                           MessageBoxButton.YesNo,
@@ -669,7 +670,7 @@ namespace LordeNo.UI.Report
                                           MessageBoxStyle.OKYesNoCancelMessageBoxStyle,
                                           MessageBoxResult.None);
 
-            if (MessageBoxResult.Yes == result)
+            if (MessageBoxResult.Yes == answer)
               break;
 
             return;
@@ -787,25 +788,25 @@ namespace LordeNo.UI.Report
     private EReportTab SelectedTabIndexToTab()
     {
       // The indices must match the order of the report tabs in the view. Any unknown index maps to
-      // SummaryDiagrams.
+      // Summary.
       switch (SelectedTabIndex)
       {
         case 0:
-          return EReportTab.SummaryDiagrams;
+          return EReportTab.Summary;
         case 1:
-          return EReportTab.Other;
+          return EReportTab.Parameters;
         case 2:
-          return EReportTab.DiagnosticDiagrams;
+          return EReportTab.Diagnostics;
         case 3:
-          return EReportTab.DiagramSignalDiagrams;
+          return EReportTab.Diagrams;
         case 4:
-          return EReportTab.ParameterCompare;
+          return EReportTab.CompareParameters;
         case 5:
-          return EReportTab.DiagnosticCompare;
+          return EReportTab.CompareDiagnostics;
         case 6:
-          return EReportTab.UncertaintyAnalysis;
+          return EReportTab.Uncertainty;
         default:
-          return EReportTab.SummaryDiagrams;
+          return EReportTab.Summary;
       }
     }
     #endregion

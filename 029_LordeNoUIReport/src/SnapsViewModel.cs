@@ -7,7 +7,7 @@ using System.Linq;
 using LordeNo.Contracts.Common;
 using LordeNo.Contracts.Logic;
 using LordeNo.Definitions;
-using LordeNo.Definitions.Channels;
+using static LordeNo.Definitions.Channels;
 using LordeNo.Localization;
 using LordeNo.UI.Common;
 using SciChart.Data.Model;
@@ -316,7 +316,7 @@ namespace LordeNo.UI.Report
             var name = Localizator.GetText(ECategory.ReportDatagrid, "ReportViewSettingsSnapshotsSingleSnap");
             var snapInfo = ActiveDeviceData.SignalSnaps[snapIndex].SnapshotInfos;
             var title = string.Format("{0} {1}", name, snapInfo);
-            return new ReportDiagram(title, bytes, ELoggerCol.ModeOfOperation);
+            return new ReportDiagram(title, bytes, ELoggerCol.NoCol);
         }
 
         private void Changed()

@@ -149,8 +149,8 @@ namespace LordeNo.UI.Report
             // setters. SignalPropertiesChanged then refreshes the bindings.
             CurrentConfig.ReportView.IncludeSummaryChart1 = true;
             CurrentConfig.ReportView.IncludeSummaryChart2 = true;
-            CurrentConfig.ReportView.SummaryChart1LoggerCol = (uint) ELoggerCol.Error95;
-            CurrentConfig.ReportView.SummaryChart2LoggerCol = (uint) ELoggerCol.ComponentTemperature;
+            CurrentConfig.ReportView.SummaryChart1LoggerCol = (uint) ELoggerCol.FlowVelocity;
+            CurrentConfig.ReportView.SummaryChart2LoggerCol = (uint) ELoggerCol.SoundSpeed;
             SignalPropertiesChanged();
 
             Update();
