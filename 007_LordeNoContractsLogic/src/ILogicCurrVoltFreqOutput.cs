@@ -5,7 +5,7 @@ namespace LordeNo.Contracts.Logic
     /// <summary>
     /// Process output that can be scaled as current, voltage or frequency.
     /// </summary>
-    public interface ILogicCurrVoltFreqOutput : ILogicProcessOutput
+    public interface ILogicCurrVoltFreqOutput : ILogicProcessOutput, IEditState
     {
         ITransmitterValue<bool> IdleStateIsNormallyMin { get; }
 

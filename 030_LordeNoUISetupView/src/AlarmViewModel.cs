@@ -56,9 +56,9 @@ namespace LordeNo.UI.SetupView
       // before they are computed.
       IEnumerable<CommonValue> sourceRids = GetSourceRidsForSelectedCategory();
       SourceRid = new TransmitterValueEnumViewModel<EChannelAlarmSourceRid>(alarm.SourceItemId, sourceRids);
-      // Passing null here means no restricted value list is supplied for Function or Mode.
-      Function = new TransmitterValueEnumViewModel<EAlarmFunction>(alarm.Function, null);
-      Mode = new TransmitterValueEnumViewModel<EAlarmMode>(alarm.Mode, null);
+      // No restricted value list is supplied for Function or Mode.
+      Function = new TransmitterValueEnumViewModel<EAlarmFunction>(alarm.Function);
+      Mode = new TransmitterValueEnumViewModel<EAlarmMode>(alarm.Mode);
 
       TriggerValue = new TransmitterValueGppViewModel(alarm.Trigger);
       Hysteresis = new TransmitterValueGppViewModel(alarm.Hysterese);

@@ -95,7 +95,7 @@ namespace LordeNo.UI.SetupView
             // on its own.
             if (sourceChannel1 != null)
             {
-                SourceChannel1 = new TransmitterValueStringEnumViewModel(sourceChannel1, comboSourceValues);
+                SourceChannel1 = new TransmitterValueStringEnumViewModel(sourceChannel1, comboSourceValues, false);
             }
 
             if (signHandlingType1 != null)
@@ -104,7 +104,7 @@ namespace LordeNo.UI.SetupView
             }
             if (sourceChannel2 != null)
             {
-                SourceChannel2 = new TransmitterValueStringEnumViewModel(sourceChannel2, comboSourceValues);
+                SourceChannel2 = new TransmitterValueStringEnumViewModel(sourceChannel2, comboSourceValues, false);
             }
             if (signHandlingType2 != null)
             {
@@ -112,7 +112,7 @@ namespace LordeNo.UI.SetupView
             }
             if (sourceChannel3 != null)
             {
-                SourceChannel3 = new TransmitterValueStringEnumViewModel(sourceChannel3, comboSourceValues);
+                SourceChannel3 = new TransmitterValueStringEnumViewModel(sourceChannel3, comboSourceValues, false);
             }
             if (signHandlingType3 != null)
             {
@@ -120,7 +120,7 @@ namespace LordeNo.UI.SetupView
             }
             if (sourceChannel4 != null)
             {
-                SourceChannel4 = new TransmitterValueStringEnumViewModel(sourceChannel4, comboSourceValues);
+                SourceChannel4 = new TransmitterValueStringEnumViewModel(sourceChannel4, comboSourceValues, false);
             }
             if (signHandlingType4 != null)
             {

@@ -30,7 +30,7 @@ namespace LordeNo.UI.SetupView
 		}
 
 		public string Item { get; set; }
-		public object ItemValue { get; set; }
+		public dynamic ItemValue { get; set; }
 		public virtual string Description { get { return String.Empty; } }
 	}
 }

@@ -38,7 +38,7 @@ namespace LordeNo.UI.SetupView
 
             var fieldbus = deviceConnections.FieldbusSettings;
             BusMode = new TransmitterValueBusModeViewModel(fieldbus.BusMode);
-            TcpPortType = new TransmitterValueEnumViewModel<EModbusTcpPortType>(fieldbus.ModbusTcpPortType, null);
+            TcpPortType = new TransmitterValueEnumViewModel<EModbusTcpPortType>(fieldbus.ModbusTcpPortType);
             TcpPort = new TransmitterValueUnsignedIntegerViewModel(fieldbus.ModbusTcpPort);
             IsInputsViaBusEnabled = new TransmitterValueBoolViewModel(fieldbus.IsInputsViaFieldbusEnabled);
             IsWriteProtected = new TransmitterValueBoolViewModel(fieldbus.IsWriteProtectionEnabled);
@@ -60,7 +60,7 @@ namespace LordeNo.UI.SetupView
 
             IsDhcpEnabled = new TransmitterValueBoolViewModel(network.IsIp4DhcpEnabled);
             Ip4Mask = new TransmitterValueUnsignedIntegerViewModel(network.Ip4Mask);
-            Ip4PortType = new TransmitterValueEnumViewModel<ENetworkPortType>(network.Ip4PortType, null);
+            Ip4PortType = new TransmitterValueEnumViewModel<ENetworkPortType>(network.Ip4PortType);
             Ip4Port = new TransmitterValueUnsignedIntegerViewModel(network.Ip4Port);
 
             // Address and gateway are each optional; every one of the four byte editors of a group
@@ -310,10 +310,10 @@ namespace LordeNo.UI.SetupView
         public SerialInterfaceData(ILogicDeviceSerialInterface serialInterface) : base(string.Empty)
         {
             Name = serialInterface.Name;
-            Baudrate = new TransmitterValueEnumViewModel<EBaudrate>(serialInterface.Baudrate, null);
-            DataBits = new TransmitterValueEnumViewModel<EDataBits>(serialInterface.DataBits, null);
-            StopBits = new TransmitterValueEnumViewModel<EStopBits>(serialInterface.StopBits, null);
-            Parity = new TransmitterValueEnumViewModel<EParity>(serialInterface.Parity, null);
+            Baudrate = new TransmitterValueEnumViewModel<EBaudrate>(serialInterface.Baudrate);
+            DataBits = new TransmitterValueEnumViewModel<EDataBits>(serialInterface.DataBits);
+            StopBits = new TransmitterValueEnumViewModel<EStopBits>(serialInterface.StopBits);
+            Parity = new TransmitterValueEnumViewModel<EParity>(serialInterface.Parity);
         }
 
         public string Name { get; private set; }
@@ -390,8 +390,8 @@ namespace LordeNo.UI.SetupView
             // Misc must provide LoggerAdvanced; it is read without a null check here and again by
             // the header property.
             m_AdvancedLoggerSettings = misc.LoggerAdvanced;
-            SendAfterTriggerMode = new TransmitterValueEnumViewModel<ESendAfterTriggerMode>(m_AdvancedLoggerSettings.SendAfterTriggerMode, null);
-            SendAfterTriggerProtocol = new TransmitterValueEnumViewModel<ESendAfterTriggerProtocol>(m_AdvancedLoggerSettings.SendAfterTriggerProtocol, null);
+            SendAfterTriggerMode = new TransmitterValueEnumViewModel<ESendAfterTriggerMode>(m_AdvancedLoggerSettings.SendAfterTriggerMode);
+            SendAfterTriggerProtocol = new TransmitterValueEnumViewModel<ESendAfterTriggerProtocol>(m_AdvancedLoggerSettings.SendAfterTriggerProtocol);
             MQTTContent = new TransmitterValueStringViewModel(m_AdvancedLoggerSettings.MQTTContent);
         }
 

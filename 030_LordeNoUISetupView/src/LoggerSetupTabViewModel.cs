@@ -36,7 +36,7 @@ namespace LordeNo.UI.SetupView
             IsStoreTotalsEnabled = new TransmitterValueBoolViewModel(m_LoggerSetup.IsStoreTotalsEnabled);
             IsStoreKeilTemperatureEnabled = new TransmitterValueBoolViewModel(m_LoggerSetup.IsStoreKeilTemperatureEnabled);
             IsStorageBeepEnabled = new TransmitterValueBoolViewModel(m_LoggerSetup.IsStorageBeepEnabled);
-            StartLoggerTime = new TransmitterValueEnumViewModel<ELoggerStartTime>(m_LoggerSetup.TimeToStartLogger, null);
+            StartLoggerTime = new TransmitterValueEnumViewModel<ELoggerStartTime>(m_LoggerSetup.TimeToStartLogger);
 
             // One row per storage option, in the order the logic layer lists them; an empty list
             // gives an empty grid.

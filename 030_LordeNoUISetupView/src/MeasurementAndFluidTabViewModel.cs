@@ -60,21 +60,21 @@ namespace LordeNo.UI.SetupView
                 new TransmitterValueMeasurementTaskTypeEnumViewModel<EPrimaryResultId>(primaryMeasureResult,
                     measurementTaskDefinitions, m_MeasurementTaskType.Value, deviceDescription, false);
             this.TransducerLocation =
-                new TransmitterValueEnumViewModel<ETransducerLocation>(m_MeasurementAndFluid.TransducerLocation, null);
+                new TransmitterValueEnumViewModel<ETransducerLocation>(m_MeasurementAndFluid.TransducerLocation);
             this.HeatingCooling =
-                new TransmitterValueEnumViewModel<EHeatingCoolingType>(m_MeasurementAndFluid.HeatingCoolingType, null);
+                new TransmitterValueEnumViewModel<EHeatingCoolingType>(m_MeasurementAndFluid.HeatingCoolingType);
             this.DampingTime = new TransmitterValueGppViewModel(m_MeasurementAndFluid.Measure.DampingTime);
             this.DampingProcErrorDelay =
                 new TransmitterValueGppViewModel(m_MeasurementAndFluid.Measure.DampingProcErrorDelay);
             this.WaveInjectorType =
-                new TransmitterValueEnumViewModel<EExtendedWaveInjectorType>(m_MeasurementAndFluid.WaveInjectorType, null);
+                new TransmitterValueEnumViewModel<EExtendedWaveInjectorType>(m_MeasurementAndFluid.WaveInjectorType);
 
             // Fluid
             ILogicSelectedFluid selectedFluid = m_MeasurementAndFluid.SelectedFluid;
             this.FluidType = new TransmitterValueFluidTypeViewModel(selectedFluid.FluidType, deviceDescription,
                 measurementTaskType.Value);
             this.FluidSelectionMode =
-                new TransmitterValueEnumViewModel<EFluidSelectionMode>(selectedFluid.FluidSelectionMode, null);
+                new TransmitterValueEnumViewModel<EFluidSelectionMode>(selectedFluid.FluidSelectionMode);
             this.FluidMedium = new TransmitterValueFluidEnumViewModel(selectedFluid, m_MeasurementAndFluid);
             var analyticMeasureResult = m_MeasurementAndFluid.SelectedFluid.AnalyticMeasureResult;
             IEnumerable<CommonValue> listAnalyticMeasures = GetAvailableAnalyticResultsList();

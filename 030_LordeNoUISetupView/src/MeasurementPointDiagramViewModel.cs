@@ -3,7 +3,6 @@ using System.Dynamic;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Windows;
-using LordeNo.Contracts.Core;
 using LordeNo.Contracts.Logic;
 using LordeNo.Localization.UI;
 using LordeNo.UI.Common;

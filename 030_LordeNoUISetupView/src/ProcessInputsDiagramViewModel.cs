@@ -10,6 +10,11 @@ namespace LordeNo.UI.SetupView
     /// </summary>
     public class ProcessInputsDiagramViewModel : EntityContainerDiagramViewModel
     {
+        [System.Obsolete("For WPF Designer Use only")]
+        public ProcessInputsDiagramViewModel()
+        {
+        }
+
         public ProcessInputsDiagramViewModel(ILogicProcessInputs processInputs, ILogicFieldbusSettings fieldbus, ILogicDeviceDescription deviceDescription, IEditStateValueProvider valueProvider, IEnumerable<ILogicInputLinkage> linkages)
             : base(GetEntities(processInputs, fieldbus, deviceDescription, valueProvider, linkages), () => Localization.UI.UI.SetupViewTreeViewProcessInputs)
         {

@@ -10,6 +10,11 @@ namespace LordeNo.UI.SetupView
     /// </summary>
     public class ProcessOutputsDiagramViewModel : EntityContainerDiagramViewModel
     {
+        [System.Obsolete("For WPF Designer Use only")]
+        public ProcessOutputsDiagramViewModel()
+        {
+        }
+
         public ProcessOutputsDiagramViewModel(ILogicProcessOutputs processOutputs, ILogicFieldbusSettings fieldbus, ILogicDeviceDescription deviceDescription, IEditStateValueProvider valueProvider, IEnumerable<string> usedChannels)
             : base(GetEntities(processOutputs, fieldbus, deviceDescription, valueProvider, usedChannels), () => Localization.UI.UI.SetupViewTreeViewProcessOutputs)
         {

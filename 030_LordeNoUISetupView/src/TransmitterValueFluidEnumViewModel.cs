@@ -5,7 +5,6 @@ using System.Linq;
 using LordeNo.Contracts.Common;
 using LordeNo.Contracts.Logic;
 using LordeNo.UI.Common;
-using LordeNo.UI.Common.ViewModelBase.Logic;
 
 namespace LordeNo.UI.SetupView
 {

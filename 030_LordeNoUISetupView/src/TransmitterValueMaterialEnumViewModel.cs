@@ -1,7 +1,6 @@
 using System.Collections.ObjectModel;
 using System.Linq;
 using LordeNo.Contracts.Logic;
-using LordeNo.UI.Common.ViewModelBase.Logic;
 
 namespace LordeNo.UI.SetupView
 {

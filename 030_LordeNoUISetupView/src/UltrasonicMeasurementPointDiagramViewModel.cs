@@ -1,6 +1,5 @@
 using System;
 using System.Linq.Expressions;
-using LordeNo.Contracts.Core;
 using LordeNo.Contracts.Logic;
 using LordeNo.UI.Common;
 

@@ -393,3 +393,24 @@ namespace SciChart.Charting.Model.ChartData
         public ObservableCollection<SeriesInfo> SeriesInfo { get; private set; }
     }
 }
+
+namespace SciChart.Charting.Common.Extensions
+{
+    public static class EnumerableExtensions
+    {
+        /// <summary>Zero-based position of the first item equal to item, or -1.</summary>
+        public static int IndexOf<T>(this IEnumerable<T> items, T item)
+        {
+            int index = 0;
+            foreach (T current in items)
+            {
+                if (EqualityComparer<T>.Default.Equals(current, item))
+                {
+                    return index;
+                }
+                index++;
+            }
+            return -1;
+        }
+    }
+}
