@@ -710,7 +710,8 @@ namespace LordeNo.Contracts.Logic
         Canceled,
         Failure,
         WrongFile,
-        InvalidConfiguration
+        InvalidConfiguration,
+        DowngradeAvailable
     }
 
     public enum EUserFluidType

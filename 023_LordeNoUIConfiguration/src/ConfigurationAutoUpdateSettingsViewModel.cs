@@ -276,8 +276,8 @@ namespace LordeNo.UI.Configuration
                 if ( DesignerProperties.GetIsInDesignMode( new DependencyObject() ) )
                     return true;
 
-                // The download panel appears only in DownloadAvailable; downgrades are offered
-                // through the same state.
+                // The download panel appears only in DownloadAvailable. DowngradeAvailable never
+                // shows it, because downgrades are offered through the same DownloadAvailable state.
                 return m_State == EUpdateState.DownloadAvailable;
             }
         }
@@ -594,6 +594,7 @@ namespace LordeNo.UI.Configuration
                 case EUpdateState.DownloadAvailable:
                 case EUpdateState.DownloadingUpdate:
                 case EUpdateState.UpdateDownloaded:
+                case EUpdateState.DowngradeAvailable:
                 case EUpdateState.DownloadingDowngrade:
                 case EUpdateState.DowngradeDownloaded:
                 case EUpdateState.ReadyToInstall:
