@@ -50,21 +50,21 @@ namespace LordeNo.UI.SetupView
           {
             List<string> input = new List<string>();
             var unit = m_UnitSelector(GPP.f2f);
-            input.Add(string.Format("{0}: {1}", Localization.Localizator.GetGPP(GPP.f2f), NumericFormattingHelper.GetFormattedValue(unit.FromDefaultValue(fallback.SoundSpeedMin), unit)));
+            input.Add(string.Format("{0}: {1}", Localization.Localizator.GetGPP(GPP.f2f), NumericFormattingHelper.GetFormattedValue(unit.FromDefaultValue(fallback.SoundSpeedMin), unit, false)));
 
             // && binds tighter than ||, so this reads (gas without coefficient) or Other.
             if (Fluid.IsGas && !Fluid.HasGasComprCoef || Fluid.Category == EMediumCategory.Other)
             {
               unit = m_UnitSelector(GPP.f2g);
-              input.Add(string.Format("{0}: {1}", Localization.Localizator.GetGPP(GPP.f2g), NumericFormattingHelper.GetFormattedValue(unit.FromDefaultValue((fallback.GasCompressionFactor)), unit)));
+              input.Add(string.Format("{0}: {1}", Localization.Localizator.GetGPP(GPP.f2g), NumericFormattingHelper.GetFormattedValue(unit.FromDefaultValue((fallback.GasCompressionFactor)), unit, false)));
             }
 
             if (Fluid.Category == EMediumCategory.Liquid || Fluid.Category == EMediumCategory.Other)
             {
               unit = m_UnitSelector(GPP.PP32);
-              input.Add(string.Format("{0}: {1}", Localization.Localizator.GetGPP(GPP.PP32), NumericFormattingHelper.GetFormattedValue(unit.FromDefaultValue(fallback.KinematicViscosity), unit)));
+              input.Add(string.Format("{0}: {1}", Localization.Localizator.GetGPP(GPP.PP32), NumericFormattingHelper.GetFormattedValue(unit.FromDefaultValue(fallback.KinematicViscosity), unit, false)));
               unit = m_UnitSelector(GPP.PP31);
-              input.Add(string.Format("{0}: {1}", Localization.Localizator.GetGPP(GPP.PP31), NumericFormattingHelper.GetFormattedValue(unit.FromDefaultValue(fallback.Density), unit)));
+              input.Add(string.Format("{0}: {1}", Localization.Localizator.GetGPP(GPP.PP31), NumericFormattingHelper.GetFormattedValue(unit.FromDefaultValue(fallback.Density), unit, false)));
             }
             return string.Join(Environment.NewLine, input);
           }
