@@ -10,5 +10,8 @@ namespace LordeNo.Contracts.DataSource
     Invalid = 0x02,
     NeverSet = 0x03,
     Unknown = 0x04,
+    Frozen = 0x05,
+    // Logged value above its range (stored as 1e35).
+    Exceeding = 0x06,
   }
 }
