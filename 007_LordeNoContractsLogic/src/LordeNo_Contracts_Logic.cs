@@ -546,7 +546,10 @@ namespace LordeNo.Contracts.Logic
         Liquid,
         Gas,
         Hpi,
-        Analytics
+        Analytics,
+        Emulsion,
+        LMFD,
+        LMFS,
     }
 
     public enum EHeatingCoolingType
@@ -606,7 +609,8 @@ namespace LordeNo.Contracts.Logic
         FlowVelocityFactor,
         VolumeFlowFactor,
         FlowVelocityOffset,
-        VolumeFlowOffset
+        VolumeFlowOffset,
+        NotUsed,
     }
 
     public enum EPrimaryMeasurementTaskType
@@ -619,7 +623,19 @@ namespace LordeNo.Contracts.Logic
         PrimaryTypeSoundspeed,
         PrimaryTypeHpi,
         PrimaryTypeHpiInterface,
-        PrimaryTypeLeakage
+        PrimaryTypeLeakage,
+        NotAvailable,
+        AnalyticFraction,
+        MuPulsProf,
+        PreBuilt,
+        OverflowMeasurement,
+        HpiMaster,
+        HpiTrimSlave,
+        MasterMeter,
+        ControlMeter,
+        BatchMeter,
+        QuickMeasurement,
+        Sample,
     }
 
     public enum EProcessOutputSourceTakeStatus
@@ -678,6 +694,7 @@ namespace LordeNo.Contracts.Logic
         SourceHpi,
         SourceMiscInfo,
         SourceExtendedDiagnostics,
+        Analytics,
     }
 
     public enum ETransducerLocation

@@ -27,11 +27,11 @@ namespace LordeNo.Logic
             m_Conflicts = new AddSensorConflicts();
             if (m_PhysicalChannelProxy.Alarms.Alarms.Any(a => a.IsEnabled.Value))
             {
-                m_Conflicts.AddConflict(EAddSensorConflict.Alarms);
+                m_Conflicts.AddConflict(EAddSensorConflict.Alarm);
             }
             if (m_PhysicalChannelProxy.RemoteActions.RemoteActions.Any(a => a.IsEnabled.Value))
             {
-                m_Conflicts.AddConflict(EAddSensorConflict.RemoteActions);
+                m_Conflicts.AddConflict(EAddSensorConflict.RemoteAction);
             }
             return m_Conflicts;
         }
@@ -98,8 +98,8 @@ namespace LordeNo.Logic
                 var type = remoteAction.Type;
                 // These two types are never carried over. They are only switched off along with
                 // the rest of the source channel.
-                if (type != ERemoteActionType.CurveReposition
-                    && type != ERemoteActionType.AutoImpulseWidth)
+                if (type != ERemoteActionType.ActivateFastFood
+                    && type != ERemoteActionType.NoCalcChanUse)
                 {
                     // Targets are matched by type, so only the first target of each type gets the
                     // settings, and only ActivatedBy is copied.

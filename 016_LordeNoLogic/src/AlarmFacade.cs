@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using LordeNo.Config;
 using LordeNo.Contracts.Common;
 using LordeNo.Contracts.DataSource;
 using LordeNo.Contracts.Logic;
@@ -138,7 +137,7 @@ namespace LordeNo.Logic
         private static bool IsBitSource(ITransmitterValue<EChannelAlarmSourceRid> item)
         {
             GPP gppId = ColConversions.GetGPPIdFromRID(Enum.GetName(typeof(EChannelAlarmSourceRid), item.Value));
-            return gppId == GPP.Table1BitTable;
+            return gppId == GPP.Bits;
         }                
     }
 }

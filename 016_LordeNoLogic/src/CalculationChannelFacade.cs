@@ -5,7 +5,6 @@ using LordeNo.Contracts.DataSource;
 using LordeNo.Contracts.Logic;
 using LordeNo.Logic.Contracts;
 using LordeNo.Logic.Models.Setup;
-using LordeNo.Logic.Models.Setup.Definition;
 using LordeNo.Localization;
 using LordeNo.Localization.Setup;
 
@@ -188,11 +187,11 @@ namespace LordeNo.Logic
 
 				if (isDifference && index == 1)
 				{
-					sourceChannel.SignHandling.Value = ESignHandlingType.Minus;
+					sourceChannel.SignHandling.Value = ESignHandlingType.NegateValue;
 				}
 				else
 				{
-					sourceChannel.SignHandling.Value = ESignHandlingType.Addition;
+					sourceChannel.SignHandling.Value = ESignHandlingType.KeepSign;
 				}
 
 				index++;

@@ -12,14 +12,14 @@ namespace LordeNo.Logic
     {
         private readonly TransmitterValue m_DeltaTCalibrations;
 
-        public ChannelOffset(Logic.Contracts.ITransmitterItemContainer container, LocalizationInfo nameLocalizationInfo, IChannelOffset channelOffset, bool isIrrelevant)
+        public ChannelOffset(LordeNo.Logic.Contracts.ITransmitterItemContainer container, LocalizationInfo nameLocalizationInfo, IChannelOffset channelOffset, bool isIrrelevant)
             : base(container, nameLocalizationInfo)
         {
             ChannelId = channelOffset.ChannelId;
             m_DeltaTCalibrations = new TransmitterValue(this, new LocalizationInfo(() => LordeNo.Localization.Setup.Setup.ChannelOffsetDeltaTCalibration),
                 () => { return channelOffset.DtOffset_ps.Value; },
                 d => { channelOffset.DtOffset_ps.Value = (int)d; },
-                () => { return new GPPUnit("ps"); },
+                () => { return new GPPUnit("ps", 1, 0, 0); },
                 channelOffset.DtOffset_ps.ToDouble());
 
             AddItem(m_DeltaTCalibrations);

@@ -1,7 +1,9 @@
 namespace LordeNo.Logic
 {
-    using Contracts.DataSource;
-    using Contracts.Logic;
+    using LordeNo.Contracts.DataSource;
+    using LordeNo.Contracts.Logic;
+    using LordeNo.Localization.Setup;
+    using LordeNo.Logic.Contracts;
     using LordeNo.Contracts.Common;
     using LordeNo.Localization;
 
@@ -72,7 +74,7 @@ namespace LordeNo.Logic
                 this,
                 Localization.CoatThickness,
                 m_Coat.Thickness,
-                () => m_UnitSelector.GetUnit(GPP.CoatThickness),
+                () => m_UnitSelector.GetUnit(GPP.Length),
                 false);
 
             this.IsEnabled = new TransmitterValue<bool>(

@@ -8,10 +8,8 @@ using LordeNo.Configuration.Contracts;
 using LordeNo.Contracts.Common;
 using LordeNo.Contracts.DataSource;
 using LordeNo.Contracts.Logic;
-using LordeNo.Contracts.MatchEngine;
 using LordeNo.Definitions;
 using LordeNo.Logic.Contracts;
-using LordeNo.Logic.MatchEngine.MatchModel;
 using LordeNo.Logic.Models;
 
 #endregion
@@ -183,7 +181,7 @@ namespace LordeNo.Logic
             var channel = series.Channel.ChannelID;
             var mmTaugeingJson = m_ConfigManager.CurrentConfiguration.GlobalConfig.QualitiesConfig;
             // Every column except GAIN_DB2 is matched only by channel and column.
-            if (loggerCol != ELoggerCol.GAIN_DB2)
+            if (loggerCol != ELoggerCol.GainDb)
             {
                 return mmTaugeingJson.Qualities.FirstOrDefault(
                     oneElem => oneElem.Channel == channel && oneElem.PropertyLoggerColId == (uint)loggerCol);
@@ -229,7 +227,7 @@ namespace LordeNo.Logic
             }
             // The sound path number decides which quality entry applies: 1 selects id 1, and
             // anything else selects id 0.
-            uint? soundPathNumberNullable = transducer.SoundPathNumber;
+            uint? soundPathNumberNullable = transducer.SoundPathNumber.Value;
             uint soundPathNumber = soundPathNumberNullable.Value;
             var qualityId = 0;
             if (soundPathNumber == 1)
@@ -257,12 +255,12 @@ namespace LordeNo.Logic
                         .FirstOrDefault(ch => ch.ChannelID == channelId);
                     if (curChannel == null)
                         continue;
-                    ISeries primarySeries = curChannel.PrimarySeries;
+                    IDataSeries primarySeries = curChannel.PrimarySeries;
                     if (primarySeries == null)
                         continue;
                     return primarySeries.LoggerColId;
                 }
-                return ELoggerCol.NONE;
+                return ELoggerCol.NoCol;
             }
         }
 
@@ -329,7 +327,7 @@ namespace LordeNo.Logic
         {
             switch (series.LoggerColId)
             {
-                case ELoggerCol.NONE:
+                case ELoggerCol.NoCol:
                 case ELoggerCol.TIMEUTC:
                 case ELoggerCol.AIRTEMPERATURE: 
                     return false;
@@ -371,6 +369,14 @@ namespace LordeNo.Logic
         public event EventHandler<DataPointsEventArgs> PointsAdded;
         public event EventHandler SignalSnapsChanged;
 
+        /// <summary>
+        /// Without a source data set there is only the setup, so no data format is offered.
+        /// </summary>
+        public IEnumerable<FluxusDataFormat> AvailableDataFormats
+        {
+            get { return m_DataSet == null ? new FluxusDataFormat[0] : m_DataSet.AvailableDataFormats; }
+        }
+
         public void ToStream(FluxusDataFormat dataFormat, Stream stream)
         {
             // Without a source data set, only the setup is written. It is saved to a temporary
@@ -411,13 +417,13 @@ namespace LordeNo.Logic
             if (overAllMaxGainDb.CompareTo(0) == 0)
                 return;
             var dataSeries = series as IDataSeries[] ?? series.ToArray();
-            foreach (var amplitudeSeries in dataSeries.Where(oneElem => oneElem.LoggerColId == ELoggerCol.AMPLITUDE))
+            foreach (var amplitudeSeries in dataSeries.Where(oneElem => oneElem.LoggerColId == ELoggerCol.Amplitude))
             {
                 // An amplitude channel that already carries a DERIVED series gets no computed gain
                 // series.
                 var gainSeries = dataSeries.FirstOrDefault(
                     oneElem =>
-                        oneElem.LoggerColId == ELoggerCol.DERIVED &&
+                        oneElem.LoggerColId == ELoggerCol.Gain &&
                         oneElem.Channel == amplitudeSeries.Channel) ;
                 if (gainSeries == null)
                 {
@@ -436,11 +442,11 @@ namespace LordeNo.Logic
         private void AddTemperatureDiffSeries(IEnumerable<IDataSeries> series)
         {
             var dataSeries = series as IDataSeries[] ?? series.ToArray();
-            foreach (var temperatureFluid in dataSeries.Where(oneElem => oneElem.LoggerColId == ELoggerCol.TEMPERATURE_FLUID))
+            foreach (var temperatureFluid in dataSeries.Where(oneElem => oneElem.LoggerColId == ELoggerCol.TemperatureFluid))
             {
                 var temperatureReference = dataSeries.FirstOrDefault(
                     oneElem =>
-                        oneElem.LoggerColId == ELoggerCol.TEMPERATURE_REFERENCE &&
+                        oneElem.LoggerColId == ELoggerCol.TemperatureAux &&
                         oneElem.Channel == temperatureFluid.Channel) ;
                 // A difference is built only when the channel has both fluid and reference
                 // temperature and no recorded temperature difference. One of the two must be
@@ -448,21 +454,21 @@ namespace LordeNo.Logic
                 if (temperatureReference == null)
                     continue;
                 var temperatureDiff = dataSeries.FirstOrDefault(
-                    oneElem => oneElem.LoggerColId == ELoggerCol.TEMPDIFFERENCE && 
+                    oneElem => oneElem.LoggerColId == ELoggerCol.TemperatureDiff && 
                                oneElem.Channel == temperatureFluid.Channel);
                 if (temperatureDiff != null)
                     continue;
                 IDataSeries upSeries = null; // 1 = Up
                 IDataSeries downSeries = null; // 2 = Down
-                if (temperatureFluid.NameExtension == ESeriesNameExtension.Up)
+                if (temperatureFluid.NameExtension == ESeriesNameExtension.TempPressureSupply)
                     upSeries = temperatureFluid;
-                else if(temperatureFluid.NameExtension == ESeriesNameExtension.Down)
+                else if(temperatureFluid.NameExtension == ESeriesNameExtension.TempPressureReturn)
                     downSeries = temperatureFluid;
                 // The reference tag is checked second, so if both are tagged the same way, the
                 // reference wins that slot and no series is made.
-                if (temperatureReference.NameExtension == ESeriesNameExtension.Up)
+                if (temperatureReference.NameExtension == ESeriesNameExtension.TempPressureSupply)
                     upSeries = temperatureReference;
-                else if (temperatureReference.NameExtension == ESeriesNameExtension.Down)
+                else if (temperatureReference.NameExtension == ESeriesNameExtension.TempPressureReturn)
                     downSeries = temperatureReference; 
                 if (upSeries != null && downSeries != null)
                 {
@@ -489,7 +495,7 @@ namespace LordeNo.Logic
                 return;
             PhysicalChannelProxy physicalChannel1 = activePhysicalChannels.First();
             if (activePhysicalChannels.Select(
-                    physicalChannel => physicalChannel1.IsCompatibleMeasurementPoint(physicalChannel))
+                    physicalChannel => Helpers.IsCompatibleMeasurementPoint(physicalChannel1, physicalChannel))
                     .Any(usingSamePipe => !usingSamePipe))
                 return;
 

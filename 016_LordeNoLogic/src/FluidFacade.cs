@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
+using JetBrains.Annotations;
 using LordeNo.Contracts.Common;
 using LordeNo.Contracts.DataSource;
 using LordeNo.Contracts.Logic;
@@ -65,7 +66,7 @@ namespace LordeNo.Logic
         {
 	        // A User fluid outside DeviceSpecificAll mode counts as HPI without any library
 	        // lookup; only the all-fluids mode needs the descriptor and hash checked below.
-	        if ( FluidType.Value == EFluidType.User && FluidSelectionMode.Value != EFluidSelectionMode.DeviceSpecificAll )
+	        if ( FluidType.Value == EFluidType.Hpi && FluidSelectionMode.Value != EFluidSelectionMode.AutoDetect )
 		        return true;
             var descriptor = FluidDescriptor.Value;    
             var hash = FluidHash.Value;
@@ -134,11 +135,11 @@ namespace LordeNo.Logic
                 return;
             }
 		    // These results keep their own units, so neither shown unit is rewritten for them.
-		    if ( gpp == GPP.Viscosity
+		    if ( gpp == GPP.ViscosityKIN
 		         || gpp == GPP.Density
-		         || gpp == GPP.TotalMass
-		         || gpp == GPP.TotalVolume
-		         || gpp == GPP.ReferenceVolume)
+		         || gpp == GPP.MassTotal
+		         || gpp == GPP.VolumeTotal
+		         || gpp == GPP.VolumeTotal)
 			    return;
 	        // Every other result shows the global unit name the proxy derives for that result.
 	        AnalyticsGlobalUnit.Value = proxy.GetAnalyticsGlobalUnitName( analyticMeasureResult );
@@ -232,16 +233,16 @@ namespace LordeNo.Logic
 			// For analytic primary tasks the fluid type is fixed and cannot be changed by the
 			// user.
 			this.Rule
-				.IfRelevantAndEqualsAny( this.m_PrimaryMeasurementTaskType, EPrimaryMeasurementTaskType.AnalyticConcentration, EPrimaryMeasurementTaskType.AnalyticFraction )
+				.IfRelevantAndEqualsAny( this.m_PrimaryMeasurementTaskType, EPrimaryMeasurementTaskType.PrimaryTypeAnalytics, EPrimaryMeasurementTaskType.AnalyticFraction )
 				.SetReadOnly( FluidType );
 			this.Rule
-				.IfRelevantAndEquals( this.FluidType, EFluidType.User )
+				.IfRelevantAndEquals( this.FluidType, EFluidType.Hpi )
 				.SetRelevant( FluidSelectionMode );
 
             // Outside DeviceSpecificAll mode the descriptor plays no part, matching IsHpiFluid,
             // which then needs no lookup.
             this.Rule
-                .IfRelevantAndEqualsNot( FluidSelectionMode, EFluidSelectionMode.DeviceSpecificAll )
+                .IfRelevantAndEqualsNot( FluidSelectionMode, EFluidSelectionMode.AutoDetect )
                 .SetIrrelevant( this.FluidDescriptor );
 
 	        // The wrong-fluid check runs only when the type changes, so a fluid set earlier is
@@ -252,7 +253,7 @@ namespace LordeNo.Logic
 
 	        // A thermal primary result needs a fluid with thermal coefficients; an unknown fluid
 	        // does not raise this error.
-	        this.Rule.IfRelevantAndEquals( this.m_PrimaryMeasure, EPrimaryResultId.Thermal )
+	        this.Rule.IfRelevantAndEquals( this.m_PrimaryMeasure, EPrimaryResultId.ThermalFlow )
 		        .And.IfRelevantAndFalse( this.FluidDescriptor, this.FluidHash, this.FluidIsUnspecifiedOrThermal )
 		        .SetError( () => UI.SetupViewToolTipErrorFluidThermalCoeffsNeeded, this.FluidDescriptor, this.FluidHash );
 
@@ -263,20 +264,20 @@ namespace LordeNo.Logic
 
 			// The error is placed on the selection mode, since in User type the all-fluids entry
 			// is what can be bound elsewhere.
-			this.Rule.IfRelevantAndEquals( this.FluidType, EFluidType.User )
+			this.Rule.IfRelevantAndEquals( this.FluidType, EFluidType.Hpi )
 		        .And.IfRelevantAndTrue( this.FluidSelectionMode, this.IsAllFluidBoundToOtherDevice )
 				.SetError( () => String.Format( UI.SetupViewToolTipErrorFluidBoundToOtherDevice, this.GetBoundedDeviceNameFromHpiApplication() ), this.FluidSelectionMode );
 
 	        // Watching the hash makes the rule re-evaluate when only the hash changes, as the
 	        // check reads both values.
-	        this.Rule.IfRelevantAndEquals( this.FluidType, EFluidType.DatabaseAndCustom )
+	        this.Rule.IfRelevantAndEquals( this.FluidType, EFluidType.Analytics )
 				 .And.IfRelevantAndTrue( this.FluidDescriptor, this.IsCurrentFluidBoundToOtherDevice )
 		         .And.Watch( this.FluidHash )
 				 .SetError( () => String.Format( UI.SetupViewToolTipErrorFluidBoundToOtherDevice, this.GetBoundedDeviceNameFromFluid() ), this.FluidDescriptor );
 
 	        // The analytic result and unit values are relevant only while the current fluid is an
 	        // analytic user fluid with at least one result.
-	        this.Rule.IfRelevantAndEquals( this.FluidType, EFluidType.DatabaseAndCustom )
+	        this.Rule.IfRelevantAndEquals( this.FluidType, EFluidType.Analytics )
 		        .And.IfRelevantAndTrue( this.FluidDescriptor, d => this.IsAnalyticsFluid() )
 		        .And.Watch( this.FluidSelectionMode, this.FluidHash )
 		        .SetRelevant( this.AnalyticsMeasureResult,
@@ -289,7 +290,7 @@ namespace LordeNo.Logic
 
 	        // This is the reverse of the rule above: without analytic results a DatabaseAndCustom
 	        // fluid is flagged on both type and descriptor.
-	        this.Rule.IfRelevantAndEquals( this.FluidType, EFluidType.DatabaseAndCustom )
+	        this.Rule.IfRelevantAndEquals( this.FluidType, EFluidType.Analytics )
 		        .And.IfRelevantAndFalse( this.FluidDescriptor, d => this.IsAnalyticsFluid() )
 		        .And.Watch( this.FluidSelectionMode, this.FluidHash )
 		        .SetError( () => UI.SetupViewToolTipErrorFluidAnalyticResultsNeeded, this.FluidType, this.FluidDescriptor );
@@ -297,37 +298,37 @@ namespace LordeNo.Logic
 			// Only one unit value is relevant for each analytic result; the last rule catches
 			// every result not listed here.
 			this.Rule.IfRelevantAndEqualsAny( this.AnalyticsMeasureResult,
-				EAnalyticResult.Concentration,
-				EAnalyticResult.MassConcentration )
+				EAnalyticResult.ConcentrationSolution,
+				EAnalyticResult.ConcentrationSolvent )
 				.SetRelevant( this.AnalyticsConcentrationUnit );
 
-			this.Rule.IfRelevantAndEquals( this.AnalyticsMeasureResult, EAnalyticResult.MassFraction )
+			this.Rule.IfRelevantAndEquals( this.AnalyticsMeasureResult, EAnalyticResult.FractionMass )
 				.SetRelevant( this.AnalyticsFractionMassUnit );
 
-			this.Rule.IfRelevantAndEquals( this.AnalyticsMeasureResult, EAnalyticResult.MolFraction )
+			this.Rule.IfRelevantAndEquals( this.AnalyticsMeasureResult, EAnalyticResult.FractionMol )
 				.SetRelevant( this.AnalyticsFractionMolUnit );
 
 	        this.Rule.IfRelevantAndEqualsAny( this.AnalyticsMeasureResult,
-				EAnalyticResult.DenomFracCorrOil,
-				EAnalyticResult.DenomFrac1004SlurryOil,
-				EAnalyticResult.MassFlow )
+				EAnalyticResult.UserScale,
+				EAnalyticResult.UserValue,
+				EAnalyticResult.MainDirect )
 				.SetRelevant( this.AnalyticsUserUnit );
 
 			this.Rule.IfRelevantAndEqualsAny( this.AnalyticsMeasureResult,
-				EAnalyticResult.VolumeFraction )
+				EAnalyticResult.FractionVolume )
 				.SetRelevant( this.AnalyticsFractionVolumeUnit );
 
 	        // This list must hold every result named in the four rules above, else a result gets
 	        // two units or none.
 	        this.Rule.IfRelevantAndEqualsNone( this.AnalyticsMeasureResult,
-		        EAnalyticResult.Concentration,
-		        EAnalyticResult.MassConcentration,
-		        EAnalyticResult.MassFraction,
-		        EAnalyticResult.MolFraction,
-				EAnalyticResult.DenomFracCorrOil,
-		        EAnalyticResult.DenomFrac1004SlurryOil,
-		        EAnalyticResult.MassFlow,
-		        EAnalyticResult.VolumeFraction )
+		        EAnalyticResult.ConcentrationSolution,
+		        EAnalyticResult.ConcentrationSolvent,
+		        EAnalyticResult.FractionMass,
+		        EAnalyticResult.FractionMol,
+				EAnalyticResult.UserScale,
+		        EAnalyticResult.UserValue,
+		        EAnalyticResult.MainDirect,
+		        EAnalyticResult.FractionVolume )
 		        .SetRelevant( this.AnalyticsGlobalUnit );
         }
 
@@ -441,7 +442,7 @@ namespace LordeNo.Logic
 		    var isGasFluid = this.FluidType.Value == EFluidType.Gas;
 		    if ( isGasFluid )
 			    return fluid.IsGas;
-		    var isHpiFluid = this.FluidType.Value == EFluidType.User;
+		    var isHpiFluid = this.FluidType.Value == EFluidType.Hpi;
 		    var isHpiMeasure = fluid.IsHpi || fluid.IsHpiAllFluids;
 		    if ( isHpiFluid )
 			    return isHpiMeasure;

@@ -6,6 +6,7 @@ using LordeNo.Configuration.Contracts;
 using LordeNo.Contracts.Common;
 using LordeNo.Contracts.DataSource;
 using LordeNo.Contracts.Logic;
+using LordeNo.DataSource.Common;
 using LordeNo.Definitions;
 using LordeNo.Localization;
 using LordeNo.Localization.Setup;
@@ -30,19 +31,19 @@ namespace LordeNo.Logic
 			EPrimaryResultId primaryResultId = channelMeasure.PrimaryMeasureResult.Value;
 			switch (primaryResultId)
 			{
-				case EPrimaryResultId.None:
+				case EPrimaryResultId.NotAvailable:
 					break;
 				case EPrimaryResultId.FlowVelocity:
 					primaryUnitId = channelMeasure.FlowVelocityUnit;
 					break;
-				case EPrimaryResultId.NormalVolumeFlow:
-				case EPrimaryResultId.OperatingVolumeFlow:
+				case EPrimaryResultId.NormVolumeFlow:
+				case EPrimaryResultId.VolumeFlow:
 					primaryUnitId = channelMeasure.VolumeFlowUnit;
 					break;
 				case EPrimaryResultId.MassFlow:
 					primaryUnitId = channelMeasure.MassFlowUnit;
 					break;
-				case EPrimaryResultId.EnergyFlow:
+				case EPrimaryResultId.ThermalFlow:
 					primaryUnitId = channelMeasure.HeatFlowUnit;
 					break;
 				case EPrimaryResultId.SoundSpeed:
@@ -71,16 +72,16 @@ namespace LordeNo.Logic
 			EPrimaryResultId primaryResultId = channelMeasure.PrimaryMeasureResult.Value;
 			switch (primaryResultId)
 			{
-				case EPrimaryResultId.None:
+				case EPrimaryResultId.NotAvailable:
 					break;
-				case EPrimaryResultId.NormalVolumeFlow:
-				case EPrimaryResultId.OperatingVolumeFlow:
+				case EPrimaryResultId.NormVolumeFlow:
+				case EPrimaryResultId.VolumeFlow:
 					primaryTotalUnitId = channelMeasure.VolumeFlowTotalUnit;
 					break;
 				case EPrimaryResultId.MassFlow:
 					primaryTotalUnitId = channelMeasure.MassFlowTotalUnit;
 					break;
-				case EPrimaryResultId.EnergyFlow:
+				case EPrimaryResultId.ThermalFlow:
 					primaryTotalUnitId = channelMeasure.HeatFlowTotalUnit;
 					break;
 				case EPrimaryResultId.SoundSpeed:
@@ -144,28 +145,28 @@ namespace LordeNo.Logic
 
 		public static readonly EInputLinkageType[] InputLinkageTypes = new[]
 		{
-			EInputLinkageType.FlowVelocity,
-			EInputLinkageType.VolumeFlow,
-			EInputLinkageType.MassFlow,
-			EInputLinkageType.EnergyFlow,
-			EInputLinkageType.Volume,
-			EInputLinkageType.Mass,
-			EInputLinkageType.Energy,
-			EInputLinkageType.ReynoldsNumber,
-			EInputLinkageType.ProfileFactor, 
-			EInputLinkageType.SoundSpeed,
-			EInputLinkageType.Analytics,
-			EInputLinkageType.Temperature,
-			EInputLinkageType.Level
+			EInputLinkageType.PTF_,
+			EInputLinkageType.PTX_,
+			EInputLinkageType.PPF_,
+			EInputLinkageType.PPX_,
+			EInputLinkageType.PROH,
+			EInputLinkageType.PVK_,
+			EInputLinkageType.PVD_,
+			EInputLinkageType.PGCF,
+			EInputLinkageType.MCI1, 
+			EInputLinkageType.MCI2,
+			EInputLinkageType.MCI3,
+			EInputLinkageType.MCI4,
+			EInputLinkageType.FluidSelector
 		};
 
 		public static readonly ERemoteActionType[] RemoteActionTypes = new[]
 		{
-			ERemoteActionType.ZeroPointAdjustment,
-			ERemoteActionType.Calibration,
-			ERemoteActionType.InternalCalibration,
-			ERemoteActionType.SoundSpeedAdjustment, 
-			ERemoteActionType.AutomaticSoundSpeedAdjustment,
+			ERemoteActionType.SignalLock,
+			ERemoteActionType.ResetTotalizer,
+			ERemoteActionType.StopTotalizer,
+			ERemoteActionType.ActivateFastFood, 
+			ERemoteActionType.NoCalcChanUse,
 		};
 
 		public static readonly string[] AlarmIds = new[] { "R1", "R2", "R3", "R4" };
@@ -173,7 +174,7 @@ namespace LordeNo.Logic
 		/// <summary>
 		/// The handler is called with null event args, so subscribers must not read e.
 		/// </summary>
-		public static void FireEvent(EventHandler handler, object sender)
+		public static void FireEvent(this EventHandler handler, object sender)
 		{
 			if (handler == null)
 			{
@@ -232,7 +233,7 @@ namespace LordeNo.Logic
 
 		public static IUnit GetMeasureUnit(EPrimaryResultId resultId, string channelId, ITransmitterUnitSelector unitSelector)
 		{
-			GPP measureGpp = resultId.GetGPPIdFromPrimaryMeasResult();
+			GPP measureGpp = MeasResults.GetGPPIdFromPrimaryMeasResult(resultId);
 
 			IUnit measureUnit = unitSelector.GetUnit(measureGpp, channelId);
 			return measureUnit;
@@ -245,16 +246,16 @@ namespace LordeNo.Logic
 		/// </summary>
 		public static IUnit GetInputMeasureUnit(GPP measureGpp, string userValueUnit, uint userValueDigits, ITransmitterUnitSelector unitSelector)
 		{
-			IUnit internalValueUnit = GPP.NoGPP == measureGpp
+			IUnit internalValueUnit = GPP.UserValue == measureGpp
 				? GPPUnit.CreateUserUnit(userValueUnit, 1, 0, (int)userValueDigits)
 				: unitSelector.GetUnit(measureGpp);
 
-			if (internalValueUnit != null && internalValueUnit.GPP != GPP.Undefined)
+			if (internalValueUnit != null && internalValueUnit.GPP != GPP.Undef)
 			{
 				return internalValueUnit;
 			}
 
-			internalValueUnit = measureGpp.GetDefaultGPPUnit();
+			internalValueUnit = Units.GetDefaultGPPUnit(measureGpp);
 			if (internalValueUnit == null)
 			{
 				s_Log.LogWarning(String.Format("GetMeasureUnit: Could not found unit for gpp {0}.",measureGpp));
@@ -268,11 +269,11 @@ namespace LordeNo.Logic
 			switch (type)
 			{
 				case EProcessInputType.Temperature:
-					return GPP.Temperature.GetDefaultGPPUnit();
+					return Units.GetDefaultGPPUnit(GPP.Temperature);
 				case EProcessInputType.Pressure:
-					return GPP.Pressure.GetDefaultGPPUnit();
+					return Units.GetDefaultGPPUnit(GPP.Pressure);
 				default:
-					return GPP.Undefined.GetDefaultGPPUnit();
+					return Units.GetDefaultGPPUnit(GPP.Undef);
 			}
 		}
 
@@ -281,17 +282,17 @@ namespace LordeNo.Logic
 			switch (type)
 			{
 				case EProcessOutputType.Temperature:
-					return GPP.Temperature.GetDefaultGPPUnit();
+					return Units.GetDefaultGPPUnit(GPP.Temperature);
 				case EProcessOutputType.Pressure:
-					return GPP.Pressure.GetDefaultGPPUnit();
+					return Units.GetDefaultGPPUnit(GPP.Pressure);
 				case EProcessOutputType.AnalyticValue:
-					return GPP.AnalyticValue.GetDefaultGPPUnit();
+					return Units.GetDefaultGPPUnit(GPP.AnalyticsUndef);
 				// Energy and mass outputs also get the analytic value default unit.
 				case EProcessOutputType.Energy:
 				case EProcessOutputType.Mass:
-					return GPP.AnalyticValue.GetDefaultGPPUnit();
+					return Units.GetDefaultGPPUnit(GPP.AnalyticsUndef);
 				default:
-					return GPP.Undefined.GetDefaultGPPUnit();
+					return Units.GetDefaultGPPUnit(GPP.Undef);
 			}
 		}
 
@@ -301,7 +302,7 @@ namespace LordeNo.Logic
 		/// </summary>
 		internal static bool SourceRidCanOnlyHandleStatus(ITransmitterValue<EProcessOutputSourceRid> sourceRid)
 		{
-			return sourceRid.Value.ToString().GetGPPIdFromRID() == GPP.SignalStatus;
+			return ColConversions.GetGPPIdFromRID(sourceRid.Value.ToString()) == GPP.Bit;
 		}
 
 		/// <summary>
@@ -345,7 +346,7 @@ namespace LordeNo.Logic
 		public static string GetFluidName(ushort descriptor, ushort hash, IEnumerable<ILogicUserFluid> userFluids)
 		{
 			EMediumCategory category = MediaLibraries.Constants.Descriptor.GetMediumCategory(descriptor);
-			if (EMediumCategory.Standard == category ||
+			if (EMediumCategory.Known == category ||
 				EMediumCategory.Other == category)
 			{
 				return Localizator.GetMedium(descriptor);
@@ -370,7 +371,7 @@ namespace LordeNo.Logic
 		public static string GetMaterialName(ushort descriptor, ushort hash, IEnumerable<ILogicUserMaterial> userMaterials)
 		{
 			EMediumCategory category = MediaLibraries.Constants.Descriptor.GetMediumCategory(descriptor);
-			if (EMediumCategory.Standard == category ||
+			if (EMediumCategory.Known == category ||
 				EMediumCategory.Other == category)
 			{
 				return Localizator.GetMaterial(descriptor);
@@ -401,8 +402,8 @@ namespace LordeNo.Logic
 				return true;
 			}
 
-			if (channel1.Type != EPhysicalChannelType.Pipe
-				|| channel2.Type != EPhysicalChannelType.Pipe)
+			if (channel1.Type != EPhysicalChannelType.Ultrasonic
+				|| channel2.Type != EPhysicalChannelType.Ultrasonic)
 			{
 				return false;
 			}
@@ -507,19 +508,19 @@ namespace LordeNo.Logic
 		{
 			switch (connectionKind)
 			{
-				case EConnectionKind.Serial:
+				case EConnectionKind.V25_COM:
 					return String.Format("{0} {1}", UI.DataSourceViewConnectionDeviceFluxus, UI.DataSourceViewConnectionDeviceCOM);
-				case EConnectionKind.Tcp:
+				case EConnectionKind.V25_TCP:
 					return String.Format("{0} {1}", UI.DataSourceViewConnectionDeviceFluxus, UI.DataSourceViewConnectionDeviceTCP);
-				case EConnectionKind.Bluetooth:
+				case EConnectionKind.V25_Bluetooth:
 					return String.Format("{0} {1}", UI.DataSourceViewConnectionDeviceFluxus, UI.DataSourceViewConnectionDeviceBluetooth);
-				case EConnectionKind.TcpX2:
+				case EConnectionKind.ARM_TCP:
 					return String.Format("{0} {1}", UI.DataSourceViewConnectionDeviceFluxusX2, UI.DataSourceViewConnectionDeviceTCP);
-				case EConnectionKind.UsbX2:
+				case EConnectionKind.ARM_USB:
 					return String.Format("{0} {1}", UI.DataSourceViewConnectionDeviceFluxusX2, UI.DataSourceViewConnectionDeviceUSB);
-				case EConnectionKind.ModbusSerial:
+				case EConnectionKind.Modbus_COM:
 					return String.Format("{0} {1}", UI.DataSourceViewConnectionDeviceModbus, UI.DataSourceViewConnectionDeviceCOM);
-				case EConnectionKind.ModbusTcp:
+				case EConnectionKind.Modbus_TCP:
 					return String.Format("{0} {1}", UI.DataSourceViewConnectionDeviceModbus, UI.DataSourceViewConnectionDeviceTCP);
 				default:
 					return String.Empty;
@@ -589,8 +590,8 @@ namespace LordeNo.Logic
 		{
 			// The selection mode counts only when at least one channel takes its fluid by process
 			// input; otherwise the two channels pass regardless of mode.
-			if (EFluidType.ByProcessInput != fluid1.FluidType.Value
-				&& EFluidType.ByProcessInput != fluid2.FluidType.Value)
+			if (EFluidType.Hpi != fluid1.FluidType.Value
+				&& EFluidType.Hpi != fluid2.FluidType.Value)
 			{
 				return true;
 			}
@@ -621,17 +622,17 @@ namespace LordeNo.Logic
 				return false;
 			}
 
-			if (!CheckCoat(pipe1.CoatProxies[ECoatType.First], pipe2.CoatProxies[ECoatType.First]))
+			if (!CheckCoat(pipe1.CoatProxies[ECoatType.Lining1], pipe2.CoatProxies[ECoatType.Lining1]))
 			{
 				return false;
 			}
 
-			if (!CheckCoat(pipe1.CoatProxies[ECoatType.Inner], pipe2.CoatProxies[ECoatType.Inner]))
+			if (!CheckCoat(pipe1.CoatProxies[ECoatType.Lining2], pipe2.CoatProxies[ECoatType.Lining2]))
 			{
 				return false;
 			}
 
-			if (!CheckCoat(pipe1.CoatProxies[ECoatType.Outer], pipe2.CoatProxies[ECoatType.Outer]))
+			if (!CheckCoat(pipe1.CoatProxies[ECoatType.Coating], pipe2.CoatProxies[ECoatType.Coating]))
 			{
 				return false;
 			}
@@ -651,7 +652,7 @@ namespace LordeNo.Logic
 		{
 			// The branch tests only coat1.Type, so callers must pass two coats of the same type,
 			// as UsingSamePipeGeometry does.
-			if (ECoatType.First == coat1.Type)
+			if (ECoatType.Lining1 == coat1.Type)
 			{
 				if (!coat1.IsEnabled.Value || !coat2.IsEnabled.Value)
 				{
@@ -775,7 +776,7 @@ namespace LordeNo.Logic
 		/// </summary>
 		public static IUnit GetGppUnit(GPP gpp, uint unitId)
 		{
-			IList<IUnit> units = gpp.GetGPPUnits();
+			IList<IUnit> units = Units.GetGPPUnits(gpp);
 			return units.FirstOrDefault(u => u.Id == unitId);
 		}
 
@@ -784,7 +785,7 @@ namespace LordeNo.Logic
 		/// </summary>
 		public static string GetLocalizedUnit(GPP gpp, uint unitId)
 		{
-			IList<IUnit> units = gpp.GetGPPUnits();
+			IList<IUnit> units = Units.GetGPPUnits(gpp);
 			IUnit unit = units.FirstOrDefault(u => u.Id == unitId);
 			return unit == null ? 
 				unitId.ToString() : 

@@ -44,7 +44,7 @@ namespace LordeNo.Logic
         /// The data-source setup and unit selector are stored before Initialize runs, because every
         /// value created there reads from them.
         /// </summary>
-        public LoggerSetup(Logic.Contracts.ITransmitterItemContainer container, LocalizationInfo nameLocalizationInfo, ILoggerSetup loggerSetup, TransmitterUnitSelector unitSelector, IEnumerable<string> allChannelNames)
+        public LoggerSetup(LordeNo.Logic.Contracts.ITransmitterItemContainer container, LocalizationInfo nameLocalizationInfo, ILoggerSetup loggerSetup, TransmitterUnitSelector unitSelector, IEnumerable<string> allChannelNames)
             : base(container, nameLocalizationInfo)
         {
             m_LoggerSetup = loggerSetup;
@@ -145,7 +145,7 @@ namespace LordeNo.Logic
             // The trigger channel, trigger source and pre/post storage times become relevant only
             // while the start time is relevant and set to ExternalTrigger; in any other start mode
             // they stay hidden.
-            Rule.IfRelevantAndEquals(TimeToStartLogger, ELoggerStartTime.ExternalTrigger)
+            Rule.IfRelevantAndEquals(TimeToStartLogger, ELoggerStartTime.Triggered)
                 .SetRelevant(
                     TriggeredLoggerStartSourceChannel,
                     TriggeredLoggerStartSource,

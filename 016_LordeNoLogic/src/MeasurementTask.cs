@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using LordeNo.Contracts.Common;
-using LordeNo.Contracts.Configuration;
 using LordeNo.Contracts.DataProvider;
 using LordeNo.Contracts.DataSource;
 using LordeNo.Contracts.Logic;
@@ -62,7 +61,7 @@ namespace LordeNo.Logic
 
         public IEnumerable<ILogicUltraSonicMeasurementPoint> UltraSonicMeasurementPoints
         {
-            get { return MeasurementPoints.Where(mp => EPhysicalChannelType.UltraSonic == mp.Type).Cast<ILogicUltraSonicMeasurementPoint>(); }
+            get { return MeasurementPoints.Where(mp => EPhysicalChannelType.Ultrasonic == mp.Type).Cast<ILogicUltraSonicMeasurementPoint>(); }
         }
 
         public IEnumerable<ILogicRefractometerMeasurementPoint> RefractometerMeasurementPoints
@@ -125,7 +124,7 @@ namespace LordeNo.Logic
 
         public bool AddUltrasonicMeasurementPoint()
         {
-            return AddMeasurementPoint(EPhysicalChannelType.UltraSonic);
+            return AddMeasurementPoint(EPhysicalChannelType.Ultrasonic);
         }
 
         public bool AddRefractometerMeasurementPoint()
@@ -140,7 +139,7 @@ namespace LordeNo.Logic
                 return false;
             }
 
-            MeasurementPoint measurementPoint = EPhysicalChannelType.UltraSonic == type
+            MeasurementPoint measurementPoint = EPhysicalChannelType.Ultrasonic == type
                                                     ? (MeasurementPoint)new UltraSonicMeasurementPoint(this, m_DeviceDescription, m_ProcessInputs,
                                                                                                        new[] { m_MeasurementTasks.LogicSetup
                                                                                                            .GetInactiveUltrasonicChannel() },
@@ -261,24 +260,24 @@ namespace LordeNo.Logic
         {
             if (m_MeasurementTasks.LogicSetup.IsReadOnly)
             {
-                return EAddSensorOperationResult.InvalidParameter;
+                return EAddSensorOperationResult.Failed;
             }
 
             MeasurementPoint mp = measurementPoint as MeasurementPoint;
             if (null == mp)
             {
-                return EAddSensorOperationResult.InvalidParameter;
+                return EAddSensorOperationResult.Failed;
             }
 
             if (string.IsNullOrWhiteSpace(sensorId))
             {
-                return EAddSensorOperationResult.InvalidParameter;
+                return EAddSensorOperationResult.Failed;
             }
 
             PhysicalChannelProxy physicalChannel = m_MeasurementTasks.LogicSetup.GetSpecificInactivePhysicalChannel(sensorId);
             if (null == physicalChannel)
             {
-                return EAddSensorOperationResult.InvalidParameter;
+                return EAddSensorOperationResult.Failed;
             }
 
             // Conflicts are resolved by the caller's callback inside AddNewSensor. Any result
@@ -476,7 +475,7 @@ namespace LordeNo.Logic
             foreach (RawMeasurementPoint measurementPoint in m_RawMeasurementPoints)
             {
                 CalculationChannelProxy calculationChannel = measurementPoint.CalculationChannel;
-                MeasurementPoint mp = EPhysicalChannelType.UltraSonic == measurementPoint.Type
+                MeasurementPoint mp = EPhysicalChannelType.Ultrasonic == measurementPoint.Type
                                           ? (MeasurementPoint)new UltraSonicMeasurementPoint(this, m_DeviceDescription, m_ProcessInputs,
                                                                                              measurementPoint.PhysicalChannels.Cast
                                                                                                    <UltraSonicChannelProxy>
@@ -511,28 +510,28 @@ namespace LordeNo.Logic
             // m_CalculationChannels was still empty.
             m_PrimaryMeasurementTaskType.Value = GetPrimaryTaskType();
             m_SoundSpeedUnit = new TransmitterValue<uint>(this, Localization.MeasureTransmitterUnitSoundspeed, GetSoundSpeedUnit, u => { },
-                                                          id => Helpers.GetLocalizedUnit(GPP.MeasureSoundspeedUnit, id));
+                                                          id => Helpers.GetLocalizedUnit(GPP.SoundSpeed, id));
 
             m_FlowVelocityUnit = new TransmitterValue<uint>(this, Localization.MeasureTransmitterUnitFlowVelocity, GetFlowVelocityUnit,
-                                                            u => { }, id => Helpers.GetLocalizedUnit(GPP.MeasureFlowVelocityUnit, id));
+                                                            u => { }, id => Helpers.GetLocalizedUnit(GPP.FlowVelocity, id));
 
             m_VolumeFlowUnit = new TransmitterValue<uint>(this, Localization.MeasureTransmitterUnitVolumeFlow, GetVolumeFlowUnit, u => { },
-                                                          id => Helpers.GetLocalizedUnit(GPP.MeasureVolumeFlowUnit, id));
+                                                          id => Helpers.GetLocalizedUnit(GPP.VolumeFlow, id));
 
             m_VolumeFlowTotal = new TransmitterValue<uint>(this, Localization.MeasureTransmitterTotalUnitVolumeFlow, GetVolumeFlowTotalUnit,
-                                                           u => { }, id => Helpers.GetLocalizedUnit(GPP.MeasureVolumeFlowUnitTotal, id));
+                                                           u => { }, id => Helpers.GetLocalizedUnit(GPP.VolumeTotal, id));
 
             m_MassFlowUnit = new TransmitterValue<uint>(this, Localization.MeasureTransmitterUnitMassFlow, GetMassFlowUnit, u => { },
-                                                        id => Helpers.GetLocalizedUnit(GPP.MeasureMassFlowUnit, id));
+                                                        id => Helpers.GetLocalizedUnit(GPP.MassFlow, id));
 
             m_MassFlowTotal = new TransmitterValue<uint>(this, Localization.MeasureTransmitterTotalUnitMassFlow, GetMassFlowTotalUnit, u => { },
-                                                         id => Helpers.GetLocalizedUnit(GPP.MeasureMassFlowUnitTotal, id));
+                                                         id => Helpers.GetLocalizedUnit(GPP.MassTotal, id));
 
             m_HeatFlowUnit = new TransmitterValue<uint>(this, Localization.MeasureTransmitterUnitHeatFlow, GetHeatFlowUnit, u => { },
-                                                        id => Helpers.GetLocalizedUnit(GPP.MeasureHeatFlowUnit, id));
+                                                        id => Helpers.GetLocalizedUnit(GPP.HeatFlow, id));
 
             m_HeatFlowTotal = new TransmitterValue<uint>(this, Localization.MeasureTransmitterTotalUnitHeatFlow, GetHeatFlowTotalUnit,
-                                                         u => { }, id => Helpers.GetLocalizedUnit(GPP.MeasureHeatFlowUnitTotal, id));
+                                                         u => { }, id => Helpers.GetLocalizedUnit(GPP.HeatTotal, id));
 
             AddItem(m_PrimaryMeasurementTaskType);
             AddItem(m_SecondaryMeasurementTaskType);
@@ -582,12 +581,12 @@ namespace LordeNo.Logic
                 // HpiGasTypeAndStandardSensor.
                 if (EFluidType.Gas == channel.Fluid.FluidType.Value)
                 {
-                    if (EHpiMode.HpiWithStandardSensor != m_MeasurementTasks.LogicSetup.GetHpiMode())
+                    if (EHpiMode.InterfaceOnly != m_MeasurementTasks.LogicSetup.GetHpiMode())
                     {
-                        return EPrimaryMeasurementTaskType.HpiGasType;
+                        return EPrimaryMeasurementTaskType.PrimaryTypeHpi;
                     }
 
-                    return EPrimaryMeasurementTaskType.HpiGasTypeAndStandardSensor;
+                    return EPrimaryMeasurementTaskType.PrimaryTypeHpiInterface;
                 }
 
                 EPrimaryResultId primaryResultId = channel.PrimaryMeasureResult.Value;
@@ -616,7 +615,7 @@ namespace LordeNo.Logic
 
                 // Only a non-mean DifferenceBetweenTwoChannels calculation qualifies. Any other
                 // calculation type, or a mean, leaves the task type NotAvailable.
-                if (calculation.CalculationType.Value != ECalculationType.DifferenceBetweenTwoChannels || calculation.IsMean.Value)
+                if (calculation.CalculationType.Value != ECalculationType.SpecialCalculation || calculation.IsMean.Value)
                 {
                     return EPrimaryMeasurementTaskType.NotAvailable;
                 }
@@ -651,8 +650,8 @@ namespace LordeNo.Logic
                 // or with other sign handling, do not count as DifferenceFromFlow.
                 if (firstSourceChannel.ChannelId.Value == physicalChannel1.ChannelId
                     && secondSourceChannel.ChannelId.Value == physicalChannel2.ChannelId
-                    && firstSourceChannel.SignHandling.Value == ESignHandlingType.AsIs
-                    && ESignHandlingType.SwappedSigns == secondSourceChannel.SignHandling.Value)
+                    && firstSourceChannel.SignHandling.Value == ESignHandlingType.KeepSign
+                    && ESignHandlingType.NegateValue == secondSourceChannel.SignHandling.Value)
                 {
                     // A NotAvailable result on the channels is accepted here too, alongside mass
                     // and volume flow. Any other shared result, such as heat flow, ends as
@@ -661,7 +660,7 @@ namespace LordeNo.Logic
                         EPrimaryResultId.MassFlow == physicalChannel1.PrimaryMeasureResult.Value ||
                         EPrimaryResultId.VolumeFlow == physicalChannel1.PrimaryMeasureResult.Value)
                     {
-                        return EPrimaryMeasurementTaskType.DifferenceFromFlow;
+                        return EPrimaryMeasurementTaskType.PrimaryTypeLeakage;
                     }
                 }
             }
@@ -739,42 +738,42 @@ namespace LordeNo.Logic
 
         private uint GetSoundSpeedUnit()
         {
-            return GetTransmitterUnit(GPP.MeasureSoundspeedUnit);
+            return GetTransmitterUnit(GPP.SoundSpeed);
         }
 
         private uint GetFlowVelocityUnit()
         {
-            return GetTransmitterUnit(GPP.MeasureFlowVelocityUnit);
+            return GetTransmitterUnit(GPP.FlowVelocity);
         }
 
         private uint GetVolumeFlowUnit()
         {
-            return GetTransmitterUnit(GPP.MeasureVolumeFlowUnit);
+            return GetTransmitterUnit(GPP.VolumeFlow);
         }
 
         private uint GetMassFlowUnit()
         {
-            return GetTransmitterUnit(GPP.MeasureMassFlowUnit);
+            return GetTransmitterUnit(GPP.MassFlow);
         }
 
         private uint GetHeatFlowUnit()
         {
-            return GetTransmitterUnit(GPP.MeasureHeatFlowUnit);
+            return GetTransmitterUnit(GPP.HeatFlow);
         }
 
         private uint GetVolumeFlowTotalUnit()
         {
-            return GetTransmitterUnit(GPP.MeasureVolumeFlowUnitTotal);
+            return GetTransmitterUnit(GPP.VolumeTotal);
         }
 
         private uint GetMassFlowTotalUnit()
         {
-            return GetTransmitterUnit(GPP.MeasureMassFlowUnitTotal);
+            return GetTransmitterUnit(GPP.MassTotal);
         }
 
         private uint GetHeatFlowTotalUnit()
         {
-            return GetTransmitterUnit(GPP.MeasureHeatFlowUnitTotal);
+            return GetTransmitterUnit(GPP.HeatTotal);
         }
 
         private uint GetTransmitterUnit(GPP gpp)
@@ -801,28 +800,28 @@ namespace LordeNo.Logic
                 default:
                     return 0;
 
-                case GPP.MeasureSoundspeedUnit:
+                case GPP.SoundSpeed:
                     return physicalChannels[0].SoundSpeedUnit.Value;
 
-                case GPP.MeasureFlowVelocityUnit:
+                case GPP.FlowVelocity:
                     return physicalChannels[0].FlowVelocityUnit.Value;
 
-                case GPP.MeasureVolumeFlowUnit:
+                case GPP.VolumeFlow:
                     return physicalChannels[0].VolumeFlowUnit.Value;
 
-                case GPP.MeasureMassFlowUnit:
+                case GPP.MassFlow:
                     return physicalChannels[0].MassFlowUnit.Value;
 
-                case GPP.MeasureHeatFlowUnit:
+                case GPP.HeatFlow:
                     return physicalChannels[0].HeatFlowUnit.Value;
 
-                case GPP.MeasureVolumeFlowUnitTotal:
+                case GPP.VolumeTotal:
                     return physicalChannels[0].VolumeFlowTotalUnit.Value;
 
-                case GPP.MeasureMassFlowUnitTotal:
+                case GPP.MassTotal:
                     return physicalChannels[0].MassFlowTotalUnit.Value;
 
-                case GPP.MeasureHeatFlowUnitTotal:
+                case GPP.HeatTotal:
                     return physicalChannels[0].HeatFlowTotalUnit.Value;
             }
         }
@@ -845,10 +844,10 @@ namespace LordeNo.Logic
             // For single-result task types the result id is fixed, so it is shown read-only.
             Rule
                 .IfRelevantAndEqualsAny(m_PrimaryMeasurementTaskType,
-                                        EPrimaryMeasurementTaskType.VolumeFlow,
-                                        EPrimaryMeasurementTaskType.MassFlow,
-                                        EPrimaryMeasurementTaskType.HeatFlow,
-                                        EPrimaryMeasurementTaskType.SpeedOfSound)
+                                        EPrimaryMeasurementTaskType.PrimaryTypeVolumeFlow,
+                                        EPrimaryMeasurementTaskType.PrimaryTypeMassFlow,
+                                        EPrimaryMeasurementTaskType.PrimaryTypeHeatFlow,
+                                        EPrimaryMeasurementTaskType.PrimaryTypeSoundspeed)
                 .SetReadOnly(m_SecondaryMeasurementTaskType);
 
             // Used by all measure
@@ -867,7 +866,7 @@ namespace LordeNo.Logic
                 .IfRelevantAndEquals(m_SecondaryMeasurementTaskType, EPrimaryResultId.MassFlow)
                 .SetRelevant(m_MassFlowUnit, m_MassFlowTotal);
             Rule
-                .IfRelevantAndEquals(m_SecondaryMeasurementTaskType, EPrimaryResultId.HeatFlow)
+                .IfRelevantAndEquals(m_SecondaryMeasurementTaskType, EPrimaryResultId.ThermalFlow)
                 .SetRelevant(m_HeatFlowUnit, m_HeatFlowTotal);
 
             // Dependance between different measurement points
@@ -931,17 +930,17 @@ namespace LordeNo.Logic
             // new one. For example, VolumeFlow -> MassFlow only pushes the new result id to the
             // points. DifferenceFromFlow -> VolumeFlow falls through and rebuilds the layout to
             // one point with no calculation.
-            if (EPrimaryMeasurementTaskType.DifferenceFromFlow != m_PrimaryMeasurementTaskType.Value)
+            if (EPrimaryMeasurementTaskType.PrimaryTypeLeakage != m_PrimaryMeasurementTaskType.Value)
             {
                 // Switch between single point task types, don't need to add points.
                 switch (m_LastMeasurementTaskType)
                 {
-                    case EPrimaryMeasurementTaskType.FlowVelocity:
-                    case EPrimaryMeasurementTaskType.VolumeFlow:
-                    case EPrimaryMeasurementTaskType.MassFlow:
-                    case EPrimaryMeasurementTaskType.HeatFlow:
-                    case EPrimaryMeasurementTaskType.HpiGasType:
-                    case EPrimaryMeasurementTaskType.HpiGasTypeAndStandardSensor:
+                    case EPrimaryMeasurementTaskType.PrimaryTypeIndividual:
+                    case EPrimaryMeasurementTaskType.PrimaryTypeVolumeFlow:
+                    case EPrimaryMeasurementTaskType.PrimaryTypeMassFlow:
+                    case EPrimaryMeasurementTaskType.PrimaryTypeHeatFlow:
+                    case EPrimaryMeasurementTaskType.PrimaryTypeHpi:
+                    case EPrimaryMeasurementTaskType.PrimaryTypeHpiInterface:
                         // Configure measuremnt points
                         SetPrimaryMeasureResultValue();
                         HandleConfigureMeasurementTaskResult(true);
@@ -950,7 +949,7 @@ namespace LordeNo.Logic
             }
 
             m_IsMeasurementTaskChanged = true;
-            if (EPrimaryMeasurementTaskType.DifferenceFromFlow != m_PrimaryMeasurementTaskType.Value)
+            if (EPrimaryMeasurementTaskType.PrimaryTypeLeakage != m_PrimaryMeasurementTaskType.Value)
             {
                 // Calculation shall be switched off
                 bool isOk = AdjustCalculationChannelCount(0);
@@ -1058,7 +1057,7 @@ namespace LordeNo.Logic
             // Every channel added here becomes a non-mean two-channel difference. This is the form
             // GetPrimaryTaskType accepts for DifferenceFromFlow.
             calculationChannelFacade.IsActive.Value = true;
-            calculationChannelFacade.Calculation.CalculationType.Value = ECalculationType.DifferenceBetweenTwoChannels;
+            calculationChannelFacade.Calculation.CalculationType.Value = ECalculationType.SpecialCalculation;
             calculationChannelFacade.Calculation.IsMean.Value = false;
             if (EPrimaryResultId.Invalid != SecondaryMeasurementTaskType.Value)
             {
@@ -1273,26 +1272,26 @@ namespace LordeNo.Logic
 
                 // Both gas task types force every measurement point to Gas, so GetIsHpiMeasure and
                 // the gas-only task types stay consistent.
-                case EPrimaryMeasurementTaskType.HpiGasTypeAndStandardSensor:
-                case EPrimaryMeasurementTaskType.HpiGasType:
+                case EPrimaryMeasurementTaskType.PrimaryTypeHpiInterface:
+                case EPrimaryMeasurementTaskType.PrimaryTypeHpi:
                     foreach (MeasurementPoint measurementPoint in m_MeasurementPoints)
                     {
                         measurementPoint.MeasurementAndFluid.SelectedFluid.FluidType.Value = EFluidType.Gas;
                     }
                     break;
 
-                case EPrimaryMeasurementTaskType.FlowVelocity:
-                case EPrimaryMeasurementTaskType.VolumeFlow:
-                case EPrimaryMeasurementTaskType.MassFlow:
-                case EPrimaryMeasurementTaskType.HeatFlow:
-                case EPrimaryMeasurementTaskType.DifferenceFromFlow:
+                case EPrimaryMeasurementTaskType.PrimaryTypeIndividual:
+                case EPrimaryMeasurementTaskType.PrimaryTypeVolumeFlow:
+                case EPrimaryMeasurementTaskType.PrimaryTypeMassFlow:
+                case EPrimaryMeasurementTaskType.PrimaryTypeHeatFlow:
+                case EPrimaryMeasurementTaskType.PrimaryTypeLeakage:
                     // Non-gas task types only reset points that are currently Gas, and they reset
                     // them to Undefined. Points already set to another fluid keep their choice.
                     foreach (MeasurementPoint measurementPoint in m_MeasurementPoints)
                     {
                         if (measurementPoint.MeasurementAndFluid.SelectedFluid.FluidType.Value == EFluidType.Gas)
                         {
-                            measurementPoint.MeasurementAndFluid.SelectedFluid.FluidType.Value = EFluidType.Undefined;
+                            measurementPoint.MeasurementAndFluid.SelectedFluid.FluidType.Value = EFluidType.Liquid;
                         }
                     }
                     break;
@@ -1306,37 +1305,37 @@ namespace LordeNo.Logic
 
         private void OnFlowVelocityUnitChanged(object sender, EventArgs e)
         {
-            UpdateTransmitterUnit(GPP.MeasureFlowVelocityUnit);
+            UpdateTransmitterUnit(GPP.FlowVelocity);
         }
 
         private void OnVolumeFlowUnitChanged(object sender, EventArgs e)
         {
-            UpdateTransmitterUnit(GPP.MeasureVolumeFlowUnit);
+            UpdateTransmitterUnit(GPP.VolumeFlow);
         }
 
         private void OnMassFlowUnitChanged(object sender, EventArgs e)
         {
-            UpdateTransmitterUnit(GPP.MeasureMassFlowUnit);
+            UpdateTransmitterUnit(GPP.MassFlow);
         }
 
         private void OnHeatFlowUnitChanged(object sender, EventArgs e)
         {
-            UpdateTransmitterUnit(GPP.MeasureHeatFlowUnit);
+            UpdateTransmitterUnit(GPP.HeatFlow);
         }
 
         private void OnVolumeFlowTotalUnitChanged(object sender, EventArgs e)
         {
-            UpdateTransmitterUnit(GPP.MeasureVolumeFlowUnitTotal);
+            UpdateTransmitterUnit(GPP.VolumeTotal);
         }
 
         private void OnMassFlowTotalUnitChanged(object sender, EventArgs e)
         {
-            UpdateTransmitterUnit(GPP.MeasureMassFlowUnitTotal);
+            UpdateTransmitterUnit(GPP.MassTotal);
         }
 
         private void OnHeatFlowTotalUnitChanged(object sender, EventArgs e)
         {
-            UpdateTransmitterUnit(GPP.MeasureHeatFlowUnitTotal);
+            UpdateTransmitterUnit(GPP.HeatTotal);
         }
 
         private void UpdateTransmitterUnit(GPP measureGpp)
@@ -1370,31 +1369,31 @@ namespace LordeNo.Logic
                 default:
                     return;
 
-                case GPP.MeasureFlowVelocityUnit:
+                case GPP.FlowVelocity:
                     measure.FlowVelocityUnit.Value = m_FlowVelocityUnit.Value;
                     return;
 
-                case GPP.MeasureVolumeFlowUnit:
+                case GPP.VolumeFlow:
                     measure.VolumeFlowUnit.Value = m_VolumeFlowUnit.Value;
                     return;
 
-                case GPP.MeasureMassFlowUnit:
+                case GPP.MassFlow:
                     measure.MassFlowUnit.Value = m_MassFlowUnit.Value;
                     return;
 
-                case GPP.MeasureHeatFlowUnit:
+                case GPP.HeatFlow:
                     measure.HeatFlowUnit.Value = m_HeatFlowUnit.Value;
                     return;
 
-                case GPP.MeasureVolumeFlowUnitTotal:
+                case GPP.VolumeTotal:
                     measure.VolumeFlowTotalUnit.Value = m_VolumeFlowTotal.Value;
                     return;
 
-                case GPP.MeasureMassFlowUnitTotal:
+                case GPP.MassTotal:
                     measure.MassFlowTotalUnit.Value = m_MassFlowTotal.Value;
                     return;
 
-                case GPP.MeasureHeatFlowUnitTotal:
+                case GPP.HeatTotal:
                     measure.HeatFlowTotalUnit.Value = m_HeatFlowTotal.Value;
                     return;
             }

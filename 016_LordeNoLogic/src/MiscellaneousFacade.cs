@@ -65,24 +65,24 @@ namespace LordeNo.Logic
     {
       get
       {
-        if ((Contracts.DataSource.EUsage.On == m_LwtDispersion.Usage.Value) ||
-            (Contracts.DataSource.EUsage.NotYet == m_LwtDispersion.Usage.Value) ||
-            (Contracts.DataSource.EUsage.On == m_WindowStretch.Usage.Value) ||
-            (Contracts.DataSource.EUsage.NotYet == m_WindowStretch.Usage.Value) ||
-            (Contracts.DataSource.EUsage.On == m_Thresholds.Usage.Value) ||
-            (Contracts.DataSource.EUsage.NotYet == m_Thresholds.Usage.Value) ||
-            (Contracts.DataSource.EUsage.On == m_SpecialMeasurementSettings.GainDamping.Value) ||
-            (Contracts.DataSource.EUsage.NotYet == m_SpecialMeasurementSettings.GainDamping.Value) ||
-            (Contracts.DataSource.EUsage.On == m_SpecialMeasurementSettings.SiCnr.Value) ||
-            (Contracts.DataSource.EUsage.NotYet == m_SpecialMeasurementSettings.SiCnr.Value) ||
-            (Contracts.DataSource.EUsage.On == m_SpecialMeasurementSettings.SoundspeedToTemperature.Value) ||
-            (Contracts.DataSource.EUsage.NotYet == m_SpecialMeasurementSettings.SoundspeedToTemperature.Value) ||
-            (Contracts.DataSource.EUsage.On == m_SpecialMeasurementSettings.TlMaxMean.Value) ||
-            (Contracts.DataSource.EUsage.NotYet == m_SpecialMeasurementSettings.TlMaxMean.Value) ||
-            (Contracts.DataSource.EUsage.On == m_SpecialMeasurementSettings.TransmitterEnergyFixedHi.Value) ||
-            (Contracts.DataSource.EUsage.NotYet == m_SpecialMeasurementSettings.TransmitterEnergyFixedHi.Value) ||
-            (Contracts.DataSource.EUsage.On == m_SpecialMeasurementSettings.WindowAdjustment.Value) ||
-            (Contracts.DataSource.EUsage.NotYet == m_SpecialMeasurementSettings.WindowAdjustment.Value))
+        if ((LordeNo.Contracts.DataSource.EUsage.On == m_LwtDispersion.Usage.Value) ||
+            (LordeNo.Contracts.DataSource.EUsage.InMeasurementAutomatic == m_LwtDispersion.Usage.Value) ||
+            (LordeNo.Contracts.DataSource.EUsage.On == m_WindowStretch.Usage.Value) ||
+            (LordeNo.Contracts.DataSource.EUsage.InMeasurementAutomatic == m_WindowStretch.Usage.Value) ||
+            (LordeNo.Contracts.DataSource.EUsage.On == m_Thresholds.Usage.Value) ||
+            (LordeNo.Contracts.DataSource.EUsage.InMeasurementAutomatic == m_Thresholds.Usage.Value) ||
+            (LordeNo.Contracts.DataSource.EUsage.On == m_SpecialMeasurementSettings.GainDamping.Value) ||
+            (LordeNo.Contracts.DataSource.EUsage.InMeasurementAutomatic == m_SpecialMeasurementSettings.GainDamping.Value) ||
+            (LordeNo.Contracts.DataSource.EUsage.On == m_SpecialMeasurementSettings.SiCnr.Value) ||
+            (LordeNo.Contracts.DataSource.EUsage.InMeasurementAutomatic == m_SpecialMeasurementSettings.SiCnr.Value) ||
+            (LordeNo.Contracts.DataSource.EUsage.On == m_SpecialMeasurementSettings.SoundspeedToTemperature.Value) ||
+            (LordeNo.Contracts.DataSource.EUsage.InMeasurementAutomatic == m_SpecialMeasurementSettings.SoundspeedToTemperature.Value) ||
+            (LordeNo.Contracts.DataSource.EUsage.On == m_SpecialMeasurementSettings.TlMaxMean.Value) ||
+            (LordeNo.Contracts.DataSource.EUsage.InMeasurementAutomatic == m_SpecialMeasurementSettings.TlMaxMean.Value) ||
+            (LordeNo.Contracts.DataSource.EUsage.On == m_SpecialMeasurementSettings.TransmitterEnergyFixedHi.Value) ||
+            (LordeNo.Contracts.DataSource.EUsage.InMeasurementAutomatic == m_SpecialMeasurementSettings.TransmitterEnergyFixedHi.Value) ||
+            (LordeNo.Contracts.DataSource.EUsage.On == m_SpecialMeasurementSettings.WindowAdjustment.Value) ||
+            (LordeNo.Contracts.DataSource.EUsage.InMeasurementAutomatic == m_SpecialMeasurementSettings.WindowAdjustment.Value))
         {
           return true;
         }
@@ -165,10 +165,10 @@ namespace LordeNo.Logic
       var windowStretchProxies = proxies.Select(p => p.WindowStretch);
       var lwtDispersionProxies = proxies.Select(p => p.LwtDispersion);
 
-      var specialMeasurementSetupInfo = new LocalizationInfo(() => Localization.UI.UI.SetupViewSpecialMeasurementSetupsHeader);
-      var thresholdsUsageInfo = new LocalizationInfo(() => Localization.Setup.Setup.ThresholdsUsage);
-      var windowStretchUsageInfo = new LocalizationInfo(() => Localization.Setup.Setup.WindowStretchUsage);
-      var lwtDispersionUsageInfo = new LocalizationInfo(() => Localization.Setup.Setup.LwtDispersionUsage);
+      var specialMeasurementSetupInfo = new LocalizationInfo(() => LordeNo.Localization.UI.UI.SetupViewSpecialMeasurementSetupsHeader);
+      var thresholdsUsageInfo = new LocalizationInfo(() => LordeNo.Localization.Setup.Setup.ThresholdsUsage);
+      var windowStretchUsageInfo = new LocalizationInfo(() => LordeNo.Localization.Setup.Setup.WindowStretchUsage);
+      var lwtDispersionUsageInfo = new LocalizationInfo(() => LordeNo.Localization.Setup.Setup.LwtDispersionUsage);
 
       m_SpecialMeasurementSettings = new SpecialMeasurementFacade(this, specialMeasurementSetupInfo, specialMeasurementProxies);
       m_Thresholds = new SignalThresholdsFacade(this, thresholdsUsageInfo, thresholdsProxies);

@@ -1,6 +1,5 @@
 #region Using Directives
 
-using LordeNo.Contracts.Core;
 using LordeNo.Contracts.DataSource;
 
 using System.Collections.Generic;
@@ -145,7 +144,7 @@ namespace LordeNo.Logic
     private void AddAllRules()
     {
       // All items depend on usage
-      this.Rule.IfRelevantAndEquals(Usage, EUsage.OnlyDiagnostic)
+      this.Rule.IfRelevantAndEquals(Usage, EUsage.InMeasurementAutomatic)
         .SetRelevant(ThresholdAbsolute, ThresholdRelative);
     } // AddAllRules
 

@@ -65,12 +65,12 @@ namespace LordeNo.Logic
 			// linkage already exists in the container; the paired heat flow rule is only added
 			// when it was found.
 			m_MeasuredByInputFluidTemperature = null;
-			if (EInputLinkageType.LinkAuxTemperature1 == type)
+			if (EInputLinkageType.PTX_ == type)
 			{
 				// The lookup sees only linkages added before this one, so the fluid temperature
 				// linkage must be created ahead of the aux temperature linkage for the pairing to
 				// work.
-				ILogicInputLinkage logicInputLinkage = container.InputLinkages.FirstOrDefault((ILogicInputLinkage l) => l.Type == EInputLinkageType.LinkTemperature);
+				ILogicInputLinkage logicInputLinkage = container.InputLinkages.FirstOrDefault((ILogicInputLinkage l) => l.Type == EInputLinkageType.PTF_);
 				if (logicInputLinkage != null)
 				{
 					m_MeasuredByInputFluidTemperature = logicInputLinkage.MeasuredByInput;
@@ -97,39 +97,39 @@ namespace LordeNo.Logic
 			    .SetRelevant(MeasuredByInput);
 			Rule.IfRelevantAndEquals(MeasuredByInput, InputLinkages.FieldBus)
 			    .And.IfRelevantAndFalse(m_FieldbusSettings.IsInputsViaFieldbusEnabled)
-			    .SetError(() => Localization.UI.UI.SetupViewToolTipErrorActiveLinkBusEnabledRule, MeasuredByInput);
+			    .SetError(() => LordeNo.Localization.UI.UI.SetupViewToolTipErrorActiveLinkBusEnabledRule, MeasuredByInput);
 			// A fieldbus link under HART is only accepted when the bus mode is HART_PV; the
 			// fieldbus type is read once here, so a later change of type needs the rules rebuilt.
 			Rule.IfRelevantAndEquals(MeasuredByInput, InputLinkages.FieldBus)
-			    .And.IfConstantlyTrue(m_FieldbusSettings.FieldBusType == EFieldbusType.HART)
-			    .And.IfRelevantAndEqualsNot(m_FieldbusSettings.BusMode, EBusMode.HART_PV)
-			    .SetError(() => Localization.UI.UI.SetupViewToolTipErrorActiveLinkHartBusRule, MeasuredByInput);
-			Rule.IfRelevantAndEquals(m_PrimaryMeasure, EPrimaryResultId.HPI_HeatFlow)
-			    .And.IfConstantlyTrue(Type == EInputLinkageType.LinkTemperature || EInputLinkageType.LinkAuxTemperature1 == Type)
+			    .And.IfConstantlyTrue(m_FieldbusSettings.FieldBusType == EFieldbusType.Hart)
+			    .And.IfRelevantAndEqualsNot(m_FieldbusSettings.BusMode, EBusMode.AsCurrentLoop)
+			    .SetError(() => LordeNo.Localization.UI.UI.SetupViewToolTipErrorActiveLinkHartBusRule, MeasuredByInput);
+			Rule.IfRelevantAndEquals(m_PrimaryMeasure, EPrimaryResultId.ThermalFlow)
+			    .And.IfConstantlyTrue(Type == EInputLinkageType.PTF_ || EInputLinkageType.PTX_ == Type)
 			    .And.IfIrrelevantOrEmptyString(m_MeasuredByInput)
-			    .SetError(() => Localization.UI.UI.SetupViewToolTipErrorActiveLinkHeatFlowMeasureRule, IsEnabled, MeasuredByInput);
+			    .SetError(() => LordeNo.Localization.UI.UI.SetupViewToolTipErrorActiveLinkHeatFlowMeasureRule, IsEnabled, MeasuredByInput);
 			if (m_MeasuredByInputFluidTemperature != null)
 			{
 				// Heat flow needs at least one measured temperature: fluid and aux temperature may
 				// not both be fixed values.
-				Rule.IfRelevantAndEquals(m_PrimaryMeasure, EPrimaryResultId.HPI_HeatFlow)
-				    .And.IfConstantlyTrue(Type == EInputLinkageType.LinkTemperature || EInputLinkageType.LinkAuxTemperature1 == Type)
+				Rule.IfRelevantAndEquals(m_PrimaryMeasure, EPrimaryResultId.ThermalFlow)
+				    .And.IfConstantlyTrue(Type == EInputLinkageType.PTF_ || EInputLinkageType.PTX_ == Type)
 				    .And.IfRelevantAndEquals(m_MeasuredByInput, InputLinkages.FixedValue)
 				    .And.IfRelevantAndEquals(m_MeasuredByInputFluidTemperature, InputLinkages.FixedValue)
-				    .SetError(() => Localization.UI.UI.SetupViewToolTipErrorActiveLinkHeatFlowMeasureRule, m_MeasuredByInput, m_MeasuredByInputFluidTemperature);
+				    .SetError(() => LordeNo.Localization.UI.UI.SetupViewToolTipErrorActiveLinkHeatFlowMeasureRule, m_MeasuredByInput, m_MeasuredByInputFluidTemperature);
 			}
-			Rule.IfConstantlyTrue(Type == EInputLinkageType.LinkFluidSelection)
-			    .And.IfRelevantAndEquals(m_FluidSelectionMode, EFluidSelectionMode.DigitalInput)
+			Rule.IfConstantlyTrue(Type == EInputLinkageType.FluidSelector)
+			    .And.IfRelevantAndEquals(m_FluidSelectionMode, EFluidSelectionMode.ExternalSelection)
 			    .And.IfIrrelevantOrEmptyString(MeasuredByInput)
-			    .SetError(() => Localization.UI.UI.SetupViewToolTipErrorActiveLinkFluidSelectionRule, MeasuredByInput, IsEnabled);
-			if (Type == EInputLinkageType.LinkTemperature)
+			    .SetError(() => LordeNo.Localization.UI.UI.SetupViewToolTipErrorActiveLinkFluidSelectionRule, MeasuredByInput, IsEnabled);
+			if (Type == EInputLinkageType.PTF_)
 			{
 				// Watch makes the rule re-run when fluid selection mode or enabled state changes,
 				// since the fluid check is a method and not a watched value.
 				Rule.IfRelevantAndTrue(m_FluidFacade.FluidDescriptor, FluidNeedsFluidTemperature)
 				    .And.IfIrrelevantOrEmptyString(m_MeasuredByInput)
 				    .And.Watch(m_FluidSelectionMode, m_IsEnabled)
-				    .SetError(() => Localization.UI.UI.SetupViewToolTipErrorActiveLinkAnalyticsOrHpiFluidRule, m_IsEnabled, m_MeasuredByInput, m_FluidFacade.FluidDescriptor);
+				    .SetError(() => LordeNo.Localization.UI.UI.SetupViewToolTipErrorActiveLinkAnalyticsOrHpiFluidRule, m_IsEnabled, m_MeasuredByInput, m_FluidFacade.FluidDescriptor);
 			}
 			// An enabled link to a process input that is not active is an error, checked against
 			// every process input by name.
@@ -138,7 +138,7 @@ namespace LordeNo.Logic
 				Rule.IfRelevantAndFalse(input.IsActive)
 				    .And.IfRelevantAndTrue(IsEnabled)
 				    .And.IfRelevantAndEquals(MeasuredByInput, input.Name)
-				    .SetError(() => Localization.UI.UI.SetupViewToolTipErrorActiveLinkRule, input.IsActive, MeasuredByInput);
+				    .SetError(() => LordeNo.Localization.UI.UI.SetupViewToolTipErrorActiveLinkRule, input.IsActive, MeasuredByInput);
 			}
 
 			// Inputs with a trigger must measure a quantity that fits this linkage type, for
@@ -149,7 +149,7 @@ namespace LordeNo.Logic
 				    .And.IfRelevantAndTrue(IsEnabled)
 				    .And.IfRelevantAndEquals(MeasuredByInput, input.Name)
 				    .And.IfRelevantAndEqualsNone(input.Measure, GetLinkageGPP())
-				    .SetError(() => Localization.UI.UI.SetupViewToolTipErrorCorrectMeasureLinkRule, input.Measure, MeasuredByInput);
+				    .SetError(() => LordeNo.Localization.UI.UI.SetupViewToolTipErrorCorrectMeasureLinkRule, input.Measure, MeasuredByInput);
 			}
 			base.AddRules();
 		}
@@ -189,22 +189,22 @@ namespace LordeNo.Logic
 			EInputLinkageType inputLinkageType = Type;
 			switch (inputLinkageType)
 			{
-				case EInputLinkageType.LinkPressure:
-				case EInputLinkageType.LinkAuxPressure1:
-					return new GPP[] { GPP.ContentPressure };
-				case EInputLinkageType.LinkTemperature:
-				case EInputLinkageType.LinkAuxTemperature1:
-					return new GPP[] { GPP.ContentTemperature };
-				case EInputLinkageType.LinkDensity:
+				case EInputLinkageType.PPF_:
+				case EInputLinkageType.PPX_:
+					return new GPP[] { GPP.Pressure };
+				case EInputLinkageType.PTF_:
+				case EInputLinkageType.PTX_:
+					return new GPP[] { GPP.Temperature };
+				case EInputLinkageType.PROH:
 					return new GPP[] { GPP.Density };
-				case EInputLinkageType.LinkKinematicViscosity:
-					return new GPP[] { GPP.KinematicViscosity };
-				case EInputLinkageType.LinkDynamicViscosity:
-					return new GPP[] { GPP.DynamicViscosity };
-				case EInputLinkageType.LinkCompressiblityFactor:
-					return new GPP[] { GPP.CompressibilityCoeff };
-				case EInputLinkageType.LinkFluidSelection:
-					return new GPP[] { GPP.ContentFluidSelector };
+				case EInputLinkageType.PVK_:
+					return new GPP[] { GPP.ViscosityKIN };
+				case EInputLinkageType.PVD_:
+					return new GPP[] { GPP.ViscosityDYN };
+				case EInputLinkageType.PGCF:
+					return new GPP[] { GPP.GasCompFactor };
+				case EInputLinkageType.FluidSelector:
+					return new GPP[] { GPP.FluidIndex };
 				default:
 					return (from p in Enum.GetValues(typeof(GPP)).OfType<GPP>() select p).ToArray();
 			}

@@ -88,8 +88,8 @@ namespace LordeNo.Logic
     private bool MaxIrrelevantCondition()
     {
       var clampOn = m_LogicOutput.ProcessOutputKind == EProcessOutputType.ClampOn;
-      var freq = m_LogicOutput.ProcessOutputKind == EProcessOutputType.Pulse;
-      var takeAsTotalizer = m_LogicOutput.Source.TakeStatus.Value == EProcessOutputSourceTakeStatus.AsTotalizer;
+      var freq = m_LogicOutput.ProcessOutputKind == EProcessOutputType.Frequency;
+      var takeAsTotalizer = m_LogicOutput.Source.TakeStatus.Value == EProcessOutputSourceTakeStatus.OutputSourceTakeValue;
       var takeStatusRelevant = !m_LogicOutput.Source.TakeStatus.IsIrrelevant;
       var sourceCategory = m_LogicOutput.Source.SourceCategory.Value == ESourceCategory.Analytics;
       var process = !m_IsActive.Value;
@@ -109,8 +109,8 @@ namespace LordeNo.Logic
     private bool MinIrrelevantCondition()
     {
       var clampOn = m_LogicOutput.ProcessOutputKind == EProcessOutputType.ClampOn;
-      var freq = m_LogicOutput.ProcessOutputKind == EProcessOutputType.Pulse;
-      var takeAsTotalizer = m_LogicOutput.Source.TakeStatus.Value == EProcessOutputSourceTakeStatus.AsTotalizer;
+      var freq = m_LogicOutput.ProcessOutputKind == EProcessOutputType.Frequency;
+      var takeAsTotalizer = m_LogicOutput.Source.TakeStatus.Value == EProcessOutputSourceTakeStatus.OutputSourceTakeValue;
       var combiModeRelevant = !CombiMode.IsIrrelevant;
       var process = !m_IsActive.Value;
 
@@ -136,21 +136,21 @@ namespace LordeNo.Logic
         SetIrrelevant(OutputMin);
         
 
-      Rule.IfRelevantAndTrue(m_IsActive).And.IfRelevantAndEquals(m_LogicOutput.Source.TakeStatus, EProcessOutputSourceTakeStatus.AsAnalog).
+      Rule.IfRelevantAndTrue(m_IsActive).And.IfRelevantAndEquals(m_LogicOutput.Source.TakeStatus, EProcessOutputSourceTakeStatus.OutputSourceTakeValue).
         SetRelevant(ErrorMode);
 
-      Rule.IfRelevantAndTrue(m_IsActive).And.IfRelevantAndEquals(ErrorMode, EErrorModeType.OutputError).And.IfRelevantAndEquals(m_LogicOutput.Source.TakeStatus, EProcessOutputSourceTakeStatus.AsAnalog).
+      Rule.IfRelevantAndTrue(m_IsActive).And.IfRelevantAndEquals(ErrorMode, EErrorModeType.ErrorOutput).And.IfRelevantAndEquals(m_LogicOutput.Source.TakeStatus, EProcessOutputSourceTakeStatus.OutputSourceTakeValue).
         SetRelevant(OutputError);
 
-      Rule.IfRelevantAndTrue(m_IsActive).And.IfRelevantAndEquals(m_LogicOutput.Source.TakeStatus, EProcessOutputSourceTakeStatus.AsAnalog).
+      Rule.IfRelevantAndTrue(m_IsActive).And.IfRelevantAndEquals(m_LogicOutput.Source.TakeStatus, EProcessOutputSourceTakeStatus.OutputSourceTakeValue).
         SetRelevant(SourceMin);
 
-      Rule.IfRelevantAndTrue(m_IsActive).And.IfRelevantAndEquals(m_LogicOutput.Source.TakeStatus, EProcessOutputSourceTakeStatus.AsAnalog).
+      Rule.IfRelevantAndTrue(m_IsActive).And.IfRelevantAndEquals(m_LogicOutput.Source.TakeStatus, EProcessOutputSourceTakeStatus.OutputSourceTakeValue).
         SetRelevant(SourceMax);
 
       // Taking the absolute value only matters when the source range can be negative, that is,
       // when its lower bound is below zero.
-      Rule.IfRelevantAndTrue(m_IsActive).And.IfRelevantAndEquals(m_LogicOutput.Source.TakeStatus, EProcessOutputSourceTakeStatus.AsAnalog).And.IfRelevantAndTrue(SourceMin, src => src.HasMinMaxValues && src.MinValue < 0).
+      Rule.IfRelevantAndTrue(m_IsActive).And.IfRelevantAndEquals(m_LogicOutput.Source.TakeStatus, EProcessOutputSourceTakeStatus.OutputSourceTakeValue).And.IfRelevantAndTrue(SourceMin, src => src.HasMinMaxValues && src.MinValue < 0).
         SetRelevant(TakeAbsoluteSourceValue);
 
       // change units globally
@@ -189,7 +189,7 @@ namespace LordeNo.Logic
       return res;
     }
     /// <summary>
-    /// Difference sources use the bounds of GPP.Unknown instead of those of their mapped GPP.
+    /// Difference sources use the bounds of GPP.Undef instead of those of their mapped GPP.
     /// </summary>
     private IMinMaxContainer<double> GetMinMaxBoundsFromGPP()
     {
@@ -200,7 +200,7 @@ namespace LordeNo.Logic
       var gpp = LordeNo.Definitions.ColConversions.GetGPPIdFromRID(name);
       var difference = LordeNo.Definitions.ColConversions.IsDifferenceRid(name);
      
-      return m_BoundProvider.GetBounds(difference? GPP.Unknown : gpp);
+      return m_BoundProvider.GetBounds(difference? GPP.Undef : gpp);
     }
     private IMinMaxContainer<double> GetPulsesMinMaxBoundsFromGPP()
     {
@@ -212,7 +212,7 @@ namespace LordeNo.Logic
       var difference = LordeNo.Definitions.ColConversions.IsDifferenceRid(name);
 
       // ForOffsets adapts the bounds for use as offset (difference) values.
-      return m_BoundProvider.GetBounds(difference ? GPP.Unknown : gpp).ForOffsets<double>();
+      return m_BoundProvider.GetBounds(difference ? GPP.Undef : gpp).ForOffsets<double>();
     }
     private IUnit GetSourceUnit()
     {
@@ -293,7 +293,7 @@ namespace LordeNo.Logic
     private void SetOutputErrorDependsOnErrorMode(double value)
     {
       // if ErrorMode is SwitchOff it may break some constraints. Setter should be empty 
-      if (m_ErrorMode.Value != EErrorModeType.OutputError)
+      if (m_ErrorMode.Value != EErrorModeType.ErrorOutput)
         return;
       m_ProcessOutput.ScalingPhysicalErrorPer.Value = value * 100 / m_ProcessOutput.DevicePin.NominalEnd;
     }

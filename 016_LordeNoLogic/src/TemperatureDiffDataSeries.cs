@@ -12,7 +12,7 @@ namespace LordeNo.Logic
     /// </summary>
     internal class TemperatureDiffDataSeries : DerivedDataSeriesBase
     {
-        public const ELoggerCol LoggerCol = ELoggerCol.DiffMedTempNom;
+        public const ELoggerCol LoggerCol = ELoggerCol.TemperatureDiff;
         private readonly int m_TemperatureSupplySourceSeriesId;
         private readonly int m_TemperatureReturnSourceSeriesId;
 
@@ -24,7 +24,7 @@ namespace LordeNo.Logic
             Channel = channel;
             LoggerColId = LoggerCol;
             GPP = Definitions.ColConversions.GetGPPIdFromRID(Definitions.ColConversions.GetRIDFromLoggerCol(LoggerColId));
-            NameExtension = ESeriesNameExtension.NoExtension;
+            NameExtension = ESeriesNameExtension.None;
             m_TemperatureSupplySourceSeriesId = supplySourceSeriesId;
             m_TemperatureReturnSourceSeriesId = returnSourceSeriesId;
             IsDifferenceSeries = true;

@@ -1,14 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using LordeNo.Contracts.Configuration;
 using LordeNo.Contracts.DataProvider;
 using LordeNo.Contracts.Logic;
-using LordeNo.Definitions.ConfigurationSections;
 using LordeNo.Logic.Contracts;
 using LordeNo.Logic.Models.Setup;
 using LordeNo.Logic.Models.Setup.Common;
-using LordeNo.Logic.RuleSystem.Common;
 using GardeVik.Tools.TraceLog;
 
 namespace LordeNo.Logic
@@ -601,6 +598,15 @@ namespace LordeNo.Logic
                     m_ContainerMatch.ChildContainerAdded(this, childContainer);
                 }
             }
+        }
+
+        /// <summary>
+        /// For child containers held through their contract interface; they must be transmitter
+        /// items.
+        /// </summary>
+        protected void AddItem(IEditState item)
+        {
+            AddItem((ITransmitterItem)item);
         }
 
         protected void FireErrorMessagesChanged(object sender, EventArgs eventArgs)

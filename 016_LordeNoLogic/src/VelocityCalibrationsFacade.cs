@@ -3,7 +3,6 @@ namespace LordeNo.Logic
   using System.Collections.Generic;
   using System.Collections.ObjectModel;
   using System.Linq;
-  using LordeNo.Contracts.Configuration;
   using LordeNo.Contracts.DataSource;
   using LordeNo.Contracts.Logic;
   using LordeNo.Logic.Contracts;
@@ -164,7 +163,7 @@ namespace LordeNo.Logic
       foreach (var weightingFactor in WeightingFactors)
       {
         Rule
-            .IfRelevantAndEquals(WeightingFactorUsage, EUsage.Enabled)
+            .IfRelevantAndEquals(WeightingFactorUsage, EUsage.On)
             .SetRelevant(weightingFactor.Factor);
       }
 
@@ -172,7 +171,7 @@ namespace LordeNo.Logic
       foreach (var pipeCalibration in m_PipeCalibrations)
       {
         Rule
-            .IfRelevantAndEquals(LwtPipeCalibrationUsage, EUsage.Enabled)
+            .IfRelevantAndEquals(LwtPipeCalibrationUsage, EUsage.On)
             .SetRelevant(pipeCalibration.Factor, pipeCalibration.PipeWallCalibrationMaterial);
       }
     }

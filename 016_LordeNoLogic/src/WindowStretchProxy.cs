@@ -42,10 +42,10 @@ namespace LordeNo.Logic
 
         private void Initialize(IWindowCorrection windowCorrection)
         {
-            Usage = new UsageTransmitterValue(this, Localization.Setup.Setup.CommonUsage,
+            Usage = new UsageTransmitterValue(this, Localization.CommonUsage,
                                               windowCorrection.Usage);
-            Factor = new TransmitterValue(this, Localization.Setup.Setup.WindowStretchFactor,
-                                          windowCorrection.Factor, () => m_UnitSelector.GetUnit(GPP.P0));
+            Factor = new TransmitterValue(this, Localization.WindowStretchFactor,
+                                          windowCorrection.Factor, () => m_UnitSelector.GetUnit(GPP.Percent));
 
             AddItem(Usage);
             AddItem(Factor);

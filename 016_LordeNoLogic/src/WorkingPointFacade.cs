@@ -5,7 +5,6 @@ using System;
 using LordeNo.Localization;
 using System.Collections.Generic;
 using System.Diagnostics;
-using LordeNo.Logic.Calculation.Contracts;
 using GardeVik.Tools.TraceLog;
 using LordeNo.Contracts.DataSource;
 using LordeNo.Logic;
@@ -138,9 +137,9 @@ namespace LordeNo.Logic
                     return null;
                 }
 
-                // This user check comes before the switch. When the result maps to GPP.Position1,
+                // This user check comes before the switch. When the result maps to GPP.UserValue,
                 // the user value wins over any specific mapping below.
-                if (GPP.Position1 == Units.GetAnalyticsGPP(analyticMeasureResult.Value))
+                if (GPP.UserValue == Units.GetAnalyticsGPP(analyticMeasureResult.Value))
                 {
                     return AnalyticsUser;
                 }
@@ -148,20 +147,20 @@ namespace LordeNo.Logic
                 switch (analyticMeasureResult.Value)
                 {
                     // Uge and Gec share the concentration value.
-                    case EAnalyticResult.Uge:
-                    case EAnalyticResult.Gec:
+                    case EAnalyticResult.UserValue:
+                    case EAnalyticResult.ConcentrationSolution:
                         return AnalyticsConcentration;
-                    case EAnalyticResult.Mas:
+                    case EAnalyticResult.FractionMass:
                         return AnalyticsFractionMass;
-                    case EAnalyticResult.Mol:
+                    case EAnalyticResult.FractionMol:
                         return AnalyticsFractionMol;
-                    case EAnalyticResult.Gev:
+                    case EAnalyticResult.FractionVolume:
                         return AnalyticsFractionVolume;
-                    case EAnalyticResult.Den:
+                    case EAnalyticResult.Density:
                         return AnalyticsDensity;
-                    case EAnalyticResult.DeN:
+                    case EAnalyticResult.NormDensity:
                         return AnalyticsNormDensity;
-                    case EAnalyticResult.Snd:
+                    case EAnalyticResult.NormSoundSpeed:
                         return AnalyticsSoundSpeed;
                     // Any result not listed above, including values added to EAnalyticResult
                     // later, falls back to the global analytics value.
@@ -252,7 +251,7 @@ namespace LordeNo.Logic
         private bool FluidIsKnownOrUser(ITransmitterValue<ushort> descriptor)
         {
             var category = MediaLibraries.Constants.Descriptor.GetMediumCategory(descriptor.Value);
-            return !(category == EMediumCategory.NONE || category == EMediumCategory.Hydrocarbon);
+            return !(category == EMediumCategory.Other || category == EMediumCategory.Unknown);
         }
 
         /// <summary>

@@ -30,13 +30,13 @@ namespace LordeNo.Logic.Calculation
             m_AllPDRs = new List<PDRMapping>();
             // Built once from all path-difference definitions. Each PDR is paired with the PM and
             // PDA definitions that share its SourceLoggerCol.
-            foreach(SPathDifferenceDefinition pdr in PathDifferences.AvailablePathDifferences.Where(oneElem => oneElem.Type == EPathDifferenceType.PDR))
+            foreach(SPathDifferenceDefinition pdr in PathDifferences.AvailablePathDifferences.Where(oneElem => oneElem.Type == EPathDifferenceType.Relative))
             {
                 m_AllPDRs.Add(new PDRMapping()
                 {
                     PDR = pdr,
-                    PM = PathDifferences.AvailablePathDifferences.FirstOrDefault(oneElem => ( oneElem.Type == EPathDifferenceType.PM && oneElem.SourceLoggerCol == pdr.SourceLoggerCol )),
-                    PDA = PathDifferences.AvailablePathDifferences.FirstOrDefault(oneElem => ( oneElem.Type == EPathDifferenceType.PDA && oneElem.SourceLoggerCol == pdr.SourceLoggerCol ))
+                    PM = PathDifferences.AvailablePathDifferences.FirstOrDefault(oneElem => ( oneElem.Type == EPathDifferenceType.Mean && oneElem.SourceLoggerCol == pdr.SourceLoggerCol )),
+                    PDA = PathDifferences.AvailablePathDifferences.FirstOrDefault(oneElem => ( oneElem.Type == EPathDifferenceType.Absolute && oneElem.SourceLoggerCol == pdr.SourceLoggerCol ))
                 });
             }
         }
@@ -76,7 +76,7 @@ namespace LordeNo.Logic.Calculation
                 if(!dataSeriesForStatistics.Any(oneElem => (oneElem.LoggerColId == series.LoggerColId) && (oneElem.Channel.ChannelID == series.Channel.ChannelID)))
                 {
                     //if series is not part of dataSeriesForStatistics (previously calculated statistics) maybe we can calculate
-                    if(series.Channel.ChannelType != EChannelType.Derived)
+                    if(series.Channel.ChannelType != EChannelType.Calculation)
                     {
                         continue;
                     }
@@ -117,7 +117,7 @@ namespace LordeNo.Logic.Calculation
                                              double total = 0;
                                              foreach(IDataPoint point in pointsWithinTime)
                                              {
-                                                 if(point.States[id] == ELogValueState.Ok)
+                                                 if(point.States[id] == ELogValueState.Valid)
                                                  {
                                                      double value = point.Values[id];
                                                      ++statistic.ValidPoints;
@@ -144,7 +144,7 @@ namespace LordeNo.Logic.Calculation
                                                  double totalVar = 0;
                                                  foreach(IDataPoint point in pointsWithinTime)
                                                  {
-                                                     if(point.States[id] == ELogValueState.Ok)
+                                                     if(point.States[id] == ELogValueState.Valid)
                                                      {
                                                          double diffTemp = point.Values[id] - statistic.Mean;
                                                          totalVar += diffTemp * diffTemp;
@@ -280,16 +280,16 @@ namespace LordeNo.Logic.Calculation
             IEnumerable<IDataPoint> dataPoints = m_LogicDataSet.Points;
             int firstIndex = startIndex;
             int lastIndex = endIndex;
-            while(firstIndex < endIndex && dataPoints.ElementAt(firstIndex).States[id] != ELogValueState.Ok)
+            while(firstIndex < endIndex && dataPoints.ElementAt(firstIndex).States[id] != ELogValueState.Valid)
             {
                 ++firstIndex;
             }
-            while(dataPoints.ElementAt(lastIndex).States[id] != ELogValueState.Ok && lastIndex > firstIndex)
+            while(dataPoints.ElementAt(lastIndex).States[id] != ELogValueState.Valid && lastIndex > firstIndex)
             {
                 --lastIndex;
             }
             // Returns NaN when no valid endpoint was found.
-            if(dataPoints.ElementAt(firstIndex).States[id] != ELogValueState.Ok || dataPoints.ElementAt(lastIndex).States[id] != ELogValueState.Ok)
+            if(dataPoints.ElementAt(firstIndex).States[id] != ELogValueState.Valid || dataPoints.ElementAt(lastIndex).States[id] != ELogValueState.Valid)
             {
                 //single point or no valid point
                 return Double.NaN;

@@ -2,7 +2,6 @@ using System.Linq;
 using LordeNo.Contracts.Logic;
 using LordeNo.Definitions;
 using static LordeNo.Definitions.Excel;
-using LordeNo.Logic.Common.Report;
 
 namespace LordeNo.Logic.Report
 {

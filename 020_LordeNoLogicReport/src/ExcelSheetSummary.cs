@@ -82,8 +82,8 @@ namespace LordeNo.Logic.Report
             // depends on which values were logged.
             if (DataSet.Series.FirstOrDefault(s => s.LoggerColId == columnId) != null)
             {
-                var description = columnId.GetRIDFromLoggerCol();
-                WriteTableProperty(row, Col.A, m_DiagPropWidth, description.GetDescriptionFromRID());
+                var description = ColConversions.GetRIDFromLoggerCol(columnId);
+                WriteTableProperty(row, Col.A, m_DiagPropWidth, Localizator.GetDescriptionFromRID(description));
 
                 foreach (var channelId in LogicSetup.AllActivePhysicalChannelNames)
                 {
@@ -104,7 +104,7 @@ namespace LordeNo.Logic.Report
                             WriteTableNumberCell(row, (Col)(m_DiagPropWidth + m_DiagUnitWidth + this.ChannelIndexes[channelId] * m_DiagChanWidth), m_DiagChanWidth, series, unit, stat.Mean, false, cellFormat);
                             // The unit cell is rewritten for every channel that has statistics;
                             // the last such channel's unit is the one shown.
-                            this.WriteTablePropertyCentered(row, (Col)m_DiagPropWidth, m_DiagUnitWidth, unit.GetGPPUnit());
+                            this.WriteTablePropertyCentered(row, (Col)m_DiagPropWidth, m_DiagUnitWidth, Localizator.GetGPPUnit(unit));
                         }
                     }
                 }
@@ -120,14 +120,14 @@ namespace LordeNo.Logic.Report
                     // not-available text, so it stays visible when no matching path difference or
                     // statistic is found.
                     this.WriteTablePropertyCentered(row - 1, pathDiffCol, m_DiagChanWidth, ReportResources.ReportNA);
-                    var diffType = EPathDifferenceType.Xpr;
+                    var diffType = EPathDifferenceType.Absolute;
 
                     // Gain rows are compared by transducer gain difference; every other diagnostic
                     // uses the Xpr type.
-                    if (columnId == ELoggerCol.GainCh1
+                    if (columnId == ELoggerCol.Gain
                         || columnId == ELoggerCol.Gain)
                     {
-                        diffType = EPathDifferenceType.TransducerGain;
+                        diffType = EPathDifferenceType.Absolute;
                     }
 
                     if (PathDifferences.AvailablePathDifferences.Any(oneElem => oneElem.Type == diffType && oneElem.SourceLoggerCol == columnId))
@@ -135,7 +135,7 @@ namespace LordeNo.Logic.Report
                         var pathDef = PathDifferences.AvailablePathDifferences.First(oneElem => oneElem.Type == diffType && oneElem.SourceLoggerCol == columnId);
 
                         // path difference for the selected column
-                        var pathSeries = DataSet.Series.FirstOrDefault(s => s.Channel.ChannelType == EChannelType.UltraSonic && s.LoggerColId == pathDef.PathDiffLoggerCol);
+                        var pathSeries = DataSet.Series.FirstOrDefault(s => s.Channel.ChannelType == EChannelType.Physical && s.LoggerColId == pathDef.PathDiffLoggerCol);
 
                         if (pathSeries != null)
                         {
@@ -148,12 +148,12 @@ namespace LordeNo.Logic.Report
                                 // For the Ch2/Ch1 gain difference, the colour comes from the mean
                                 // of the Ch2 gain series, not from the difference itself; with no
                                 // Ch2 statistics the cell stays uncoloured.
-                                if (pathDef.PathDiffLoggerCol == ELoggerCol.GainCh2Ch1Difference)
+                                if (pathDef.PathDiffLoggerCol == ELoggerCol.PDAGain)
                                 {
 
                                     // get gain Ch2 series
-                                    var baseSeriesStat = m_Statistics.FirstOrDefault(oneElem => oneElem.Series.LoggerColId == ELoggerCol.GainCh2 && oneElem.Series.Channel.ChannelID == pathSeries.Channel.ChannelID);
-                                    var baseSeries = DataSet.Series.FirstOrDefault(s => s.Channel.ChannelType == EChannelType.UltraSonic && s.LoggerColId == ELoggerCol.GainCh2);
+                                    var baseSeriesStat = m_Statistics.FirstOrDefault(oneElem => oneElem.Series.LoggerColId == ELoggerCol.Gain && oneElem.Series.Channel.ChannelID == pathSeries.Channel.ChannelID);
+                                    var baseSeries = DataSet.Series.FirstOrDefault(s => s.Channel.ChannelType == EChannelType.Physical && s.LoggerColId == ELoggerCol.Gain);
 
                                     cellFormat = QualityColor.None;
 
@@ -314,7 +314,7 @@ namespace LordeNo.Logic.Report
                     // The rate value goes into the channel column and its unit into the shared
                     // unit column at the same row, before localRow is advanced.
                     WriteStorageRates(localRow, col, m_ChanWidth);
-                    WriteTablePropertyCentered(localRow++, startCol + m_PropWidth, m_UnitWidth, storageRate.Unit.GetGPPUnit());
+                    WriteTablePropertyCentered(localRow++, startCol + m_PropWidth, m_UnitWidth, Localizator.GetGPPUnit(storageRate.Unit));
 
                     var ringBufferEnabled = fieldSettings.LoggerSetup.IsRingBufferEnabled;
                     WriteTableProperty(localRow++, col, m_ChanWidth, GetFormatedString(ringBufferEnabled.Value), ringBufferEnabled, TablePropertyStyle.Centered);

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Linq;
 using System.Text;
 using LordeNo.Contracts.Common;
-using LordeNo.Contracts.Configuration;
 using LordeNo.Contracts.DataSource;
 using LordeNo.Contracts.Logic;
 using LordeNo.Definitions;
@@ -62,25 +61,25 @@ namespace LordeNo.Logic.Report
       switch (tab)
       {
         case EReportTab.Summary:
-          name = Localization.Report.Report.ReportSummary;
+          name = LordeNo.Localization.Report.Report.ReportSummary;
           break;
         case EReportTab.Parameters:
-          name = Localization.Report.Report.ReportParameters;
+          name = LordeNo.Localization.Report.Report.ReportParameters;
           break;
         case EReportTab.Diagnostics:
-          name = Localization.Report.Report.ReportDiagnostics;
+          name = LordeNo.Localization.Report.Report.ReportDiagnostics;
           break;
         case EReportTab.Diagrams:
-          name = Localization.Report.Report.ReportDiagrams;
+          name = LordeNo.Localization.Report.Report.ReportDiagrams;
           break;
         case EReportTab.CompareParameters:
-          name = Localization.Report.Report.ReportCompareParameters;
+          name = LordeNo.Localization.Report.Report.ReportCompareParameters;
           break;
         case EReportTab.CompareDiagnostics:
-          name = Localization.Report.Report.ReportCompareDiagnostics;
+          name = LordeNo.Localization.Report.Report.ReportCompareDiagnostics;
           break;
-        case EReportTab.CompareUncertainty:
-          name = Localization.Report.Report.ReportCompareUncertainty;
+        case EReportTab.Uncertainty:
+          name = LordeNo.Localization.Report.Report.ReportCompareUncertainty;
           break;
         default:
           name = tab.ToString();
@@ -147,7 +146,7 @@ namespace LordeNo.Logic.Report
           break;
         // This tab has an extra fixed English heading that is not the localized tab name and is
         // removed separately.
-        case EReportTab.CompareUncertainty:
+        case EReportTab.Uncertainty:
           innerXml = innerXml.Replace("<h2>Uncertainty</h2>", "");
           break;
         case EReportTab.CompareDiagnostics:
@@ -434,7 +433,7 @@ namespace LordeNo.Logic.Report
         return String.Empty;
       }
       GPP gpp = Definitions.Units.GetAnalyticsGPP(analyticResult);
-      if (GPP.GPPNotAllowed == gpp)
+      if (GPP.Undef == gpp)
       {
         return analyticMeasure.UnlocalizedName;
       }
@@ -507,7 +506,7 @@ namespace LordeNo.Logic.Report
             if (PathDifferences.AvailablePathDifferences.Any(p => p.Type == pathDiffType && p.SourceLoggerCol == colId))
             {
               var pathDef = PathDifferences.AvailablePathDifferences.First(p => p.Type == pathDiffType && p.SourceLoggerCol == colId);
-              var series = dataSet.Series.FirstOrDefault(s => s.Channel.ChannelType == EChannelType.PathDifference &&
+              var series = dataSet.Series.FirstOrDefault(s => s.Channel.ChannelType == EChannelType.Calculation &&
                                                            s.LoggerColId == pathDef.PathDiffLoggerCol &&
                                                            s.Channel.ChannelID == channel.ChannelID);
               if (series != null)

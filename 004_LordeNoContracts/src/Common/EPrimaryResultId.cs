@@ -21,6 +21,14 @@ namespace LordeNo.Contracts.Common
         Pressure,
         Power,
         CompTotalErrorDueToBondilek,
+        NotAvailable,
+        Invalid,
+        Volume,
+        NetWeight,
+        Mass,
+        RelativeDensity,
+        WorkingPoint,
+        ResultVProfileAverage,
     }
 
 }
