@@ -514,6 +514,8 @@ namespace LordeNo.Contracts.Logic
 
         SourceMiscInfo,
         SourceExtendedDiagnostics,
+        // Offered by the setup view on calculation channels only.
+        SourceValueType_CalculationValue,
     }
 
     public enum EBoundToDeviceState
@@ -538,7 +540,12 @@ namespace LordeNo.Contracts.Logic
         WaveInjectorWI400NoBox,
         WaveInjectorWI400,
         WaveInjectorWI400KGNoBox,
-        WaveInjectorWI400KG
+        WaveInjectorWI400KG,
+        // Kept for setups that still hold them; the setup view offers the two differential ones
+        // only when already selected.
+        DifferentialAsym,
+        DifferentialAbsolute,
+        PulseInjector
     }
 
     public enum EFluidType
@@ -574,7 +581,15 @@ namespace LordeNo.Contracts.Logic
         MCI2 = 9,
         MCI3 = 10,
         MCI4 = 11,
-        FluidSelector = 12
+        FluidSelector = 12,
+        // Linkages the setup view handles that have no member above.
+        Throughput,
+        Conductivity,
+        Ph,
+        Density2,
+        Waterfraction,
+        MeasuredEnergy,
+        SuppliedEnergy
     }
 
     public enum ELogicConnectionCompareMode
@@ -695,6 +710,8 @@ namespace LordeNo.Contracts.Logic
         SourceMiscInfo,
         SourceExtendedDiagnostics,
         Analytics,
+        // Offered by the setup view for calculation channel sources only.
+        CalculationChannelActiveId,
     }
 
     public enum ETransducerLocation

@@ -136,24 +136,24 @@ namespace LordeNo.UI.SetupView
       // Every category not listed below gets an empty list of sources.
       switch (m_Alarm.SourceCategory.Value)
       {
-        case EAlarmSourceValueType.FlowMoment:
+        case EAlarmSourceValueType.SourceFlowMoment:
           return GetSourceRidsEnumValues(Definitions.AlarmSources.FlowMoment);
 
-        case EAlarmSourceValueType.Hpi:
+        case EAlarmSourceValueType.SourceHpi:
           // For the Hpi category, the measurement task type and interface mode decide which source
           // list is offered.
           switch (m_MeasurementTaskType)
           {
-            case EPrimaryMeasurementTaskType.MvtSync:
+            case EPrimaryMeasurementTaskType.PrimaryTypeHpi:
               return GetSourceRidsEnumValues(Definitions.AlarmSources.Hpi);
 
-            case EPrimaryMeasurementTaskType.MvtAsync:
+            case EPrimaryMeasurementTaskType.PrimaryTypeHpiInterface:
               return GetSourceRidsEnumValues(Definitions.AlarmSources.HpiInterface);
 
             // Cfc180M uses the interface list only in automatic mode; in any other mode it falls
             // through to the plain Hpi list below.
-            case EPrimaryMeasurementTaskType.Cfc180M:
-              if (DataSource.EHpiMode.Automatic == m_HpiMode)
+            case EPrimaryMeasurementTaskType.HpiMaster:
+              if (DataSource.EHpiMode.MultiProduct == m_HpiMode)
               {
                 return GetSourceRidsEnumValues(Definitions.AlarmSources.HpiInterface);
               }
@@ -163,22 +163,22 @@ namespace LordeNo.UI.SetupView
           // This is also the result for any task type not matched above.
           return GetSourceRidsEnumValues(Definitions.AlarmSources.Hpi);
 
-        case EAlarmSourceValueType.MiscInfo:
+        case EAlarmSourceValueType.SourceMiscInfo:
           return GetSourceRidsEnumValues(Definitions.AlarmSources.MiscInfo);
 
-        case EAlarmSourceValueType.Properties:
+        case EAlarmSourceValueType.SourceProperties:
           return GetSourceRidsEnumValues(Definitions.AlarmSources.Properties);
 
-        case EAlarmSourceValueType.SignalDiagnostics:
+        case EAlarmSourceValueType.SourceSignalDiagnostics:
           return GetSignalDiagnosticsEnumValues();
 
-        case EAlarmSourceValueType.Soundspeed:
+        case EAlarmSourceValueType.SourceSoundspeed:
           return GetSourceRidsEnumValues(Definitions.AlarmSources.Soundspeed);
 
-        case EAlarmSourceValueType.Totalizing:
+        case EAlarmSourceValueType.SourceTotalizing:
           return GetSourceRidsEnumValues(Definitions.AlarmSources.Totalizing);
 
-        case EAlarmSourceValueType.ExtendedDiagnostics:
+        case EAlarmSourceValueType.SourceExtendedDiagnostics:
           return GetSourceRidsEnumValues(Definitions.AlarmSources.ExtendedDiagnostics);
 
         default:
@@ -217,7 +217,7 @@ namespace LordeNo.UI.SetupView
         {
           // MeasurablityIndicator is left out only for calculation channels; every other
           // diagnostic source is always offered.
-          if (EChannelAlarmSourceRid.MeasurablityIndicator != sourceEnumValue || !m_IsCalculationChannel)
+          if (EChannelAlarmSourceRid.SDCC != sourceEnumValue || !m_IsCalculationChannel)
           {
             AddCommonValue(source, sourceEnumValue, sourceRids);
           }

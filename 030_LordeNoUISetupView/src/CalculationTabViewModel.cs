@@ -79,7 +79,7 @@ namespace LordeNo.UI.SetupView
             {
                 // With isOnlyAverageCalculation set, NotActive is hidden unless the calculation is
                 // already NotActive, so a current NotActive value still has an entry to show.
-                if (isOnlyAverageCalculation && type == ECalculationType.NotActive && calculation.CalculationType.Value != ECalculationType.NotActive)
+                if (isOnlyAverageCalculation && type == ECalculationType.SpecialCalculation && calculation.CalculationType.Value != ECalculationType.SpecialCalculation)
                     continue;
                 // The enum name serves as the localization key, so renaming an ECalculationType
                 // member needs a matching text entry.

@@ -293,22 +293,22 @@ namespace LordeNo.UI.SetupView
 				var changedDutyEditModeValue = m_SelectedDutyPointsEditMode.ItemValue;
 				if (changedDutyEditModeValue == ECalibrationPointEditMode.CalibrationPointEditModeFlowVelocity)
 				{
-					m_MultiPointCalibration.Usage = EMultiPointCalibrationPointUsage.CalibrationPointUsageFlowVelocityAndFlowVelocity;
+					m_MultiPointCalibration.Usage = EMultiPointCalibrationPointUsage.FlowVelocity;
 				}
 				else if (changedDutyEditModeValue == ECalibrationPointEditMode.CalibrationPointEditModeVolumeFlow)
 				{
-					m_MultiPointCalibration.Usage = EMultiPointCalibrationPointUsage.CalibrationPointUsageFlowVelocityAndVolumeFlow;
+					m_MultiPointCalibration.Usage = EMultiPointCalibrationPointUsage.VolumeFlow;
 				}
 				else if (changedDutyEditModeValue == ECalibrationPointEditMode.CalibrationPointEditModeFactor)
 				{
 					var referencePointMode = m_SelectedReferencePointsEditMode.ItemValue;
 					if (referencePointMode == ECalibrationPointEditMode.CalibrationPointEditModeFlowVelocity)
 					{
-						m_MultiPointCalibration.Usage = EMultiPointCalibrationPointUsage.CalibrationPointUsageFactorAndFlowVelocity;
+						m_MultiPointCalibration.Usage = EMultiPointCalibrationPointUsage.FlowVelocityFactor;
 					}
 					else if (referencePointMode == ECalibrationPointEditMode.CalibrationPointEditModeVolumeFlow)
 					{
-						m_MultiPointCalibration.Usage = EMultiPointCalibrationPointUsage.CalibrationPointUsageFactorAndVolumeFlow;
+						m_MultiPointCalibration.Usage = EMultiPointCalibrationPointUsage.VolumeFlowFactor;
 					}
 				}
 				else if (changedDutyEditModeValue == ECalibrationPointEditMode.CalibrationPointEditModeOffset)
@@ -316,11 +316,11 @@ namespace LordeNo.UI.SetupView
 					var referencePointMode = m_SelectedReferencePointsEditMode.ItemValue;
 					if (referencePointMode == ECalibrationPointEditMode.CalibrationPointEditModeFlowVelocity)
 					{
-						m_MultiPointCalibration.Usage = EMultiPointCalibrationPointUsage.CalibrationPointUsageOffsetAndFlowVelocity;
+						m_MultiPointCalibration.Usage = EMultiPointCalibrationPointUsage.FlowVelocityOffset;
 					}
 					else if (referencePointMode == ECalibrationPointEditMode.CalibrationPointEditModeVolumeFlow)
 					{
-						m_MultiPointCalibration.Usage = EMultiPointCalibrationPointUsage.CalibrationPointUsageOffsetAndVolumeFlow;
+						m_MultiPointCalibration.Usage = EMultiPointCalibrationPointUsage.VolumeFlowOffset;
 					}
 				}
 				// The rows take Usage when they are created, so they are rebuilt after every Usage
@@ -362,13 +362,13 @@ namespace LordeNo.UI.SetupView
 
 					if (changedReferenceEditModeValue == ECalibrationPointEditMode.CalibrationPointEditModeFlowVelocity)
 					{
-						m_MultiPointCalibration.Usage = EMultiPointCalibrationPointUsage.CalibrationPointUsageFlowVelocityAndFlowVelocity;
+						m_MultiPointCalibration.Usage = EMultiPointCalibrationPointUsage.FlowVelocity;
 					}
 					else
 					{
 						// A VolumeFlow reference maps to FlowVelocityAndVolumeFlow here, the same
 						// Usage the duty setter gives for a VolumeFlow duty mode.
-						m_MultiPointCalibration.Usage = EMultiPointCalibrationPointUsage.CalibrationPointUsageFlowVelocityAndVolumeFlow;
+						m_MultiPointCalibration.Usage = EMultiPointCalibrationPointUsage.VolumeFlow;
 					}
 					UpdateCalibrationTable();
 					OnPropertyChanged(() => CalibrationPointReferenceHeader);
@@ -495,14 +495,14 @@ namespace LordeNo.UI.SetupView
 			// ReferenceFlowVelocity and volume usages read ReferenceVolumeFlow. Any other value
 			// returns an empty string.
 			switch (m_MultiPointCalibration.Usage) {
-			case EMultiPointCalibrationPointUsage.CalibrationPointUsageFlowVelocityAndFlowVelocity:
-			case EMultiPointCalibrationPointUsage.CalibrationPointUsageFactorAndFlowVelocity:
-			case EMultiPointCalibrationPointUsage.CalibrationPointUsageOffsetAndFlowVelocity:
+			case EMultiPointCalibrationPointUsage.FlowVelocity:
+			case EMultiPointCalibrationPointUsage.FlowVelocityFactor:
+			case EMultiPointCalibrationPointUsage.FlowVelocityOffset:
 				unitString = Localizator.GetGPPUnit (calibrationPoint.ReferenceFlowVelocity.Unit);
 				break;
-			case EMultiPointCalibrationPointUsage.CalibrationPointUsageFlowVelocityAndVolumeFlow:
-			case EMultiPointCalibrationPointUsage.CalibrationPointUsageFactorAndVolumeFlow:
-			case EMultiPointCalibrationPointUsage.CalibrationPointUsageOffsetAndVolumeFlow:
+			case EMultiPointCalibrationPointUsage.VolumeFlow:
+			case EMultiPointCalibrationPointUsage.VolumeFlowFactor:
+			case EMultiPointCalibrationPointUsage.VolumeFlowOffset:
 				unitString = Localizator.GetGPPUnit (calibrationPoint.ReferenceVolumeFlow.Unit);
 				break;
 			}
@@ -515,13 +515,13 @@ namespace LordeNo.UI.SetupView
 			}
 			// The same split as for the reference unit, applied to the duty quantities.
 			switch (m_MultiPointCalibration.Usage) {
-			case EMultiPointCalibrationPointUsage.CalibrationPointUsageFlowVelocityAndFlowVelocity:
-			case EMultiPointCalibrationPointUsage.CalibrationPointUsageFactorAndFlowVelocity:
-			case EMultiPointCalibrationPointUsage.CalibrationPointUsageOffsetAndFlowVelocity:
+			case EMultiPointCalibrationPointUsage.FlowVelocity:
+			case EMultiPointCalibrationPointUsage.FlowVelocityFactor:
+			case EMultiPointCalibrationPointUsage.FlowVelocityOffset:
 				return Localizator.GetGPPUnit (calibrationPoint.DutyFlowVelocity.Unit);
-			case EMultiPointCalibrationPointUsage.CalibrationPointUsageFlowVelocityAndVolumeFlow:
-			case EMultiPointCalibrationPointUsage.CalibrationPointUsageFactorAndVolumeFlow:
-			case EMultiPointCalibrationPointUsage.CalibrationPointUsageOffsetAndVolumeFlow:
+			case EMultiPointCalibrationPointUsage.VolumeFlow:
+			case EMultiPointCalibrationPointUsage.VolumeFlowFactor:
+			case EMultiPointCalibrationPointUsage.VolumeFlowOffset:
 				return Localizator.GetGPPUnit (calibrationPoint.DutyVolumeFlow.Unit);
 			}
 			return string.Empty;

@@ -58,26 +58,26 @@ namespace LordeNo.UI.SetupView
           m_DutyFactor = point.DutyFactor;
           m_DutyOffset = point.DutyVolumeOffset;
           break;
-        case EMultiPointCalibrationPointUsage.FlowVelocityAndVolumeFlow:
+        case EMultiPointCalibrationPointUsage.FlowVelocityFactor:
           m_Reference = point.ReferenceFlowVelocity;
           m_Duty = point.DutyFlowVelocity;
           m_DutyFactor = point.DutyFactor;
           m_DutyOffset = point.DutyFlowOffset;
           break;
-        case EMultiPointCalibrationPointUsage.VolumeFlowAndFlowVelocity:
+        case EMultiPointCalibrationPointUsage.VolumeFlowFactor:
           m_Reference = point.ReferenceVolumeFlow;
           m_Duty = point.DutyVolumeFlow;
           m_DutyFactor = point.DutyFactor;
           m_DutyOffset = point.DutyVolumeOffset;
           break;
         // Mass flow has no values of its own here and uses the flow velocity values.
-        case EMultiPointCalibrationPointUsage.MassFlow:
+        case EMultiPointCalibrationPointUsage.FlowVelocityOffset:
           m_Reference = point.ReferenceFlowVelocity;
           m_Duty = point.DutyFlowVelocity;
           m_DutyFactor = point.DutyFactor;
           m_DutyOffset = point.DutyFlowOffset;
           break;
-        case EMultiPointCalibrationPointUsage.MassFlowAndVolumeFlow:
+        case EMultiPointCalibrationPointUsage.VolumeFlowOffset:
           m_Reference = point.ReferenceVolumeFlow;
           m_Duty = point.DutyVolumeFlow;
           m_DutyFactor = point.DutyFactor;

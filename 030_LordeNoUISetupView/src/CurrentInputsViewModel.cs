@@ -20,7 +20,7 @@ namespace LordeNo.UI.SetupView
             : base("")
         {
             m_CurrentInputs = currentInputs;
-            m_ProcessInputType = EProcessInputType.FourToTwentyMilliampere;
+            m_ProcessInputType = EProcessInputType.Current;
             CreateCurrentInputViewModels();
         }
 

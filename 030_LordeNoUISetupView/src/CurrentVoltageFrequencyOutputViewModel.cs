@@ -114,13 +114,13 @@ namespace LordeNo.UI.SetupView
 			switch (m_Output.ProcessOutputKind)
 			{
 				case EProcessOutputType.Frequency:
-					unit = Units.GetDefaultGPPUnit(Contracts.Common.GPP.Freq);
+					unit = Units.GetDefaultGPPUnit(Contracts.Common.GPP.Frequency);
 					break;
-				case EProcessOutputType.ApparentPower:
-					unit = Units.GetDefaultGPPUnit(Contracts.Common.GPP.Power);
+				case EProcessOutputType.CurrentLoop:
+					unit = Units.GetDefaultGPPUnit(Contracts.Common.GPP.Current);
 					break;
 				case EProcessOutputType.Voltage:
-					unit = Units.GetDefaultGPPUnit(Contracts.Common.GPP.Volt);
+					unit = Units.GetDefaultGPPUnit(Contracts.Common.GPP.Voltage);
 					break;
 			}
 

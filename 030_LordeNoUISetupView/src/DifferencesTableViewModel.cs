@@ -124,7 +124,7 @@ namespace LordeNo.UI.SetupView
             {
                 // A header is made for every set in AllSets, while cells cover only the first
                 // columnCount sets.
-                string name = set.Selection.GetName(SelectionNameLength.ExtraLarge, true);
+                string name = set.Selection.GetName(SelectionNameLength.Full, true);
                 DifferencesTableHeaderViewModel header = new DifferencesTableHeaderViewModel(name, set == selection.DataSet);
                 headers.Add(header);
             }

@@ -43,7 +43,7 @@ namespace LordeNo.UI.SetupView
         private static string GetFieldBusTerminal(ILogicDeviceDescription deviceDescription)
         {
             ILogicDeviceProcessOutput output = deviceDescription.ProcessOutputs.DeviceProcessOutputs.FirstOrDefault(
-                x => x.OutputType == EProcessOutputType.Fieldbus);
+                x => x.OutputType == EProcessOutputType.FieldBus);
 
             return output != null ? output.Terminals : string.Empty;
         }
@@ -57,7 +57,7 @@ namespace LordeNo.UI.SetupView
 
                 // Active only when inputs via fieldbus are enabled and the device runs as a bus
                 // slave.
-                return m_Fieldbus.IsInputsViaFieldbusEnabled.Value && m_Fieldbus.BusMode.Value == EBusMode.Slave;
+                return m_Fieldbus.IsInputsViaFieldbusEnabled.Value && m_Fieldbus.BusMode.Value == EBusMode.AsFieldbus;
             }
         }
 

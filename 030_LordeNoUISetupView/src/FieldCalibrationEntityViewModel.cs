@@ -46,7 +46,7 @@ namespace LordeNo.UI.SetupView
             if (transmitter.IsIrrelevant)
                 return false;
             if (transmitter is ITransmitterValue<EUsage>)
-                return ((ITransmitterValue<EUsage>)transmitter).Value == EUsage.Always;
+                return ((ITransmitterValue<EUsage>)transmitter).Value == EUsage.On;
             if (transmitter is ITransmitterValue<bool>)
                 return ((ITransmitterValue<bool>)transmitter).Value;
             // Bounds, interpolation type and the like take this path, so they activate the item

@@ -43,7 +43,7 @@ namespace LordeNo.UI.SetupView
         private static string GetFieldBusTerminal(ILogicDeviceDescription deviceDescription)
         {
             ILogicDeviceProcessOutput output = deviceDescription.ProcessOutputs.DeviceProcessOutputs.FirstOrDefault(
-                x => x.OutputType == EProcessOutputType.Fieldbus);
+                x => x.OutputType == EProcessOutputType.FieldBus);
 
             return output != null ? output.Terminals : string.Empty;
         }
@@ -57,7 +57,7 @@ namespace LordeNo.UI.SetupView
 
                 // Active when the bus mode is slave or master; any other mode shows the block
                 // inactive.
-                return m_Fieldbus.BusMode.Value == EBusMode.Slave || m_Fieldbus.BusMode.Value == EBusMode.Master;
+                return m_Fieldbus.BusMode.Value == EBusMode.AsFieldbus || m_Fieldbus.BusMode.Value == EBusMode.AsSender;
             }
         }
 

@@ -20,12 +20,12 @@ namespace LordeNo.UI.SetupView
         {
             // Each unit wrapper is given the matching GPP identifier next to its value, and the
             // two have to refer to the same quantity.
-            UnitTemperature = new TransmitterValueUnitEnumViewModel(logicGlobalUnits.UnitTemperature, GPP.UNIT_TEMPERATURE);
-            UnitPressure = new TransmitterValueUnitEnumViewModel(logicGlobalUnits.UnitPressure, GPP.UNIT_PRESSURE);
-            UnitLength = new TransmitterValueUnitEnumViewModel(logicGlobalUnits.UnitLength, GPP.UNIT_LENGTH);
-            UnitSoundspeed = new TransmitterValueUnitEnumViewModel(logicGlobalUnits.UnitSoundSpeed, GPP.UNIT_SOUNDSPEED);
-            UnitViscosityKin = new TransmitterValueUnitEnumViewModel(logicGlobalUnits.UnitViscosityKIN, GPP.UNIT_VISCOSITY_KIN);
-            UnitDensity = new TransmitterValueUnitEnumViewModel(logicGlobalUnits.UnitDensity, GPP.UNIT_DENSITY);
+            UnitTemperature = new TransmitterValueUnitEnumViewModel(logicGlobalUnits.UnitTemperature, GPP.Temperature);
+            UnitPressure = new TransmitterValueUnitEnumViewModel(logicGlobalUnits.UnitPressure, GPP.Pressure);
+            UnitLength = new TransmitterValueUnitEnumViewModel(logicGlobalUnits.UnitLength, GPP.Length);
+            UnitSoundspeed = new TransmitterValueUnitEnumViewModel(logicGlobalUnits.UnitSoundSpeed, GPP.SoundSpeed);
+            UnitViscosityKin = new TransmitterValueUnitEnumViewModel(logicGlobalUnits.UnitViscosityKIN, GPP.ViscosityKIN);
+            UnitDensity = new TransmitterValueUnitEnumViewModel(logicGlobalUnits.UnitDensity, GPP.Density);
             VolumeFlowUnitPrefix = new TransmitterValueEnumViewModel<EVolumeFlowUnitPrefix>(logicGlobalUnits.VolumeFlowUnitPrefix);
         }
 

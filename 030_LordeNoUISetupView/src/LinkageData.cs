@@ -43,13 +43,13 @@ namespace LordeNo.UI.SetupView
             // transducer side and they never listen to result or location changes.
             switch (inputLinkage.Type)
             {
-                case EInputLinkageType.HeatFlowUpstream:
+                case EInputLinkageType.PTF_:
                     m_IsHeatFlowParameter = true;
                     break;
 
                 // Downstream heat flow shows the side opposite the configured transducer location,
                 // so this flag makes the name flip Upstream and Downstream.
-                case EInputLinkageType.HeatFlowDownstream:
+                case EInputLinkageType.PTX_:
                     m_IsHeatFlowParameter = true;
                     m_InvertLocation = true;
                     break;
@@ -89,7 +89,7 @@ namespace LordeNo.UI.SetupView
                 }
 
                 // Get actual primary result
-                if (m_PrimaryMeasureResult.Value != EPrimaryResultId.HeatFlowRate ||
+                if (m_PrimaryMeasureResult.Value != EPrimaryResultId.ThermalFlow ||
                     m_IsHeatFlowParameter == false)
                 {
                     return base.LocalizedName;
@@ -103,13 +103,13 @@ namespace LordeNo.UI.SetupView
                 {
                     // Only Upstream and Downstream are swapped; any other location passes through
                     // unchanged.
-                    if (ETransducerLocation.Upstream == transducerLocation)
+                    if (ETransducerLocation.Supply == transducerLocation)
                     {
-                        transducerLocation = ETransducerLocation.Downstream;
+                        transducerLocation = ETransducerLocation.Return;
                     }
-                    else if (ETransducerLocation.Downstream == transducerLocation)
+                    else if (ETransducerLocation.Return == transducerLocation)
                     {
-                        transducerLocation = ETransducerLocation.Upstream;
+                        transducerLocation = ETransducerLocation.Supply;
                     }
                 }
 

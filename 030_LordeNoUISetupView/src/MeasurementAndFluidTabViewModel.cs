@@ -81,9 +81,9 @@ namespace LordeNo.UI.SetupView
             this.AnalyticMeasure = new TransmitterValueEnumViewModel<EAnalyticResult>(analyticMeasureResult,
                 listAnalyticMeasures);
             this.UnitConcentration = new TransmitterValueUnitEnumViewModel(selectedFluid.AnalyticsConcentrationUnit, GPP.Concentration);
-            this.UnitFracMass = new TransmitterValueUnitEnumViewModel(selectedFluid.AnalyticsFractionMassUnit, GPP.MassFraction);
-            this.UnitFracMol = new TransmitterValueUnitEnumViewModel(selectedFluid.AnalyticsFractionMolUnit, GPP.MolarFraction);
-            this.UnitFracVolume = new TransmitterValueUnitEnumViewModel(selectedFluid.AnalyticsFractionVolumeUnit, GPP.VolumeFraction);
+            this.UnitFracMass = new TransmitterValueUnitEnumViewModel(selectedFluid.AnalyticsFractionMassUnit, GPP.FractionMass);
+            this.UnitFracMol = new TransmitterValueUnitEnumViewModel(selectedFluid.AnalyticsFractionMolUnit, GPP.FractionMol);
+            this.UnitFracVolume = new TransmitterValueUnitEnumViewModel(selectedFluid.AnalyticsFractionVolumeUnit, GPP.FractionVolume);
             // The user and global unit lists each hold exactly one entry, the current unit text.
             // The combo box shows that unit rather than offering a choice. UpdateUserUnit and
             // UpdateGlobalUnit rebuild the single entry whenever the underlying value changes.
@@ -153,22 +153,22 @@ namespace LordeNo.UI.SetupView
 
         public bool IsFracMassUnitVisible
         {
-            get { return this.GetAnalyticsGpp() == GPP.MassFraction; }
+            get { return this.GetAnalyticsGpp() == GPP.FractionMass; }
         }
 
         public bool IsFracMolUnitVisible
         {
-            get { return this.GetAnalyticsGpp() == GPP.MolarFraction; }
+            get { return this.GetAnalyticsGpp() == GPP.FractionMol; }
         }
 
         public bool IsFracVolumeUnitVisible
         {
-            get { return this.GetAnalyticsGpp() == GPP.VolumeFraction; }
+            get { return this.GetAnalyticsGpp() == GPP.FractionVolume; }
         }
 
         public bool IsUserUnitVisible
         {
-            get { return this.GetAnalyticsGpp() == GPP.User; }
+            get { return this.GetAnalyticsGpp() == GPP.UserValue; }
         }
 
         public bool IsGlobalUnitVisible
@@ -180,12 +180,12 @@ namespace LordeNo.UI.SetupView
                 // dedicated unit selector, such as Density or SoundVelocity. Exactly one of the
                 // six visibility flags is true for a defined GPP, and none is true for Undefined.
                 // A new GPP that gets its own selector must be excluded here too.
-                return (analyticsGpp != GPP.Undefined &&
+                return (analyticsGpp != GPP.Undef &&
                     analyticsGpp != GPP.Concentration &&
-                    analyticsGpp != GPP.MassFraction &&
-                    analyticsGpp != GPP.MolarFraction &&
-                    analyticsGpp != GPP.VolumeFraction &&
-                    analyticsGpp != GPP.User);
+                    analyticsGpp != GPP.FractionMass &&
+                    analyticsGpp != GPP.FractionMol &&
+                    analyticsGpp != GPP.FractionVolume &&
+                    analyticsGpp != GPP.UserValue);
             }
         }
 
@@ -243,7 +243,7 @@ namespace LordeNo.UI.SetupView
                 // User-defined analytic results show their device-supplied name as-is. Built-in
                 // ones are localized, keyed by the enum member name. Renaming an EAnalyticResult
                 // member therefore breaks its translation lookup.
-                if (GPP.User == Definitions.Units.GetAnalyticsGPP(analyticResult)) {
+                if (GPP.UserValue == Definitions.Units.GetAnalyticsGPP(analyticResult)) {
                     value = measure.UnlocalizedName;
                 }
                 else {
@@ -336,15 +336,15 @@ namespace LordeNo.UI.SetupView
                     fluidWorkingPointResult =
                         new TransmitterValueGppViewModel(m_MeasurementAndFluid.WorkingPoint.AnalyticsConcentration);
                     break;
-                case GPP.MassFraction:
+                case GPP.FractionMass:
                     fluidWorkingPointResult =
                         new TransmitterValueGppViewModel(m_MeasurementAndFluid.WorkingPoint.AnalyticsFractionMass);
                     break;
-                case GPP.MolarFraction:
+                case GPP.FractionMol:
                     fluidWorkingPointResult =
                         new TransmitterValueGppViewModel(m_MeasurementAndFluid.WorkingPoint.AnalyticsFractionMol);
                     break;
-                case GPP.VolumeFraction:
+                case GPP.FractionVolume:
                     fluidWorkingPointResult =
                         new TransmitterValueGppViewModel(m_MeasurementAndFluid.WorkingPoint.AnalyticsFractionVolume);
                     break;
@@ -357,11 +357,11 @@ namespace LordeNo.UI.SetupView
                         ? new TransmitterValueGppViewModel(m_MeasurementAndFluid.WorkingPoint.AnalyticsDensity)
                         : new TransmitterValueGppViewModel(m_MeasurementAndFluid.WorkingPoint.AnalyticsNormDensity);
                     break;
-                case GPP.SoundVelocity:
+                case GPP.SoundSpeed:
                     fluidWorkingPointResult =
                         new TransmitterValueGppViewModel(m_MeasurementAndFluid.WorkingPoint.AnalyticsSoundSpeed);
                     break;
-                case GPP.User:
+                case GPP.UserValue:
                     fluidWorkingPointResult =
                         new TransmitterValueGppViewModel(m_MeasurementAndFluid.WorkingPoint.AnalyticsUser);
                     break;

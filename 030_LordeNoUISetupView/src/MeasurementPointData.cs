@@ -10,7 +10,7 @@ namespace LordeNo.UI.SetupView
         {
             // Every type other than refractometer must implement ILogicUltraSonicMeasurementPoint,
             // or this cast throws InvalidCastException.
-            if (measurementPoint.Type != Contracts.DataSource.EPhysicalChannelType.PhysicalChannel_Refractometer)
+            if (measurementPoint.Type != Contracts.DataSource.EPhysicalChannelType.Refractometer)
             {
                 return new MeasurementPointData((Contracts.Logic.ILogicUltraSonicMeasurementPoint)measurementPoint, index);
             }

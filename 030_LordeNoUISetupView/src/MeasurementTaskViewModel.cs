@@ -171,14 +171,14 @@ namespace LordeNo.UI.SetupView
             // Each total unit's choices depend on the matching rate unit's value. So
             // VolumeFlowUnit, MassFlowUnit and HeatFlowUnit must be built before their total
             // counterparts on the next line.
-            SoundspeedUnit = new TransmitterValueEnumViewModel<uint>(soundSpeedUnit, TransmitterHelper.GetTransmitterUnits(EPrimaryResultId.Soundspeed));
+            SoundspeedUnit = new TransmitterValueEnumViewModel<uint>(soundSpeedUnit, TransmitterHelper.GetTransmitterUnits(EPrimaryResultId.SoundSpeed));
             FlowVelocityUnit = new TransmitterValueEnumViewModel<uint>(flowVelocityUnit, TransmitterHelper.GetTransmitterUnits(EPrimaryResultId.FlowVelocity));
             VolumeFlowUnit = new TransmitterValueEnumViewModel<uint>(volumeFlowUnit, TransmitterHelper.GetTransmitterUnits(EPrimaryResultId.VolumeFlow));
             VolumeFlowTotalUnit = new TransmitterValueEnumViewModel<uint>(volumeFlowTotalUnit, TransmitterHelper.GetTransmitterTotalUnits(EPrimaryResultId.VolumeFlow, VolumeFlowUnit.Value));
             MassFlowUnit = new TransmitterValueEnumViewModel<uint>(massFlowUnit, TransmitterHelper.GetTransmitterUnits(EPrimaryResultId.MassFlow));
             MassFlowTotalUnit = new TransmitterValueEnumViewModel<uint>(massFlowTotalUnit, TransmitterHelper.GetTransmitterTotalUnits(EPrimaryResultId.MassFlow, MassFlowUnit.Value));
-            HeatFlowUnit = new TransmitterValueEnumViewModel<uint>(heatFlowUnit, TransmitterHelper.GetTransmitterUnits(EPrimaryResultId.HeatFlow));
-            HeatFlowTotalUnit = new TransmitterValueEnumViewModel<uint>(heatFlowTotalUnit, TransmitterHelper.GetTransmitterTotalUnits(EPrimaryResultId.HeatFlow, HeatFlowUnit.Value));
+            HeatFlowUnit = new TransmitterValueEnumViewModel<uint>(heatFlowUnit, TransmitterHelper.GetTransmitterUnits(EPrimaryResultId.ThermalFlow));
+            HeatFlowTotalUnit = new TransmitterValueEnumViewModel<uint>(heatFlowTotalUnit, TransmitterHelper.GetTransmitterTotalUnits(EPrimaryResultId.ThermalFlow, HeatFlowUnit.Value));
 
             AddMeasurementPointCommand = new RelayCommand(OnAddMeasurementPointCommandExecuted,
                 () => IsAddNewMeasurementPointSupported, Logic.ApplicationReportManager);
@@ -235,7 +235,7 @@ namespace LordeNo.UI.SetupView
                 }
 
                 var resultId = SecondaryMeasurementTaskType.Value;
-                var isVisible = EPrimaryResultId.Soundspeed == resultId || EPrimaryResultId.SoundspeedPipeWall == resultId;
+                var isVisible = EPrimaryResultId.SoundSpeed == resultId || EPrimaryResultId.MaterialSoundSpeed == resultId;
                 return isVisible;
             }
         }
@@ -250,7 +250,7 @@ namespace LordeNo.UI.SetupView
                 }
 
                 // VelocityOfSound shows the flow velocity unit, not the sound speed unit.
-                if (EPrimaryResultId.VelocityOfSound == SecondaryMeasurementTaskType.Value)
+                if (EPrimaryResultId.SoundSpeed == SecondaryMeasurementTaskType.Value)
                 {
                     return true;
                 }
@@ -268,7 +268,7 @@ namespace LordeNo.UI.SetupView
                     return false;
                 }
 
-                return EPrimaryResultId.VolumeFlow == SecondaryMeasurementTaskType.Value || EPrimaryResultId.VolumeFlowForward == SecondaryMeasurementTaskType.Value;
+                return EPrimaryResultId.VolumeFlow == SecondaryMeasurementTaskType.Value || EPrimaryResultId.NormVolumeFlow == SecondaryMeasurementTaskType.Value;
             }
         }
 
@@ -294,7 +294,7 @@ namespace LordeNo.UI.SetupView
                     return false;
                 }
 
-                return EPrimaryResultId.HeatFlow == SecondaryMeasurementTaskType.Value;
+                return EPrimaryResultId.ThermalFlow == SecondaryMeasurementTaskType.Value;
             }
         }
 
@@ -393,7 +393,7 @@ namespace LordeNo.UI.SetupView
             get
             {
                 var primaryTask = m_MeasurementTask.PrimaryMeasurementTaskType.Value;
-                return primaryTask == EPrimaryMeasurementTaskType.Individual;
+                return primaryTask == EPrimaryMeasurementTaskType.PrimaryTypeIndividual;
             }
         }
 
@@ -672,7 +672,7 @@ namespace LordeNo.UI.SetupView
         private void OnConfigureMeasurementTaskFailed(object sender, PrimaryMeasurementTaskTypeEventArgs args)
         {
             // Leakage has its own message. Every other failed type gets the generic one.
-            var errorMessage = args.MeasurementTaskType == EPrimaryMeasurementTaskType.Leakage ?
+            var errorMessage = args.MeasurementTaskType == EPrimaryMeasurementTaskType.PrimaryTypeLeakage ?
                 LocalizedUI.SetupViewMeasurementTaskConfigureLeakageError :
                 LocalizedUI.SetupViewMeasurementTaskConfigureError;
 
@@ -697,7 +697,7 @@ namespace LordeNo.UI.SetupView
 
         private void OnHeatFlowUnitChanged(object sender, EventArgs e)
         {
-            TransmitterHelper.UpdateTransmitterTotalValue(EPrimaryResultId.HeatFlow, HeatFlowTotalUnit, HeatFlowUnit.Value);
+            TransmitterHelper.UpdateTransmitterTotalValue(EPrimaryResultId.ThermalFlow, HeatFlowTotalUnit, HeatFlowUnit.Value);
         }
 
         /// <summary>
@@ -715,7 +715,7 @@ namespace LordeNo.UI.SetupView
             var resultId = secondaryMeasurementTaskTypeValue.Value;
             switch (resultId)
             {
-                case EPrimaryResultId.Soundspeed:
+                case EPrimaryResultId.SoundSpeed:
                     // Total units are reloaded after their rate unit, because their choices depend
                     // on the rate unit's current value.
                     SoundspeedUnit.UpdateSourceValues(TransmitterHelper.GetTransmitterUnits(resultId));
@@ -725,7 +725,7 @@ namespace LordeNo.UI.SetupView
                     break;
                 // VolumeFlowForward uses the volume flow unit controls as well.
                 case EPrimaryResultId.VolumeFlow:
-                case EPrimaryResultId.VolumeFlowForward:
+                case EPrimaryResultId.NormVolumeFlow:
                     VolumeFlowUnit.UpdateSourceValues(TransmitterHelper.GetTransmitterUnits(resultId));
                     VolumeFlowTotalUnit.UpdateSourceValues(TransmitterHelper.GetTransmitterTotalUnits(resultId, VolumeFlowUnit.Value));
                     break;
@@ -733,7 +733,7 @@ namespace LordeNo.UI.SetupView
                     MassFlowUnit.UpdateSourceValues(TransmitterHelper.GetTransmitterUnits(resultId));
                     MassFlowTotalUnit.UpdateSourceValues(TransmitterHelper.GetTransmitterTotalUnits(resultId, MassFlowUnit.Value));
                     break;
-                case EPrimaryResultId.HeatFlow:
+                case EPrimaryResultId.ThermalFlow:
                     HeatFlowUnit.UpdateSourceValues(TransmitterHelper.GetTransmitterUnits(resultId));
                     HeatFlowTotalUnit.UpdateSourceValues(TransmitterHelper.GetTransmitterTotalUnits(resultId, HeatFlowUnit.Value));
                     break;

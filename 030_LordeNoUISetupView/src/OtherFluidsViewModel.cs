@@ -166,15 +166,15 @@ namespace LordeNo.UI.SetupView
 			// holds.
 			var result = m_UserFluids.Remove(userFluid);
 
-			if (result != ERemoveUserSubstanceResult.EOk)
+			if (result != ERemoveUserSubstanceResult.Success)
 			{
 				var message = string.Empty;
 
-				if (ERemoveUserSubstanceResult.EUserSubstanceIsInUse == result)
+				if (ERemoveUserSubstanceResult.InUse == result)
 				{
 					message = UI.SetupViewUserFluidRemoveFluidInUseMessage;
 				}
-				else if (ERemoveUserSubstanceResult.EError == result)
+				else if (ERemoveUserSubstanceResult.Failed == result)
 				{
 					message = UI.SetupViewUserFluidRemoveErrorMessage;
 				}

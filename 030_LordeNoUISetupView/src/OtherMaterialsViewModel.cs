@@ -44,8 +44,8 @@ namespace LordeNo.UI.SetupView
 
             // Both import sources are offered as entries of ImportSources; each carries its own
             // command.
-            var importUserFromFile = new CommonValue(Localization.UI.UI.SetupViewImportUserFromFile, new RelayCommand(OnImportUserMaterialFromFileCommandExecuted, Logic.ApplicationReportManager));
-            var importUserFromDefault = new CommonValue(Localization.UI.UI.SetupViewImportUserFromDefault, new RelayCommand(OnImportUserMaterialFromDefaultCommandExecuted, Logic.ApplicationReportManager));
+            var importUserFromFile = new CommonValue(LordeNo.Localization.UI.UI.SetupViewImportUserFromFile, new RelayCommand(OnImportUserMaterialFromFileCommandExecuted, Logic.ApplicationReportManager));
+            var importUserFromDefault = new CommonValue(LordeNo.Localization.UI.UI.SetupViewImportUserFromDefault, new RelayCommand(OnImportUserMaterialFromDefaultCommandExecuted, Logic.ApplicationReportManager));
 
             ImportSources = new ObservableCollection<CommonValue>(new[]
                 {
@@ -181,24 +181,24 @@ namespace LordeNo.UI.SetupView
             }
 
             var result = m_UserMaterials.Remove(userMaterialViewModel.UserMaterial);
-            if (result != ERemoveUserSubstanceResult.Ok)
+            if (result != ERemoveUserSubstanceResult.Success)
             {
                 // An unlisted failure result leaves the message empty, yet the box is still shown.
                 string message = String.Empty;
-                if (ERemoveUserSubstanceResult.MaterialInUser == result)
+                if (ERemoveUserSubstanceResult.InUse == result)
                 {
-                    message = Localization.UI.UI.SetupViewUserMaterialRemoveMaterialInUseMessage;
+                    message = LordeNo.Localization.UI.UI.SetupViewUserMaterialRemoveMaterialInUseMessage;
                 }
-                else if (ERemoveUserSubstanceResult.ErrorOccurred == result)
+                else if (ERemoveUserSubstanceResult.Failed == result)
                 {
-                    message = Localization.UI.UI.SetupViewUserMaterialRemoveErrorMessage;
+                    message = LordeNo.Localization.UI.UI.SetupViewUserMaterialRemoveErrorMessage;
                 }
 
                 Style style = MessageBoxStyle.OKYesNoCancelMessageBoxStyle;
 
                 MessageBoxHelper.ShowMessageBox(
                 message,
-                Localization.UI.UI.SetupViewUserMaterialRemove,
+                LordeNo.Localization.UI.UI.SetupViewUserMaterialRemove,
                 MessageBoxButton.OK,
                 MessageBoxImage.Hand,
                 style,
@@ -214,15 +214,15 @@ namespace LordeNo.UI.SetupView
         {
             var dialog = new FileOpenDialogViewModel()
             {
-                Title = Localization.UI.UI.CommonImportFluxusSubstances,
+                Title = LordeNo.Localization.UI.UI.CommonImportFluxusSubstances,
                 InitialDirectory = CurrentConfig.GlobalConfig.StorageConfig.LastDirectoryForDataFiles,
-                Filter = Localization.UI.UI.CommonFilesAllFiles + " (*.*)|*.*"
+                Filter = LordeNo.Localization.UI.UI.CommonFilesAllFiles + " (*.*)|*.*"
             };
 
-            dialog.Filter += "|" + Localization.UI.UI.CommonFilesAllFluxusFiles + " (*.fluxus;*.flx;*.flxlib)|*.fluxus;*.flx;*.flxlib";
-            dialog.Filter += "|" + Localization.UI.UI.CommonFilesNewBinaryFiles + " (*.fluxus)|*.fluxus";
-            dialog.Filter += "|" + Localization.UI.UI.CommonFilesOldBinaryFiles + " (*.flx)|*.flx";
-            dialog.Filter += "|" + Localization.UI.UI.CommonFilesFluxusSubstances + " (*.flxlib)|*.flxlib";
+            dialog.Filter += "|" + LordeNo.Localization.UI.UI.CommonFilesAllFluxusFiles + " (*.fluxus;*.flx;*.flxlib)|*.fluxus;*.flx;*.flxlib";
+            dialog.Filter += "|" + LordeNo.Localization.UI.UI.CommonFilesNewBinaryFiles + " (*.fluxus)|*.fluxus";
+            dialog.Filter += "|" + LordeNo.Localization.UI.UI.CommonFilesOldBinaryFiles + " (*.flx)|*.flx";
+            dialog.Filter += "|" + LordeNo.Localization.UI.UI.CommonFilesFluxusSubstances + " (*.flxlib)|*.flxlib";
             // Index 2 is one-based, so the combined file type filter is preselected rather than
             // all files.
             dialog.FilterIndex = 2;
@@ -294,8 +294,8 @@ namespace LordeNo.UI.SetupView
                 var style = MessageBoxStyle.OKYesNoCancelMessageBoxStyle;
 
                 MessageBoxHelper.ShowMessageBox(
-                Localization.UI.UI.SetupViewUserMaterialImportErrorMessage,
-                Localization.UI.UI.SetupViewUserMaterialImport,
+                LordeNo.Localization.UI.UI.SetupViewUserMaterialImportErrorMessage,
+                LordeNo.Localization.UI.UI.SetupViewUserMaterialImport,
                 MessageBoxButton.OK,
                 MessageBoxImage.Hand,
                 style,
@@ -323,11 +323,11 @@ namespace LordeNo.UI.SetupView
 
             if (!result)
             {
-                string message = Localization.UI.UI.SetupViewUserMaterialImportFailed;
+                string message = LordeNo.Localization.UI.UI.SetupViewUserMaterialImportFailed;
 
                 MessageBoxHelper.ShowMessageBox(
                     message,
-                    Localization.UI.UI.SetupViewUserMaterialImport,
+                    LordeNo.Localization.UI.UI.SetupViewUserMaterialImport,
                     MessageBoxButton.OK,
                     MessageBoxImage.Hand,
                     MessageBoxStyle.OKYesNoCancelMessageBoxStyle,

@@ -178,21 +178,21 @@ namespace LordeNo.UI.SetupView
         {
             switch (m_Output.Source.SourceCategory.Value)
             {
-                case ESourceCategory.Alarm:
+                case ESourceCategory.SourceAlarmStatus:
                     {
                         return GetAlarmSourceRidsEnumValues();
                     }
 
-                case ESourceCategory.FlowMoment:
+                case ESourceCategory.SourceFlowMoment:
                     {
                         return GetSourceRidsEnumValues(ProcessOutputSources.FlowMoment);
                     }
 
                 // The Hpi category offers a different item list depending on the HPI mode passed
                 // in at construction.
-                case ESourceCategory.Hpi:
+                case ESourceCategory.SourceHpi:
                     {
-                        if (EHpiMode.Interface == m_HpiMode)
+                        if (EHpiMode.InterfaceOnly == m_HpiMode)
                         {
                             return GetSourceRidsEnumValues(ProcessOutputSources.HpiInterface);
                         }
@@ -200,37 +200,37 @@ namespace LordeNo.UI.SetupView
                         return GetSourceRidsEnumValues(ProcessOutputSources.Hpi);
                     }
 
-                case ESourceCategory.Impulse:
+                case ESourceCategory.SourceImpulse:
                     {
                         return GetSourceRidsEnumValues(ProcessOutputSources.Impulse);
                     }
 
-                case ESourceCategory.MiscInfo:
+                case ESourceCategory.SourceMiscInfo:
                     {
                         return GetSourceRidsEnumValues(ProcessOutputSources.MiscInfo);
                     }
 
-                case ESourceCategory.Properties:
+                case ESourceCategory.SourceProperties:
                     {
                         return GetSourceRidsEnumValues(ProcessOutputSources.Properties);
                     }
 
-                case ESourceCategory.SignalDiagnostics:
+                case ESourceCategory.SourceSignalDiagnostics:
                     {
                         return GetSignalDiagnosticsEnumValues();
                     }
 
-                case ESourceCategory.Soundspeed:
+                case ESourceCategory.SourceSoundspeed:
                     {
                         return GetSourceRidsEnumValues(ProcessOutputSources.Soundspeed);
                     }
 
-                case ESourceCategory.Totalizing:
+                case ESourceCategory.SourceTotalizing:
                     {
                         return GetSourceRidsEnumValues(ProcessOutputSources.Totalizing);
                     }
 
-				case ESourceCategory.ExtendedDiagnostic:
+				case ESourceCategory.SourceExtendedDiagnostics:
 					{
 						return GetSourceRidsEnumValues(ProcessOutputSources.ExtendedDiagnostics);
 					}
@@ -271,7 +271,7 @@ namespace LordeNo.UI.SetupView
                 {
                     // The CD item is offered only when the source channel is not a calculation
                     // channel.
-                    if (EProcessOutputSourceRid.CD != sourceEnumValue || !m_IsCalculationChannel)
+                    if (EProcessOutputSourceRid.SDCC != sourceEnumValue || !m_IsCalculationChannel)
                     {
                         AddCommonValue(source, sourceEnumValue, sourceRids);
                     }
@@ -347,7 +347,7 @@ namespace LordeNo.UI.SetupView
         /// </summary>
         private void UpdateAlarmSources()
         {
-            if (ESourceCategory.Alarm != m_Output.Source.SourceCategory.Value)
+            if (ESourceCategory.SourceAlarmStatus != m_Output.Source.SourceCategory.Value)
             {
                 return;
             }
@@ -366,16 +366,16 @@ namespace LordeNo.UI.SetupView
             m_IsCalculationChannel = ActiveDataSet.DataSet.LogicSetup.AllActiveCalculationChannelsNames.Contains(SourceChannel.SelectedValue.Item);
             SourceCategory.Update(m_IsCalculationChannel);
 
-            if (ESourceCategory.Alarm == m_Output.Source.SourceCategory.Value)
+            if (ESourceCategory.SourceAlarmStatus == m_Output.Source.SourceCategory.Value)
             {
                 UpdateSourceValues();
             }
-            else if (!m_IsCalculationChannel && ESourceCategory.ExtendedDiagnostic == m_Output.Source.SourceCategory.Value)
+            else if (!m_IsCalculationChannel && ESourceCategory.SourceExtendedDiagnostics == m_Output.Source.SourceCategory.Value)
             {
-                m_Output.Source.SourceCategory.Value = ESourceCategory.None;
+                m_Output.Source.SourceCategory.Value = ESourceCategory.SourceNoSource;
                 UpdateSourceValues();
             }
-            else if (ESourceCategory.SignalDiagnostics == m_Output.Source.SourceCategory.Value)
+            else if (ESourceCategory.SourceSignalDiagnostics == m_Output.Source.SourceCategory.Value)
             {
                 UpdateSourceValues();
             }

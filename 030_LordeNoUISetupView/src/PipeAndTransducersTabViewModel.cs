@@ -201,7 +201,7 @@ namespace LordeNo.UI.SetupView
                 // list and the transducer view models keep their earlier contents.
                 InitializeUnusedPhysicalChannels();
             }
-            else if (EAddSensorOperationResult.Cancel == result)
+            else if (EAddSensorOperationResult.Canceled == result)
             {
                 // do nothing
             }
@@ -341,12 +341,12 @@ namespace LordeNo.UI.SetupView
             // the second resolution.
             switch (threeChoicesViewModel.Result)
             {
-                case ThreeChoicesDialogViewModel.Options.Cancel:
-                    return EAddSensorConflictResolution.Cancel;
+                case ThreeChoicesDialogViewModel.Options.Option3:
+                    return EAddSensorConflictResolution.AbortConflicts;
                 case ThreeChoicesDialogViewModel.Options.Option1:
-                    return EAddSensorConflictResolution.Resolution1;
+                    return EAddSensorConflictResolution.DisableConflicts;
                 default:
-                    return EAddSensorConflictResolution.Resolution2;
+                    return EAddSensorConflictResolution.MoveConflicts;
             }
         }
 

@@ -30,7 +30,7 @@ namespace LordeNo.UI.SetupView
         /// and Undo are enabled only while the setup has unapplied changes.
         /// </summary>
         public SetupViewModel()
-            : base(TabTypes.Setup, TabUpdateType.OnActivation, () => Localization.UI.UI.SetupView, false, false, false)
+            : base(TabTypes.SetupView, TabUpdateType.DataSet, () => Localization.UI.UI.SetupView, false, false, false)
         {
             this.m_ResetTreeviewSelection = false;
             this.m_TreeViewItemTag = string.Empty;

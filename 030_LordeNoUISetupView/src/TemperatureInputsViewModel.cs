@@ -65,7 +65,7 @@ namespace LordeNo.UI.SetupView
 			: base(input, input, isFirstInput)
 		{
 			// The measurement choices are those offered for the TemperatureInput kind.
-			Measure = new TransmitterValueGppEnumViewModel(input.Measure, EProcessInputType.TemperatureInput);
+			Measure = new TransmitterValueGppEnumViewModel(input.Measure, EProcessInputType.Temperature);
 			SensorType = new TransmitterValueEnumViewModel<ETemperatureSensorType>(input.TemperatureSensor.Type);
 			IsOffsetEnabled = new TransmitterValueBoolViewModel(input.TemperatureSensor.OffsetIsEnabled);
 			OffsetValue = new TransmitterValueGppViewModel(input.TemperatureSensor.OffsetValue);

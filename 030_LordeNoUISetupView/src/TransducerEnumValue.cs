@@ -28,15 +28,15 @@ namespace LordeNo.UI.SetupView
         // Other types without an other transducer leave Item null.
         switch (type)
         {
-          case ETransducerSensorToUse.BothDiagonal:
-          case ETransducerSensorToUse.BothParallel:
+          case ETransducerSensorToUse.AsFoundByDevice:
+          case ETransducerSensorToUse.FromDeviceLibrary:
             {
               // The enum member name is used as the localization key.
               var strType = System.Enum.GetName(typeof(ETransducerSensorToUse), type);
               Item = Localization.Localizator.GetText(ECategory.SetupViewLabels, strType);
               break;
             }
-          case ETransducerSensorToUse.New:
+          case ETransducerSensorToUse.OtherTransducer:
             Item = Localization.Localizator.GetText(ECategory.SetupViewMaintextes, "SetupViewNewOtherTransducer");
             break;
         }

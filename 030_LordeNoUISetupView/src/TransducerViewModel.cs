@@ -76,7 +76,7 @@ namespace LordeNo.UI.SetupView
         }
         // Only an external sensor allows editing the serial number, and then only if the value
         // itself is writable.
-        return Type.SelectedValue.Type != ETransducerSensorToUse.External || SerialNumber.IsReadOnly;
+        return Type.SelectedValue.Type != ETransducerSensorToUse.OtherTransducer || SerialNumber.IsReadOnly;
       }
     }
 

@@ -73,9 +73,9 @@ namespace LordeNo.UI.SetupView
                 {
                     return "Measurement Task name";
                 }
-                string trivialName = m_MeasurementTask.PrimaryMeasurementTaskType.Value == EPrimaryMeasurementTaskType.Undefined ? string.Empty : Localizator.GetEnumText(m_MeasurementTask.PrimaryMeasurementTaskType.Value);
+                string trivialName = m_MeasurementTask.PrimaryMeasurementTaskType.Value == EPrimaryMeasurementTaskType.NotAvailable ? string.Empty : Localizator.GetEnumText(m_MeasurementTask.PrimaryMeasurementTaskType.Value);
             
-                string secondaryName = m_MeasurementTask.SecondaryMeasurementTaskType.Value == EPrimaryResultId.Undefined ? string.Empty : Localizator.GetEnumText(m_MeasurementTask.SecondaryMeasurementTaskType.Value);
+                string secondaryName = m_MeasurementTask.SecondaryMeasurementTaskType.Value == EPrimaryResultId.NotAvailable ? string.Empty : Localizator.GetEnumText(m_MeasurementTask.SecondaryMeasurementTaskType.Value);
 
                 // The secondary name is used alone when the primary is undefined or equal to it;
                 // if both are empty the localized task name is used. Example: "A" and "B" give "A

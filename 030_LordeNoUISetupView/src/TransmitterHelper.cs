@@ -31,11 +31,11 @@ namespace LordeNo.UI.SetupView
       // Input kinds not covered here keep an empty gpp string.
       switch (input.ProcessInputKind)
       {
-        case EProcessInputType.CommandInput:
-          gpp = Localizator.GetGPP(GPP.CommandInputMeasure);
+        case EProcessInputType.Binary:
+          gpp = Localizator.GetGPP(GPP.Bit);
           break;
-        case EProcessInputType.TransmitterCurrent:
-        case EProcessInputType.TransmitterVoltage:
+        case EProcessInputType.Current:
+        case EProcessInputType.Voltage:
           var currentInput = input as ILogicCurrentVoltageInput;
           // The kind says current, voltage or temperature, but the object may not implement the
           // matching interface. In that case gpp stays empty.
@@ -153,7 +153,7 @@ namespace LordeNo.UI.SetupView
           {
             // The type must be Other and the object must be the same instance. An Other transducer
             // that is merely equal in value is not counted.
-            if (ultraSonicTransducer.TransducerType.Value == ETransducerSensorToUse.Other &&
+            if (ultraSonicTransducer.TransducerType.Value == ETransducerSensorToUse.OtherTransducer &&
                 ReferenceEquals(ultraSonicTransducer.SelectedOtherTransducer, transducer))
               usedPoints.Add(ultraSonicTransducer.Name);
           }
@@ -168,11 +168,11 @@ namespace LordeNo.UI.SetupView
       {
         case ECoatType.Coating:
           return Localizator.GetText(ECategory.Transmitter, "ChannelPipeCoating");
-        case ECoatType.InsideWall:
+        case ECoatType.Wall:
           return Localizator.GetText(ECategory.Transmitter, "ChannelPipeWall");
-        case ECoatType.FirstLining:
+        case ECoatType.Lining1:
           return string.Format(Localizator.GetText(ECategory.Transmitter, "ChannelPipeLining"), "1");
-        case ECoatType.SecondLining:
+        case ECoatType.Lining2:
           return string.Format(Localizator.GetText(ECategory.Transmitter, "ChannelPipeLining"), "2");
       }
       // Coat types not handled above get an empty label. The entry then shows only the channel and
@@ -227,13 +227,13 @@ namespace LordeNo.UI.SetupView
           return AddUnits(Units.FlowVelocity.All);
         case EPrimaryResultId.VolumeFlow:
         // Conditioned volume flow uses the same units as volume flow.
-        case EPrimaryResultId.ConditionedVolumeFlow:
+        case EPrimaryResultId.NormVolumeFlow:
           return AddUnits(Units.VolumeFlow.All);
         case EPrimaryResultId.MassFlow:
           return AddUnits(Units.MassFlow.All);
-        case EPrimaryResultId.HeatFlow:
+        case EPrimaryResultId.ThermalFlow:
           return AddUnits(Units.HeatFlow.All);
-        case EPrimaryResultId.SpeedOfSound:
+        case EPrimaryResultId.SoundSpeed:
           return AddUnits(Units.SoundSpeed.All);
         default:
           return new List<CommonValue>();
@@ -253,7 +253,7 @@ namespace LordeNo.UI.SetupView
       switch (resultId)
       {
         case EPrimaryResultId.VolumeFlow:
-        case EPrimaryResultId.ConditionedVolumeFlow:
+        case EPrimaryResultId.NormVolumeFlow:
           // If the selected flow unit is not a GPPFlowUnit, GetTotalUnitForFlow returns null. Then
           // reading totalUnit.Id throws before the null check on the list is reached.
           totalUnit = GetTotalUnitForFlow(GPP.VolumeFlow, (int)selectedTransmitterUnit);
@@ -273,7 +273,7 @@ namespace LordeNo.UI.SetupView
             return AddTotalUnits(totalUnits, totalUnit.Id);
           }
           break;
-        case EPrimaryResultId.HeatFlow:
+        case EPrimaryResultId.ThermalFlow:
           totalUnit = GetTotalUnitForFlow(GPP.HeatFlow, (int)selectedTransmitterUnit);
           totalUnits = Units.HeatTotal.All;
 

@@ -41,16 +41,16 @@ namespace LordeNo.UI.SetupView
 			var analyticsUnit = m_Measure.AnalyticsUnit;
 			var analyticsTotalUnit = m_Measure.AnalyticsTotalUnit;
 
-			SoundspeedUnit = new TransmitterValueEnumViewModel<uint>(soundspeedUnit, TransmitterHelper.GetTransmitterUnits(EPrimaryResultId.ESoundspeed));
-			FlowVelocityUnit = new TransmitterValueEnumViewModel<uint>(flowVelocityUnit, TransmitterHelper.GetTransmitterUnits(EPrimaryResultId.EFlowVelocity));
-			VolumeFlowUnit = new TransmitterValueEnumViewModel<uint>(volumeFlowUnit, TransmitterHelper.GetTransmitterUnits(EPrimaryResultId.EVolumeFlow));
+			SoundspeedUnit = new TransmitterValueEnumViewModel<uint>(soundspeedUnit, TransmitterHelper.GetTransmitterUnits(EPrimaryResultId.SoundSpeed));
+			FlowVelocityUnit = new TransmitterValueEnumViewModel<uint>(flowVelocityUnit, TransmitterHelper.GetTransmitterUnits(EPrimaryResultId.FlowVelocity));
+			VolumeFlowUnit = new TransmitterValueEnumViewModel<uint>(volumeFlowUnit, TransmitterHelper.GetTransmitterUnits(EPrimaryResultId.VolumeFlow));
 			// Totals choices depend on the flow unit, so each totals selector must be built after
 			// its flow selector and reads that selector's Value.
-			VolumeFlowTotalUnit = new TransmitterValueEnumViewModel<uint>(volumeFlowTotalUnit, TransmitterHelper.GetTransmitterTotalUnits(EPrimaryResultId.EVolumeFlow, VolumeFlowUnit.Value));
-			MassFlowUnit = new TransmitterValueEnumViewModel<uint>(massFlowUnit, TransmitterHelper.GetTransmitterUnits(EPrimaryResultId.EMassFlow));
-			MassFlowTotalUnit = new TransmitterValueEnumViewModel<uint>(massFlowTotalUnit, TransmitterHelper.GetTransmitterTotalUnits(EPrimaryResultId.EMassFlow, MassFlowUnit.Value));
-			HeatFlowUnit = new TransmitterValueEnumViewModel<uint>(heatFlowUnit, TransmitterHelper.GetTransmitterUnits(EPrimaryResultId.EHeatFlow));
-			HeatFlowTotalUnit = new TransmitterValueEnumViewModel<uint>(heatFlowTotalUnit, TransmitterHelper.GetTransmitterTotalUnits(EPrimaryResultId.EHeatFlow, HeatFlowUnit.Value));
+			VolumeFlowTotalUnit = new TransmitterValueEnumViewModel<uint>(volumeFlowTotalUnit, TransmitterHelper.GetTransmitterTotalUnits(EPrimaryResultId.VolumeFlow, VolumeFlowUnit.Value));
+			MassFlowUnit = new TransmitterValueEnumViewModel<uint>(massFlowUnit, TransmitterHelper.GetTransmitterUnits(EPrimaryResultId.MassFlow));
+			MassFlowTotalUnit = new TransmitterValueEnumViewModel<uint>(massFlowTotalUnit, TransmitterHelper.GetTransmitterTotalUnits(EPrimaryResultId.MassFlow, MassFlowUnit.Value));
+			HeatFlowUnit = new TransmitterValueEnumViewModel<uint>(heatFlowUnit, TransmitterHelper.GetTransmitterUnits(EPrimaryResultId.ThermalFlow));
+			HeatFlowTotalUnit = new TransmitterValueEnumViewModel<uint>(heatFlowTotalUnit, TransmitterHelper.GetTransmitterTotalUnits(EPrimaryResultId.ThermalFlow, HeatFlowUnit.Value));
 			AnalyticsUnit = new TransmitterValueEnumViewModel<uint>(analyticsUnit, TransmitterHelper.GetTransmitterUnits(EPrimaryResultId.Analytics));
 			AnalyticsTotalUnit = new TransmitterValueEnumViewModel<uint>(analyticsTotalUnit, TransmitterHelper.GetTransmitterTotalUnits(EPrimaryResultId.Analytics, AnalyticsUnit.Value));
 
@@ -82,7 +82,7 @@ namespace LordeNo.UI.SetupView
 		{
 			get
 			{
-				return EPrimaryResultId.ESoundspeed == m_Measure.PrimaryMeasureResult.Value;
+				return EPrimaryResultId.SoundSpeed == m_Measure.PrimaryMeasureResult.Value;
 			}
 		}
 
@@ -90,7 +90,7 @@ namespace LordeNo.UI.SetupView
 		{
 			get
 			{
-				return EPrimaryResultId.EFlowVelocity == m_Measure.PrimaryMeasureResult.Value;
+				return EPrimaryResultId.FlowVelocity == m_Measure.PrimaryMeasureResult.Value;
 			}
 		}
 
@@ -99,7 +99,7 @@ namespace LordeNo.UI.SetupView
 			get
 			{
 				// Volume flow units serve both the normal and the large volume flow result.
-				return EPrimaryResultId.EVolumeFlow == m_Measure.PrimaryMeasureResult.Value || EPrimaryResultId.EVolumeFlowLarge == m_Measure.PrimaryMeasureResult.Value;
+				return EPrimaryResultId.VolumeFlow == m_Measure.PrimaryMeasureResult.Value || EPrimaryResultId.NormVolumeFlow == m_Measure.PrimaryMeasureResult.Value;
 			}
 		}
 
@@ -107,7 +107,7 @@ namespace LordeNo.UI.SetupView
 		{
 			get
 			{
-				return EPrimaryResultId.EMassFlow == m_Measure.PrimaryMeasureResult.Value;
+				return EPrimaryResultId.MassFlow == m_Measure.PrimaryMeasureResult.Value;
 			}
 		}
 
@@ -115,7 +115,7 @@ namespace LordeNo.UI.SetupView
 		{
 			get
 			{
-				return EPrimaryResultId.EHeatFlow == m_Measure.PrimaryMeasureResult.Value;
+				return EPrimaryResultId.ThermalFlow == m_Measure.PrimaryMeasureResult.Value;
 			}
 		}
 
@@ -162,26 +162,26 @@ namespace LordeNo.UI.SetupView
 			{
 				// Only the newly selected quantity's lists are refreshed; analytics has no case
 				// here, so its lists keep what the constructor loaded.
-				case EPrimaryResultId.ESoundspeed:
+				case EPrimaryResultId.SoundSpeed:
 					SoundspeedUnit.UpdateSourceValues(TransmitterHelper.GetTransmitterUnits(primaryMeasureResult));
 					break;
-				case EPrimaryResultId.EFlowVelocity:
+				case EPrimaryResultId.FlowVelocity:
 					FlowVelocityUnit.UpdateSourceValues(TransmitterHelper.GetTransmitterUnits(primaryMeasureResult));
 					break;
-				case EPrimaryResultId.EVolumeFlow:
+				case EPrimaryResultId.VolumeFlow:
 				// For the large volume result the lists are fetched with EVolumeFlowLarge, while
 				// the flow-unit handler below always uses EVolumeFlow.
-				case EPrimaryResultId.EVolumeFlowLarge:
+				case EPrimaryResultId.NormVolumeFlow:
 					VolumeFlowUnit.UpdateSourceValues(TransmitterHelper.GetTransmitterUnits(primaryMeasureResult));
 					// Refreshed after the flow unit list so the totals list is built from the
 					// current flow unit.
 					VolumeFlowTotalUnit.UpdateSourceValues(TransmitterHelper.GetTransmitterTotalUnits(primaryMeasureResult, VolumeFlowUnit.Value));
 					break;
-				case EPrimaryResultId.EMassFlow:
+				case EPrimaryResultId.MassFlow:
 					MassFlowUnit.UpdateSourceValues(TransmitterHelper.GetTransmitterUnits(primaryMeasureResult));
 					MassFlowTotalUnit.UpdateSourceValues(TransmitterHelper.GetTransmitterTotalUnits(primaryMeasureResult, MassFlowUnit.Value));
 					break;
-				case EPrimaryResultId.EHeatFlow:
+				case EPrimaryResultId.ThermalFlow:
 					HeatFlowUnit.UpdateSourceValues(TransmitterHelper.GetTransmitterUnits(primaryMeasureResult));
 					HeatFlowTotalUnit.UpdateSourceValues(TransmitterHelper.GetTransmitterTotalUnits(primaryMeasureResult, HeatFlowUnit.Value));
 					break;
@@ -201,17 +201,17 @@ namespace LordeNo.UI.SetupView
 		/// </summary>
 		private void OnVolumeFlowUnitChanged(object sender, System.EventArgs e)
 		{
-			TransmitterHelper.UpdateTransmitterTotalValue(EPrimaryResultId.EVolumeFlow, VolumeFlowTotalUnit, VolumeFlowUnit.Value);
+			TransmitterHelper.UpdateTransmitterTotalValue(EPrimaryResultId.VolumeFlow, VolumeFlowTotalUnit, VolumeFlowUnit.Value);
 		}
 
 		private void OnMassFlowUnitChanged(object sender, System.EventArgs e)
 		{
-			TransmitterHelper.UpdateTransmitterTotalValue(EPrimaryResultId.EMassFlow, MassFlowTotalUnit, MassFlowUnit.Value);
+			TransmitterHelper.UpdateTransmitterTotalValue(EPrimaryResultId.MassFlow, MassFlowTotalUnit, MassFlowUnit.Value);
 		}
 
 		private void OnHeatFlowUnitChanged(object sender, System.EventArgs e)
 		{
-			TransmitterHelper.UpdateTransmitterTotalValue(EPrimaryResultId.EHeatFlow, HeatFlowTotalUnit, HeatFlowUnit.Value);
+			TransmitterHelper.UpdateTransmitterTotalValue(EPrimaryResultId.ThermalFlow, HeatFlowTotalUnit, HeatFlowUnit.Value);
 		}
 
 		private void Subscribe()

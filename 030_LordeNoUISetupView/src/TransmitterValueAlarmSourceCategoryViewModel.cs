@@ -55,14 +55,14 @@ namespace LordeNo.UI.SetupView
             foreach (EAlarmSourceValueType value in System.Enum.GetValues(typeof(EAlarmSourceValueType)))
             {
                 // None is never offered as a choice.
-                if (value == EAlarmSourceValueType.SourceValueType_None)
+                if (value == EAlarmSourceValueType.SourceNoSource)
                 {
                     continue;
                 }
 
                 // HPI speed of sound is shown only when at least one point measures the heat power
                 // index fluid type.
-                if (EAlarmSourceValueType.SourceValueType_HpiSpeedOfSound == value && !isMeasurementPointHpiMeasure)
+                if (EAlarmSourceValueType.SourceHpi == value && !isMeasurementPointHpiMeasure)
                 {
                     continue;
                 }
@@ -84,7 +84,7 @@ namespace LordeNo.UI.SetupView
 
         private static bool IsMeasurementPointHpiMeasure(IEnumerable<ILogicMeasurementPoint> measurementPoints)
         {
-            return measurementPoints.Any(measurementPoint => EFluidType.FLUID_TYPE_HEAT_POWER_INDEX == measurementPoint.MeasurementAndFluid.SelectedFluid.FluidType.Value);
+            return measurementPoints.Any(measurementPoint => EFluidType.Hpi == measurementPoint.MeasurementAndFluid.SelectedFluid.FluidType.Value);
         }
     }
 }

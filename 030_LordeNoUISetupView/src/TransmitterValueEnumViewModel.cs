@@ -103,7 +103,7 @@ namespace LordeNo.UI.SetupView
         foreach (var value in Enum.GetValues(typeof(T)))
         {
           // eLimit is never offered for this type.
-          if (!((EAlarmSourceValueType)value).Equals(EAlarmSourceValueType.eLimit))
+          if (!((EAlarmSourceValueType)value).Equals(EAlarmSourceValueType.SourceNoSource))
           {
             AddEnumValue(value, typeof(EAlarmSourceValueType));
           }
@@ -169,7 +169,7 @@ namespace LordeNo.UI.SetupView
           // eDiMeasurement stays only when the fast-food flag was given, is relevant and on, or
           // when it is already the current value; with no flag (first constructor) it is hidden
           // unless already selected.
-          if ((EStartMeasureMode)value == EStartMeasureMode.eDiMeasurement
+          if ((EStartMeasureMode)value == EStartMeasureMode.FastFood
             && (m_IsFastFoodModeEnabled == null
               || ((m_IsFastFoodModeEnabled.IsIrrelevant || !m_IsFastFoodModeEnabled.Value)
                 && !((m_Value is ITransmitterValue<EStartMeasureMode>)

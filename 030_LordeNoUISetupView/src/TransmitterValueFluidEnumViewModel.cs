@@ -49,22 +49,22 @@ namespace LordeNo.UI.SetupView
           if (fallback != null)
           {
             List<string> input = new List<string>();
-            var unit = m_UnitSelector(GPP.f2f);
-            input.Add(string.Format("{0}: {1}", Localization.Localizator.GetGPP(GPP.f2f), NumericFormattingHelper.GetFormattedValue(unit.FromDefaultValue(fallback.SoundSpeedMin), unit, false)));
+            var unit = m_UnitSelector(GPP.SoundSpeed);
+            input.Add(string.Format("{0}: {1}", Localization.Localizator.GetGPP(GPP.SoundSpeed), NumericFormattingHelper.GetFormattedValue(unit.FromDefaultValue(fallback.SoundSpeedMin), unit, false)));
 
             // && binds tighter than ||, so this reads (gas without coefficient) or Other.
             if (Fluid.IsGas && !Fluid.HasGasComprCoef || Fluid.Category == EMediumCategory.Other)
             {
-              unit = m_UnitSelector(GPP.f2g);
-              input.Add(string.Format("{0}: {1}", Localization.Localizator.GetGPP(GPP.f2g), NumericFormattingHelper.GetFormattedValue(unit.FromDefaultValue((fallback.GasCompressionFactor)), unit, false)));
+              unit = m_UnitSelector(GPP.GasCompFactor);
+              input.Add(string.Format("{0}: {1}", Localization.Localizator.GetGPP(GPP.GasCompFactor), NumericFormattingHelper.GetFormattedValue(unit.FromDefaultValue((fallback.GasCompressionFactor)), unit, false)));
             }
 
-            if (Fluid.Category == EMediumCategory.Liquid || Fluid.Category == EMediumCategory.Other)
+            if (Fluid.Category == EMediumCategory.Known || Fluid.Category == EMediumCategory.Other)
             {
-              unit = m_UnitSelector(GPP.PP32);
-              input.Add(string.Format("{0}: {1}", Localization.Localizator.GetGPP(GPP.PP32), NumericFormattingHelper.GetFormattedValue(unit.FromDefaultValue(fallback.KinematicViscosity), unit, false)));
-              unit = m_UnitSelector(GPP.PP31);
-              input.Add(string.Format("{0}: {1}", Localization.Localizator.GetGPP(GPP.PP31), NumericFormattingHelper.GetFormattedValue(unit.FromDefaultValue(fallback.Density), unit, false)));
+              unit = m_UnitSelector(GPP.ViscosityKIN);
+              input.Add(string.Format("{0}: {1}", Localization.Localizator.GetGPP(GPP.ViscosityKIN), NumericFormattingHelper.GetFormattedValue(unit.FromDefaultValue(fallback.KinematicViscosity), unit, false)));
+              unit = m_UnitSelector(GPP.Density);
+              input.Add(string.Format("{0}: {1}", Localization.Localizator.GetGPP(GPP.Density), NumericFormattingHelper.GetFormattedValue(unit.FromDefaultValue(fallback.Density), unit, false)));
             }
             return string.Join(Environment.NewLine, input);
           }
@@ -191,7 +191,7 @@ namespace LordeNo.UI.SetupView
       var fluids = new ObservableCollection<FluidEnumValue>();
       
       // The new other fluid entry is offered for every fluid type except upstream conditions.
-      if (EFluidType.UpstreamConditions != m_Fluid.FluidType.Value)
+      if (EFluidType.Hpi != m_Fluid.FluidType.Value)
         fluids.Add(new FluidEnumValue(m_MeasurementAndFluid, null, GetTransmitterUnit));
 
       var availableFluids = m_Fluid.AvailableFluids;

@@ -37,13 +37,13 @@ namespace LordeNo.UI.SetupView
             // duplicates.
             EnumValues.Clear();
 
-            bool isBypassEquipped = EHpiMode.HPI_None != deviceDescription.HpiModule.Value;
+            bool isBypassEquipped = EHpiMode.NoHpi != deviceDescription.HpiModule.Value;
             bool isGasEquipped = deviceDescription.IsGasEquipped.Value;
             bool isConcentrationEquipped = deviceDescription.MiscEquipment.IsConcentrationEquipped.Value;
-            bool isMeasurementTaskTypeFlowLive = EPrimaryMeasurementTaskType.FlowLive == measurementTaskType;
-            bool isMeasurementTaskTypeFlowAccessory = EPrimaryMeasurementTaskType.FlowAccessory == measurementTaskType 
-                || EPrimaryMeasurementTaskType.FlowAccessoryWithPressureCorrection == measurementTaskType;
-            bool isMeasurementTaskTypeProverSetCustom = EPrimaryMeasurementTaskType.ProverSetCustom == measurementTaskType;
+            bool isMeasurementTaskTypeFlowLive = EPrimaryMeasurementTaskType.PrimaryTypeVolumeFlow == measurementTaskType;
+            bool isMeasurementTaskTypeFlowAccessory = EPrimaryMeasurementTaskType.PrimaryTypeHpi == measurementTaskType 
+                || EPrimaryMeasurementTaskType.PrimaryTypeHpiInterface == measurementTaskType;
+            bool isMeasurementTaskTypeProverSetCustom = EPrimaryMeasurementTaskType.PrimaryTypeAnalytics == measurementTaskType;
 
             // Flow accessory tasks offer no liquid or gas option, and neither does
             // ProverSetCustom, so these tasks can only get bypass or sediment entries.
@@ -69,8 +69,8 @@ namespace LordeNo.UI.SetupView
                 if (isBypassEquipped)
                 {
                     EnumValues.Add(new CommonValue(
-                    Localizator.GetEnumText(EFluidType.BypassMeasurement),
-                    EFluidType.BypassMeasurement));
+                    Localizator.GetEnumText(EFluidType.Hpi),
+                    EFluidType.Hpi));
                 }
             }
 
@@ -81,8 +81,8 @@ namespace LordeNo.UI.SetupView
                 if (isConcentrationEquipped)
                 {
                     EnumValues.Add(new CommonValue(
-                    Localizator.GetEnumText(EFluidType.SettlingTankSediment),
-                    EFluidType.SettlingTankSediment));
+                    Localizator.GetEnumText(EFluidType.Analytics),
+                    EFluidType.Analytics));
                 }
             }
             // The list is cleared and filled in place, so bindings are told about the change here.

@@ -29,20 +29,20 @@ namespace LordeNo.UI.SetupView
             switch (processInputType)
             {
                 // An external input can only map to LogicalExternal.
-                case EProcessInputType.External:
+                case EProcessInputType.Unknown:
                 {
                     string text = Localizator.GetGPP(GPP.LogicalExternal);
                     CommonValue commonValue = new CommonValue(text, GPP.LogicalExternal);
                     EnumValues.Add(commonValue);
                 }
                     break;
-                case EProcessInputType.Analog:
+                case EProcessInputType.Current:
                 {
                     // Pulse is never offered on an analog input, and neither is prover
                     // temperature.
                     foreach (GPP gpp in GPPLists.InputGpps)
                     {
-                        if (GPP.ProverTemperature == gpp || GPP.Pulse == gpp)
+                        if (GPP.Temperature == gpp || GPP.Frequency == gpp)
                         {
                             continue;
                         }
@@ -52,13 +52,13 @@ namespace LordeNo.UI.SetupView
                     }
                 }
                     break;
-                case EProcessInputType.Pulse:
+                case EProcessInputType.Binary:
                 {
                     // A pulse input takes the same input GPPs, minus prover pressure and Pulse
                     // itself.
                     foreach (GPP gpp in GPPLists.InputGpps)
                     {
-                        if (GPP.ProverPressure == gpp || GPP.Pulse == gpp)
+                        if (GPP.Pressure == gpp || GPP.Frequency == gpp)
                         {
                             continue;
                         }

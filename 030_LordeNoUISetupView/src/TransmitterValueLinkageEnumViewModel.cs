@@ -67,12 +67,12 @@ namespace LordeNo.UI.SetupView
             #endregion
             // Period and frequency linkages can come from any binary input, which is shown as
             // Pulse, or from any temperature input under its own measure.
-            if (EInputLinkageType.Period == m_InputLinkageType || EInputLinkageType.Frequency == m_InputLinkageType ||
-                EInputLinkageType.PointToPointFrequency == m_InputLinkageType || EInputLinkageType.PointToPointPeriod == m_InputLinkageType)
+            if (EInputLinkageType.MCI1 == m_InputLinkageType || EInputLinkageType.MCI2 == m_InputLinkageType ||
+                EInputLinkageType.MCI3 == m_InputLinkageType || EInputLinkageType.MCI4 == m_InputLinkageType)
             {
                 foreach (var binaryInput in binaryInputs)
                 {
-                    AddEnumValue(binaryInput, GPP.Pulse);
+                    AddEnumValue(binaryInput, GPP.Frequency);
                 }
                 foreach (var temperatureInput in temperatureInputs)
                 {
@@ -81,7 +81,7 @@ namespace LordeNo.UI.SetupView
             }
             // Temperature and pressure linkages add a fixed value option after the temperature
             // inputs.
-            if (EInputLinkageType.Temperature == m_InputLinkageType || EInputLinkageType.Pressure == m_InputLinkageType)
+            if (EInputLinkageType.PTF_ == m_InputLinkageType || EInputLinkageType.PPF_ == m_InputLinkageType)
             {
                 foreach (var temperatureInput in temperatureInputs)
                 {
@@ -102,9 +102,9 @@ namespace LordeNo.UI.SetupView
             // The fieldbus entry is always offered when fieldbus inputs are enabled in master
             // mode. In any other case it appears only if it is already the chosen source.
             if (m_DeviceConnections.FieldbusSettings.IsInputsViaFieldbusEnabled.Value &&
-                EBusMode.Master == busMode.Value)
+                EBusMode.AsSender == busMode.Value)
             {
-                if (EFieldbusType.Ethernet != fieldbusType)
+                if (EFieldbusType.ModbusTcp != fieldbusType)
                 {
                     AddFieldbusToList(fieldbusType);
                 }
@@ -112,7 +112,7 @@ namespace LordeNo.UI.SetupView
                 {
                     // This test always holds inside this branch, so Ethernet in master mode gets
                     // the same entry as the other fieldbus types.
-                    if (EFieldbusType.Ethernet == fieldbusType && EBusMode.Master == m_DeviceConnections.FieldbusSettings.BusMode.Value)
+                    if (EFieldbusType.ModbusTcp == fieldbusType && EBusMode.AsSender == m_DeviceConnections.FieldbusSettings.BusMode.Value)
                     {
                         AddFieldbusToList(fieldbusType);
                     }
@@ -173,54 +173,54 @@ namespace LordeNo.UI.SetupView
             {
                 switch (m_InputLinkageType)
                 {
-                    case EInputLinkageType.Period:
-                    case EInputLinkageType.Frequency:
-                    case EInputLinkageType.PointToPointFrequency:
-                    case EInputLinkageType.PointToPointPeriod:
+                    case EInputLinkageType.MCI1:
+                    case EInputLinkageType.MCI2:
+                    case EInputLinkageType.MCI3:
+                    case EInputLinkageType.MCI4:
                         AddEnumValue(current, current.Measure.Value);
                         break;
-                    case EInputLinkageType.Density:
+                    case EInputLinkageType.PROH:
                     case EInputLinkageType.Throughput:
                         if (GPP.Density == current.Measure.Value || current.Name == m_MeasuredByInput.Value)
                         {
                             AddEnumValue(current, current.Measure.Value);
                         }
                         break;
-                    case EInputLinkageType.Temperature:
+                    case EInputLinkageType.PTF_:
                     // Temperature and pressure from current or voltage inputs need the
                     // LogicalExternal mapping.
-                    case EInputLinkageType.Pressure:
+                    case EInputLinkageType.PPF_:
                         if (GPP.LogicalExternal == current.Measure.Value || current.Name == m_MeasuredByInput.Value)
                         {
                             AddEnumValue(current, current.Measure.Value);
                         }
                         break;
                     case EInputLinkageType.Conductivity:
-                        if (GPP.Conductivity == current.Measure.Value || current.Name == m_MeasuredByInput.Value)
+                        if (GPP.Conductance == current.Measure.Value || current.Name == m_MeasuredByInput.Value)
                         {
                             AddEnumValue(current, current.Measure.Value);
                         }
                         break;
                     case EInputLinkageType.Ph:
-                        if (GPP.Ph == current.Measure.Value || current.Name == m_MeasuredByInput.Value)
+                        if (GPP.pHValue == current.Measure.Value || current.Name == m_MeasuredByInput.Value)
                         {
                             AddEnumValue(current, current.Measure.Value);
                         }
                         break;
                     case EInputLinkageType.Density2:
-                        if (GPP.Density2 == current.Measure.Value || current.Name == m_MeasuredByInput.Value)
+                        if (GPP.Density == current.Measure.Value || current.Name == m_MeasuredByInput.Value)
                         {
                             AddEnumValue(current, current.Measure.Value);
                         }
                         break;
                     case EInputLinkageType.Waterfraction:
-                        if (GPP.Waterfraction == current.Measure.Value || current.Name == m_MeasuredByInput.Value)
+                        if (GPP.FractionVolume == current.Measure.Value || current.Name == m_MeasuredByInput.Value)
                         {
                             AddEnumValue(current, current.Measure.Value);
                         }
                         break;
-                    case EInputLinkageType.Viscosity:
-                        if (GPP.Viscosity == current.Measure.Value || current.Name == m_MeasuredByInput.Value)
+                    case EInputLinkageType.PVK_:
+                        if (GPP.ViscosityKIN == current.Measure.Value || current.Name == m_MeasuredByInput.Value)
                         {
                             AddEnumValue(current, current.Measure.Value);
                         }

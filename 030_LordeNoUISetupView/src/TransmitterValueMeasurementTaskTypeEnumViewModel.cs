@@ -156,17 +156,17 @@ namespace LordeNo.UI.SetupView
             {
                 // DensityActual15C needs concentration equipment. Temperature needs gas equipment
                 // or an HPI module.
-                if ((EPrimaryResultId.DensityActual15C != primaryResult || m_IsAnalyticsEquipped)
-                    && (EPrimaryResultId.Temperature != primaryResult || m_IsGasEquipped || m_HpiMode != EHpiMode.HPI_None))
+                if ((EPrimaryResultId.Density != primaryResult || m_IsAnalyticsEquipped)
+                    && (EPrimaryResultId.Temperature != primaryResult || m_IsGasEquipped || m_HpiMode != EHpiMode.NoHpi))
                 {
                     AddEnumValue(primaryResult);
                 }
             }
             // Only a secondary task on FlowLive may choose None as its result.
-            if (taskType == EPrimaryMeasurementTaskType.FlowLive && m_IsSecondaryMeasurementTaskType)
+            if (taskType == EPrimaryMeasurementTaskType.PrimaryTypeVolumeFlow && m_IsSecondaryMeasurementTaskType)
             {
-                string text = Localizator.GetEnumText(EPrimaryResultId.None);
-                m_EnumValues.Add(new CommonValue(text, EPrimaryResultId.None));
+                string text = Localizator.GetEnumText(EPrimaryResultId.NotAvailable);
+                m_EnumValues.Add(new CommonValue(text, EPrimaryResultId.NotAvailable));
             }
             OnPropertyChanged(() => EnumValues);
             OnPropertyChanged(() => SelectedValue);
@@ -200,20 +200,20 @@ namespace LordeNo.UI.SetupView
                         // ProverSetCustom needs concentration equipment. FlowAccessory needs HPI
                         // bypass or high mode. The pressure corrected variant needs HPI standard
                         // mode.
-                        case EPrimaryMeasurementTaskType.ProverSetCustom:
+                        case EPrimaryMeasurementTaskType.PrimaryTypeAnalytics:
                             if (!m_IsAnalyticsEquipped)
                             {
                                 continue;
                             }
                             break;
-                        case EPrimaryMeasurementTaskType.FlowAccessory:
-                            if (EHpiMode.HPI_BYPASS != m_HpiMode && EHpiMode.HPI_High != m_HpiMode)
+                        case EPrimaryMeasurementTaskType.PrimaryTypeHpi:
+                            if (EHpiMode.SingleProduct != m_HpiMode && EHpiMode.MultiProduct != m_HpiMode)
                             {
                                 continue;
                             }
                             break;
-                        case EPrimaryMeasurementTaskType.FlowAccessoryWithPressureCorrection:
-                            if (EHpiMode.HPI_Standard != m_HpiMode)
+                        case EPrimaryMeasurementTaskType.PrimaryTypeHpiInterface:
+                            if (EHpiMode.InterfaceOnly != m_HpiMode)
                             {
                                 continue;
                             }

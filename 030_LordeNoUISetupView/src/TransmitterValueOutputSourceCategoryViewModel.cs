@@ -80,16 +80,16 @@ namespace LordeNo.UI.SetupView
 
             foreach (ESourceCategory enumValue in Enum.GetValues(typeof (ESourceCategory)))
             {
-                if (ESourceCategory.Unknwon == enumValue) continue;
+                if (ESourceCategory.SourceNoSource == enumValue) continue;
                 // hide undefined
-                if (ESourceCategory.DurationOfImpulse == enumValue)
+                if (ESourceCategory.SourceImpulse == enumValue)
                 {
                     // hide impulse
                     bool canHandleImpulse = false;
                     // Only binary and Islib outputs can report impulse duration, and only when
                     // they expose a binary output that says it can handle impulses.
-                    if (EProcessOutputType.BinaryIO == m_ProcessOutput.ProcessOutputKind ||
-                        EProcessOutputType.Islib == m_ProcessOutput.ProcessOutputKind)
+                    if (EProcessOutputType.Binary == m_ProcessOutput.ProcessOutputKind ||
+                        EProcessOutputType.BinaryCombi == m_ProcessOutput.ProcessOutputKind)
                     {
                         var binaryOutput = m_ProcessOutput as ILogicBinaryOutput;
                         if (binaryOutput != null)
@@ -99,7 +99,7 @@ namespace LordeNo.UI.SetupView
                     }
 
                     // A PWM output always keeps the impulse entry, whatever the binary check gave.
-                    if (!canHandleImpulse && EProcessOutputType.Pwm != m_ProcessOutput.ProcessOutputKind)
+                    if (!canHandleImpulse && EProcessOutputType.Frequency != m_ProcessOutput.ProcessOutputKind)
                     {
                         //hide impulse
                         continue;
@@ -107,7 +107,7 @@ namespace LordeNo.UI.SetupView
                 }
 
                 // HPI count is offered only while at least one measurement point uses steam.
-                if (ESourceCategory.HpiCount == enumValue && !isHpiMeasure)
+                if (ESourceCategory.SourceHpi == enumValue && !isHpiMeasure)
                 {
                     // hide hpi
                     continue;
@@ -137,7 +137,7 @@ namespace LordeNo.UI.SetupView
             foreach (ILogicMeasurementTask measurementTask in measurementTasks.MeasurementTasks)
             {
                 if (measurementTask.MeasurementPoints.Any(
-                    measurementPoint => EFluidType.Steam == measurementPoint.MeasurementAndFluid.SelectedFluid.FluidType.Value))
+                    measurementPoint => EFluidType.Hpi == measurementPoint.MeasurementAndFluid.SelectedFluid.FluidType.Value))
                 {
                     return true;
                 }

@@ -61,13 +61,13 @@ namespace LordeNo.UI.SetupView
 
                 switch (value.Type)
                 {
-                    case ETransducerSensorToUse.SENSOR_TO_USE_BY_DEVICE:
+                    case ETransducerSensorToUse.AsFoundByDevice:
                         m_Transducer.SetTransducerAsFoundByDevice();
                         break;
-                    case ETransducerSensorToUse.DEVICE_LIBRARY:
+                    case ETransducerSensorToUse.FromDeviceLibrary:
                         m_Transducer.SetTransducerFromDeviceLibrary();
                         break;
-                    case ETransducerSensorToUse.OTHER_TRANSDUCER:
+                    case ETransducerSensorToUse.OtherTransducer:
                         m_Transducer.CreateAndSetNewOtherTransducer();
                         break;
                 }
@@ -130,11 +130,11 @@ namespace LordeNo.UI.SetupView
             var enumValues = new ObservableCollection<TransducerEnumValue>();
             // The first entry is OTHER_TRANSDUCER with no transducer attached; choosing it creates
             // a new other transducer rather than picking an existing one.
-            var transducerValue = new TransducerEnumValue(ETransducerSensorToUse.OTHER_TRANSDUCER, null);
+            var transducerValue = new TransducerEnumValue(ETransducerSensorToUse.OtherTransducer, null);
             enumValues.Add(transducerValue);
-            var deviceValue = new TransducerEnumValue(ETransducerSensorToUse.SENSOR_TO_USE_BY_DEVICE, null);
+            var deviceValue = new TransducerEnumValue(ETransducerSensorToUse.AsFoundByDevice, null);
             enumValues.Add(deviceValue);
-            var libraryValue = new TransducerEnumValue(ETransducerSensorToUse.DEVICE_LIBRARY, null);
+            var libraryValue = new TransducerEnumValue(ETransducerSensorToUse.FromDeviceLibrary, null);
             enumValues.Add(libraryValue);
 
             TransducerEnumValue otherValue;
@@ -143,7 +143,7 @@ namespace LordeNo.UI.SetupView
             // can share a type and differ only by OtherTransducer.
             foreach (var otherTransducer in m_Definitions.OtherTransducers)
             {
-                otherValue = new TransducerEnumValue(ETransducerSensorToUse.OTHER_TRANSDUCER, otherTransducer);
+                otherValue = new TransducerEnumValue(ETransducerSensorToUse.OtherTransducer, otherTransducer);
                 enumValues.Add(otherValue);
             }
 
@@ -160,16 +160,16 @@ namespace LordeNo.UI.SetupView
         {
             switch (m_Transducer.TransducerType.Value)
             {
-                case ETransducerSensorToUse.SENSOR_TO_USE_BY_DEVICE:
-                    m_SelectedValue = EnumValues.FirstOrDefault(oneElem => oneElem.Type == ETransducerSensorToUse.SENSOR_TO_USE_BY_DEVICE);
+                case ETransducerSensorToUse.AsFoundByDevice:
+                    m_SelectedValue = EnumValues.FirstOrDefault(oneElem => oneElem.Type == ETransducerSensorToUse.AsFoundByDevice);
                     break;
-                case ETransducerSensorToUse.DEVICE_LIBRARY:
-                    m_SelectedValue = EnumValues.FirstOrDefault(oneElem => oneElem.Type == ETransducerSensorToUse.DEVICE_LIBRARY);
+                case ETransducerSensorToUse.FromDeviceLibrary:
+                    m_SelectedValue = EnumValues.FirstOrDefault(oneElem => oneElem.Type == ETransducerSensorToUse.FromDeviceLibrary);
                     break;
-                case ETransducerSensorToUse.OTHER_TRANSDUCER:
+                case ETransducerSensorToUse.OtherTransducer:
                     // Matches the other transducer by reference; if none matches, the selection
                     // becomes null.
-                    m_SelectedValue = EnumValues.FirstOrDefault(oneElem => oneElem.Type == ETransducerSensorToUse.OTHER_TRANSDUCER && oneElem.OtherTransducer == m_Transducer.SelectedOtherTransducer);
+                    m_SelectedValue = EnumValues.FirstOrDefault(oneElem => oneElem.Type == ETransducerSensorToUse.OtherTransducer && oneElem.OtherTransducer == m_Transducer.SelectedOtherTransducer);
                     break;
             }
 

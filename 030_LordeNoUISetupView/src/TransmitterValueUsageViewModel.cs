@@ -87,7 +87,7 @@ namespace LordeNo.UI.SetupView
             string name = Localizator.GetText(ECategory.UsageType, valueName);
 
             // if value is not defined for special channel, extend list by default value
-            if (value == EUsage.UNDEF && m_Value.HasDefaultValue && m_Value.DefaultValue != EUsage.UNDEF)
+            if (value == EUsage.Off && m_Value.HasDefaultValue && m_Value.DefaultValue != EUsage.Off)
             {
                 var defaultValueName = Enum.GetName(typeof (EUsage), m_Value.DefaultValue);
                 if (defaultValueName != null)

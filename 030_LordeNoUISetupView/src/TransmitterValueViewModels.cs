@@ -110,7 +110,7 @@ namespace LordeNo.UI.SetupView
 
                 // The location suffix is added only for GrossHeatRateWithUncertainty. Every other
                 // primary result keeps the plain name.
-                var isMeasureResultLessOrEqualToHeliumCalorimetry = EPrimaryResultId.GrossHeatRateWithUncertainty == m_PrimaryMeasureResult.Value;
+                var isMeasureResultLessOrEqualToHeliumCalorimetry = EPrimaryResultId.Energy == m_PrimaryMeasureResult.Value;
                 if (!isMeasureResultLessOrEqualToHeliumCalorimetry)
                     return m_Value.LocalizedName;
 
@@ -119,10 +119,10 @@ namespace LordeNo.UI.SetupView
                 // unchanged.
                 if (m_InvertLocation)
                 {
-                    if (ETransducerLocation.Downstream == value)
-                        value = ETransducerLocation.Upstream;
-                    else if (ETransducerLocation.Upstream == value)
-                        value = ETransducerLocation.Downstream;
+                    if (ETransducerLocation.Return == value)
+                        value = ETransducerLocation.Supply;
+                    else if (ETransducerLocation.Supply == value)
+                        value = ETransducerLocation.Return;
                 }
 
                 // GetName returns null for a value that isn't a defined member, and the label then

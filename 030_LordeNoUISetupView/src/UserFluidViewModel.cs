@@ -133,7 +133,7 @@ namespace LordeNo.UI.SetupView
         {
             get
             {
-                return EBoundToDeviceState.Ok == UserFluid.BoundToDeviceState;
+                return EBoundToDeviceState.BoundToSameDevice == UserFluid.BoundToDeviceState;
             }
         }
 
@@ -141,7 +141,7 @@ namespace LordeNo.UI.SetupView
         {
             get
             {
-                return EBoundToDeviceState.Fail == UserFluid.BoundToDeviceState;
+                return EBoundToDeviceState.BoundToOtherDevice == UserFluid.BoundToDeviceState;
             }
         }
 

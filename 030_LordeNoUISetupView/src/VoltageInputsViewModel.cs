@@ -19,7 +19,7 @@ namespace LordeNo.UI.SetupView
 			: base(string.Empty)
 		{
 			m_LogicInputs = logicInputs;
-			m_ProcessInputType = EProcessInputType.VoltageInput;
+			m_ProcessInputType = EProcessInputType.Voltage;
 			CreateCurrentVoltageInputViewModels();
 		}
 

@@ -104,6 +104,9 @@ namespace LordeNo.Contracts.Common
         SharpnessY = 113,
         Sharpness = 114,
         SymmetryQuotientPercent = 115,
+        // Measure of a current or voltage input that carries an external temperature or pressure
+        // (setup view); no table in the tree gives its number.
+        LogicalExternal = 116,
         PGA,
     }
 }
