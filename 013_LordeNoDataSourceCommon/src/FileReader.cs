@@ -143,6 +143,9 @@ namespace LordeNo.DataSource.Common
                 {
                     var data = File.ReadAllBytes(fileName);
                     var result = deviceData.Set(data);
+                    // Reset before the callback, as the XML loader does, so the callback sees the
+                    // loaded model as unchanged.
+                    deviceData.UnChange();
                     finishedCallback(result ? ELoadDeviceDataResult.Success : ELoadDeviceDataResult.UnknownFailure);
                 }
                 catch (Exception ex)
