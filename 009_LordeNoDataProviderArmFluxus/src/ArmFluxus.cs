@@ -199,7 +199,8 @@ namespace LordeNo.DataProvider.ArmFluxus
         /// <summary>
         /// Allowed only from Offline. The state moves to Connecting under the lock before the
         /// command is queued, so a second Connect throws instead of queuing twice. The sink is
-        /// notified outside the lock.
+        /// notified outside the lock, before the command is queued, so a fast transport's Online
+        /// cannot be followed by a late Connecting.
         /// </summary>
         void IArmFluxus.Connect(
             ConnectionSettings.IConnectionSettings connectionParameters,
@@ -217,11 +218,14 @@ namespace LordeNo.DataProvider.ArmFluxus
                     throw new InvalidOperationException("Not offline");
                 }
                 m_State = EConnectionState.Connecting;
-
-                EnqueueCommand(new ConnectCommand(m_Transport, connectionParameters, commandCompleted));
             }
 
             OnConnectionStateChanged(EConnectionState.Connecting);
+
+            lock (m_SyncRoot)
+            {
+                EnqueueCommand(new ConnectCommand(m_Transport, connectionParameters, commandCompleted));
+            }
         }
 
         /// <summary>

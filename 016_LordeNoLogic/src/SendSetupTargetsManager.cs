@@ -379,14 +379,14 @@ namespace LordeNo.Logic
 
                 if (conflicts.Conflicts.Any())
                 {
-                    // Only Cancel and ConflictsResolved change the flow; any other answer
-                    // continues to the restore without resolving.
+                    // Only AbortRestore and PartialRestore change the flow; PartialRestore keeps
+                    // the device's communication settings, any other answer restores them too.
                     ERestoreConflictResolution resolution = conflictCallback(conflicts);
                     switch (resolution)
                     {
                         case ERestoreConflictResolution.AbortRestore:
                             return false;
-                        case ERestoreConflictResolution.FullRestore:
+                        case ERestoreConflictResolution.PartialRestore:
                             checker.ResolveConflicts();
                             break;
                     }

@@ -24,7 +24,7 @@ namespace LordeNo.Tests.Logic
         /// <summary>
         /// A setup with active physical channels A, B, ... (volume flow) and inactive calculation channels Y, Z, ...
         /// </summary>
-        public static byte[] Setup(int physicalChannels, int calculationChannels)
+        public static byte[] Setup(int physicalChannels, int calculationChannels, Action<Setup> customize = null)
         {
             var blobs = Setups.Blob("DDHW", 4096).Concat(Setups.Blob("DGST", 2048)).Concat(Setups.Blob("PRIS", 2000)).Concat(Setups.Blob("PROS", 1504));
             for (int i = 0; i < physicalChannels; i++)
@@ -55,8 +55,22 @@ namespace LordeNo.Tests.Logic
                 names.ChannelID = ((char)('Y' + i)).ToString();
                 names.isValid = true;
             }
+            if (customize != null)
+                customize(setup);
             armSetup.Update(setup);
             return armSetup.ToBuffer();
+        }
+
+        /// <summary>
+        /// The setup above with the RS232 port fitted and set to the given baud rate.
+        /// </summary>
+        public static byte[] SetupWithSerialPort(EBaudrate baudrate)
+        {
+            return Setup(1, 0, setup =>
+            {
+                setup.Device.CommInterfaces = new LordeNo.DataSource.Common.Generated.DeviceCommInterfaces { isSerialOutputPresent = true };
+                setup.GlobalSetups.Connections.COM1.Baudrate_ENUM = (uint)baudrate;
+            });
         }
 
         /// <summary>
@@ -70,8 +84,14 @@ namespace LordeNo.Tests.Logic
         /// <summary>A measurement file with one data set of the given series, one point per second.</summary>
         public static string File(string extension, int physicalChannels, int calculationChannels, params Series[] series)
         {
+            return File(extension, Setup(physicalChannels, calculationChannels), series);
+        }
+
+        /// <summary>A measurement file of the given setup with one data set of the given series.</summary>
+        public static string File(string extension, byte[] setupBlob, params Series[] series)
+        {
             var data = (DeviceData)new DeviceDataFactory().Create();
-            if (!data.SetCurrentSetup(Setup(physicalChannels, calculationChannels)))
+            if (!data.SetCurrentSetup(setupBlob))
                 throw new InvalidOperationException("setup");
             if (!data.SetSignalSnaps(Setups.SnapBlob()))
                 throw new InvalidOperationException("snaps");
