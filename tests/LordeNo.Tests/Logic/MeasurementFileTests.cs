@@ -59,5 +59,25 @@ namespace LordeNo.Tests.Logic
             Assert.Equal(ELoadDeviceDataResult.Success, Measurements.Load(reloaded, streamed));
             Assert.Equal(new[] { 1.5, 2.5 }, reloaded.DeviceData.DataSets.Single().Points.Select(p => p.Values[0]));
         }
-}
+
+        [Fact]
+        public void AnExcelReportCarriesItsMeasurementAndOpensLikeTheMeasurementFile()
+        {
+            var logic = TestFactory.CreateLogic();
+            var connection = logic.Connections.First();
+            Assert.Equal(ELoadDeviceDataResult.Success, Measurements.Load(connection, Measurements.File(".fluxus", 1, 0, 1.5, 2.5, 3.5)));
+            var deviceData = connection.DeviceData;
+            deviceData.DataSets.Single().Selection.IsActive = true;
+            TestFactory.LastFactory.Config.CurrentConfiguration.ReportView.EmbedOriginalData = true;
+            var report = Setups.TempFile(".xls");
+
+            Assert.True(deviceData.WriteExcelReport(new ReportDiagrams(), report));
+
+            var opened = TestFactory.CreateLogic().Connections.First();
+            Assert.Equal(ELoadDeviceDataResult.Success, Measurements.Load(opened, report));
+            Assert.Equal(new[] { 1.5, 2.5, 3.5 }, opened.DeviceData.DataSets.Single().Points.Select(p => p.Values[0]));
+            // The report embeds the selected data set (with its setup), not the device's current setup.
+            Assert.Equal(new[] { "A" }, opened.DeviceData.DataSets.Single().LogicSetup.PhysicalChannelsNames);
+        }
+    }
 }
