@@ -1,6 +1,7 @@
 using System.IO;
 using System.Linq;
 using LordeNo.Contracts.Common;
+using LordeNo.Contracts.DataProvider;
 using LordeNo.Tests.DataSource;
 using LordeNo.Contracts.DataSource;
 using LordeNo.Contracts.Logic;
@@ -78,6 +79,34 @@ namespace LordeNo.Tests.Logic
             Assert.Equal(new[] { 1.5, 2.5, 3.5 }, opened.DeviceData.DataSets.Single().Points.Select(p => p.Values[0]));
             // The report embeds the selected data set (with its setup), not the device's current setup.
             Assert.Equal(new[] { "A" }, opened.DeviceData.DataSets.Single().LogicSetup.PhysicalChannelsNames);
+        }
+
+        /// <summary>Job 7: simulation playback of the active data set through Connection.Simulation.</summary>
+        [Fact]
+        public void TheActiveDataSetIsPlayedBackThroughTheConnectionsSimulation()
+        {
+            var connection = TestFactory.CreateLogic().Connections.First();
+            Assert.Equal(ELoadDeviceDataResult.Success, Measurements.Load(connection, Measurements.File(".fluxus", 1, 0, 0, 1, 2, 3, 4, 5)));
+            var dataSet = connection.DeviceData.DataSets.Single();
+            Assert.False(connection.IsSimulationSupported);
+            dataSet.Selection.IsActive = true;
+            Assert.True(connection.IsSimulationSupported);
+            var simulation = connection.Simulation;
+
+            simulation.Start();
+            Assert.Equal(ELogicConnectionState.FileSimulationRunning, connection.ConnectionState);
+            simulation.SetSpeed(10);
+            LordeNo.Tests.DataProvider.ConnectedDevice.WaitUntil(() => dataSet.Points.Count() >= 2);
+            simulation.Pause();
+            Assert.Equal(ELogicConnectionState.FileSimulationPaused, connection.ConnectionState);
+            Assert.Equal(EDataSetLiveState.Simulation, dataSet.Selection.LiveState);
+            Assert.True(dataSet.Points.Count() < 6);
+
+            simulation.Start();
+            LordeNo.Tests.DataProvider.ConnectedDevice.WaitUntil(() => connection.ConnectionState == ELogicConnectionState.FileActive);
+            Assert.Equal(ESimulationState.Stopped, simulation.SimulationState);
+            Assert.Equal(EDataSetLiveState.None, dataSet.Selection.LiveState);
+            Assert.Equal(new[] { 0.0, 1, 2, 3, 4, 5 }, dataSet.Points.Select(p => p.Values[0]));
         }
     }
 }
