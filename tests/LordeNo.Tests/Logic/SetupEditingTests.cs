@@ -71,6 +71,20 @@ namespace LordeNo.Tests.Logic
         }
     
 
+        [Theory]
+        [InlineData(20.0, true)]
+        [InlineData(1000.0, false)]
+        [InlineData(4000.0, true)]
+        public void AValueOutsideItsPhysicalLimitsIsRefusedWithAnError(double soundSpeed, bool refused)
+        {
+            var setup = LoadExample(TestFactory.CreateLogic(), 0);
+            var fluid = setup.LogicDefinitions.Fluids.OtherFluids.First();
+
+            fluid.SoundSpeedMin.Value = soundSpeed;
+
+            Assert.Equal(refused, fluid.SoundSpeedMin.HasErrorMessages);
+        }
+
         [Fact]
         public void TasksPointsCalculationChannelsAndSensorsAreAddedAndRemovedAndUndoRestoresTheSetup()
         {
