@@ -277,7 +277,7 @@ namespace LordeNo.UI.Host
         return;
       }
 
-      if (this.m_MainViewModel.SelectedTabViewModel.TabTyp != TabTypes.TabFiles)
+      if (this.m_MainViewModel.SelectedTabViewModel.TabTyp != TabTypes.DataSource)
       {
         //仅在选择文件标签页时处理拖放文件事件
         return;

@@ -347,9 +347,9 @@ namespace LordeNo.UI.Host
         {
             get
             {
-                return m_SelectedTabViewModel.TabTyp != TabTypes.Measurement &&
+                return m_SelectedTabViewModel.TabTyp != TabTypes.MeasurementView &&
                        m_SelectedTabViewModel.TabTyp != TabTypes.Report &&
-                       m_SelectedTabViewModel.TabTyp != TabTypes.Connections;
+                       m_SelectedTabViewModel.TabTyp != TabTypes.DataSource;
             }
         }
  

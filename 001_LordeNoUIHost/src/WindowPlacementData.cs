@@ -6,6 +6,17 @@ using System.Windows.Interop;
 namespace LordeNo.UI.Host
 {
     /// <summary>
+    /// POINT structure required by WINDOWPLACEMENT structure.
+    /// </summary>
+    [StructLayout( LayoutKind.Sequential )]
+    [Serializable]
+    public struct POINT
+    {
+        public int X;
+        public int Y;
+    }
+
+    /// <summary>
     /// Sequential layout keeps the field order as declared, matching the native placement structure
     /// this struct mirrors.
     /// </summary>

@@ -101,6 +101,66 @@ namespace LordeNo.Localization.UI {
             }
         }
         
+        public static string AboutBoxServiceToolBacNetInstaller {
+            get {
+                return ResourceManager.GetString("AboutBoxServiceToolBacNetInstaller", resourceCulture);
+            }
+        }
+        
+        public static string AboutBoxServiceToolBacNetInstallerDescription {
+            get {
+                return ResourceManager.GetString("AboutBoxServiceToolBacNetInstallerDescription", resourceCulture);
+            }
+        }
+        
+        public static string AboutBoxServiceToolBacNetStart {
+            get {
+                return ResourceManager.GetString("AboutBoxServiceToolBacNetStart", resourceCulture);
+            }
+        }
+        
+        public static string AboutBoxServiceToolBacNetStartDescription {
+            get {
+                return ResourceManager.GetString("AboutBoxServiceToolBacNetStartDescription", resourceCulture);
+            }
+        }
+        
+        public static string AboutBoxServiceToolCrtEditor {
+            get {
+                return ResourceManager.GetString("AboutBoxServiceToolCrtEditor", resourceCulture);
+            }
+        }
+        
+        public static string AboutBoxServiceToolCrtEditorDescription {
+            get {
+                return ResourceManager.GetString("AboutBoxServiceToolCrtEditorDescription", resourceCulture);
+            }
+        }
+        
+        public static string AboutBoxServiceToolModbus {
+            get {
+                return ResourceManager.GetString("AboutBoxServiceToolModbus", resourceCulture);
+            }
+        }
+        
+        public static string AboutBoxServiceToolModbusDescription {
+            get {
+                return ResourceManager.GetString("AboutBoxServiceToolModbusDescription", resourceCulture);
+            }
+        }
+        
+        public static string AboutBoxServiceToolMsgNotFound {
+            get {
+                return ResourceManager.GetString("AboutBoxServiceToolMsgNotFound", resourceCulture);
+            }
+        }
+        
+        public static string AboutBoxServiceToolsVersion {
+            get {
+                return ResourceManager.GetString("AboutBoxServiceToolsVersion", resourceCulture);
+            }
+        }
+        
         public static string AddedDataSetDevice {
             get {
                 return ResourceManager.GetString("AddedDataSetDevice", resourceCulture);
