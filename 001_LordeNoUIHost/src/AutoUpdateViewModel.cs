@@ -96,7 +96,7 @@ namespace LordeNo.UI.Host
                 () =>
                     {
                         m_State = args.UpdateState;
-                    }, DispatcherPriority.Normal, null);
+                    }, DispatcherPriority.Normal);
         }
 
         private static void CheckForUpdate()
@@ -113,7 +113,7 @@ namespace LordeNo.UI.Host
 
                     /* raise command manager */
                     CommandManager.InvalidateRequerySuggested();
-                }, DispatcherPriority.Normal, null);
+                }, DispatcherPriority.Normal);
         }
 
         private void DownloadUpdateCompletedHandler(object sender, DownloadUpdateCompletedEventArgs args)
@@ -183,7 +183,7 @@ namespace LordeNo.UI.Host
                                 Logic.AutoUpdater.ChangeState(m_State);
                                 break;
                         }
-                    }, DispatcherPriority.Normal, null);
+                    }, DispatcherPriority.Normal);
         }
 
         private void ShowSaveSuccessMessage(string directoryName)
@@ -204,7 +204,7 @@ namespace LordeNo.UI.Host
                             OpenExplorer(directoryName);
                             Application.Current.MainWindow.Close();
                         }
-                    }, DispatcherPriority.Normal, null);
+                    }, DispatcherPriority.Normal);
         }
 
         private static void OpenProgramsAndFeatures()

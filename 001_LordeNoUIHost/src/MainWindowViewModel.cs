@@ -491,8 +491,8 @@ namespace LordeNo.UI.Host
                 // lists is not lost when leaving the tab.
                 ActiveDeviceData.SelectableDataSetsView.CommitEdit();
                 ActiveDeviceData.SelectableDataSetsView.CommitNew();
-                CommonData.VirtualConnection.VirtualDeviceData.VirtualDataSetsView.CommitEdit();
-                CommonData.VirtualConnection.VirtualDeviceData.VirtualDataSetsView.CommitNew();
+                CommonData.VirtualConnection.VirtualDeviceData.SelectableAllSetsView.CommitEdit();
+                CommonData.VirtualConnection.VirtualDeviceData.SelectableAllSetsView.CommitNew();
             }
         }
 
