@@ -13,9 +13,7 @@ using System.Windows.Input;
 using System.Windows.Threading;
 
 using GardeVik.Tools.TraceLog;
-using LordeNo.Contracts.Core;
 using LordeNo.Contracts.Logic;
-using LordeNo.Definitions.Configuration;
 using LordeNo.Localization;
 using LordeNo.UI.Common;
 
@@ -278,8 +276,8 @@ namespace LordeNo.UI.Configuration
                 if ( DesignerProperties.GetIsInDesignMode( new DependencyObject() ) )
                     return true;
 
-                // The download panel appears only in DownloadAvailable. DowngradeAvailable never
-                // shows it, because downgrades are offered through the same DownloadAvailable state.
+                // The download panel appears only in DownloadAvailable; downgrades are offered
+                // through the same state.
                 return m_State == EUpdateState.DownloadAvailable;
             }
         }
@@ -596,7 +594,6 @@ namespace LordeNo.UI.Configuration
                 case EUpdateState.DownloadAvailable:
                 case EUpdateState.DownloadingUpdate:
                 case EUpdateState.UpdateDownloaded:
-                case EUpdateState.DowngradeAvailable:
                 case EUpdateState.DownloadingDowngrade:
                 case EUpdateState.DowngradeDownloaded:
                 case EUpdateState.ReadyToInstall:
