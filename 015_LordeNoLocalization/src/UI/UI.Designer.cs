@@ -2548,5 +2548,23 @@ namespace LordeNo.Localization.UI {
                 return ResourceManager.GetString("TrendView", resourceCulture);
             }
         }
+        
+        public static string DiagnosticsViewCompareTrend {
+            get {
+                return ResourceManager.GetString("DiagnosticsViewCompareTrend", resourceCulture);
+            }
+        }
+        
+        public static string DiagnosticsViewTable {
+            get {
+                return ResourceManager.GetString("DiagnosticsViewTable", resourceCulture);
+            }
+        }
+        
+        public static string MeasurementView {
+            get {
+                return ResourceManager.GetString("MeasurementView", resourceCulture);
+            }
+        }
     }
 }
