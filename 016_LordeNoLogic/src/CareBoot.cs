@@ -14,7 +14,7 @@ namespace LordeNo.Logic
         private readonly TransmitterValue<bool> m_IsFactoryDefault;
         private readonly TransmitterValue m_Value;
 
-        public CareBoot(Logic.Contracts.ITransmitterItemContainer container, LocalizationInfo nameLocalizationInfo, IMeasuring measuring)
+        public CareBoot(LordeNo.Logic.Contracts.ITransmitterItemContainer container, LocalizationInfo nameLocalizationInfo, IMeasuring measuring)
             : base(container, nameLocalizationInfo)
         {
             // Derived from the stored value and never written: its setter does nothing, so it
@@ -27,7 +27,7 @@ namespace LordeNo.Logic
             m_Value = new TransmitterValue(this, Localization.MeasuringCareBoot,
                 () => { return measuring.CareBoot.Value; },
                 d => { measuring.CareBoot.Value = (ushort)d; },
-                () => { return new GPPUnit("s"); },
+                () => { return new GPPUnit("s", 1, 0, 0); },
                 measuring.CareBoot.ToDouble());
 
             AddItem(m_IsFactoryDefault);

@@ -1,7 +1,9 @@
 namespace LordeNo.Logic
 {
-    using Contracts.DataSource;
-    using Contracts.Logic;
+    using LordeNo.Contracts.DataSource;
+    using LordeNo.Contracts.Logic;
+    using LordeNo.Localization.Setup;
+    using LordeNo.Logic.Contracts;
     using LordeNo.Contracts.Common;
     using LordeNo.Localization;
 

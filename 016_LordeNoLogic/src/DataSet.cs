@@ -8,10 +8,8 @@ using LordeNo.Configuration.Contracts;
 using LordeNo.Contracts.Common;
 using LordeNo.Contracts.DataSource;
 using LordeNo.Contracts.Logic;
-using LordeNo.Contracts.MatchEngine;
 using LordeNo.Definitions;
 using LordeNo.Logic.Contracts;
-using LordeNo.Logic.MatchEngine.MatchModel;
 using LordeNo.Logic.Models;
 
 #endregion
@@ -229,7 +227,7 @@ namespace LordeNo.Logic
             }
             // The sound path number decides which quality entry applies: 1 selects id 1, and
             // anything else selects id 0.
-            uint? soundPathNumberNullable = transducer.SoundPathNumber;
+            uint? soundPathNumberNullable = transducer.SoundPathNumber.Value;
             uint soundPathNumber = soundPathNumberNullable.Value;
             var qualityId = 0;
             if (soundPathNumber == 1)
@@ -257,7 +255,7 @@ namespace LordeNo.Logic
                         .FirstOrDefault(ch => ch.ChannelID == channelId);
                     if (curChannel == null)
                         continue;
-                    ISeries primarySeries = curChannel.PrimarySeries;
+                    IDataSeries primarySeries = curChannel.PrimarySeries;
                     if (primarySeries == null)
                         continue;
                     return primarySeries.LoggerColId;
@@ -371,6 +369,14 @@ namespace LordeNo.Logic
         public event EventHandler<DataPointsEventArgs> PointsAdded;
         public event EventHandler SignalSnapsChanged;
 
+        /// <summary>
+        /// Without a source data set there is only the setup, so no data format is offered.
+        /// </summary>
+        public IEnumerable<FluxusDataFormat> AvailableDataFormats
+        {
+            get { return m_DataSet == null ? new FluxusDataFormat[0] : m_DataSet.AvailableDataFormats; }
+        }
+
         public void ToStream(FluxusDataFormat dataFormat, Stream stream)
         {
             // Without a source data set, only the setup is written. It is saved to a temporary
@@ -454,15 +460,15 @@ namespace LordeNo.Logic
                     continue;
                 IDataSeries upSeries = null; // 1 = Up
                 IDataSeries downSeries = null; // 2 = Down
-                if (temperatureFluid.NameExtension == ESeriesNameExtension.Up)
+                if (temperatureFluid.NameExtension == ESeriesNameExtension.TempPressureSupply)
                     upSeries = temperatureFluid;
-                else if(temperatureFluid.NameExtension == ESeriesNameExtension.Down)
+                else if(temperatureFluid.NameExtension == ESeriesNameExtension.TempPressureReturn)
                     downSeries = temperatureFluid;
                 // The reference tag is checked second, so if both are tagged the same way, the
                 // reference wins that slot and no series is made.
-                if (temperatureReference.NameExtension == ESeriesNameExtension.Up)
+                if (temperatureReference.NameExtension == ESeriesNameExtension.TempPressureSupply)
                     upSeries = temperatureReference;
-                else if (temperatureReference.NameExtension == ESeriesNameExtension.Down)
+                else if (temperatureReference.NameExtension == ESeriesNameExtension.TempPressureReturn)
                     downSeries = temperatureReference; 
                 if (upSeries != null && downSeries != null)
                 {
@@ -489,7 +495,7 @@ namespace LordeNo.Logic
                 return;
             PhysicalChannelProxy physicalChannel1 = activePhysicalChannels.First();
             if (activePhysicalChannels.Select(
-                    physicalChannel => physicalChannel1.IsCompatibleMeasurementPoint(physicalChannel))
+                    physicalChannel => Helpers.IsCompatibleMeasurementPoint(physicalChannel1, physicalChannel))
                     .Any(usingSamePipe => !usingSamePipe))
                 return;
 

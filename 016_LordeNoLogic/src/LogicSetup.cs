@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Windows;
 using LordeNo.Contracts.Common;
-using LordeNo.Contracts.Core;
 using LordeNo.Contracts.DataProvider;
 using LordeNo.Contracts.DataSource;
 using LordeNo.Contracts.Logic;
@@ -655,8 +654,8 @@ namespace LordeNo.Logic
     /// <summary>
     /// Filtered by channel type, so the cast holds as long as Type matches the proxy class.
     /// </summary>
-    private IEnumerable<UltraSonicChannelProxy> UltrasonicChannels { get { return m_PhysicalChannels.Where(pc => pc.Type == EPhysicalChannelType.UltraSonicChannel).Cast<UltraSonicChannelProxy>(); } }
-    private IEnumerable<RefractometerChannelProxy> RefractometerChannels { get { return m_PhysicalChannels.Where(pc => pc.Type == EPhysicalChannelType.RefractometerChannel).Cast<RefractometerChannelProxy>(); } }
+    private IEnumerable<UltraSonicChannelProxy> UltrasonicChannels { get { return m_PhysicalChannels.Where(pc => pc.Type == EPhysicalChannelType.Ultrasonic).Cast<UltraSonicChannelProxy>(); } }
+    private IEnumerable<RefractometerChannelProxy> RefractometerChannels { get { return m_PhysicalChannels.Where(pc => pc.Type == EPhysicalChannelType.Refractometer).Cast<RefractometerChannelProxy>(); } }
     internal IEnumerable<CalculationChannelProxy> CalculationChannels { get { return m_CalculationChannels; } }
 
     internal TransmitterUnitSelector TransmitterUnitSelector { get { return m_UnitSelector; }}

@@ -6,7 +6,6 @@ using LordeNo.Contracts.Logic;
 using LordeNo.Localization.Setup;
 using LordeNo.Logic.Common;
 using LordeNo.Logic.Contracts;
-using LordeNo.Logic.RuleEngine;
 
 namespace LordeNo.Logic
 {
@@ -65,7 +64,7 @@ namespace LordeNo.Logic
         private void AddAllRules()
         {
             // Factor is shown only while Usage is relevant and set to SingleSideOperating.
-            Rule.IfRelevantAndEquals(Usage, EUsage.SingleSideOperating).SetRelevant(Factor);
+            Rule.IfRelevantAndEquals(Usage, EUsage.InMeasurementAutomatic).SetRelevant(Factor);
         }
     }
 }

@@ -1,12 +1,9 @@
 using LordeNo.Contracts.Common;
 using LordeNo.Contracts.DataSource;
-using LordeNo.Contracts.Configuration;
 using LordeNo.Contracts.Logic;
-using LordeNo.Contracts.Logic.Report;
 using LordeNo.Localization.Setup;
 using LordeNo.Localization;
 using LordeNo.Logic.Contracts;
-using LordeNo.Logic.Report.GppReport;
 using LordeNo.DataSource.Common;
 using GardeVik.Tools.TraceLog;
 using System;
@@ -67,7 +64,7 @@ namespace LordeNo.Logic
             bool removeResult = m_LogicUserMaterials.Remove(userMaterial);
             if (removeResult==false)
             {
-                return ERemoveUserSubstanceResult.NotFound;
+                return ERemoveUserSubstanceResult.Failed;
             }
 
             // By this point the item is already gone from m_LogicUserMaterials. A non-UserMaterial
@@ -75,7 +72,7 @@ namespace LordeNo.Logic
             UserMaterial obj = userMaterial as UserMaterial;
             if (obj == null)
             {
-                return ERemoveUserSubstanceResult.NotFound;
+                return ERemoveUserSubstanceResult.Failed;
             }
 
             RemoveItem(obj);

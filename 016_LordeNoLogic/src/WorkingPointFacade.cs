@@ -5,7 +5,6 @@ using System;
 using LordeNo.Localization;
 using System.Collections.Generic;
 using System.Diagnostics;
-using LordeNo.Logic.Calculation.Contracts;
 using GardeVik.Tools.TraceLog;
 using LordeNo.Contracts.DataSource;
 using LordeNo.Logic;
@@ -252,7 +251,7 @@ namespace LordeNo.Logic
         private bool FluidIsKnownOrUser(ITransmitterValue<ushort> descriptor)
         {
             var category = MediaLibraries.Constants.Descriptor.GetMediumCategory(descriptor.Value);
-            return !(category == EMediumCategory.NONE || category == EMediumCategory.Hydrocarbon);
+            return !(category == EMediumCategory.Other || category == EMediumCategory.Unknown);
         }
 
         /// <summary>
