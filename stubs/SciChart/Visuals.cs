@@ -135,11 +135,6 @@ namespace SciChart.Charting.Visuals
             SizeChanged += (s, e) => OnSciChartSurfaceSizeChanged();
         }
 
-        /// <summary>The real library's runtime licence key (host App); the stand-in ignores it.</summary>
-        public static void SetRuntimeLicenseKey(string key)
-        {
-        }
-
         public IAxis XAxis
         {
             get { return (IAxis)GetValue(XAxisProperty); }
