@@ -609,7 +609,8 @@ namespace LordeNo.Contracts.Logic
         FlowVelocityFactor,
         VolumeFlowFactor,
         FlowVelocityOffset,
-        VolumeFlowOffset
+        VolumeFlowOffset,
+        NotUsed,
     }
 
     public enum EPrimaryMeasurementTaskType
@@ -659,7 +660,11 @@ namespace LordeNo.Contracts.Logic
         RawData,
         CompareParameters,
         CompareDiagnostics,
-        Uncertainty
+        Uncertainty,
+        // Chart tabs the report view keeps an update state for; they have no sheet of their own.
+        AmplitudesAndFrequencies,
+        TonalGramms,
+        DeviceDetails
     }
 
     public enum ERestoreConflictResolution
@@ -689,6 +694,7 @@ namespace LordeNo.Contracts.Logic
         SourceHpi,
         SourceMiscInfo,
         SourceExtendedDiagnostics,
+        Analytics,
     }
 
     public enum ETransducerLocation

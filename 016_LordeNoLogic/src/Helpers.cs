@@ -145,28 +145,28 @@ namespace LordeNo.Logic
 
 		public static readonly EInputLinkageType[] InputLinkageTypes = new[]
 		{
-			EInputLinkageType.FlowVelocity,
-			EInputLinkageType.VolumeFlow,
-			EInputLinkageType.MassFlow,
-			EInputLinkageType.EnergyFlow,
-			EInputLinkageType.Volume,
-			EInputLinkageType.Mass,
-			EInputLinkageType.Energy,
-			EInputLinkageType.ReynoldsNumber,
-			EInputLinkageType.ProfileFactor, 
-			EInputLinkageType.SoundSpeed,
-			EInputLinkageType.Analytics,
-			EInputLinkageType.Temperature,
-			EInputLinkageType.Level
+			EInputLinkageType.PTF_,
+			EInputLinkageType.PTX_,
+			EInputLinkageType.PPF_,
+			EInputLinkageType.PPX_,
+			EInputLinkageType.PROH,
+			EInputLinkageType.PVK_,
+			EInputLinkageType.PVD_,
+			EInputLinkageType.PGCF,
+			EInputLinkageType.MCI1, 
+			EInputLinkageType.MCI2,
+			EInputLinkageType.MCI3,
+			EInputLinkageType.MCI4,
+			EInputLinkageType.FluidSelector
 		};
 
 		public static readonly ERemoteActionType[] RemoteActionTypes = new[]
 		{
-			ERemoteActionType.ZeroPointAdjustment,
-			ERemoteActionType.Calibration,
-			ERemoteActionType.InternalCalibration,
-			ERemoteActionType.SoundSpeedAdjustment, 
-			ERemoteActionType.AutomaticSoundSpeedAdjustment,
+			ERemoteActionType.SignalLock,
+			ERemoteActionType.ResetTotalizer,
+			ERemoteActionType.StopTotalizer,
+			ERemoteActionType.ActivateFastFood, 
+			ERemoteActionType.NoCalcChanUse,
 		};
 
 		public static readonly string[] AlarmIds = new[] { "R1", "R2", "R3", "R4" };
@@ -246,11 +246,11 @@ namespace LordeNo.Logic
 		/// </summary>
 		public static IUnit GetInputMeasureUnit(GPP measureGpp, string userValueUnit, uint userValueDigits, ITransmitterUnitSelector unitSelector)
 		{
-			IUnit internalValueUnit = GPP.NoGPP == measureGpp
+			IUnit internalValueUnit = GPP.UserValue == measureGpp
 				? GPPUnit.CreateUserUnit(userValueUnit, 1, 0, (int)userValueDigits)
 				: unitSelector.GetUnit(measureGpp);
 
-			if (internalValueUnit != null && internalValueUnit.GPP != GPP.Undefined)
+			if (internalValueUnit != null && internalValueUnit.GPP != GPP.Undef)
 			{
 				return internalValueUnit;
 			}
@@ -273,7 +273,7 @@ namespace LordeNo.Logic
 				case EProcessInputType.Pressure:
 					return Units.GetDefaultGPPUnit(GPP.Pressure);
 				default:
-					return Units.GetDefaultGPPUnit(GPP.Undefined);
+					return Units.GetDefaultGPPUnit(GPP.Undef);
 			}
 		}
 
@@ -286,13 +286,13 @@ namespace LordeNo.Logic
 				case EProcessOutputType.Pressure:
 					return Units.GetDefaultGPPUnit(GPP.Pressure);
 				case EProcessOutputType.AnalyticValue:
-					return Units.GetDefaultGPPUnit(GPP.AnalyticValue);
+					return Units.GetDefaultGPPUnit(GPP.AnalyticsUndef);
 				// Energy and mass outputs also get the analytic value default unit.
 				case EProcessOutputType.Energy:
 				case EProcessOutputType.Mass:
-					return Units.GetDefaultGPPUnit(GPP.AnalyticValue);
+					return Units.GetDefaultGPPUnit(GPP.AnalyticsUndef);
 				default:
-					return Units.GetDefaultGPPUnit(GPP.Undefined);
+					return Units.GetDefaultGPPUnit(GPP.Undef);
 			}
 		}
 
@@ -302,7 +302,7 @@ namespace LordeNo.Logic
 		/// </summary>
 		internal static bool SourceRidCanOnlyHandleStatus(ITransmitterValue<EProcessOutputSourceRid> sourceRid)
 		{
-			return ColConversions.GetGPPIdFromRID(sourceRid.Value.ToString()) == GPP.SignalStatus;
+			return ColConversions.GetGPPIdFromRID(sourceRid.Value.ToString()) == GPP.Bit;
 		}
 
 		/// <summary>
@@ -622,17 +622,17 @@ namespace LordeNo.Logic
 				return false;
 			}
 
-			if (!CheckCoat(pipe1.CoatProxies[ECoatType.First], pipe2.CoatProxies[ECoatType.First]))
+			if (!CheckCoat(pipe1.CoatProxies[ECoatType.Lining1], pipe2.CoatProxies[ECoatType.Lining1]))
 			{
 				return false;
 			}
 
-			if (!CheckCoat(pipe1.CoatProxies[ECoatType.Inner], pipe2.CoatProxies[ECoatType.Inner]))
+			if (!CheckCoat(pipe1.CoatProxies[ECoatType.Lining2], pipe2.CoatProxies[ECoatType.Lining2]))
 			{
 				return false;
 			}
 
-			if (!CheckCoat(pipe1.CoatProxies[ECoatType.Outer], pipe2.CoatProxies[ECoatType.Outer]))
+			if (!CheckCoat(pipe1.CoatProxies[ECoatType.Coating], pipe2.CoatProxies[ECoatType.Coating]))
 			{
 				return false;
 			}
@@ -652,7 +652,7 @@ namespace LordeNo.Logic
 		{
 			// The branch tests only coat1.Type, so callers must pass two coats of the same type,
 			// as UsingSamePipeGeometry does.
-			if (ECoatType.First == coat1.Type)
+			if (ECoatType.Lining1 == coat1.Type)
 			{
 				if (!coat1.IsEnabled.Value || !coat2.IsEnabled.Value)
 				{

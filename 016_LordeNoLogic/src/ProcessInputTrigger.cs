@@ -170,7 +170,7 @@ namespace LordeNo.Logic
 
             if (m_CurrentVoltageInput != null)
             {
-                if (new[] { GPP.Milliampere, GPP.Voltage }.Contains(m_CurrentVoltageInput.Measure.Value))
+                if (new[] { GPP.Current, GPP.Voltage }.Contains(m_CurrentVoltageInput.Measure.Value))
                 {
                     outputValue *= m_ProcessInput.DevicePin.NominalEnd / 100;
                 }
@@ -185,7 +185,7 @@ namespace LordeNo.Logic
 
             if (m_CurrentVoltageInput != null)
             {
-                if (new[] { GPP.Milliampere, GPP.Voltage }.Contains(m_CurrentVoltageInput.Measure.Value))
+                if (new[] { GPP.Current, GPP.Voltage }.Contains(m_CurrentVoltageInput.Measure.Value))
                 {
                     outputValue *= m_ProcessInput.DevicePin.NominalEnd / 100;
                 }
@@ -204,14 +204,14 @@ namespace LordeNo.Logic
             {
                 return;
             }
-            if (ETriggerCondition.WindowInside == m_Condition.Value || ETriggerCondition.WindowOutside == m_Condition.Value)
+            if (ETriggerCondition.InputInsideWindow == m_Condition.Value || ETriggerCondition.InputOutsideWindow == m_Condition.Value)
             {
                 return;
             }
 
             if (m_CurrentVoltageInput != null)
             {
-                if (new[] { GPP.Milliampere, GPP.Voltage }.Contains(m_CurrentVoltageInput.Measure.Value))
+                if (new[] { GPP.Current, GPP.Voltage }.Contains(m_CurrentVoltageInput.Measure.Value))
                 {
                     // This inverts the percentage conversion. Example: 5 with NominalEnd 10
                     // becomes 50.
@@ -228,7 +228,7 @@ namespace LordeNo.Logic
             {
                 return;
             }
-            if (ETriggerCondition.WindowInside == m_Condition.Value || ETriggerCondition.WindowOutside == m_Condition.Value)
+            if (ETriggerCondition.InputInsideWindow == m_Condition.Value || ETriggerCondition.InputOutsideWindow == m_Condition.Value)
             {
                 return;
             }
@@ -236,7 +236,7 @@ namespace LordeNo.Logic
 
             if (m_CurrentVoltageInput != null)
             {
-                if (new[] { GPP.Milliampere, GPP.Voltage }.Contains(m_CurrentVoltageInput.Measure.Value))
+                if (new[] { GPP.Current, GPP.Voltage }.Contains(m_CurrentVoltageInput.Measure.Value))
                 {
                     value *= 100 / m_ProcessInput.DevicePin.NominalEnd;
                 }
@@ -255,7 +255,7 @@ namespace LordeNo.Logic
             {
                 return;
             }
-            if (ETriggerCondition.WindowInside == m_Condition.Value || ETriggerCondition.WindowOutside == m_Condition.Value)
+            if (ETriggerCondition.InputInsideWindow == m_Condition.Value || ETriggerCondition.InputOutsideWindow == m_Condition.Value)
             {
                 m_ProcessInput.TriggerValue.Value = value;
             }
@@ -270,7 +270,7 @@ namespace LordeNo.Logic
             {
                 return;
             }
-            if (ETriggerCondition.WindowInside == m_Condition.Value || ETriggerCondition.WindowOutside == m_Condition.Value)
+            if (ETriggerCondition.InputInsideWindow == m_Condition.Value || ETriggerCondition.InputOutsideWindow == m_Condition.Value)
             {
                 m_ProcessInput.TriggerHysteresis.Value = value;
             }
@@ -297,13 +297,13 @@ namespace LordeNo.Logic
             this.Rule
                 .IfRelevantAndTrue(IsEnabled)
                     .And
-                    .IfRelevantAndEqualsAny(Condition, ETriggerCondition.Lower, ETriggerCondition.Higher)
+                    .IfRelevantAndEqualsAny(Condition, ETriggerCondition.InputLessThan, ETriggerCondition.InputGreaterThan)
                     .SetRelevant(Value, Hysteresis);
 
             this.Rule
                 .IfRelevantAndTrue(IsEnabled)
                     .And
-                    .IfRelevantAndEqualsAny(Condition, ETriggerCondition.WindowInside, ETriggerCondition.WindowOutside)
+                    .IfRelevantAndEqualsAny(Condition, ETriggerCondition.InputInsideWindow, ETriggerCondition.InputOutsideWindow)
                     .SetRelevant(WindowCenter, WindowWidth);
 
         }

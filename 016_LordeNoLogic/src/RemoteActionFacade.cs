@@ -251,7 +251,7 @@ namespace LordeNo.Logic
 
 			// Only zeroing the measured value is checked against alarms that watch flow measurands
 			// or flow totalizers.
-			if (Type != ERemoteActionType.MeasuredValueToZero)
+			if (Type != ERemoteActionType.SignalLock)
 			{
 				return;
 			}
@@ -262,7 +262,7 @@ namespace LordeNo.Logic
 			}
 
 			m_LinkedAlarmMeasurandFlowBasedRule
-				= Rule.IfRelevantAndEqualsAny(LinkedAlarm.SourceCategory, EAlarmSourceValueType.MeasurandFlow, EAlarmSourceValueType.TotalizerFlow)
+				= Rule.IfRelevantAndEqualsAny(LinkedAlarm.SourceCategory, EAlarmSourceValueType.SourceFlowMoment, EAlarmSourceValueType.SourceTotalizing)
 					.SetError(() => UI.SetupViewToolTipErrorAlarmMeasurandFlowOrTotalizer, LinkedAlarm.SourceCategory, m_ActivatedBy);
 		}
 		

@@ -32,7 +32,7 @@ namespace LordeNo.Logic.Models.Setup.Pins
         {
             Rule
                 .IfRelevantAndTrue(IsActive)
-                .And.IfRelevantAndEquals(Source.SourceCategory, ESourceCategory.Impulse)
+                .And.IfRelevantAndEquals(Source.SourceCategory, ESourceCategory.SourceImpulse)
                 .SetRelevant(Scaling.CombiMode)
                 ;
 
@@ -40,16 +40,16 @@ namespace LordeNo.Logic.Models.Setup.Pins
             // source.
             Rule
                 .IfRelevantAndTrue(IsActive)
-                .And.IfRelevantAndEquals(Source.SourceCategory, ESourceCategory.Impulse)
-                .And.IfRelevantAndEqualsAny(Scaling.CombiMode, new KombiMode[] { KombiMode.Frequency, KombiMode.Pulse })
+                .And.IfRelevantAndEquals(Source.SourceCategory, ESourceCategory.SourceImpulse)
+                .And.IfRelevantAndEqualsAny(Scaling.CombiMode, new KombiMode[] { KombiMode.Frequency, KombiMode.Impulse })
                 .SetRelevant(ImpulseScaling.PulseValue, ImpulseScaling.PulseWidth)
                 ;
 
             // Pulses per unit applies only in FrequencyPulse combi mode.
             Rule
                 .IfRelevantAndTrue(IsActive)
-                .And.IfRelevantAndEquals(Source.SourceCategory, ESourceCategory.Impulse)
-                .And.IfRelevantAndEqualsAny(Scaling.CombiMode, new KombiMode[] { KombiMode.FrequencyPulse })
+                .And.IfRelevantAndEquals(Source.SourceCategory, ESourceCategory.SourceImpulse)
+                .And.IfRelevantAndEqualsAny(Scaling.CombiMode, new KombiMode[] { KombiMode.ImpulseAsFrequency })
                 .SetRelevant(Scaling.PulsesPerUnit)
                 ;
 
@@ -58,7 +58,7 @@ namespace LordeNo.Logic.Models.Setup.Pins
             Rule
                 .IfRelevantAndTrue(IsActive)
                 .And.Watch(Source.TakeStatus)
-                .And.IfConstantlyTrue(() => Source.TakeStatus.IsIrrelevant || Source.TakeStatus.Value == EProcessOutputSourceTakeStatus.InitialValue)
+                .And.IfConstantlyTrue(() => Source.TakeStatus.IsIrrelevant || Source.TakeStatus.Value == EProcessOutputSourceTakeStatus.OutputSourceTakeStatus)
                 .SetRelevant(IdleStateIsNormallyOpen);
 
             AddCommonRule(this, m_PhysicalProcessOutput.DevicePin.NominalEnd);
