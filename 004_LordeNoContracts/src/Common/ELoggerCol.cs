@@ -127,5 +127,13 @@ namespace LordeNo.Contracts.Common
         DifferentialDistance = 211,
         OffsetOffset = 212,
         Offset = 213,
+        // Columns the logic code names; no table in the tree gives their numbers.
+        TIMEUTC = 130,
+        AIRTEMPERATURE = 131,
+        GPP_CHECKSUMERROR = 132,
+        GPP_PARITYERRORFLAG = 133,
+        GPP_LOSTBYTESFLAG = 134,
+        GenPurpPhysicalQuantityName = 135,
+        VProfileAverage0 = 136,
     }
 }
