@@ -104,6 +104,20 @@ namespace LordeNo.Tests.Logic
                     new CommandParameters(EFluxusArgument.ChannelA, EFluxusArgument.On), done)));
                 Assert.Contains("43-0E-04-41-00", meter.Received.Select(c => BitConverter.ToString(c.Take(5).ToArray())));
 
+                // Cancel ends what is queued or running; every caller still gets its answer and the link stays usable.
+                Assert.True(device.IsCancelSupported);
+                var answers = new System.Collections.Concurrent.BlockingCollection<DeviceResult>();
+                device.ReadLogger(answers.Add);
+                device.ReadSnaps(answers.Add);
+                device.Cancel();
+                for (int i = 0; i < 2; i++)
+                {
+                    DeviceResult answer;
+                    Assert.True(answers.TryTake(out answer, ConnectedDevice.Timeout));
+                    Assert.Contains(answer, new[] { DeviceResult.Success, DeviceResult.Canceled });
+                }
+                Assert.Equal(newTime, ConnectedDevice.Wait<DateTime>(done => device.GetDeviceTime((r, t) => done(t))));
+
                 connection.Close();
                 Assert.Equal(ELogicConnectionState.Idle, connection.ConnectionState);
                 Assert.Null(connection.ActiveDevice);
