@@ -37,6 +37,7 @@ namespace LordeNo.Tests.Logic
         private static HSSFWorkbook Write(ILogicDeviceData deviceData, ReportDiagrams diagrams = null)
         {
             var report = Setups.TempFile(".xls");
+            System.Diagnostics.Trace.Listeners.Add(new System.Diagnostics.TextWriterTraceListener("/tmp/report_trace.txt")); System.Diagnostics.Trace.AutoFlush = true; //DEBUG
             Assert.True(deviceData.WriteExcelReport(diagrams ?? new ReportDiagrams(), report));
             using (var stream = File.OpenRead(report))
                 return new HSSFWorkbook(stream);
@@ -51,9 +52,10 @@ namespace LordeNo.Tests.Logic
         public void AReportHoldsTheNamedSheetsAndTheRawData()
         {
             var deviceData = Load(1.5, 2.5, 3.5);
-            deviceData.Selection.CompareMode = ELogicConnectionCompareMode.SingleMP;
+            deviceData.CurrentSetup.Selection.IsMarked = true;
+            Assert.NotEqual(ELogicConnectionCompareMode.None, deviceData.Selection.CompareMode);
 
-            var workbook = Write(deviceData, new ReportDiagrams { DiagramsDiagrams = { new ReportDiagram("D", LordeNo.Logic.Report.ReportNPOIWorkbook.TelvetiaLogoBytes) } });
+            var workbook = Write(deviceData, new ReportDiagrams { DiagramsDiagrams = { new ReportDiagram("D", LordeNo.Logic.Report.ReportNPOIWorkbook.TelvetiaLogoBytes) { Rows = 10 } } });
 
             Assert.Equal(new[] { R.ReportSummary, R.ReportParameters, R.ReportDiagnostics, R.ReportDiagrams, R.ReportCompareParameters, R.ReportCompareDiagnostics, R.ReportRawData },
                 SheetNames(workbook));
