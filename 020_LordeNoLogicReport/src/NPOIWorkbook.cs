@@ -396,6 +396,16 @@ namespace LordeNo.Logic.Report
                 OutputHiddenRows = false,
                 OutputHiddenColumns = false
             };
+            // The converter reads only as many rows as a sheet physically holds, so the empty rows are created
+            // first; otherwise the last rows of a sheet with gaps are left out.
+            for (int i = 0; i < m_Workbook.NumberOfSheets; i++)
+            {
+                var sheet = m_Workbook.GetSheetAt(i);
+                for (int row = 0; row <= sheet.LastRowNum; row++)
+                {
+                    CreateRow(sheet, row);
+                }
+            }
             converter.ProcessWorkbook(m_Workbook);
             return converter.Document;
         }

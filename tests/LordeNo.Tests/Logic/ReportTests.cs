@@ -37,7 +37,6 @@ namespace LordeNo.Tests.Logic
         private static HSSFWorkbook Write(ILogicDeviceData deviceData, ReportDiagrams diagrams = null)
         {
             var report = Setups.TempFile(".xls");
-            System.Diagnostics.Trace.Listeners.Add(new System.Diagnostics.TextWriterTraceListener("/tmp/report_trace.txt")); System.Diagnostics.Trace.AutoFlush = true; //DEBUG
             Assert.True(deviceData.WriteExcelReport(diagrams ?? new ReportDiagrams(), report));
             using (var stream = File.OpenRead(report))
                 return new HSSFWorkbook(stream);
@@ -96,6 +95,8 @@ namespace LordeNo.Tests.Logic
             Assert.Empty(body.SelectNodes("h2").Cast<System.Xml.XmlNode>());
             Assert.Contains(R.ReportParametersGeneralMeasuringPointName, body.InnerText);
             Assert.Contains("Point A", body.InnerText);
+            // The last row of the tab is there too, past the sheet's empty rows.
+            Assert.Contains(LordeNo.Localization.Setup.Setup.ChannelCorrectionCalibrationSlope, body.InnerText);
             Assert.NotNull(body.SelectSingleNode("//img[starts-with(@src, 'data:image/png;base64,')]"));
         }
 
