@@ -80,6 +80,14 @@ namespace LordeNo.Tests.Logic
             var workbook = Write(deviceData, new ReportDiagrams { UncertaintyDiagram = new BlankChart() });
 
             Assert.Equal(included, SheetNames(workbook).Contains(R.ReportSheetUncertaintyISO));
+            if (included)
+            {
+                // The filled summary cell stays clear of the report header written over the sheet.
+                var summary = new NPOI.SS.Util.CellReference(workbook.GetName("Summary").RefersToFormula);
+                var sheet = workbook.GetSheet(R.ReportSheetUncertaintyISO);
+                Assert.NotEmpty(sheet.GetRow(summary.Row).GetCell(summary.Col).StringCellValue);
+                Assert.DoesNotContain(sheet.MergedRegions, region => region.IsInRange(summary.Row, summary.Col));
+            }
         }
 
         [Fact]
