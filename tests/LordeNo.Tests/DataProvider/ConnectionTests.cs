@@ -71,9 +71,11 @@ namespace LordeNo.Tests.DataProvider
                 device.WaitForState(EConnectionState.Offline);
 
                 // The device control retries 15 s after the loss on a one-shot timer; the test fires it at once.
+                // The timer is made after the Offline notification returns, so the test waits for it.
                 const BindingFlags flags = BindingFlags.Instance | BindingFlags.NonPublic;
                 object control = device.Control;
-                Assert.NotNull(control.GetType().GetField("m_ReconnectTCPTimer", flags).GetValue(control));
+                FieldInfo timer = control.GetType().GetField("m_ReconnectTCPTimer", flags);
+                ConnectedDevice.WaitUntil(() => timer.GetValue(control) != null);
                 control.GetType().GetMethod("ReconnectTCPTimerCallback", flags).Invoke(control, new object[] { null });
 
                 device.WaitForState(EConnectionState.Online);

@@ -48,11 +48,19 @@ namespace LordeNo.Tests.DataProvider
 
             simulation.Start();
             Assert.Equal(ESimulationState.Running, simulation.SimulationState);
+            // Paused from the delivery itself, so no tick can run between the check and the pause.
+            EventHandler<DataPointsEventArgs> pause = null;
+            pause = (sender, args) =>
+            {
+                if (set.Points.Count() < 2) return;
+                set.PointsAdded -= pause;
+                simulation.Pause();
+            };
+            set.PointsAdded += pause;
             // Ten times faster: the 200 ms minimum interval then delivers two points per tick.
             simulation.SetSpeed(10);
-            ConnectedDevice.WaitUntil(() => set.Points.Count() >= 2);
+            ConnectedDevice.WaitUntil(() => simulation.SimulationState == ESimulationState.Paused);
 
-            simulation.Pause();
             int delivered = set.Points.Count();
             Thread.Sleep(500);
             Assert.Equal(delivered, set.Points.Count());
