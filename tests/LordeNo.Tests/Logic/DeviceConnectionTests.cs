@@ -214,6 +214,9 @@ namespace LordeNo.Tests.Logic
                 logic.AddConnection();
                 var deviceConnection = Connect(logic, meter);
                 Assert.Equal(DeviceResult.Success, Run(deviceConnection.ActiveDevice.ReadCurrentSetup));
+                // The read's callback comes while the connection is still busy; the target returns with TransmitterIdle.
+                ConnectedDevice.WaitUntil(() => logic.SendSetupTargetsManager.SendSetupTargets.ToArray()
+                    .Any(t => t.Type == ESendSetupTargetType.CurrentlyOpenConnection));
                 ISendSetupTarget target = logic.SendSetupTargetsManager.SendSetupTargets
                     .Single(t => t.Type == ESendSetupTargetType.CurrentlyOpenConnection);
                 Assert.Contains("127.0.0.1", target.Name);

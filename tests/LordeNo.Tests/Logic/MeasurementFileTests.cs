@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using LordeNo.Contracts.Common;
@@ -95,10 +96,17 @@ namespace LordeNo.Tests.Logic
 
             simulation.Start();
             Assert.Equal(ELogicConnectionState.FileSimulationRunning, connection.ConnectionState);
+            // Paused from the delivery itself, so no tick can run between the check and the pause.
+            EventHandler<DataPointsEventArgs> pause = null;
+            pause = (sender, args) =>
+            {
+                if (dataSet.Points.Count() < 2) return;
+                dataSet.PointsAdded -= pause;
+                simulation.Pause();
+            };
+            dataSet.PointsAdded += pause;
             simulation.SetSpeed(10);
-            LordeNo.Tests.DataProvider.ConnectedDevice.WaitUntil(() => dataSet.Points.Count() >= 2);
-            simulation.Pause();
-            Assert.Equal(ELogicConnectionState.FileSimulationPaused, connection.ConnectionState);
+            LordeNo.Tests.DataProvider.ConnectedDevice.WaitUntil(() => connection.ConnectionState == ELogicConnectionState.FileSimulationPaused);
             Assert.Equal(EDataSetLiveState.Simulation, dataSet.Selection.LiveState);
             Assert.True(dataSet.Points.Count() < 6);
 

@@ -138,6 +138,8 @@ namespace LordeNo.Tests.Logic
             int expected = connection.LoadFile(file, r => { result = r; done.Set(); });
             if (expected >= 0)
                 done.WaitOne(30000);
+            // The connection leaves FileLoading only after the finished callback returned.
+            DataProvider.ConnectedDevice.WaitUntil(() => connection.ConnectionState != ELogicConnectionState.FileLoading);
             return result;
         }
     }
