@@ -15,22 +15,13 @@ using LordeNo.DataProvider.ArmFluxus.Commands;
 
 namespace LordeNo.Tests.DataProvider
 {
-    internal sealed class ArmMeterStandIn : IDisposable
+    internal sealed class ArmMeterStandIn : LoopbackServer
     {
         private const byte AnswerNone = 0x41;
         private const byte AnswerZipped = 0x61;
 
-        private readonly TcpListener m_Listener = new TcpListener(IPAddress.Loopback, 0);
         private readonly List<TcpClient> m_Clients = new List<TcpClient>();
         private readonly List<byte[]> m_Received = new List<byte[]>();
-
-        public ArmMeterStandIn()
-        {
-            m_Listener.Start();
-            Task.Run(AcceptLoop);
-        }
-
-        public int Port { get { return ((IPEndPoint)m_Listener.LocalEndpoint).Port; } }
 
         public byte[] Setup = new byte[0];
         public byte[] Logger = new byte[0];
@@ -62,31 +53,18 @@ namespace LordeNo.Tests.DataProvider
             }
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
-            m_Listener.Stop();
+            base.Dispose();
             DropConnections();
         }
 
-        private async Task AcceptLoop()
+        protected override void Accepted(TcpClient client)
         {
-            while (true)
-            {
-                TcpClient client;
-                try
-                {
-                    client = await m_Listener.AcceptTcpClientAsync();
-                }
-                catch (Exception)
-                {
-                    return;
-                }
-                lock (m_Clients) m_Clients.Add(client);
-                var serve = Task.Run(() => Serve(client));
-            }
+            lock (m_Clients) m_Clients.Add(client);
         }
 
-        private void Serve(TcpClient client)
+        protected override void Serve(TcpClient client)
         {
             try
             {

@@ -12,44 +12,12 @@ using System.Threading.Tasks;
 
 namespace LordeNo.Tests.DataProvider
 {
-    internal sealed class ModbusMeterStandIn : IDisposable
+    internal sealed class ModbusMeterStandIn : LoopbackServer
     {
-        private readonly TcpListener m_Listener = new TcpListener(IPAddress.Loopback, 0);
-
-        public ModbusMeterStandIn()
-        {
-            m_Listener.Start();
-            Task.Run(AcceptLoop);
-        }
-
-        public int Port { get { return ((IPEndPoint)m_Listener.LocalEndpoint).Port; } }
-
         public readonly Dictionary<ushort, ushort> InputRegisters = new Dictionary<ushort, ushort>();
         public string[] DeviceInfo = { "Vendor", "Meter", "1.0" };
 
-        public void Dispose()
-        {
-            m_Listener.Stop();
-        }
-
-        private async Task AcceptLoop()
-        {
-            while (true)
-            {
-                TcpClient client;
-                try
-                {
-                    client = await m_Listener.AcceptTcpClientAsync();
-                }
-                catch (Exception)
-                {
-                    return;
-                }
-                var serve = Task.Run(() => Serve(client));
-            }
-        }
-
-        private void Serve(TcpClient client)
+        protected override void Serve(TcpClient client)
         {
             using (client)
             {

@@ -10,44 +10,16 @@ using System.Threading.Tasks;
 
 namespace LordeNo.Tests.DataProvider
 {
-    internal sealed class V25MeterStandIn : IDisposable
+    internal sealed class V25MeterStandIn : LoopbackServer
     {
-        private readonly TcpListener m_Listener = new TcpListener(IPAddress.Loopback, 0);
-
         public V25MeterStandIn(params string[] lines)
         {
             Lines = lines;
-            m_Listener.Start();
-            Task.Run(AcceptLoop);
         }
-
-        public int Port { get { return ((IPEndPoint)m_Listener.LocalEndpoint).Port; } }
 
         public string[] Lines { get; private set; }
 
-        public void Dispose()
-        {
-            m_Listener.Stop();
-        }
-
-        private async Task AcceptLoop()
-        {
-            while (true)
-            {
-                TcpClient client;
-                try
-                {
-                    client = await m_Listener.AcceptTcpClientAsync();
-                }
-                catch (Exception)
-                {
-                    return;
-                }
-                var serve = Task.Run(() => Serve(client));
-            }
-        }
-
-        private void Serve(TcpClient client)
+        protected override void Serve(TcpClient client)
         {
             using (client)
             {
