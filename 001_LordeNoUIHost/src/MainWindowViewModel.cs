@@ -294,7 +294,7 @@ namespace LordeNo.UI.Host
         {
             get
             {
-                // Collapse the overview row when there is nothing to show, while OverviewSize
+                // Collapse the overview column when there is nothing to show, while OverviewSize
                 // keeps the width to restore.
                 return ShowOverview ? m_OverviewSize : new GridLength(0);
             }
@@ -539,7 +539,7 @@ namespace LordeNo.UI.Host
 
             UpdateOverviewInfos(); // update needed to initialize channel list in overview
 
-            // The two rows share the window as star weights, so a stored overview share of 0.25
+            // The two columns share the window as star weights, so a stored overview share of 0.25
             // gives 0.75* content and 0.25* overview.
             ContentSize = new GridLength(1 - ViewModelBase.CurrentConfig.GlobalConfig.OverViewOverallSize, GridUnitType.Star);
             OverviewSize = new GridLength(ViewModelBase.CurrentConfig.GlobalConfig.OverViewOverallSize, GridUnitType.Star);
