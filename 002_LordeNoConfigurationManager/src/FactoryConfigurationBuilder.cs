@@ -30,12 +30,27 @@ namespace LordeNo.Configuration.Manager
             // the defaults are filled in.
             Configuration config = new Configuration(null);
             config.MeasurementView.Damping = 0;
+            // The values below (and those marked so in the Fill steps) are the ones the migration
+            // (ConfigurationChanges) gives a file of an older version, so a first start gets what
+            // a migrated file gets.
+            config.MeasurementView.ChannelConfig = "ABCDYZS";
+            config.MeasurementView.MeasurementExportConfig.DiagramWidth = 1280;
+            config.MeasurementView.MeasurementExportConfig.DiagramHeight = 320;
             config.DataSourceConfig.IsFileSourceSelected = true;
+            config.DataSourceConfig.IsDeviceConfigurationExpanded = true;
+            config.DataSourceConfig.IsModbusQuantitiesExpanded = true;
             config.DataSourceConfig.ConnectionKindLevel1 = FactoryDefaults.FactoryDefaults.CONNECTIONKIND_LEVEL1;
             config.DataSourceConfig.ConnectionKindLevel2 = FactoryDefaults.FactoryDefaults.CONNECTIONKIND_LEVEL2;
             config.DiagnosticsView.SelectedTab = 0;
             config.SignalView.IsSnapShotsExpanded = true;
             config.SignalView.IsParametersExpanded = true;
+            config.SetupView.IsDifferencesExpanded = true;
+            config.LogicAnalyserView.IsInspectionExpanded = true;
+            config.LogicAnalyserView.ShowVolumeFlow = true;
+            config.LogicAnalyserView.ShowSoundSpeed = true;
+            config.LogicAnalyserView.ShowAmplitude = true;
+            config.LogicAnalyserView.AutoDeactivateGraphs = true;
+            config.LogicAnalyserView.LogicAnalyserChartSize = 0.5;
 
             // Each Fill step works on its own part of the configuration. The steps that clear a
             // collection before adding (units, colours, qualities) leave no duplicates if they are
@@ -71,6 +86,26 @@ namespace LordeNo.Configuration.Manager
             globalConfig.PerformanceConfig.DrawMinorTicksAndLines = true;
             globalConfig.PerformanceConfig.UseAntialiasing = true;
             globalConfig.PerformanceConfig.ShowMeasurementSeriesGaps = true;
+            // As migrated.
+            globalConfig.OverViewOverallSize = 0.15;
+            globalConfig.LocalizationConfig.AutoDetectLanguage = true;
+            globalConfig.LocalizationConfig.SelectedLanguage = "en";
+            globalConfig.UpdateConfig.CheckForUpdate = true;
+            globalConfig.ImageExportConfig.Width = 1280;
+            globalConfig.ImageExportConfig.Height = 320;
+            // No placement saved: IsValid stays false, so the host leaves the window where it is.
+            IWindowPlacementConfig placement = globalConfig.WindowPlacementConfig;
+            placement.Length = 0;
+            placement.Flags = 0;
+            placement.ShowCmd = 0;
+            placement.MinPosX = 0;
+            placement.MinPosY = 0;
+            placement.MaxPosX = 0;
+            placement.MaxPoxY = 0;
+            placement.NormalPosLeft = 0;
+            placement.NormalPosTop = 0;
+            placement.NormalPosRight = 0;
+            placement.NormalPosBottom = 0;
             //------------------------
         }
 
@@ -84,6 +119,9 @@ namespace LordeNo.Configuration.Manager
             IDataViewConfig dataViewConfig = config.DataView;
 
             dataViewConfig.IsConfigurationExpanded = true;
+            // As migrated.
+            dataViewConfig.IsExportDataExpanded = true;
+            dataViewConfig.ColumnDelimiter = "TAB";
             // One channel entry is added per call, so calling this twice for the same letter gives
             // duplicate entries. The seven letters are listed here by hand and are not taken from
             // Definitions.Channels.
@@ -132,6 +170,30 @@ namespace LordeNo.Configuration.Manager
 			reportView.ExportData = true;
 			reportView.AutoOpenReport = true;
 			reportView.EmbedOriginalData = true;
+			// As migrated; the first configuration tab, and no computed sound speed (0, as Clear
+			// in the report view leaves it).
+			reportView.SelectedConfigTab = 0;
+			reportView.HeaderInfos.ComputedSOS = 0;
+			reportView.ShowFirstSnapOnSummaryPage = true;
+			reportView.UncertaintyReportConfig.FlowVelocityMinMetersPerSecond = 0.1;
+			reportView.UncertaintyReportConfig.FlowVelocityMaxMetersPerSecond = 5;
+			ICompareReportConfig compareReport = reportView.CompareReportConfig;
+			compareReport.ShowMeasurementTaskDifferences = true;
+			compareReport.ShowProcessInputDifferences = true;
+			compareReport.ShowProcessOutputDifferences = true;
+			compareReport.ShowLibrariesDifferences = true;
+			compareReport.ShowDeviceSettingsDifferences = true;
+			compareReport.DiagnosticActiveChannels = "ABCDYZS";
+			// The first diagram shows the primary measurement result, the others sound speed and SCNR.
+			foreach (ELoggerCol colId in new[] { ELoggerCol.NoCol, ELoggerCol.SoundSpeed, ELoggerCol.SCNR })
+			{
+				IDiagnosticReportDiagram diagram = compareReport.AddNewDiagnosticDiagram();
+				diagram.ShowPrimaryMeasurementResultNotColId = colId == ELoggerCol.NoCol;
+				diagram.ColId = (uint)colId;
+				diagram.Rows = 10;
+				diagram.ShowTable = true;
+				diagram.ShowDiagram = true;
+			}
 		}
 
         //==================================================
@@ -158,6 +220,24 @@ namespace LordeNo.Configuration.Manager
             diagTableConfig.MaxMinVisible = true;
             diagTableConfig.MinAtVisible = true;
             diagTableConfig.MaxAtVisible = true;
+            // As migrated: eight compare-trend diagrams; amplitude, gain, SCNR and SNR show their
+            // quality. The migration leaves the height at NaN (not set); here each diagram gets an
+            // equal share, as "Reset heights" gives them.
+            diagTableConfig.IsExportDataExpanded = true;
+            IDiagnosticsViewCompareTrendConfig compareTrend = config.DiagnosticsView.DiagnosticsViewCompareTrendConfig;
+            compareTrend.IsInspectionExpanded = true;
+            compareTrend.ActiveChannels = "ABCDYZS";
+            ELoggerCol[] colIds = { ELoggerCol.FlowVelocity, ELoggerCol.SoundSpeed, ELoggerCol.Amplitude, ELoggerCol.Gain,
+                ELoggerCol.SCNR, ELoggerCol.SNR, ELoggerCol.VariAmp, ELoggerCol.VariTime };
+            foreach (ELoggerCol colId in colIds)
+            {
+                ICompareTrendDiagramConfig diagram = compareTrend.AddNewDiagram();
+                diagram.Show = true;
+                diagram.Quality = colId == ELoggerCol.Amplitude || colId == ELoggerCol.Gain || colId == ELoggerCol.SCNR || colId == ELoggerCol.SNR;
+                diagram.ColId = (uint)colId;
+                diagram.DiagramSize = 1.0 / colIds.Length;
+                diagram.MinDiagramSize = 150;
+            }
         }
 		
         //==================================================

@@ -60,10 +60,10 @@ namespace LordeNo.Configuration.Manager.Properties {
         ///    &lt;IsTimeRangeExpanded&gt;False&lt;/IsTimeRangeExpanded&gt;
         ///    &lt;IsEditSeriesExpanded&gt;False&lt;/IsEditSeriesExpanded&gt;
         ///    &lt;IsSelectSeriesExpanded&gt;False&lt;/IsSelectSeriesExpanded&gt;
-        ///    &lt;OverViewOverallSize&gt;NaN&lt;/OverViewOverallSize&gt;
+        ///    &lt;OverViewOverallSize&gt;0.15&lt;/OverViewOverallSize&gt;
         ///    &lt;Localization&gt;
-        ///      &lt;AutoDetectLanguage&gt;False&lt;/AutoDetectLanguage&gt;
-        ///      &lt;SelectedLanguage /&gt;
+        ///      &lt;AutoDetectLanguage&gt;True&lt;/AutoDetectLanguage&gt;
+        ///      &lt;SelectedLanguage&gt;en&lt;/SelectedLanguage&gt;
         ///    &lt;/Localization&gt;
         ///    &lt;Storage&gt;
         ///      &lt;LastDirectoryForConfigurationFiles /&gt;

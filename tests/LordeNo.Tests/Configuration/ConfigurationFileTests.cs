@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Xml;
 using LordeNo.Configuration.Contracts;
 using LordeNo.Configuration.Manager;
@@ -120,6 +121,24 @@ namespace LordeNo.Tests.Configuration
             Assert.Equal(EDeviceConnectionKindLevel2.USB, loaded.ConnectionKindLevel2);
             Assert.Equal("COM1", loaded.V25_Bluetooth_Config.CurrentConfig.COMConfig.Port);
             Assert.Equal(System.IO.Ports.StopBits.Two, loaded.V25_Bluetooth_Config.CurrentConfig.COMConfig.StopBits);
+        }
+
+        [Fact]
+        public void FactoryDefaultConfigurationKeepsNoNeverSetMarker()
+        {
+            // First start and "Reset configuration" load this resource; the host and the logic
+            // analyser split their windows by the two sizes (GridLength throws on NaN). Global
+            // holds the colours, so its overview size is converted as GlobalConfig converts it.
+            XmlDocument doc = new XmlDocument();
+            doc.LoadXml(ConfigurationManager.DefaultConfiguration);
+            double overviewSize = Convert.ToDouble(doc.SelectSingleNode("LordeNoConfiguration/Global/OverViewOverallSize").InnerText, System.Globalization.CultureInfo.InvariantCulture);
+            LogicAnalyserConfig logicAnalyser = new LogicAnalyserConfig(null);
+            logicAnalyser.LoadFromSilent(doc.DocumentElement);
+
+            string[] markers = { double.NaN.ToString(System.Globalization.CultureInfo.InvariantCulture), int.MinValue.ToString() };
+            Assert.Empty(doc.SelectNodes("//*[not(*)]").Cast<XmlNode>().Where(n => markers.Contains(n.InnerText)).Select(n => n.Name));
+            Assert.InRange(overviewSize, double.Epsilon, 1 - double.Epsilon);
+            Assert.InRange(logicAnalyser.LogicAnalyserChartSize, double.Epsilon, 1 - double.Epsilon);
         }
 
         [Fact]
