@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using LordeNo.Contracts.Common;
 using LordeNo.Definitions;
 using LordeNo.Localization;
@@ -60,7 +61,7 @@ namespace LordeNo.Tests.Localization
         {
             Assert.Equal("Oxygen", Localizator.GetMaterial(5));
             Assert.Equal("Calibration gas 1 (Air)", Localizator.GetMedium(10000));
-            Assert.Equal("GPP18", Localizator.GetGPP(GPP.Temperature));
+            Assert.Equal("Temperature", Localizator.GetGPP(GPP.Temperature));
             Assert.Equal("CFLU_ext", Localizator.GetLongDescriptionFromRID("CFLU"));
             Assert.Equal("CFLU", Localizator.GetDescriptionFromRID("CFLU", ESeriesNameExtension.None));
             Assert.Equal("CFLUNameExtensionReturnWithPrecedingEmptySpace",
@@ -75,11 +76,15 @@ namespace LordeNo.Tests.Localization
         }
 
         [Fact]
-        public void GetGPPUnit_OfACatalogueUnit_UsesTheGPPAndUnitKey_OfAUserUnit_ItsName()
+        public void GetGPPUnit_OfACatalogueUnit_GivesItsUnitTableName_OfAUserUnit_ItsName()
         {
             IUnit fahrenheit = Units.GetGPPUnit(GPP.Temperature, 1);
 
-            Assert.Equal("GPP18_Unit01", Localizator.GetGPPUnit(fahrenheit));
+            Assert.Equal("\u00B0F", Localizator.GetGPPUnit(fahrenheit));
+            // Every named unit of the tables (UnitTemplates and Units' own lists) reads back its name.
+            foreach (GPP gpp in Enum.GetValues(typeof(GPP)))
+                foreach (IUnit unit in Units.GetGPPUnits(gpp).Where(u => u.UnlocalizedName != string.Empty))
+                    Assert.Equal(unit.UnlocalizedName, Localizator.GetGPPUnit(unit));
             Assert.Equal("ps", Localizator.GetGPPUnit(new GPPUnit("ps", 1.0, 0.0, 0)));
         }
 

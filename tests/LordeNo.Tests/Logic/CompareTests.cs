@@ -17,9 +17,9 @@ namespace LordeNo.Tests.Logic
             return (LogicSetup)connection.DeviceData.CurrentSetup.LogicSetup;
         }
 
-        private static ILogicPipe PipeOf(ILogicSetup setup)
+        private static ILogicPipe PipeOf(ILogicSetup setup, string channelId = "A")
         {
-            return setup.MeasurementTasks.MeasurementTasks.First().UltraSonicMeasurementPoints.First().PipeAndTransducers.Pipe;
+            return setup.MeasurementTasks.MeasurementTasks.SelectMany(t => t.UltraSonicMeasurementPoints).Single(p => p.ChannelId == channelId).PipeAndTransducers.Pipe;
         }
 
         [Fact]
@@ -51,6 +51,24 @@ namespace LordeNo.Tests.Logic
             PipeOf(reference).OuterDiameter.Value = 120;
             Assert.Empty(match.Differences);
             Assert.False(reference.HasDifferences);
+            match.Dispose();
+        }
+
+        [Fact]
+        public void AChangeInTheSecondChannelOfATwoChannelSetupIsFound()
+        {
+            var file = Measurements.File(".fluxus", 2, 0, 1.0);
+            var reference = LoadSetup(file);
+            var compared = LoadSetup(file);
+            PipeOf(compared, "B").OuterDiameter.Value = 120;
+
+            var match = HierarchyMatcher<IMatchableTransmitterValue>.CreateMatch(reference, new[] { compared });
+
+            // Each channel and task has a container of its own ("ChannelContainer {0}" with the channel id).
+            var difference = match.Differences.Cast<IValueContentDifference<IMatchableTransmitterValue>>().Single();
+            Assert.Equal(DifferenceType.DifferentValue, difference.DifferenceType);
+            Assert.True(PipeOf(reference, "B").OuterDiameter.HasDifferences);
+            Assert.False(PipeOf(reference, "A").OuterDiameter.HasDifferences);
             match.Dispose();
         }
 
