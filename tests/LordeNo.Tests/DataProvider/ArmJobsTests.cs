@@ -7,6 +7,7 @@ using LordeNo.Contracts.DataSource;
 using LordeNo.DataProvider.ArmFluxus.Commands;
 using LordeNo.DataSource.Common;
 using LordeNo.Tests.DataSource;
+using MeterStandIns;
 using Xunit;
 
 namespace LordeNo.Tests.DataProvider

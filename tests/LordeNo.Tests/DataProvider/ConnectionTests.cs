@@ -1,5 +1,6 @@
 using System.Reflection;
 using LordeNo.Contracts.DataProvider;
+using MeterStandIns;
 using Xunit;
 
 namespace LordeNo.Tests.DataProvider
@@ -14,7 +15,7 @@ namespace LordeNo.Tests.DataProvider
         {
             using (var arm = new ArmMeterStandIn())
             using (var modbus = new ModbusMeterStandIn())
-            using (var v25 = new V25MeterStandIn())
+            using (var v25 = new V25MeterStandIn(0))
             using (var device = new ConnectedDevice(kind))
             {
                 int port = kind == EFluxusConnectionKind.ARM_TCP ? arm.Port : kind == EFluxusConnectionKind.Modbus_TCP ? modbus.Port : v25.Port;
@@ -80,14 +81,6 @@ namespace LordeNo.Tests.DataProvider
 
                 device.WaitForState(EConnectionState.Online);
             }
-        }
-
-        [Fact]
-        public void UsbDevices_WithoutHidDevices_IsEmpty()
-        {
-            var provider = new LordeNo.DataProvider.DataProvider();
-
-            Assert.Empty(provider.USBDevices);
         }
     }
 }

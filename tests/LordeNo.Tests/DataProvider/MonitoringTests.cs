@@ -1,5 +1,6 @@
 using System.Linq;
 using LordeNo.Contracts.DataProvider;
+using MeterStandIns;
 using Xunit;
 
 namespace LordeNo.Tests.DataProvider
@@ -33,7 +34,7 @@ namespace LordeNo.Tests.DataProvider
         public void V25Tcp_LiveScan_AddsTheChunkLinesAsPoints()
         {
             // Two series of channel A; the last two characters are the byte sum of the first 14.
-            using (var meter = new V25MeterStandIn(Chunk("A CFV=00002040"), Chunk("A SAV=0000803F")))
+            using (var meter = new V25MeterStandIn(0, Chunk("A CFV=00002040"), Chunk("A SAV=0000803F")))
             using (var device = new ConnectedDevice(EFluxusConnectionKind.V25_TCP))
             {
                 device.Connect(EFluxusConnectionKind.V25_TCP, meter.Port);

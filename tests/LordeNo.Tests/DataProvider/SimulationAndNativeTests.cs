@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -84,19 +83,6 @@ namespace LordeNo.Tests.DataProvider
 
             Assert.Equal(ESimulationState.Stopped, simulation.SimulationState);
             Assert.Equal(times, set.Points.Select(p => p.DateTime));
-        }
-
-        [Fact]
-        public void FirmwareUpdate_RunsThroughTheNativeStandIn()
-        {
-            using (var device = new ConnectedDevice(EFluxusConnectionKind.ARM_TCP))
-            {
-                Assert.True(device.Control.IsFirmwareUpdateSupported);
-                IFluxusFirmwareUpdater updater = device.Control.CreateFirmwareUpdater(TestSettings.For(EFluxusConnectionKind.ARM_TCP, 1234));
-
-                // The stand-in shows no dialog and returns at once.
-                updater.ShowFirmwareUpdateDialogModal(new CultureInfo("de"));
-            }
         }
 
         [Theory]

@@ -8,6 +8,7 @@ using LordeNo.Contracts.DataProvider;
 using LordeNo.Contracts.DataSource;
 using LordeNo.Contracts.Logic;
 using LordeNo.Tests.DataProvider;
+using MeterStandIns;
 using Xunit;
 
 namespace LordeNo.Tests.Logic
@@ -81,6 +82,9 @@ namespace LordeNo.Tests.Logic
                 var written = new LordeNo.DataSource.ArmFluxus.ArmFluxusSetup(
                     LordeNo.DataSource.ArmFluxus.ArmSerializer.BlobsFromBuffer(meter.WrittenSetup)).GetData();
                 Assert.Equal(0.123, written.PhysicalChannels[0].Pipe.OuterDiameter, 6);
+                // The setup read back after the write is the connection's current setup.
+                Assert.Equal(123, connection.DeviceData.CurrentSetup.LogicSetup.MeasurementTasks.MeasurementTasks.First()
+                    .UltraSonicMeasurementPoints.First().PipeAndTransducers.Pipe.OuterDiameter.Value, 3);
 
                 // The logger becomes the connection's data sets.
                 Assert.Equal(DeviceResult.Success, Run(device.ReadLogger));

@@ -1,18 +1,19 @@
-// Test helper: a TCP server on 127.0.0.1 (a free port) that serves each accepted connection on a task of its own; the
-// meter stand-ins derive from it.
+// Meter stand-in program, base of the stand-ins: a TCP server on 127.0.0.1 (the port given, or a free port for 0)
+// that serves each accepted connection on a task of its own; the meter stand-ins derive from it.
 using System;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading.Tasks;
 
-namespace LordeNo.Tests.DataProvider
+namespace MeterStandIns
 {
-    internal abstract class LoopbackServer : IDisposable
+    public abstract class LoopbackServer : IDisposable
     {
-        private readonly TcpListener m_Listener = new TcpListener(IPAddress.Loopback, 0);
+        private readonly TcpListener m_Listener;
 
-        protected LoopbackServer()
+        protected LoopbackServer(int port)
         {
+            m_Listener = new TcpListener(IPAddress.Loopback, port);
             m_Listener.Start();
             Task.Run(AcceptLoop);
         }

@@ -1,6 +1,6 @@
-// Test helper, not a meter: a plain V25 meter stand-in on 127.0.0.1 for the line protocol of the RS232 live scan.
-// Once it has read "MBSON" it sends the chunk lines handed to it over and over, one cycle every 100 ms, until it reads
-// "MBSOFF" or the connection closes.
+// Meter stand-in program, not a meter: a plain V25 meter stand-in on 127.0.0.1 for the line protocol of the RS232 live
+// scan. Once it has read "MBSON" it sends the chunk lines handed to it over and over, one cycle every 100 ms, until it
+// reads "MBSOFF" or the connection closes.
 using System;
 using System.Net;
 using System.Net.Sockets;
@@ -8,11 +8,11 @@ using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 
-namespace LordeNo.Tests.DataProvider
+namespace MeterStandIns
 {
-    internal sealed class V25MeterStandIn : LoopbackServer
+    public sealed class V25MeterStandIn : LoopbackServer
     {
-        public V25MeterStandIn(params string[] lines)
+        public V25MeterStandIn(int port, params string[] lines) : base(port)
         {
             Lines = lines;
         }

@@ -1,6 +1,6 @@
-// Test helper, not a meter: a plain Modbus TCP slave stand-in on 127.0.0.1. It answers read input registers (0x04)
-// from the register values handed to it (0 for any other address) and read device identification (0x2B/0x0E) with
-// the objects handed to it; other functions get the exception reply "illegal function".
+// Meter stand-in program, not a meter: a plain Modbus TCP slave stand-in on 127.0.0.1. It answers read input registers
+// (0x04) from the register values handed to it (0 for any other address) and read device identification (0x2B/0x0E)
+// with the objects handed to it; other functions get the exception reply "illegal function".
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -10,12 +10,16 @@ using System.Net.Sockets;
 using System.Text;
 using System.Threading.Tasks;
 
-namespace LordeNo.Tests.DataProvider
+namespace MeterStandIns
 {
-    internal sealed class ModbusMeterStandIn : LoopbackServer
+    public sealed class ModbusMeterStandIn : LoopbackServer
     {
         public readonly Dictionary<ushort, ushort> InputRegisters = new Dictionary<ushort, ushort>();
         public string[] DeviceInfo = { "Vendor", "Meter", "1.0" };
+
+        public ModbusMeterStandIn(int port = 0) : base(port)
+        {
+        }
 
         protected override void Serve(TcpClient client)
         {

@@ -1,7 +1,8 @@
-// Test helper, not a meter: a plain ARM meter stand-in on 127.0.0.1. It speaks the Ethernet framing the driver's
-// TransportTcp speaks (20-byte FLXC header, 5-byte command header, 4-byte reply header, LZ77 + CRC16 zipped payloads),
-// built with the project's own codec classes, and answers the commands the jobs send from the setup, logger, snaps and
-// result lines handed to it. It records every command it receives.
+// Meter stand-in program, not a meter: a plain ARM meter stand-in on 127.0.0.1. It speaks the Ethernet framing the
+// driver's TransportTcp speaks (20-byte FLXC header, 5-byte command header, 4-byte reply header, LZ77 + CRC16 zipped
+// payloads), built with the project's own codec classes, and answers the commands the jobs send from the setup, logger,
+// snaps and result lines handed to it. It serves the setup it was last written; deleting the logger or the snaps clears
+// them. It records every command it receives.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -13,9 +14,9 @@ using System.Threading.Tasks;
 using LordeNo.DataProvider.ArmFluxus;
 using LordeNo.DataProvider.ArmFluxus.Commands;
 
-namespace LordeNo.Tests.DataProvider
+namespace MeterStandIns
 {
-    internal sealed class ArmMeterStandIn : LoopbackServer
+    public sealed class ArmMeterStandIn : LoopbackServer
     {
         private const byte AnswerNone = 0x41;
         private const byte AnswerZipped = 0x61;
@@ -32,6 +33,10 @@ namespace LordeNo.Tests.DataProvider
         public bool Protected;
         public string ProtectionCode = "000000";
         public byte[] WrittenSetup;
+
+        public ArmMeterStandIn(int port = 0) : base(port)
+        {
+        }
 
         /// <summary>
         /// The commands received so far: the command blob after unzipping (header of 5 bytes, then payload).
@@ -132,12 +137,15 @@ namespace LordeNo.Tests.DataProvider
                 case FluxusCommand.Setup when sub == 0x02:
                     return ZippedReply(Setup);
                 case FluxusCommand.Setup when sub == 0x01:
-                    WrittenSetup = payload;
+                    Setup = WrittenSetup = payload;
                     return Reply(0, null);
                 case FluxusCommand.Logger when sub == 0x02:
                     return ZippedReply(Logger);
                 case FluxusCommand.Logger when sub == 0x06:
                     return ZippedReply(Snaps);
+                case FluxusCommand.Logger when sub == 0x04 || sub == 0x05:
+                    Logger = new byte[0];
+                    return Reply(0, null);
                 case FluxusCommand.Logger when sub == 0x03:
                     return Reply(0, LoggerStatus());
                 case FluxusCommand.Measure when sub == 0x01:
@@ -145,6 +153,9 @@ namespace LordeNo.Tests.DataProvider
                     return Reply(0, null);
                 case FluxusCommand.Measure when sub == 0x02:
                     Measuring = false;
+                    return Reply(0, null);
+                case FluxusCommand.Measure when sub == 0x05:
+                    Snaps = new byte[0];
                     return Reply(0, null);
                 case FluxusCommand.Measure when sub == 0x0E:
                     return Reply(0, Encoding.ASCII.GetBytes(string.Concat(ResultLines.Select(l => l + "\n"))));
