@@ -39,8 +39,8 @@ namespace LordeNo.Tests.DataSource
         public void UserSubstanceLibrariesLoad()
         {
             var defaults = new UserSubstanceLoader().LoadDefaultFile();
-            Assert.Empty(defaults.UserFluids);
-            Assert.Empty(defaults.UserMaterials);
+            Assert.Equal("Ethanol", defaults.UserFluids.Single().Name);
+            Assert.Equal("Glass", defaults.UserMaterials.Single().Name);
 
             // A library with one user fluid (descriptor 14025) and its German name.
             var fluid = new tBI_UBibFluidData();

@@ -37,6 +37,10 @@ namespace LordeNo.Tests.Logic
             Assert.Equal(2, setup.MeasurementTasks.MeasurementTasks.Count());
             Assert.False(setup.IsReadOnly);
             Assert.False(setup.IsChanged);
+
+            // Every example is a valid setup of its kind: no rule of the editing model reports an error.
+            for (int i = 0; i < logic.StandardExampleSetups.Count(); i++)
+                Assert.Empty(LoadExample(logic, i).ErrorMessages);
         }
 
         [Fact]
