@@ -95,18 +95,6 @@ namespace MeterStandIns
             }
         }
 
-        private static byte[] ReadExactly(Stream stream, int count)
-        {
-            var data = new byte[count];
-            for (int offset = 0; offset < count;)
-            {
-                int read = stream.Read(data, offset, count - offset);
-                if (read == 0) throw new IOException("closed");
-                offset += read;
-            }
-            return data;
-        }
-
         private byte[] Answer(byte[] command)
         {
             byte[] payload = command.Skip(ArmFluxusCodec.CommandHeaderSize).ToArray();

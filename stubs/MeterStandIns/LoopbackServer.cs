@@ -1,6 +1,7 @@
 // Meter stand-in program, base of the stand-ins: a TCP server on 127.0.0.1 (the port given, or a free port for 0)
-// that serves each accepted connection on a task of its own; the meter stand-ins derive from it.
+// that serves each accepted connection on a task of its own and reads whole frames; the meter stand-ins derive from it.
 using System;
+using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading.Tasks;
@@ -30,6 +31,18 @@ namespace MeterStandIns
         }
 
         protected abstract void Serve(TcpClient client);
+
+        protected static byte[] ReadExactly(Stream stream, int count)
+        {
+            var data = new byte[count];
+            for (int offset = 0; offset < count;)
+            {
+                int read = stream.Read(data, offset, count - offset);
+                if (read == 0) throw new IOException("closed");
+                offset += read;
+            }
+            return data;
+        }
 
         private async Task AcceptLoop()
         {

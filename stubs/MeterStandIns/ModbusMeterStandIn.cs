@@ -75,17 +75,5 @@ namespace MeterStandIns
             }
             return new byte[] { (byte)(pdu[0] | 0x80), 0x01 };
         }
-
-        private static byte[] ReadExactly(Stream stream, int count)
-        {
-            var data = new byte[count];
-            for (int offset = 0; offset < count;)
-            {
-                int read = stream.Read(data, offset, count - offset);
-                if (read == 0) throw new IOException("closed");
-                offset += read;
-            }
-            return data;
-        }
     }
 }
