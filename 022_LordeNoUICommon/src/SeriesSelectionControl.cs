@@ -87,8 +87,8 @@ namespace LordeNo.UI.Common
         }
 
         /// <summary>
-        /// A click in the compare column clears the selection and activates nothing; any other
-        /// selection activates the row of the first added cell.
+        /// A click in the compare column, or any click while EnableSetupSelection is false, clears the
+        /// selection and activates nothing; any other selection activates the row of the first added cell.
         /// </summary>
         private void OnDataSetsGridSelectedCellsChanged(object sender, SelectedCellsChangedEventArgs e)
         {
@@ -105,7 +105,7 @@ namespace LordeNo.UI.Common
                     DataGridCellInfo cellInfo = grid.SelectedCells[0];
                     DataGridColumn column = cellInfo.Column;
 
-                    if (column.Equals(CompareColumn))
+                    if (column.Equals(CompareColumn) || !EnableSetupSelection)
                     {
                         this.DataSetsGrid.UnselectAllCells();
                         return;
