@@ -543,12 +543,15 @@ namespace LordeNo.UI.Host
                                                  }
                                                  else
                                                  {
-                                                     // This runs on a pool thread, so Application.Current
-                                                     // may already be null during shutdown. The message
-                                                     // box then has no owner.
-                                                     var window = Application.Current != null ? Application.Current.MainWindow : null;
+                                                     // The message box is shown on the dispatcher.
+                                                     // Application.Current may already be null during
+                                                     // shutdown. The message box then has no owner.
                                                      s_Log.LogError(Localization.UI.UI.AboutBoxCreateApplicationReportFailedErrorMessage);
-                                                     MessageBox.Show(window, Localization.UI.UI.AboutBoxCreateApplicationReportFailedErrorMessage, Localization.UI.UI.AboutBoxCreateApplicationReportFailedErrorCaption);
+                                                     Invoke(new Action(() =>
+                                                                {
+                                                                    var window = Application.Current != null ? Application.Current.MainWindow : null;
+                                                                    MessageBox.Show(window, Localization.UI.UI.AboutBoxCreateApplicationReportFailedErrorMessage, Localization.UI.UI.AboutBoxCreateApplicationReportFailedErrorCaption);
+                                                                }), DispatcherPriority.Normal, null);
                                                  }
                                                  // Cleared on both the success and the failure path,
                                                  // so the commands become available again.
