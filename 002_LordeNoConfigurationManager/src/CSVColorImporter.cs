@@ -54,6 +54,12 @@ namespace LordeNo.Configuration.Manager
             var loggerCols = GetLoggerCols(csv);
             var colorTable = GetColorTable(csv);
 
+            foreach (var col in loggerCols)
+            {
+                if (col.IdAsUInt > 0 && !colorTable.Any(oneElem => oneElem.Id == col.IdAsUInt))
+                    throw new InvalidOperationException("LoadFromCSV - No color table entry for id " + col.IdAsUInt + " (LoggerColID: " + col.LoggerColId + ")");
+            }
+
             schemeConfig.ClearColors();
 
             foreach(var col in loggerCols)
@@ -64,8 +70,7 @@ namespace LordeNo.Configuration.Manager
                 // The check is case-sensitive, so only "diff" and "Diff" match.
                 if (col.IdAsUInt > 0 && (col.Category == "diff" || col.Category == "Diff"))
                 {
-                    // First throws if no table row has this Id, and that aborts the whole import
-                    // after the colours have already been cleared.
+                    // Every referenced Id was checked against the table before the colours were cleared.
                     entry = colorTable.First(oneElem => oneElem.Id == col.IdAsUInt);
 
                     AddColorToColorScheme(schemeConfig, col.LoggerColId, "S", entry.Diff.Stroke, HSVAndAlphaToARGB(entry.Diff));
