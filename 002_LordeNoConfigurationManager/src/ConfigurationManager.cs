@@ -625,12 +625,20 @@ namespace LordeNo.Configuration.Manager
             // workaround for testing F715 auto reset in LordeNo reader
             RestoreAutoReadOnConnectOriginalSettings();
 
-            XmlDocument xmlDocument = XmlUtilities.CreateXmlDocument();
-            ((Configuration)CurrentConfiguration).SaveTo(xmlDocument);
+            try
+            {
+                XmlDocument xmlDocument = XmlUtilities.CreateXmlDocument();
+                ((Configuration)CurrentConfiguration).SaveTo(xmlDocument);
 
-            XmlUtilities.SaveXmlDocument(xmlDocument, fileName);
+                XmlUtilities.SaveXmlDocument(xmlDocument, fileName);
 
-            return true;
+                return true;
+            }
+            finally
+            {
+                // workaround for testing F715 auto reset in LordeNo reader
+                StoreAndResetAutoReadOnConnectOriginalSettings();
+            }
         }
 
         private bool ResetToDefaultConfiguration()
