@@ -74,14 +74,14 @@ namespace LordeNo.Configuration.Manager
             try
             {
                 //Means no node included in configuration document -> No migration needed. Abort migration.
-                if (doc.ChildNodes.Count < 2)
+                if (doc.DocumentElement == null)
                 {
                     s_Log.LogWarning("Migrate - No nodes included in " + doc.Name);
                     return doc;
                 }
 
-                //Getting the root type. Root must be the second node. First node is declaration (encoding).
-                var rootNode = doc.ChildNodes[1];
+                //Getting the root type. Root is the document element, whatever nodes precede it.
+                var rootNode = doc.DocumentElement;
                 var xmlVersion = new Version(rootNode.Attributes["Version"].Value);
                 if (xmlVersion == ConfigurationVersions.CurrentVersion)
                 {
