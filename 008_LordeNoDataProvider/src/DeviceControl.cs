@@ -781,7 +781,8 @@ namespace LordeNo.DataProvider
 			// The state is checked again when the timer fires, not when it was scheduled. Between
 			// those moments the device may have reconnected, or Disconnect may have cleared
 			// m_ReconnectIfOffline.
-			if (m_Device.ConnectionState != EConnectionState.Offline)
+			var device = m_Device;
+			if (device == null || device.ConnectionState != EConnectionState.Offline)
 				return;
 			// Has Disconnect() or connection with status connected been called -> leave function
 			if (! m_ReconnectIfOffline)
@@ -795,7 +796,7 @@ namespace LordeNo.DataProvider
 			s_Log.LogInformation($"ReconnectTCPTimerCallback - Try to reconnect to device {connectionParameter.TcpConfig.Host} / {connectionParameter.TcpConfig.Port}. Attempt {m_ReconnectTCPCount}");
 			// The dynamic cast picks the Connect overload at run time from the actual type of the
 			// stored settings. It reuses exactly the object passed to Connect().
-			m_Device.Connect(m_DeviceData, (dynamic)m_ConnectionParameters, completeHandler);
+			device.Connect(m_DeviceData, (dynamic)m_ConnectionParameters, completeHandler);
 
 		}
 
