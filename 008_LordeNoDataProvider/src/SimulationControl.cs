@@ -119,12 +119,8 @@ namespace LordeNo.DataProvider
 					m_Timer.Dispose();
 					m_Timer = null;
 
-					if (m_PointsToDeliver.Count != 0)
-					{
-						// Return unused samples to the data set
-						m_DataSet.AddPoints(m_PointsToDeliver);
-						m_PointsToDeliver.Clear();
-					}
+					// Return unused samples to the data set
+					ReturnUndeliveredPoints();
 
 					SetState(ESimulationState.Stopped);
 					s_Log.LogInformation("Stop - Stop simulation.");
@@ -227,17 +223,19 @@ namespace LordeNo.DataProvider
 		{
 			// Threading.Timer can start a new callback on another pool thread before the previous
 			// one returns; such an overlapping tick is skipped rather than queued.
-			if (m_InsideTimerCallback == true)
+			lock (m_Lock)
 			{
-				return;
+				if (m_InsideTimerCallback == true)
+				{
+					return;
+				}
+				m_InsideTimerCallback = true;
 			}
 
 			try
 			{
-				m_InsideTimerCallback = true;
-
 				// Ticks that arrive after a pause or while stopping deliver nothing.
-				if (SimulationState != ESimulationState.Running)
+				if (SimulationState != ESimulationState.Running || m_PointsToDeliver.Count == 0)
 				{
 					return;
 				}
@@ -271,8 +269,36 @@ namespace LordeNo.DataProvider
 			}
 			finally
 			{
-				m_InsideTimerCallback = false;
+				lock (m_Lock)
+				{
+					m_InsideTimerCallback = false;
+				}
+				// A Stop during this tick left the undelivered points for the tick to return.
+				if (m_Timer == null)
+				{
+					ReturnUndeliveredPoints();
+				}
 			}
+		}
+
+		/// <summary>
+		/// Returns the undelivered points to the data set, unless a tick is delivering; that tick
+		/// returns them when it ends. The data set is called outside the lock, as its handlers may
+		/// wait for the UI thread.
+		/// </summary>
+		private void ReturnUndeliveredPoints()
+		{
+			List<IDataPoint> points;
+			lock (m_Lock)
+			{
+				if (m_InsideTimerCallback || m_PointsToDeliver.Count == 0)
+				{
+					return;
+				}
+				points = new List<IDataPoint>(m_PointsToDeliver);
+				m_PointsToDeliver.Clear();
+			}
+			m_DataSet.AddPoints(points);
 		}
 
 		#endregion
@@ -358,6 +384,11 @@ namespace LordeNo.DataProvider
 		/// true if called from within the TimerEvent
 		/// </summary>
 		private bool m_InsideTimerCallback;
+
+		/// <summary>
+		/// Guards the points to deliver between Stop and the timer callback.
+		/// </summary>
+		private readonly object m_Lock = new object();
 
 		#endregion
 	}
