@@ -695,13 +695,17 @@ namespace LordeNo.DataProvider.ArmFluxus
                 if (EConnectionState.Online == m_State)
                 {
                     executed = true;
-                    // The callback is invoked only on success with non-null data. Other results do
-                    // not reach the caller from this lambda.
+                    // The data is decoded only on success with non-null data. Other results reach
+                    // the caller with an empty LoggerInfos.
                     var cmd = new ReadLoggerInfoCommand(m_Transport, (r, a, d) =>
                     {
                         if (r == ArmFluxusResult.Success && d != null)
                         {
                             commandCompleted(r, LoggerInfoProvider.Decode(d));
+                        }
+                        else
+                        {
+                            commandCompleted(r, new LoggerInfos(0));
                         }
                     });
                     EnqueueCommand(cmd);
@@ -724,12 +728,16 @@ namespace LordeNo.DataProvider.ArmFluxus
                 if (EConnectionState.Online == m_State)
                 {
                     executed = true;
-                    // As with logger info, the callback only runs on success with data.
+                    // As with logger info, the data is decoded only on success with data.
                     var cmd = new GetDeviceTimeCommand(m_Transport, (r, a, d) =>
                     {
                         if (r == ArmFluxusResult.Success && d != null)
                         {
                             commandCompleted(r, DeviceTimeProvider.Decode(d));
+                        }
+                        else
+                        {
+                            commandCompleted(r, DateTime.Now);
                         }
                     });
                     EnqueueCommand(cmd);
