@@ -290,16 +290,19 @@ namespace LordeNo.DataProvider.ArmFluxus
                                               m_Fluxus.ProgramProtection.ProgramProtectionCodeString,
                                               sppresult =>
                                               {
-                                                  // completed receives the result of the protection
-                                                  // read-back that follows the write, so
+                                                  // The protection is read back after the write, so
                                                   // ProgramProtection is current when the caller
-                                                  // resumes.
+                                                  // resumes. completed receives the write result if
+                                                  // the write failed, otherwise the result of the
+                                                  // read-back.
                                                   m_Fluxus.WriteCurrentSetup(dataToSend,
                                                                              r => m_Fluxus.GetProgramProtection(
                                                                                      getProgramProtectionResult =>
                                                                                      completed(
                                                                                              TranslateResult(
-                                                                                                     getProgramProtectionResult))));
+                                                                                                     r != ArmFluxusResult.Success
+                                                                                                             ? r
+                                                                                                             : getProgramProtectionResult))));
                                               });
                 return;
             }
@@ -307,7 +310,9 @@ namespace LordeNo.DataProvider.ArmFluxus
             m_Fluxus.WriteCurrentSetup(dataToSend,
                                        r => m_Fluxus.GetProgramProtection(
                                                getProgramProtectionResult =>
-                                               completed(TranslateResult(getProgramProtectionResult))));
+                                               completed(TranslateResult(r != ArmFluxusResult.Success
+                                                                                 ? r
+                                                                                 : getProgramProtectionResult))));
         }
 
         public void SetDeviceTime(DateTime deviceTime, Action<DeviceResult> completed)
