@@ -109,6 +109,11 @@ namespace LordeNo.DataProvider.ArmFluxus
             //Valid Length Check
             //</summary>
             int l = buffer.Length;
+            if (l < OpenSessionPingSize + CrcSize)
+            {
+                s_Log.LogError("OpenSessionPing got the wrong length." + BufferOut(buffer));
+                return DecodeResult.InvalidLength;
+            }
             var cvalid = new byte[l];
             for (int i = 0; i < l; i++)
             {
@@ -206,6 +211,11 @@ namespace LordeNo.DataProvider.ArmFluxus
             //</summary>
             {
                 int l = buffer.Length;
+                if (l < OpenSessionAnswerSize + CrcSize)
+                {
+                    s_Log.LogError("Open Session Answer got the wrong length." + BufferOut(buffer));
+                    return DecodeResult.InvalidLength;
+                }
                 byte[] cvalid = new byte[l];
                 for (int i = 0; i < l; i++)
                 {
@@ -391,7 +401,8 @@ namespace LordeNo.DataProvider.ArmFluxus
                 offset = (offset >= MaxPayloadSize) ? (offset - MaxPayloadSize) : (offset - offset);
             }
 
-            packetNumber++;
+            if (result == DecodeResult.Success)
+                packetNumber++;
 
             //<summary>
             //Control Bits
@@ -459,6 +470,11 @@ namespace LordeNo.DataProvider.ArmFluxus
             //Valid Length Check
             //</summary>
             int l = packet.Length;
+            if (l < AckPacketSize)
+            {
+                s_Log.LogError("Invalid Length in DecodeAckPacket" + BufferOut(packet));
+                return DecodeResult.InvalidLength;
+            }
             var x = new byte[l];
             for (int i = 0; i < l; i++)
             {
