@@ -121,7 +121,7 @@ namespace LordeNo.DataProvider.ArmFluxus.Commands
 
     /// <summary>
     /// The firmware image is sent as the payload of WriteCurrentSetup in the System group,
-    /// uncompressed and with both arguments 0.
+    /// uncompressed, with the bank and scrambled flag as the two arguments.
     /// </summary>
     internal class FirmwareUpdate : WriteCommand
     {
@@ -129,7 +129,8 @@ namespace LordeNo.DataProvider.ArmFluxus.Commands
                               EFluxusArgument bank, EFluxusArgument scrumbled) 
             : base(transport
                    , firmware, FluxusCommand.System, FluxusSubCommand.WriteCurrentSetup
-                   , commandCompleted)
+                   , commandCompleted
+                   , FluxusCommandCompression.None, bank, scrumbled)
         {}
     }
 }
