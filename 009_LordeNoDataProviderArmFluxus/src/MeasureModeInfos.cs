@@ -17,8 +17,8 @@ namespace LordeNo.DataProvider.ArmFluxus
 
         #region Blob operations
 
-        static ObservableCollection<IMeasureChannelInfo> s_ChannelInfos;
-        static MeasureModeInfos()
+        ObservableCollection<IMeasureChannelInfo> s_ChannelInfos;
+        public MeasureModeInfos()
         {
             s_ChannelInfos = new ObservableCollection<IMeasureChannelInfo>();
         }
