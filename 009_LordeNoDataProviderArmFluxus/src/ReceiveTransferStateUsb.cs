@@ -85,6 +85,8 @@ namespace LordeNo.DataProvider.ArmFluxus
             if (controlBits != CodecUsb.ControlBits.None)
             {
                 s_Log.LogError(" OpenSessionPing not acceptable, sending cancel" + CodecUsb.BufferOut(packet));
+                m_SessionId = sessionId;
+                m_SessionAccepted = true;
                 Cancel();
                 return;
             }
