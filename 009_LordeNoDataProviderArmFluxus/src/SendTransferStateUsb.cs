@@ -157,7 +157,7 @@ namespace LordeNo.DataProvider.ArmFluxus
             //<summary>
             //compare
             //</summary>
-            if ((sessionId != m_SessionId) && (controlBits != CodecUsb.ControlBits.None) && (blobSize < m_TransferLength))
+            if ((sessionId != m_SessionId) || (controlBits != CodecUsb.ControlBits.None) || (blobSize < m_TransferLength))
             {
                 CompleteTransfer(TransferResult.Canceled);
                 return;
@@ -193,7 +193,7 @@ namespace LordeNo.DataProvider.ArmFluxus
             //<summary>
             //Compare
             //</summary>
-            if (sessionId != m_SessionId && (packetNumber >= m_PacketNumber))
+            if (sessionId != m_SessionId)
             {
                 s_Log.LogError("Wrong Session!" + CodecUsb.BufferOut(packet));
                 if (CodecUsb.ControlBits.CancelSession == controlBits)
