@@ -156,8 +156,18 @@ namespace LordeNo.DataProvider.ArmFluxus
 
                 // EndRead uses the stream captured when the read began, not the current device's
                 // stream.
+                Tuple<NetworkStream, TcpClient> state =
+                    (Tuple<NetworkStream, TcpClient>)ar.AsyncState;
+
                 NetworkStream stream =
-                    (NetworkStream)ar.AsyncState;
+                    state.Item1;
+
+                // A read posted on a client that has since been replaced is finished and dropped.
+                if (!Object.ReferenceEquals(state.Item2, m_Device))
+                {
+                    try { stream.EndRead(ar); } catch (Exception) { }
+                    return;
+                }
 
                 Int32 bytesRead = 0;
 
@@ -361,11 +371,20 @@ namespace LordeNo.DataProvider.ArmFluxus
             TcpClient prevDevice =
                 Interlocked.Exchange(ref m_Device, device);
 
-            // The previous client is closed without Disconnected being raised and without
-            // replacing its receive transfer.
+            // The previous client is closed without Disconnected being raised, and its receive
+            // transfer is disposed.
             if (prevDevice != null)
             {
                 prevDevice.Close();
+            }
+
+            IAsynchronousPhysicalTransportSink prevReceive =
+                Interlocked.Exchange(ref m_ReceiveTransfer, null);
+
+            if (prevReceive != null)
+            {
+                (prevReceive as AsynchronousTransferState)
+                    .Dispose();
             }
 
             /* Connect to the specified IP endpoint */
@@ -379,8 +398,8 @@ namespace LordeNo.DataProvider.ArmFluxus
             catch (Exception)
             {
                 // A failed connect is not thrown. Close finds the new client in m_Device and
-                // reports Disconnected(Intended) instead, and Connected is never raised.
-                Close(DisconnectReason.Intended);
+                // reports Disconnected(DeviceLost) instead, and Connected is never raised.
+                Close(DisconnectReason.DeviceLost);
                 return;
             }
 
@@ -522,7 +541,7 @@ namespace LordeNo.DataProvider.ArmFluxus
                      offset,
                      size,
                      OnPacketReceived,
-                     stream);
+                     Tuple.Create(stream, device));
             }
             catch (Exception ex)
             {
