@@ -103,11 +103,11 @@ namespace LordeNo.DataProvider.Modbus
 
 			// Cancels the running scan so the connection thread returns to the queue and picks up
 			// this request.
-			m_CancelCurrentScan.Cancel ();
 			var request = new ScanRequest (newDataSet, startMonitoringCompletedNotifier, scanRateInMilliSeconds / 1000.0);
 			// Enqueue and Set sit under the same lock the connection thread takes for its Reset,
 			// so a new request cannot be followed by a Reset that hides it.
 			lock (m_Requests) {
+				m_CancelCurrentScan.Cancel ();
 				m_Requests.Enqueue (request);
 				m_HasRequests.Set ();
 			}
@@ -124,8 +124,8 @@ namespace LordeNo.DataProvider.Modbus
 						;
 
 					m_HasRequests.Reset ();
+					m_CancelCurrentScan.Cancel ();
 				}
-				m_CancelCurrentScan.Cancel ();
 				// Aborts an I/O operation that is blocking on the socket so the scan sees its
 				// cancellation.
 				if (m_TcpAdapter != null) m_TcpAdapter.CancelCurrentOperation();
@@ -223,10 +223,11 @@ namespace LordeNo.DataProvider.Modbus
 						}
 
 						ScanRequest request;
-						if (!m_Requests.TryDequeue (out request)) request = null;
 						// The event is reset only when the queue is empty under the lock, so a
 						// request enqueued in between keeps it set.
 						lock (m_Requests) {
+							if (!m_Requests.TryDequeue (out request)) request = null;
+							else m_CancelCurrentScan = new CancellationTokenSource ();
 							if (m_Requests.Count < 1) m_HasRequests.Reset ();
 						}
 
@@ -250,10 +251,9 @@ namespace LordeNo.DataProvider.Modbus
 		{
 			ReportNewState (EModusState.MonitoringStarting);
 
-			var cancelSource = new CancellationTokenSource ();
-			// Stored before the scan runs so that StartMonitoring and StopMonitoring cancel this
-			// scan and not one that has already ended.
-			m_CancelCurrentScan = cancelSource;
+			// Stored by the connection thread under the lock together with the dequeue, so that
+			// StartMonitoring and StopMonitoring cancel this scan and not one that has already ended.
+			var cancelSource = m_CancelCurrentScan;
 			var scan = new Scan (cancelSource, m_Statistics, m_IsFluxusX2);
 
 			if (!m_UseCustomTimingSettings) {
