@@ -81,7 +81,10 @@ namespace LordeNo.DataProvider.RS232
                 return;
             }
 
-            // The unread buffer bytes and any partial line are kept.
+            // The unread buffer bytes and any partial line are discarded.
+            m_ReceivedBytes = 0;
+            m_ProcessedBytes = 0;
+            m_LineBuilder.Clear();
             m_TcpClient.Close();
         }
 
