@@ -33,7 +33,7 @@ namespace LordeNo.DataSource.ArmFluxus.Blobs
                 header: blobHeader,
                 embeddedFiles: files,
                 utf8Encoding: 0,
-                reserved: new byte[0]);
+                reserved: new byte[27]);
         }
 
         public static Blob FromBuffer(BlobHeader header, byte[] buffer, int offset)
