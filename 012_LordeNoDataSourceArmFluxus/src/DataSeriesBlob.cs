@@ -211,10 +211,11 @@ namespace LordeNo.DataSource.ArmFluxus
             int retriggerCount = 0;
             using (new PerformanceLogger("Unpacking Measuring Points", 10, false))
             {
+                MeasuringSetP[] points = GetMeasuringPoints(timePacker, result.ColDescriptions, colSizes, pointCount, out time1stPoint,
+                        out timeLastPoint, out retriggerCount);
                 result.MeasuringPoints = isRestore
                     ? new MeasuringSetP[0]
-                    : GetMeasuringPoints(timePacker, result.ColDescriptions, colSizes, pointCount, out time1stPoint,
-                        out timeLastPoint, out retriggerCount);
+                    : points;
             }
             if (pointCount == 0)
             {
