@@ -300,7 +300,7 @@ namespace LordeNo.DataSource.ArmFluxus
 
         private static void UpdateInputs(ref tBI_DevDesc_ProcessInputItem[] rawInputs, DeviceProcessInput[] inputs)
         {
-            for (int i = 0; i < rawInputs.Count(); ++i)
+            for (int i = 0; i < rawInputs.Count() && i < inputs.Count(); ++i)
             {
                 UpdateInput(ref rawInputs[i], inputs[i]);
             }
