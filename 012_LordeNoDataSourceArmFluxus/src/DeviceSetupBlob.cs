@@ -341,7 +341,7 @@ namespace LordeNo.DataSource.ArmFluxus
 			raw.AfterTriggeredDataFormat = (tLoggerAfterTriggeredDataFormat)serialAndLogger.SendAfterTriggerFormat;
 			// The loop length comes from the settings array, not from the raw array. If the
 			// settings hold more entries than raw.StorageOptions, indexing past the raw array
-			// throws. Raw slots beyond the settings count are left as they were.
+			// throws. Raw slots beyond the settings count are cleared to empty slots.
 			for ( int i = 0; i < serialAndLogger.StorageOptions.Count( ); i++ )
 			{
 				raw.StorageOptions[ i ] = new tChanStorageOptions
@@ -351,6 +351,10 @@ namespace LordeNo.DataSource.ArmFluxus
 												DoSerialOut = BoolToBool8( serialAndLogger.StorageOptions[ i ].isSerialOut ),
 												Options = serialAndLogger.StorageOptions[ i ].Options
 											};
+			}
+			for ( int i = serialAndLogger.StorageOptions.Count( ); i < raw.StorageOptions.Count( ); i++ )
+			{
+				raw.StorageOptions[ i ] = new tChanStorageOptions( );
 			}
 
 			rawDsp.SnapsEnabled = BoolToBool8( serialAndLogger.DspSnaps.isEnabled );
@@ -376,9 +380,9 @@ namespace LordeNo.DataSource.ArmFluxus
 		{
 			// Only the five flags exposed as settings are written. The other bits and the
 			// storage-rate words at offsets 4 to 15 are read by GetV25Settings but never written
-			// here. Because the flags are rebuilt from zero, those other bits come out cleared in
-			// the first four bytes of V25Legacy.
-			uint flag = 0;
+			// here. The flag word starts from the loaded value, so those other bits keep their
+			// stored state in the first four bytes of V25Legacy.
+			uint flag = BitConverter.ToUInt32( raw.V25Legacy, 0 );
 
 			flag = BoolToBool32( flag, settings.HpiAlwaysDetectFluid, V25Mask.ShiftHpiAlwaysDetectFluid );
 			flag = BoolToBool32( flag, settings.SteamInInlet, V25Mask.ShiftSteamInInlet );
