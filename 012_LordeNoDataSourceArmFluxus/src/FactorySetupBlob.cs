@@ -26,7 +26,7 @@ namespace LordeNo.DataSource.ArmFluxus
             var position = offset + BlobHeader.DataOffset;
 
             var blob = ArmSerializer.BlobFromBuffer(buffer, position);
-            while (blob != null && position < offset + header.UsedSize)
+            while (blob != null && position < offset + BlobHeader.DataOffset + header.UsedSize)
             {
                 blobs.Add(blob);
                 position += blob.Header.BlobSize; // Move to the next Blob header
