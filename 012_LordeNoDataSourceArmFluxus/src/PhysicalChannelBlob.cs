@@ -673,8 +673,8 @@ namespace LordeNo.DataSource.ArmFluxus
                     });
                 }
             }
-            // ItemCount is narrowed to the number of non-zero points found, cast to byte.
-            channelCorrections.MultiPointCalibration.ItemCount = (byte)points.Count;
+            // ItemCount keeps the number of slots read from the block.
+            channelCorrections.MultiPointCalibration.ItemCount = raw.MultiPointCalib.ItemCount;
             channelCorrections.MultiPointCalibration.Point = points.ToArray();
 
             // The point list is rebuilt here from every stored slot in storage order, replacing
