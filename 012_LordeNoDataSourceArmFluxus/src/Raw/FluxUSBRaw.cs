@@ -153,16 +153,19 @@ namespace LordeNo.DataSource.ArmFluxus.Raw
         internal tEnumInputTrgFun InputTrgFun;
     }
     /// <summary>
-    /// A float overlaid at offset 0 with a marshaled array of five floats. OuterDiameter therefore
+    /// A float seen at offset 0 of a marshaled array of five floats. OuterDiameter therefore
     /// reads the same bytes as GeometryParams[0]. The marshaled size is 20 bytes. The array field
-    /// is a managed reference, so the overlap holds only in the marshaled bytes and not in the
-    /// managed struct.
+    /// is a managed reference and the only marshaled field; OuterDiameter reads and writes its
+    /// first element.
     /// </summary>
     [StructLayout(LayoutKind.Explicit)]
     internal struct Anonymous_f05ae59f_751d_4549_99bf_9db014c3356d
     {
-        [FieldOffset(0)]
-        internal float OuterDiameter;
+        internal float OuterDiameter
+        {
+            get { return GeometryParams[0]; }
+            set { GeometryParams[0] = value; }
+        }
         /// <summary>
         /// SizeConst has to stay 5, or the union's marshaled size changes along with every record
         /// that contains it.
