@@ -252,9 +252,12 @@ namespace LordeNo.DataSource.ArmFluxus
       var blobSize = 68 + 2304 * m_UserFluids.Length;
       Header = new BlobHeader(Header.Type, blobSize, blobSize - 32, Header.Version);
 
-      for (int i = 0; i < fluids.Length; i++)
+      for (int i = 0, index = 0; i < fluids.Length; i++)
       {
-        UpdateFluid(fluids[i], i);
+        if (fluids[i].BinaryData != null)
+        {
+          UpdateFluid(fluids[i], index++);
+        }
       }
     }
 
