@@ -15,9 +15,9 @@ namespace LordeNo.DataSource.Common
       public Btu ( LordeNo.DataSource.Common.Generated.PhysicalChannelBTU btu , DataChangedHandler dataChangedHandler ) : base ( dataChangedHandler )
          {
          m_Btu = btu ;
-         // A missing low-cut section is replaced by a fresh object that is not attached to btu, so
-         // edits to it are not stored in the channel settings.
-         var lTempDiffLowCut = btu.TempDiffLowCut ?? new Generated.PhysicalChannelBTUTempDiffLowCut ( ) ;
+         // A missing low-cut section is replaced by a fresh object that is attached to btu, so
+         // edits to it are stored in the channel settings.
+         var lTempDiffLowCut = btu.TempDiffLowCut ?? ( btu.TempDiffLowCut = new Generated.PhysicalChannelBTUTempDiffLowCut ( ) ) ;
          // The low-cut shares this model's change handler, so its edits are reported the same way.
          m_TempDiffLowCut = new TempDiffLowCut ( lTempDiffLowCut , dataChangedHandler ) ;
          IsTransducerAtSupply = new Models.FluxusProperty < bool > ( "IsTransducerAtSupply" ,
