@@ -31,15 +31,15 @@ namespace LordeNo.DataSource.Common
             // The fieldbus port type depends on the installed module. RS-232 and debug ports
             // always use fixed types.
             m_Fieldbus = new Connection(
-                connections.COM0, dataChangedHandler, Connection.GetFieldbusPortType(device.CommunicationEquipment.FieldbusModule.Value)
+                EnsureStored(ref connections.COM0), dataChangedHandler, Connection.GetFieldbusPortType(device.CommunicationEquipment.FieldbusModule.Value)
             );
 
             m_Rs232 = new Connection(
-                connections.COM1, dataChangedHandler, Connection.SerialPortType.Output
+                EnsureStored(ref connections.COM1), dataChangedHandler, Connection.SerialPortType.Output
             );
 
             m_Debug = new Connection(
-                connections.Debug, dataChangedHandler, Connection.SerialPortType.Debug
+                EnsureStored(ref connections.Debug), dataChangedHandler, Connection.SerialPortType.Debug
             );
 
             // A missing IP address block is created in the stored settings themselves, not only in
@@ -251,6 +251,18 @@ namespace LordeNo.DataSource.Common
 
         [TypeConverter(typeof (ExpandableObjectConverter))]
         public IBoundedFluxusProperty<ushort> IP4Port { get; private set; }
+
+        /// <summary>
+        /// Creates a missing stored settings block in place so wrappers write into the stored object.
+        /// </summary>
+        private static T EnsureStored<T>(ref T value) where T : class, new()
+        {
+            if (value == null)
+            {
+                value = new T();
+            }
+            return value;
+        }
 
         /// <summary>
         /// On a HART module the stored value 1 means multidrop, so HART_Multidrop is written as 1
