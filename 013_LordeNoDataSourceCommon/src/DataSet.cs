@@ -312,7 +312,10 @@ namespace LordeNo.DataSource.Common
                 s_Log.LogError(string.Format("A point at {0} could not be added as DataSetInfo.EndTime was already higher: {1}", (object) point.DateTime, (object) Infos.EndTime));
                 return;
             }
+            int countBefore = m_Points.Count;
             AddPointInternal(point);
+            if (m_Points.Count == countBefore)
+                return;
             Infos.EndTime = point.DateTime;
             Infos.PointCount = (uint) m_Points.Count;
             OnPointsAdded(new[] {point});
@@ -404,6 +407,7 @@ namespace LordeNo.DataSource.Common
             // changes have been pushed into it. All others are cloned by an XML round trip.
             if (ArmFluxusDataSet != null)
             {
+                UpdateMeasuringSet();
                 UpdateArmFluxusDataSet();
                 ArmFluxusDataSet armFluxusDataSetClone = ArmFluxusDataSet.Copy();
                 var measuringSet = armFluxusDataSetClone.GetData(false);
