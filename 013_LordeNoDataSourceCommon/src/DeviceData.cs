@@ -94,8 +94,8 @@ namespace LordeNo.DataSource.Common
     }
 
     /// <summary>
-    /// The clone goes directly after the original, at the same index in both the ARM list and
-    /// m_DataSets. This assumes both lists have the same order.
+    /// The clone goes directly after the original, both in the ARM list and in m_DataSets. This
+    /// assumes both lists have the same order.
     /// </summary>
     public IDataSet CloneDataSet(IDataSet dataSet)
     {
@@ -106,7 +106,7 @@ namespace LordeNo.DataSource.Common
       data.UpdateMeasuringSet();
       var clone = data.Clone();
       if (data.ArmFluxusDataSet != null)
-        m_ArmFluxusDevice.DataSets.Insert(index + 1, clone.ArmFluxusDataSet);
+        m_ArmFluxusDevice.DataSets.Insert(m_ArmFluxusDevice.DataSets.IndexOf(data.ArmFluxusDataSet) + 1, clone.ArmFluxusDataSet);
       InsertDataSetInternal(clone, index + 1);
       return clone;
     }
@@ -288,8 +288,8 @@ namespace LordeNo.DataSource.Common
       var fluxus = (FluxusSetup)data.Setup;
       var armData = fluxus.Copy();
 
-      // This path assumes the data set has an ARM data set whenever this condition holds.
-      if (IsArmDeviceData || m_ArmFluxusDevice.HasCurrentSetup())
+      // The ARM current setup is only replaced when the data set has an ARM data set.
+      if ((IsArmDeviceData || m_ArmFluxusDevice.HasCurrentSetup()) && data.ArmFluxusDataSet != null)
         m_ArmFluxusDevice.SetCurrentSetup(data.ArmFluxusDataSet.Setup.Copy());
       SetCurrentSetup(armData, m_ArmFluxusDevice.HasCurrentSetup() ? m_ArmFluxusDevice.CurrentSetup : null);
     }
@@ -439,20 +439,22 @@ namespace LordeNo.DataSource.Common
     /// <summary>
     /// Loads the file into a scratch DeviceData and then copies parts of it into this instance. It
     /// blocks the calling thread by polling every 10 ms until the load callback has run. It returns
-    /// true even when the copy inside the callback throws, because the finally block only sets
-    /// done.
+    /// false when the load fails or the copy inside the callback throws.
     /// </summary>
     private bool SetFromV25File(string v25FluxDataFile, bool setSnaps, bool setLoggerData)
     {
       var deviceData = new DeviceData();
       var done = false;
+      var ok = false;
       Action<ELoadDeviceDataResult> finishedCallback =
         result =>
         {
           try
           {
-            // This throws if the loaded file has no current setup. The exception is not caught
-            // here, so the rest of the copy is skipped.
+            if (result == ELoadDeviceDataResult.UnknownFailure)
+              return;
+            // This throws if the loaded file has no current setup. The exception is caught
+            // below, so the rest of the copy is skipped.
             SetCurrentSetup(deviceData.m_ArmFluxusDevice.CurrentSetup.ToBuffer());
             if (setSnaps)
             {
@@ -473,6 +475,11 @@ namespace LordeNo.DataSource.Common
               }
             }
             m_ArmFluxusDevice.FlxBlob = deviceData.m_ArmFluxusDevice.FlxBlob;
+            ok = true;
+          }
+          catch (Exception e)
+          {
+            s_Log.LogWarning("SetFromV25File - failed with exception" + e);
           }
           finally
           {
@@ -486,7 +493,7 @@ namespace LordeNo.DataSource.Common
       while (!done)
         Thread.Sleep(10);
 
-      return true;
+      return ok;
     }
 
     internal void UnChange()
