@@ -28,10 +28,14 @@ namespace LordeNo.DataSource.Common
             // written back into dspMeasure so the generated setup carries them too.
             if (dspMeasure.dtOffset == null)
             {
-                // With no physical channels the constructor returns at once, leaving
-                // m_ChannelOffsets unset and every property below null; callers must not assume
-                // they exist.
-                if (physicalChannels == null) return;
+                // With no physical channels the constructor returns after setting up the usage and
+                // qualified properties, leaving m_ChannelOffsets unset; callers must not assume
+                // it exists.
+                if (physicalChannels == null)
+                {
+                    InitFluxusParmeters(flowAndCalc, dspMeasure);
+                    return;
+                }
                 // The array has one slot per physical channel, in channel order; an empty channel
                 // array yields an empty offset list.
                 dspMeasure.dtOffset = new GlobalSetupsDspMeasureChannel[physicalChannels.Length];
