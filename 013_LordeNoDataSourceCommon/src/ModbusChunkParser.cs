@@ -213,6 +213,11 @@ namespace LordeNo.DataSource.Common
             if (chunk.State == ELogValueState.Valid)
             {
                 string floatHexString = chunkString.Substring(6, 8);
+                if (!floatHexString.All(Uri.IsHexDigit))
+                {
+                    s_Log.LogWarning("ParseChunk - Invalid value " + floatHexString);
+                    return null;
+                }
                 // Each pair of hex digits becomes one byte in text order; BitConverter then reads
                 // them in machine byte order.
                 byte[] bytes = Enumerable.Range(0, floatHexString.Length).Where(x => x % 2 == 0).Select(x => Convert.ToByte(floatHexString.Substring(x, 2), 16)).ToArray();
@@ -228,6 +233,11 @@ namespace LordeNo.DataSource.Common
             // "--" means no checksum was sent and the check is skipped.
             if (checksumString != "--")
             {
+                if (!checksumString.All(Uri.IsHexDigit))
+                {
+                    s_Log.LogWarning("ParseChunk - Invalid checksum " + checksumString);
+                    return null;
+                }
                 byte hexChecksum = Convert.ToByte(checksumString, 16);
                 byte sum = 0;
                 for (int index = 0; index < 14; index++)
