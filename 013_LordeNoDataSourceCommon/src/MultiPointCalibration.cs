@@ -75,16 +75,19 @@ namespace LordeNo.DataSource.Common
             // The byte cast wraps counts above 255, so ItemCount would then disagree with the
             // array length.
             m_MultiPointCalibration.ItemCount = (byte) m_Points.Count;
-            // On every change the whole array is rebuilt from the list, and only DUT and Reference
-            // are copied.
+            // On every change the whole array is rebuilt from the list; each point's own record is
+            // reused, and for other points only DUT and Reference are copied.
             m_MultiPointCalibration.Point = new PhysicalChannelCorrectionsMultiPointCalibrationPoint[m_Points.Count];
             for (int i = 0; i < m_Points.Count; i++)
             {
-                m_MultiPointCalibration.Point[i] = new PhysicalChannelCorrectionsMultiPointCalibrationPoint
-                {
-                    DUT = m_Points[i].Duty.Value,
-                    Reference = m_Points[i].Reference.Value
-                };
+                var ownPoint = m_Points[i] as MultiPointCalibrationPoint;
+                m_MultiPointCalibration.Point[i] = ownPoint != null
+                    ? ownPoint.Record
+                    : new PhysicalChannelCorrectionsMultiPointCalibrationPoint
+                    {
+                        DUT = m_Points[i].Duty.Value,
+                        Reference = m_Points[i].Reference.Value
+                    };
             }
             // Raised once per collection change, after the record is in step again.
             FireChanged(EDeviceDataChangeAction.ChangedCurrentSetup);
@@ -138,5 +141,7 @@ namespace LordeNo.DataSource.Common
 
         public IQualifiedFluxusProperty<double> Duty { get; private set; }
         public IQualifiedFluxusProperty<double> Reference { get; private set; }
+
+        internal PhysicalChannelCorrectionsMultiPointCalibrationPoint Record { get { return m_Point; } }
     }
 }
