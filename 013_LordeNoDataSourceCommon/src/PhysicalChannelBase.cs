@@ -56,11 +56,10 @@ namespace LordeNo.DataSource.Common
             // SelectedAnalytics then always reads null.
             m_AvailiableAnalytics       = analytics == null ? new IAnalyticResult[0] : analytics.AvailiableResults.ToArray();
 
-            // A missing wave injector section is replaced by a fresh object that is not written
-            // back into the channel, so edits to its properties reach the configuration only when
-            // the section already existed.
-            m_WaveInjector              = physicalChannel.WaveInjector ?? new PhysicalChannelWaveInjector();
-            // HPI and BTU below follow the same pattern: a missing section gets a fresh object
+            // A missing wave injector section is replaced by a fresh object that is written
+            // back into the channel, so edits to its properties always reach the configuration.
+            m_WaveInjector              = physicalChannel.WaveInjector ?? (physicalChannel.WaveInjector = new PhysicalChannelWaveInjector());
+            // HPI and BTU below differ: a missing section gets a fresh object
             // that the channel does not keep.
             var hpi                     = physicalChannel.HPI ?? new PhysicalChannelHPI();
             Hpi                         = new HpiChannelSettings(hpi, dataChangedHandler);
