@@ -135,7 +135,7 @@ namespace LordeNo.DataSource.Common
 
         /// <summary>
         /// Same rule as the timeout: true stores 0, false keeps a nonzero Precision or falls back
-        /// to the default. The default is written as-is, without the +1 offset applied by
+        /// to the default. The default is written with the same +1 offset applied by
         /// SetPrecisionDigits.
         /// </summary>
         private void SetPrecisionDigitsUseDefault(bool value)
@@ -143,7 +143,7 @@ namespace LordeNo.DataSource.Common
             var useDef = value
                 ? 0
                 : m_Totalizer.Precision == 0
-                    ? PrecisionDigits.DefaultValue
+                    ? PrecisionDigits.DefaultValue + 1
                     : m_Totalizer.Precision;
             SetValue(ref m_Totalizer.Precision, useDef);
         }
