@@ -101,22 +101,28 @@ namespace LordeNo.DataSource.Common
           else if (reader.IsStartElement("Geometry"))
           {
             // Copies nodes one at a time until the ID start element; if ID never appears, the loop
-            // keeps running at the end of the file.
-            while (!reader.IsStartElement("ID"))
+            // stops at the end of the file.
+            while (!reader.EOF && !reader.IsStartElement("ID"))
             {
               WriteShallowNode(reader, writer);
               reader.Read();
             }
-            ReplaceStringByZero(reader, writer, "ID", "Geometry->ID");
+            if (!reader.EOF)
+            {
+              ReplaceStringByZero(reader, writer, "ID", "Geometry->ID");
+            }
           }
           else if (reader.IsStartElement("IdAndProtect"))
           {
-            while (!reader.IsStartElement("Created"))
+            while (!reader.EOF && !reader.IsStartElement("Created"))
             {
               WriteShallowNode(reader, writer);
               reader.Read();
             }
-            ReplaceStringByZero(reader, writer, "Created", "IdAndProtect->Created");
+            if (!reader.EOF)
+            {
+              ReplaceStringByZero(reader, writer, "Created", "IdAndProtect->Created");
+            }
             // Moves past the end tag of Created, so the next node should be Modified.
             reader.Read();
             if (reader.IsStartElement("Modified"))
