@@ -502,8 +502,8 @@ namespace LordeNo.Definitions
                 KiloTONDays = CreateAndAdd(14, "kTD", 3.29E-12, 0, 3, false, 10, false, TONDays);
                 KiloCalories = CreateAndAdd(15, "kcal", 0.238846E-3, 0, 3, false);
                 // GWd uses Wh as its unscaled unit, like the other watt-hour units: 2.778e-13 GWh
-                // / 24 ≈ 1.1574e-12 GWd.
-                GigaWattDays = CreateAndAdd(16, "GWd", 1.1574E-12, 0, 3, false, WattHours);
+                // / 24 ≈ 1.1574e-14 GWd.
+                GigaWattDays = CreateAndAdd(16, "GWd", 1.1574E-14, 0, 3, false, WattHours);
             }
 
             #endregion
@@ -798,10 +798,9 @@ namespace LordeNo.Definitions
                 BarA3Prec = CreateAndAdd(0, "bar(a)", 1, 0, 2, true, 0, true);
                 PsiA3Prec = CreateAndAdd(1, "psi(a)", 14.50377, 0, 2, false, 3, false);
                 BarG3Prec = CreateAndAdd(2, "bar(g)", 1, -1.01325, 2, false, 6, false);
-                // Offset is in psi after scaling: 1.01325 bar × 14.50377 ≈ 14.696 psi, while the
-                // value used here is 14.6488077, so psi(g) and bar(g) differ slightly at the same
-                // input.
-                PsiG3Prec = CreateAndAdd(3, "psi(g)", 14.50377, -14.6488077, 2, false, 7, false);
+                // Offset is in psi after scaling: 1.01325 bar × 14.50377 ≈ 14.696 psi, the same
+                // atmosphere that bar(g) subtracts.
+                PsiG3Prec = CreateAndAdd(3, "psi(g)", 14.50377, -1.01325 * 14.50377, 2, false, 7, false);
                 // Millibar and mmHg are shown with no decimals.
                 MilliBarA3Prec = CreateAndAdd(4, "mbar(a)", 1000, 0, 0, false);
                 MilliBarG3Prec = CreateAndAdd(5, "mbar(g)", 1000, -1013.25, 0, false);
