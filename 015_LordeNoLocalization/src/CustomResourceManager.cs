@@ -19,7 +19,7 @@ namespace LordeNo.Localization
             // An empty or missing translation falls back to the English text.
             result = string.IsNullOrEmpty(result) ? base.GetString(name, Localizator.EnglishCulture) : result;
             // Replacements run in list order, each on the result of the previous one.
-            return Localizator.Replacements.Aggregate(result, (current, replacement) => current.Replace(replacement.Item1, replacement.Item2));
+            return Localizator.Replacements.Aggregate(result, (current, replacement) => current == null ? null : current.Replace(replacement.Item1, replacement.Item2));
         }
     }
 }
