@@ -145,7 +145,7 @@ namespace LordeNo.Logic
                 var pulsesPerUnit = m_Scaling.PulsesPerUnit;
                 // Impulse sources derive the input span from output max and pulses per unit, e.g.
                 // 1 kHz at 10 pulses per unit gives 100 units.
-                inputMax = (valueOutput.ValueInDefaultUnit * 1000.0) / pulsesPerUnit.ValueInDefaultUnit;
+                inputMax = outputMax / pulsesPerUnit.ValueInDefaultUnit;
             }
             else
             {
