@@ -228,7 +228,7 @@ namespace LordeNo.Logic
             // The sound path number decides which quality entry applies: 1 selects id 1, and
             // anything else selects id 0.
             uint? soundPathNumberNullable = transducer.SoundPathNumber.Value;
-            uint soundPathNumber = soundPathNumberNullable.Value;
+            uint soundPathNumber = soundPathNumberNullable.GetValueOrDefault();
             var qualityId = 0;
             if (soundPathNumber == 1)
             {
@@ -268,7 +268,7 @@ namespace LordeNo.Logic
         {
             if (!m_JointPoints.Any())
                 return;
-            lock (Points)
+            lock (m_JointPoints)
             {
                 Tuple<int, int> selIndices = BinarySearchSelectedRangeIndices();
                 var startIndex = selIndices.Item1;
@@ -557,7 +557,7 @@ namespace LordeNo.Logic
                     return jdp;
                 }).ToArray();
             
-            lock (Points)
+            lock (m_JointPoints)
             {
                 m_JointPoints.AddRange(jdps);
             }
