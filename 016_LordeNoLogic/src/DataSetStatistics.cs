@@ -143,8 +143,8 @@ namespace LordeNo.Logic
             // Calculate statistics for all series not yet cached
             if (cachedSeries.Any())
             {
-                // Only the calculation and the add are locked. The cache is read outside the lock,
-                // so a concurrent range change can clear it between the check and the return.
+                // The calculation, the add and the final read are locked, but the check is not, so
+                // a concurrent range change can clear the cache between the check and the return.
                 lock (statisticsLock)
                 {
                     var calculated = m_StatisticsCalculator.CalculateStatistics(cachedSeries);
@@ -155,8 +155,11 @@ namespace LordeNo.Logic
             // The result is sorted by channel ID and then by position in the selection. IndexOf
             // compares references, so a cached entry whose Series is a different instance gets -1
             // and sorts first within its channel.
-            return m_StatisticsCache.Where(c => selectionArray.Any(s => SeriesEqual(c.Series, s))).OrderBy(s => s.Series.Channel.ChannelID).
-                    ThenBy(s => Array.IndexOf(selectionArray, s.Series));
+            lock (statisticsLock)
+            {
+                return m_StatisticsCache.Where(c => selectionArray.Any(s => SeriesEqual(c.Series, s))).OrderBy(s => s.Series.Channel.ChannelID).
+                        ThenBy(s => Array.IndexOf(selectionArray, s.Series)).ToList();
+            }
         }
 
         /// <summary>
