@@ -61,6 +61,13 @@ namespace LordeNo.Logic
         SetCurrentSetup(m_DeviceData.CurrentSetup);
       }
 
+      foreach (ISignalSnap snap in m_DeviceData.SignalSnaps)
+      {
+        m_SignalSnaps.Add(new SignalSnap(m_SignalSnaps.Count + 1, snap, m_UnitSelector));
+      }
+
+      SetSignalSnapsTransmitterUnitSelector();
+
       // Existing data sets are wrapped before the device events are subscribed, so they are not
       // added twice.
       foreach (IDataSet dataSet in deviceData.DataSets)
