@@ -150,6 +150,10 @@ namespace LordeNo.Logic
             m_IgnoreActiveOrMarkedChanges = true;
             if (!keepActive && DataSet != null)
             {
+                var activeSet = GetDataSetInternal(DataSet);
+                activeSet.PointsAddedInternal -= ActiveDataSetPointsAdded;
+                activeSet.AllDataInvalid -= ActiveDatasetAllDataInvalid;
+                DataSet.Selection.IsLiveChanged -= ActiveDataSetIsLiveChanged;
                 DataSet.Selection.IsActive = false;
                 SetActiveDataSet(null);
             }
