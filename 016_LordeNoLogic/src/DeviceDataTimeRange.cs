@@ -116,7 +116,7 @@ namespace LordeNo.Logic
             else if (smallestLiveRange.TotalMinutes > 15)
                 smallestLiveRange = new TimeSpan(0, 15, 0);
             else if (smallestLiveRange.TotalMinutes > 1)
-                smallestLiveRange = new TimeSpan(0, 15, 0);
+                smallestLiveRange = new TimeSpan(0, 1, 0);
             else if (smallestLiveRange.TotalSeconds > 30)
                 smallestLiveRange = new TimeSpan(0, 0, 30);
             else
