@@ -176,9 +176,9 @@ namespace LordeNo.Logic
 
             for (int i = 0; i < containerEntry.CompareSetContainers.Length; i++)
             {
-                // A null slot whose parent still has that compare item is shown as an empty
-                // placeholder without a difference mark; all other slots are marked different.
-                bool isNullDifference = containerEntry.CompareSetContainers[i] == null && containerEntry.Container.ExistsCompareItem(i);
+                // A null slot is shown as an empty placeholder without a difference mark; all
+                // other slots are marked different.
+                bool isNullDifference = containerEntry.CompareSetContainers[i] == null;
                 if (isNullDifference)
                 {
                     viewModel.AddComparisonValue(new ComparisonValue(false, new EmptyEditState()));
