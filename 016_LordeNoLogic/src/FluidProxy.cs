@@ -294,7 +294,8 @@ namespace LordeNo.Logic
 
         private ushort GetFluidDescriptor()
         {
-            return m_PhysicalChannel.Fluid.LibraryFluid.DescriptorAndHash.Descriptor;
+            ILibraryFluid fluid = m_PhysicalChannel.Fluid.LibraryFluid;
+            return fluid == null ? default(ushort) : fluid.DescriptorAndHash.Descriptor;
         }
 
         private void SetFluidDescriptor(ushort descriptor)
@@ -304,7 +305,8 @@ namespace LordeNo.Logic
 
         private ushort GetFluidHash()
         {
-            return m_PhysicalChannel.Fluid.LibraryFluid.DescriptorAndHash.Hash;
+            ILibraryFluid fluid = m_PhysicalChannel.Fluid.LibraryFluid;
+            return fluid == null ? default(ushort) : fluid.DescriptorAndHash.Hash;
         }
 
         private void SetFluidHash(ushort hash)
@@ -512,8 +514,8 @@ namespace LordeNo.Logic
 
         private uint GetPropertyBits()
         {
-            uint value = Constants.Fluid.CreatePropertyBits(m_PhysicalChannel.Fluid.LibraryFluid);
-            return value;
+            ILibraryFluid fluid = m_PhysicalChannel.Fluid.LibraryFluid;
+            return fluid == null ? 0u : Constants.Fluid.CreatePropertyBits(fluid);
         }
 
         private void SetPropertyBits(uint value)
