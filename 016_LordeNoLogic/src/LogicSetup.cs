@@ -871,8 +871,8 @@ namespace LordeNo.Logic
           var meda = logicMeasurementPoint.MeasurementAndFluid.SelectedFluid;
           var result = meda.AnalyticMeasureResult.Value;
 
-          // Sound speed takes precedence: when both units changed, the density branch is skipped
-          // for every point.
+          // Sound speed and density units are handled independently, so both are updated when
+          // both changed.
           if (soundSpeedChanged)
           {
             logicMeasurementPoint.MeasurementAndFluid.Measure.SoundSpeedUnit.Value = newSoundSpeed.Value;
@@ -885,7 +885,7 @@ namespace LordeNo.Logic
               }
             }
           }
-          else if (densityChanged)
+          if (densityChanged)
           {
             if (EAnalyticResult.Density == result || EAnalyticResult.NormDensity == result)
             {
