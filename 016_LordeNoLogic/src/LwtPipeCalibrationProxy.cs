@@ -83,13 +83,9 @@ namespace LordeNo.Logic
         /// <param name="e">The <see cref="EventArgs"/> instance containing the event data.</param>
         private void OnFactorChanged(object sender, EventArgs e)
         {
-            // This uses the material currently selected in the material proxy, not the stored
-            // calibration material, so the displayed name follows the current selection as soon as
-            // the factor changes.
-            var descriptor = m_MaterialProxy.MaterialDescriptor.Value;
-            var hash = m_MaterialProxy.MaterialHash.Value;
-            var materialName = GetNameByDescriptorAndHash(descriptor, hash);
-            PipeWallCalibrationMaterial.Value = materialName;
+            // This uses the stored calibration material, so the displayed name matches the
+            // recorded one whenever the factor changes.
+            PipeWallCalibrationMaterial.Value = GetMaterialName();
         }
 
         /// <summary>
