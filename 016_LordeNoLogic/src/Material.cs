@@ -238,6 +238,7 @@ namespace LordeNo.Logic
 					newSelectedMaterial = m_UnknownMaterial;
 				}
 			}
+			UnregisterSelectedOtherMaterialChanges();
 			m_SelectedMaterial = newSelectedMaterial;
 			// Only other materials are watched for edits; the register method itself repeats this
 			// check.
