@@ -256,7 +256,7 @@ namespace LordeNo.Logic {
 			var result = m_PrimaryMeasureResult.Value;
 			// The result is forwarded only when a calculation channel exists. The media list is
 			// refreshed either way, because the fitting media depend on the primary result.
-			if (m_MeasurementPoint.CalculationChannel != null)
+			if (m_MeasurementPoint.CalculationChannel != null && m_MeasurementPoint.CalculationChannel.Measure != null)
 				m_MeasurementPoint.CalculationChannel.Measure.PrimaryMeasureResult.Value = result;
 			m_MeasurementAndFluidFacade.UpdateMediaList();
 		}
