@@ -156,9 +156,12 @@ namespace LordeNo.Logic
             // Activate the point and give it the task's current result id before AddItem and
             // Synchronized, so the point joins the container already in its final state.
             measurementPoint.IsActive.Value = true;
-            // Invalid is not filtered here, unlike in AddCalculationChannel and
+            // Invalid is filtered here, as in AddCalculationChannel and
             // SetPrimaryMeasureResultValue.
-            measurementPoint.Measure.PrimaryMeasureResult.Value = SecondaryMeasurementTaskType.Value;
+            if (EPrimaryResultId.Invalid != SecondaryMeasurementTaskType.Value)
+            {
+                measurementPoint.Measure.PrimaryMeasureResult.Value = SecondaryMeasurementTaskType.Value;
+            }
             AddItem(measurementPoint);
             measurementPoint.Synchronized();
             measurementPoint.AddRules();
@@ -237,14 +240,18 @@ namespace LordeNo.Logic
                 return false;
             }
 
-            // Removal needs a channel of this task. The cast result is not checked for null after
-            // this point.
+            // Removal needs a channel of this task. The cast result is checked for null and for
+            // membership in this task.
             if (!m_CalculationChannels.Any())
             {
                 return false;
             }
 
             CalculationChannelFacade calculationChannelFacade = calculationChannel as CalculationChannelFacade;
+            if (null == calculationChannelFacade || !m_CalculationChannels.Contains(calculationChannelFacade))
+            {
+                return false;
+            }
             DestroyCalculationChannel(calculationChannelFacade);
             m_CalculationChannels.Remove(calculationChannelFacade);
 
