@@ -418,6 +418,7 @@ namespace LordeNo.Logic
 						// against the merged channel set. A task that only overlaps a task already
 						// checked in this pass is not merged into it.
 						xtask = new RawMeasurementTask(hs, calcEnum);
+						taskChannels = union;
 						rawMeasurementTasks.Remove(otherTask);
 					}
 				}
