@@ -69,9 +69,9 @@ namespace LordeNo.Logic.Models.Setup.Common
         public RulesSource IfRelevantAndEquals<TSourceValue>(ITransmitterValue<TSourceValue> transmitterItem, TSourceValue value)
         {
             var container = GetSourcePredicateContainer();
-            // Equals is called on the current value, so a null value throws instead of comparing
-            // false; the value is also baked into the description text.
-            container.AddCondition(transmitterItem, () => transmitterItem.Value.Equals(value) && !transmitterItem.IsIrrelevant, $"IfRelevantAndEquals({value})");
+            // The static Equals compares the current value, so a null value compares without
+            // throwing; the value is also baked into the description text.
+            container.AddCondition(transmitterItem, () => Equals(transmitterItem.Value, value) && !transmitterItem.IsIrrelevant, $"IfRelevantAndEquals({value})");
             return GetRulesSource(container);
         }
 
