@@ -206,7 +206,7 @@ namespace LordeNo.Logic
             foreach (var proxy in m_Proxies)
             {
                 var calibrationPointProxy =
-                    calibrationPointFacade.CalibrationPointProxies.FirstOrDefault();
+                    calibrationPointFacade.CalibrationPointProxies.FirstOrDefault(cp => proxy.CalibrationPoints.Contains(cp));
                 if (calibrationPointProxy != null)
                     proxy.RemoveCalibrationPoint(calibrationPointProxy);
             }
