@@ -379,10 +379,10 @@ namespace LordeNo.Logic
 	            return;
 	        }
 
-	        // No per-item state is kept here; the child's raw flag is forwarded unchanged to the
+	        // No per-item state is kept here; the aggregate over all items is forwarded to the
 	        // parent.
 	        DiffersFromDefaultValueChanged.FireEvent(this);
-	        m_Container.ItemDiffersFromDefaultValueChanged(this, differsFromDefault);
+	        m_Container.ItemDiffersFromDefaultValueChanged(this, DiffersFromDefaultValue);
         }
 
 	    public void ItemHasDifferencesChanged(IEditState item, bool hasDifferences)
