@@ -259,12 +259,15 @@ namespace LordeNo.Logic
     }
 
     /// <summary>
-    /// Compares in display units, rounded to the unit's decimal places. Unlike Value, this does not
-    /// check for a null Unit.
+    /// Compares in display units, rounded to the unit's decimal places. Without a Unit the values
+    /// are compared unconverted and unrounded.
     /// </summary>
     protected override bool EqualsDefault()
     {
-      return ValuesAreEqual(Value, Unit.FromDefaultValue(DefaultValue), Unit.DecimalPlaces);
+      if (Unit == null)
+        return ValueInDefaultUnit.Equals(DefaultValue);
+
+      return ValuesAreEqual(Value, ToDisplayValue(DefaultValue), Unit.DecimalPlaces);
       
     }
 
@@ -276,9 +279,24 @@ namespace LordeNo.Logic
       double lhsValue = Value;
       // The other value is converted with this instance's Unit, so both sides are compared in the
       // same display unit.
-      double rhsValue = Unit.FromDefaultValue(tvc.ValueInDefaultUnit);
+      double rhsValue = ToDisplayValue(tvc.ValueInDefaultUnit);
+
+      if (Unit == null)
+        return lhsValue.Equals(rhsValue);
 
       return ValuesAreEqual(lhsValue, rhsValue, Unit.DecimalPlaces);
+    }
+
+    private double ToDisplayValue(double defaultUnitValue)
+    {
+      if (Unit == null)
+        return defaultUnitValue;
+
+      //differences need to be converted without additional offsets!!!
+      if (IsDifferenceValue)
+        return defaultUnitValue * Unit.Factor;
+
+      return Unit.FromDefaultValue(defaultUnitValue);
     }
 
     /// <summary>
