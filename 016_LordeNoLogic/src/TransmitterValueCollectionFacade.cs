@@ -443,8 +443,7 @@ namespace LordeNo.Logic
 
 		private void OnProxiesChanged(object sender, NotifyCollectionChangedEventArgs e)
 		{
-			// Only Add and Remove are handled. Replace, Move and Reset leave subscriptions as they
-			// were.
+			// Move leaves subscriptions as they were.
 			if (sender != m_Proxies)
 				return;
 
@@ -455,6 +454,14 @@ namespace LordeNo.Logic
 					break;
 				case NotifyCollectionChangedAction.Remove:
 					HandleRemovedProxies(e.OldItems);
+					break;
+				case NotifyCollectionChangedAction.Replace:
+					HandleRemovedProxies(e.OldItems);
+					HandleAddedProxies(e.NewItems);
+					break;
+				case NotifyCollectionChangedAction.Reset:
+					HandleRemovedProxies(m_SubscribedProxies.ToArray());
+					HandleAddedProxies(m_Proxies.ToArray());
 					break;
 			}
 		}
@@ -473,6 +480,7 @@ namespace LordeNo.Logic
 				if (proxy != null)
 				{
 					SubscribeValue(GetTransmitterValue(proxy));
+					m_SubscribedProxies.Add(proxy);
 					// A newly added device is given the cached value at once, so all devices keep
 					// one value.
 					SynchronizeValue(proxy);
@@ -488,6 +496,7 @@ namespace LordeNo.Logic
 				if (proxy != null)
 				{
 					UnsubscribeValue(GetTransmitterValue(proxy));
+					m_SubscribedProxies.Remove(proxy);
 				}
 			}
 		}
@@ -588,6 +597,7 @@ namespace LordeNo.Logic
 			var transmitterValues = GetTransmitterValues();
 			foreach (var t in transmitterValues)
 				SubscribeValueGeneric(t);
+			m_SubscribedProxies.AddRange(m_Proxies);
 			m_Proxies.CollectionChanged += OnProxiesChanged;
 		}
 
@@ -610,6 +620,7 @@ namespace LordeNo.Logic
 		#region members
 		private readonly ITransmitterItemContainer m_Container;
 		private readonly ObservableCollection<P> m_Proxies;
+		private readonly List<P> m_SubscribedProxies = new List<P>();
 		private bool m_IsChanged;
 		private bool m_IsReadonly;
 		private bool m_IsIrrelevant;
