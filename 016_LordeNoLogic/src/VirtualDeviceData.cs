@@ -196,6 +196,7 @@ namespace LordeNo.Logic
             if (virtualDataSet.IsEnabled)
                 DisableDataSetInternal(virtualDataSet);
 
+            virtualDataSet.IsEnabledChanged -= VirtualDataSet_IsEnabledChanged;
             m_VirtualDataSets.Remove(virtualDataSet);
 
             if (VirtualDataSetRemoved != null)
@@ -208,8 +209,8 @@ namespace LordeNo.Logic
 
         private void VirtualDataSet_IsEnabledChanged(object sender, LogicDataSetEnabledEventArgs args)
         {
-            // First throws if the sender is no longer in the list. Handlers are never detached
-            // from IsEnabledChanged on removal, so a removed set that raises this event would
+            // First throws if the sender is no longer in the list. Handlers are detached from
+            // IsEnabledChanged on removal, so a removed set that raises this event does not
             // reach this line.
             var virtualDataSet = m_VirtualDataSets.First(set => ReferenceEquals(set, args.DataSet));
             if (args.IsEnabled == false)
