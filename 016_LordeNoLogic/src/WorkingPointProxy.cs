@@ -190,6 +190,7 @@ namespace LordeNo.Logic
             this.AddItem(m_AnalyticsFracMass);
             this.AddItem(m_AnalyticsFracMol);
             this.AddItem(m_AnalyticsFracVolume);
+            this.AddItem(m_AnalyticsGlobal);
             this.AddItem(m_AnalyticsDensity);
             this.AddItem(m_AnalyticsNormDensity);
             this.AddItem(m_AnalyticsSoundspeed);
