@@ -61,13 +61,13 @@ namespace LordeNo.Logic.AutoUpdate
             }
             else
             {
-                // The 16-byte hash is turned into text with the default code page and its first 16
-                // characters are kept. The result can hold unprintable characters.
+                // The 16-byte hash is turned into text with the default code page and at most its
+                // first 16 characters are kept. The result can hold unprintable characters.
                 MD5CryptoServiceProvider md5 = new MD5CryptoServiceProvider();
                 var byteArray = Encoding.Default.GetBytes(username);
                 var hash = md5.ComputeHash(byteArray);
                 var result = Encoding.Default.GetString(hash);
-                return result.Substring(0, 16);
+                return result.Substring(0, Math.Min(16, result.Length));
             }
         }
         
