@@ -53,7 +53,7 @@ namespace LordeNo.Logic.MatchEngine {
         }
 
         public bool Equals(IContainerDifference<V> other) {
-            if (null == other) {
+            if (null == other || !base.Equals(other)) {
                 return false;
             }
             // Reference identity on purpose: two structurally equal containers still count as
