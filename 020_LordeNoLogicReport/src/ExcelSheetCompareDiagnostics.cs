@@ -230,7 +230,7 @@ namespace LordeNo.Logic.Report
 
                 // When a data set has no matching series, all five value rows get N/A so its
                 // column keeps the same height as the others.
-                if (series == null)
+                if (series == null || seriesOfActiveDataSet.Unit == null)
                 {
                     for (int i = 0; i < DiagnosticTableStatisticsRowsCount; i++)
                         this.WriteTableProperty(r++, col, DiagnosticTableSeriesWidth, LordeNo.Localization.Report.Report.ReportNA, false, valStyle);
