@@ -168,6 +168,11 @@ namespace LordeNo.Logic.Report
 
         private void SetValidDataCell(IRow row, Col col, ILogicDataSeries series, IUnit unit, double valueInDefaultUnit)
         {
+            if (null == unit)
+            {
+                Workbook.SetCell(row, col, Workbook.Styles.TableItemNa, "?");
+                return;
+            }
             double  value = unit.FromDefaultValue(valueInDefaultUnit, series.IsDifferenceSeries);
             
             // by default rounded integer value and no specialized cell style
