@@ -173,7 +173,7 @@ namespace LordeNo.Logic.Report
     private static string AddImages(string xml, string placeHolderName, IList<ReportDiagram> diagrams,
                                     int widthInPixel)
     {
-      foreach (var diagram in diagrams)
+      foreach (var diagram in diagrams.Reverse())
       {
         // The height is derived from the number of rows the chart spans in the sheet, so each
         // diagram keeps the height it has in the workbook while the width is shared.
@@ -182,8 +182,8 @@ namespace LordeNo.Logic.Report
                      "\" height=\"" + rowHeight + "\"";
         // Placeholders are the name followed by the list index, for example "DiagramsChart0",
         // "DiagramsChart1". Replace is plain text, so "DiagramsChart1" would also match the start
-        // of "DiagramsChart10"; with ten or more diagrams the lower index replaces part of the
-        // higher placeholder first.
+        // of "DiagramsChart10", so the diagrams are visited from the highest index down and the
+        // higher placeholder is replaced first.
         var placeHolder = placeHolderName + diagrams.IndexOf(diagram);
         var newTag = "<img " + imgTag + " src=\"data:image/png;base64," + Convert.ToBase64String(diagram.Chart) + "\"/>";
         xml = xml.Replace(placeHolder, newTag);
