@@ -202,7 +202,7 @@ namespace LordeNo.MediaLibraries.TransducerModel
                 yield return new TransducerModel(22017, "CTK1N83");
                 yield return new TransducerModel(22017, "CTK1NC3");
                 yield return new TransducerModel(22017, "CTK1NH3");
-                yield return new TransducerModel(22017, "CTK1WH3");
+                yield return new TransducerModel(22017, "CTK1NW3");
                 yield return new TransducerModel(22017, "GRK1N33");
                 yield return new TransducerModel(22017, "GRK1N43");
                 yield return new TransducerModel(22017, "GRK1N51");
