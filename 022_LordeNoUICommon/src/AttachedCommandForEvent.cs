@@ -96,6 +96,7 @@ namespace LordeNo.UI.Common
             // it is missing.
             if (!Parameter.ContainsKey(dependencyObject))
                 Parameter.Add(dependencyObject, CommandParameter.Default);  
+            _HookLifetime(dependencyObject);
 
             // Unhooks the old handler before a new one is built, so the event never runs a command
             // twice.
@@ -122,10 +123,48 @@ namespace LordeNo.UI.Common
             // handler stays hooked.
             if (!Parameter.ContainsKey(dependencyObject))
                 Parameter.Add(dependencyObject, CommandParameter.Default);
+            _HookLifetime(dependencyObject);
 
             Parameter[dependencyObject].EventName = args.NewValue as string;
 
             // Attaching does nothing until both the command and the event name are present.
+            _AttachEventHandler(dependencyObject);
+        }
+
+        /// <summary>
+        /// Drops the entry while the element is unloaded and rebuilds it when it is loaded again.
+        /// </summary>
+        private static void _HookLifetime(DependencyObject dependencyObject)
+        {
+            var element = dependencyObject as FrameworkElement;
+            if (element == null)
+                return;
+            element.Loaded -= _OnLoaded;
+            element.Loaded += _OnLoaded;
+            element.Unloaded -= _OnUnloaded;
+            element.Unloaded += _OnUnloaded;
+        }
+
+        private static void _OnUnloaded(object sender, RoutedEventArgs e)
+        {
+            var dependencyObject = (DependencyObject) sender;
+            if (!Parameter.ContainsKey(dependencyObject))
+                return;
+            if (Parameter[dependencyObject].Callback != null)
+                _RemoveEventHandler(dependencyObject);
+            Parameter.Remove(dependencyObject);
+        }
+
+        private static void _OnLoaded(object sender, RoutedEventArgs e)
+        {
+            var dependencyObject = (DependencyObject) sender;
+            if (!Parameter.ContainsKey(dependencyObject))
+                Parameter.Add(dependencyObject, CommandParameter.Default);
+            var parameter = Parameter[dependencyObject];
+            if (parameter.Callback != null)
+                return;
+            parameter.Command = GetCommand(dependencyObject);
+            parameter.EventName = GetEventName(dependencyObject);
             _AttachEventHandler(dependencyObject);
         }
 
