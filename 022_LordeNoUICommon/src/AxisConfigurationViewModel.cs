@@ -495,6 +495,11 @@ namespace LordeNo.UI.Common
 					max = Math.Max(max, entryMax);
 				}
 			}
+			// No entry supplied a bound, so the range is left as it was.
+			if (min > max)
+			{
+				return;
+			}
 			// A zero-width range is widened by 1 on each side, so 5..5 becomes 4..6. Otherwise
 			// each side grows by AxisGrowBy times the width.
 			if (min == max)
