@@ -57,11 +57,11 @@ namespace LordeNo.UI.Common.Converters
                                                                     Select(r => r.RenderableSeries.RenderData).SelectMany(x => x).
                                                                     Where(d => d.DataSeries == xySeries).FirstOrDefault();
                         
-                        SeriesOfMeasurementViewModel? serie = renderData.SeriesViewModel;
+                        SeriesOfMeasurementViewModel? serie = renderData?.SeriesViewModel;
                         
                         // The extended format is chosen only when the cursor time lies inside one
                         // of the series' fast-food time spans, both ends inclusive.
-                        DataSetTimeSpanWithFastFood? tsWithFF = serie.TimeSpansWithFastFood.Where(oneElem => time >= oneElem.StartDate && time <= oneElem.EndDate).FirstOrDefault();
+                        DataSetTimeSpanWithFastFood? tsWithFF = serie?.TimeSpansWithFastFood.Where(oneElem => time >= oneElem.StartDate && time <= oneElem.EndDate).FirstOrDefault();
 
                         if (tsWithFF == null)
                         {
