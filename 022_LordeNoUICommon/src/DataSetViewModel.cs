@@ -194,6 +194,14 @@ namespace LordeNo.UI.Common
                 DataSetTimeSpansWithoutData = new ObservableCollection<DataSetGapSpan>();
                 DataSetTimeSpansWithFastFood = new List<DataSetTimeSpanWithFastFood>();
                 DataSetDateTimesOfTotalizerReset = new ObservableCollection<DateTimeOfInterest>();
+                if (DataSet != null)
+                {
+                    DataSet.PointsAdded -= OnPointsAdded;
+                    DataSet.AllDataInvalid -= OnAllDataInvalid;
+                    DataSet.SignalSnapsChanged -= OnSignalSnapsChanged;
+                    DataSet.ChannelsOrSeriesChanged -= OnChannelsOrSeriesChanged;
+                    DataSet.Selection.IsLiveChanged -= OnLiveChanged;
+                }
                 DataSet = null;
             }
         }
@@ -236,6 +244,7 @@ namespace LordeNo.UI.Common
 
             //1. Create Channels for this data set
             Channels.Clear();
+            MeasurementSeries.Clear();
             foreach (var channelId in allChannelIds)
             {
                 // Path difference channels are skipped here and added below with their own type,
