@@ -213,6 +213,9 @@ namespace LordeNo.UI.Common
 		/// </summary>
 		private async void OnPairSelectedDeviceSelectedDevice()
 	    {
+			if (V25_BluetoothDevice == null)
+				return;
+
 			await Task.Run(() =>
 			{
 				V25_BluetoothDevice.Pair();
@@ -1149,9 +1152,29 @@ namespace LordeNo.UI.Common
                 return;
             }
 
-            // Refreshes only the Modbus columns from the loaded configuration. The other fields on
-            // this screen are not re-read here.
+            // Refreshes the Modbus columns and Modbus fields from the loaded configuration. The
+            // other fields on this screen are not re-read here.
             ReadModbusFromConfiguration();
+
+            Modbus_COM_ScanRate = CurrentModbusCom.ScanRateMilliseconds;
+            Modbus_COM_SlaveId = CurrentModbusCom.SlaveID;
+            Modbus_COM_SerialDevice = NonBluetoothSerialPorts.FirstOrDefault(d => d.Port == CurrentModbusCom.COMConfig.Port) ?? new SerialDeviceViewModel(CurrentModbusCom.COMConfig.Port);
+            Modbus_COM_BaudRate = CurrentModbusCom.COMConfig.Baudrate;
+            Modbus_COM_StopBits = StopBitValues.First(oneElem => oneElem.StopBits == CurrentModbusCom.COMConfig.StopBits);
+            Modbus_COM_Parity = ParityValues.First(oneElem => oneElem.Parity == CurrentModbusCom.COMConfig.Parity);
+            Modbus_COM_UseCustomTimingSettings = CurrentModbusCom.ModbusTiming.UseCustomTimingSettings;
+            Modbus_COM_ReadTimeoutMilliseconds = CurrentModbusCom.ModbusTiming.ReadTimeoutMilliseconds;
+            Modbus_COM_RetryCount = CurrentModbusCom.ModbusTiming.RetryCount;
+            Modbus_COM_WaitToRetryMilliseconds = CurrentModbusCom.ModbusTiming.WaitToRetryMilliseconds;
+
+            Modbus_TCP_ScanRate = CurrentModbusTcp.ScanRateMilliseconds;
+            Modbus_TCP_SlaveId = CurrentModbusTcp.SlaveID;
+            Modbus_TCP_Host = CurrentModbusTcp.TCPConfig.IP;
+            Modbus_TCP_Port = CurrentModbusTcp.TCPConfig.Port;
+            Modbus_TCP_UseCustomTimingSettings = CurrentModbusTcp.ModbusTiming.UseCustomTimingSettings;
+            Modbus_TCP_ReadTimeoutMilliseconds = CurrentModbusTcp.ModbusTiming.ReadTimeoutMilliseconds;
+            Modbus_TCP_RetryCount = CurrentModbusTcp.ModbusTiming.RetryCount;
+            Modbus_TCP_WaitToRetryMilliseconds = CurrentModbusTcp.ModbusTiming.WaitToRetryMilliseconds;
         }
 
         /// <summary>
@@ -1265,6 +1288,10 @@ namespace LordeNo.UI.Common
                         V25_BluetoothDevice = BluetoothDevices.OrderBy(bt => bt.LastUsed).LastOrDefault();
                     }
                 }), System.Windows.Threading.DispatcherPriority.Background);
+			}
+			catch (Exception)
+			{
+				s_BaseLog.LogWarning("Bluetooth device discovery failed");
 			}
 			finally
 			{
