@@ -1908,10 +1908,6 @@ namespace LordeNo.UI.Common
     {
       m_Connection.Model.Close();
 
-      // After Close, target changes from the manager no longer refresh the send list.
-      Logic.SendSetupTargetsManager.SendSetupTargetsChanged -= OnSendSetupTargetsChanged;
-
-
       UserFeedback.Reset(DeviceOperation.NoOperation);
       // A fresh session starts without the monitoring history that OnReadLogger checks.
       m_MonitoringWasRunningAtLeastOnce = false;
