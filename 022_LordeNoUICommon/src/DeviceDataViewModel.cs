@@ -623,8 +623,8 @@ namespace LordeNo.UI.Common
         }
 
         /// <summary>
-        /// Asks for a target file, then runs the prepared action and saves. Returns false only when
-        /// the dialog was canceled.
+        /// Asks for a target file, then runs the prepared action and saves. Returns false when
+        /// the dialog was canceled or the file could not be written.
         /// </summary>
         private bool SaveToFile(Action actionToBePerformedBeforeSaving)
         {
@@ -647,7 +647,7 @@ namespace LordeNo.UI.Common
                 var message = UI.CommonSaveFileFailed;
                 MessageBoxHelper.ShowMessageBox(message, UI.CommonLordeNo, MessageBoxButton.OK, MessageBoxImage.Error, MessageBoxStyle.CommonMessageBoxStyle);
             }
-            return true;
+            return isSaved;
         }
 
         /// <summary>
