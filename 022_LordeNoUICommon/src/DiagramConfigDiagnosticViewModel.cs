@@ -53,7 +53,7 @@ namespace LordeNo.UI.Common
                 IsVisible = true;
                 IsQualityEnabled = true;
 
-                SetQuality();
+                SetQuality(null, null);
                 Initialize();
 
                 UpdateProperties();
