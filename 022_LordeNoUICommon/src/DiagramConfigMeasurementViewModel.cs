@@ -265,10 +265,9 @@ namespace LordeNo.UI.Common
         {
           yield return new ImageContext(Localization.UI.UI.CopyToClipboardShowNoOfMeasSeries, ActiveDeviceData.CompareMode == ELogicConnectionCompareMode.None ? ActiveDataSet.Infos.Index.ToString() : Localization.UI.UI.CommonVarious);
         }
-        if (CopyToClipBoardViewModel.ShowDateOfMeasurement)
+        if (CopyToClipBoardViewModel.ShowDateOfMeasurement && HasActiveDataSet)
         {
-          // Unlike the other caption lines, this one has no HasActiveDataSet check, so it reads
-          // ActiveDataSet directly.
+          // Like the caption line above, this one is only added while a data set is active.
           yield return new ImageContext(Localization.UI.UI.CopyToClipboardShowDateOfMeasurement, ActiveDeviceData.CompareMode == ELogicConnectionCompareMode.None ? Localizator.GetLocalizedDateTime(EDateTimeFormat.Date, ActiveDataSet.Infos.StartDate, false) : Localization.UI.UI.CommonVarious);
         }
       }
