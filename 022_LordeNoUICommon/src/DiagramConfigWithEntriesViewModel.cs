@@ -154,9 +154,9 @@ namespace LordeNo.UI.Common
         {
             if (HasActiveDataSet)
             {
-                // Only the gap handler is removed here; the totalizer reset handler stays
-                // attached.
+                // The gap handler and the totalizer reset handler are removed here.
                 ActiveDataSet.DataSetTimeSpansWithoutData.CollectionChanged -= ActiveDataSetTimeSpansWithoutDataChanged;
+                ActiveDataSet.DataSetDateTimesOfTotalizerReset.CollectionChanged -= DataSetDateTimesOfTotalizerResetOnCollectionChanged;
             }
 
             foreach (var entry in Entries)
