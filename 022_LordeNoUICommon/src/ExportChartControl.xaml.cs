@@ -35,6 +35,7 @@ namespace LordeNo.UI.Common
 
     private BitmapSource ExportToBitmap(int widthInPixel, int heightInPixel)
     {
+      SciChartImage.Source = null;
       // Force the layout
       Measure(new Size(double.PositiveInfinity, double.PositiveInfinity));
       UpdateLayout();
