@@ -29,7 +29,10 @@ namespace LordeNo.UI.Common
     public void CopyToClipboard()
     {
       BitmapSource bmp = ExportToBitmap();
-      Clipboard.SetImage(bmp);
+      if (bmp != null)
+      {
+        Clipboard.SetImage(bmp);
+      }
     }
 
     private BitmapSource ExportToBitmap()
