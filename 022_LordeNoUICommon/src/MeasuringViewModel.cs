@@ -55,6 +55,11 @@ namespace LordeNo.UI.Common
         /// </summary>
         private FastFoodChannel m_SelectedFastFoodChannel;
 
+        /// <summary>
+        /// The measure infos whose Changed event is currently subscribed
+        /// </summary>
+        private IMeasureInfos m_SubscribedMeasureInfos;
+
         public MeasuringViewModel(ConnectionViewModel connection, UserFeedback userFeedback)
             : base("")
         {
@@ -222,13 +227,19 @@ namespace LordeNo.UI.Common
             // The handler runs once before the check, so the view refreshes even when measuring is
             // unsupported and no subscription is made.
             MeasureInfos_Changed(this, EventArgs.Empty);
+            if (m_SubscribedMeasureInfos != null)
+            {
+                m_SubscribedMeasureInfos.Changed -= MeasureInfos_Changed;
+                m_SubscribedMeasureInfos = null;
+            }
             if (!IsMeasureSupported)
             {
                 return;
             }
-            // Each call adds another subscription, so a device that reports many data changes
-            // raises the refresh once per call made so far.
-            m_Connection.Model.ActiveDevice.MeasureInfos.Changed += MeasureInfos_Changed;
+            // The previous subscription is removed above, so only one subscription is held, on
+            // the measure infos of the current active device.
+            m_SubscribedMeasureInfos = m_Connection.Model.ActiveDevice.MeasureInfos;
+            m_SubscribedMeasureInfos.Changed += MeasureInfos_Changed;
         }
 
         /// <summary>
