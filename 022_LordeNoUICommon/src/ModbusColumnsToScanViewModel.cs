@@ -261,6 +261,8 @@ namespace LordeNo.UI.Common
             string rid = ColConversions.GetRIDFromLoggerCol(LoggerCol);
             Name = Localization.Localizator.GetDescriptionFromRID(rid);
             LongName = Localization.Localizator.GetLongDescriptionFromRID(rid);
+            OnPropertyChanged(() => Name);
+            OnPropertyChanged(() => LongName);
         }
 
         private void SetScanAll(bool? value)
