@@ -61,12 +61,20 @@ namespace LordeNo.UI.Common
     {
       // Cleared before refilling so ranges from the previous Quality do not linger. A null Quality
       // leaves the list empty.
+      foreach (var range in m_QualityRanges)
+      {
+        range.PropertyChanged -= Range_PropertyChanged;
+      }
       m_QualityRanges.Clear();
       if (newQuality != null)
       {
         m_QualityRanges.AddRange(newQuality.BarRanges.RedRanges);
         m_QualityRanges.AddRange(newQuality.BarRanges.YellowRanges);
         m_QualityRanges.AddRange(newQuality.BarRanges.GreenRanges);
+        foreach (var range in m_QualityRanges)
+        {
+          range.PropertyChanged += Range_PropertyChanged;
+        }
       }
       CreateBar();
     }
