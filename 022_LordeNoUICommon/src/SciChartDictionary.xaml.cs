@@ -173,9 +173,8 @@ namespace LordeNo.UI.Common {
         }
 
         public override ITickLabelViewModel UpdateDataContext( ITickLabelViewModel labelDataContext, IComparable dataValue ) {
-            // Label contents never change for an existing tick. Setting a new list only affects
-            // data contexts created afterwards.
-            return labelDataContext;
+            // A reused tick gets the label for its current value, looked up in the current list.
+            return CreateDataContext(dataValue);
         }
 
         public void SetLabelInfos( IList<DiagnosticsLabelInfo> labelInfos ) {
