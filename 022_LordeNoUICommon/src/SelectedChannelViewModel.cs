@@ -39,8 +39,7 @@ namespace LordeNo.UI.Common
         private bool m_IsActive;
 
         /// <summary>
-        /// The setter does not call SetColor, so ChannelColor keeps the value computed in the
-        /// constructor.
+        /// The setter calls SetColor, so ChannelColor follows the current value.
         /// </summary>
         public bool IsColorFull
         {
@@ -48,6 +47,7 @@ namespace LordeNo.UI.Common
             set
             {
                 m_IsColorFull = value;
+                SetColor();
                 OnPropertyChanged(() => ChannelColor);
             }
         }
