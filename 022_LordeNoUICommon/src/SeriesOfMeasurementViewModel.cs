@@ -57,8 +57,8 @@ namespace LordeNo.UI.Common
 				CustomValueLookUpTable = new string[0];
 			}
 
-			// Null when the channel has no property matching the series column, and SetDamping,
-			// ToString and Equals read it without a check.
+			// Null when the channel has no property matching the series column, and ToString and
+			// Equals read it without a check.
 			Property = channel.Properties.FirstOrDefault(p => p.MeasurementProperty == series.LoggerColId);
 
 			m_Damping = 0;
@@ -225,7 +225,7 @@ namespace LordeNo.UI.Common
 		/// </summary>
 		public void SetDamping(int damping)
 		{
-			if (!ColConversions.CanBeDamped(Property.MeasurementProperty))
+			if (Property == null || !ColConversions.CanBeDamped(Property.MeasurementProperty))
 			{
 				return;
 			}
@@ -244,9 +244,9 @@ namespace LordeNo.UI.Common
 				return;
 			}
 
-			// Rounds the point distance to whole seconds; a distance under half a second gives
-			// zero here and the division below throws.
-			var distance = (int) (m_DataSet.PointDistance.TotalSeconds + 0.5);
+			// Rounds the point distance to whole seconds; a distance under half a second counts
+			// as one second.
+			var distance = Math.Max(1, (int) (m_DataSet.PointDistance.TotalSeconds + 0.5));
 
 			m_DampingPointCount = (m_Damping / distance) + 1;
 
@@ -383,6 +383,7 @@ namespace LordeNo.UI.Common
 			double offset = SeriesModel.IsDifferenceSeries ? 0.0 : Unit.Offset;
 			IDataPoint firstDataPoint = points.First();
 			outTimes[0] = firstDataPoint.DateTime;
+			outStates[0] = firstDataPoint.States[IndexInDataSeries];
 			outValues[0] = (float) (firstDataPoint.Values[IndexInDataSeries]*factor + offset);
 			if (firstDataPoint.States[IndexInDataSeries] != ELogValueState.Valid)
 			{
