@@ -344,6 +344,20 @@ namespace LordeNo.UI.Common
             // configuration when the chart becomes visible again.
             if (!m_Configuration.IsVisible)
             {
+                if (e.OldItems != null)
+                {
+                    foreach (AxisConfigurationViewModel oneElem in e.OldItems)
+                    {
+                        oneElem.PropertyChanged -= AxisViewModel_PropertyChanged;
+                    }
+                }
+                if (e.NewItems != null)
+                {
+                    foreach (AxisConfigurationViewModel oneElem in e.NewItems)
+                    {
+                        oneElem.PropertyChanged += AxisViewModel_PropertyChanged;
+                    }
+                }
                 return;
             }
             switch (e.Action)
