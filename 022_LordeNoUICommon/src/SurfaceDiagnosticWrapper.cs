@@ -236,10 +236,24 @@ namespace LordeNo.UI.Common
 
         private void Entries_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
-            // Entry changes while hidden are ignored. They rely on a later fill to rebuild the
+            // While hidden only the entry handlers are kept in step. A later fill rebuilds the
             // chart.
             if (!DiagnosticConfiguration.IsVisible)
             {
+                if (e.Action == NotifyCollectionChangedAction.Add)
+                {
+                    foreach (DiagramEntryDiagnosticViewModel newDiagram in e.NewItems)
+                    {
+                        newDiagram.PropertyChanged += Entry_PropertyChanged;
+                    }
+                }
+                else if (e.Action == NotifyCollectionChangedAction.Remove)
+                {
+                    foreach (DiagramEntryDiagnosticViewModel oldDiagram in e.OldItems)
+                    {
+                        oldDiagram.PropertyChanged -= Entry_PropertyChanged;
+                    }
+                }
                 return;
             }
 
