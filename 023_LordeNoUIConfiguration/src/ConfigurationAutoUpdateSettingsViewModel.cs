@@ -712,10 +712,12 @@ namespace LordeNo.UI.Configuration
                 // one write bit counts. A matching Deny rule rejects the folder at once, whatever
                 // its position. At least one matching Allow rule is needed, so a folder with no
                 // write rule at all is rejected.
-                AuthorizationRuleCollection accessRules = Directory.GetAccessControl( selectedFolder ).GetAccessRules( true, true, typeof( NTAccount ) );
+                AuthorizationRuleCollection accessRules = Directory.GetAccessControl( selectedFolder ).GetAccessRules( true, true, typeof( SecurityIdentifier ) );
+                WindowsIdentity currentUser = WindowsIdentity.GetCurrent();
                 foreach ( FileSystemAccessRule rule in accessRules )
                 {
-                    if ( ( rule.FileSystemRights & FileSystemRights.Write ) == 0 )
+                    if ( ( rule.FileSystemRights & FileSystemRights.Write ) == 0 ||
+                         ( !rule.IdentityReference.Equals( currentUser.User ) && !currentUser.Groups.Contains( rule.IdentityReference ) ) )
                     {
                         continue;
                     }
