@@ -65,6 +65,7 @@ namespace LordeNo.UI.Diagnostics
 
             // add the default tabs
             DiagnosticsTabs.Add(m_TableTab);
+            DiagnosticsTabs.Add(m_CompareTableTab);
             DiagnosticsTabs.Add(m_CompareTrendTab);
         }
 
