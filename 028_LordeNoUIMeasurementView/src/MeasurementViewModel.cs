@@ -251,9 +251,9 @@ namespace LordeNo.UI.MeasurementView
                 m_DampingUpdating = true;
                 m_DampingActual = value;
                 // Linear to log: the division is integer division before Log10. Example: interval
-                // 2, actual 25 gives 25 / 2 = 12, log10(12) ≈ 1.08. A DampingLinInterval of 0 with
-                // a non-zero value throws DivideByZeroException.
-                m_DampingLog = m_DampingActual == 0 ? 0 : Math.Log10(m_DampingActual / DampingLinInterval);
+                // 2, actual 25 gives 25 / 2 = 12, log10(12) ≈ 1.08. A DampingLinInterval of 0
+                // gives a log value of 0.
+                m_DampingLog = m_DampingActual == 0 || DampingLinInterval == 0 ? 0 : Math.Log10(m_DampingActual / DampingLinInterval);
                 OnPropertyChanged(() => DampingLog);
                 OnPropertyChanged(() => ActualDamping);
                 UpdateDamping();
@@ -377,8 +377,8 @@ namespace LordeNo.UI.MeasurementView
         protected override void Initialize()
         {
             // Point spacing rounded to whole seconds. Example: 0.4 s rounds to 0, which makes
-            // DampingLinMax 0 and DampingLogMax 0, and then the log/linear conversions divide by
-            // zero.
+            // DampingLinMax 0 and DampingLogMax 0, and the linear to log conversion then yields
+            // 0.
             DampingLinInterval = (int) (ActiveDataSet.PointDistance.TotalSeconds + 0.5);
             DampingLinMin = 0;
             DampingLinMax = DampingLinInterval * ActiveDataSet.Infos.PointCount;
