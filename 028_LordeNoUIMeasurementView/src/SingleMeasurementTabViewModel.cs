@@ -704,6 +704,7 @@ namespace LordeNo.UI.MeasurementView
       // Order matters. The tab is emptied first, then the config is stored as pending and applied
       // at once with the current damping.
       ResetTab();
+      m_ChannelFilter.ChannelChanged += ChannelFilterOnChannelChanged;
       ReadFromConfiguration(tabConfig);
       LazyInitialize(m_Damping);
     }
