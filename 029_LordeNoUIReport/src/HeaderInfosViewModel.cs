@@ -23,6 +23,7 @@ namespace LordeNo.UI.Report
         {
             // Must be created before UpdateLRUList, which clears and refills this collection.
             LRUHeaderInfos = new ObservableCollection<HeaderInfoViewModel>();
+            m_ComputedSoundSpeedInDefaultUnit = CurrentConfig.ReportView.HeaderInfos.ComputedSOS;
             IsLRUOpen = false;
             UpdateLRUList();
         }
