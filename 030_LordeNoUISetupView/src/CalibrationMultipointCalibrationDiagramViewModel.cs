@@ -37,6 +37,10 @@ namespace LordeNo.UI.SetupView
          m_IsMirrorMode = isMirrorMode;
          m_IsMirrorMode.ValueChanged += m_IsMirrorMode_ValueChanged;
          m_TableData = tableData;
+         foreach (var data in m_TableData)
+         {
+            data.ReferenceOrDutyValueChangedEvent += CalibrationData_DutyOrReferenceValueChanged;
+         }
          m_TableData.CollectionChanged += m_TableData_CollectionChanged;
          DisplayModes = new ObservableCollection<CommonValue>(
             new[]
