@@ -374,6 +374,9 @@ namespace LordeNo.UI.SetupView
 					OnPropertyChanged(() => CalibrationPointReferenceHeader);
 					OnPropertyChanged(() => CalibrationPointDutyValueHeader);
 					OnPropertyChanged(() => CalibrationPointDutyOffsetHeader);
+					OnPropertyChanged(() => IsDutyValueVisible);
+					OnPropertyChanged(() => IsDutyOffsetVisible);
+					OnPropertyChanged(() => IsDutyFactorVisible);
 				}
 			}
 		}
