@@ -136,10 +136,12 @@ namespace LordeNo.UI.SetupView
     /// </summary>
     public void UnsubscribeEvents()
     {
-      // Only the Reference and Duty wrappers are released here; the handlers below are removed
+      // All four wrappers are released here; the handlers below are removed
       // from all four backing values.
       Reference.UnsubscribeEvents();
       Duty.UnsubscribeEvents();
+      DutyFactor.UnsubscribeEvents();
+      DutyOffset.UnsubscribeEvents();
       m_Reference.ValueChanged -= ReferenceOrDutyValueChanged;
       m_Duty.ValueChanged -= ReferenceOrDutyValueChanged;
       m_DutyFactor.ValueChanged -= ReferenceOrDutyValueChanged;
