@@ -57,11 +57,15 @@ namespace LordeNo.UI.SetupView
         }
 
         /// <summary>
-        /// The row objects are recreated from scratch on every call. The old rows are cleared from
-        /// the list without calling UnsubscribeEvents on them.
+        /// The row objects are recreated from scratch on every call. The old rows are released with
+        /// UnsubscribeEvents before they are cleared from the list.
         /// </summary>
         private void InitializeLinkages()
         {
+            foreach (var oldLinkageData in m_LinkagesData)
+            {
+                oldLinkageData.UnsubscribeEvents();
+            }
             m_LinkagesData.Clear();
             LinkageData linkageData;
             foreach (var linkage in m_InputLinkages.InputLinkages)
