@@ -20,11 +20,12 @@ namespace LordeNo.UI.SetupView
     public TransmitterValueBoolViewModel IsActive { get; private set; }
 
     /// <summary>
-    /// Only IsActive is unsubscribed here; ConnectedLinkages is not.
+    /// Both IsActive and ConnectedLinkages are unsubscribed here.
     /// </summary>
     public override void UnsubscribeEvents()
     {
       IsActive.UnsubscribeEvents();
+      ConnectedLinkages.UnsubscribeEvents();
       base.UnsubscribeEvents();
     }
   }
