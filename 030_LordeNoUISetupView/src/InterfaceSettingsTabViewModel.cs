@@ -50,11 +50,11 @@ namespace LordeNo.UI.SetupView
             BacnetMaxInfoFrames = new TransmitterValueUnsignedIntegerViewModel(fieldbus.BacNetMaxInfoFrames);
 
             var network = deviceConnections.NetworkSettings;
-            // Without network settings the constructor stops here, which also skips the
-            // BusMode.ValueChanged subscription below; UnsubscribeEvents still detaches that
-            // handler, which is harmless when it was never attached.
+            // Without network settings the constructor stops here, so the BusMode.ValueChanged
+            // subscription is made before returning; UnsubscribeEvents detaches that handler.
             if (network == null)
             {
+                m_DeviceConnections.FieldbusSettings.BusMode.ValueChanged += OnBusModeChanged;
                 return;
             }
 
