@@ -325,11 +325,10 @@ namespace LordeNo.UI.SetupView
             var fluidWorkingPointPressureAux =
                 new TransmitterValueWorkingPointViewModel(m_MeasurementAndFluid.WorkingPoint.PressureAux, resultId, transducerLocation, true);
 
-            // AnalyticsGlobal is the fallback. It stays when the analytic GPP is Undefined or
+            // AnalyticsGlobal is the fallback. It is used when the analytic GPP is Undefined or
             // matches no case below. In those cases the fifth row still exists and is bound to the
             // global analytic value.
-            TransmitterValueGppViewModel fluidWorkingPointResult =
-                new TransmitterValueGppViewModel(m_MeasurementAndFluid.WorkingPoint.AnalyticsGlobal);
+            TransmitterValueGppViewModel fluidWorkingPointResult = null;
             switch(this.GetAnalyticsGpp())
             {
                 case GPP.Concentration:
@@ -367,6 +366,8 @@ namespace LordeNo.UI.SetupView
                     break;
                 default:
                     // unknown GPP
+                    fluidWorkingPointResult =
+                        new TransmitterValueGppViewModel(m_MeasurementAndFluid.WorkingPoint.AnalyticsGlobal);
                     break;
             }
             m_FluidWorkingPointData.Add(fluidWorkingPointTemperature);
