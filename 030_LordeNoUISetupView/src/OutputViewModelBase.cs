@@ -307,6 +307,7 @@ namespace LordeNo.UI.SetupView
                 return new List<CommonValue>();
             }
 
+            SubscribeAlarms();
             IEnumerable<CommonValue> values = GetAvailableAlarmSources();
             return values;
         }
