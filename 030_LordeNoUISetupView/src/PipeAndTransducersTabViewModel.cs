@@ -61,7 +61,7 @@ namespace LordeNo.UI.SetupView
             InitializeUnusedPhysicalChannels();
             InitializeUsedPhysicalChannels();
 
-            AddSensorCommand = new RelayCommand(OnAddSensorCommandExecuted, () => IsAddSensorSupported,
+            AddSensorCommand = new RelayCommand(OnAddSensorCommandExecuted, () => IsAddSensorSupported && null != SelectedChannelToAdd,
                                 ViewModelBase.Logic.ApplicationReportManager);
             RemoveSensorCommand = new RelayCommand(OnRemoveSensorCommandExecuted, () => IsRemoveSensorSupported, 
                                 ViewModelBase.Logic.ApplicationReportManager);
@@ -191,8 +191,8 @@ namespace LordeNo.UI.SetupView
 
         private void OnAddSensorCommandExecuted()
         {
-            // A null add selection throws here. The command's can-execute check covers read-only
-            // mode and sensor availability, not whether any channel is selected.
+            // A null add selection would throw here. The command's can-execute check covers
+            // read-only mode, sensor availability and whether a channel is selected.
             String physicalChannel = SelectedChannelToAdd.ItemValue as String;
             EAddSensorOperationResult result = m_MeasurementTask.AddSensorToMeasurementPoint(m_MeasurementPoint, physicalChannel, HandleAddSensorConflicts);
             if (EAddSensorOperationResult.Success == result)
