@@ -26,9 +26,9 @@ namespace LordeNo.UI.SetupView
         {
             m_Pipe = pipe;
             m_ValueProvider = valueProvider;
-            // Only material changes refresh the name. Switching PipeWall.IsEnabled also changes
-            // NameImp but raises no refresh here.
+            // Material changes and switching PipeWall.IsEnabled both refresh the name.
             m_Pipe.PipeWall.Material.SelectedMaterialChanged += FireNameChanged;
+            m_Pipe.PipeWall.IsEnabled.ValueChanged += FireNameChanged;
             m_Pipe.OuterDiameter.ValueChanged += FireLowerTextChanged;
         }
 
@@ -40,6 +40,7 @@ namespace LordeNo.UI.SetupView
         {
             base.Unsubscribe();
             m_Pipe.PipeWall.Material.SelectedMaterialChanged -= FireNameChanged;
+            m_Pipe.PipeWall.IsEnabled.ValueChanged -= FireNameChanged;
             m_Pipe.OuterDiameter.ValueChanged -= FireLowerTextChanged;
         }
 
