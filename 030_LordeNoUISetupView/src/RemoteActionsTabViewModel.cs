@@ -48,11 +48,15 @@ namespace LordeNo.UI.SetupView
         }
 
         /// <summary>
-        /// The row objects are recreated from scratch on every call. The old rows are cleared from
-        /// the list without calling UnsubscribeEvents on them.
+        /// The row objects are recreated from scratch on every call. The old rows are released with
+        /// UnsubscribeEvents before they are cleared from the list.
         /// </summary>
         private void InitializeRemoteActions()
         {
+            foreach (var oldRemoteActionData in m_RemoteActionsData)
+            {
+                oldRemoteActionData.UnsubscribeEvents();
+            }
             m_RemoteActionsData.Clear();
             RemoteActionData remoteActionData;
             foreach (var remoteAction in m_RemoteActions)
