@@ -532,16 +532,19 @@ namespace LordeNo.UI.SetupView
         }
 
         /// <summary>
-        /// A library change rebuilds only the libraries overview and subtree. The other groups and
-        /// the selected item object stay as they are. The remembered tag is refreshed first.
+        /// A library change rebuilds only the libraries overview and subtree. The other groups stay
+        /// as they are; a selected library item is found again in the new subtree. The remembered
+        /// tag is refreshed first.
         /// </summary>
         private void OnDefinitionsChanged(object sender, EventArgs args)
         {
+            bool isDefinitionsChildSelected = this.m_SelectedTreeViewItem != null && this.m_DefinitionsItem != null
+                && this.m_DefinitionsItem.ChildrenItems.Contains(this.m_SelectedTreeViewItem);
             this.RememberTreeViewItemAndTabIndex();
             this.FillDefinitionsOverView();
             this.AddDefinitionsToTree();
             this.UpdateTreeView();
-            if (this.m_SelectedTreeViewItem != null && this.m_SelectedTreeViewItem.ItemTag != this.m_TreeViewItemTag)
+            if (isDefinitionsChildSelected)
             {
                 this.FindTreeViewItemByTag(this.m_TreeViewItemTag, this.m_TreeViewTabItemIndex);
             }
@@ -1688,6 +1691,8 @@ namespace LordeNo.UI.SetupView
         /// </summary>
         private void ResetAndLazyInitialize()
         {
+            this.m_GoBackHistory.Clear();
+            this.m_GoForwardHistory.Clear();
             this.ResetInternal();
             this.RememberTreeViewItemAndTabIndex();
             this.LazyInitialize();
