@@ -167,6 +167,7 @@ namespace LordeNo.UI.SetupView
         private void OnDifferencesChanged(object sender, EventArgs e)
         {
             HasDifferences = m_EditState.HasDifferences;
+            OnPropertyChanged(() => DifferencesTable);
         }
     }
 }
