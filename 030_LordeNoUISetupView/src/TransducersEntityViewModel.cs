@@ -84,13 +84,13 @@ namespace LordeNo.UI.SetupView
                 yield return transmitter;
 
                 transmitter = new RelevantTransmitter(transducer.TransducerDistance, () => transducer.Name);
+                // Hidden whenever the injector is a pulse injector.
+                transmitter.AlsoIrrelevantIf = () => m_WaveInjector.Value == EExtendedWaveInjectorType.PulseInjector;
                 yield return transmitter;
 
                 // The wave injector setting is repeated for every transducer so each group lists
                 // it.
                 RelevantTransmitter irrelevantTransducerDistance = new RelevantTransmitter(m_WaveInjector, () => transducer.Name);
-                // Hidden again whenever the injector is a pulse injector.
-                irrelevantTransducerDistance.AlsoIrrelevantIf = () => m_WaveInjector.Value == EExtendedWaveInjectorType.PulseInjector;
                 yield return irrelevantTransducerDistance;
             }
         }
