@@ -255,13 +255,13 @@ namespace LordeNo.UI.SetupView
         case EPrimaryResultId.VolumeFlow:
         case EPrimaryResultId.NormVolumeFlow:
           // If the selected flow unit is not a GPPFlowUnit, GetTotalUnitForFlow returns null. Then
-          // reading totalUnit.Id throws before the null check on the list is reached.
+          // the list is built with plain labels only.
           totalUnit = GetTotalUnitForFlow(GPP.VolumeFlow, (int)selectedTransmitterUnit);
           totalUnits = Units.VolumeTotal.All;
 
           if (null != totalUnits)
           {
-            return AddTotalUnits(totalUnits, totalUnit.Id);
+            return null != totalUnit ? AddTotalUnits(totalUnits, totalUnit.Id) : AddUnits(totalUnits);
           }
           break;
         case EPrimaryResultId.MassFlow:
@@ -270,7 +270,7 @@ namespace LordeNo.UI.SetupView
 
           if (null != totalUnits)
           {
-            return AddTotalUnits(totalUnits, totalUnit.Id);
+            return null != totalUnit ? AddTotalUnits(totalUnits, totalUnit.Id) : AddUnits(totalUnits);
           }
           break;
         case EPrimaryResultId.ThermalFlow:
@@ -279,7 +279,7 @@ namespace LordeNo.UI.SetupView
 
           if (null != totalUnits)
           {
-            return AddTotalUnits(totalUnits, totalUnit.Id);
+            return null != totalUnit ? AddTotalUnits(totalUnits, totalUnit.Id) : AddUnits(totalUnits);
           }
           break;
       }
