@@ -171,9 +171,9 @@ namespace LordeNo.UI.SetupView
           // unless already selected.
           if ((EStartMeasureMode)value == EStartMeasureMode.FastFood
             && (m_IsFastFoodModeEnabled == null
-              || ((m_IsFastFoodModeEnabled.IsIrrelevant || !m_IsFastFoodModeEnabled.Value)
-                && !((m_Value is ITransmitterValue<EStartMeasureMode>)
-                  && ((EStartMeasureMode)value).Equals(((ITransmitterValue<EStartMeasureMode>)m_Value).Value)))))
+              || m_IsFastFoodModeEnabled.IsIrrelevant || !m_IsFastFoodModeEnabled.Value)
+            && !((m_Value is ITransmitterValue<EStartMeasureMode>)
+              && ((EStartMeasureMode)value).Equals(((ITransmitterValue<EStartMeasureMode>)m_Value).Value)))
             continue;
 
           AddEnumValue(value, typeof(T));
