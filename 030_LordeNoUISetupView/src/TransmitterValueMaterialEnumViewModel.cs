@@ -99,6 +99,7 @@ namespace LordeNo.UI.SetupView
     private void AvailableMaterialsChanged(object sender, System.EventArgs args)
     {
       InitializeMaterials();
+      SelectCurrentMaterial();
     }
 
     private void SelectedMaterialChanged(object sender, System.EventArgs args)
