@@ -70,6 +70,7 @@ namespace LordeNo.UI.SetupView {
         private void UpdateItemErrorMessages(object sender, EventArgs e) {
             m_AnyItemHasErrorMessages = TransmitterItems.Any(it => it.Item.ErrorMessages.Any());
             OnPropertyChanged(() => AnyItemHasErrorMessages);
+            OnPropertyChanged(() => AllErrors);
         }
 
         private void UpdateItemDiffersFromDefaultValue(object sender, EventArgs e) {
