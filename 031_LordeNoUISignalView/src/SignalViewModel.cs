@@ -96,6 +96,8 @@ namespace LordeNo.UI.SignalView
                 m_SelectedSnap = value;
                 OnPropertyChanged(() => SelectedSnap);
                 OnPropertyChanged(() => ActiveSnap);
+                OnPropertyChanged(() => IsMeasuredTransitTimeHidden);
+                OnPropertyChanged(() => IsTimeDeltaMeasurementHidden);
                 // Clearing the selection keeps the last visible range and delta position.
                 if (m_SelectedSnap == null)
                 {
