@@ -76,9 +76,9 @@ namespace GardeVik.Tools.TraceLog
 
             if (isDebuggerAttached)
             {
-                if (text.Length > DbwinBufferMessageSize)
+                if (text.Length > DbwinBufferMessageSize - 1)
                 {
-                    text = text.Substring(0, DbwinBufferMessageSize);
+                    text = text.Substring(0, DbwinBufferMessageSize - 1);
                 }
 
                 PseudoOutputDebugString(text);
