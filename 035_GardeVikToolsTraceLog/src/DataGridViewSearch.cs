@@ -156,7 +156,7 @@ namespace GardeVik.Tools.TraceLog
 			if (INVALID_ROW != m_nStartRow)
 			{
 				//	This is a 'Find Next'
-				int nSelectedRow = m_Grid.SelectedRows[0].Index;
+				int nSelectedRow = GetSelectedRowIndex();
 
 				// If the user moved the selection since the last hit, the search restarts from the
 				// newly selected row.
@@ -174,8 +174,8 @@ namespace GardeVik.Tools.TraceLog
 			}
 			else
 			{
-				// Assumes at least one selected row; SelectedRows[0] throws on an empty selection.
-				int nSelectedRow = m_Grid.SelectedRows[0].Index;
+				// Uses the selected row, else the selected cell's row, else the current cell's row.
+				int nSelectedRow = GetSelectedRowIndex();
 				//	This is a new search
 				//	Save current row selection as start
 				m_nStartRow = nSelectedRow;
@@ -240,6 +240,7 @@ namespace GardeVik.Tools.TraceLog
                 {
                     if (m_Grid.Columns[nCol].Visible)
                     {
+                        m_Grid.CurrentCell = m_Grid.Rows[nFoundRow].Cells[nCol];
                         m_Grid.Rows[nFoundRow].Cells[nCol].Selected = true;
                         break;
                     }
@@ -258,6 +259,23 @@ namespace GardeVik.Tools.TraceLog
 			}
 
 			//END
+		}
+		//----------------------------------------------------------------------
+		private int GetSelectedRowIndex()
+		{
+			if (m_Grid.SelectedRows.Count > 0)
+			{
+				return m_Grid.SelectedRows[0].Index;
+			}
+			if (m_Grid.SelectedCells.Count > 0)
+			{
+				return m_Grid.SelectedCells[0].RowIndex;
+			}
+			if (m_Grid.CurrentCell != null)
+			{
+				return m_Grid.CurrentCell.RowIndex;
+			}
+			return 0;
 		}
 		//----------------------------------------------------------------------
 		private bool IsContainedInRow(int nRowIndex, string sFindWhat)
@@ -401,8 +419,8 @@ namespace GardeVik.Tools.TraceLog
                 return false;
             }
 
-            // Assumes every visible cell has a non-null Value; a null Value throws here.
-            sOriginal = m_Grid.Rows[nRowIndex].Cells[nColIndex].Value.ToString();
+            // A null Value reads as an empty string.
+            sOriginal = Convert.ToString(m_Grid.Rows[nRowIndex].Cells[nColIndex].Value);
 
             string TempSource = sOriginal;
             MakeEqual(ref TempSource);
