@@ -175,6 +175,7 @@ namespace GardeVik.Tools.TraceLog
             }
 
             OnOutputDebugString = null;
+            s_CaptureThread = null;
          }
       }
 
