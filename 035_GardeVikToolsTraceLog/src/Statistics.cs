@@ -297,7 +297,7 @@ namespace GardeVik.Tools.TraceLog
 						AddSlotsToFillGaps(
 							candidate.timeRange, 
 							delegate(StatisticsPerTimeSlot e) { candidate.slotsSoFar ++; },
-							25,
+							100,
 							candidate.previousSlot, 
 							next);
 
