@@ -225,7 +225,10 @@ namespace GardeVik.Tools.TraceLog
             m_Settings.Processes.Register(traceEvent.Process);
             m_Settings.Sources.Register(traceEvent.Source);
 
-            InternalAddEvent(traceEvent, true);
+            lock (this)
+            {
+              InternalAddEvent(traceEvent, true);
+            }
           }
         }
 
