@@ -112,7 +112,15 @@ namespace GardeVik.Tools.TraceLog
                 m_events = value;
 
                 // Sizes the grid to the new list before that list's events are hooked up.
-                FilteredEvents_Reloaded(null);
+                if (m_events != null)
+                {
+                    FilteredEvents_Reloaded(null);
+                }
+                else
+                {
+                    this.grid.RowCount = 0;
+                    UpdateStatusBar();
+                }
 
                 if (m_events != null)
                 {
