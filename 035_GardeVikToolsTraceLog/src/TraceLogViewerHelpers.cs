@@ -129,6 +129,11 @@ namespace GardeVik.Tools.TraceLog
                 // can't move up from here!
                 startIndex = 1;
                 last[0] = parts[0];
+                while ((startIndex < parts.Length) && (parts[startIndex] == ".."))
+                {
+                    last[startIndex] = parts[startIndex];
+                    startIndex++;
+                }
             }
 
             Int32 lc = startIndex;
