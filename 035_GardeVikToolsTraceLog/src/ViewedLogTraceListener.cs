@@ -73,7 +73,7 @@ namespace GardeVik.Tools.TraceLog
                 eventCache.ThreadId,
                 eventType,
                 id.ToString(),
-                String.Format(System.Globalization.CultureInfo.InvariantCulture, format, args));
+                args == null ? format : String.Format(System.Globalization.CultureInfo.InvariantCulture, format, args));
             s_viewerForm.AddTraceEvent(traceEvent);
         }
 
