@@ -321,7 +321,7 @@ namespace LordeNo.DataSource.ArmFluxus
 
         private static void UpdateOutputs(ref tBI_DevDesc_ProcessOutputItem[] rawOutputs, DeviceProcessOutput[] outputs)
         {
-            for (int i = 0; i < rawOutputs.Count(); ++i)
+            for (int i = 0; i < rawOutputs.Count() && i < outputs.Count(); ++i)
             {
                 UpdateOutput(ref rawOutputs[i], outputs[i]);
             }

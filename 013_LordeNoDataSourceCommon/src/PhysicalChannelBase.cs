@@ -59,7 +59,7 @@ namespace LordeNo.DataSource.Common
             // A missing wave injector section is replaced by a fresh object that is written
             // back into the channel, so edits to its properties always reach the configuration.
             m_WaveInjector              = physicalChannel.WaveInjector ?? (physicalChannel.WaveInjector = new PhysicalChannelWaveInjector());
-            // HPI and BTU below differ: a missing section gets a fresh object
+            // HPI below differs: a missing section gets a fresh object
             // that the channel does not keep.
             var hpi                     = physicalChannel.HPI ?? new PhysicalChannelHPI();
             Hpi                         = new HpiChannelSettings(hpi, dataChangedHandler);
@@ -86,7 +86,7 @@ namespace LordeNo.DataSource.Common
             () => m_WaveInjector.WithSensorBox,
             ArmFluxusDefaults.Values.User.BoolFalse);
 
-            var btu                     = physicalChannel.BTU ?? new PhysicalChannelBTU();
+            var btu                     = physicalChannel.BTU ?? (physicalChannel.BTU = new PhysicalChannelBTU());
             Btu                         = new Btu(btu, dataChangedHandler);
         }
 
