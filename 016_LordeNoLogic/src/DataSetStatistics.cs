@@ -184,11 +184,8 @@ namespace LordeNo.Logic
             {
                 if (!m_TotalsCache.Any())
                     m_TotalsCache.AddRange(m_StatisticsCalculator.CalculateTotals());
+                return m_TotalsCache.ToList();
             }
-
-            // This returns the live list rather than a copy, so a later range change clears what a
-            // caller still holds.
-            return m_TotalsCache;
         }
 
         #endregion totals cache helper

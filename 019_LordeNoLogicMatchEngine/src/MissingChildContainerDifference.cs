@@ -46,7 +46,7 @@ namespace LordeNo.Logic.MatchEngine {
         }
 
         public bool Equals(IMissingChildContainerDifference<V> other) {
-            if (null == other) {
+            if (null == other || !base.Equals(other)) {
                 return false;
             }
             // Identity of the missing child, not its content, decides equality.

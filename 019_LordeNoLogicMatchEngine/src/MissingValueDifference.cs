@@ -41,7 +41,7 @@ namespace LordeNo.Logic.MatchEngine {
         }
 
         public bool Equals(IMissingValueDifference<V> other) {
-            if (null == other) {
+            if (null == other || !base.Equals(other)) {
                 return false;
             }
             // Equality uses the value's identity, so equal-content values in different places stay

@@ -202,7 +202,7 @@ namespace LordeNo.Logic.Report
       // fixed size, which keeps signal snaps comparable.
       var imgTag = "width=\"" + widthInPixel +
                    "\" height=\"" + heightInPixel + "\"";
-      foreach (var diagram in diagrams)
+      foreach (var diagram in diagrams.Reverse())
       {
         var placeHolder = placeHolderName + diagrams.IndexOf(diagram);
         var newTag = "<img " + imgTag + " src=\"data:image/png;base64," + Convert.ToBase64String(diagram.Chart) + "\"/>";

@@ -78,7 +78,7 @@ namespace LordeNo.Logic.Models.Setup.Common
         public RulesSource IfRelevantAndEqualsNot<TSourceValue>(ITransmitterValue<TSourceValue> transmitterItem, TSourceValue value)
         {
             var container = GetSourcePredicateContainer();
-            container.AddCondition(transmitterItem, () => !transmitterItem.Value.Equals(value) && !transmitterItem.IsIrrelevant, $"IfRelevantAndEqualsNot({value})");
+            container.AddCondition(transmitterItem, () => !Equals(transmitterItem.Value, value) && !transmitterItem.IsIrrelevant, $"IfRelevantAndEqualsNot({value})");
             return GetRulesSource(container);
         }
 
