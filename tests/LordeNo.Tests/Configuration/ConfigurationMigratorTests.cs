@@ -59,6 +59,20 @@ namespace LordeNo.Tests.Configuration
         }
 
         [Theory]
+        [InlineData("")]                                          // no XML declaration
+        [InlineData("<?xml version=\"1.0\"?><!-- exported -->")] // a comment before the root
+        public void OldFileIsMigratedWhateverPrecedesTheRoot(string prolog)
+        {
+            XmlDocument doc = new XmlDocument();
+            doc.LoadXml(prolog + "<LordeNoConfiguration Version=\"1.33.4\"><SetupView /></LordeNoConfiguration>");
+
+            XmlElement root = new ConfigurationMigrator().Migrate(doc).DocumentElement;
+
+            Assert.Equal("1.35.4", root.GetAttribute("Version"));
+            Assert.Equal("False", root.SelectSingleNode("SetupView/ShowDiffersFromDefaultValue").InnerText);
+        }
+
+        [Theory]
         [InlineData("1.35.4")] // current: nothing to do
         [InlineData("1.34.0")] // not a known version: left as it is
         [InlineData("1.1.0")]  // a value change (1.3.0) finds no element to change: the migration is given up

@@ -109,5 +109,31 @@ namespace LordeNo.Tests.DataProvider
             header[0] = (byte)'X';
             Assert.Equal(CodecTcp.DecodeResult.InvalidPacket, CodecTcp.DecodeTcpHeader(header, out version, out infoBits, out size));
         }
+
+        [Fact]
+        public void UsbAck_ShorterThanAnAckPacket_IsInvalidLength()
+        {
+            byte sessionId;
+            int packetNumber;
+            CodecUsb.ControlBits controlBits;
+
+            Assert.Equal(CodecUsb.DecodeResult.InvalidLength, CodecUsb.DecodeAckPacket(new byte[4], out sessionId, out packetNumber, out controlBits));
+        }
+
+        [Fact]
+        public void MeasureModeInfos_OfTwoDevices_KeepTheirOwnChannels()
+        {
+            var measuring = new byte[128];
+            measuring[0] = (byte)'A';
+            measuring[1] = 2;
+            var first = new MeasureModeInfos();
+            var second = new MeasureModeInfos();
+
+            first.SetInfoMeasureAndMiscBlob(measuring);
+            second.SetInfoMeasureAndMiscBlob(new byte[128]);
+
+            Assert.Equal(MeasureMode.Running, first.MeasureMode);
+            Assert.Empty(second.ChannelInfo);
+        }
     }
 }

@@ -1,3 +1,6 @@
+using System;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using LordeNo.Contracts.DataProvider;
 using MeterStandIns;
@@ -81,6 +84,45 @@ namespace LordeNo.Tests.DataProvider
 
                 device.WaitForState(EConnectionState.Online);
             }
+        }
+
+        [Fact]
+        public void ArmTcp_ReconnectTimerFiringAfterClose_DoesNothing()
+        {
+            using (var device = new ConnectedDevice(EFluxusConnectionKind.ARM_TCP))
+            {
+                object control = device.Control;
+                device.Provider.Close();
+
+                // The one-shot reconnect timer may already be queued when the connection is closed.
+                control.GetType().GetMethod("ReconnectTCPTimerCallback", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { null });
+            }
+        }
+
+        [Fact]
+        public void RS232Tcp_ReopenAfterTheMeterDroppedMidLine_ReadsOnlyTheNewLine()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var config = (IFluxusTcpConfig)TestSettings.For(EFluxusConnectionKind.V25_TCP, ((IPEndPoint)listener.LocalEndpoint).Port);
+            using (var transport = new LordeNo.DataProvider.RS232.TCPTransport(config))
+            {
+                transport.Open();
+                using (TcpClient first = listener.AcceptTcpClient())
+                {
+                    first.GetStream().Write(new byte[] { (byte)'1', (byte)'2' }, 0, 2);
+                }
+                Assert.Throws<TimeoutException>(() => transport.ReadLine());
+                transport.Close();
+
+                transport.Open();
+                using (TcpClient second = listener.AcceptTcpClient())
+                {
+                    second.GetStream().Write(new byte[] { (byte)'3', (byte)'\n' }, 0, 2);
+                    Assert.Equal("3", transport.ReadLine());
+                }
+            }
+            listener.Stop();
         }
     }
 }

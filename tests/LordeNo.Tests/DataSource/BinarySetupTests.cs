@@ -71,5 +71,46 @@ namespace LordeNo.Tests.DataSource
             Assert.False(data.SetCurrentSetup(new byte[] { 1, 2, 3 }));
             Assert.Equal(2, data.CurrentSetup.Channels.Count());
         }
+
+        [Fact]
+        public void EmbeddedFilesAddedToASetupAreReadBack()
+        {
+            var setup = new ArmFluxusSetup(ArmSerializer.BlobsFromBuffer(Setups.Make(1, EPrimaryResultId.VolumeFlow)));
+            var model = setup.GetData();
+            model.GlobalSetups.EmbeddedFiles = new[] { new LordeNo.DataSource.Common.Generated.EmbeddedFile
+                { ID = "F1", Name = "a.txt", Description = "note", Content = new byte[] { 1, 2, 3 }, Reserved = new byte[0] } };
+            setup.Update(model);
+
+            var file = new ArmFluxusSetup(ArmSerializer.BlobsFromBuffer(setup.ToBuffer())).GetData().GlobalSetups.EmbeddedFiles.Single();
+            Assert.Equal("a.txt", file.Name);
+            Assert.Equal(new byte[] { 1, 2, 3 }, file.Content);
+        }
+
+        [Fact]
+        public void FactorySetupKeepsASmallLastBlob()
+        {
+            byte[] factory = Setups.Make(1, EPrimaryResultId.VolumeFlow).Concat(Setups.Blob("XTRA", 32)).ToArray();
+            var device = new ArmFluxusDevice();
+            device.SetFactorySetupFromBuffer(factory);
+            Assert.Equal(factory, device.FactorySetup.ToBuffer());
+        }
+
+        [Fact]
+        public void CorruptModbusRecordIsInvalidAndDoesNotThrow()
+        {
+            Assert.True(ModbusChunkParser.IsValidChunk("A VMV=3FC00000--"));
+            Assert.False(ModbusChunkParser.IsValidChunk("A VMV=3FC0000G--"));
+        }
+
+        [Fact]
+        public void CloningASetAfterASetWithoutArmDataKeepsBothLists()
+        {
+            var data = new DeviceDataFactory().Create();
+            data.AddDataSet();
+            Assert.True(data.SetCurrentSetup(Setups.Make(1, EPrimaryResultId.VolumeFlow)));
+            var set = data.AddDataSet();
+            data.CloneDataSet(set);
+            Assert.Equal(3, data.DataSets.Count());
+        }
     }
 }

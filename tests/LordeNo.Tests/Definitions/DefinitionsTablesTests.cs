@@ -92,6 +92,16 @@ namespace LordeNo.Tests.Definitions
             Assert.Equal(name, unit.UnlocalizedName);
         }
 
+        [Theory]
+        [InlineData(GPP.HeatTotal, "GWd", 8.64E13, 1.0)]     // 1 GW for a day, in J
+        [InlineData(GPP.Pressure, "psi(g)", 1.01325, 0.0)]   // one atmosphere, in bar(a)
+        public void UnitConversion_GivesTheValueInThatUnit(GPP gpp, string name, double defaultValue, double expected)
+        {
+            IUnit unit = Units.GetGPPUnits(gpp).Single(u => u.UnlocalizedName == name);
+
+            Assert.Equal(expected, unit.FromDefaultValue(defaultValue), 3);
+        }
+
         [Fact]
         public void GetGPPUnit_WithAnUnknownId_GivesTheDefaultUnit()
         {

@@ -57,6 +57,14 @@ namespace LordeNo.Tests.Localization
         }
 
         [Fact]
+        public void Replacements_OnAKeyWithoutText_GiveNoText()
+        {
+            Localizator.Replacements.Add(Tuple.Create("Diff", "Delta"));
+
+            Assert.Null(SetupTexts.ResourceManager.GetString("NoSuchTextKey", Localizator.CurrentCulture));
+        }
+
+        [Fact]
         public void KeyBuilders_BuildTheirKeysAndReturnTheTexts()
         {
             Assert.Equal("Oxygen", Localizator.GetMaterial(5));

@@ -50,5 +50,18 @@ namespace LordeNo.Tests.Logic
             Assert.True(logic.Connections.Last().IsVirtualConnection);
             Assert.DoesNotContain(second, logic.Connections);
         }
+
+        [Fact]
+        public void AVirtualDataSetStillHeldAfterItsRemovalCanBeToggled()
+        {
+            var logic = TestFactory.CreateLogic();
+            Assert.Equal(LordeNo.Contracts.DataSource.ELoadDeviceDataResult.Success, Measurements.Load(logic.Connections.First(), Measurements.File(".fluxus", 1, 0, 1.0, 2.0)));
+            var deviceData = (LordeNo.Logic.VirtualDeviceData)logic.VirtualConnection.VirtualDeviceData;
+            var set = deviceData.VirtualDataSets.Last();
+
+            deviceData.RemoveDataSet(set.RealDataSet);
+            Assert.DoesNotContain(set, deviceData.VirtualDataSets);
+            set.IsEnabled = !set.IsEnabled;
+        }
     }
 }

@@ -31,6 +31,19 @@ namespace LordeNo.Tests.Logic
     
 
         [Fact]
+        public void TheSmallestPlaybackWindowOfATwelveSecondLogIsOneMinute()
+        {
+            var connection = TestFactory.CreateLogic().Connections.First();
+            Assert.Equal(ELoadDeviceDataResult.Success, Measurements.Load(connection, Measurements.File(".fluxus", 1, 0, 1.5, 2.5)));
+            var dataSet = connection.DeviceData.DataSets.Single();
+            dataSet.LogicSetup.GlobalSettings.LoggerSettings.Logger.RateAndActivation.StorageRate.ValueInDefaultUnit = 12;
+
+            dataSet.Selection.IsActive = true;
+
+            Assert.Equal(TimeSpan.FromMinutes(1), connection.DeviceData.Selection.TimeRange.LiveRanges.First());
+        }
+
+        [Fact]
         public void DeviceDataSetupAndDataSetAreSaved()
         {
             var connection = TestFactory.CreateLogic().Connections.First();

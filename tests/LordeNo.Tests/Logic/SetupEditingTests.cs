@@ -142,5 +142,44 @@ namespace LordeNo.Tests.Logic
             Assert.False(first.RemoveMeasurementPoint(first.MeasurementPoints.Single()));
             Assert.False(setup.IsChanged);
         }
+
+        /// <summary>Task 1: points A (volume flow) and B (mass flow) joined by Y; task 2: C joined by Z; D inactive.</summary>
+        private static ILogicSetup LoadTwoCalculationTasks()
+        {
+            var blob = Measurements.Setup(4, 2, s =>
+            {
+                s.PhysicalChannels[1].PrimaryResultAndUnits.PrimaryMeasResult_ENUM = (uint)LordeNo.Contracts.Common.EPrimaryResultId.MassFlow;
+                s.PhysicalChannels[3].IDandNames.isActive = false;
+                for (int i = 0; i < 2; i++)
+                    s.CalculationChannels[i].IDandNames.isActive = true;
+                s.CalculationChannels[0].Calculation[0].Nodes[0].SourceChannel = "A";
+                s.CalculationChannels[0].Calculation[0].Nodes[1].SourceChannel = "B";
+                s.CalculationChannels[1].Calculation[0].Nodes[0].SourceChannel = "C";
+            });
+            var connection = TestFactory.CreateLogic().Connections.First();
+            Assert.Equal(ELoadDeviceDataResult.Success, Measurements.Load(connection, Measurements.File(".fluxus", blob, new Measurements.Series(0, LordeNo.Contracts.Common.ELoggerCol.VolumeFlow, 1.0))));
+            return connection.DeviceData.CurrentSetup.LogicSetup;
+        }
+
+        [Fact]
+        public void APointAddedToATaskWhosePointsDisagreeKeepsItsOwnResult()
+        {
+            var task = LoadTwoCalculationTasks().MeasurementTasks.MeasurementTasks.First();
+            Assert.Equal(LordeNo.Contracts.Common.EPrimaryResultId.Invalid, task.SecondaryMeasurementTaskType.Value);
+
+            Assert.True(task.AddUltrasonicMeasurementPoint());
+            Assert.Equal(LordeNo.Contracts.Common.EPrimaryResultId.VolumeFlow, task.MeasurementPoints.Last().Measure.PrimaryMeasureResult.Value);
+        }
+
+        [Fact]
+        public void ATaskDoesNotRemoveTheCalculationChannelOfAnotherTask()
+        {
+            var setup = LoadTwoCalculationTasks();
+            var first = setup.MeasurementTasks.MeasurementTasks.First();
+            var other = setup.MeasurementTasks.MeasurementTasks.Last().CalculationChannels.Single();
+
+            Assert.False(first.RemoveCalculationChannel(other));
+            Assert.Empty(setup.AllInactiveCalculationChannelsNames);
+        }
 }
 }

@@ -74,5 +74,22 @@ namespace LordeNo.Tests.Logic
             length.UseUnitAsSelectedInXML = true;
             Assert.Same(Units.Length.Inches3Prec, units.GetLordeNoUnit(setup.UnitSelector, GPP.Length));
         }
+
+        private static TransmitterValue Value(System.Func<IUnit> unit, bool isDifference)
+        {
+            var pipe = LoadSetup().MeasurementTasks.MeasurementTasks.First().UltraSonicMeasurementPoints.First().PipeAndTransducers.Pipe;
+            return new TransmitterValue((LordeNo.Logic.Contracts.ITransmitterItemContainer)pipe, new LocalizationInfo(() => "x"), () => 0.0, d => { }, unit, 0.0, isDifference);
+        }
+
+        [Fact]
+        public void AValueWithoutUnitOrADifferenceInAnOffsetUnitIsComparedWithItsDefault()
+        {
+            var noUnit = Value(() => null, false);
+            noUnit.Value = 2;
+            Assert.True(noUnit.DiffersFromDefaultValue);
+
+            // A temperature difference of 0 is 0 in Fahrenheit too, which is its default.
+            Assert.False(Value(() => Units.Temperature.Fahrenheit2Prec, true).DiffersFromDefaultValue);
+        }
     }
 }

@@ -260,6 +260,16 @@ namespace LordeNo.Tests.MediaLibraries
             Assert.Equal(calculator.GetFallbackValuesForTransducer(22004u).EdgeOffset, values.EdgeOffset);
         }
 
+        [Fact]
+        public void CatalogueModelCTK1NW3IsFound()
+        {
+            IExtendedTransducerFallbackValues values;
+            Assert.True(Factory().CreateFallbackValuesCalculator().GetFallbackValuesForTransducer("CTK1NW3 123456", out values));
+
+            Assert.True(values.FallbackvaluesValid);
+            Assert.Equal(22017u, values.TransDesc);
+        }
+
         [Theory]
         [InlineData("CRM1E45", true, true, 1e6)]
         [InlineData("XYZ", false, false, 0.0)]

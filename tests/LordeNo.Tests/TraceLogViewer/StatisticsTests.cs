@@ -42,5 +42,25 @@ namespace LordeNo.Tests.TraceLogViewer
             Assert.Equal(1, slots[0].GetCountForSource("B"));
             Assert.Equal(1, slots[6].GetCountForType(TraceEventType.Error));
         }
+
+        [Fact]
+        public void AOneMinuteGapStillFitsIn25TimeSlots()
+        {
+            DateTime start = new DateTime(2024, 5, 1, 10, 0, 0);
+            TraceEvent[] events =
+            {
+                new TraceEvent(start, "A", "1", "1", TraceEventType.Information, "", ""),
+                new TraceEvent(start.AddMinutes(1), "A", "1", "1", TraceEventType.Information, "", "")
+            };
+            events[0].EventNumber = 1;
+            events[1].EventNumber = 2;
+            Statistics statistics = new Statistics();
+
+            statistics.Build(events);
+
+            // One-second slots would need 61 with the empty ones; five-second slots need 13.
+            Assert.Same(TimeRange.FiveSeconds, statistics.TimeRange);
+            Assert.Equal(13, statistics.GetTimeSlotStatistics().Count);
+        }
     }
 }

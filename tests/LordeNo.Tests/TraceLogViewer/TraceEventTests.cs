@@ -143,5 +143,34 @@ namespace LordeNo.Tests.TraceLogViewer
             Assert.Equal(3, list.FilteredEvents.Count);
             Assert.Contains(settings.Sources, s => s.Name == "Recorded");
         }
+
+        [Fact]
+        public void NormalizedPathKeepsEveryLeadingParentStep()
+        {
+            string path = string.Join(Path.DirectorySeparatorChar.ToString(), new[] { "..", "..", "a", "..", "b" });
+
+            Assert.Equal(".." + Path.DirectorySeparatorChar + ".." + Path.DirectorySeparatorChar + "b", TraceLogViewerHelpers.GetNormalizedPath(path));
+        }
+
+        [Fact]
+        public void ListViewCanBeEmptiedAgain()
+        {
+            TraceEventListGui view = new TraceEventListGui();
+            view.Content = new TraceEventList(new Settings());
+
+            view.Content = null;
+
+            Assert.Null(view.Content);
+        }
+
+        [Fact]
+        public void DebugMonitorStartsAgainAfterStop()
+        {
+            DebugMonitor.Start((pid, text) => { });
+            DebugMonitor.Stop();
+
+            DebugMonitor.Start((pid, text) => { });
+            DebugMonitor.Stop();
+        }
     }
 }

@@ -52,5 +52,18 @@ namespace LordeNo.Tests.UICommon
 
             Assert.True(table.PointsVisible && table.MaxMinVisible);
         }
+
+        [Fact]
+        public void DiagnosticsAxis_AReusedTickGetsTheLabelOfItsNewValue()
+        {
+            var day = new System.DateTime(2024, 1, 1);
+            var labels = new[] { new DiagnosticsLabelInfo("A", day, day, true), new DiagnosticsLabelInfo("B", day, day, false) };
+            var provider = new DiagnosticsXAxisLabelProvider();
+            provider.SetLabelInfos(labels);
+
+            var tick = provider.CreateDataContext(0.0);
+
+            Assert.Same(labels[1], provider.UpdateDataContext(tick, 1.0));
+        }
     }
 }
