@@ -17,10 +17,10 @@ namespace LordeNo.DataProvider.ArmFluxus
 
         #region Blob operations
 
-        ObservableCollection<IMeasureChannelInfo> s_ChannelInfos;
+        ObservableCollection<IMeasureChannelInfo> m_ChannelInfos;
         public MeasureModeInfos()
         {
-            s_ChannelInfos = new ObservableCollection<IMeasureChannelInfo>();
+            m_ChannelInfos = new ObservableCollection<IMeasureChannelInfo>();
         }
 
         byte[] m_InfoMeasureAndMiscBlob;
@@ -34,13 +34,13 @@ namespace LordeNo.DataProvider.ArmFluxus
         {
             get
             {
-                return s_ChannelInfos;
+                return m_ChannelInfos;
             }
         }
 
         void DecodeMeasureAndMiscBlob()
         {
-            s_ChannelInfos.Clear();
+            m_ChannelInfos.Clear();
 
             // Check if the default answer size matches the blob size
             int iBlobSize = m_InfoMeasureAndMiscBlob.Length;
@@ -66,7 +66,7 @@ namespace LordeNo.DataProvider.ArmFluxus
                     if ("-" != channelID)
                     {
                         IMeasureChannelInfo channelInfo = new ChannelInfo(channelID, measureMode, fastFood);
-                        s_ChannelInfos.Add(channelInfo);
+                        m_ChannelInfos.Add(channelInfo);
                     }
                 }
 
