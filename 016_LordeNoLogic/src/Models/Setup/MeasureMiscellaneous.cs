@@ -158,15 +158,14 @@ namespace LordeNo.Logic.Models.Setup
 
       m_ChannelOffsetCalibrations = new HashSet<ILogicChannelOffset>();
       var channelOffsets = m_Measuring.ChannelOffsets;
-      // The flag passed on is the negation of IsRelevant, so every channel offset receives the
-      // opposite of the source's relevance.
-      bool isRelevant = !m_Measuring.ChannelOffsets.IsRelevant;
+      // ChannelOffset takes the irrelevance flag, the negation of the source's IsRelevant.
+      bool isIrrelevant = !m_Measuring.ChannelOffsets.IsRelevant;
       // One offset item per channel reported by the device; a device reporting no channels yields
       // an empty set and leaves only the usage switches deciding the default check.
       foreach (var iChannel in channelOffsets.Property)
       {
         // Each channel shares the container caption and is told apart by its channel id.
-        var channel = new ChannelOffset(this, new LocalizationInfo((() => LordeNo.Localization.Setup.Setup.ChannelOffsetContainer), iChannel.ChannelId), iChannel, isRelevant);
+        var channel = new ChannelOffset(this, new LocalizationInfo((() => LordeNo.Localization.Setup.Setup.ChannelOffsetContainer), iChannel.ChannelId), iChannel, isIrrelevant);
         m_ChannelOffsetCalibrations.Add(channel);
         AddItem(channel);
       }
