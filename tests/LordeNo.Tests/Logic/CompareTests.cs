@@ -7,7 +7,7 @@ using Xunit;
 
 namespace LordeNo.Tests.Logic
 {
-    /// <summary>Issue 11 job 2: comparing setups with the match engine and the differences table.</summary>
+    /// <summary>Comparing setups with the match engine and the differences table.</summary>
     public class CompareTests
     {
         private static LogicSetup LoadSetup(string file)

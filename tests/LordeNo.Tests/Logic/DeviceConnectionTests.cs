@@ -14,7 +14,7 @@ using Xunit;
 namespace LordeNo.Tests.Logic
 {
     /// <summary>
-    /// Jobs 3 and 6: a Logic connection to a meter through the data provider (ARM TCP against the meter stand-in),
+    /// A Logic connection to a meter through the data provider (ARM TCP against the meter stand-in),
     /// the device operations of DeviceControl, a restore with conflicts and sending a setup to an open connection.
     /// </summary>
     public class DeviceConnectionTests

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace LordeNo.Tests.Logic
 {
-    /// <summary>Jobs 1 and 2: the Logic root and its connection list.</summary>
+    /// <summary>The Logic root and its connection list.</summary>
     public class LogicRootTests
     {
         [Fact]

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace LordeNo.Tests.Logic
 {
-    /// <summary>Job 4: opening a measurement file on a connection.</summary>
+    /// <summary>Opening a measurement file on a connection.</summary>
     public class MeasurementFileTests
     {
         [Fact]
@@ -95,7 +95,7 @@ namespace LordeNo.Tests.Logic
             Assert.Equal(new[] { "A" }, opened.DeviceData.DataSets.Single().LogicSetup.PhysicalChannelsNames);
         }
 
-        /// <summary>Job 7: simulation playback of the active data set through Connection.Simulation.</summary>
+        /// <summary>Simulation playback of the active data set through Connection.Simulation.</summary>
         [Fact]
         public void TheActiveDataSetIsPlayedBackThroughTheConnectionsSimulation()
         {

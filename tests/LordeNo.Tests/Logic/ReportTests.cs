@@ -11,7 +11,7 @@ using R = LordeNo.Localization.Report.Report;
 
 namespace LordeNo.Tests.Logic
 {
-    /// <summary>Issue 11 jobs 3 and 4: the Excel report and its preview, written from a loaded measurement.</summary>
+    /// <summary>The Excel report and its preview, written from a loaded measurement.</summary>
     public class ReportTests
     {
         /// <summary>Draws every uncertainty diagram as a blank picture.</summary>

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace LordeNo.Tests.Logic
 {
-    /// <summary>Jobs 4 (example setup) and 8: the setup editing model over a loaded setup.</summary>
+    /// <summary>The setup editing model over a loaded setup.</summary>
     public class SetupEditingTests
     {
         internal static LogicSetup LoadExample(global::LordeNo.Logic.Logic logic, int index = 0)

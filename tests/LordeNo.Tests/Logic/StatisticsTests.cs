@@ -8,7 +8,7 @@ using Statistics = LordeNo.Contracts.Logic.Statistics;
 
 namespace LordeNo.Tests.Logic
 {
-    /// <summary>Issue 11 job 1: statistics and totals of a data set (StatisticsCalculator through DataSetStatistics).</summary>
+    /// <summary>Statistics and totals of a data set (StatisticsCalculator through DataSetStatistics).</summary>
     public class StatisticsTests
     {
         private static ILogicDataSeries SeriesOf(ILogicDataSet dataSet, string channel, ELoggerCol column)

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace LordeNo.Tests.Logic
 {
-    /// <summary>Job 9: units and value texts (TransmitterUnitSelector, UnitSelector, EditStateValueProvider).</summary>
+    /// <summary>Units and value texts (TransmitterUnitSelector, UnitSelector, EditStateValueProvider).</summary>
     public class UnitTests
     {
         private static ILogicSetup LoadSetup()

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace LordeNo.Tests.Logic
 {
-    /// <summary>Job 10: user fluids and materials of a setup: load from a library, import, remove, device binding.</summary>
+    /// <summary>User fluids and materials of a setup: load from a library, import, remove, device binding.</summary>
     public class UserSubstancesTests
     {
         private static ushort[] Text(string text)
