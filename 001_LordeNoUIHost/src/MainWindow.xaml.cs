@@ -62,7 +62,7 @@ namespace LordeNo.UI.Host
 
       Window dialog = null;
 
-      bool isInLeftBlock = false;
+      bool isModeless = false;
 
       switch (e.DialogModel.DialogType)
       {
@@ -200,7 +200,7 @@ namespace LordeNo.UI.Host
 
           // The waiting dialog is shown modeless so this handler returns at once and the view
           // model can keep working while it is visible.
-          isInLeftBlock = true;
+          isModeless = true;
           break;
 
         case DialogViewModelBase.DialogTypes.FolderBrowserDialog:
@@ -238,7 +238,7 @@ namespace LordeNo.UI.Host
 
       var result2 = default(bool?);
 
-      if (!isInLeftBlock)
+      if (!isModeless)
       {
         result2 = dialog.ShowDialog();
       }

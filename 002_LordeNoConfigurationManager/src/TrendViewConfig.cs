@@ -201,8 +201,8 @@ namespace LordeNo.Configuration.Manager
             m_TrendViewDiagramConfigs = new List<ITrendViewDiagramConfig>();
             foreach (var traceViewDiagramConfig in master.TrendViewDiagramConfigs)
             {
-                var agramConfig = new TrendViewDiagramConfig(traceViewDiagramConfig, ChangedCallback);
-                m_TrendViewDiagramConfigs.Add(agramConfig);
+                var diagramConfig = new TrendViewDiagramConfig(traceViewDiagramConfig, ChangedCallback);
+                m_TrendViewDiagramConfigs.Add(diagramConfig);
             }
 
             m_IsInspectionExpanded = master.IsInspectionExpanded;

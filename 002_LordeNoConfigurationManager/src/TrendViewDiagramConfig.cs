@@ -87,21 +87,21 @@ namespace LordeNo.Configuration.Manager
         {
             // Every field is written, including NaN sizes, which are stored as NaN in the
             // invariant culture and read back the same way.
-            XmlElement try_e = XmlUtilities.AppendNode(parentNode, NODE_ROOT);
-            XmlUtilities.AppendNode(try_e, NODE_ISVISIBLE, IsVisible);
+            XmlElement rootNode = XmlUtilities.AppendNode(parentNode, NODE_ROOT);
+            XmlUtilities.AppendNode(rootNode, NODE_ISVISIBLE, IsVisible);
             // An empty or null name is written as an empty element, and on load it comes back as
             // an empty string, not null.
-            XmlUtilities.AppendNode(try_e, NODE_DIAGRAMNAME, DiagramName);
-            XmlUtilities.AppendNode(try_e, NODE_DIAGRAMSIZE, DiagramSize);
-            XmlUtilities.AppendNode(try_e, NODE_MINDIAGRAMSIZE, MinDiagramSize);
-            XmlUtilities.AppendNode(try_e, NODE_POSITION, Position);
+            XmlUtilities.AppendNode(rootNode, NODE_DIAGRAMNAME, DiagramName);
+            XmlUtilities.AppendNode(rootNode, NODE_DIAGRAMSIZE, DiagramSize);
+            XmlUtilities.AppendNode(rootNode, NODE_MINDIAGRAMSIZE, MinDiagramSize);
+            XmlUtilities.AppendNode(rootNode, NODE_POSITION, Position);
 
             foreach (var diagramSerieConfig in Series)
             {
-                ((DiagramSeriesConfig)diagramSerieConfig).SaveTo(try_e);
+                ((DiagramSeriesConfig)diagramSerieConfig).SaveTo(rootNode);
             }
 
-            ((DiagramYAxisConfig)YAxis).SaveTo(try_e);
+            ((DiagramYAxisConfig)YAxis).SaveTo(rootNode);
         }
 
         public bool IsVisible
