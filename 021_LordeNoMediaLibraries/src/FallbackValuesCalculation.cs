@@ -121,7 +121,7 @@ namespace LordeNo.MediaLibraries
             TransducerLibrary.KeilItem keilItem;
             // A model missing from the wedge table still returns true with FallbackvaluesValid
             // left false, so callers must check that flag.
-            if (0 != GetTransducerInLib(transducerModel.Descriptor, transducerList, out keilItem))
+            if (ErrorConstants.ERR_BIB_NONE != GetTransducerInLib(transducerModel.Descriptor, transducerList, out keilItem))
             {
                 // Not found? Do nothing!
                 return true;
@@ -150,7 +150,7 @@ namespace LordeNo.MediaLibraries
             var transducerList = TransducerLibrary.TransducerDataLibrary.CTlbKeile;
             TransducerLibrary.KeilItem keilItem;
             // Unlike the serial number overload, an unknown descriptor throws here.
-            if (0 != GetTransducerInLib(descriptor, transducerList, out keilItem))
+            if (ErrorConstants.ERR_BIB_NONE != GetTransducerInLib(descriptor, transducerList, out keilItem))
             {
                 throw new System.ArgumentOutOfRangeException("descriptor", string.Format("Transducer with Descriptor {0} unknown", descriptor));
             }
@@ -224,9 +224,9 @@ namespace LordeNo.MediaLibraries
             // with the descriptor wins if there are duplicates.
             if (null == (keilItem = transducerList.FirstOrDefault(d => d.Descriptor == descriptor)))
             {
-                return 2;    // Datensatz nicht gefunden
+                return ErrorConstants.ERR_BIB_DESC_NOT_FOUND;    // Datensatz nicht gefunden
             }
-            return 0;
+            return ErrorConstants.ERR_BIB_NONE;
         }
 
         //--------------------------+

@@ -46,14 +46,14 @@ namespace LordeNo.MediaLibraries.ROMLibraries
           fluidProperties = null;
           // Result code 2 means the descriptor is not in the library; the out value is then always
           // null.
-          return 2;
+          return ErrorConstants.ERR_BIB_DESC_NOT_FOUND;
         }
         else
         {
           fluidProperties = fp;
           // Result code 0 means found; the caller gets the list entry itself, so changes to it
           // reach every later lookup.
-          return 0;
+          return ErrorConstants.ERR_BIB_NONE;
         }
       }
     #endregion

@@ -45,14 +45,14 @@ namespace LordeNo.MediaLibraries.ROMLibraries
         materialProperties = null;
         // Code 2 stands for not found, with the out value set to null; no other failure code is
         // produced here.
-        return 2;
+        return ErrorConstants.ERR_BIB_DESC_NOT_FOUND;
       }
       else
       {
         materialProperties = mp;
         // Code 0 stands for found; the stored entry is handed out directly, so edits to it affect
         // later lookups.
-        return 0;
+        return ErrorConstants.ERR_BIB_NONE;
       }
     }
     #endregion
