@@ -10,7 +10,7 @@ namespace LordeNo.DataProvider.ArmFluxus
 
         private bool m_SessionAccepted;
 
-        public ReceiveTransferStateUsb(ITransferSink sink, IPhysicalTransport physicalTransport, int answerTimeout = 5000) :
+        public ReceiveTransferStateUsb(ITransferSink sink, IPhysicalTransport physicalTransport, int answerTimeout = UsbReceiveTimeout) :
             base(sink, physicalTransport, answerTimeout) { }
 
         protected override TransferDirection Direction { get { return TransferDirection.Receive; } }

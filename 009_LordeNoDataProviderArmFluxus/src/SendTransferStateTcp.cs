@@ -23,7 +23,7 @@ namespace LordeNo.DataProvider.ArmFluxus
         public SendTransferStateTcp(
             ITransferSink sink,
             IAsynchronousPhysicalTransport physicalTransport,
-            int answerTimeout = 2000)
+            int answerTimeout = SendTimeout)
             : base(sink, physicalTransport, answerTimeout)
         {
             m_HeaderSent = false;

@@ -40,13 +40,12 @@ namespace LordeNo.DataProvider.ArmFluxus
                 byte sessionIdCurrent = s_NextSessionId;
                 s_NextSessionId += 1;
 
-                byte sessionIdReturn = sessionIdCurrent;
                 if (s_NextSessionId >= 16)
                 {
                     s_NextSessionId = 1;
                 }
 
-                return sessionIdReturn;
+                return sessionIdCurrent;
             }
         }
 
@@ -59,7 +58,7 @@ namespace LordeNo.DataProvider.ArmFluxus
         public SendTransferStateUsb(
             ITransferSink sink,
             IPhysicalTransport physicalTransport,
-            int answerTimeout = 2000,
+            int answerTimeout = SendTimeout,
             int maxPacketResendsTotal = MaxPacketResendsTotal,
             int maxSinglePacketResend = MaxSinglePacketResend) :
             base(sink, physicalTransport, answerTimeout)
