@@ -188,7 +188,7 @@ namespace LordeNo.DataSource.ArmFluxus
             int blobSize = (int)(m_SeriesHeader.MySize + m_SeriesHeader.CompleteSetupSize + m_ChunkDescriptionHeader.MySize
                 + m_ChunkDescriptionHeader.NumDescTabs * m_ChunkDescriptionHeader.DescTabSize
                 + Trigger.Length + m_Data.Length);
-            Header = new BlobHeader(BlobType.DATL, 32 + blobSize, blobSize, 1);
+            Header = new BlobHeader(BlobType.DATL, BlobHeader.DataOffset + blobSize, blobSize, 1);
         }
 
         public MeasuringSet GetData(bool isRestore)
@@ -460,8 +460,7 @@ namespace LordeNo.DataSource.ArmFluxus
                                         case ELoggerCol.MassNeg: // 78
                                         case ELoggerCol.HeatPos: // 79
                                         case ELoggerCol.HeatNeg: // 80
-                                            double value4Byte = (double)value;
-                                            dataWriter.Write(value4Byte);
+                                            dataWriter.Write(value);
                                             break;
                                         case ELoggerCol.ChannelInfoBits: // 89
                                             int int4Int = (int)value;
@@ -472,8 +471,8 @@ namespace LordeNo.DataSource.ArmFluxus
                                             dataWriter.Write(ushortCounter);
                                             break;
                                         default:
-                                            float float4Int = (float)value;
-                                            dataWriter.Write(float4Int);
+                                            float float4Byte = (float)value;
+                                            dataWriter.Write(float4Byte);
                                             break;
                                     }
                                 }

@@ -96,7 +96,7 @@ namespace LordeNo.DataSource.ArmFluxus
       // Size grows by 4096 per entry. For example, 3 entries give 68 + 12288 = 12356 bytes, of
       // which 12324 are used.
       var blobSize = 68 + 4096 * m_UserConcentrations.Length;
-      Header = new BlobHeader(Header.Type, blobSize, blobSize - 32, Header.Version);
+      Header = new BlobHeader(Header.Type, blobSize, blobSize - BlobHeader.DataOffset, Header.Version);
     }
 
     public Analytics[] GetData()
@@ -250,7 +250,7 @@ namespace LordeNo.DataSource.ArmFluxus
 
       // For example, 2 fluids give 68 + 4608 = 4676 bytes, of which 4644 are used.
       var blobSize = 68 + 2304 * m_UserFluids.Length;
-      Header = new BlobHeader(Header.Type, blobSize, blobSize - 32, Header.Version);
+      Header = new BlobHeader(Header.Type, blobSize, blobSize - BlobHeader.DataOffset, Header.Version);
 
       for (int i = 0, index = 0; i < fluids.Length; i++)
       {

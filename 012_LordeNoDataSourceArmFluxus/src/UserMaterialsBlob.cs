@@ -109,7 +109,7 @@ namespace LordeNo.DataSource.ArmFluxus
             // the 32 bytes before the data. For example, 3 records of size S give 68 + 3S total
             // and 36 + 3S used.
             int newBlobSize = 68 + ArmFlxConstants.MaterialNewSize * m_UserMaterials.Length;
-            Header = new BlobHeader(Header.Type, newBlobSize, newBlobSize - 32, Header.Version);
+            Header = new BlobHeader(Header.Type, newBlobSize, newBlobSize - BlobHeader.DataOffset, Header.Version);
         }
 
         /// <summary>
