@@ -68,10 +68,9 @@ namespace LordeNo.DataSource.Common
 
             foreach (Generated.CalculationChannel calculation in setup.CalculationChannels)
             {
-                Generated.CalculationChannel add = calculation;
                 // The lambda hands over the live list, so a calculation channel always sees
                 // physical channels added later by AddChannel.
-                var calcChan = new CalculationChannel(add, dataChangedHandler, () => m_PhysicalChannels);
+                var calcChan = new CalculationChannel(calculation, dataChangedHandler, () => m_PhysicalChannels);
                 m_CalculationChannels.Add(calcChan);
             }
 
@@ -180,9 +179,7 @@ namespace LordeNo.DataSource.Common
                     Array.Resize(ref Setup.CalculationChannels, noOfCalcChannels + 1);
                     Setup.CalculationChannels[noOfCalcChannels] = newEmptyCalculationChannel;
 
-                    Generated.CalculationChannel add = newEmptyCalculationChannel;
-                    DataChangedHandler test = m_DataChangedHandler;
-                    var calcChan = new CalculationChannel(add, test, () => m_PhysicalChannels);
+                    var calcChan = new CalculationChannel(newEmptyCalculationChannel, m_DataChangedHandler, () => m_PhysicalChannels);
                     m_CalculationChannels.Add(calcChan);
                     retChannel = calcChan;
                     break;
