@@ -179,11 +179,11 @@ namespace LordeNo.Logic
         {
             var loggerCol = series.LoggerColId;
             var channel = series.Channel.ChannelID;
-            var mmTaugeingJson = m_ConfigManager.CurrentConfiguration.GlobalConfig.QualitiesConfig;
+            var qualitiesConfig = m_ConfigManager.CurrentConfiguration.GlobalConfig.QualitiesConfig;
             // Every column except GAIN_DB2 is matched only by channel and column.
             if (loggerCol != ELoggerCol.GainDb)
             {
-                return mmTaugeingJson.Qualities.FirstOrDefault(
+                return qualitiesConfig.Qualities.FirstOrDefault(
                     oneElem => oneElem.Channel == channel && oneElem.PropertyLoggerColId == (uint)loggerCol);
             }
             List<string> pathDiffChannelSourceChannels;
@@ -234,7 +234,7 @@ namespace LordeNo.Logic
             {
                 qualityId = 1;
             }
-            var quality = mmTaugeingJson.Qualities.FirstOrDefault(
+            var quality = qualitiesConfig.Qualities.FirstOrDefault(
                     oneElem => oneElem.Channel == channel && 
                                oneElem.PropertyLoggerColId == (uint)loggerCol && 
                                oneElem.Id == qualityId);

@@ -813,8 +813,8 @@ namespace LordeNo.Logic
             var missingValue = difference.MissingValue;
             var compareId = missingValue.CompareId;
             ValueComparisonEntry entry;
-            var won = m_MissingValues.TryGetValue(compareId, out entry);
-            if (won)
+            var found = m_MissingValues.TryGetValue(compareId, out entry);
+            if (found)
             {
                 // A repeated report of the same missing value at the same MatchIndex is a no-op
                 // and returns false, so OnDifferencesChanged does not fire the event again.
@@ -839,8 +839,8 @@ namespace LordeNo.Logic
             var missingChildContainer = difference.MissingChildContainer;
             var compareId = missingChildContainer.CompareId;
             ContainerComparisonEntry entry;
-            var won = m_MissingChildContainers.TryGetValue(compareId, out entry);
-            if (won)
+            var found = m_MissingChildContainers.TryGetValue(compareId, out entry);
+            if (found)
             {
                 if (ReferenceEquals(entry.CompareSetContainers[difference.MatchIndex], missingChildContainer))
                 {
