@@ -205,7 +205,7 @@ namespace LordeNo.Logic
         private void InitializeSelectedFluid()
         {
             var fluidDefinitions = m_MeasurementPoint.LogicDefinitions.FluidDefinitions;
-            var category = (EMediumCategory) Descriptor.GetMediumCategory(m_FluidFacade.FluidDescriptor.Value);
+            var category = Descriptor.GetMediumCategory(m_FluidFacade.FluidDescriptor.Value);
 
             ILogicSelectableFluid selectableFluid = null;
 

@@ -152,7 +152,7 @@ namespace LordeNo.Logic
         /// </summary>
         private double GetInputMin()
         {
-            return m_ProcessInput.DevicePin.NominalEnd * (double)m_ProcessInput.ScalingInputFromPer.Value / 100;
+            return m_ProcessInput.DevicePin.NominalEnd * m_ProcessInput.ScalingInputFromPer.Value / 100;
         }
 
         /// <summary>
@@ -166,7 +166,7 @@ namespace LordeNo.Logic
 
         private double GetInputMax()
         {
-            return m_ProcessInput.DevicePin.NominalEnd * (double)m_ProcessInput.ScalingInputToPer.Value / 100;
+            return m_ProcessInput.DevicePin.NominalEnd * m_ProcessInput.ScalingInputToPer.Value / 100;
         }
 
         private void SetInputMax(double value)
@@ -176,7 +176,7 @@ namespace LordeNo.Logic
 
         private double GetInputError()
         {
-            return m_ProcessInput.DevicePin.NominalEnd * (double)m_ProcessInput.ScalingErrorValuePer.Value / 100;
+            return m_ProcessInput.DevicePin.NominalEnd * m_ProcessInput.ScalingErrorValuePer.Value / 100;
         }
 
         private void SetInputError(double value)

@@ -166,7 +166,7 @@ namespace LordeNo.Logic
         /// </summary>
         private double GetTriggerValue()
         {
-            double outputValue = (double)m_ProcessInput.TriggerValue.Value;
+            double outputValue = m_ProcessInput.TriggerValue.Value;
 
             if (m_CurrentVoltageInput != null)
             {
@@ -181,7 +181,7 @@ namespace LordeNo.Logic
 
         private double GetHysteresisValue()
         {
-            double outputValue = (double)m_ProcessInput.TriggerHysteresis.Value;
+            double outputValue = m_ProcessInput.TriggerHysteresis.Value;
 
             if (m_CurrentVoltageInput != null)
             {

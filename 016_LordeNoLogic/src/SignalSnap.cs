@@ -162,9 +162,8 @@ namespace LordeNo.Logic
         // 0.001 give 0.5, 0.501, 0.502. The value is added as a step, so it works as an interval
         // despite its name.
         double time = windowStart;
-        foreach(double temp in signal)
+        foreach(double val in signal)
         {
-          double val = (double) temp;
           // The raw value is multiplied by the snap scaling factor; for example raw 200 with
           // factor 0.01 gives 2.0.
           measurePoints.Add(new SignalSample(time, val * this.ScalingFactor)); 

@@ -41,29 +41,29 @@ namespace LordeNo.Logic.Report
 
             // Every value is read inside its lambda, so it is taken from the inputs at write time
             // and not when the sequence is built.
-            yield return CustomReportCellReplacement.CreateDoubleReplacement("OD", () => (double)inputValues.OuterDiameterInMeters);
-            yield return CustomReportCellReplacement.CreateDoubleReplacement("th_wall", () => (double)inputValues.WallThicknessInMeters);
-            yield return CustomReportCellReplacement.CreateDoubleReplacement("c_wall", () => (double)inputValues.WallSoundspeedInMetersPerSecond);
-            yield return CustomReportCellReplacement.CreateDoubleReplacement("c_fluid", () => (double)inputValues.FluidSoundspeedInMetersPerSecond);
-            yield return CustomReportCellReplacement.CreateDoubleReplacement("Viscosity_OP", () => (double)inputValues.KinematicViscosityInSquareMmPerSeconds);
-            yield return CustomReportCellReplacement.CreateDoubleReplacement("TemperatureFluid_OP", () => (double)inputValues.OpTemperatureInCelsius);
+            yield return CustomReportCellReplacement.CreateDoubleReplacement("OD", () => inputValues.OuterDiameterInMeters);
+            yield return CustomReportCellReplacement.CreateDoubleReplacement("th_wall", () => inputValues.WallThicknessInMeters);
+            yield return CustomReportCellReplacement.CreateDoubleReplacement("c_wall", () => inputValues.WallSoundspeedInMetersPerSecond);
+            yield return CustomReportCellReplacement.CreateDoubleReplacement("c_fluid", () => inputValues.FluidSoundspeedInMetersPerSecond);
+            yield return CustomReportCellReplacement.CreateDoubleReplacement("Viscosity_OP", () => inputValues.KinematicViscosityInSquareMmPerSeconds);
+            yield return CustomReportCellReplacement.CreateDoubleReplacement("TemperatureFluid_OP", () => inputValues.OpTemperatureInCelsius);
             // The velocity range comes from the report configuration and not from the measurement
             // inputs.
-            yield return CustomReportCellReplacement.CreateDoubleReplacement("V_min", () => (double)reportConfig.UncertaintyReportConfig.FlowVelocityMinMetersPerSecond);
-            yield return CustomReportCellReplacement.CreateDoubleReplacement("V_max", () => (double)reportConfig.UncertaintyReportConfig.FlowVelocityMaxMetersPerSecond);
-            yield return CustomReportCellReplacement.CreateDoubleReplacement("Kalpha_0", () => (double)inputValues.PathGeometryFactorInMetersPerSecond);
-            yield return CustomReportCellReplacement.CreateDoubleReplacement("c_transd", () => (double)inputValues.SoundspeedWedgeInMetersPerSecond);
-            yield return CustomReportCellReplacement.CreateDoubleReplacement("path_l_transd", () => (double)inputValues.PathLengthWedgeInMeters);
-            yield return CustomReportCellReplacement.CreateDoubleReplacement("freq_transd", () => (double)inputValues.TransducerFrequencyInHz);
-            yield return CustomReportCellReplacement.CreateDoubleReplacement("N_of_path", () => (double)inputValues.NumberOfSoundpaths);
-            yield return CustomReportCellReplacement.CreateDoubleReplacement("N_of_Chan", () => (double)inputValues.NumberOfChannels);
+            yield return CustomReportCellReplacement.CreateDoubleReplacement("V_min", () => reportConfig.UncertaintyReportConfig.FlowVelocityMinMetersPerSecond);
+            yield return CustomReportCellReplacement.CreateDoubleReplacement("V_max", () => reportConfig.UncertaintyReportConfig.FlowVelocityMaxMetersPerSecond);
+            yield return CustomReportCellReplacement.CreateDoubleReplacement("Kalpha_0", () => inputValues.PathGeometryFactorInMetersPerSecond);
+            yield return CustomReportCellReplacement.CreateDoubleReplacement("c_transd", () => inputValues.SoundspeedWedgeInMetersPerSecond);
+            yield return CustomReportCellReplacement.CreateDoubleReplacement("path_l_transd", () => inputValues.PathLengthWedgeInMeters);
+            yield return CustomReportCellReplacement.CreateDoubleReplacement("freq_transd", () => inputValues.TransducerFrequencyInHz);
+            yield return CustomReportCellReplacement.CreateDoubleReplacement("N_of_path", () => inputValues.NumberOfSoundpaths);
+            yield return CustomReportCellReplacement.CreateDoubleReplacement("N_of_Chan", () => inputValues.NumberOfChannels);
 
             // Lining cells are written only when lining is enabled; otherwise they keep whatever
             // the template holds.
             if (inputValues.LiningEnabled)
             {
-                yield return CustomReportCellReplacement.CreateDoubleReplacement("th_lining", () => (double)inputValues.LiningThicknessInMeters);
-                yield return CustomReportCellReplacement.CreateDoubleReplacement("c_lining", () => (double)inputValues.LiningSoundspeedInMetersPerSecond);
+                yield return CustomReportCellReplacement.CreateDoubleReplacement("th_lining", () => inputValues.LiningThicknessInMeters);
+                yield return CustomReportCellReplacement.CreateDoubleReplacement("c_lining", () => inputValues.LiningSoundspeedInMetersPerSecond);
             }
 
             yield return CustomReportCellReplacement.CreateStringReplacement("wallthickness_measurement", () => reportConfig.UncertaintyReportConfig.WallThicknessMeasurement);
