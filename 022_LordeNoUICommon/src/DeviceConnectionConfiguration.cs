@@ -49,7 +49,7 @@ namespace LordeNo.UI.Common
             ResetModbusSerialCommand = new RelayCommand(OnResetSeriell, Logic.ApplicationReportManager);
 
             ScanBluetoothDevicesCommand = new RelayCommand(OnScanBluetoothDevices, Logic.ApplicationReportManager);
-            PairSelectedDeviceCommand = new RelayCommand(OnPairSelectedDeviceSelectedDevice, Logic.ApplicationReportManager);
+            PairSelectedDeviceCommand = new RelayCommand(OnPairSelectedDevice, Logic.ApplicationReportManager);
 
             // Bluetooth problems are logged and otherwise ignored, so the screen still opens
             // without a working radio. A failure skips the BluetoothSupported notification.
@@ -211,7 +211,7 @@ namespace LordeNo.UI.Common
 		/// Pairing runs on a worker thread. The port rescan follows right after, so the new virtual
 		/// port can be selected. It requires V25_BluetoothDevice to be set.
 		/// </summary>
-		private async void OnPairSelectedDeviceSelectedDevice()
+		private async void OnPairSelectedDevice()
 	    {
 			if (V25_BluetoothDevice == null)
 				return;

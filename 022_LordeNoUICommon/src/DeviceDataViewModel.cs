@@ -543,11 +543,11 @@ namespace LordeNo.UI.Common
         private bool HandleChanges(Action actionToBePerformedBeforeSaving)
         {
             string msg;
-            var currentSetupIsChanged = IsModified;
+            var deviceDataIsChanged = IsModified;
             // Setup edits are tracked on the logic setup itself and may exist while
             // DeviceData.Changed is false, so both flags are checked.
             var activeSetupIsChanged = DeviceData.CurrentSetup != null && DeviceData.CurrentSetup.LogicSetup.IsChanged;
-            if (currentSetupIsChanged || activeSetupIsChanged)
+            if (deviceDataIsChanged || activeSetupIsChanged)
             {
                 var isFile = m_Connection.Model.ConnectionKind == EConnectionKind.None;
                 msg = isFile

@@ -269,10 +269,10 @@ namespace LordeNo.UI.Common
             // The spans overlap when their union is shorter than the sum of their lengths; for
             // 0–10 and 5–20 the union is 20 and the sum is 25, so they overlap. Spans that only
             // touch do not count as overlapping.
-            long maxStart = Math.Min(x.Min.Ticks, y.StartDate.Ticks);
-            long minEnd = Math.Max(x.Max.Ticks, y.EndDate.Ticks);
+            long minStart = Math.Min(x.Min.Ticks, y.StartDate.Ticks);
+            long maxEnd = Math.Max(x.Max.Ticks, y.EndDate.Ticks);
             long maxDuration = (x.Max.Ticks - x.Min.Ticks) + (y.EndDate.Ticks - y.StartDate.Ticks);
-            return (minEnd - maxStart) < maxDuration;
+            return (maxEnd - minStart) < maxDuration;
         }
 
         private void AddInnerGap(DataSetGapSpan timeSpan)

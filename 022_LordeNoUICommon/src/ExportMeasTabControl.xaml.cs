@@ -118,10 +118,10 @@ namespace LordeNo.UI.Common
         control.DataContext = viewModel.ActiveDeviceData;
         control.SeriesNameFontSize = viewModel.ExportSettings.FontSize;
 
-        var bmp = control.OverviewSciChart;
-        bmp.Width = width;
-        bmp.Height = height;
-        bmp.ExportToBitmapSource();
+        var sciChart = control.OverviewSciChart;
+        sciChart.Width = width;
+        sciChart.Height = height;
+        sciChart.ExportToBitmapSource();
 
         // Force the layout
         control.Measure(new Size(double.PositiveInfinity, double.PositiveInfinity));
@@ -133,8 +133,8 @@ namespace LordeNo.UI.Common
         var renderBitmap = new RenderTargetBitmap((int)(width + 0.5), (int)(height + 0.5), 96, 96, PixelFormats.Default);
         renderBitmap.Render(control);
 
-        bmp.Unload();
-        bmp.DataContext = null;
+        sciChart.Unload();
+        sciChart.DataContext = null;
 
         // Any style other than Top goes to the bottom slot.
         if (viewModel.OverviewStyle == EMeasurementExportOverview.Top)

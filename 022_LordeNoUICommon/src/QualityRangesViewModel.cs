@@ -17,18 +17,18 @@ namespace LordeNo.UI.Common
 			this.GreenRanges = new ObservableCollection<QualityRangeViewModel>();
 			this.YellowRanges = new ObservableCollection<QualityRangeViewModel>();
 
-			foreach (IQualityRange rangeViewModel in ranges)
+			foreach (IQualityRange range in ranges)
 			{
-				switch (rangeViewModel.Type)
+				switch (range.Type)
 				{
 					case EQualityRangeType.Green:
-						this.GreenRanges.Add(new QualityRangeViewModel(rangeViewModel));
+						this.GreenRanges.Add(new QualityRangeViewModel(range));
 						break;
 					case EQualityRangeType.Yellow:
-						this.YellowRanges.Add(new QualityRangeViewModel(rangeViewModel));
+						this.YellowRanges.Add(new QualityRangeViewModel(range));
 						break;
 					case EQualityRangeType.Red:
-						this.RedRanges.Add(new QualityRangeViewModel(rangeViewModel));
+						this.RedRanges.Add(new QualityRangeViewModel(range));
 						break;
 					// Ranges of any other type are dropped.
 					default:

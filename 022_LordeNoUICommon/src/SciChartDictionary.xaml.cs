@@ -143,11 +143,11 @@ namespace LordeNo.UI.Common {
 
         public DiagnosticsLabelInfo( string seriesName, DateTime startTime, DateTime endTime, bool isActiveDataSet )
             : base() {
-            var startTimeGeocodingString = Localizator.GetLocalizedDateTime(EDateTimeFormat.YearMonthDay, startTime);
-            var endTimeGeocodingString = Localizator.GetLocalizedDateTime(EDateTimeFormat.YearMonthDay, endTime);
+            var startTimeString = Localizator.GetLocalizedDateTime(EDateTimeFormat.YearMonthDay, startTime);
+            var endTimeString = Localizator.GetLocalizedDateTime(EDateTimeFormat.YearMonthDay, endTime);
             // The label has three lines: the series name, then the start date, then the end date,
             // both formatted as year-month-day for the current locale.
-            this.Text = string.Format("{0}{1}{2}{3}{4}", seriesName, Environment.NewLine, startTimeGeocodingString, Environment.NewLine, endTimeGeocodingString);
+            this.Text = string.Format("{0}{1}{2}{3}{4}", seriesName, Environment.NewLine, startTimeString, Environment.NewLine, endTimeString);
             IsActiveDataSet = isActiveDataSet;
         }
     }

@@ -131,13 +131,13 @@ namespace LordeNo.UI.Common
         /// <summary>
         /// Does nothing for null or for a data set that is not among the grid's items.
         /// </summary>
-        private void ScrollToActive(SelectableDataSetViewModel SelectedDataSet)
+        private void ScrollToActive(SelectableDataSetViewModel dataSet)
         {
-            if (SelectedDataSet == null)
+            if (dataSet == null)
             {
                 return;
             }
-            int index = DataSetsGrid.Items.IndexOf(SelectedDataSet);
+            int index = DataSetsGrid.Items.IndexOf(dataSet);
             if (index < 0)
             {
                 return;

@@ -123,42 +123,42 @@ namespace LordeNo.UI.DataSource
         return Visibility.Collapsed;
       }
 
-      EConnectionKind als = (EConnectionKind )value;
+      EConnectionKind connectionKind = (EConnectionKind )value;
       string wantedConnectionKind = (string )parameter;
 
       // Parameter names are matched exactly and case-sensitively against the literals below, so a
       // typo in the binding silently hides the control.
       switch (wantedConnectionKind) {
         case "File":
-          return als == EConnectionKind.None ? Visibility.Visible : Visibility.Collapsed;
+          return connectionKind == EConnectionKind.None ? Visibility.Visible : Visibility.Collapsed;
         case "Device":
           // Every kind other than the file source (None) counts as a device.
-          return als != EConnectionKind.None ? Visibility.Visible : Visibility.Collapsed;
+          return connectionKind != EConnectionKind.None ? Visibility.Visible : Visibility.Collapsed;
         case "Modbus":
-          if (als == EConnectionKind.Modbus_COM || als == EConnectionKind.Modbus_TCP) {
+          if (connectionKind == EConnectionKind.Modbus_COM || connectionKind == EConnectionKind.Modbus_TCP) {
             return Visibility.Visible;
           }
           return Visibility.Collapsed;
         case "USB":
-          return als == EConnectionKind.ARM_USB ? Visibility.Visible : Visibility.Collapsed;
+          return connectionKind == EConnectionKind.ARM_USB ? Visibility.Visible : Visibility.Collapsed;
         case "NotUSB":
-          return als != EConnectionKind.ARM_USB ? Visibility.Visible : Visibility.Collapsed;
+          return connectionKind != EConnectionKind.ARM_USB ? Visibility.Visible : Visibility.Collapsed;
         case "V25_COM":
-          return als == EConnectionKind.V25_COM ? Visibility.Visible : Visibility.Collapsed;
+          return connectionKind == EConnectionKind.V25_COM ? Visibility.Visible : Visibility.Collapsed;
         case "V25_Bluetooth":
-          return als == EConnectionKind.V25_Bluetooth ? Visibility.Visible : Visibility.Collapsed;
+          return connectionKind == EConnectionKind.V25_Bluetooth ? Visibility.Visible : Visibility.Collapsed;
         case "V25_TCP":
-          return als == EConnectionKind.V25_TCP ? Visibility.Visible : Visibility.Collapsed;
+          return connectionKind == EConnectionKind.V25_TCP ? Visibility.Visible : Visibility.Collapsed;
         case "Modbus_COM":
-          return als == EConnectionKind.Modbus_COM ? Visibility.Visible : Visibility.Collapsed;
+          return connectionKind == EConnectionKind.Modbus_COM ? Visibility.Visible : Visibility.Collapsed;
         case "Modbus_TCP":
-          return als == EConnectionKind.Modbus_TCP ? Visibility.Visible : Visibility.Collapsed;
+          return connectionKind == EConnectionKind.Modbus_TCP ? Visibility.Visible : Visibility.Collapsed;
         case "Arm_TCP":
-          return als == EConnectionKind.ARM_TCP ? Visibility.Visible : Visibility.Collapsed;
+          return connectionKind == EConnectionKind.ARM_TCP ? Visibility.Visible : Visibility.Collapsed;
         // Only the Modbus kinds, ARM_USB and ARM_TCP have monitoring settings; the COM, Bluetooth
         // and TCP V25 kinds do not.
         case "HasMonitoringSettings":
-          if (als == EConnectionKind.Modbus_COM || als == EConnectionKind.Modbus_TCP || als == EConnectionKind.ARM_USB || als == EConnectionKind.ARM_TCP) {
+          if (connectionKind == EConnectionKind.Modbus_COM || connectionKind == EConnectionKind.Modbus_TCP || connectionKind == EConnectionKind.ARM_USB || connectionKind == EConnectionKind.ARM_TCP) {
             return Visibility.Visible;
           }
           return Visibility.Collapsed;

@@ -128,17 +128,17 @@ namespace LordeNo.UI.DataView
 				// not of the range.
 				var row = new GridRowViewModel(realIndex + 1, gapType, printDate);
 
-				foreach (var worker in m_MeasurementSeries)
+				foreach (var series in m_MeasurementSeries)
 				{
-					IXyDataSeries<DateTime, float> oneDataSeries = worker.DataSeries;
+					IXyDataSeries<DateTime, float> oneDataSeries = series.DataSeries;
 					IList<float> yValueArray = oneDataSeries.YValues;
-					IList<ELogValueState> measuringStateArray = worker.MeasuringStates;
+					IList<ELogValueState> measuringStateArray = series.MeasuringStates;
 					// Indexes other series by the first series' position without a bounds check.
 					ELogValueState measuringState = measuringStateArray[realIndex];
 					float value = yValueArray[realIndex];
-					var stringValue = GetValueString(value, measuringState, worker, false);
-					var longStringValue = GetValueString(value, measuringState, worker, true);
-					row.AddCol(stringValue, longStringValue, measuringState, worker.SeriesModel.LoggerColId, worker.SeriesModel.GPP);
+					var stringValue = GetValueString(value, measuringState, series, false);
+					var longStringValue = GetValueString(value, measuringState, series, true);
+					row.AddCol(stringValue, longStringValue, measuringState, series.SeriesModel.LoggerColId, series.SeriesModel.GPP);
 				}
 
 				result.Add(row);

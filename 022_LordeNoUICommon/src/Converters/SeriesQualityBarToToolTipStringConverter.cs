@@ -46,7 +46,7 @@ namespace LordeNo.UI.Common.Converters
             // Green starting below red means low values are good. Example: green 0–40, red 60–100
             // gives "red > 60" and "green < 40".
             bool greenFine = (greenRange.LowerLimit < redRange.LowerLimit);
-            var gpuUnit = Localizator.GetGPPUnit(sVm.Unit);
+            var gppUnit = Localizator.GetGPPUnit(sVm.Unit);
 
             if (greenFine)
             {
@@ -54,11 +54,11 @@ namespace LordeNo.UI.Common.Converters
                                      GetText("DiagnosticsViewTableQualityToolTipLimit"),
                                      GetText("DiagnosticsViewTableQualityToolTipLimitRed"),
                                      (int)redRange.LowerLimit,
-                                     gpuUnit,
+                                     gppUnit,
                                      GetText("DiagnosticsViewTableQualityToolTipLimit"),
                                      GetText("DiagnosticsViewTableQualityToolTipLimitGreen"),
                                      (int)greenRange.UpperLimit,
-                                     gpuUnit,
+                                     gppUnit,
                                  GetText("DiagnosticsViewTableQualityToolTipGoodIfLow"),
                                  GetText("DiagnosticsViewTableQualityToolTipYes"));
             }
@@ -69,11 +69,11 @@ namespace LordeNo.UI.Common.Converters
                                  GetText("DiagnosticsViewTableQualityToolTipLimit"),
                                  GetText("DiagnosticsViewTableQualityToolTipLimitRed"),
                                  (int)redRange.UpperLimit,
-                                 gpuUnit,
+                                 gppUnit,
                                  GetText("DiagnosticsViewTableQualityToolTipLimit"),
                                  GetText("DiagnosticsViewTableQualityToolTipLimitGreen"),
                                  (int)greenRange.LowerLimit,
-                                 gpuUnit,
+                                 gppUnit,
                                  GetText("DiagnosticsViewTableQualityToolTipGoodIfLow"),
                                  GetText("DiagnosticsViewTableQualityToolTipNo"));
         }
