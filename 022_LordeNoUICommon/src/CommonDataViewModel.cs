@@ -87,7 +87,7 @@ namespace LordeNo.UI.Common
             Logic.ConnectionRemoved += new EventHandler<LogicConnectionEventArgs>(ConnectionRemoved);
 
             VirtualConnection = new VirtualConnectionViewModel(Logic.VirtualConnection);
-            Connections.Add((ConnectionViewModel)VirtualConnection);
+            Connections.Add(VirtualConnection);
             // The virtual connection is already in the list, so it is skipped here to avoid a
             // duplicate.
             foreach (ILogicConnection connectionModel in Logic.Connections)
@@ -104,21 +104,21 @@ namespace LordeNo.UI.Common
         {
             if (RequestOpenDialog == null)
                 return;
-            RequestOpenDialog((object)this, new RequestOpenDialogEventArgs(dialogModel));
+            RequestOpenDialog(this, new RequestOpenDialogEventArgs(dialogModel));
         }
 
         public void UpdateWindowTitle(string newTitle)
         {
             if (RequestUpdateWindowTitle == null)
                 return;
-            RequestUpdateWindowTitle((object)this, new RequestUpdateWindowTitleArgs(newTitle));
+            RequestUpdateWindowTitle(this, new RequestUpdateWindowTitleArgs(newTitle));
         }
 
         public void ShowSnap(SignalSnapLinkViewModel snapLink)
         {
             if (RequestShowSnap == null)
                 return;
-            RequestShowSnap((object)this, new RequestSnapVisibilityEventArgs(snapLink));
+            RequestShowSnap(this, new RequestSnapVisibilityEventArgs(snapLink));
         }
 
         public void UpdateOverview()
@@ -144,7 +144,7 @@ namespace LordeNo.UI.Common
             {
                 if (!File.Exists(file))
                 {
-                    CommonDataViewModel.s_Log.LogWarning(string.Format("OpenFiles - {0} does not exist", (object)file));
+                    CommonDataViewModel.s_Log.LogWarning(string.Format("OpenFiles - {0} does not exist", file));
                 }
                 else
                 {
@@ -179,23 +179,23 @@ namespace LordeNo.UI.Common
         /// </summary>
         private void ConnectionActivated(object sender, LogicConnectionEventArgs args)
         {
-            this.Invoke((Delegate)((System.Action)(() =>
+            this.Invoke((System.Action)(() =>
             {
                 ConnectionViewModel connection = Connections.FirstOrDefault(c => c.Model == args.Connection);
                 if (this.ActiveConnection == connection)
                     return;
                 this.SetConnection(connection);
-            })), DispatcherPriority.Normal);
+            }), DispatcherPriority.Normal);
         }
 
         private void ConnectionAdded(object sender, LogicConnectionEventArgs args)
         {
-            this.Invoke((Delegate)((System.Action)(() => this.AddConnection(args.Connection))), DispatcherPriority.Normal);
+            this.Invoke((System.Action)(() => this.AddConnection(args.Connection)), DispatcherPriority.Normal);
         }
 
         private void ConnectionRemoved(object sender, LogicConnectionEventArgs args)
         {
-            this.Invoke((Delegate)((System.Action)(() => this.RemoveConnection(args.Connection))), DispatcherPriority.Normal);
+            this.Invoke((System.Action)(() => this.RemoveConnection(args.Connection)), DispatcherPriority.Normal);
         }
 
         private void Connection_CloseRequested(object sender, EventArgs e)
@@ -351,7 +351,7 @@ namespace LordeNo.UI.Common
             }
 
             m_ActiveConnection = newConnection;
-            OnPropertyChanged<ConnectionViewModel>((Expression<Func<ConnectionViewModel>>)(() => this.ActiveConnection));
+            OnPropertyChanged(() => this.ActiveConnection);
             if (this.ActiveConnection == null)
                 return;
 
@@ -359,7 +359,7 @@ namespace LordeNo.UI.Common
             UpdateOverview();
             if (this.ActiveConnectionChanged == null)
                 return;
-            this.ActiveConnectionChanged((object)this, new ConnectionEventArgs(this.ActiveConnection));
+            this.ActiveConnectionChanged(this, new ConnectionEventArgs(this.ActiveConnection));
         }
     }
 }

@@ -29,8 +29,7 @@ namespace LordeNo.UI.Common
 
         public BitmapSource GetBitmapSource(double scaling)
         {
-            BitmapSource source = ExportToBitmap(scaling);
-            return source;
+            return ExportToBitmap(scaling);
         }
 
         public byte[] GetBitmap(double scaling)

@@ -89,8 +89,7 @@ namespace LordeNo.UI.Common
         public byte[] GetBitmapBytes(int width, int height)
         {
             var exportChartControl = new ExportChartControl(this);
-            var bytes = exportChartControl.GetBitmap(width, height);
-            return bytes;
+            return exportChartControl.GetBitmap(width, height);
         }
     }
 

@@ -63,14 +63,13 @@ namespace LordeNo.UI.Common
             // measured height of 100 gives a 500-pixel chart. heightInPixel must exceed the
             // measured height, because WPF rejects a negative Height.
             exportSurface.Height = heightInPixel - DesiredSize.Height;
-            SurfaceDiagnosticWrapper surface = exportSurface;
 
-            BitmapSource source = surface.ExportToBitmapSource();
+            BitmapSource source = exportSurface.ExportToBitmapSource();
             SciChartImage.Source = source;
             // Unloads the temporary surface and drops its DataContext so it stops referencing the
             // diagram.
-            surface.Unload();
-            surface.DataContext = null;
+            exportSurface.Unload();
+            exportSurface.DataContext = null;
             return ExportHelper.GetBitmapFromUIElement(this);
         }
     }

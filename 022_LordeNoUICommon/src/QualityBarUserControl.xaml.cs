@@ -197,7 +197,7 @@ namespace LordeNo.UI.Common
         // falls in 0–10, not 10–30. If no range matches, brush stays Green and index stays 0.
         if (currentValueQuantified <= upperLimit && currentValueQuantified > sumOld)
         {
-          switch ((EQualityRangeType)item.QualityType)
+          switch (item.QualityType)
           {
             case EQualityRangeType.Green:
               brush = Brushes.DarkGreen;

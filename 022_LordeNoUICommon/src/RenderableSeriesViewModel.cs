@@ -149,8 +149,7 @@ namespace LordeNo.UI.Common
       get
       {
         // A new array on each read, listing every symbol including None.
-        EDiagramSymbols[] values = (EDiagramSymbols[])System.Enum.GetValues(typeof(EDiagramSymbols));
-        return values;
+        return (EDiagramSymbols[])System.Enum.GetValues(typeof(EDiagramSymbols));
       }
     }
 

@@ -23,8 +23,7 @@ namespace LordeNo.UI.Common
 
         public BitmapSource GetBitmapSource(double scaling)
         {
-            var bmp = ExportToBitmap(scaling);
-            return bmp;
+            return ExportToBitmap(scaling);
         }
 
         private BitmapSource ExportToBitmap(double scaling)

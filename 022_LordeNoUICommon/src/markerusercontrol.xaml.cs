@@ -133,8 +133,7 @@ namespace LordeNo.UI.Common
             TriangleBox.Visibility = Visibility.Hidden;
             TriangleBoxUnfilled.Visibility = Visibility.Hidden;
 
-            EDiagramSymbols val = symbol;
-            switch (val)
+            switch (symbol)
             {
                 case EDiagramSymbols.Square:
                     Square.Visibility = Visibility.Visible;

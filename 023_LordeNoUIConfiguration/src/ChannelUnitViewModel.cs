@@ -266,9 +266,7 @@ namespace LordeNo.UI.Configuration
             }
 
             var logic = ActiveDataSet.DataSet.LogicSetup;
-            // The physical property is cast through int to convert between the two enum types by
-            // numeric value.
-            var unit = logic.UnitSelector.GetUnit((GPP)(int)config.GlobalPhysicalProperty, channelId);
+            var unit = logic.UnitSelector.GetUnit((GPP)config.GlobalPhysicalProperty, channelId);
             if (unit == null || unit.GPP == GPP.Undef)
             {
                 return "--";

@@ -96,8 +96,7 @@ namespace LordeNo.UI.Common.Converters
                         default:
                             // The last argument marks the time as falling inside a special-data
                             // span, presumably for styling in the localizer.
-                            string resultStr = Localizator.GetLocalizedDateTime(EDateTimeFormat.StandardDateTime, inspectionTimeDirectlyFromSciChart, usedTimeSpan != null);
-                            return resultStr;
+                            return Localizator.GetLocalizedDateTime(EDateTimeFormat.StandardDateTime, inspectionTimeDirectlyFromSciChart, usedTimeSpan != null);
                     }
                 }
             }

@@ -68,8 +68,7 @@ namespace LordeNo.UI.Common.Converters
             }
 
             var unit = vm.Unit;
-            var formattedValue = NumericFormattingHelper.GetFormattedValue(yDataSeries.Value, unit.DecimalPlaces, Localizator.GetGPPUnit(unit), false);
-            return formattedValue;
+            return NumericFormattingHelper.GetFormattedValue(yDataSeries.Value, unit.DecimalPlaces, Localizator.GetGPPUnit(unit), false);
         }
 
         public object[] ConvertBack(object value, Type[] targetTypes, object parameter, CultureInfo culture)
