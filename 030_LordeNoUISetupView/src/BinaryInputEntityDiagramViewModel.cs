@@ -14,7 +14,7 @@ namespace LordeNo.UI.SetupView
     {
         private readonly ILogicBinaryInput m_Input;
 
-        public BinaryInputEntityDiagramViewModel(ILogicBinaryInput input, IEditStateValueProvider valueProvider, IEnumerable<ILogicInputLinkage> mLinkages) : base(input, valueProvider, mLinkages)
+        public BinaryInputEntityDiagramViewModel(ILogicBinaryInput input, IEditStateValueProvider valueProvider, IEnumerable<ILogicInputLinkage> linkages) : base(input, valueProvider, linkages)
         {
             m_Input = input;
             // The lower text depends on NegateInput, so a change must refresh it.

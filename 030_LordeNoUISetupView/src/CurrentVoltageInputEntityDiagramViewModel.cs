@@ -11,7 +11,7 @@ namespace LordeNo.UI.SetupView
         private readonly ILogicCurrentVoltageInput m_Input;
 
         public CurrentVoltageInputEntityDiagramViewModel(ILogicCurrentVoltageInput input, IEditStateValueProvider valueProvider, 
-            IEnumerable<ILogicInputLinkage> mLinkages) : base(input, valueProvider, mLinkages)
+            IEnumerable<ILogicInputLinkage> linkages) : base(input, valueProvider, linkages)
         {
             m_Input = input;
             // The lower text shows the measure, so it must refresh when the measure changes;

@@ -114,7 +114,7 @@ namespace LordeNo.UI.SetupView
 
             // Calculation tabs receive the count of real physical channels, which is the same for
             // every tab.
-            var lastPhysicalChannelIndex = m_Setup.RealPhysicalChannelsCount;
+            var realPhysicalChannelsCount = m_Setup.RealPhysicalChannelsCount;
             foreach (var logicCalculationChannel in m_MeasurementTask.CalculationChannels)
             {
                 // This name list is the same for every channel but is rebuilt on each pass. It
@@ -131,7 +131,7 @@ namespace LordeNo.UI.SetupView
                 var calculationTab = new CalculationChannelTabViewModel(m_MeasurementTask,
                     logicCalculationChannel,
                     measurementPointsNames,
-                    lastPhysicalChannelIndex,
+                    realPhysicalChannelsCount,
                     processInputs,
                     calculationChannelAlarms,
                     deviceDescription);
@@ -899,16 +899,16 @@ namespace LordeNo.UI.SetupView
             m_CalculationChannelsData.Clear();
 
             // The copy is made in the task's own order and is not sorted.
-            var sortedChannels = new List<ILogicCalculationChannel>();
+            var calculationChannels = new List<ILogicCalculationChannel>();
 
             foreach (var channel in m_MeasurementTask.CalculationChannels)
             {
-                sortedChannels.Add(channel);
+                calculationChannels.Add(channel);
             }
 
             var calculationChannelCounter = 0;
 
-            foreach (var logicCalculationChannel in sortedChannels)
+            foreach (var logicCalculationChannel in calculationChannels)
             {
                 var calculationChannelData = new CalculationChannelData(logicCalculationChannel, calculationChannelCounter);
                 m_CalculationChannelsData.Add(calculationChannelData);

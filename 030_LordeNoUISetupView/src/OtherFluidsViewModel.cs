@@ -20,14 +20,14 @@ namespace LordeNo.UI.SetupView
 	{
 		private readonly IEnumerable<ILogicOtherFluid> m_OtherFluids;
 		private readonly ILogicUserFluids m_UserFluids;
-		private readonly bool _mIsSetupReadOnly;
+		private readonly bool m_IsSetupReadOnly;
 	    private readonly string m_DeviceSerialNumber;
 		private int m_SelectedUserFluidIndex;
 
         public OtherFluidsViewModel(IFluidDefinitions fluidDefinitions, bool isSetupReadOnly, string deviceSerialNumber)
 			:base(string.Empty)
 		{
-			_mIsSetupReadOnly = isSetupReadOnly;
+			m_IsSetupReadOnly = isSetupReadOnly;
 		    m_DeviceSerialNumber = deviceSerialNumber;
 			m_UserFluids = fluidDefinitions.UserFluids;
 			m_OtherFluids = fluidDefinitions.OtherFluids;
@@ -82,7 +82,7 @@ namespace LordeNo.UI.SetupView
 		{
 			get
 			{
-				return !_mIsSetupReadOnly;
+				return !m_IsSetupReadOnly;
 			}
 		}
 
@@ -90,7 +90,7 @@ namespace LordeNo.UI.SetupView
 		{
 			get
 			{
-				if (_mIsSetupReadOnly)
+				if (m_IsSetupReadOnly)
 				{
 					return false;
 				}
@@ -103,7 +103,7 @@ namespace LordeNo.UI.SetupView
 		{
 			get
 			{
-				if (_mIsSetupReadOnly)
+				if (m_IsSetupReadOnly)
 				{
 					return false;
 				}
@@ -125,7 +125,7 @@ namespace LordeNo.UI.SetupView
         {
             get
             {
-                if (_mIsSetupReadOnly)
+                if (m_IsSetupReadOnly)
                 {
                     return false;
                 }

@@ -19,7 +19,7 @@ namespace LordeNo.UI.SetupView
         readonly ILogicMeasurementTasks m_Tasks;
         readonly ILogicUserMaterials m_UserMaterials;
         readonly IEnumerable<ILogicOtherMaterial> m_OtherMaterials;
-        readonly bool _mIsSetupReadOnly;
+        readonly bool m_IsSetupReadOnly;
         int m_SelectedUserMaterialIndex;
 
         public OtherMaterialsViewModel(
@@ -28,7 +28,7 @@ namespace LordeNo.UI.SetupView
             bool isSetupReadOnly)
             : base(String.Empty)
         {
-            _mIsSetupReadOnly = isSetupReadOnly;
+            m_IsSetupReadOnly = isSetupReadOnly;
 
             m_Tasks = measurementTasks;
             m_UserMaterials = materialDefinitions.UserMaterials;
@@ -111,7 +111,7 @@ namespace LordeNo.UI.SetupView
         {
             get
             {
-                if (_mIsSetupReadOnly)
+                if (m_IsSetupReadOnly)
                 {
                     return false;
                 }
@@ -124,7 +124,7 @@ namespace LordeNo.UI.SetupView
         {
             get
             {
-                if (_mIsSetupReadOnly)
+                if (m_IsSetupReadOnly)
                 {
                     return false;
                 }
@@ -139,7 +139,7 @@ namespace LordeNo.UI.SetupView
         {
             get
             {
-                if (_mIsSetupReadOnly)
+                if (m_IsSetupReadOnly)
                 {
                     return false;
                 }

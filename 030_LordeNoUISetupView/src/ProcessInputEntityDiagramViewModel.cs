@@ -16,10 +16,10 @@ namespace LordeNo.UI.SetupView
         /// <summary>
         /// The linkages decide whether this input counts as in use.
         /// </summary>
-        protected ProcessInputEntityDiagramViewModel(ILogicProcessInput input, IEditStateValueProvider valueProvider, IEnumerable<ILogicInputLinkage> mLinkages) : base (input.Name, input.IsActive, input.Terminals, valueProvider)
+        protected ProcessInputEntityDiagramViewModel(ILogicProcessInput input, IEditStateValueProvider valueProvider, IEnumerable<ILogicInputLinkage> linkages) : base (input.Name, input.IsActive, input.Terminals, valueProvider)
         {
             m_Input = input;
-            m_Linkages = mLinkages;
+            m_Linkages = linkages;
         }
 
         public override bool IsActive

@@ -11,7 +11,7 @@ namespace LordeNo.UI.SetupView
         private readonly ILogicTemperatureInput m_Input;
 
         public TemperatureInputEntityDiagramViewModel(ILogicTemperatureInput input, IEditStateValueProvider valueProvider, 
-            IEnumerable<ILogicInputLinkage> mLinkages) : base(input, valueProvider, mLinkages)
+            IEnumerable<ILogicInputLinkage> linkages) : base(input, valueProvider, linkages)
         {
             m_Input = input;
             // The lower text shows the sensor type, so a type change must refresh it; Unsubscribe

@@ -110,8 +110,8 @@ namespace LordeNo.UI.SetupView
 
                 // The location suffix is added only for GrossHeatRateWithUncertainty. Every other
                 // primary result keeps the plain name.
-                var isMeasureResultLessOrEqualToHeliumCalorimetry = EPrimaryResultId.Energy == m_PrimaryMeasureResult.Value;
-                if (!isMeasureResultLessOrEqualToHeliumCalorimetry)
+                var isEnergyMeasureResult = EPrimaryResultId.Energy == m_PrimaryMeasureResult.Value;
+                if (!isEnergyMeasureResult)
                     return m_Value.LocalizedName;
 
                 var value = m_TransducerLocation.Value;
