@@ -475,14 +475,14 @@ namespace LordeNo.UI.MeasurementView
     /// </summary>
     IEnumerable<DiagramEntryViewModel> GetSelectedEntries()
     {
-      IEnumerable<DiagramEntryViewModel> entriesToClear =
+      IEnumerable<DiagramEntryViewModel> selectedEntries =
           DiagramConfig.Entries.Where(oneElem => oneElem.IsSelected);
 
-      if (!entriesToClear.Any())
+      if (!selectedEntries.Any())
       {
-        entriesToClear = DiagramConfig.Entries;
+        selectedEntries = DiagramConfig.Entries;
       }
-      return entriesToClear;
+      return selectedEntries;
     }
 
     /// <summary>

@@ -439,7 +439,7 @@ namespace LordeNo.UI.MeasurementView
         m_TriggerUpdateTimer.Dispose(); 
       }
 
-      m_TriggerUpdateTimer = new Timer(TriggerUpdate_TimerCallback, null, 300, -1);
+      m_TriggerUpdateTimer = new Timer(TriggerUpdate_TimerCallback, null, 300, Timeout.Infinite);
       // Marks the table stale until the timer callback has recomputed it.
       StatisticsTable.IsStatisticValid = false;
     }
@@ -529,8 +529,8 @@ namespace LordeNo.UI.MeasurementView
     private void Diagram_RequestMove(object sender, MoveEventArgs e)
     {
       var diagramConfig = sender as DiagramConfigMeasurementViewModel;
-      var removedDiagram = Diagrams.FirstOrDefault(oneElem => oneElem.DiagramConfig == diagramConfig);
-      var oldPosition = Diagrams.IndexOf(removedDiagram);
+      var movedDiagram = Diagrams.FirstOrDefault(oneElem => oneElem.DiagramConfig == diagramConfig);
+      var oldPosition = Diagrams.IndexOf(movedDiagram);
 
       if (e.MoveDown == true)
       {

@@ -59,7 +59,7 @@ namespace LordeNo.UI.Report
         /// data set's primary measure, or 0 without one.
         /// </summary>
         public CompareDiagnosticsDiagram(IDiagnosticReportDiagram config)
-            : base(config.Rows, (ELoggerCol)(int)config.ColId)
+            : base(config.Rows, (ELoggerCol)config.ColId)
         {
             ShowTable = config.ShowTable;
             ShowDiagram = config.ShowDiagram;

@@ -126,9 +126,9 @@ namespace LordeNo.UI.Report
       pntsXY.Append(xValues, yValues);
       viewModel.Add(pntsXY);
 
-      SimpleChartControl bubbleChartEx = new SimpleChartControl(viewModel);
-      byte[] result = bubbleChartEx.GetBitmap(256, 256);
-      bubbleChartEx.DataContext = null;
+      SimpleChartControl chartControl = new SimpleChartControl(viewModel);
+      byte[] result = chartControl.GetBitmap(256, 256);
+      chartControl.DataContext = null;
       
       return result;
     }

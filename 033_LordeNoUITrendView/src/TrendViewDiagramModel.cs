@@ -94,7 +94,7 @@ namespace LordeNo.UI.TrendView
             {
                 IDiagramSeriesConfig serie = config.AddNewSerie();
                 serie.Channel = oneElem.Channel.ChannelId;
-                serie.PropertyLoggerColId = (uint)(int)oneElem.Property.MeasurementProperty;
+                serie.PropertyLoggerColId = (uint)oneElem.Property.MeasurementProperty;
                 // Every series is written with axis "0".
                 serie.AxisId = "0";
                 serie.Quality = oneElem.UseQuality;

@@ -210,8 +210,8 @@ namespace LordeNo.UI.TrendView
         private void Diagram_RequestMove(object sender, MoveEventArgs e)
         {
             DiagramConfigMeasurementViewModel diagramConfig = sender as DiagramConfigMeasurementViewModel;
-            TrendViewDiagramModel diagramModelToRemove = Diagrams.FirstOrDefault(oneElem => oneElem.DiagramConfig == diagramConfig);
-            int currentIndex = Diagrams.IndexOf(diagramModelToRemove);
+            TrendViewDiagramModel diagramModelToMove = Diagrams.FirstOrDefault(oneElem => oneElem.DiagramConfig == diagramConfig);
+            int currentIndex = Diagrams.IndexOf(diagramModelToMove);
 
             // Moving down means one index higher in Diagrams, which lies lower on screen.
             if (e.MoveDown)
