@@ -110,7 +110,7 @@ namespace GardeVik.Tools.TraceLog
             {
                 // Waits up to 10 seconds for the reader to signal that the buffer is free; on
                 // timeout the message is dropped.
-                if (0 == WinApi.WaitForSingleObject(requestReadyPtr, DbwinBufferWriteTimeoutMS))
+                if (WinApi.WAIT_OBJECT_0 == WinApi.WaitForSingleObject(requestReadyPtr, DbwinBufferWriteTimeoutMS))
                 {
                     Marshal.WriteInt32(sharedMemPtr, s_ProcessId);
                     // The extra byte copies the terminating zero the reader uses to find the end

@@ -38,8 +38,7 @@ namespace GardeVik.Tools.TraceLog
         internal static extern bool SetEvent(IntPtr hEvent);
 
         /// <summary>
-        /// Returns WAIT_OBJECT_0 (zero) when the object is signalled, which is why callers compare
-        /// against zero.
+        /// Returns WAIT_OBJECT_0 (zero) when the object is signalled.
         /// </summary>
         [DllImport(Kernel32, SetLastError=true)]
         internal static extern uint WaitForSingleObject(IntPtr hHandle, uint dwMilliseconds);
