@@ -105,7 +105,7 @@ namespace GardeVik.Tools.TraceLog
 		private void FindNext()
 		{
             // The checkbox selects an upward search; unchecked means downward.
-            if (m_oSearchForm.checkBox1.Checked)
+            if (m_oSearchForm.chkSearchUp.Checked)
             {
                 FindNext(Direction.Up);
             }
@@ -209,9 +209,6 @@ namespace GardeVik.Tools.TraceLog
 			{
 				//	We have to do search
 				nFoundRow = nRowToCheck;
-				// These two lines leave the value unchanged.
-				int nTempLast = nFoundRow;
-				nFoundRow = nTempLast;
 				//	Loop till we are back in the starting point
 				while (nFoundRow != m_nStartRow)
 				{

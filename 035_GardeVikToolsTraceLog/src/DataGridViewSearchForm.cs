@@ -13,20 +13,20 @@ namespace GardeVik.Tools.TraceLog
         /// <summary>
         /// Checked: search up.
         /// </summary>
-        internal readonly CheckBox checkBox1 = new CheckBox();
+        internal readonly CheckBox chkSearchUp = new CheckBox();
         internal readonly CheckBox chkCaseSensitive = new CheckBox();
         internal readonly Button btnFindNext = new Button();
 
         public DataGridViewSearchForm()
         {
             this.tbFindWhat.SetBounds(12, 12, 260, 20);
-            this.checkBox1.SetBounds(12, 40, 120, 20);
-            this.checkBox1.Text = "Search up";
+            this.chkSearchUp.SetBounds(12, 40, 120, 20);
+            this.chkSearchUp.Text = "Search up";
             this.chkCaseSensitive.SetBounds(140, 40, 120, 20);
             this.chkCaseSensitive.Text = "Case sensitive";
             this.btnFindNext.SetBounds(282, 10, 80, 24);
             this.btnFindNext.Text = "Find Next";
-            this.Controls.AddRange(new Control[] { this.tbFindWhat, this.checkBox1, this.chkCaseSensitive, this.btnFindNext });
+            this.Controls.AddRange(new Control[] { this.tbFindWhat, this.chkSearchUp, this.chkCaseSensitive, this.btnFindNext });
             this.AcceptButton = this.btnFindNext;
             this.ClientSize = new Size(374, 70);
             this.FormBorderStyle = FormBorderStyle.FixedToolWindow;

@@ -115,10 +115,10 @@ namespace GardeVik.Tools.TraceLog {
         private static void CellPaintingPerSource( DataGridViewCellPaintingEventArgs e, Statistics stats, DataGridView grid ) {
             if ( e.ColumnIndex == grid.ColumnCount - 1 && e.RowIndex >= 0 ) {
                 try {
-                    using ( Brush backgroundBrush = new SolidBrush( grid.GridColor ) ) {
-                        using ( Brush gridLineBrush = new SolidBrush( e.CellStyle.BackColor ) ) {
-                            using ( Pen gridLinePen = new Pen( backgroundBrush ) ) {
-                                e.Graphics.FillRectangle( gridLineBrush, e.CellBounds );
+                    using ( Brush gridLineBrush = new SolidBrush( grid.GridColor ) ) {
+                        using ( Brush backgroundBrush = new SolidBrush( e.CellStyle.BackColor ) ) {
+                            using ( Pen gridLinePen = new Pen( gridLineBrush ) ) {
+                                e.Graphics.FillRectangle( backgroundBrush, e.CellBounds );
                                 e.Graphics.DrawLine( gridLinePen, e.CellBounds.Left, e.CellBounds.Bottom - 1, e.CellBounds.Right - 1, e.CellBounds.Bottom - 1 );
                                 e.Graphics.DrawLine( gridLinePen, e.CellBounds.Right - 1, e.CellBounds.Top, e.CellBounds.Right - 1, e.CellBounds.Bottom );
                                 // The source is taken from the text in column 0, so the label
@@ -321,8 +321,7 @@ namespace GardeVik.Tools.TraceLog {
         }
 
         private static Color GetColorForType( TraceEventType type ) {
-            TraceEventType t = type;
-            switch ( t ) {
+            switch ( type ) {
                 case TraceEventType.Critical:
                     return TraceEventListGui.CriticalColor;
                 case TraceEventType.Error:

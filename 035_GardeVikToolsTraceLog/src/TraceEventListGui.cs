@@ -616,17 +616,17 @@ namespace GardeVik.Tools.TraceLog
 
             switch (e.Column.Index)
             {
-                case 0:
+                case c_idxNumber:
                     e.SortResult = TraceEvent.CompareByRunningIndex(ev1, ev2);
                     e.Handled = true;
                     break;
 
-                case 1:
+                case c_idxDate:
                     e.SortResult = TraceEvent.CompareByDateTime(ev1, ev2);
                     e.Handled = true;
                     break;
 
-                case 2:
+                case c_idxTime:
                     e.SortResult = TraceEvent.CompareByDateTime(ev1, ev2);
                     e.Handled = true;
                     break;

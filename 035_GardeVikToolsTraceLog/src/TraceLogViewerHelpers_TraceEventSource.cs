@@ -122,13 +122,13 @@ namespace GardeVik.Tools.TraceLog
         {
             // The returned object is detached: later changes to this instance do not reach it, and
             // changes to it do not reach this instance.
-            TraceEventStorageXml TraceEventStorageXml = new TraceEventStorageXml();
+            TraceEventStorageXml clone = new TraceEventStorageXml();
 
-            TraceEventStorageXml.AutoSave = m_autoSave;
-            TraceEventStorageXml.IsRelativePath = m_isRelativePath;
-            TraceEventStorageXml.Folder = m_folder;
-            TraceEventStorageXml.File = m_file;
-            return TraceEventStorageXml;
+            clone.AutoSave = m_autoSave;
+            clone.IsRelativePath = m_isRelativePath;
+            clone.Folder = m_folder;
+            clone.File = m_file;
+            return clone;
         }
 	}
 
