@@ -80,7 +80,7 @@ namespace LordeNo.Tests.Logic
             var statisticsFile = Path.GetTempFileName();
             var dataFile = Path.GetTempFileName();
             // The data view configuration of the Logic's configuration manager: ';' and a decimal comma.
-            var config = ((TestFactory.LastFactory).Config).CurrentConfiguration.DataView;
+            var config = TestFactory.LastFactory.Config.CurrentConfiguration.DataView;
             config.ColumnDelimiter = ";";
             config.DecimalSeparator = ",";
 
