@@ -7,9 +7,6 @@ using LordeNo.DataProvider.ArmFluxus.Contracts;
 
 namespace LordeNo.DataProvider.ArmFluxus
 {
-    using Item1 = NetworkStream;
-    using Item2 = Int32;
-
     /// <summary>
     /// Provides the low level TCP transport logic.
     /// </summary>
@@ -99,13 +96,13 @@ namespace LordeNo.DataProvider.ArmFluxus
             lock (m_SyncRoot)
             {
                 /* Drop out silently if we are not connected */
-                if (m_Device == null && m_Device == null) return;
+                if (m_Device == null) return;
 
                 // AsyncState is the tuple built in BeginSendPacket. The size reported below is the
                 // requested byte count: EndWrite on a NetworkStream either writes everything or
                 // throws.
-                Tuple<Item1, Item2> state =
-                    (Tuple<Item1, Item2>)ar.AsyncState;
+                Tuple<NetworkStream, Int32> state =
+                    (Tuple<NetworkStream, Int32>)ar.AsyncState;
 
                 var stream =
                     state.Item1;
