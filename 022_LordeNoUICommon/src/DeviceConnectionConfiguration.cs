@@ -910,6 +910,24 @@ namespace LordeNo.UI.Common
             V25_TCP_Host = CurrentV25Tcp.TCPConfig.IP;
             V25_TCP_Port = CurrentV25Tcp.TCPConfig.Port;
 
+            ReadModbusFieldsFromConfiguration();
+
+            ARM_USB_ScanRate = CurrentArmUsb.ScanRateMilliseconds;
+
+            ARM_TCP_ScanRate = CurrentArmTcp.ScanRateMilliseconds;
+			ARM_TCP_Host = CurrentArmTcp.TCPConfig.IP;
+			ARM_TCP_Port = CurrentArmTcp.TCPConfig.Port;
+
+			// Raises change notification for all properties. This also covers the auto-read
+			// properties, which read straight from the configuration.
+			OnPropertyChangedAll();
+		}
+
+        /// <summary>
+        /// Reads the Modbus COM and TCP fields from the configuration.
+        /// </summary>
+        private void ReadModbusFieldsFromConfiguration()
+        {
             Modbus_COM_ScanRate = CurrentModbusCom.ScanRateMilliseconds;
             Modbus_COM_SlaveId = CurrentModbusCom.SlaveID;
             Modbus_COM_SerialDevice = NonBluetoothSerialPorts.FirstOrDefault(d => d.Port == CurrentModbusCom.COMConfig.Port) ?? new SerialDeviceViewModel(CurrentModbusCom.COMConfig.Port);
@@ -934,17 +952,7 @@ namespace LordeNo.UI.Common
             Modbus_TCP_ReadTimeoutMilliseconds = CurrentModbusTcp.ModbusTiming.ReadTimeoutMilliseconds;
             Modbus_TCP_RetryCount = CurrentModbusTcp.ModbusTiming.RetryCount;
             Modbus_TCP_WaitToRetryMilliseconds = CurrentModbusTcp.ModbusTiming.WaitToRetryMilliseconds;
-
-            ARM_USB_ScanRate = CurrentArmUsb.ScanRateMilliseconds;
-
-            ARM_TCP_ScanRate = CurrentArmTcp.ScanRateMilliseconds;
-			ARM_TCP_Host = CurrentArmTcp.TCPConfig.IP;
-			ARM_TCP_Port = CurrentArmTcp.TCPConfig.Port;
-
-			// Raises change notification for all properties. This also covers the auto-read
-			// properties, which read straight from the configuration.
-			OnPropertyChangedAll();
-		}
+        }
 
 		/// <summary>
 		/// Copies the edited values back into the configuration. A null serial device is written as
@@ -1155,26 +1163,7 @@ namespace LordeNo.UI.Common
             // Refreshes the Modbus columns and Modbus fields from the loaded configuration. The
             // other fields on this screen are not re-read here.
             ReadModbusFromConfiguration();
-
-            Modbus_COM_ScanRate = CurrentModbusCom.ScanRateMilliseconds;
-            Modbus_COM_SlaveId = CurrentModbusCom.SlaveID;
-            Modbus_COM_SerialDevice = NonBluetoothSerialPorts.FirstOrDefault(d => d.Port == CurrentModbusCom.COMConfig.Port) ?? new SerialDeviceViewModel(CurrentModbusCom.COMConfig.Port);
-            Modbus_COM_BaudRate = CurrentModbusCom.COMConfig.Baudrate;
-            Modbus_COM_StopBits = StopBitValues.First(oneElem => oneElem.StopBits == CurrentModbusCom.COMConfig.StopBits);
-            Modbus_COM_Parity = ParityValues.First(oneElem => oneElem.Parity == CurrentModbusCom.COMConfig.Parity);
-            Modbus_COM_UseCustomTimingSettings = CurrentModbusCom.ModbusTiming.UseCustomTimingSettings;
-            Modbus_COM_ReadTimeoutMilliseconds = CurrentModbusCom.ModbusTiming.ReadTimeoutMilliseconds;
-            Modbus_COM_RetryCount = CurrentModbusCom.ModbusTiming.RetryCount;
-            Modbus_COM_WaitToRetryMilliseconds = CurrentModbusCom.ModbusTiming.WaitToRetryMilliseconds;
-
-            Modbus_TCP_ScanRate = CurrentModbusTcp.ScanRateMilliseconds;
-            Modbus_TCP_SlaveId = CurrentModbusTcp.SlaveID;
-            Modbus_TCP_Host = CurrentModbusTcp.TCPConfig.IP;
-            Modbus_TCP_Port = CurrentModbusTcp.TCPConfig.Port;
-            Modbus_TCP_UseCustomTimingSettings = CurrentModbusTcp.ModbusTiming.UseCustomTimingSettings;
-            Modbus_TCP_ReadTimeoutMilliseconds = CurrentModbusTcp.ModbusTiming.ReadTimeoutMilliseconds;
-            Modbus_TCP_RetryCount = CurrentModbusTcp.ModbusTiming.RetryCount;
-            Modbus_TCP_WaitToRetryMilliseconds = CurrentModbusTcp.ModbusTiming.WaitToRetryMilliseconds;
+            ReadModbusFieldsFromConfiguration();
         }
 
         /// <summary>
