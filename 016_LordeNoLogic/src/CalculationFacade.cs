@@ -195,10 +195,10 @@ namespace LordeNo.Logic
 						case ESignHandlingType.NegateValue:
 							value = string.Format("- {0}", sourceChannel.ChannelId.Value);
 							break;
-						case ESignHandlingType.ForcePositiveValue:
+						case ESignHandlingType.ForceNegativeValue:
 							value = string.Format("- |{0}|", sourceChannel.ChannelId.Value);
 							break;
-						case ESignHandlingType.KeepSign:
+						case ESignHandlingType.ForcePositiveValue:
 							value = string.Format("|{0}|", sourceChannel.ChannelId.Value);
 							break;
 					}

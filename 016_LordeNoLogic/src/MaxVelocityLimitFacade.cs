@@ -63,10 +63,9 @@ namespace LordeNo.Logic
 
         private void AddAllRules()
         {
-            // Both limits are relevant only while Usage is relevant and equals
-            // SingleSideOperating; for any other usage both are hidden together, never one without
-            // the other.
-            Rule.IfRelevantAndEquals(Usage, EUsage.InMeasurementAutomatic).SetRelevant(PositiveValues, NegativeValues);
+            // Both limits are relevant only while Usage is relevant and equals On; for any other
+            // usage both are hidden together, never one without the other.
+            Rule.IfRelevantAndEquals(Usage, EUsage.On).SetRelevant(PositiveValues, NegativeValues);
         }
     }
 }

@@ -51,8 +51,8 @@ namespace LordeNo.Logic
                 GetMeasureUnit, GetMeasureOffsetBoundsFromGPP, true);
             // The window centre and width reuse the storage of TriggerValue and TriggerHysteresis.
             // Which meaning applies depends on Condition.
-            m_WindowCenter = new TransmitterValue(this, Localization.ProcessInputTriggerWindowCenter, () => processInput.TriggerValue.Value, SetWindowCenter, GetMeasureUnit, GetMeasureBoundsFromGPP);
-            m_WindowWidth = new TransmitterValue(this, Localization.ProcessInputTriggerWindowWidth, () => processInput.TriggerHysteresis.Value, SetWindowWidth, GetMeasureUnit, GetMeasureOffsetBoundsFromGPP, true);
+            m_WindowCenter = new TransmitterValue(this, Localization.ProcessInputTriggerWindowCenter, GetTriggerValue, SetWindowCenter, GetMeasureUnit, GetMeasureBoundsFromGPP);
+            m_WindowWidth = new TransmitterValue(this, Localization.ProcessInputTriggerWindowWidth, GetHysteresisValue, SetWindowWidth, GetMeasureUnit, GetMeasureOffsetBoundsFromGPP, true);
             m_GlitchInterval = new TransmitterValue(this, Localization.ProcessInputTriggerGlitchInterval, unitSelector, processInput.TriggerGlitchInterval, "");
 
 
@@ -246,8 +246,8 @@ namespace LordeNo.Logic
         }
 
         /// <summary>
-        /// This writes TriggerValue only in window modes. Unlike the threshold setters, it applies
-        /// no percentage conversion.
+        /// This writes TriggerValue only in window modes, with the same percentage conversion as
+        /// the threshold setters.
         /// </summary>
         private void SetWindowCenter(double value)
         {
@@ -257,12 +257,17 @@ namespace LordeNo.Logic
             }
             if (ETriggerCondition.InputInsideWindow == m_Condition.Value || ETriggerCondition.InputOutsideWindow == m_Condition.Value)
             {
+                if (m_CurrentVoltageInput != null && new[] { GPP.Current, GPP.Voltage }.Contains(m_CurrentVoltageInput.Measure.Value))
+                {
+                    value *= 100 / m_ProcessInput.DevicePin.NominalEnd;
+                }
+
                 m_ProcessInput.TriggerValue.Value = value;
             }
         }
 
         /// <summary>
-        /// This writes TriggerHysteresis only in window modes, with no percentage conversion.
+        /// This writes TriggerHysteresis only in window modes, with the same percentage conversion.
         /// </summary>
         private void SetWindowWidth(double value)
         {
@@ -272,6 +277,11 @@ namespace LordeNo.Logic
             }
             if (ETriggerCondition.InputInsideWindow == m_Condition.Value || ETriggerCondition.InputOutsideWindow == m_Condition.Value)
             {
+                if (m_CurrentVoltageInput != null && new[] { GPP.Current, GPP.Voltage }.Contains(m_CurrentVoltageInput.Measure.Value))
+                {
+                    value *= 100 / m_ProcessInput.DevicePin.NominalEnd;
+                }
+
                 m_ProcessInput.TriggerHysteresis.Value = value;
             }
         }
