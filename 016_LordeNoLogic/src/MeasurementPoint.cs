@@ -238,6 +238,13 @@ namespace LordeNo.Logic
         /// </summary>
         internal virtual EAddSensorOperationResult AddNewSensor(PhysicalChannelProxy physicalChannel, Func<AddSensorConflicts, EAddSensorConflictResolution> conflictCallback)
         {
+            // A point without a calculation channel needs a free one for the new pair; without it
+            // the point is left as it is.
+            if (m_CalculationChannel == null && m_MeasurementTask.MeasurementTasks.LogicSetup.GetInactiveCalculationChannel() == null)
+            {
+                return EAddSensorOperationResult.Failed;
+            }
+
             // Conflicts are checked only for the step from one to two sensors; with two or more, a
             // calculation channel already owns the combined alarms.
             if (m_PhysicalChannels.Count == 1)
@@ -307,8 +314,8 @@ namespace LordeNo.Logic
 
                 if (calculationChannelProxy == null)
                 {
-                    // Here the sensor is already added and active but has no calculation channel,
-                    // so this result leaves a partly built point behind.
+                    // Not reached: the check at the start has already failed when no channel is
+                    // free.
                     return EAddSensorOperationResult.Failed;
                 }
 
@@ -328,6 +335,7 @@ namespace LordeNo.Logic
                 calculationChannel.Calculation.CalculationType.Value = ECalculationType.SpecialCalculation;
 
                 m_CalculationChannel = calculationChannel;
+                m_Channels.Add(calculationChannelProxy);
             }
 
             // The calculation channel is rebound to every current physical channel, not only to
@@ -503,10 +511,11 @@ namespace LordeNo.Logic
             }
 
             // A single sensor needs no calculation channel, so it is deactivated, destroyed and
-            // dropped from the container.
+            // dropped from the channel list and the container.
             if (PhysicalChannels.Count() < 2 && (m_CalculationChannel != null))
             {
                 m_CalculationChannel.IsActive.Value = false;
+                m_Channels.Remove(m_CalculationChannel.GetProxy());
                 m_CalculationChannel.DestroyItems();
                 RemoveItem(m_CalculationChannel);
                 m_CalculationChannel = null;

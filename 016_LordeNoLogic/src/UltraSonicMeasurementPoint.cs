@@ -76,6 +76,12 @@ namespace LordeNo.Logic
             m_PipeAndTransducers.AddProxy(proxy);
             m_FurtherSettings.AddProxy(proxy.FurtherSettings);
             EAddSensorOperationResult result = base.AddNewSensor(physicalChannel, conflictCallback);
+            // A sensor the base class did not add leaves both facades again.
+            if (result != EAddSensorOperationResult.Success)
+            {
+                m_PipeAndTransducers.RemoveProxy(proxy);
+                m_FurtherSettings.RemoveProxy(proxy.FurtherSettings);
+            }
             return result;
         }
 

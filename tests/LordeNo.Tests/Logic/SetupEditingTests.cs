@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using LordeNo.Contracts.DataSource;
 using LordeNo.Contracts.Logic;
@@ -180,6 +181,53 @@ namespace LordeNo.Tests.Logic
 
             Assert.False(first.RemoveCalculationChannel(other));
             Assert.Empty(setup.AllInactiveCalculationChannelsNames);
+        }
+
+        /// <summary>Channels A and B, calculation channels as given; the second task is removed, so B is free.</summary>
+        private static ILogicMeasurementTask LoadOnePointAndAFreeSensor(int calculationChannels, out ILogicSetup setup)
+        {
+            var connection = TestFactory.CreateLogic().Connections.First();
+            Assert.Equal(ELoadDeviceDataResult.Success, Measurements.Load(connection, Measurements.File(".fluxus", 2, calculationChannels, 1.0)));
+            setup = connection.DeviceData.CurrentSetup.LogicSetup;
+            var tasks = setup.MeasurementTasks;
+            Assert.True(tasks.Remove(tasks.MeasurementTasks.Last()));
+            return tasks.MeasurementTasks.Single();
+        }
+
+        [Fact]
+        public void ASensorThatFindsNoFreeCalculationChannelIsNotAdded()
+        {
+            ILogicSetup setup;
+            var task = LoadOnePointAndAFreeSensor(0, out setup);
+            var point = (ILogicUltraSonicMeasurementPoint)task.MeasurementPoints.Single();
+
+            Assert.Equal(EAddSensorOperationResult.Failed, task.AddSensorToMeasurementPoint(point, "B", c => EAddSensorConflictResolution.AbortConflicts));
+            Assert.Equal(new[] { "B" }, setup.AllInactivePhysicalChannelNames);
+            Assert.Equal(new[] { "A" }, point.UsedPhysicalChannels);
+            Assert.Single(point.PipeAndTransducers.Transducers);
+        }
+
+        [Fact]
+        public void TheCalculationChannelOfAPointIsFreedWithItAndLeftToOthersOnceFreed()
+        {
+            ILogicSetup setup;
+            var task = LoadOnePointAndAFreeSensor(2, out setup);
+            var point = task.MeasurementPoints.Single();
+            Func<AddSensorConflicts, EAddSensorConflictResolution> abort = c => EAddSensorConflictResolution.AbortConflicts;
+
+            // Y, taken for the second sensor, is freed with the point.
+            Assert.Equal(EAddSensorOperationResult.Success, task.AddSensorToMeasurementPoint(point, "B", abort));
+            Assert.True(task.RemoveMeasurementPoint(point));
+            Assert.Equal(new[] { "Y", "Z" }, setup.AllInactiveCalculationChannelsNames);
+
+            // Freed by removing the sensor, Y stays with the task that takes it next.
+            Assert.True(task.AddUltrasonicMeasurementPoint());
+            point = task.MeasurementPoints.Single();
+            Assert.Equal(EAddSensorOperationResult.Success, task.AddSensorToMeasurementPoint(point, "B", abort));
+            Assert.True(task.RemoveSensorFromMeasurementPoint(point, "B"));
+            Assert.True(task.AddCalculationChannel("Y"));
+            Assert.True(task.RemoveMeasurementPoint(point));
+            Assert.Equal(new[] { "Z" }, setup.AllInactiveCalculationChannelsNames);
         }
 }
 }
