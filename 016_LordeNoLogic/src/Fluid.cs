@@ -329,7 +329,7 @@ namespace LordeNo.Logic
 
         /// <summary>
         /// The list is cleared first, so any selection that is not a user-defined fluid leaves it
-        /// empty. That early return raises no change event.
+        /// empty. That early return raises the change event as well.
         /// </summary>
         private void UpdateAvailableAnalyticMeasures()
         {
@@ -337,7 +337,10 @@ namespace LordeNo.Logic
             m_AvailableAnalyticMeasureResults.Clear();
 
             if (m_SelectedFluid == null || m_SelectedFluid.Category != EMediumCategory.User)
+            {
+                SignalAvailableAnalyticMeasuresChanged();
                 return;
+            }
 
             var descriptor = m_FluidFacade.FluidDescriptor.Value;
             var hash = m_FluidFacade.FluidHash.Value;

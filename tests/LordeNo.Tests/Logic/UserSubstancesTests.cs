@@ -1,7 +1,9 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Runtime.InteropServices;
 using LordeNo.Common;
+using LordeNo.Contracts.Common;
 using LordeNo.Contracts.DataSource;
 using LordeNo.Contracts.Logic;
 using LordeNo.DataSource.ArmFluxus.Raw;
@@ -108,6 +110,32 @@ namespace LordeNo.Tests.Logic
             selected.SelectedFluid = selected.AvailableFluids.Single(f => f.DescriptorAndHash.Descriptor == 14025);
             Assert.Equal(ERemoveUserSubstanceResult.InUse, fluids.Remove(fluid));
             Assert.Same(fluid, fluids.UserFluids.Single());
+        }
+
+        [Fact]
+        public void AUserFluidListsItsAnalyticMeasuresAndANonUserFluidClearsThemWithAChangeEvent()
+        {
+            var connection = TestFactory.CreateLogic().Connections.First();
+            Assert.Equal(ELoadDeviceDataResult.Success, Measurements.Load(connection, Measurements.File(".fluxus", 1, 0, 1.0)));
+            var setup = connection.DeviceData.CurrentSetup.LogicSetup;
+            var fluids = setup.LogicDefinitions.Fluids.UserFluids;
+            // The smallest UBKR entry: analytics of user fluid 14025 whose first output is the mass fraction.
+            var analytics = new byte[4096];
+            BitConverter.GetBytes((ushort)14025).CopyTo(analytics, (int)Marshal.OffsetOf(typeof(tBI_UBibKNZData), "FluidDescAndHash"));
+            analytics[(int)Marshal.OffsetOf(typeof(tBI_UBibKNZData), "OutputPads") + 4] = (byte)tKnzResultIs.tKnzRes_FractionMass;
+            string library = Library("Glycol 30", "Plastic X");
+            File.WriteAllBytes(library, File.ReadAllBytes(library).Concat(LibraryBlob("UBKR", 4096, analytics)).ToArray());
+            Assert.True(fluids.Import(fluids.LoadFromFile(library)));
+
+            var selected = setup.MeasurementTasks.MeasurementTasks.First().MeasurementPoints.First().MeasurementAndFluid.SelectedFluid;
+            selected.SelectedFluid = selected.AvailableFluids.Single(f => f.Category == EMediumCategory.User);
+            Assert.Equal(EAnalyticResult.FractionMass, selected.AvailableAnalyticMeasures.Single().Result);
+            int changes = 0;
+            selected.AvailableAnalyticMeasuresChanged += (s, a) => changes++;
+            // The setup lists no library fluid, so the switch goes to its other (non-user) fluid.
+            selected.SelectedFluid = selected.AvailableFluids.Single(f => f.Category == EMediumCategory.Other);
+            Assert.Empty(selected.AvailableAnalyticMeasures);
+            Assert.Equal(1, changes);
         }
     }
 }

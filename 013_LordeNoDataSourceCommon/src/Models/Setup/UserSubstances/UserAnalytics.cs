@@ -35,7 +35,7 @@ namespace LordeNo.DataSource.Common.Models.Setup.UserSubstances
                 // Outputs whose number is not a defined EAnalyticResult, or that equal Unknown,
                 // are dropped so that the casts below stay valid.
                 var validGeneratedAnalytics = m_GeneratedAnalytics.Outputs.Where(
-                    res => Enum.IsDefined(typeof (EAnalyticResult), res.AnalyticResult) &&
+                    res => Enum.IsDefined(typeof (EAnalyticResult), (uint)res.AnalyticResult) &&
                         res.AnalyticResult != (uint)EAnalyticResult.None);
 
                 m_AvailiableResults = validGeneratedAnalytics
