@@ -35,8 +35,8 @@ namespace LordeNo.Logic.Calculation
                 m_AllPDRs.Add(new PDRMapping()
                 {
                     PDR = pdr,
-                    PM = PathDifferences.AvailablePathDifferences.FirstOrDefault(oneElem => ( oneElem.Type == EPathDifferenceType.Mean && oneElem.SourceLoggerCol == pdr.SourceLoggerCol )),
-                    PDA = PathDifferences.AvailablePathDifferences.FirstOrDefault(oneElem => ( oneElem.Type == EPathDifferenceType.Absolute && oneElem.SourceLoggerCol == pdr.SourceLoggerCol ))
+                    PM = PathDifferences.AvailablePathDifferences.Where(oneElem => ( oneElem.Type == EPathDifferenceType.Mean && oneElem.SourceLoggerCol == pdr.SourceLoggerCol )).Cast<SPathDifferenceDefinition?>().FirstOrDefault(),
+                    PDA = PathDifferences.AvailablePathDifferences.Where(oneElem => ( oneElem.Type == EPathDifferenceType.Absolute && oneElem.SourceLoggerCol == pdr.SourceLoggerCol )).Cast<SPathDifferenceDefinition?>().FirstOrDefault()
                 });
             }
         }
@@ -221,8 +221,9 @@ namespace LordeNo.Logic.Calculation
             int startIndex = CalculateStartIndexFromTime(m_LogicDataSet.SelectedRangeStartTime);
             int endIndex = CalculateEndIndexFromTime(m_LogicDataSet.SelectedRangeEndTime);
             // -1 means no pair of neighbouring points brackets the time, which can only happen
-            // when Points is not in ascending time order.
-            if(startIndex == -1 || endIndex == -1)
+            // when Points is not in ascending time order. A start after the end means no point
+            // lies within the range.
+            if(startIndex == -1 || endIndex == -1 || startIndex > endIndex)
             {
                 return totals;
             }

@@ -73,6 +73,20 @@ namespace LordeNo.Tests.Logic
         }
 
         [Fact]
+        public void ARangeBetweenTwoSamplesHasNoTotals()
+        {
+            var file = Measurements.File(".fluxus", 1, 0,
+                new Measurements.Series(0, ELoggerCol.VolumeFlow, 1, 1, 1),
+                new Measurements.Series(0, ELoggerCol.VolumePos, 100, 130, 160));
+            var dataSet = Measurements.LoadDataSet(file);
+
+            // As the device data selection hands its selected range to the data set.
+            ((LordeNo.Logic.DataSet)dataSet).SelectedRange.Set(Measurements.Start.AddSeconds(0.2), Measurements.Start.AddSeconds(0.8));
+
+            Assert.Empty(dataSet.Statistics.Totals);
+        }
+
+        [Fact]
         public void StatisticsAndDataAreWrittenAsCsvWithTheConfiguredDelimiterAndSeparator()
         {
             var dataSet = Measurements.LoadDataSet(Measurements.File(".fluxus", 1, 0, 1.5, 2.5));
