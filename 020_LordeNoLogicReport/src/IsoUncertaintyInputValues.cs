@@ -53,14 +53,14 @@ namespace LordeNo.Logic.Report
 
     public IEnumerable<string> GetErrors()
     {
-      // Throws InvalidOperationException when the point has no transducers, unlike
-      // NumberOfSoundpaths, which tolerates that case.
-      ILogicTransducer logicTransducer = m_Point.PipeAndTransducers.Transducers.First();
-      if (logicTransducer.TransducerType.Value == LordeNo.Contracts.DataSource.ETransducerSensorToUse.OtherTransducer)
+      // A point without transducers has no transducer properties, so it reports the same
+      // error as a transducer without fallback values.
+      ILogicTransducer logicTransducer = m_Point.PipeAndTransducers.Transducers.FirstOrDefault();
+      if (logicTransducer != null && logicTransducer.TransducerType.Value == LordeNo.Contracts.DataSource.ETransducerSensorToUse.OtherTransducer)
       {
         yield return "Other transducers are not supported for uncertainty calculation.";
       }
-      else if(m_TransducerFallbackValues.Any(fbv => fbv == null))
+      else if(logicTransducer == null || m_TransducerFallbackValues.Any(fbv => fbv == null))
       {
         yield return "Transducer properties cannot be obtained for uncertainty calculation.";
       }
