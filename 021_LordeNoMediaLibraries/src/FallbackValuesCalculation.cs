@@ -62,7 +62,7 @@ namespace LordeNo.MediaLibraries
                 CalculateFluidGasCompFactor(fluid.DescriptorAndHash.Descriptor, temperature, pressure, normTemperature, normPressure, props.GasCompFactor, props.Density);
 
             fallValues.KinematicViscosity =
-                CalculateFluidKinViscosity(fluid.DescriptorAndHash.Descriptor, temperature, pressure, 0.0, props.Viscosity);
+                CalculateFluidKinViscosity(fluid.DescriptorAndHash.Descriptor, temperature, pressure, concentration, props.Viscosity);
 
             fallValues.Damping = 
                 CalculateFluidDamping(temperature, pressure, props.DampLong);
@@ -999,12 +999,11 @@ namespace LordeNo.MediaLibraries
 
         /// <summary>
         /// True when the container's formula uses its y input. Some equations always do;
-        /// ExpAsympDekay and LinearInXY_1 do so only when their y coefficients are non-zero.
+        /// ExpAsympDekay and LinearInXY_1 do so only when their y coefficient Coeffs[2] is non-zero.
         /// </summary>
         private static bool NeedsTwoParameters(ICoefficientsContainer container)
         {
             bool coeff2IsZero = Math.Abs(container.Coeffs[2]) < double.Epsilon;
-            bool coeff3IsZero = Math.Abs(container.Coeffs[3]) < double.Epsilon;
 
             // Certain container needs always 2 parameters
             // Thus no checking of any values
@@ -1014,13 +1013,15 @@ namespace LordeNo.MediaLibraries
                 || container.EquId == EEquation.cTK_IvosZweiterStreich
                 || container.EquId == EEquation.cTK_DoubleArgSinus
                 || container.EquId == EEquation.cTK_TripleS
-                || container.EquId == EEquation.cTK_ViskForGas)
+                || container.EquId == EEquation.cTK_ViskForGas
+                || container.EquId == EEquation.cTK_DoubleArgPoly
+                || container.EquId == EEquation.cTK_eASTMDLog)
             {
                 return true;
             }
 
             // Certain container only need 2 parameters, if the coefficients for the second parameter are not 0.0
-            if ((container.EquId == EEquation.cTK_DoubleArgVisk) && (!coeff2IsZero && !coeff3IsZero))
+            if ((container.EquId == EEquation.cTK_DoubleArgVisk) && !coeff2IsZero)
             {
                 return true;
             }

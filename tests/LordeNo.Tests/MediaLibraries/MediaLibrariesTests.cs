@@ -102,22 +102,34 @@ namespace LordeNo.Tests.MediaLibraries
             return container;
         }
 
-        // A user fluid whose density depends on the concentration: c0 + c1 * t + c2 * y, with the
-        // bit that makes y the concentration.
-        private static UserFluid ConcentrationFluid()
+        private static Coefficients Fit(EEquation equation, params double[] coeffs)
         {
-            var density = Poly(1.0, 0.0, 0.002);
-            density.EquId = EEquation.cTK_cMitTundP_3Koeffs;
-            density.SpecBits = 1;
+            var container = Poly(coeffs);
+            container.EquId = equation;
+            return container;
+        }
+
+        // A user fluid with the given fits; the damping depends on the temperature only.
+        private static UserFluid UserFluidOf(Coefficients soundSpeed, Coefficients density, Coefficients viscosity)
+        {
             return new UserFluid
             {
                 DescriptorAndHash = new DescAndHash { Descriptor = UserFluidDesc },
                 Properties = new FluidProps
                 {
-                    SoundSpeed = Poly(1500.0), Density = density, Viscosity = Poly(1.0),
+                    SoundSpeed = soundSpeed, Density = density, Viscosity = viscosity,
                     DampLong = Poly(0.0), GasCompFactor = new Coefficients { EquId = EEquation.cTK_Invalid }
                 }
             };
+        }
+
+        // A user fluid whose density and viscosity depend on the concentration: c0 + c1 * t + c2 * y,
+        // with the bit that makes y the concentration.
+        private static UserFluid ConcentrationFluid()
+        {
+            var density = Fit(EEquation.cTK_cMitTundP_3Koeffs, 1.0, 0.0, 0.002);
+            density.SpecBits = 1;
+            return UserFluidOf(Poly(1500.0), density, density);
         }
 
         private static UserSubstances Substances()
@@ -201,6 +213,10 @@ namespace LordeNo.Tests.MediaLibraries
             yield return new object[] { BuiltInFluid(Water), false, false };
             yield return new object[] { BuiltInFluid(Methane), true, false };
             yield return new object[] { ConcentrationFluid(), false, true };
+            // The pressure-dependent oil fits and a viscosity decay fit with a pressure term but no Coeffs[3].
+            yield return new object[] { UserFluidOf(Fit(EEquation.cTK_DoubleArgPoly, 1500.0, 0.0, 0.5), Poly(1.0), Poly(1.0)), true, false };
+            yield return new object[] { UserFluidOf(Poly(1500.0), Fit(EEquation.cTK_eASTMDLog, 1.0, 0.0, 0.001), Poly(1.0)), true, false };
+            yield return new object[] { UserFluidOf(Poly(1500.0), Poly(1.0), Fit(EEquation.cTK_DoubleArgVisk, 1.0, -0.02, 0.001)), true, false };
         }
 
         [Theory]
@@ -220,6 +236,7 @@ namespace LordeNo.Tests.MediaLibraries
                 .GetFallbackValuesForFluid(ConcentrationFluid(), 20.0, 5.0, 50.0, 0.0, 1.01325);
 
             Assert.Equal(1100.0, values.Density, 6);
+            Assert.Equal(1.1, values.KinematicViscosity, 6);
         }
 
         [Fact]
