@@ -151,7 +151,7 @@ namespace LordeNo.DataSource.ArmFluxus.Blobs
                         LenOfDescription = (ushort)f.Description.Length,
                         LenOfOrgFilename = (ushort)f.Name.Length,
                         LenOfReserved = (ushort)f.Reserved.Length,
-                        LenOrByteSize = (ushort)f.Content.Length
+                        LenOrByteSize = (uint)f.Content.Length
                     };
                     StringToAnsiArray(f.ID, ref item.DataID);
 

@@ -77,13 +77,18 @@ namespace LordeNo.Tests.DataSource
         {
             var setup = new ArmFluxusSetup(ArmSerializer.BlobsFromBuffer(Setups.Make(1, EPrimaryResultId.VolumeFlow)));
             var model = setup.GetData();
-            model.GlobalSetups.EmbeddedFiles = new[] { new LordeNo.DataSource.Common.Generated.EmbeddedFile
-                { ID = "F1", Name = "a.txt", Description = "note", Content = new byte[] { 1, 2, 3 }, Reserved = new byte[0] } };
+            byte[] large = Enumerable.Range(0, 70000).Select(i => (byte)i).ToArray();
+            model.GlobalSetups.EmbeddedFiles = new[] {
+                new LordeNo.DataSource.Common.Generated.EmbeddedFile
+                    { ID = "F1", Name = "a.txt", Description = "note", Content = new byte[] { 1, 2, 3 }, Reserved = new byte[0] },
+                new LordeNo.DataSource.Common.Generated.EmbeddedFile
+                    { ID = "F2", Name = "b.bin", Description = "64 KiB and more", Content = large, Reserved = new byte[0] } };
             setup.Update(model);
 
-            var file = new ArmFluxusSetup(ArmSerializer.BlobsFromBuffer(setup.ToBuffer())).GetData().GlobalSetups.EmbeddedFiles.Single();
-            Assert.Equal("a.txt", file.Name);
-            Assert.Equal(new byte[] { 1, 2, 3 }, file.Content);
+            var files = new ArmFluxusSetup(ArmSerializer.BlobsFromBuffer(setup.ToBuffer())).GetData().GlobalSetups.EmbeddedFiles;
+            Assert.Equal(new[] { "a.txt", "b.bin" }, files.Select(f => f.Name));
+            Assert.Equal(new byte[] { 1, 2, 3 }, files[0].Content);
+            Assert.Equal(large, files[1].Content);
         }
 
         [Fact]
