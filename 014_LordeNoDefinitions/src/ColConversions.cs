@@ -596,8 +596,8 @@ namespace LordeNo.Definitions
                 case "KMV": return ELoggerCol.Analytics;  // K-Factor Monitor Value
                 case "GCF": return ELoggerCol.GasCompFactor; // Gas Correction Factor
                 case "ROV": return ELoggerCol.Density;      // Resistance-Temperature Value
-                case "DSN": return ELoggerCol.SCNR;   // Diagnostics info for Signal To Noise Ratio for measuring sector (actual position)
-                case "DSC": return ELoggerCol.SNR;      // Diagnostics info for Signal To Noise Ratio between current and last measuring sector (moved)
+                case "DSN": return ELoggerCol.SNR;    // Diagnostics info for Signal To Noise Ratio for measuring sector (actual position)
+                case "DSC": return ELoggerCol.SCNR;     // Diagnostics info for Signal To Noise Ratio between current and last measuring sector (moved)
                 case "DVA": return ELoggerCol.VariAmp;         // Diagnostics info for measured / calculated Velocity
                 case "DVT": return ELoggerCol.VariTime; // Diagnostics info theoretical / expected Velocity
                 case "DDR": return ELoggerCol.DetectionRate;       // Diagnostics info Drift

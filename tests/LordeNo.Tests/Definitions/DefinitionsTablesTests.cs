@@ -69,6 +69,16 @@ namespace LordeNo.Tests.Definitions
             Assert.Equal(valid, ColConversions.ValidForDiagnostics(col));
         }
 
+        [Theory]
+        [InlineData("DSN", "SSN_")]
+        [InlineData("DSC", "SSC_")]
+        [InlineData("DVA", "SVA_")]
+        [InlineData("DDR", "SDDR")]
+        public void DiagnosticsChunk_MapsToTheColumnOfItsLetters(string chunkId, string rid)
+        {
+            Assert.Equal(rid, ColConversions.GetRIDFromLoggerCol(ColConversions.GetLoggerColFromModbusChunkId(chunkId)));
+        }
+
         [Fact]
         public void EveryGpp_HasExactlyOneDefaultUnit()
         {
