@@ -123,47 +123,52 @@ namespace LordeNo.UI.Common
                 diagram.InteractionMode = ChartInteractionMode.Static;
             }
 
-            m_ExportDiagrams.Clear();
-            foreach (var diagram in diagrams)
+            try
             {
-                if (diagram.IsVisible)
+                m_ExportDiagrams.Clear();
+                foreach (var diagram in diagrams)
                 {
-                    bool showXAxis = false;
-                    // With AtLast, the axis goes only on the last diagram of the whole sequence;
-                    // if that one is hidden, no exported diagram shows an X axis.
-                    if ((XAxisStyle == EMeasurementExportXAxis.LastDiagram && diagram == diagrams.Last()) || XAxisStyle == EMeasurementExportXAxis.AllDiagrams)
+                    if (diagram.IsVisible)
                     {
-                        showXAxis = true;
+                        bool showXAxis = false;
+                        // With AtLast, the axis goes only on the last diagram of the whole sequence;
+                        // if that one is hidden, no exported diagram shows an X axis.
+                        if ((XAxisStyle == EMeasurementExportXAxis.LastDiagram && diagram == diagrams.Last()) || XAxisStyle == EMeasurementExportXAxis.AllDiagrams)
+                        {
+                            showXAxis = true;
+                        }
+
+                        diagram.ShowXAxis = showXAxis;
+                        ExportChartViewModel exportChartViewModel = new ExportChartViewModel(diagram, ExportSettings, Enumerable.Empty<ImageContext>());
+                        m_ExportDiagrams.Add(exportChartViewModel);
                     }
-
-                    diagram.ShowXAxis = showXAxis;
-                    ExportChartViewModel exportChartViewModel = new ExportChartViewModel(diagram, ExportSettings, Enumerable.Empty<ImageContext>());
-                    m_ExportDiagrams.Add(exportChartViewModel);
                 }
-            }
 
-            // With no visible diagram nothing is copied, and the statistics table and legend keep
-            // their previous values.
-            if (m_ExportDiagrams.Count > 0)
-            {
-                StatisticsTable = tableViewModel;
-                // Legend rows are cleared even when the legend is not compact, so an old compact
-                // legend never carries over.
-                CompactLegendInfo.Clear();
-                if (IsCompactLegend)
+                // With no visible diagram nothing is copied, and the statistics table and legend keep
+                // their previous values.
+                if (m_ExportDiagrams.Count > 0)
                 {
-                    CompileCompactLegendInfo();
+                    StatisticsTable = tableViewModel;
+                    // Legend rows are cleared even when the legend is not compact, so an old compact
+                    // legend never carries over.
+                    CompactLegendInfo.Clear();
+                    if (IsCompactLegend)
+                    {
+                        CompileCompactLegendInfo();
+                    }
+                    var c = new ExportMeasTabControl(this);
+                    c.CopyToClipboard();
                 }
-                var c = new ExportMeasTabControl(this);
-                c.CopyToClipboard();
             }
-
-            // Restores in the same order the values were queued; this runs only if no exception
-            // occurs above, otherwise the diagrams stay static.
-            foreach (var diagram in diagrams)
+            finally
             {
-                diagram.ShowXAxis = cachedShowXAxisProperty.Dequeue();
-                diagram.InteractionMode = cachedInteractionModeProperty.Dequeue();
+                // Restores in the same order the values were queued, also when the copy above
+                // throws, so the diagrams never stay static.
+                foreach (var diagram in diagrams)
+                {
+                    diagram.ShowXAxis = cachedShowXAxisProperty.Dequeue();
+                    diagram.InteractionMode = cachedInteractionModeProperty.Dequeue();
+                }
             }
         }
 

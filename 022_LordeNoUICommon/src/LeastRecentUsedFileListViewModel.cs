@@ -113,8 +113,8 @@ namespace LordeNo.UI.Common
                     string okText = Localizator.GetText(ECategory.Resource, "DataSourceViewFileLastRecentUsedMissingKeep");
                     string cancelText = Localizator.GetText(ECategory.Resource, "DataSourceViewFileLastRecentUsedMissingDelete");
 
-                    // Adds Yes and No button labels to the shared style object itself; the Setters
-                    // collection must not be sealed yet.
+                    // Adds Yes and No button labels to this box's own style; each read of
+                    // CommonMessageBoxStyle gives a new, unsealed style, so no other box gets them.
                     Style msgBoxStyle = MessageBoxStyle.CommonMessageBoxStyle;
                     msgBoxStyle.Setters.Add(new Setter(Xceed.Wpf.Toolkit.MessageBox.YesButtonContentProperty, okText));
                     msgBoxStyle.Setters.Add(new Setter(Xceed.Wpf.Toolkit.MessageBox.NoButtonContentProperty, cancelText));

@@ -734,7 +734,7 @@ namespace LordeNo.UI.MeasurementView
 
     /// <summary>
     /// IsExporting is set before the thread starts and reset only inside the delegate that does the
-    /// copy. It stays true until the copy has finished.
+    /// copy. It stays true until the copy has finished or failed.
     /// </summary>
     private void OnCopyToClipboard()
     {
@@ -867,11 +867,17 @@ namespace LordeNo.UI.MeasurementView
       Thread.Sleep(50);
       BeginInvoke(() =>
                   {
-                    UpdateStatistics();
-                    var copy = new ExportMeasTabViewModel();
-                    var configs = Diagrams.Select(d => d.DiagramConfig);
-                    copy.CopyToClipboard(configs, StatisticsTable);
-                    IsExporting = false;
+                    try
+                    {
+                      UpdateStatistics();
+                      var copy = new ExportMeasTabViewModel();
+                      var configs = Diagrams.Select(d => d.DiagramConfig);
+                      copy.CopyToClipboard(configs, StatisticsTable);
+                    }
+                    finally
+                    {
+                      IsExporting = false;
+                    }
                   });
     }
 
