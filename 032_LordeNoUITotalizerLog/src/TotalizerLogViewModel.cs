@@ -248,6 +248,11 @@ namespace LordeNo.UI.TotalizerLog
                 return;
             }
 
+            // The old config is unsubscribed before being replaced so it stops reacting to updates.
+            if (m_DiagramConfig != null)
+            {
+                m_DiagramConfig.Unsubscribe();
+            }
             DiagramConfig = new DiagramConfigMeasurementViewModel(ChartInteractionMode.NoXAxisZoom)
                 {
                     Position = DiagramViewPosition.North,
