@@ -249,12 +249,6 @@ namespace LordeNo.UI.SetupView
                     return false;
                 }
 
-                // VelocityOfSound shows the flow velocity unit, not the sound speed unit.
-                if (EPrimaryResultId.SoundSpeed == SecondaryMeasurementTaskType.Value)
-                {
-                    return true;
-                }
-
                 return EPrimaryResultId.FlowVelocity == SecondaryMeasurementTaskType.Value;
             }
         }

@@ -33,6 +33,16 @@ namespace LordeNo.UI.SetupView
         public TransmitterValueAlarmSourceCategoryViewModel() : base(null)
         { }
 
+        internal override void UnsubscribeEvents()
+        {
+            foreach (var measurementPoint in m_MeasurementPoints)
+            {
+                measurementPoint.MeasurementAndFluid.SelectedFluid.FluidType.ValueChanged -= OnMeasurementPointFluidTypeChanged;
+            }
+
+            base.UnsubscribeEvents();
+        }
+
         private void OnMeasurementPointFluidTypeChanged(object sender, System.EventArgs e)
         {
             InitializeEnumValues();
