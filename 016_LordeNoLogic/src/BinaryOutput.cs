@@ -7,7 +7,7 @@ using LordeNo.Logic.Contracts;
 namespace LordeNo.Logic
 {
     /// <summary>
-    /// Binary output configured with frequency behaviour enabled in the base class.
+    /// Binary output whose source can only handle status: while it is active, take-status is locked to status.
     /// </summary>
     public class BinaryOutput :
         BinaryOutputBase
